@@ -1,0 +1,14 @@
+using System.ComponentModel;
+using MessagePack;
+using Welbelio.VFSharp.Utils;
+
+namespace Welbelio.Glow.API.Internal;
+
+/// <summary>
+/// Periodic is the default because it is the zero value.
+/// </summary>
+[EditorBrowsable(EditorBrowsableState.Never)]
+public enum AlertTriggerCategories
+	{
+	Periodic			= 0,
+	};

@@ -1,0 +1,14 @@
+using System;
+using System.ComponentModel;
+
+namespace Welbelio.Glow.API.Internal.Kaleidoscope;
+
+/// <summary>
+/// Unsigned 32-bit flags; only None is defined so far.
+/// </summary>
+[Flags]
+[EditorBrowsable(EditorBrowsableState.Never)]
+public enum LoggingFlags : UInt32
+	{
+	None		= 0,
+	}

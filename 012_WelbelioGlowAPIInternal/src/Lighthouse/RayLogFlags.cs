@@ -1,0 +1,28 @@
+using System;
+using System.ComponentModel;
+using MessagePack;
+using Welbelio.VFSharp;
+
+namespace Welbelio.Glow.API.Internal.Lighthouse;
+
+/// <summary>
+/// Bits 2 to 6 record which components contributed logs to this RayLog.
+/// </summary>
+[Flags]
+[EditorBrowsable(EditorBrowsableState.Never)]
+public enum RayLogFlags
+	{
+	None							= 0,
+
+	IsNew 							= 1 << 0,
+	IsMark 							= 1 << 1,
+	HasLogsFromFirefly 				= 1 << 2,
+	HasLogsFromPrism 				= 1 << 3,
+	HasLogsFromKaleidoscope 		= 1 << 4,
+	HasLogsFromLighthouse 			= 1 << 5,
+	HasLogsFromClient	 			= 1 << 6,
+	/// <summary>
+	/// RayLogs that were not previously announsed
+	/// </summary>
+	IsOrphan 						= 1 << 7,
+	}

@@ -1,0 +1,22 @@
+using System.ComponentModel;
+using System.Security.Cryptography;
+using MessagePack;
+using Welbelio.Glow.SDK;
+using Welbelio.Glow.SDK.Photons;
+
+namespace Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Create;
+
+/// <summary>
+/// Outcome of creating a user; userID is the new id when IsSuccess is true.
+/// </summary>
+[MessagePackObject(false)]
+[EditorBrowsable(EditorBrowsableState.Never)]
+public sealed class Response : SafeType
+{
+    [Key("IsSuccess")]
+    public bool IsSuccess { get; set; }
+    [Key("Message")]
+    public string Message { get; set; }
+    [Key("userID")]
+    public long userID { get; set; }
+}

@@ -1,0 +1,17 @@
+using MessagePack;
+using System;
+using System.ComponentModel;
+
+namespace Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.CancelFSM
+{
+    /// <summary>
+    /// Missing keys read as 0 and Guid.Empty.
+    /// </summary>
+    [MessagePackObject(false), EditorBrowsable( EditorBrowsableState.Never )]
+    public sealed class Request : SafeType
+    {
+        [Key("BucketId")]    public long              BucketId  { get; set; }
+        [Key("FSMId")]       public Guid              FSMId     { get; set; }
+    }
+
+}

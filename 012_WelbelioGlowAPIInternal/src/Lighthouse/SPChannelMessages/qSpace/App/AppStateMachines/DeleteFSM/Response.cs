@@ -1,0 +1,19 @@
+using MessagePack;
+using System.ComponentModel;
+
+namespace Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.DeleteFSM
+{
+    [MessagePackObject(false), EditorBrowsable( EditorBrowsableState.Never )]
+    public sealed class Response : SafeType
+    {
+        [Key("IsSuccess")]             public bool                              IsSuccess            { get; set; } = false;
+        [Key("IsPermissionDenied")]    public bool                              IsPermissionDenied   { get; set; } = false;
+        [Key("Message")]               public string                            Message              { get; set; } = null;
+
+        /// <summary>
+        /// Reports whether a deletion took place, separate from IsSuccess.
+        /// </summary>
+        [Key("Deleted")]               public bool                              Deleted              { get; set; } = false;
+    }
+
+}

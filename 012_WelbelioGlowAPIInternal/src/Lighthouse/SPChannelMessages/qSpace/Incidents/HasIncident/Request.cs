@@ -1,0 +1,19 @@
+using System.Text.Json;
+using System.Text.Json.Serialization;
+using System.ComponentModel;
+using Welbelio.Glow.SDK;
+using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages;
+using MessagePack;
+
+namespace Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Incidents.HasIncident;
+
+
+/// <summary>
+/// Asks whether incidents exist, for the system or the ordinary set.
+/// </summary>
+[MessagePackObject]
+[EditorBrowsable(EditorBrowsableState.Never)]
+public sealed class Request(): SafeType{
+	[Key("SystemIncidents")]
+	public bool SystemIncidents {get;set;}
+}

@@ -1,0 +1,27 @@
+namespace Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.SetEnabled;
+
+/// <summary>
+/// Switches the enabled state with a single bool; not sealed.
+/// </summary>
+[global::MessagePack.MessagePackObjectAttribute (keyAsPropertyName:false)]
+[global::System.ComponentModel.EditorBrowsable (global::System.ComponentModel.EditorBrowsableState.Never)]
+public class Request : SafeType 
+{
+    [global::MessagePack.KeyAttribute ("IsEnabled")]
+    public bool IsEnabled { get; set; }
+}
+
+
+[global::MessagePack.MessagePackObjectAttribute (keyAsPropertyName:false)]
+[global::System.ComponentModel.EditorBrowsable (global::System.ComponentModel.EditorBrowsableState.Never)]
+public sealed class Response : SafeType 
+{
+    [global::MessagePack.KeyAttribute ("IsSuccess")]
+    public bool IsSuccess { get; set; }
+
+    [global::MessagePack.KeyAttribute ("IsPermissionDenied")]
+    public bool IsPermissionDenied { get; set; }
+
+    [global::MessagePack.KeyAttribute ("Message")]
+    public string? Message { get; set; }
+}

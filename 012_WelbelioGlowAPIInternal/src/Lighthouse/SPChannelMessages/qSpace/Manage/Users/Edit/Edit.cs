@@ -1,0 +1,34 @@
+namespace Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Users.Edit;
+
+
+/// <summary>
+/// Sets roles for an existing user; Roles holds role ids.
+/// </summary>
+[global::MessagePack.MessagePackObjectAttribute (keyAsPropertyName:false)]
+[global::System.ComponentModel.EditorBrowsable (global::System.ComponentModel.EditorBrowsableState.Never)]
+public sealed class Request : SafeType 
+{
+    [global::MessagePack.KeyAttribute ("UserId")]
+    public long UserId { get; set; }
+
+    /// <summary>
+    /// Role ids as plain longs.
+    /// </summary>
+    [global::MessagePack.KeyAttribute ("Roles")]
+    public global::System.Collections.Generic.List<long> Roles { get; set; }
+}    
+
+
+[global::MessagePack.MessagePackObjectAttribute (keyAsPropertyName:false)]
+[global::System.ComponentModel.EditorBrowsable (global::System.ComponentModel.EditorBrowsableState.Never)]
+public sealed class Response : SafeType 
+{
+    [global::MessagePack.KeyAttribute ("IsSuccess")]
+    public bool IsSuccess { get; set; }
+
+    [global::MessagePack.KeyAttribute ("IsPermissionDenied")]
+    public bool IsPermissionDenied { get; set; }
+
+    [global::MessagePack.KeyAttribute ("Message")]
+    public string? Message { get; set; }
+}

@@ -1,0 +1,16 @@
+using System.ComponentModel;
+using MessagePack;
+using Welbelio.VFSharp.Utils;
+
+namespace Welbelio.Glow.API.Internal;
+
+/// <summary>
+/// None means no external secrets provider is configured.
+/// </summary>
+[EditorBrowsable(EditorBrowsableState.Never)]
+public enum SecretsProviders
+	{
+	None					= 0,
+	AWS						= 1,
+	Azure					= 2,
+	};

@@ -1,0 +1,18 @@
+using MessagePack;
+
+namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages;
+
+
+/// <summary>
+/// State digest of a node, compared by hash.
+/// </summary>
+[MessagePackObject]
+public sealed class ClusterStateSnapshot : SafeType
+{
+    [Key(0)]
+    public KaleidoscopeUID Id { get; set; }
+
+    [Key(1)]
+    public ulong StateHashCode { get; set; }
+
+}

@@ -1,0 +1,13 @@
+namespace Welbelio.Glow.Kaleidoscope
+{
+    /// <summary>
+    /// Process exit codes; 143 is conventionally 128 plus SIGTERM.
+    /// </summary>
+    public enum ExitCodes
+    {
+        Success = 0,
+        UnknownStartupError = 1,
+        LocalSystemfiberDisconnected = 100,
+        KILL_DoNotRestartServiceSignal = 143
+    }
+}

@@ -1,0 +1,76 @@
+using Welbelio.Glow.Kaleidoscope.Client;
+using Welbelio.Glow.Kaleidoscope.Messages;
+using System;
+using System.Buffers;
+
+namespace Welbelio.Glow.Kaleidoscope
+{
+    internal static class Helpers
+    {
+        private static readonly SearchValues<char> _stringPatternChars =
+            SearchValues.Create("abcdefghijklmnopqrstuvwxyz1234567890`~!@#$%^&*()_+-=[]{};'\\:\"|,./<>?");
+
+        /// <summary>
+        /// Strings made only of the listed lowercase and symbol characters are returned as they
+        /// are. Others are trimmed and lower-cased, or become null if all whitespace. An empty
+        /// string is returned unchanged and is not turned into null; a null string passes through
+        /// as null.
+        /// </summary>
+        public static string ToNormalizedString(this string rk)
+        {
+            var span = rk.AsSpan();
+            if (span.Length > 0 && span.ContainsAnyExcept(_stringPatternChars))
+            {
+                return !span.IsWhiteSpace() ? rk.Trim().ToLowerInvariant() : null;
+            }
+            return rk;
+        }
+
+        /// <summary>
+        /// Unknown queue types raise a debug assertion and are then treated as async.
+        /// </summary>
+        public static bool IsAsyncQueue(this QueueTypes QueueType)
+        {
+            if (QueueType == QueueTypes.AsyncWork || QueueType == QueueTypes.Async)
+            {
+                return true;
+            }
+            if (QueueType == QueueTypes.Normal || QueueType == QueueTypes.Fanout || QueueType == QueueTypes.FanoutDurable)
+            {
+                return false;
+            }
+            DebugEx.Assert("Unknown QueueType");
+            return true;
+        }
+
+        /// <summary>
+        /// Producer identity comes from the sending client, not the message. The arrival timestamp
+        /// is taken again here, so it can differ slightly from the exchange message's.
+        /// </summary>
+        public static QueueMsg QueueMsgFromExchangeMsg(ClientData client, ExchangeMsg exmsg)
+        {
+            return new QueueMsg
+            {
+                ProducerClientId = client.ClientId,
+                ProducerEntityId = client.EntityId,
+                ProducerEntityType = client.EntityType,
+                ProducerQuantumSpaceFence = client.QuantumSpaceFence,
+                ProducerServiceName = client.ServiceName,
+
+                Payload = exmsg.Payload,
+                MsgType = exmsg.MsgType,
+                ReplyTo = exmsg.ReplyTo,
+                Serializer = exmsg.Serializer,
+                Timeout = exmsg.Timeout,
+                ToF = exmsg.ToF,
+
+                Flags = (exmsg.Flags.HasFlag(ExchangeMsg.ExchangeMsgFlags.DisableRerouting) ? QueueMsg.QueueMsgFlags.DisableRerouting : QueueMsg.QueueMsgFlags.NONE) |
+                        (exmsg.Flags.HasFlag(ExchangeMsg.ExchangeMsgFlags.DoNotAcceptP2P) ? QueueMsg.QueueMsgFlags.DoNotAcceptP2P : QueueMsg.QueueMsgFlags.NONE) |
+                        (exmsg.Flags.HasFlag(ExchangeMsg.ExchangeMsgFlags.RequestP2PisFireAndForget) ? QueueMsg.QueueMsgFlags.DoNotNeedConfirmationForP2P : QueueMsg.QueueMsgFlags.NONE) |
+                        (exmsg.Flags.HasFlag(ExchangeMsg.ExchangeMsgFlags.OnDemand) ? QueueMsg.QueueMsgFlags.OnDemand : QueueMsg.QueueMsgFlags.NONE),
+                _ArrivalTimestamp = TimespanEx.GetTimeStamp(),
+                _PreferredConsumer = exmsg.PreferredConsumer
+            };
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using System.Linq;
+
+using Welbelio;
+
+namespace Welbelio.Glow.Lighthouse.AppDataDatabase;
+
+public sealed class AppCacheEntry22 : AppCacheEntry
+{
+	public AppCache22 Cache { get; set; }
+	public ICollection<AppCacheEntryTag22> Tags { get; set; }
+
+	public override void CreateTagList()
+	{
+		Tags ??= [];
+	}
+	public override IEnumerable<AppCacheEntryTag> GetTags()
+	{
+		return Tags?.As<AppCacheEntryTag>();
+	}
+	public override void SetTags(IEnumerable<AppCacheEntryTag> tags)
+	{
+		Tags = tags?.As<AppCacheEntryTag22>()?.ToList();
+	}
+	/// <summary>
+	/// Does nothing while Tags is null, so call CreateTagList first; a tag of another version
+	/// throws InvalidCastException.
+	/// </summary>
+	public override void AddTag(AppCacheEntryTag tag)
+	{
+		Tags?.Add((AppCacheEntryTag22)tag);
+	}
+}

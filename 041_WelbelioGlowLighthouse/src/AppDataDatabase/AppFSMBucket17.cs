@@ -1,0 +1,11 @@
+using Microsoft.EntityFrameworkCore;
+
+namespace Welbelio.Glow.Lighthouse.AppDataDatabase
+{
+    /// <summary>
+    /// Defines a single final state machine bucket
+    /// </summary>
+    public sealed class AppFSMBucket17 : AppFSMBucket
+    {
+    }
+}

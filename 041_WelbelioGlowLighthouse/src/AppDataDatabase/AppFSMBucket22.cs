@@ -1,0 +1,10 @@
+using Welbelio;
+
+namespace Welbelio.Glow.Lighthouse.AppDataDatabase;
+
+/// <summary>
+/// Adds no members; the 2.2 machine and bucket tag types refer to it.
+/// </summary>
+public sealed class AppFSMBucket22 : AppFSMBucket
+{
+}

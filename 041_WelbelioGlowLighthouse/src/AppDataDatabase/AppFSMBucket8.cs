@@ -1,0 +1,9 @@
+namespace Welbelio.Glow.Lighthouse.AppDataDatabase
+{
+    /// <summary>
+    /// Adds nothing; the bucket type that version-8 machines and bucket tags reference.
+    /// </summary>
+    public sealed class AppFSMBucket8 : AppFSMBucket
+    {
+    }
+}

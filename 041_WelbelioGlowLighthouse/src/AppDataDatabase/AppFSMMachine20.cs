@@ -1,0 +1,76 @@
+namespace Welbelio.Glow.Lighthouse.AppDataDatabase;
+
+using System.Collections.Generic;
+using System.Linq;
+
+/// <summary>
+/// Machine in set 20. Its bucket, states and tags must all be set-20 types.
+/// </summary>
+public sealed class AppFSMMachine20 : AppFSMMachine
+{
+    public AppFSMBucket20 Bucket { get; set; }
+
+    public AppFSMMachineState20 CurrentState { get; set; }
+
+    public AppFSMMachineState20 SwitchingToState { get; set; }
+
+    public ICollection<AppFSMMachineTag20> Tags { get; set; }
+
+    public ICollection<AppFSMMachineState20> States { get; set; }
+
+    public override AppFSMMachineState GetCurrentState()
+    {
+        return CurrentState;
+    }
+
+    public override void SetCurrentState(AppFSMMachineState state)
+    {
+        // A state from another set throws InvalidCastException, and null clears it.
+        CurrentState = (AppFSMMachineState20)state;
+    }
+
+    public override AppFSMMachineState GetSwitchingToState()
+    {
+        return SwitchingToState;
+    }
+
+    public override void SetSwitchingToState(AppFSMMachineState state)
+    {
+        // Same rule as SetCurrentState.
+        SwitchingToState = (AppFSMMachineState20)state;
+    }
+
+    public override System.Collections.Generic.IEnumerable<AppFSMMachineState> GetStates()
+    {
+        return States?.As<AppFSMMachineState>();
+    }
+
+    public override void SetStates(System.Collections.Generic.IEnumerable<AppFSMMachineState> states)
+    {
+        // Null input leaves States null rather than empty.
+        States = states?.As<AppFSMMachineState20>()?.ToList();
+    }
+
+    public override void CreateTagList()
+    {
+        if (Tags == null) {
+            Tags = new List<AppFSMMachineTag20>();
+        }
+    }
+
+    public override IEnumerable<AppFSMMachineTag> GetTags()
+    {
+        return Tags?.As<AppFSMMachineTag>();
+    }
+
+    public override void SetTags(IEnumerable<AppFSMMachineTag> tags)
+    {
+        Tags = tags?.As<AppFSMMachineTag20>()?.ToList();
+    }
+
+    public override void AddTag(AppFSMMachineTag tag)
+    {
+        // The tag is dropped unless CreateTagList ran first, and a wrong-set tag throws.
+        Tags?.Add((AppFSMMachineTag20)tag);
+    }
+}

@@ -1,0 +1,24 @@
+namespace Welbelio.Glow.Lighthouse.AppDataDatabase
+{
+    /// <summary>
+    /// Defines a single FSM state
+    /// </summary>
+    public sealed class AppFSMMachineState17 : AppFSMMachineState
+    {
+        public AppFSMMachine17 FSM { get; set; }
+
+        public override AppFSMMachine GetFSM()
+        {
+            return FSM;
+        }
+
+        /// <summary>
+        /// Throws InvalidCastException for a machine of another version. Null detaches the state
+        /// from its machine.
+        /// </summary>
+        public override void SetFSM(AppFSMMachine fsm)
+        {
+            FSM = (AppFSMMachine17)fsm;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Welbelio.Glow.Lighthouse.AppDataDatabase;
+
+/// <summary>
+/// Has no members of its own; gives version-11 jobs and queue tags a matching type.
+/// </summary>
+public sealed class AppJobQueue11 : AppJobQueue
+{
+}

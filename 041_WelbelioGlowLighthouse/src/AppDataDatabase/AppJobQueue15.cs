@@ -1,0 +1,9 @@
+namespace Welbelio.Glow.Lighthouse.AppDataDatabase
+{
+    /// <summary>
+    /// Defines a single app job queue
+    /// </summary>
+    public sealed class AppJobQueue15 : AppJobQueue
+    {
+    }
+}

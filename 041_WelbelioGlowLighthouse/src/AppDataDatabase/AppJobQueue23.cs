@@ -1,0 +1,10 @@
+using Welbelio;
+
+namespace Welbelio.Glow.Lighthouse.AppDataDatabase;
+
+/// <summary>
+/// Adds no members; the 2.3 job and queue tag types refer to it.
+/// </summary>
+public sealed class AppJobQueue23 : AppJobQueue
+{
+}

@@ -1,0 +1,10 @@
+using Welbelio;
+
+namespace Welbelio.Glow.Lighthouse.AppDataDatabase;
+
+/// <summary>
+/// Adds no members; the 2.4 job and queue tag types refer to it.
+/// </summary>
+public sealed class AppJobQueue24 : AppJobQueue
+{
+}

@@ -1,0 +1,14 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Welbelio.Glow.Lighthouse.AppDataDatabase;
+#nullable disable
+
+namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
+{
+    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
+    [Migration("20240312115846_v0")]
+    public partial class DropAppDataTables : Migration
+    {
+    }
+}

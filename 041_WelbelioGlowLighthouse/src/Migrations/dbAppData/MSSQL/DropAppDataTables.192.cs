@@ -1,0 +1,45 @@
+using System;
+using Welbelio.Glow.Lighthouse.AppDataDatabase;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
+{
+    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
+    [Migration("20240312115846_v0")]
+    public partial class DropAppDataTables : Migration
+    {
+      
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            // Guids are stored as 36-character text under ascii_general_ci, so comparisons ignore
+            // letter case.
+            migrationBuilder.CreateTable(
+                name: "AppFSMMachines26",
+                columns: table => new
+                {
+                    Id = table.Column<System.Guid>(type: "char(36)", nullable: false, collation: "ascii_general_ci"),
+                    BucketId = table.Column<System.Guid>(type: "char(36)", nullable: false, collation: "ascii_general_ci"),
+                },
+                constraints: table =>
+                {
+                    // The key covers Id alone, so a duplicate Id is rejected even when it belongs
+                    // to a different bucket.
+                    table.PrimaryKey("PK_AppFSMMachines26", x => x.Id);
+                    // Requires AppFSMBuckets26 with an Id key to exist before this runs; deleting
+                    // a bucket row deletes its machines with it.
+                    table.ForeignKey(
+                        name: "FK_AppFSMMachines26_AppFSMBuckets26_BucketId",
+                        column: x => x.BucketId,
+                        principalTable: "AppFSMBuckets26",
+                        principalColumn: "Id",
+                        onDelete: ReferentialAction.Cascade);
+                })
+                .Annotation("MySQL:Charset", "utf8mb4");
+        }
+
+    }
+}

@@ -1,0 +1,56 @@
+using System;
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
+{
+    /// <inheritdoc />
+    public partial class DropAppDataTables : Migration
+    {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            // SerializedData is the only text column declared without a "{}" default. LastTick
+            // keeps fractional seconds down to microseconds.
+            migrationBuilder.CreateTable(
+                name: "AppFSMMachines37",
+                columns: table => new
+                {
+                    Id = table.Column<int>(type: "int", nullable: false)
+                        .Annotation("SqlServer:Identity", "1, 1"),
+                    Uuid = table.Column<string>(type: "nvarchar(450)", maxLength: 450, nullable: false, collation: "utf8mb4_general_ci"),
+                    BucketId = table.Column<int>(type: "int", nullable: false),
+                    EntityId = table.Column<string>(type: "nvarchar(450)", maxLength: 450, nullable: false, collation: "utf8mb4_general_ci"),
+                    CurrentState = table.Column<string>(type: "longtext", maxLength: 65535, nullable: true, defaultValue: "{}", collation: "utf8mb4_general_ci"),
+                    DefaultTimeout = table.Column<int>(type: "int", nullable: false),
+                    EnterCallbacks = table.Column<string>(type: "longtext", maxLength: 65535, nullable: true, defaultValue: "{}", collation: "utf8mb4_general_ci"),
+                    ExitCallbacks = table.Column<string>(type: "longtext", maxLength: 65535, nullable: true, defaultValue: "{}", collation: "utf8mb4_general_ci"),
+                    IsFinished = table.Column<bool>(type: "tinyint(1)", nullable: false),
+                    LastTick = table.Column<DateTime>(type: "datetime(6)", nullable: false),
+                    SerializedData = table.Column<string>(type: "longtext", maxLength: 65535, nullable: true, collation: "utf8mb4_general_ci"),
+                    StateTimeouts = table.Column<string>(type: "longtext", maxLength: 65535, nullable: true, defaultValue: "{}", collation: "utf8mb4_general_ci"),
+                    TickCommands = table.Column<string>(type: "longtext", maxLength: 65535, nullable: true, defaultValue: "{}", collation: "utf8mb4_general_ci"),
+                    TickInterval = table.Column<int>(type: "int", nullable: false),
+                    TimeoutState = table.Column<string>(type: "longtext", maxLength: 65535, nullable: true, defaultValue: "{}", collation: "utf8mb4_general_ci"),
+                    Transitions = table.Column<string>(type: "longtext", maxLength: 65535, nullable: true, defaultValue: "{}", collation: "utf8mb4_general_ci")
+                },
+                constraints: table =>
+                {
+                    // Only Id is the key here. No uniqueness is set on Uuid or EntityId, so
+                    // duplicate values in either column are accepted.
+                    table.PrimaryKey("PK_AppFSMMachines37", x => x.Id);
+                    // Removing a bucket row also deletes every machine that points at it, so no
+                    // machine can outlive its bucket. The AppFSMBuckets37 table must already exist
+                    // with Id as its key before this step runs.
+                    table.ForeignKey(
+                        name: "FK_AppFSMMachines37_AppFSMBuckets37_BucketId",
+                        column: x => x.BucketId,
+                        principalTable: "AppFSMBuckets37",
+                        principalColumn: "Id",
+                        onDelete: ReferentialAction.Cascade);
+                })
+                .Annotation("MySql:CharSet", "utf8mb4");
+        }
+    }
+}

@@ -1,0 +1,21 @@
+#pragma warning disable CS0105
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+using Pomelo.EntityFrameworkCore.MySql.Storage.Json;
+using EFCoreSecondLevelCacheInterceptor;
+using Welbelio.ExpressionParser;
+using Welbelio.Glow.Lighthouse.AppDataDatabase;
+using Welbelio.Glow.Lighthouse.AppDataDatabase.Entities;
+
+#nullable disable
+
+namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
+{
+    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
+    [Migration("20250704054058_v1")]
+    public partial class DropAppDataTables : Migration
+    {
+    }
+}

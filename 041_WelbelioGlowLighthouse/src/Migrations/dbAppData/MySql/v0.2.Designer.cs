@@ -1,0 +1,48 @@
+using System;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Metadata;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Migrations.Operations.Builders;
+using Welbelio.Glow.Lighthouse.AppDataDatabase;
+using AddColumnBuilder = Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.OperationBuilder<Microsoft.EntityFrameworkCore.Migrations.Operations.AddColumnOperation>;
+
+#nullable disable
+
+namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
+{
+    public partial class v0 : Migration
+    {
+        private sealed class ColumnDefinitions
+        {
+            internal void ConfigureAppMutexKey(CreateTableBuilder<ColumnBuilders11<AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder>> table)
+            {
+                table.PrimaryKey("PK_AppMutexes", x => x.Id);
+            }
+
+            internal OperationBuilderTuple3<AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder> BuildColumns21(ColumnsBuilder table)
+            {
+                return new OperationBuilderTuple3<AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder>(
+                    table.Column<long>(type: "bigint", nullable: false)
+                        .Annotation("MySql:ValueGenerationStrategy", MySqlValueGenerationStrategy.IdentityColumn),
+                    table.Column<long>(type: "bigint", nullable: false),
+                    table.Column<string>(type: "TEXT", maxLength: 16384, nullable: true)
+                        .Annotation("MySql:CharSet", "utf8mb4"),
+                    table.Column<int>(type: "int", nullable: false),
+                    table.Column<int>(type: "int", nullable: false),
+                    table.Column<long>(type: "bigint", nullable: false),
+                    table.Column<string>(type: "TEXT", maxLength: 16777216, nullable: true)
+                        .Annotation("MySql:CharSet", "utf8mb4"),
+                    table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true),
+                    table.Column<long>(type: "bigint", nullable: true),
+                    table.Column<int>(type: "int", nullable: true),
+                    table.Column<int>(type: "int", nullable: true),
+                    table.Column<long>(type: "bigint", nullable: true),
+                    table.Column<long>(type: "bigint", nullable: true),
+                    table.Column<long>(type: "bigint", nullable: false),
+                    table.Column<DateTime>(type: "datetime(6)", nullable: false),
+                    table.Column<DateTime>(type: "datetime(6)", nullable: false));
+            }
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Metadata;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Welbelio.Glow.Lighthouse.AppDataDatabase;
+
+#pragma warning disable 1591
+
+namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
+{
+    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
+    [Migration("20240312115822_v0")]
+    partial class DropAppDataSchema
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Welbelio.Glow.Lighthouse.AppDataDatabase;
+#nullable disable
+
+#pragma warning disable CA1814 // Prefer jagged arrays over multidimensional
+
+namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
+{
+    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
+    [Migration("20240312115822_v0")]
+    public partial class DropAppDataSchema : Migration
+    {
+    }
+}

@@ -1,0 +1,22 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Welbelio.Glow.Lighthouse.AppDataDatabase;
+
+#nullable disable
+
+namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
+{
+    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
+    [Migration("20240312115822_v0")]
+    partial class DropAppDataSchema
+    {
+        protected override void BuildTargetModel(ModelBuilder modelBuilder)
+        {
+#pragma warning disable 612, 618
+            modelBuilder
+                .HasAnnotation("ProductVersion", "8.0.2");
+#pragma warning restore 612, 618
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Welbelio.Glow.Lighthouse.AppDataDatabase;
+
+#nullable disable
+
+namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
+{
+    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
+    partial class dbAppDataSchemaContext_SqliteModelSnapshot : ModelSnapshot
+    {
+    }
+}

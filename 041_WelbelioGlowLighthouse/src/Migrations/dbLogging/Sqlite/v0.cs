@@ -1,0 +1,533 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
+{
+    /// <seealso cref="Microsoft.EntityFrameworkCore.Migrations.Migration" />
+    public partial class v0 : Migration
+    {
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            // Down undoes v0 by dropping every table in the log database, so all stored job run
+            // logs, log entries, request traces, metadata and shared text values are lost and
+            // nothing is copied out first. EF Core runs it when the database is migrated back to
+            // before v0, for example to target 0. The calls run top to bottom, so a table that
+            // holds a foreign key must stay above any table it points to. With foreign keys
+            // enabled, SQLite can refuse to drop a referenced table while rows elsewhere still
+            // point at it.
+            migrationBuilder.DropTable(
+                name: "JobRunLogs");
+
+            // The property tables form 50 shards numbered 0 to 49, listed in ordinal string order:
+            // 2 follows 19 and 3 follows 29. Any shard added to or removed from the schema has to
+            // be added or removed here as well, or the revert leaves tables behind or fails on a
+            // missing one.
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty0");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty1");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty10");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty11");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty12");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty13");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty14");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty15");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty16");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty17");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty18");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty19");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty2");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty20");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty21");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty22");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty23");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty24");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty25");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty26");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty27");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty28");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty29");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty3");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty30");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty31");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty32");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty33");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty34");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty35");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty36");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty37");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty38");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty39");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty4");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty40");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty41");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty42");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty43");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty44");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty45");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty46");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty47");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty48");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty49");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty5");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty6");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty7");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty8");
+
+            migrationBuilder.DropTable(
+                name: "LogEntryProperty9");
+
+            // The log entry shards come only after every property shard is gone. They use the same
+            // 0 to 49 numbering and the same ordinal string order as the property shards.
+            migrationBuilder.DropTable(
+                name: "LogEntries0");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries1");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries10");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries11");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries12");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries13");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries14");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries15");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries16");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries17");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries18");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries19");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries2");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries20");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries21");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries22");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries23");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries24");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries25");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries26");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries27");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries28");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries29");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries3");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries30");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries31");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries32");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries33");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries34");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries35");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries36");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries37");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries38");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries39");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries4");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries40");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries41");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries42");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries43");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries44");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries45");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries46");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries47");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries48");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries49");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries5");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries6");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries7");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries8");
+
+            migrationBuilder.DropTable(
+                name: "LogEntries9");
+
+            // The key and value lookup tables are dropped only after all property and entry shards
+            // above. This way no remaining property row can still point at a key or value and
+            // block the drop.
+            migrationBuilder.DropTable(
+                name: "StringsPropertyKey");
+
+            migrationBuilder.DropTable(
+                name: "StringsPropertyValue");
+
+            // The request trace shards also run from 0 to 49 in ordinal string order, so the
+            // revert covers 50 shards of each of the three sharded families.
+            migrationBuilder.DropTable(
+                name: "Rays0");
+
+            migrationBuilder.DropTable(
+                name: "Rays1");
+
+            migrationBuilder.DropTable(
+                name: "Rays10");
+
+            migrationBuilder.DropTable(
+                name: "Rays11");
+
+            migrationBuilder.DropTable(
+                name: "Rays12");
+
+            migrationBuilder.DropTable(
+                name: "Rays13");
+
+            migrationBuilder.DropTable(
+                name: "Rays14");
+
+            migrationBuilder.DropTable(
+                name: "Rays15");
+
+            migrationBuilder.DropTable(
+                name: "Rays16");
+
+            migrationBuilder.DropTable(
+                name: "Rays17");
+
+            migrationBuilder.DropTable(
+                name: "Rays18");
+
+            migrationBuilder.DropTable(
+                name: "Rays19");
+
+            migrationBuilder.DropTable(
+                name: "Rays2");
+
+            migrationBuilder.DropTable(
+                name: "Rays20");
+
+            migrationBuilder.DropTable(
+                name: "Rays21");
+
+            migrationBuilder.DropTable(
+                name: "Rays22");
+
+            migrationBuilder.DropTable(
+                name: "Rays23");
+
+            migrationBuilder.DropTable(
+                name: "Rays24");
+
+            migrationBuilder.DropTable(
+                name: "Rays25");
+
+            migrationBuilder.DropTable(
+                name: "Rays26");
+
+            migrationBuilder.DropTable(
+                name: "Rays27");
+
+            migrationBuilder.DropTable(
+                name: "Rays28");
+
+            migrationBuilder.DropTable(
+                name: "Rays29");
+
+            migrationBuilder.DropTable(
+                name: "Rays3");
+
+            migrationBuilder.DropTable(
+                name: "Rays30");
+
+            migrationBuilder.DropTable(
+                name: "Rays31");
+
+            migrationBuilder.DropTable(
+                name: "Rays32");
+
+            migrationBuilder.DropTable(
+                name: "Rays33");
+
+            migrationBuilder.DropTable(
+                name: "Rays34");
+
+            migrationBuilder.DropTable(
+                name: "Rays35");
+
+            migrationBuilder.DropTable(
+                name: "Rays36");
+
+            migrationBuilder.DropTable(
+                name: "Rays37");
+
+            migrationBuilder.DropTable(
+                name: "Rays38");
+
+            migrationBuilder.DropTable(
+                name: "Rays39");
+
+            migrationBuilder.DropTable(
+                name: "Rays4");
+
+            migrationBuilder.DropTable(
+                name: "Rays40");
+
+            migrationBuilder.DropTable(
+                name: "Rays41");
+
+            migrationBuilder.DropTable(
+                name: "Rays42");
+
+            migrationBuilder.DropTable(
+                name: "Rays43");
+
+            migrationBuilder.DropTable(
+                name: "Rays44");
+
+            migrationBuilder.DropTable(
+                name: "Rays45");
+
+            migrationBuilder.DropTable(
+                name: "Rays46");
+
+            migrationBuilder.DropTable(
+                name: "Rays47");
+
+            migrationBuilder.DropTable(
+                name: "Rays48");
+
+            migrationBuilder.DropTable(
+                name: "Rays49");
+
+            migrationBuilder.DropTable(
+                name: "Rays5");
+
+            migrationBuilder.DropTable(
+                name: "Rays6");
+
+            migrationBuilder.DropTable(
+                name: "Rays7");
+
+            migrationBuilder.DropTable(
+                name: "Rays8");
+
+            // Metadata is dropped here, between Rays8 and Rays9, and before the remaining shared
+            // text tables below. The shards drop independently of one another, so its position
+            // among them does not affect the revert.
+            migrationBuilder.DropTable(
+                name: "Metadata");
+
+            migrationBuilder.DropTable(
+                name: "Rays9");
+
+            // The remaining shared text lookup tables go last, after every shard table and
+            // Metadata. Any row that could refer to one of their values is already gone when they
+            // are dropped.
+            migrationBuilder.DropTable(
+                name: "StringsCategory");
+
+            migrationBuilder.DropTable(
+                name: "StringsException");
+
+            migrationBuilder.DropTable(
+                name: "StringsMessage");
+
+            migrationBuilder.DropTable(
+                name: "StringsStateType");
+
+            migrationBuilder.DropTable(
+                name: "StringsState");
+
+            migrationBuilder.DropTable(
+                name: "StringsAppData");
+
+            migrationBuilder.DropTable(
+                name: "StringsEntryProtocol");
+
+            migrationBuilder.DropTable(
+                name: "StringsEntryResource");
+
+            migrationBuilder.DropTable(
+                name: "StringsExitResult");
+
+            migrationBuilder.DropTable(
+                name: "StringsRouteLookup");
+
+            migrationBuilder.DropTable(
+                name: "StringsTag");
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Welbelio.Glow.Lighthouse.MetricsDatabase;
+
+#nullable disable
+
+namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.MSSQL
+{
+    /// <inheritdoc />
+    [DbContext(typeof(dbMetricsSchemaContext_MSSQL))]
+    [Migration("20250105231400_v0")]
+    public partial class AddEntriesPrimaryKey : Migration
+    {
+    }
+}

@@ -1,0 +1,21 @@
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.MySql
+{
+    /// <inheritdoc />
+    [DbContext(typeof(Welbelio.Glow.Lighthouse.MetricsDatabase.dbMetricsSchemaContext_MySql))]
+    [Migration("20250105231355_v0")]
+    public partial class CreateEntries : Migration
+    {
+        /// <summary>
+        /// EF Core tooling instantiates migrations by reflection, so this public parameterless
+        /// constructor must remain.
+        /// </summary>
+        public CreateEntries()
+        {
+        }
+    }
+}

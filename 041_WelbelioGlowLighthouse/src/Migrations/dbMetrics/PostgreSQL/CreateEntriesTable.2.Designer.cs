@@ -1,0 +1,13 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Welbelio.Glow.Lighthouse.MetricsDatabase;
+
+#nullable disable
+
+namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.PostgreSQL
+{
+    public partial class CreateEntriesTable : Migration
+    {
+    }
+}

@@ -1,0 +1,63 @@
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.PostgreSQL
+{
+    /// <inheritdoc />
+    [DbContext(typeof(Welbelio.Glow.Lighthouse.MetricsDatabase.dbMetricsSchemaContext_PostgreSQL))]
+    [Migration("20250105231404_v0")]
+    public partial class CreateEntriesTable : Migration
+    {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+			// Both ID sequences start at 1 and live in the dbMetrics schema beside the table.
+			migrationBuilder.CreateSequence<int>(
+				name: "Entries_QE_MetadataValues.Id",
+				schema: "dbMetrics",
+				startValue: 1L);
+
+			migrationBuilder.CreateSequence<int>(
+				name: "Entries_QE_MetadataProperties.Id",
+				schema: "dbMetrics",
+				startValue: 1L);
+
+			migrationBuilder.CreateTable(
+				name: "Entries_QE",
+				schema: "dbMetrics",
+				columns: table => new
+				{
+					Timestamp = table.Column<long>(type: "bigint", nullable: false),
+					MetadataId = table.Column<int>(type: "integer", nullable: false),
+					FiberId = table.Column<uint>(type: "integer", nullable: false),
+					PhotonId = table.Column<ushort>(type: "smallint", nullable: false),
+					Value = table.Column<float>(type: "real", nullable: false)
+				},
+				constraints: table =>
+				{
+					// Each timestamp and metadata ID pair may hold only one row, so inserting a
+					// second value for the same pair fails instead of adding a duplicate.
+					table.PrimaryKey("PK_Entries_QE", x => new { x.Timestamp, x.MetadataId });
+				});
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            // Down undoes Up in reverse order, dropping the table before the two sequences.
+            migrationBuilder.DropTable(
+                name: "Entries_QE",
+                schema: "dbMetrics");
+
+			migrationBuilder.DropSequence(
+				name: "Entries_QE_MetadataValues.Id",
+				schema: "dbMetrics");
+
+			migrationBuilder.DropSequence(
+				name: "Entries_QE_MetadataProperties.Id",
+				schema: "dbMetrics");
+		}
+    }
+}

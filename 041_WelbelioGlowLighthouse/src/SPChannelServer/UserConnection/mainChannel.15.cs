@@ -1,0 +1,444 @@
+using CommandSystem;
+using EFCoreSecondLevelCacheInterceptor;
+using Microsoft.AspNetCore.Http.Connections.Internal;
+using Microsoft.EntityFrameworkCore;
+using Welbelio.Database;
+using Welbelio.DotnetExternalProcess;
+using Welbelio.Glow.API.Internal.Kaleidoscope;
+using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.ApiGate;
+using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Monitoring.qSpaces;
+using Welbelio.Glow.Bmes.API;
+using Welbelio.Glow.Lighthouse.Database;
+using Welbelio.Glow.Lighthouse.Database.Base;
+using Welbelio.Glow.Lighthouse.LoggingDatabase;
+using Welbelio.Glow.Lighthouse.SPChannelServer;
+using Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
+using Welbelio.Glow.SDK;
+using Welbelio.Glow.SDK.Fiber.Channels.FiberStream;
+using Welbelio.Glow.SDK.Fiber.Channels.P2PChannel;
+using Welbelio.Glow.SDK.Fiber.Internal;
+using Welbelio.Glow.SDK.Hologram;
+using Welbelio.Glow.SDK.Metrics;
+using Welbelio.Glow.SDK.Photons.Common;
+using Welbelio.Glow.SDK.qSpaces;
+using Welbelio.Glow.SDK.Security;
+using Welbelio.Glow.SDK.Time;
+using Welbelio.Glow.YellowGate;
+using Welbelio.Procedural.Linq;
+using Welbelio.Services.Glow.Core.v1.Diagnostics.API;
+using Welbelio.Services.Glow.Core.v1.Diagnostics.API.SPChannelMessages.GetServiceLocks;
+using Welbelio.Services.Glow.Report.v1.API.Data;
+using Welbelio.SPChannel.Channels;
+using SharedProtocol.SPChannelExtensions.SPProxy;
+using System.Buffers;
+using System.Collections.Frozen;
+using System.Collections.Immutable;
+using System.Net.Security;
+using System.Net.Sockets;
+using System.Net.WebSockets;
+using white_hole = Welbelio.Glow.Lighthouse.EntityManager;
+using ZLinq;
+using Entity = Welbelio.Glow.Lighthouse.EntityManager.Entity;
+
+namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
+{
+    internal sealed partial class mainChannel : IDisposable
+    {
+
+        /// <summary>
+        /// Stamps the device's last-online time only while the channel is open. Any failure is
+        /// swallowed, so a missed ping leaves the previous timestamp and nothing is raised.
+        /// </summary>
+        private async ValueTask aliveMonitorPeriodicWorkEntry(CancellationToken ct)
+        {
+            try
+            {
+                if (_mainChannel.IsOpen)
+                {
+                    await using(var db = Registry.DB_Master.GetDB())
+                    {
+                        // The row is read through a fresh context so the change is tracked and
+                        // saved. A missing row means nothing is written.
+                        var userDeviceEntry = await db.UserDevices.FirstOrDefaultAsync(d => d.Id == userDevice.Id);
+                        if(userDeviceEntry != null)
+                        {
+                            userDeviceEntry.LastOnlinePingTimestamp = DateTime.UtcNow;
+                            await db.SaveChangesAsync();
+                        }
+                    }
+                }
+            }
+            catch
+            {
+
+            }            
+        } 
+
+        async Task<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Others.GetAcmeTOS.Response?> handle_Others_GetAcmeTOS(Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Others.GetAcmeTOS.Request req, CancellationToken cancellationToken)
+        {
+            try
+            {
+                // Talks to the Let's Encrypt ACME v2 directory over the network. The
+                // terms-of-service link comes from that directory.
+                var ctx = new Certes.AcmeContext(Certes.Acme.WellKnownServers.LetsEncryptV2);
+
+                var uri = await ctx.TermsOfService();
+
+                return new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Others.GetAcmeTOS.Response
+                {
+                    IsSuccess = true,
+                    TOS_Uri = uri.ToString(),
+                };
+            }
+            catch (Exception ex)
+            {
+                DebugEx.Assert(ex, "Unhandled exception in handle_Others_GetAcmeTOS");
+                // The inner exception's message is preferred when there is one, since it usually
+                // names the network-level cause.
+                return new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Others.GetAcmeTOS.Response
+                {
+                    IsSuccess = false,
+                    Message = ex.InnerException?.Message ?? ex.Message,
+                }; ;
+            }
+        }
+        async Task<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Others.GetCertificateDetails.Response?> handle_Others_GetCertificateDetails(Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Others.GetCertificateDetails.Request req, CancellationToken cancellationToken)
+        {
+            IList<GetCertificateDetailsServiceResponse> responses = [];
+
+
+            // Never throws: a failure becomes an unsuccessful response naming the entity in
+            // Details, so one unreachable node cannot fault the Task.WhenAll below and lose the
+            // other nodes' results.
+            async Task<GetCertificateDetailsServiceResponse> GetDetailsDirect(EntityManager.EntityInfo entity)
+            {
+                try
+                {
+                    var result = await entity.BuiltInteractionServices.GetCertificateDetails(req);
+                    return result;
+                }
+                catch (Exception e)
+                {
+                    DebugEx.Assert(e);
+                    return new GetCertificateDetailsServiceResponse
+                    {
+                        Message = $"Error while requesting certificates from \"{entity.Name}\"",
+                        Details = entity.Name,
+                        IsSuccess = false,
+                    };
+                }
+            }
+            async Task<GetCertificateDetailsServiceResponse> GetDetailsProxied(EntityManager.EntityInfo dstEntity, EntityManager.EntityInfo proxyEntity)
+            {
+                try
+                {
+                    var result = await proxyEntity.BuiltInteractionServices.GetCertificateDetailsProxied(dstEntity.Name, req);
+                    return result;
+                }
+                catch (Exception e)
+                {
+                    DebugEx.Assert(e);
+                    return new GetCertificateDetailsServiceResponse
+                    {
+                        Message = $"Error while requesting certificates from \"{dstEntity.Name}\" using proxy \"{proxyEntity.Name}\"",
+                        Details = dstEntity.Name,
+                        IsSuccess = false,
+                    };
+                }
+            }
+
+            try
+            {
+                List<Task<GetCertificateDetailsServiceResponse>> requests_proxied = [];
+                List<Task<GetCertificateDetailsServiceResponse>> requests_direct = [];
+
+                // The predicate leaves this server's own entity out, so only other nodes are
+                // queried.
+                var srv = Registry.EntityManager.GetServicesInterface(e => e.Name != ProgramEx.ApplicationName);
+                var direct = srv.DirectAccess;
+                var proxied = srv.ProxiedAccess;
+
+                foreach (var entity in direct)
+                {
+                    requests_direct.Add(GetDetailsDirect(entity));
+                }
+
+                // One request per proxy, so an entity reachable through two proxies yields two
+                // entries in the result, one per route.
+                foreach (var (entity, proxyEntities) in proxied)
+                {
+                    foreach (var proxy in proxyEntities)
+                    {
+                        requests_proxied.Add(GetDetailsProxied(entity, proxy));
+                    }
+                }
+
+                // All requests, direct and proxied, were already started above, so they run
+                // concurrently. Each await only collects results, in the order the tasks were
+                // added.
+                var allRequests_direct = await Task.WhenAll(requests_direct);
+                foreach (var r in allRequests_direct)
+                {
+                    responses.Add(r);
+                }
+
+                var allRequests_proxied = await Task.WhenAll(requests_proxied);
+                foreach (var r in allRequests_proxied)
+                {
+                    responses.Add(r);
+                }
+
+                // The overall result succeeds only if every entity succeeded. With no other
+                // entities, the list is empty and IsSuccess stays true.
+                bool isSuccess = true;
+
+                foreach (var response in responses)
+                {
+                    if (!response.IsSuccess)
+                    {
+                        isSuccess = false;
+                        break;
+                    }
+                }
+
+                return new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Others.GetCertificateDetails.Response
+                {
+                    IsSuccess = isSuccess,
+                    Entities = responses,
+                };
+            }
+            catch (Exception e)
+            {
+                // On this path Entities is left unset and only the message is returned.
+                DebugEx.Assert(e);
+                return new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Others.GetCertificateDetails.Response
+                {
+                    IsSuccess = false,
+                    Message = e.Message,
+                };
+            }
+        }
+
+
+
+        static readonly FrozenSet<char> EnvironmentName_CharacterSet = (
+            new HashSet<char>([
+                .. Extensions.AlphaNumeric,
+                '_', '.', '-'
+            ])
+        ).ToFrozenSet();
+        /// <summary>
+        /// The name "own" never grants access. When Id is given, it receives the space id, or 0
+        /// when the name is unknown. It is set before the null check so the caller always gets a
+        /// value.
+        /// </summary>
+        public static async ValueTask<bool> HasBasicAccessAsync(User user, string qSpaceNameLower, AsyncRef<long>? Id = null)
+        {
+            if (qSpaceNameLower == "own")
+                return false;
+
+            var qSpace = Glow.Lighthouse.Registry.QuantumSpaces.GetQuantumSpace(qSpaceNameLower);
+
+            Id?.Set(qSpace?.Id ?? 0);
+            if (qSpace == null)
+                return false;
+
+            return ___HasAccess(user, qSpace!.OwnerId, qSpace.UserIdMirror);
+        }
+
+        public static async ValueTask<bool> HasBasicAccessAsync(User user, long qSpaceId)
+        {
+            var qSpace = Glow.Lighthouse.Registry.QuantumSpaces.GetQuantumSpace(qSpaceId);
+            if (qSpace == null)
+                return false;
+            return HasBasicAccessAsync(user, qSpace, qSpace.UserIdMirror);
+        }
+
+        public static bool HasBasicAccessAsync(User user, QuantumSpace qSpace, System.Collections.Generic.ICollection<long> allowed_users)
+        {
+            if (qSpace == null)
+                return false;
+            return ___HasAccess(user, qSpace.OwnerId, allowed_users);
+        }
+
+        /// <summary>
+        /// Admins and the owner always pass. Anyone else needs to be listed in allowed_users, and a
+        /// null list admits only admins and the owner. A null owner id never equals a user id.
+        /// </summary>
+        static bool ___HasAccess(User user, long? qspaceOwnerId, System.Collections.Generic.ICollection<long> allowed_users)
+        {
+            if (!user.IsAdmin)
+                if (user.Id != qspaceOwnerId)
+                    goto next;
+
+            return true;
+
+        next:
+            if (allowed_users != null)
+                if (allowed_users.Contains(user.Id))
+                    return true;
+
+            return false;
+        }
+
+        /// <summary>
+        /// Membership is read from the loaded Users collection. If it is null, only admins and the
+        /// owner pass.
+        /// </summary>
+        public static bool HasBasicAccessAsync(QuantumSpace qs, long userId, bool isAdmin)
+        {
+            if (!isAdmin)
+                if (qs.OwnerId != userId)
+                    if (!((qs.Users)?.Any(qu => qu.UserId == userId) ?? false))
+                        return false;
+
+            return true;
+        }
+
+        /// <summary>
+        /// For an unknown space id, only admins pass.
+        /// </summary>
+        public bool HasAdminOrOwnerAccess(User user, long qSpaceId)
+        {
+            var srv = Registry.QuantumSpaces.TryGetOrDefault(qSpaceId);
+            if (user.IsAdmin || ((srv != null) && user.Id == srv.OwnerId))
+                return true;
+            return false;
+        }
+
+        /// <summary>
+        /// Handles the request as the given user through a short-lived channel, which is disposed
+        /// once the handler returns.
+        /// </summary>
+        public static async ValueTask<object?> RunImpesonated<Tin>(User user, Tin req, CancellationToken cancellationToken)
+            where Tin : class
+        {
+            using var channel = new mainChannel(user);
+            return await channel.RequestHandler(null, null, req, cancellationToken);
+        }
+            
+
+        /// <summary>
+        /// Errors while stopping the periodic worker are swallowed so disposal never throws.
+        /// </summary>
+        public void Dispose()
+        {
+            try
+            {
+                aliveMonitorPeriodicWorker?.DisposeSafe();
+            }
+            catch
+            {
+
+            }
+        }
+
+        /// <summary>
+        /// Field-by-field copy of one sample into the health response. The two connected-client
+        /// counts are converted to ulong.
+        /// </summary>
+        internal static Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Monitoring.Entities.GetEntitiesHealth.ServiceData MapMetricsSampleToHealth(EntityManager.MetricsSample m)
+        {
+            return new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Monitoring.Entities.GetEntitiesHealth.ServiceData
+            {
+                Timestamp = m.Timestamp,
+                Health = m.Health,
+                CPU_Usage = m.CPU_Usage,
+                Memory_Usage = m.Memory_Usage,
+                MemoryUsed_MB = m.Memory_Used_MB,
+                Disk_Free = m.Disk_Free,
+                Disk_Usage = m.Disk_Usage,
+
+                // HTTP
+                RequestCount = m.RequestCount,
+                RequestDuration = m.RequestDuration,
+
+                ResponseStatusCodes_000 = m.ResponseStatusCodes_000,
+                ResponseStatusCodes_2xx = m.ResponseStatusCodes_2xx,
+                ResponseStatusCodes_4xx = m.ResponseStatusCodes_4xx,
+                ResponseStatusCodes_5xx = m.ResponseStatusCodes_5xx,
+
+
+                // DB
+                DBQueryDuration = m.DBQueryDuration,
+
+                // Network
+                NetworkTx = m.NetworkTx,
+                NetworkRx = m.NetworkRx,
+
+                // ClientConnection
+                ConnectedClients = (ulong)m.ConnectedClients,
+                ConnectedPushHubClients = (ulong)m.ConnectedPushHubClients
+            };
+        }
+
+        /// <summary>
+        /// A null list leaves the query unfiltered, while an empty list matches no rays. A ray
+        /// matches if any of its three route lookups is in the list.
+        /// </summary>
+        internal static IQueryable<LogRay> FilterRaysByRouteLookups(
+            IQueryable<LogRay> rays, 
+            List<int>? RouteLookups)
+        {
+            if (RouteLookups != null)
+                rays = rays.Where(srv => 
+                    RouteLookups.Contains(srv.RouteLookup1Id!.Value)
+                    || RouteLookups.Contains(srv.RouteLookup2Id!.Value)
+                    || RouteLookups.Contains(srv.RouteLookup3Id!.Value)
+                );
+
+            return rays;
+        }
+
+
+        /// <summary>
+        /// The three counters split levels into disjoint ranges: below Warning, Warning up to but
+        /// excluding Error, and Error and above. For example, one Warning entry and one Error entry
+        /// give 0, 1 and 1. Counts are summed over every ray in the query.
+        /// </summary>
+        internal static Task<int>? CountInfoLogEntriesAsync(IQueryable<LogRay> rays)
+        {
+            return rays.Select(r =>
+                r.LogEntries.Count(e =>
+                    e.LogLevel < LogLevel.Warning
+                )
+            ).SumAsync();
+        }
+        internal static Task<int>? CountWarningLogEntriesAsync(IQueryable<LogRay> rays)
+        {
+            return rays.Select(r =>
+                r.LogEntries.Count(e =>
+                    e.LogLevel >= LogLevel.Warning &&
+                    e.LogLevel < LogLevel.Error
+                )
+            ).SumAsync();
+        }
+        internal static Task<int>? CountErrorLogEntriesAsync(IQueryable<LogRay> rays)
+        {
+            return rays.Select(r =>
+                r.LogEntries.Count(e => 
+                    e.LogLevel >= LogLevel.Error
+                )
+            ).SumAsync();
+        }
+
+        internal static IQueryable<TimelineEvent> FilterTimelineEvents(
+            IQueryable<TimelineEvent> query,
+            long? qspaceId,
+            long? userId)
+        {
+            // Without a user, every event of the space is returned. With one, only that user's
+            // events in that space are returned.
+            if (userId == null)
+            {
+                query = query.Where(u => u.QuantumSpaceId == qspaceId);
+            }
+            else
+            {
+                query = query.Where(u => u.QuantumSpaceId == qspaceId && u.UserId == userId);
+            }
+
+            return query;
+        }
+    }
+}

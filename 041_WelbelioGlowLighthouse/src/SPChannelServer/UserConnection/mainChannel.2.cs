@@ -1,0 +1,745 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Welbelio.Glow.API.Internal.Fiber.EntityBus;
+using Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages;
+using Welbelio.Glow.API.Internal.Lighthouse.Timeline;
+using Welbelio.Glow.API.Internal.Lighthouse.FiberMessages;
+using Welbelio.Glow.Fiber.Kaleidoscope;
+using Welbelio.SPChannel.Channels;
+using Welbelio.SPChannel.Messages.ChannelManagement;
+using Welbelio.VFSharp.Common.Types.Collections;
+using LQuery = System.Linq.Queryable;
+using qSpaceManagement = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement;
+using LogEntryCommon = Welbelio.Glow.EntityTypes.LogEntryCommon;
+
+namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
+
+internal sealed partial class mainChannel: IDisposable
+{
+    /// <summary>
+    /// Every handler reads this as the caller's identity: admin checks, access checks, the timeline
+    /// actor and impersonation all use it.
+    /// </summary>
+    public readonly User user = null;
+
+    #region Lighthouse Services
+
+    #region LighthouseInfo
+    async Task<API.Internal.Lighthouse.SPChannelMessages.LighthouseInfo.Response> handle_LighthouseInfo(
+        API.Internal.Lighthouse.SPChannelMessages.LighthouseInfo.Request req,
+        CancellationToken cancellationToken)
+    {
+        var ID_TAG = $"{nameof(handle_LighthouseInfo)}";
+        try
+        {
+            return new API.Internal.Lighthouse.SPChannelMessages.LighthouseInfo.Response
+            {
+                LighthouseName = Registry.SPChannelServer.SPChannel_Server_Options.ServerName,
+                RegDefaultqSpaceId = Registry.DefaultqSpace?.Id
+            };
+        }
+        catch (System.Exception oEx)
+        {
+            return null;
+        }
+    }
+    #endregion
+
+    #region qSpace
+    /// <summary>
+    /// Opens a channel to one qSpace for the current user. A name, when given, overrides req.Id.
+    /// The channel is registered only when it was actually accepted.
+    /// </summary>
+    async Task<object> handle_qSpace_OpenChannel(CommonRPCChannel Channel, API.Internal.Lighthouse.SPChannelMessages.qSpace.OpenChannel.Request req, CancellationToken cancellationToken)
+    {
+        var qSpaceId = req.Id;
+        // Lower-casing with the invariant culture makes "Alpha" and "ALPHA" look up the same key
+        // regardless of server locale.
+        var qSpaceName = req.qSpaceName?.ToLowerInvariant();
+        
+        qSpaceChannel oLHChannel = null;
+        ChannelOpenResponse oChRsp;
+        
+        #region Get/Check qSpace
+        if (qSpaceName != null)
+        {
+            // An unknown name denies the channel even when req.Id alone would have matched a
+            // space.
+            if (Registry.QuantumSpaces2.TryGetOrDefault(qSpaceName)?.Id is not { } qSpaceId1)
+            {
+                return Channel.DenyNewChannel($"Invalid qSpace");
+            }
+            qSpaceId = qSpaceId1;
+        }
+
+        // Both paths end in this id lookup, so a name resolving to an id missing from
+        // QuantumSpaces is still denied.
+        var spaceInfo = Registry.QuantumSpaces.TryGetOrDefault(qSpaceId);
+        if (spaceInfo == null)
+        {
+            return Channel.DenyNewChannel("qSpace not found (in cache)");
+        }
+        #endregion
+        
+        #region Access Check
+        // Existence is checked before access, so an unknown space reports "not found" rather than
+        // "access denied".
+        if (!await HasBasicAccessAsync(user, qSpaceId))
+        {
+            return Channel.DenyNewChannel($"Access Denied. You are not authorized to open qSpace {req.qSpaceName}");
+        }
+        #endregion
+
+        #region Accept Channel
+        oLHChannel = Channel.AcceptNewChannel<qSpaceChannel>(req, out oChRsp);
+        
+        // AcceptNewChannel can return null. Then oChRsp is returned unchanged and nothing is
+        // registered.
+        if (oLHChannel != null)
+        {
+            oLHChannel.qSpace = spaceInfo;
+            oLHChannel.User = user;
+            
+            // The lookup is keyed by space id, so a later channel opened for the same space takes
+            // this slot.
+            Registry.SPChannelServer.QSpace2ConnectionLookup[spaceInfo.Id] = oLHChannel;   // Register Channel in the mappings
+        }
+        #endregion
+
+        return oChRsp;
+    }
+
+    /// <summary>
+    /// Admin only. The order is: validate the id, get the fiber, require the entity online, open
+    /// the broker tunnel, accept the user channel, then link both.
+    /// </summary>
+    async Task<ChannelOpenResponse> handle_qSpace_OpenEntityTunnel(CommonRPCChannel Channel, API.Internal.Lighthouse.SPChannelMessages.qSpace.OpenEntityTunnel.Request req, CancellationToken cancellationToken)
+    {
+        var ID_TAG = $"{nameof(handle_qSpace_OpenEntityTunnel)}";
+        try
+        {
+            if (!user.IsAdmin)
+            {
+                return Channel.DenyNewChannel($"Access Denied. You are not authorized to open tunnel to entity");
+            }
+            
+            // Trimming makes a whitespace-only id empty, so it is denied like null.
+            var entityId = req.EntityId?.Trim();
+            if (string.IsNullOrEmpty(entityId))
+            {
+                return Channel.DenyNewChannel($"Invalid Entity Id");
+            }
+            
+            var lighthouseFiber = Registry.SystemFiberMQ;
+            if (lighthouseFiber == null)
+            {
+                return Channel.DenyNewChannel($"Could not get fiber");
+            }
+
+            if (!Registry.EntityManager.IsOnline(entityId))
+            {
+                return Channel.DenyNewChannel($"Entity is not online");
+            }
+            
+            // Stablish Warehouse Tunnel
+            var brokerTunnelRsp = new AsyncRef<object>();
+            // CancellationToken.None keeps the broker tunnel setup going even if the request token
+            // is cancelled.
+            var tunnelChannel = await lighthouseFiber.CreateTunnel(
+                Constants.ExchangeName, lighthouseFiber.BuildRoutingKey(req.EntityType, entityId),
+                new API.Internal.Fiber.EntityBus.Messages.OpenBlazeTunnel.Request()
+                {
+                    QuantumSpaceId = 0
+                },
+                CancellationToken.None,
+                null,
+                brokerTunnelRsp
+            ).ConfigureAwait(false);
+                
+            if (tunnelChannel == null)
+            {
+                // brokerTunnelRsp holds whatever the broker answered, and its text is appended in
+                // parentheses to the denial.
+                return Channel.DenyNewChannel($"Could not open tunnel to entity {brokerTunnelRsp?.ToString()?.WrapWithParenthesis(true)}");
+            }
+            
+            // Stablish user2warehouse Tunnel
+            var oChRsp = null as ChannelOpenResponse;
+            // The user-side channel is accepted only after the entity-side tunnel exists, so the
+            // client never receives an accepted channel with nothing behind it.
+            var userTunnelChannel = Channel.AcceptNewChannel<TunnelChannel>(req, out oChRsp);
+            if (userTunnelChannel == null)
+            {
+                return Channel.DenyNewChannel($"Could not get user tunnel");
+            }
+                
+            // Link Channels
+            bool isOk = TunnelChannel.LinkChannels(userTunnelChannel, tunnelChannel);
+            
+            if (!isOk)
+            {
+                return Channel.DenyNewChannel($"Could not link channels");
+            }
+            
+            return oChRsp;
+        }
+        catch (System.Exception oEx)
+        {
+            // Any exception is reported to the client as a denied channel carrying the exception
+            // message.
+            DebugEx.Assert(oEx, "Unhandled exception in handle_qSpace_OpenKaleidoscopeTunnel", false);
+            return Channel.DenyNewChannel($"Could not open channel ({oEx.Message})");
+        }
+    }
+    #endregion
+
+    #region qSpaceManagement
+    
+    /// <summary>
+    /// Names and deployment ids come from the database, and status comes from the in-memory
+    /// QuantumSpaces cache. A space in the database but not in the cache reports every flag false
+    /// except AllowDeployments true, with null start and shutdown times.
+    /// </summary>
+    async Task<qSpaceManagement.List.Response> handle_qSpaceManagement_List(qSpaceManagement.List.Request req, CancellationToken cancellationToken)
+    {
+        const string logScope = nameof(handle_qSpaceManagement_List);
+        try
+        {
+            using var r = Registry.DB_Master.CoreEntityManager.OpenDataReader(LQuery.Select(Registry.DB_Master.DbSet<Welbelio.Glow.Base.Entities.Core.QuantumSpace>(), qSpace => new
+            {
+                Id = qSpace.Id,
+                Name = qSpace.Name,
+                DeploymentId = qSpace.DeploymentId
+            }));
+            // oRaw is lazy over the open reader r and is only enumerated by ToArray below. That
+            // happens inside the using scope, before r is disposed, so the materialisation must
+            // not move past the end of this method.
+            var oRaw = (from IDataRecord r2 in r
+                                               select new API.Internal.Lighthouse.SPChannelMessages.qSpace.qSpaceInfo
+                                               {
+                                                   // This is an unboxing cast, so the Id column must
+                                                   // come back as a boxed long. An int or uint value
+                                                   // would throw InvalidCastException here, and that
+                                                   // ends in the catch with an empty list.
+                                                   Id = (long)r2["Id"],
+                                                   Name = r2["Name"] as string,
+                                                   DeploymentId = r2["DeploymentId"] is long lDeploymentId ? (long?)lDeploymentId : (long?)null
+                                               });
+
+            var oResolved = from x in oRaw
+                            let o = Registry.QuantumSpaces.TryGetOrDefault(x.Id)
+                            let s = new API.Internal.Lighthouse.SPChannelMessages.qSpace.Status
+                            {
+                                IsDefault = o?.IsDefault ?? false,
+                                IsOnline = o?.IsOnline ?? false,
+                                IsEnabled = o?.IsEnabled ?? false,
+                                IsInMaintenance = o?.IsInMaintenance ?? false,
+                                IsInInspect = o?.IsInInspect ?? false,
+                                AllowDeployments = o?.AllowDeployments ?? true,
+                                StartUpTS = o?.StartUpTS,
+                                ShutDownTS = o?.ShutDownTS
+                            }
+                            select new API.Internal.Lighthouse.SPChannelMessages.qSpace.qSpaceInfo
+                            {
+                                // Each row runs its own FirstOrDefault query for the creation
+                                // time, so N spaces cost N extra lookups. A row deleted in between
+                                // yields a null CreationTS.
+                                Id = x.Id,
+                                Name = x.Name,
+                                CreationTS = LQuery.FirstOrDefault(Registry.DB_Master.DbSet<Welbelio.Glow.Base.Entities.Core.QuantumSpace>(), y => y.Id == x.Id)?.CTS,
+                                DeploymentId = x.DeploymentId,
+                                Status = s
+                            };
+
+            return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.List.Response { Entries = oResolved.ToArray() };
+        }
+        catch (System.Exception oEx)
+        {
+            Registry.Log(LogEntryCommon.eSeverity.Error, oEx, logScope, "Error");
+            // Errors are logged and answered with an empty Entries array, not an exception.
+            return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.List.Response { Entries = [] };
+        }
+    }
+
+    /// <summary>
+    /// A null id, an unknown id and an exception all yield the same default status.
+    /// AllowDeployments is true in that default, as in the List fallback.
+    /// </summary>
+    async Task<qSpaceManagement.GetInfo.Response> handle_qSpaceManagement_GetInfo(qSpaceManagement.GetInfo.Request req, CancellationToken cancellationToken)
+    {
+        const string logScope = nameof(handle_qSpaceManagement_GetInfo);
+        try
+        {
+            if (req.qSpaceId is not long qSpaceId ||
+                Registry.QuantumSpaces.TryGetOrDefault(qSpaceId) is not { } spaceInfo)
+            {
+                return new qSpaceManagement.GetInfo.Response
+                {
+                    Status = new()
+                    {
+                        IsDefault = false,
+                        IsOnline = false,
+                        IsEnabled = false,
+                        IsInMaintenance = false,
+                        IsInInspect = false,
+                        AllowDeployments = true
+                    }
+                };
+            }
+
+            return new qSpaceManagement.GetInfo.Response
+            {
+                Status = new()
+                {
+                    IsDefault = spaceInfo.IsDefault,
+                    IsOnline = spaceInfo.IsOnline,
+                    IsEnabled = spaceInfo.IsEnabled,
+                    IsInMaintenance = spaceInfo.IsInMaintenance,
+                    IsInInspect = spaceInfo.IsInInspect,
+                    AllowDeployments = spaceInfo.AllowDeployments
+                }
+            };
+        }
+        catch (System.Exception oEx)
+        {
+            Registry.Log(LogEntryCommon.eSeverity.Error, oEx, logScope, "Error");
+            // On error, return default instead of failing completely
+            return new qSpaceManagement.GetInfo.Response
+            {
+                Status = new()
+                {
+                    IsDefault = false,
+                    IsOnline = false,
+                    IsEnabled = false,
+                    IsInMaintenance = false,
+                    IsInInspect = false,
+                    AllowDeployments = true
+                }
+            };
+        }
+    }
+
+    /// <summary>
+    /// Checks existence, then admin rights, then stores the default, broadcasts it and records a
+    /// timeline entry. Without a fiber the broadcast is skipped, but the timeline entry is still
+    /// written and success is returned.
+    /// </summary>
+    async Task<qSpaceManagement.SetDefault.Response> handle_qSpaceManagement_SetDefault(qSpaceManagement.SetDefault.Request req, CancellationToken cancellationToken)
+    {
+        const string logScope = nameof(handle_qSpaceManagement_SetDefault);
+        try
+        {
+            var lighthouseFiber = Registry.SystemFiberMQ;
+
+            var qSpaceId = req.qSpaceId;
+            QuantumSpaceInfo spaceInfo = null;
+
+            if (!Registry.QuantumSpaces.TryGetValue(qSpaceId, out spaceInfo))
+            {
+                return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetDefault.Response
+                {
+                    IsSuccess = false,
+                    Message = $"qSpace id:{qSpaceId} does not exist"
+                };
+            }
+
+            // Only admin user can modify this property
+            if (!user.IsAdmin)
+            {
+                return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetDefault.Response
+                {
+                    IsSuccess = false,
+                    Message = $"Access Denied. You are not authorized to perform this operation"
+                };
+            }
+
+            // Write info to DB
+            if (!await Registry.SetDefaultQuantumSpace(qSpaceId).ConfigureAwait(false))
+            {
+                return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetDefault.Response
+                {
+                    IsSuccess = false,
+                    Message = $"Could not write value to database"
+                };
+            }
+
+            // Notify to all lighthouse modules
+            if (lighthouseFiber != null)
+            {
+                var notification = new DefaultQuantumSpaceChanged()
+                {
+                    NewDefaultQuantumSpace = spaceInfo.Id
+                };
+
+                // The broadcast routing key lets every listener on the announcement exchange
+                // receive the change, not just one entity.
+                await lighthouseFiber.SendMessage(
+                    API.Internal.Fiber.AnnouncementBus.Constants.ExchangeName,
+                    lighthouseFiber.BuildRoutingKey(API.Internal.Fiber.Common.Constants.TopicBroadcastToken), notification).ConfigureAwait(false);
+            }
+
+            // The timeline entry is written only after the database write and the broadcast. If
+            // submitting it throws, the catch reports failure even though the new default is
+            // already stored and announced.
+            await Helpers.SubmitTimelineEntry(
+                qspid: spaceInfo.Id,
+                actor: user.Id,
+                msg: eMessages.QSpace_SetDefault
+            ).WithValue_User("user", user)
+             .WithValue_QuantumSpace("qspace", spaceInfo)
+             .ForDeploymentId(spaceInfo?.DeploymentId)
+             .SubmitAsync(Registry.DB_Master);
+
+            return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetDefault.Response
+            {
+                IsSuccess = true
+            };
+        }
+        catch (System.Exception oEx)
+        {
+            // The inner exception's message is preferred, since it usually carries the database
+            // error rather than its wrapper.
+            return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetDefault.Response { IsSuccess = false, Message = oEx.InnerException?.Message ?? oEx.Message };
+        }
+    }
+    
+    /// <summary>
+    /// This requires basic access to the space, not admin rights. The change itself is performed by
+    /// an impersonation channel acting as this user, which is disposed asynchronously when the
+    /// method exits.
+    /// </summary>
+    async Task<qSpaceManagement.SetEnabled.Response> handle_qSpaceManagement_SetEnabled(qSpaceManagement.SetEnabled.Request req, CancellationToken cancellationToken)
+    {
+        const string logScope = nameof(handle_qSpaceManagement_SetEnabled);
+        try
+        {
+            var qSpaceId = req.qSpaceId;
+            var isEnabled = req.IsEnabled;
+
+            if (!Registry.QuantumSpaces.TryGetValue(qSpaceId, out QuantumSpaceInfo spaceInfo))
+            {
+                return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetEnabled.Response
+                {
+                    IsSuccess = false,
+                    Message = $"qSpace id:{qSpaceId} does not exist"
+                };
+            }
+
+            // Check for user basic access
+            if (!await HasBasicAccessAsync(user, qSpaceId))
+            {
+                return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetEnabled.Response
+                {
+                    IsSuccess = false,
+                    Message = $"Access Denied. You are not authorized to perform this operation"
+                };
+            }
+
+            // Redirect request to the qSpace itself
+            await using var iChan = await qSpaceChannel.CreateImpersonationChannel(spaceInfo, user);
+
+            // This explicit cast throws if the qSpace side answers with another type. That
+            // exception, like the null check below, ends in the catch as a failure message.
+            var qSpaceChannelResponse = (API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.SetEnabled.Response)
+                (
+                    await iChan.handle_qSpace_Manage_SetEnabled(req, cancellationToken)
+                );
+
+            if (qSpaceChannelResponse == null)
+            {
+                throw new Exception("Null internal response");
+            }
+
+            return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetEnabled.Response
+            {
+                IsSuccess = qSpaceChannelResponse.IsSuccess,
+                Message = qSpaceChannelResponse.Message
+            };
+        }
+        catch (System.Exception oEx)
+        {
+            return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetEnabled.Response { IsSuccess = false, Message = oEx.InnerException?.Message ?? oEx.Message };
+        }
+    }
+
+    /// <summary>
+    /// Same flow as SetEnabled: existence, basic access, then delegation to an impersonation
+    /// channel.
+    /// </summary>
+    async Task<qSpaceManagement.SetMaintenance.Response> handle_qSpaceManagement_SetMaintenance(qSpaceManagement.SetMaintenance.Request req, CancellationToken cancellationToken)
+    {
+        const string logScope = nameof(handle_qSpaceManagement_SetMaintenance);
+        try
+        {
+            var lighthouseFiber = Registry.SystemFiberMQ;
+
+            var qSpaceId = req.qSpaceId;
+            var isInMaintenance = req.IsInMaintenance;
+
+            if (!Registry.QuantumSpaces.TryGetValue(qSpaceId, out QuantumSpaceInfo spaceInfo))
+            {
+                return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetMaintenance.Response
+                {
+                    IsSuccess = false,
+                    Message = $"qSpace id:{qSpaceId} does not exist"
+                };
+            }
+
+            // Check for user basic access
+            if (!await HasBasicAccessAsync(user, qSpaceId))
+            {
+                return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetMaintenance.Response
+                {
+                    IsSuccess = false,
+                    Message = $"Access Denied. You are not authorized to perform this operation"
+                };
+            }
+
+            // Redirect request to the qSpace itself
+            await using var iChan = await qSpaceChannel.CreateImpersonationChannel(spaceInfo, user);
+            
+            var qSpaceChannelResponse = (API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.SetMaintenance.Response)
+                (
+                    await iChan.handle_qSpace_Manage_SetMaintenance(req, cancellationToken)
+                );
+
+            if (qSpaceChannelResponse == null)
+            {
+                throw new Exception("Null internal response");
+            }
+
+            return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetMaintenance.Response
+            {
+                IsSuccess = qSpaceChannelResponse.IsSuccess,
+                Message = qSpaceChannelResponse.Message
+            };
+        }
+        catch (Exception oEx)
+        {
+            return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetMaintenance.Response { IsSuccess = false, Message = oEx.InnerException?.Message ?? oEx.Message };
+        }
+    }
+    
+    /// <summary>
+    /// Same flow as SetEnabled, delegating to the inspect-mode handler.
+    /// </summary>
+    async Task<qSpaceManagement.SetInspectMode.Response> handle_qSpaceManagement_SetInspectMode(qSpaceManagement.SetInspectMode.Request req, CancellationToken cancellationToken)
+    {
+        const string logScope = nameof(handle_qSpaceManagement_SetInspectMode);
+        try
+        {
+            var lighthouseFiber = Registry.SystemFiberMQ;
+
+            var qSpaceId = req.qSpaceId;
+            var isInInspect = req.IsInInspect;
+
+            if (!Registry.QuantumSpaces.TryGetValue(qSpaceId, out QuantumSpaceInfo spaceInfo))
+            {
+                return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetInspectMode.Response
+                {
+                    IsSuccess = false,
+                    Message = $"qSpace id:{qSpaceId} does not exist"
+                };
+            }
+
+            // Check for user basic access
+            if (!await HasBasicAccessAsync(user, qSpaceId))
+            {
+                return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetInspectMode.Response
+                {
+                    IsSuccess = false,
+                    Message = $"Access Denied. You are not authorized to perform this operation"
+                };
+            }
+
+            // Redirect request to the qSpace itself
+            await using var iChan = await qSpaceChannel.CreateImpersonationChannel(spaceInfo, user);
+
+            var qSpaceChannelResponse = (API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.SetInspectMode.Response)
+                (
+                    await iChan.handle_qSpace_Manage_SetInspectMode(req, cancellationToken)
+                );
+
+            if (qSpaceChannelResponse == null)
+            {
+                throw new Exception("Null internal response");
+            }
+
+            return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetInspectMode.Response
+            {
+                IsSuccess = qSpaceChannelResponse.IsSuccess,
+                Message = qSpaceChannelResponse.Message
+            };
+        }
+        catch (Exception oEx)
+        {
+            return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetInspectMode.Response { IsSuccess = false, Message = oEx.InnerException?.Message ?? oEx.Message };
+        }
+    }
+    
+    /// <summary>
+    /// Same flow as SetEnabled, delegating to the deployments handler.
+    /// </summary>
+    async Task<qSpaceManagement.SetDeployments.Response> handle_qSpaceManagement_SetDeployments(qSpaceManagement.SetDeployments.Request req, CancellationToken cancellationToken)
+    {
+        const string logScope = nameof(handle_qSpaceManagement_SetDeployments);
+        try
+        {
+            var lighthouseFiber = Registry.SystemFiberMQ;
+
+            var qSpaceId = req.qSpaceId;
+            var allowDeployments = req.AllowDeployments;
+
+            if (!Registry.QuantumSpaces.TryGetValue(qSpaceId, out QuantumSpaceInfo spaceInfo))
+            {
+                return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetDeployments.Response
+                {
+                    IsSuccess = false,
+                    Message = $"qSpace id:{qSpaceId} does not exist"
+                };
+            }
+
+            // Check for user basic access
+            if (!await HasBasicAccessAsync(user, qSpaceId))
+            {
+                return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetDeployments.Response
+                {
+                    IsSuccess = false,
+                    Message = $"Access Denied. You are not authorized to perform this operation"
+                };
+            }
+
+            // Redirect request to the qSpace itself
+            await using var iChan = await qSpaceChannel.CreateImpersonationChannel(spaceInfo, user);
+
+            var qSpaceChannelResponse = (API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.SetDeployments.Response)
+                (
+                    await iChan.handle_qSpace_Manage_SetDeployments(req, cancellationToken)
+                );
+
+            if (qSpaceChannelResponse == null)
+            {
+                throw new Exception("Null internal response");
+            }
+
+            return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetDeployments.Response
+            {
+                IsSuccess = qSpaceChannelResponse.IsSuccess,
+                Message = qSpaceChannelResponse.Message
+            };
+        }
+        catch (Exception oEx)
+        {
+            return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetDeployments.Response { IsSuccess = false, Message = oEx.InnerException?.Message ?? oEx.Message };
+        }
+    }
+    
+    /// <summary>
+    /// Moves each binding's QuantumSpace from the source to the destination through the warehouse
+    /// channel. The caller needs basic access to both spaces.
+    /// </summary>
+    async Task<qSpaceManagement.TransferBindings.Response> handle_qSpaceManagement_TransferBindings(qSpaceManagement.TransferBindings.Request req, CancellationToken cancellationToken)
+    {
+        const string logScope = nameof(handle_qSpaceManagement_TransferBindings);
+        try
+        {
+            var lighthouseFiber = Registry.SystemFiberMQ;
+
+            var srcqSpaceId = req.SourcQuantumSpace;
+            var destqSpaceId = req.DestinationQuantumSpace;
+
+            if (!Registry.QuantumSpaces.TryGetValue(destqSpaceId, out QuantumSpaceInfo spaceInfo))
+            {
+                return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.TransferBindings.Response
+                {
+                    IsSuccess = false,
+                    Message = $"qSpace id:{destqSpaceId} does not exist"
+                };
+            }
+            
+            // Check for user basic access
+            if (!await HasBasicAccessAsync(user, destqSpaceId) ||
+                !await HasBasicAccessAsync(user, srcqSpaceId))
+            {
+                return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.TransferBindings.Response
+                {
+                    IsSuccess = false,
+                    Message = $"Access Denied. You are not authorized to perform this operation"
+                };
+            }
+            
+            using var mq_o = Registry.SystemFiberMQ.Client_OpenChannel();
+            // A missing channel is answered as a failed response rather than thrown.
+            if (mq_o.Channel == null)
+            {
+                return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.TransferBindings.Response
+                {
+                    IsSuccess = false,
+                    Message = $"Could not open warehouse connection"
+                };
+            }
+            
+            using var mq = mq_o.Channel;
+            int rowsAffected = 0;
+            // Bindings are updated one at a time in array order. The first failed entry returns at
+            // once without AffectedRows, and entries already updated stay updated because nothing
+            // here reverts them. An empty array succeeds with zero rows.
+            foreach (var bind in req.BindsArray)
+            {
+                var rsp = await mq.UpdateMessageAsync<API.Internal.Warehouse.SPChannelMessages.Entities.Binds.UpdateGlobalHoloBindEntry.Response>(
+                    new API.Internal.Warehouse.SPChannelMessages.Entities.Binds.UpdateGlobalHoloBindEntry.Request()
+                    {
+                        BindEntry = new API.Internal.Warehouse.SPChannelMessages.Entities.Bind()
+                        {
+                            BaseEntity = bind.ChildEntry,
+                            GlobalId = bind.ChildGlobalId,
+                            ParentEntry = bind.ParentEntry,
+                            ParentGlobalId = bind.ParentGlobalId,
+                            QuantumSpace = destqSpaceId
+                        },
+                        QuantumSpace = srcqSpaceId,
+                        EntityId = bind.ChildId
+                    });
+
+                if (!rsp.IsSuccess)
+                {
+                    return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.TransferBindings.Response
+                    {
+                        IsSuccess = false,
+                        Message = $"Could not tranfer entry '{bind.ChildEntry}:{bind.ChildId}':{rsp.Message}"
+                    };
+                }
+                // A missing count adds nothing. For example, counts 2, null and 3 give
+                // AffectedRows 5.
+                rowsAffected += rsp.Response.UpdatedRowsCount ?? 0;
+            }
+            
+            // Build API response
+            var oRsp = new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.TransferBindings.Response
+            {
+                IsSuccess = true,
+                AffectedRows = rowsAffected
+            };
+            return oRsp;
+        }
+        catch (Exception oEx)
+        {
+            // On an exception AffectedRows is reported as 0, even if some entries were already
+            // updated.
+            DebugEx.Assert(oEx, "Unhandled exception in handle_qSpaceManagement_TransferBindings", false);
+            return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.TransferBindings.Response()
+            {
+                IsSuccess = false,
+                Message = oEx.Message,
+                AffectedRows = 0
+            };
+        }
+    }
+    
+    #endregion
+    #endregion
+}

@@ -1,0 +1,941 @@
+using Microsoft.EntityFrameworkCore;
+using EFCoreSecondLevelCacheInterceptor;
+using Welbelio.SPChannel;
+using Welbelio.SPChannel.Channels;
+using Welbelio.SPChannel.Messages.ChannelManagement;
+using GetHologram = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.GetHologram;
+using GetServices = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.GetServices;
+using OpenKaleidoscopeTunnel = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.OpenKaleidoscopeTunnel;
+using OpenEntityTunnel = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.OpenEntityTunnel;
+using Welbelio.Glow.API.Internal.Lighthouse.Timeline;
+using eMessages = Welbelio.Glow.API.Internal.Lighthouse.Timeline.eMessages;
+using Welbelio.Glow.Lighthouse.SubSystems.Jobs.Handlers.QuantumSpace;
+using Welbelio.Glow.Lighthouse.SubSystems.Jobs.Handlers.Archives;
+
+namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
+{
+	internal sealed partial class qSpaceChannel
+		: CustomAsyncChannel
+	{
+		/// <summary>
+		/// Opens a Kaleidoscope tunnel for this space by linking a new user-side TunnelChannel to a
+		/// broker tunnel. A ServicePrismDbg tunnel also broadcasts a debugger-attach for the named
+		/// service, and arranges a detach broadcast for when the tunnel is disposed.
+		/// </summary>
+		private async Task<ChannelOpenResponse> handle_qSpace_OpenKaleidoscopeTunnel(OpenKaleidoscopeTunnel.Request req, CancellationToken cancellationToken)
+		{
+			try
+			{
+
+				if (req.TunnelType == OpenKaleidoscopeTunnel.Request.TunnelTypes.ServicePrismDbg)
+				{
+					await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.KaleidoscopePrismDebug);
+				}
+
+				var fiber = Registry.SystemFiberMQ;
+
+				if (fiber == null)
+					return DenyNewChannel("Could not get Kaleidoscope fiber", 0);
+
+				// Debug tunnels must name a service and carry a prism schema. These checks run
+				// before any broker tunnel is opened.
+				if (req.TunnelType == OpenKaleidoscopeTunnel.Request.TunnelTypes.ServicePrismDbg && string.IsNullOrWhiteSpace(req.AttachingToService))
+					return DenyNewChannel("Invalid service name", 0);
+
+				if (req.TunnelType == OpenKaleidoscopeTunnel.Request.TunnelTypes.ServicePrismDbg && req.Debugger_PrismSchema is null)
+					return DenyNewChannel("Invalid prism schema", 0);
+
+				var brokerTunnel = await fiber.OpenBrokerTunnel(qSpaceId).ConfigureAwait(false);
+				if (brokerTunnel == null)
+					return DenyNewChannel("Could not open tunnel", 0);
+
+				var userTunnel = AcceptNewChannel<TunnelChannel>(req, out var rsp, null);
+				if (userTunnel == null)
+					return DenyNewChannel("Could not get user tunnel", 0);
+
+				if (!TunnelChannel.LinkChannels(userTunnel, brokerTunnel))
+					return DenyNewChannel("Could not link channels", 0);
+
+				if (req.TunnelType == OpenKaleidoscopeTunnel.Request.TunnelTypes.ServicePrismDbg)
+				{
+					userTunnel.Tag = req.AttachingToService;
+
+					// The detach is driven by disposal of the user tunnel. _debuggerDettachHandler
+					// reads the service name from Tag, so Tag has to be set before this
+					// subscription can fire.
+					userTunnel.Disposed += this._debuggerDettachHandler;
+
+					var debuggerAttachDettachReq = new API.Internal.Fiber.EntityBus.Messages.DebuggerAttachDettach.Request()
+					{
+						QuantumSpaceId = qSpaceId,
+						ServiceName = req.AttachingToService.ToLowerInvariant(),
+						Attached = true,
+						PrismSchema = req.Debugger_PrismSchema,
+					};
+					var topic = fiber.BuildRoutingKey(API.Internal.Fiber.Common.Constants.TopicBroadcastToken, "Prism");
+					// Sent with CancellationToken.None and a 5 second timeout, so cancelling the
+					// request does not stop the attach once the tunnel is linked.
+					await fiber.BroadcastCallAsync<API.Internal.Fiber.GenericResponse>(
+						API.Internal.Fiber.EntityBus.Constants.ExchangeName,
+						topic,
+						debuggerAttachDettachReq, CancellationToken.None, TimespanEx.FromSeconds(5)).ConfigureAwait(false);
+				}
+
+				return rsp;
+			}
+			catch (Exception ex)
+			{
+				// A permission denial is an expected outcome and is not asserted. Its message
+				// still reaches the client through the denial text.
+				if (ex is not PermissionDeniedException)
+					DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_OpenKaleidoscopeTunnel");
+
+				return DenyNewChannel("Could not open channel (" + ex.Message + ")", 0);
+			}
+		}
+
+		/// <summary>
+		/// Broadcasts a debugger-detach for the service stored in the channel's Tag. It returns
+		/// quietly when there is no fiber or no service name, so tunnels without a service Tag
+		/// produce no broadcast.
+		/// </summary>
+		private async Task _debuggerDettachHandler(Channel Channel, string Message)
+		{
+			var fiber = Registry.SystemFiberMQ;
+			if (fiber == null)
+				return;
+
+			var serviceName = (Channel.Tag as string)?.ToLowerInvariant();
+			if (string.IsNullOrWhiteSpace(serviceName))
+				return;
+
+			var debuggerAttachDettachReq = new API.Internal.Fiber.EntityBus.Messages.DebuggerAttachDettach.Request()
+			{
+				QuantumSpaceId = qSpaceId,
+				ServiceName = serviceName,
+				Attached = false,
+			};
+			var topic = fiber.BuildRoutingKey(API.Internal.Fiber.Common.Constants.TopicBroadcastToken, "Prism");
+			// No PrismSchema is sent on detach. The wait is bounded to 250 ms so disposing a
+			// tunnel is not held up by slow entities.
+			await fiber.BroadcastCallAsync<API.Internal.Fiber.GenericResponse>(
+				API.Internal.Fiber.EntityBus.Constants.ExchangeName,
+				topic,
+				debuggerAttachDettachReq, CancellationToken.None).TimeoutAfter(250);
+		}
+
+		private async Task<ChannelOpenResponse> handle_qSpace_OpenEntityTunnel(OpenEntityTunnel.Request req, CancellationToken cancellationToken)
+		{
+			try
+			{
+				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.EntityPermissions.Connect);
+
+				// Surrounding whitespace is trimmed, so an id made only of whitespace is rejected
+				// as invalid.
+				var finalEntityId = req.EntityId?.Trim();
+				if (string.IsNullOrEmpty(finalEntityId)) return DenyNewChannel("Invalid Entity Id", 0);
+				var fiber = Registry.SystemFiberMQ;
+				if (fiber == null) return DenyNewChannel("Could not get fiber", 0);
+
+				// Offline entities are refused before any tunnel request goes onto the bus.
+				var online = Registry.EntityManager.IsOnline(finalEntityId);
+				if (!online) return DenyNewChannel("Entity is not online", 0);
+
+				var exchange = API.Internal.Fiber.EntityBus.Constants.ExchangeName;
+				var topic = fiber.BuildRoutingKey(req.EntityType, finalEntityId);
+				var openTunnelReq = new API.Internal.Fiber.EntityBus.Messages.OpenBlazeTunnel.Request()
+				{
+					QuantumSpaceId = qSpaceId,
+				};
+				// Receives the broker's reply so it can be shown in the denial message when no
+				// tunnel comes back.
+				var brokerTunnelRsp = new AsyncRef<object>();
+				var brokerTunnel = await fiber.CreateTunnel(exchange, topic, openTunnelReq, CancellationToken.None, null, brokerTunnelRsp).ConfigureAwait(false);
+				if (brokerTunnel is null) return DenyNewChannel("Could not open tunnel to entity " + brokerTunnelRsp?.ToString()?.WrapWithParenthesis(), 0);
+
+				var userTunnel = AcceptNewChannel<TunnelChannel>(req, out var rsp, null);
+				if (userTunnel == null)
+					return DenyNewChannel("Could not get user tunnel", 0);
+
+				if (!TunnelChannel.LinkChannels(userTunnel, brokerTunnel)) return DenyNewChannel("Could not link channels", 0);
+
+				return rsp;
+			}
+			catch (Exception ex)
+			{
+				if (ex is not PermissionDeniedException)
+					DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_OpenKaleidoscopeTunnel");
+
+				return DenyNewChannel("Could not open channel (" + ex.Message + ")", 0);
+			}
+		}
+
+		public async Task<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.GetServices.Response> handle_qSpace_GetServices(GetServices.Request req, CancellationToken cancellationToken)
+		{
+			try
+			{
+				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ServicePermissions.List);
+
+				// Copied to a local so the EF query captures a plain value rather than the channel
+				// instance.
+				var _qSpaceId = qSpaceId;
+				await using var db = Registry.DB_Master.GetDB();
+
+				List<GetServices.ServiceDescriptor> result;
+				// Peer mode lists live services only by name. There is no database row, so Id is
+				// default, IsEnabled is always true and DeploymentId is 0.
+				if (req.Flags.HasFlag(API.Internal.Lighthouse.SPChannelMessages.qSpace.GetServices.Request.eFlags.getFromSPChannelPeers))
+				{
+					result = Registry.EntityManager.GetActiveServices(qSpaceId).Select(i => new GetServices.ServiceDescriptor()
+					{
+						Id = default,
+						Name = i,
+						IsEnabled = true,
+						DeploymentId = 0,
+					}).ToList();
+				}
+				else
+				{
+					result = await db.Services
+							.Where(s => s.QuantumSpaceId == _qSpaceId)
+							.OrderBy(s => s.Id)
+							.Select(s => new GetServices.ServiceDescriptor()
+							{
+								Id = s.Id,
+								Name = s.Name,
+								IsEnabled = s.IsEnabled,
+								DeploymentId = s.DeploymentId
+							}).Cacheable(CacheExpirationMode.Absolute, TimeSpan.FromMilliseconds(25)).ToListAsync()
+						;
+				}
+
+				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.GetServices.Response()
+				{
+					IsSuccess = true,
+					IsQSpaceDisabled = !qSpace.IsEnabled,
+					Services = result,
+				};
+			}
+			catch (Exception ex)
+			{
+				if (ex is not PermissionDeniedException)
+					DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_GetHologram");
+
+				return new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.GetServices.Response()
+				{
+					IsSuccess = false,
+					IsPermissionDenied = ex is PermissionDeniedException,
+					Message = ex.InnerException?.Message ?? ex.Message,
+				};
+			}
+		}
+
+		public async Task<GetHologram.Response> handle_qSpace_GetHologram(GetHologram.Request req, CancellationToken cancellationToken)
+		{
+			try
+			{
+				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.HologramPermissions.GetInfo);
+
+				var _qSpaceId = qSpaceId;
+				var _holoId = req.HologramId;
+				using var db = Registry.DB_Master.GetDB();
+
+				var holo = await Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.Include(db.Holograms, h => h.Deployment)
+					.Where(h => h.QuantumSpaceId == _qSpaceId && h.Id == _holoId)
+					.FirstOrDefaultAsync(CancellationToken.None);
+
+				return new GetHologram.Response
+				{
+					IsSuccess = true,
+					Uploaded = holo.UploadedAt,
+					Size = holo.Size,
+				};
+			}
+			catch (Exception ex)
+			{
+				if (ex is not PermissionDeniedException)
+					DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_GetHologram");
+
+				return new GetHologram.Response()
+				{
+					IsSuccess = false,
+					IsPermissionDenied = ex is PermissionDeniedException,
+					Message = ex.InnerException?.Message ?? ex.Message,
+				};
+			}
+		}
+
+		public async Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.GetHealthReport.Response> handle_qSpace_GetHealthReport(
+			API.Internal.Lighthouse.SPChannelMessages.qSpace.GetHealthReport.Request req,
+			CancellationToken cancellationToken)
+		{
+			try
+			{
+				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.GetHealthReport);
+
+				var _qSpaceId = qSpaceId;
+				using var db = Registry.DB_Master.GetDB();
+
+				using var fiber = Registry.SystemFiberMQ;
+				if (fiber == null)
+					throw new Exception("Could not get health report from entities");
+
+				var entities = Registry.EntityManager.GetValidServices(qSpace.Id).ToArray();
+				if (entities.Length == 0)
+					throw new Exception("No healthy entities found");
+
+				// Any valid entity can produce the report. Picking one at random means repeated
+				// requests land on different entities.
+				var rnd = new Random();
+				var entityIndex = rnd.Next(0, entities.Length);
+				var selectedEntity = entities[entityIndex];
+
+				var exchange = API.Internal.Fiber.EntityBus.Constants.ExchangeName;
+				var topic = fiber.BuildRoutingKey("system", selectedEntity);
+
+				var healthReportReq = new API.Internal.Fiber.EntityBus.Messages.Health.DetailedReport.Request
+				{
+					QuantumSpaceId = qSpace.Id,
+					Services = req.Services,
+					FromLastMinutes = req.FromLastMinutes,
+					DetailLevel = (API.Internal.Fiber.EntityBus.Messages.Health.DetailedReport.DetailLevelOptions)req.DetailLevel,
+				};
+
+				var healthReportRsp = await fiber.BlockingCallAsync<API.Internal.Fiber.EntityBus.Messages.Health.DetailedReport.Response>(
+					exchange,
+					topic,
+					healthReportReq);
+
+				if (healthReportRsp == null)
+					throw new Exception("Did not receive health report from entities");
+				if (healthReportRsp.HasError)
+					throw new Exception("Entity reported error while obtaining health report: " + healthReportRsp.ErrorMessage);
+
+				var rsp = new API.Internal.Lighthouse.SPChannelMessages.qSpace.GetHealthReport.Response
+				{
+					IsSuccess = true,
+					ServicesHealthInfo = healthReportRsp.Services,
+				};
+				return rsp;
+			}
+			catch (Exception ex)
+			{
+				if (ex is not PermissionDeniedException)
+					DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_GetHealthReport");
+
+				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.GetHealthReport.Response
+				{
+					IsSuccess = false,
+					IsPermissionDenied = ex is PermissionDeniedException,
+					Message = ex.InnerException?.Message ?? ex.Message,
+				};
+			}
+		}
+
+		public async Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.List.Response> handle_qSpace_Archives_List(API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.List.Request req, CancellationToken cancellationToken)
+		{
+			try
+			{
+				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.EntityPermissions.List);
+				using var fiber = Registry.SystemFiberMQ;
+				if (fiber == null)
+					throw new Exception("Could not get fiber");
+
+				// Takes the first vault entity or null. After Take(1), SingleOrDefault cannot
+				// throw on duplicates.
+				var selectedEntity = Registry.EntityManager.GetVaultEntities(qSpace.Id, null).Take(1).SingleOrDefault()
+					?.Name;
+				if (string.IsNullOrWhiteSpace(selectedEntity))
+					throw new Exception("No healthy entities found");
+
+				string exchange = API.Internal.Fiber.EntityBus.Constants.ExchangeName;
+				var topic = fiber.BuildRoutingKey("system", selectedEntity);
+
+				var reqMsg = new DataTransfer.Messages.Archives.List.Request()
+				{
+					QuantumSpaceId = qSpaceId,
+					HologramId = req.HologramId
+				};
+
+				// Archives are listed by a single vault entity, not gathered from all entities.
+				await fiber.BlockingCallAsync(exchange, topic, reqMsg, out DataTransfer.Messages.Archives.List.Response rsp);
+				if (rsp == null)
+					throw new Exception("Did not receive archives list");
+
+				if (!string.IsNullOrWhiteSpace(rsp.ErrorMessage))
+					throw new Exception("Entity reported error while obtaining archives list: " + rsp.ErrorMessage);
+
+				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.List.Response()
+				{
+					IsSuccess = true,
+					Files = rsp.Archives.Select(x => new API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.List.File
+					{
+						Hash = x.Hash,
+						Name = x.Filename,
+						Size = x.Length,
+						HologramId = x.HologramId,
+					}).ToArray()
+				};
+			}
+			catch (Exception ex)
+			{
+				if (ex is not PermissionDeniedException)
+					DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_GetListOfArchives");
+
+				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.List.Response()
+				{
+					IsSuccess = false,
+					IsPermissionDenied = ex is PermissionDeniedException,
+					Message = ex.InnerException?.Message ?? ex.Message,
+				};
+			}
+		}
+
+		public async Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.Delete.Response> handle_qSpace_Archives_Delete(API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.Delete.Request req, CancellationToken cancellationToken)
+		{
+			try
+			{
+				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.HologramPermissions.DeleteArchive);
+
+				var _qSpaceId = qSpaceId;
+				var _holoId = req.HologramId;
+
+				var handler = new Purge();
+				// The hologram id is passed through as given, so it may be null.
+				await handler.PurgeAsync(qSpace, null, null, _holoId);
+
+				// A timeline entry is written only when no HologramId was given.
+				if (!_holoId.HasValue)
+				{
+					await Helpers.SubmitTimelineEntry(qSpaceId, this.User.Id, eMessages.UserPurgedArchives)
+						.WithValue_User("user", this.User)
+						.WithValue_QuantumSpace("qspace", this.qSpace)
+						.SubmitAsync(Registry.DB_Master);
+				}
+
+				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.Delete.Response()
+				{
+					IsSuccess = true,
+				};
+			}
+			catch (Exception ex)
+			{
+				if (ex is not PermissionDeniedException)
+					DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_Archives_Delete");
+
+				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.Delete.Response()
+				{
+					IsSuccess = false,
+					IsPermissionDenied = ex is PermissionDeniedException,
+					Message = ex.InnerException?.Message ?? ex.Message,
+				};
+			}
+		}
+
+		public async Task<System.IO.Stream> handle_qSpace_Archives_Download(API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.Download.Request req, CancellationToken cancellationToken)
+		{
+			try
+			{
+				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.HologramPermissions.DownloadArchive);
+
+				var _qSpaceId = qSpaceId;
+				var holoId = req.HologramId;
+
+				await using var db = Registry.DB_Master.GetDB();
+
+				var holoDbo = await Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.Include(db.Holograms, h => h.Deployment)
+					.Where(h => h.QuantumSpaceId == _qSpaceId && h.Id == holoId)
+					.FirstOrDefaultAsync(CancellationToken.None);
+				if (holoDbo == null)
+					throw new Exception("Hologram not found (in db)");
+
+				string holoPath = Registry.GetDirectory_HologramFile(qSpaceId, holoId);
+				if (!System.IO.File.Exists(holoPath))
+					throw new Exception("Hologram not found (file)");
+
+				var filesDir = Registry.GetDirectory_DeploymentFiles(qSpace.Id);
+				if (!Directory.Exists(filesDir))
+					throw new Exception("File directory missing");
+
+				var holo = await SDK.HologramDescriptors.HologramTools.DeserializeAsync(holoPath,
+					Registry.HologramPassword);
+				if (holo == null)
+					throw new Exception("Could not deserialize hologram");
+
+				// Clean up holo
+				if (holo?.FireflySchema?.Services != null)
+				{
+					foreach (var s in holo.FireflySchema.Services)
+					{
+						s.Secrets = null;
+					}
+				}
+
+				var tmpFile = Path.GetTempFileName();
+				try
+				{
+					// The writer opens with FileShare.None, so it must be disposed before the file
+					// is reopened for reading below.
+					await using (FileStream fs = new FileStream(tmpFile, FileMode.Create, FileAccess.Write, FileShare.None))
+					{
+						// Each packaged file is resolved by hash from the deployment files
+						// directory. For example, hash "ab12" is read from filesDir/ab12.dat.
+						SDK.HologramDescriptors.HologramTools.Serialize(holo, fs, true, null, true, (hash, filename) => Path.Combine(filesDir, hash + ".dat"));
+					}
+
+					// The temp file lives until the caller disposes the returned stream. Deletion
+					// then runs in the background so Dispose does not block.
+					var stream = new CallBackOnDisposeStreamWrapper<FileStream>(
+						new FileStream(tmpFile, FileMode.Open, FileAccess.Read, FileShare.Read), null, _ =>
+						{
+							_ = Task.Run(async () =>
+							{
+								int retries = 0;
+								// Up to 10 attempts, 1 second apart, covering a file still held
+								// open briefly. After about 10 s the file is left in place.
+								while (retries < 10)
+								{
+									try
+									{
+										File.Delete(tmpFile);
+										break;
+									}
+									catch
+									{
+										await Task.Delay(1000);
+										// Ignore
+									}
+									retries++;
+								}
+							}).IgnoreWarning();
+						});
+					return stream;
+				}
+				catch
+				{
+					// On failure the temp file is removed the same way, and the original exception
+					// is rethrown.
+					_ = Task.Run(async () =>
+					{
+						int retries = 0;
+						while (retries < 10)
+						{
+							try
+							{
+								if (File.Exists(tmpFile))
+								{
+									File.Delete(tmpFile);
+								}
+								break;
+							}
+							catch
+							{
+								await Task.Delay(1000);
+								// Ignore
+							}
+							retries++;
+						}
+					}).IgnoreWarning();
+					throw;
+				}
+			}
+			catch (Exception ex)
+			{
+				if (ex is not PermissionDeniedException)
+					DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_Archives_Download");
+				// The return type is a Stream with no status field, so failures, denials included,
+				// reach the caller as exceptions.
+				throw;
+			}
+		}
+
+		public async Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response> handle_qSpace_Service_List(
+			API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Request req,
+			CancellationToken cancellationToken)
+		{
+			try
+			{
+				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ServicePermissions.List);
+
+				using var fiber = Registry.SystemFiberMQ;
+				if (fiber == null)
+					return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response()
+					{
+						IsSuccess = false,
+						Message = "Could not get Fiber connection",
+					};
+				var exchange = API.Internal.Fiber.EntityBus.Constants.ExchangeName;
+
+				var results = await fiber.ExecuteServiceMethod(this.qSpace,
+					new API.Internal.Fiber.EntityBus.Services.Methods.Service.List.Request()
+					{
+						GetStatus = req.GetStatus,
+					},
+					API.Internal.Fiber.EntityBus.APIEntry.Methods.Services,
+					cancellationToken);
+				// A single error from any entity fails the whole list.
+				if (results.AnyErrors()) throw new Exception("Error while obtaining services list from entities");
+				var serviceStates = results.AnyResult.Un();
+
+				using var database = Registry.DB_Master.GetDB();
+				// Maps service name to database id. ToDictionaryAsync throws on duplicate keys, so
+				// two services with the same name in this space fail the call.
+				var services = await database.Services.AsNoTracking()
+					.Where(s => s.QuantumSpaceId == qSpaceId)
+					.Select(s => new { s.Id, s.Name })
+					.ToDictionaryAsync(x => x.Name, x => x.Id, cancellationToken: cancellationToken);
+
+				serviceStates.ForEach(x =>
+				{
+					// Services reported by entities but missing from the database get a null
+					// ServiceId.
+					var foundSvc = services.TryGetValue(x.Name, out var svcId);
+
+					x.ServiceId = foundSvc ? svcId : null;
+					// The entity-side Name moves to ServiceName and Name is cleared, so the client
+					// sees only ServiceName.
+					x.ServiceName = x.Name;
+					x.Name = null;
+				});
+
+				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response()
+				{
+					IsSuccess = true,
+					States = serviceStates
+				};
+			}
+			catch (Exception ex)
+			{
+				if (ex is not PermissionDeniedException)
+					DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_Service_List");
+
+				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response()
+				{
+					IsSuccess = false,
+					IsPermissionDenied = ex is PermissionDeniedException,
+					Message = ex.InnerException?.Message ?? ex.Message,
+				};
+			}
+		}
+
+		public async Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.Restart.Response> handle_qSpace_Service_Restart(API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.Restart.Request req, CancellationToken cancellationToken)
+		{
+			try
+			{
+				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ServicePermissions.Restart);
+
+				using var fiber = Registry.SystemFiberMQ;
+				if (fiber == null)
+					return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.Restart.Response()
+					{
+						IsSuccess = false,
+						Message = "Could not get Fiber connection",
+					};
+				var exchange = API.Internal.Fiber.EntityBus.Constants.ExchangeName;
+
+				var results = await fiber.ExecuteServiceMethod(this.qSpace,
+					new API.Internal.Fiber.EntityBus.Services.Methods.Service.Restart.Request()
+					{
+						ServiceName = req.ServiceName,
+					},
+					API.Internal.Fiber.EntityBus.APIEntry.Methods.Services,
+					cancellationToken, true);
+				// Not-found and forbidden are checked before the generic error, so the more
+				// specific message wins.
+				if (results.AnyNotFound()) throw new Exception("Could not restart service: Not found");
+				if (results.AnyForbidden()) throw new Exception("Could not restart service: Access denied");
+				// With all: false, a single failing entity is enough to fail the call.
+				if (results.AnyErrors(all: false)) throw new Exception("Error while restarting service from entities");
+
+				// Only the first entity's message is returned. Replies from other entities are not
+				// merged.
+				var result = results.Results.FirstOrDefault()?.Value;
+
+				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.Restart.Response() {
+					IsSuccess = true,
+					Message = result?.Message,
+				};
+			}
+			catch (Exception ex)
+			{
+				if (ex is not PermissionDeniedException)
+					DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_Service_Restart");
+
+				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.Restart.Response()
+				{
+					IsSuccess = false,
+					IsPermissionDenied = ex is PermissionDeniedException,
+					Message = ex.InnerException?.Message ?? ex.Message,
+				};
+			}
+		}
+
+		public async Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.EnableDisable.Response> handle_qSpace_Service_EnableDisable(
+			API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.EnableDisable.Request req,
+			CancellationToken cancellationToken)
+		{
+			try
+			{
+				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ServicePermissions.DisableEnable);
+
+				// Checked before the database query, so a blank name never reaches the query.
+				if (string.IsNullOrWhiteSpace(req.ServiceName))
+					throw new Exception("Service name requeired");
+
+				List<Service> entities;
+				using (var db = Registry.DB_Master.GetDB())
+				{
+					var _qSpaceId = qSpaceId;
+					entities = await db.Services.AsNoTracking()
+						.Where(i => i.QuantumSpaceId == _qSpaceId && i.Name == req.ServiceName)
+						.ToListAsync(cancellationToken);
+					// More than one row can match the name; all of them are set to the same state.
+					if (entities.Count == 0)
+						throw new Exception("Specified service not found");
+
+					foreach (var dbService in entities)
+					{
+						dbService.IsEnabled = req.Enable;
+					}
+
+					// The database save, proxy-mapping update and timeline entry happen only when
+					// a row actually changed. The entity call below is sent either way.
+					if (entities.Any(x => x.Modified))
+					{
+						var rows = await db.SaveChangesAsync(CancellationToken.None);
+						// Zero saved rows after a change is treated as failure, and it stops the
+						// update before the mappings or the timeline are touched.
+						if (rows == 0) throw new Exception("Could not submit service data changes to database");
+
+						if (!Main.DISABLE_SERVICE_DEBUG_MSGS)
+							DebugEx.Trace(
+								$"{(req.Enable ? "Enabled" : "Disabled")} {entities.Count:n0} service with name \"{req.ServiceName}\" in qSpace {qSpace.Name}");
+
+						// Runs after the save so the mappings are built from the new enabled
+						// state.
+						using var handler = new UpdateProxyMappings(true, this.qSpace, CancellationToken.None);
+						var updateResult = await handler.ExecuteAsync(db);
+
+						var timelineMsg = req.Enable
+							? eMessages.UserEnabledServices
+							: eMessages.UserDisabledServices;
+
+						await Helpers.SubmitTimelineEntry(qSpaceId, User.Id, timelineMsg)
+							.WithValue_User("user", User)
+							.WithValue_QuantumSpace("qspace", qSpace)
+							.WithValue_String("service", req.ServiceName)
+							.SubmitAsync(db);
+					}
+				}
+
+				// The entity call comes after the database commit, so the database already holds
+				// the new state if this step fails.
+				using var fiber = Registry.SystemFiberMQ;
+				if (fiber == null)
+					throw new Exception("Could not get Fiber connection");
+
+				var exchange = API.Internal.Fiber.EntityBus.Constants.ExchangeName;
+
+				var results = await fiber.ExecuteServiceMethod(this.qSpace,
+					new API.Internal.Fiber.EntityBus.Services.Methods.Service.EnableDisable.Request()
+					{
+						Enable = req.Enable,
+						ServiceName = req.ServiceName,
+					},
+					API.Internal.Fiber.EntityBus.APIEntry.Methods.Services,
+					cancellationToken, true);
+				if (results.AnyNotFound()) throw new Exception("Could not restart service: Not found");
+				if (results.AnyForbidden()) throw new Exception("Could not restart service: Access denied");
+				if (results.AnyErrors(all: false)) throw new Exception("Error while restarting service from entities");
+
+				var result = results.Results.FirstOrDefault()?.Value;
+
+				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.EnableDisable.Response()
+				{
+					IsSuccess = true,
+					Message = result?.Message,
+				};
+			}
+			catch (Exception ex)
+			{
+				if (ex is not PermissionDeniedException)
+					DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_Service_EnableDisable");
+
+				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.EnableDisable.Response()
+				{
+					IsSuccess = false,
+					IsPermissionDenied = ex is PermissionDeniedException,
+					Message = ex.InnerException?.Message ?? ex.Message,
+				};
+			}
+		}
+
+		public async Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.ListEndpoints.Response> handle_qSpace_Service_ListEndpoints(
+			API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.ListEndpoints.Request req,
+			CancellationToken cancellationToken)
+		{
+			try
+			{
+				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ServicePermissions.ListEndpoints);
+
+				using var fiber = Registry.SystemFiberMQ;
+				if (fiber == null)
+					return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.ListEndpoints.Response()
+					{
+						IsSuccess = false,
+						Message = "Could not get Fiber connection",
+					};
+
+				var results = await fiber.ExecuteServiceMethod(this.qSpace,
+					new API.Internal.Fiber.EntityBus.Services.Methods.Service.ListEndpoints.Request()
+					{
+						ServiceName = req.ServiceName,
+					},
+					API.Internal.Fiber.EntityBus.APIEntry.Methods.Services,
+					cancellationToken, requireAll: true);
+				if (results.AnyNotFound()) throw new Exception("Could not list service endpoints: Service not found");
+				if (results.AnyForbidden()) throw new Exception("Could not list service endpoints: Access denied");
+				if (results.AnyErrors(all: false)) throw new Exception("Error while listing service endpoints from entities");
+
+				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.ListEndpoints.Response()
+				{
+					IsSuccess = true,
+					ServiceLocalName = results.Results.FirstOrDefault()?.Value?.ServiceLocalName,
+					DevelopmentServiceId = results.Results.FirstOrDefault()?.Value?.DevelopmentServiceId,
+					Endpoints = results.Results.FirstOrDefault()?.Value?.Endpoints,
+				};
+			}
+			catch (Exception ex)
+			{
+				if (ex is not PermissionDeniedException)
+					DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_Service_ListEndpoints");
+
+				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.ListEndpoints.Response()
+				{
+					IsSuccess = false,
+					IsPermissionDenied = ex is PermissionDeniedException,
+					Message = ex.InnerException?.Message ?? ex.Message,
+				};
+			}
+		}
+
+		public async Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEntities.Response> handle_qSpace_GetEntities(
+			API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEntities.Request req,
+			CancellationToken cancellationToken)
+		{
+			try
+			{
+				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.EntityPermissions.List);
+
+				using var fiber = Registry.SystemFiberMQ;
+				if (fiber == null)
+					return new API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEntities.Response()
+					{
+						IsSuccess = false,
+						Message = "Could not get Fiber connection",
+					};
+
+				// Outside dev mode no entities are queried. A single placeholder entity is
+				// returned that points at the space's vault directory.
+				if (!qSpace.DevMode)
+				{
+					return new API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEntities.Response()
+					{
+						IsSuccess = true,
+						Entities = new API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEntities.GetEntityResult[]
+						{
+						new API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEntities.GetEntityResult()
+						{
+							IsAvailable = true,
+							ProcessId = 0,
+							VaultPath = qSpace.VaultDirectory,
+							EntityName = "-",
+							Endpoint = null,
+							Type = API.Internal.Lighthouse.EntityTypes.Service,
+						}
+						}
+					};
+				}
+
+				var results = await LighthouseEx.GetQuantumSpaceStateAsync(qSpace, cancellationToken).ConfigureAwait(false);
+				// Any entity error fails the whole call, even when other entities answered.
+				if (results.AnyErrors(false)) throw new Exception("Error while getting entities status from entities");
+
+				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEntities.Response()
+				{
+					IsSuccess = true,
+					Entities = results.Results
+						.Where(i => i.Value != null)
+						.Select(i => new API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEntities.GetEntityResult()
+						{
+							IsAvailable = true,
+							ProcessId = i.Value.PID,
+							VaultPath = i.Value.VaultPath,
+							EntityName = i.Value.Name,
+							Info = i.Value.EntityInfo,
+							Type = i.Value.EntityType,
+						})
+						.ToArray()
+				};
+			}
+			catch (Exception ex)
+			{
+				if (ex is not PermissionDeniedException)
+					DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_GetEntities");
+
+				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEntities.Response()
+				{
+					IsSuccess = false,
+					IsPermissionDenied = ex is PermissionDeniedException,
+					Message = ex.InnerException?.Message ?? ex.Message,
+				};
+			}
+		}
+
+		public async Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.Deploy.GetDeploymentInfoResponse> handle_qSpace_Deploy_GetDeploymentInfo(
+			API.Internal.Lighthouse.SPChannelMessages.qSpace.Deploy.GetDeploymentInfoRequest req,
+			CancellationToken cancellationToken)
+		{
+			try
+			{
+				await CheckPermission(
+					API.Internal.Lighthouse.QuantumSpacePermissions.EntityPermissions.Hologram_GetDeploymentInfo);
+
+				var _qSpaceId = qSpaceId;
+				var _holoId = req.HologramId;
+
+				using var db = Registry.DB_Master.GetDB();
+
+				var holoInfo = await Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.Include(db.Holograms, h => h.Deployment)
+					.Where(h => h.QuantumSpaceId == _qSpaceId && h.Id == _holoId)
+					.FirstOrDefaultAsync(CancellationToken.None);
+				if (holoInfo == null)
+					throw new Exception("Hologram not found (in database)");
+
+				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Deploy.GetDeploymentInfoResponse()
+				{
+					IsSuccess = true,
+					Created = holoInfo.UploadedAt,
+					StartedAt = holoInfo.DeployedAt ?? DateTime.MinValue,
+					Id = holoInfo.DeploymentId,
+					Name = holoInfo.Deployment?.Name ?? "-",
+					Description = holoInfo.Deployment?.Description ?? "-",
+					Tag = holoInfo.Deployment?.Tag ?? "-",
+					HologramId = holoInfo.Id,
+				};
+			}
+			catch (Exception ex)
+			{
+				if (ex is not PermissionDeniedException)
+					DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_Deploy_Deploy");
+
+				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Deploy.GetDeploymentInfoResponse()
+				{
+					IsSuccess = false,
+					IsPermissionDenied = ex is PermissionDeniedException,
+					Message = ex.InnerException?.Message ?? ex.Message,
+				};
+			}
+		}
+	}
+}

@@ -1,0 +1,195 @@
+#region
+
+using Microsoft.EntityFrameworkCore;
+
+using Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
+using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Logs;
+using Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers;
+using Welbelio.Glow.Lighthouse.LoggingDatabase;
+using Welbelio.SPChannel.Channels;
+
+using ListOrphanRayEntries = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Logs.ListOrphanRayEntries;
+
+
+
+#endregion
+
+namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
+
+internal sealed partial class qSpaceChannel : CustomAsyncChannel
+{
+
+
+
+
+
+    /// <summary>
+    /// Returns entries newest first, capped in number. When nothing matches, it answers IsSuccess
+    /// true with no entries rather than failing.
+    /// </summary>
+    private async Task<ListOrphanRayEntries.Response> handle_qSpace_Logs_ListOrphanRayEntries(ListOrphanRayEntries.Request req, CancellationToken cancellationToken)
+    {
+        try
+        {
+            await CheckPermission(LogsPermissions.QSpaceLogsList);
+
+            var qSpaceId = this.qSpaceId;
+
+            await using var context = Registry.DB_Logging.GetDB();
+
+            // This runs after the permission check, so a denied caller gets a permission answer
+            // rather than this message.
+            if (!qSpace.SlotId.HasValue)
+                return new ListOrphanRayEntries.Response
+                {
+                    IsSuccess = false,
+                    Message = "No logging slot assigned to qspace"
+                };
+
+            var slotId = qSpace.SlotId.Value;
+
+            var entries = context.GetLogEntries(slotId);
+
+            var metadataE = context.Metadata;
+            if (req.ServiceName is not null)
+                metadataE = metadataE.Where(g => g.ServiceName == req.ServiceName);
+
+            // Without IncludeNonOrphans only orphan "Firefly" components count and EntityTypes is
+            // ignored. With it, a null or empty EntityTypes applies no type filter at all.
+            if (!req.IncludeNonOrphans)
+                metadataE = metadataE.Where(g => g.IsOrphan && g.EntityType == "Firefly");
+            else if (req.EntityTypes is { Length: > 0 })
+                metadataE = req.EntityTypes.Length == 1 && req.EntityTypes[0] == "Firefly"
+                    ? metadataE.Where(g => g.EntityType == "Firefly")
+                    : metadataE.Where(g => req.EntityTypes.Contains(g.EntityType));
+
+            if (req.EntityId is not null)
+                metadataE = metadataE.Where(g => g.EntityId == req.EntityId);
+
+            // The matching metadata is loaded once and keyed by Id. It both limits which entries
+            // are read and supplies each entry's service, entity and function fields.
+            var metadata = await metadataE.AsNoTracking().ToDictionaryAsync(e => e.Id);
+
+            // This early return carries no Categories, unlike the empty result further down.
+            if (metadata == null || metadata.Count == 0)
+            {
+                return new ListOrphanRayEntries.Response
+                {
+                    IsSuccess = true
+                };
+            }
+
+            var metadataIds = metadata.Select(e => e.Key).ToList();
+
+            var e_logs = entries.Where(e => metadataIds.Contains(e.MetadataId));
+
+            // The comparison is strict, so an entry stamped exactly at FromTick is left out.
+            // Passing the last tick already seen returns only newer entries.
+            e_logs = e_logs.Where(e => e.TimestampTicks > req.FromTick);
+            // Entries from non-orphan components are kept only after that component's
+            // OrphanLogsCuttoffTicks.
+            e_logs = e_logs.Where(e => e.Metadata.IsOrphan || e.TimestampTicks > e.Metadata.OrphanLogsCuttoffTicks);
+
+
+            int? categoryId;
+            // A null, empty or whitespace category applies no category filter.
+            if (!string.IsNullOrWhiteSpace(req.Filter_Category))
+            {
+                categoryId = await LogDBWriter.GetStringId_Category(req.Filter_Category);
+
+                // An unknown category name yields an empty success. Letting it fall through would
+                // return entries of every category.
+                if (categoryId == null)
+                    return new ListOrphanRayEntries.Response
+                    {
+                        IsSuccess = true
+                    };
+
+                e_logs = e_logs.Where(e => e.CategoryId == categoryId);
+            }
+
+            // Sorting before Take keeps the newest entries when the cap applies. The cap is
+            // clamped to 1..50000, so 0 asks for 1 entry and 80000 asks for 50000.
+            var logs = await e_logs.OrderByDescending(e => e.TimestampTicks).AsNoTracking().Take(req.MaxLogCount.Clamp(1, 50000)).ToListAsync(cancellationToken);
+            if (logs == null)
+            {
+                return new ListOrphanRayEntries.Response
+                {
+                    IsSuccess = false,
+                    Message = "Could not find service group"
+                };
+            }
+
+            if (logs.Count == 0)
+            {
+                return new ListOrphanRayEntries.Response { IsSuccess = true, Categories = req.GetCategories ? qSpace.RayLogDBWriter?.LatestSet_Category?.ToList() : null};
+            }
+
+
+            // Optional ids are resolved only where the entry has a value, as the HasValue checks
+            // below show.
+            var stringCategoryLookupTask = Task.Run(async () => await context.GetStringForIdLookup_Category(logs.Select(l => l.CategoryId)));
+            var stringStateLookupTask = Task.Run(async () => await context.GetStringForIdLookup_StateValue(logs.Select(l => l.StateValueId)));
+            var stringStateTypeLookupTask = Task.Run(async () => await context.GetStringForIdLookup_StateValue_Type(logs.Select(l => l.StateTypeId)));
+            var stringExceptionLookupTask = Task.Run(async () => await context.GetStringForIdLookup_Exception(logs.Select(l => l.ExceptionId)));
+            var stringMessageLookupTask = Task.Run(async () => await context.GetStringForIdLookup_Message(logs.Select(l => l.MessageId)));
+            var propertiesLookupTask = Task.Run(async () => await context.GetPropertiesForIdLookup(logs.Select(l => l.PropertiesId)));
+
+
+
+            var stringCategoryLookup = await stringCategoryLookupTask;
+            var stringStateLookup = await stringStateLookupTask;
+            var stringStateTypeLookup = await stringStateTypeLookupTask;
+            var stringExceptionLookup = await stringExceptionLookupTask;
+            var stringMessageLookup = await stringMessageLookupTask;
+            var propertiesLookup = await propertiesLookupTask;
+
+
+            return new ListOrphanRayEntries.Response
+            {
+                IsSuccess = true,
+                Categories = req.GetCategories ? qSpace.RayLogDBWriter?.LatestSet_Category?.ToList() : null,
+                Entries = logs.Select(e => new ListOrphanRayEntries.Response.LogEntryDescriptor
+                {
+                    CategoryId = e.CategoryId,
+                    Category = stringCategoryLookup[e.CategoryId],
+                    EntityId = metadata[e.MetadataId].EntityId,
+                    EntityType = metadata[e.MetadataId].EntityType,
+                    ExceptionId = e.ExceptionId,
+                    ExceptionString = e.ExceptionId.HasValue ? stringExceptionLookup[e.ExceptionId.Value] : null,
+                    FunctionName = metadata[e.MetadataId].Function,
+                    IsFirstExceptionEntry = e.IsFirstExceptionEntry,
+                    IsOrphan = metadata[e.MetadataId].IsOrphan,
+                    MessageId = e.MessageId,
+                    MessageString = e.MessageId.HasValue ? stringMessageLookup[e.MessageId.Value] : null,
+                    Properties = e.PropertiesId.HasValue ? propertiesLookup[e.PropertiesId.Value] : null,
+                    ServiceName = metadata[e.MetadataId].ServiceName,
+                    SeverityLevel = e.SeverityLevel,
+                    StartingLogId = (int)e.TimestampTicks,
+                    StackMetadataId = e.StackMetadataId,
+                    StateSinceTimeTicks = e.StateSinceTick,
+                    StateTimeoutTimeTicks = e.StateTimeout,
+                    StateTypeId = e.StateTypeId,
+                    StateType = stringStateTypeLookup[e.StateTypeId],
+                    StateValueId = e.StateValueId,
+                    StateValueString = stringStateLookup[e.StateValueId],
+                    TimestampTicks = e.TimestampTicks,
+                }).ToList(),
+            };
+        }
+        catch (Exception exc)
+        {
+            // Permission denials skip the assert and are flagged through IsPermissionDenied. The
+            // message prefers the inner exception's text.
+            if (exc is not PermissionDeniedException)
+                DebugEx.Assert(exc, "Unhandled exception");
+
+            return new ListOrphanRayEntries.Response
+            {
+                IsSuccess = false,
+                IsPermissionDenied = exc is PermissionDeniedException,
+                Message = exc.InnerException?.Message ?? exc.Message,
+            };
+        }
+    }
+}

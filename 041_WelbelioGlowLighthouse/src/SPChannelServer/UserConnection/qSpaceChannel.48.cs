@@ -1,0 +1,387 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Hosting;
+using Welbelio.Cryptography;
+using Welbelio.Database;
+using Welbelio.Glow.API.Internal;
+using Welbelio.Glow.API.Internal.Lighthouse;
+using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages;
+using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace;
+using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Users;
+using Welbelio.Glow.Base;
+using Welbelio.Glow.Base.Entities;
+using Welbelio.Glow.Base.Exceptions;
+using Welbelio.Glow.Lighthouse.LoggingDatabase;
+using Welbelio.Glow.Lighthouse.SPChannelServer.Users;
+using Welbelio.Glow.Lighthouse.Users;
+using Welbelio.Glow.Lighthouse.WebUI.API.Users;
+using Welbelio.SPChannel;
+using Welbelio.SPChannel.Channels;
+using Welbelio.SPChannel.Packets;
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.ExpressionParser;
+using System.Linq;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Versioning;
+using System.Security.Authentication;
+using System.Security.Claims;
+using System.Security.Cryptography;
+using System.Text.Json.Nodes;
+using System.Threading;
+using System.Threading.Tasks;
+using qspacelog_ListRayEntries = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Logs.ListRayEntries;
+using qspaceip_AddEdit = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.IPFiltering.AddEdit;
+
+#pragma warning disable CS1998 // Async method lacks 'await' operators and will run synchronously
+
+namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
+{
+    internal sealed partial class qSpaceChannel : CustomAsyncChannel
+    {
+        /// <summary>
+        /// Returns the entries of one ray in the qSpace's logging slot, together with the metadata
+        /// they reference. Every failure, including a permission denial, comes back as a response
+        /// with IsSuccess false instead of being thrown.
+        /// </summary>
+        private async Task<qspacelog_ListRayEntries.Response> handle_qSpace_Logs_ListRayEntries(qspacelog_ListRayEntries.Request req, CancellationToken cancellationToken)
+        {
+            qspacelog_ListRayEntries.Response res;
+            
+            try
+            {
+                // check if user has permission
+                await CheckPermission(QuantumSpacePermissions.LogsPermissions.Common.READ);
+
+                await using dbLoggingSchemaContext loggingDB = Registry.DB_Logging.GetDB();
+
+                // get qspace log slot
+                if (qSpace.SlotId == null)
+                {
+                    return new qspacelog_ListRayEntries.Response()
+                    {
+                        IsSuccess = false,
+                        Message = "No logging slot assigned to qspace"
+                    };
+                }
+                // Both queryables are scoped to this slot, so rays and entries from other slots
+                // are never returned.
+                int slotId = qSpace.SlotId.Value;
+
+                // build queries
+                // remove ray permission requirement for now since we need to query the ray collection later too and thus check for ray permissiona again if we needed both queries
+                var raysQueryable = loggingDB.GetLogRays(slotId);
+                var logsQueryable = loggingDB.GetLogEntries(slotId);
+
+                long rayId = req.RayDBId;
+                // RayDBId takes precedence. The textual RayId is used only when RayDBId is 0.
+                if (req.RayId != null && rayId == 0)
+                {
+                    // The text is matched exactly after trimming and lower-casing, so "  AbC "
+                    // only finds a ray stored as "abc".
+                    string? normaRayId_String = req.RayId?.Trim()?.ToLowerInvariant();
+                    if (normaRayId_String == null)
+                    {
+                        return new qspacelog_ListRayEntries.Response()
+                        {
+                            IsSuccess = false,
+                            Message = "No ray id specified"
+                        };
+                    }
+                    // When no ray matches, FirstOrDefaultAsync gives 0, and the lookup below then
+                    // finds no ray unless one has Id 0.
+                    rayId = await raysQueryable.Where(r => r.RayId == normaRayId_String).Select(r => r.Id).FirstOrDefaultAsync();
+                }
+
+                // get the ray itself
+                LogRay? ray = await raysQueryable.Where(r => r.Id == rayId).FirstOrDefaultAsync();
+                if (ray == null)
+                {
+                    return new qspacelog_ListRayEntries.Response()
+                    {
+                        IsSuccess = false,
+                        Message = "Ray not found"
+                    };
+                }
+                // Reading a ray clears its Ended flag and saves that change at once, before any
+                // entries are read. A later failure in this method does not undo it.
+                if (ray.Flags.HasFlag(RayLogFlags.Ended))
+                {
+                    ray.Flags &= ~RayLogFlags.Ended;
+                    await loggingDB.SaveChangesAsync();
+                }
+
+                // At most 10000 entries are returned, and TotalRecordCount reports this capped
+                // count. The query has no ordering, so when a ray has more entries, which 10000
+                // come back is not fixed here.
+                List<LogEntry>? logs = await logsQueryable.Where(g => g.RayId == rayId).AsNoTracking().Take(10000).ToListAsync(cancellationToken);
+                if (logs == null)
+                {
+                    return new qspacelog_ListRayEntries.Response()
+                    {
+                        IsSuccess = false,
+                        Message = "Could not find service group"
+                    };
+                }
+                // The set removes duplicate ids, so the Contains query lists each metadata id
+                // once. For example, 500 entries sharing 3 metadata rows query 3 ids.
+                var metadataIds = logs.Select(e => e.MetadataId).ToHashSet();
+                List<LogEntryMetadata>? metadatas = await loggingDB.Metadata.Where(g => (metadataIds.Contains(g.Id))).AsNoTracking().ToListAsync(cancellationToken);
+                if (metadatas == null)
+                {
+                    return new qspacelog_ListRayEntries.Response()
+                    {
+                        IsSuccess = false,
+                        Message = "Could not get metadata"
+                    };
+                }
+
+
+                // All six maps are started before any await, so they are built side by side, not
+                // one after another.
+                var stringCategoryLookupTask = Task.Run(loggingDB.BuildLogEntryMetadataMap_StringCategory);
+                var stringStateLookupTask = Task.Run(loggingDB.BuildLogEntryMetadataMap_StringState);
+                var stringStateTypeLookupTask = Task.Run(loggingDB.BuildLogEntryMetadataMap_StringState_Type);
+                var stringExceptionLookupTask = Task.Run(loggingDB.BuildLogEntryMetadataMap_StringException);
+                var stringMessageLookupTask = Task.Run(loggingDB.BuildLogEntryMetadataMap_StringMessage);
+                var propertiesLookupTask = Task.Run(loggingDB.BuildLogEntryMetadataMap_Properties);
+
+                var stringCategoryLookup = await stringCategoryLookupTask;
+                var stringStateLookup = await stringStateLookupTask;
+                var stringStateTypeLookup = await stringStateTypeLookupTask;
+                var stringExceptionLookup = await stringExceptionLookupTask;
+                var stringMessageLookup = await stringMessageLookupTask;
+                var propertiesLookup = await propertiesLookupTask;
+
+                // Project data into response object
+
+                return new qspacelog_ListRayEntries.Response()
+                {
+                    IsSuccess = true,
+                    TotalRecordCount = logs.Count,
+
+                    Metadata = metadatas.ToDictionaryEx(m => (long)m.Id, m => new qspacelog_ListRayEntries.Response.LogMetadataDescriptor()
+                    {
+                        AssemblyName = m.AssemblyName,
+                        AssemblyVersion = m.AssemblyVersion,
+                        Category = stringCategoryLookup.TryGetValue(m.CategoryId, out string? category) ? category : null,
+                        Code = m.Code,
+                        Exception = stringExceptionLookup.TryGetValue(m.ExceptionId, out string? exception) ? exception : null,
+                        Message = stringMessageLookup.TryGetValue(m.MessageId, out string? message) ? message : null,
+                        Severity = m.Severity,
+                        State_Id = m.StateId,
+                        State = stringStateLookup.TryGetValue(m.StateId, out string? state) ? state : null,
+                        State_Type = stringStateTypeLookup.TryGetValue(m.StateTypeId, out string? stateType) ? stateType : null,
+                        Properties  = propertiesLookup.GetValueOrDefault(m.Id),
+                    }),
+
+                    Entries = logs.Select(e => new qspacelog_ListRayEntries.Response.LogEntryDescriptor()
+                    {
+                        Id = e.Id,
+                        Alias = e.Alias,
+                        Scope = e.Scope,
+                        Timestamp = e.Timestamp,
+                        MetadataId = e.MetadataId,
+                        RayId = e.RayId,
+                        Flags = e.Flags,
+                        PropertyValues = e.PropertyValues?.Split(SdkConstants.LOG_PROPERTY_VALUE_SPLITTER),
+                        ExceptionStacktrace = e.ExceptionStacktrace ?? e.ExceptionStacktrace_Legacy,
+                        LineNumber = e.LineNumber,
+                    }).ToList()
+                };
+            }
+            catch (Exception e)
+            {
+                // A permission denial is an expected outcome, so it is reported through
+                // IsPermissionDenied and not asserted.
+                if (e is not PermissionDeniedException)
+                    Welbelio.DebugEx.Assert(e);
+                res = new qspacelog_ListRayEntries.Response()
+                {
+                    IsSuccess = false,
+                    IsPermissionDenied = e is PermissionDeniedException,
+                    Message = e.InnerException?.Message ?? e.Message
+                };
+            }
+            // res is assigned only in the catch block. Every success and validation path returns
+            // directly.
+            return res;
+        }
+
+        /// <summary>
+        /// A null Id adds a new filter, and any other Id edits an existing one. Each mode checks
+        /// its own permission, ADD or EDIT, before anything is written. A type or protocol outside
+        /// the known values throws and ends up as a failure response.
+        /// </summary>
+        private async Task<qspaceip_AddEdit.Response> handle_qSpace_Manage_IpFilter_AddEdit(qspaceip_AddEdit.Request req, CancellationToken cancellationToken)
+        {
+            try
+            {
+                await using dbMasterSchemaContext db = Registry.DB_Master.GetDB();
+
+                bool isNew = req.Id == null;
+
+                IPFilter? ipfilter;
+                if (isNew)
+                {
+                    await CheckPermission(QuantumSpacePermissions.SecurityPermissions.IPFilter.ADD);
+
+                    // add new
+
+                    // get type
+                    IPFilterType type;
+                    switch (req.Type)
+                    {
+                        case qspaceip_AddEdit.IPFilterType.ALLOW:
+                            type = IPFilterType.Allow;
+                            break;
+                        case qspaceip_AddEdit.IPFilterType.BLOCK:
+                            type = IPFilterType.Block;
+                            break;
+                        case qspaceip_AddEdit.IPFilterType.UNTRUSTWORTHY:
+                            type = IPFilterType.Untrustworthy;
+                            break;
+                        default:
+                            throw new Exception("Invalid ip filter type");
+                    }
+
+                    // get proto
+                    IPFilterProtocol? protocol;
+                    switch (req.Protocol)
+                    {
+                        case qspaceip_AddEdit.IPFilterProtocol.ANY:
+                            // A null protocol is how "any protocol" is stored.
+                            protocol = null;
+                            break;
+                        case qspaceip_AddEdit.IPFilterProtocol.TCP:
+                            protocol = IPFilterProtocol.TCP;
+                            break;
+                        case qspaceip_AddEdit.IPFilterProtocol.UDP:
+                            protocol = IPFilterProtocol.UDP;
+                            break;
+                        default:
+                            throw new Exception("Invalid ip filter protocol");
+                    }
+                    
+                    // create filter
+                    ipfilter = new IPFilter()
+                    {
+                        Scope = qSpace.Scope,
+                        Type =  type,
+                        Port =  req.Port,
+                        Protocol =  protocol,
+
+                        IPAddressCIDR =  req.IPAddress?.Trim(),
+                        IPAddressStart =  req.IPAddressStart?.Trim(),
+                        IPAddressEnd =    req.IPAddressEnd?.Trim(),
+
+                        CountryCode =     req.CountryCode?.Trim(),
+                    };
+
+                    var res = await db.IPFilter.AddAsync(ipfilter);
+                }
+                else
+                {
+                    await CheckPermission(QuantumSpacePermissions.SecurityPermissions.IPFilter.EDIT);
+
+                    // Filtering by Scope means an Id that belongs to another qSpace reports "not
+                    // found" instead of being edited.
+                    ipfilter = await db.IPFilter
+                        .Where(f => (f.Scope == qSpace.Scope) && (f.Id == req.Id))
+                        .FirstOrDefaultAsync();
+                    if(ipfilter == null)
+                    {
+                        return new qspaceip_AddEdit.Response()
+                        {
+                            IsSuccess   = false,
+                            Message     = "IP filter router not found",
+                            IsNew       = isNew,
+                            NewRecordId = null
+                        };
+                    }
+
+
+                    // get type
+                    IPFilterType type;
+                    switch (req.Type)
+                    {
+                        case qspaceip_AddEdit.IPFilterType.ALLOW:
+                            type = IPFilterType.Allow;
+                            break;
+                        case qspaceip_AddEdit.IPFilterType.BLOCK:
+                            type = IPFilterType.Block;
+                            break;
+                        case qspaceip_AddEdit.IPFilterType.UNTRUSTWORTHY:
+                            type = IPFilterType.Untrustworthy;
+                            break;
+                        default:
+                            throw new Exception("Invalid ip filter type");
+                    }
+
+                    // get proto
+                    IPFilterProtocol? protocol;
+                    switch (req.Protocol)
+                    {
+                        case qspaceip_AddEdit.IPFilterProtocol.ANY:
+                            protocol = null;
+                            break;
+                        case qspaceip_AddEdit.IPFilterProtocol.TCP:
+                            protocol = IPFilterProtocol.TCP;
+                            break;
+                        case qspaceip_AddEdit.IPFilterProtocol.UDP:
+                            protocol = IPFilterProtocol.UDP;
+                            break;
+                        default:
+                            throw new Exception("Invalid ip filter protocol");
+                    }
+
+                    // create filter
+                    ipfilter.Type       = type;
+                    ipfilter.Port       = req.Port;
+                    ipfilter.Protocol   = protocol;
+
+                    ipfilter.IPAddressCIDR  = req.IPAddress?.Trim();
+                    ipfilter.IPAddressStart = req.IPAddressStart?.Trim();
+                    ipfilter.IPAddressEnd   = req.IPAddressEnd?.Trim();
+
+                    ipfilter.CountryCode = req.CountryCode?.Trim();
+                }
+
+                // save database
+                int dbState = await db.SaveChangesAsync(cancellationToken);
+                // SaveChangesAsync returns the number of rows written. An edit that sends exactly
+                // the stored values changes no tracked property, so it writes 0 rows and is
+                // reported as a failure.
+                if (dbState <= 0)
+                {
+                    return new qspaceip_AddEdit.Response()
+                    {
+                        IsSuccess   = false,
+                        Message     = "Could not configure ip filter",
+                        IsNew       = isNew,
+                        NewRecordId = null
+                    };
+                }
+
+                return new qspaceip_AddEdit.Response()
+                {
+                    IsSuccess = true,
+                    IsNew = isNew,
+                    NewRecordId = isNew == true ? ipfilter.Id : null
+                };
+            }
+            catch (Exception e)
+            {
+                // Unlike the log handler, this one also asserts on permission denials.
+                Welbelio.DebugEx.Assert(e);
+                return new qspaceip_AddEdit.Response()
+                {
+                    IsSuccess = false,
+                    IsPermissionDenied = e is PermissionDeniedException,
+                    Message = $"{e.Message}{Utilities.GetForceExceptionTypeDisplay()}"
+                };
+            }
+        }
+    }
+}

@@ -1,0 +1,589 @@
+using System.Collections.Frozen;
+using System.Runtime.InteropServices;
+using System.Text.Json;
+using System.Text.RegularExpressions;
+using Microsoft.EntityFrameworkCore;
+using Welbelio.Cryptography.Asymmetric;
+using Welbelio.Cryptography.Symmetric;
+using Welbelio.Glow.API.Internal.Lighthouse;
+using Welbelio.Glow.API.Internal.Lighthouse.MessageObjects;
+using Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
+using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace;
+using Welbelio.Glow.API.Internal.Prism;
+using Welbelio.Glow.Base;
+using Welbelio.Glow.Base.Entities;
+using Welbelio.Glow.Base.Entities.EventLogs.qSpace;
+using Welbelio.Glow.Base.Entities.Incidents.qSpace;
+using Welbelio.Glow.Base.Entities.qSpace;
+using Welbelio.Glow.Common;
+using Welbelio.Glow.Fiber.Kaleidoscope;
+using Welbelio.Glow.Kaleidoscope.Client;
+using Welbelio.Glow.Lighthouse.DbIncidents;
+using Welbelio.Glow.Lighthouse.DbIncidents.qSpaceIncidents;
+using Welbelio.Glow.Lighthouse.Entities.DevControl;
+using Welbelio.Glow.Lighthouse.Entities.qSpace.Config;
+using Welbelio.Glow.Lighthouse.IncidentManager;
+using Welbelio.Glow.Lighthouse.Integrations;
+using Welbelio.Glow.Lighthouse.Integrations.GitProviders;
+using Welbelio.Glow.Lighthouse.LoggingDatabase;
+using Welbelio.Glow.Lighthouse.Prism.Setup;
+using Welbelio.Glow.Lighthouse.SPChannelServer.Connections;
+using Welbelio.Glow.SDK;
+using Welbelio.Glow.SDK.Abstractions;
+using Welbelio.Glow.SDK.Additionals;
+using Welbelio.Glow.SDK.App;
+using Welbelio.Glow.SDK.Cache;
+using Welbelio.Glow.SDK.Cache.API;
+using Welbelio.Glow.SDK.DynamicObject;
+using Welbelio.Glow.SDK.FeatureFlags;
+using Welbelio.Glow.SDK.Fiber.Abstractions;
+using Welbelio.Glow.SDK.GitProvider;
+using Welbelio.Glow.SDK.HostedApp.Web;
+using Welbelio.Glow.SDK.Hologram;
+using Welbelio.Glow.SDK.Jobs;
+using Welbelio.Glow.SDK.Mutex;
+using Welbelio.Glow.SDK.Photons;
+using Welbelio.SPChannel.Channels;
+
+namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
+
+internal sealed partial class qSpaceChannel : CustomAsyncChannel
+{
+    public async Task<Logs.AutoCompleteSuggestions.Response> handle_qSpace_Logs_AutoCompleteSuggestions(Logs.AutoCompleteSuggestions.Request req, CancellationToken cancellationToken)
+    {
+        try
+        {
+            await CheckPermission(QuantumSpacePermissions.LogsPermissions.OpenLogsView);
+
+            req.Query ??= "";
+
+            bool ParseQuery(out string? q)
+            {
+                q = null;
+                if (!req.Query.StartsWith("Query:JSONPath", StringComparison.OrdinalIgnoreCase))
+                {
+                    return false;
+                }
+
+                var start_of_expression = req.Query.IndexOf('(');
+                if (start_of_expression == -1)
+                {
+                    return false;
+                }
+
+                var   end_of_expression     = -1;
+                int   opened_subexpressions = 0;
+                Regex r                     = new Regex("\\(|\\)"); // get only open and close parents
+                var   matches               = r.Matches(req.Query, start_of_expression);
+                if (matches.Count != 0)
+                {
+                    foreach (Match match in matches)
+                    {
+                        if (match.Value == "(")
+                        {
+                            opened_subexpressions++;
+                        }
+                        else
+                        {
+                            opened_subexpressions--;
+                        }
+
+                        if (opened_subexpressions == 0)
+                        {
+                            end_of_expression = match.Index;
+                        }
+                    }
+                }
+
+                if (end_of_expression != -1)
+                {
+                    q = req.Query[(start_of_expression + 1)..end_of_expression];
+                    return true;
+                }
+
+                return false;
+            }
+
+            ClickHouseSpaceSchemaContext ch = await ClickHouseHelper.GetContextForQSpace(qSpace);
+            try
+            {
+                var query = ch.LogRays.AsQueryable();
+
+                if (!string.IsNullOrWhiteSpace(req.Query) && ParseQuery(out var jsonParseQuery) && !string.IsNullOrWhiteSpace(jsonParseQuery))
+                {
+                    List<JsonParseStatement> statements = [];
+                    var parts = jsonParseQuery.Split(';');
+                    foreach (var _part in parts)
+                    {
+                        var part = _part.Trim();
+
+                        var commandEnd = part.IndexOf(' ');
+                        if (commandEnd == -1)
+                        {
+                            continue;
+                        }
+
+                        var command      = part[..commandEnd];
+                        var paramsString = part[commandEnd..];
+
+                        switch (command.ToLowerInvariant())
+                        {
+                            case "where":
+                                var jsonPath = paramsString.Split([' '], 2, StringSplitOptions.TrimEntries);
+                                if (jsonPath.Length != 2)
+                                {
+                                    continue;
+                                }
+
+                                var (q_opretator, q_value) = jsonPath[1].ParseExpression();
+                                if (string.IsNullOrWhiteSpace(q_value))
+                                {
+                                    continue;
+                                }
+
+                                statements.Add(new JsonParseStatement
+                                {
+                                    type   = ("where", false),
+                                    parts  = [jsonPath[0]],
+                                    params_ = [
+                                        (q_value, q_opretator ?? "like")
+                                    ]
+                                });
+
+                                break;
+
+                            default:
+                                continue;
+                        }
+                    }
+
+                    query = statements.Aggregate(query, (current, stmt) => current.JsonParse(stmt));
+                }
+                else if (!string.IsNullOrWhiteSpace(req.Query) && req.Query.ParseExpression(out var q_op, out var q) && !string.IsNullOrWhiteSpace(q))
+                {
+                    query = q_op switch
+                    {
+                        "=" => query.Where(e => e.RayId.StartsWith(q)),
+                        "!=" => query.Where(e => !e.RayId.StartsWith(q) && e.ChildRayId != null && !e.ChildRayId.StartsWith(q)),
+                        _ => query.Where(e => e.RayId.StartsWith(q) || e.ChildRayId != null && e.ChildRayId.StartsWith(q))
+                    };
+                }
+
+                query = query.OrderByDescending(e => e.ParentLogId);
+
+                var logs_raw = await query.Take(10).Select(r => r.RayId).ToHashSetAsync(StringComparer.CurrentCultureIgnoreCase);
+
+                return new()
+                {
+                    IsSuccess = true,
+                    Suggestions = logs_raw.ToList()
+                };
+            }
+            finally
+            {
+                await ch.DisposeAsync();
+            }
+        }
+        catch (Exception ex)
+        {
+            if (ex is not PermissionDeniedException)
+            {
+                DebugEx.Assert(ex, "Unhandled exception");
+            }
+
+            return new()
+            {
+                IsSuccess         = false,
+                IsPermissionDenied = ex is PermissionDeniedException
+            };
+        }
+    }
+
+    public async Task<Logs.Save.Response> handle_qSpace_Logs_Save(Logs.Save.Request req, CancellationToken cancellationToken)
+    {
+        try
+        {
+            await CheckPermission(QuantumSpacePermissions.LogsPermissions.EditSavedLogs);
+
+            var _qSpaceId = qSpaceId;
+            var userId    = User.Id;
+            var rayId     = req.RayId?.Trim()?.ToLowerInvariant();
+
+            await using var db = Registry.DB_Master.GetDB();
+
+            if (req.Unsave)
+            {
+                var delete = db.QuantumSpaceUserSavedRayLogs.Where(e => e.QuantumSpaceId == _qSpaceId && e.UserId == userId && e.RayId == rayId);
+                await delete.ExecuteDeleteAsync();
+            }
+            else
+            {
+                await using var logdb = Registry.DB_Logging.GetDB();
+
+                var     slotId = qSpace.SlotId!.Value;
+                var     rays   = logdb.GetLogRays(slotId);
+
+                if (!await rays.AnyAsync(r => r.RayId == req.RayId))
+                {
+                    return new()
+                    {
+                        IsSuccess = true
+                    };
+                }
+
+                db.Add(new QuantumSpaceUserSavedRayLog
+                {
+                    QuantumSpaceId = _qSpaceId,
+                    UserId         = userId,
+                    RayId          = rayId!
+                });
+
+                await db.SaveChangesAsync();
+            }
+
+            _ = Task.Run(() => Helpers.CleanupUserSavedLogsForQspace(qSpace));
+
+            return new()
+            {
+                IsSuccess = true
+            };
+        }
+        catch (Exception ex)
+        {
+            if (ex is not PermissionDeniedException)
+            {
+                DebugEx.Assert(ex, "Unhandled exception");
+            }
+
+            return new()
+            {
+                IsSuccess         = false,
+                IsPermissionDenied = ex is PermissionDeniedException,
+                Message           = ex.InnerException?.Message ?? ex.Message
+            };
+        }
+    }
+
+    private async Task<Stream> handle_qSpace_GetHologramServiceFile(GetHologramServiceFile.Request req, CancellationToken cancellationToken)
+    {
+        try
+        {
+            await CheckPermission(HologramPermissions.ViewHologramExecutionState);
+
+            var baseDirectory = Registry.GetDirectory_DeploymentFiles(qSpace.Id);
+            var filename      = req.FileHash?.FilterCharacterSet(Extensions.AlphaNumeric)?.TrimOrNull();
+            if (filename is null)
+            {
+                throw new Exception("Invalid filename");
+            }
+
+            var fullPath = Path.Combine(baseDirectory, filename + ".dat");
+            if (!File.Exists(fullPath))
+            {
+                throw new Exception("File not found");
+            }
+
+            return new FileStream(fullPath, FileMode.Open, FileAccess.Read, FileShare.Read);
+        }
+        catch (Exception ex) when (ex is not PermissionDeniedException)
+        {
+            DebugEx.Assert(ex, "Unhandled exception");
+            throw;
+        }
+    }
+
+    public async Task<Manage.ServiceAuthKey.List.Response> handle_qSpace_Manage_ServiceAuthKey_List(Manage.ServiceAuthKey.List.Request req, CancellationToken cancellationToken)
+    {
+        try
+        {
+            await CheckPermission(ServicePermissions.ViewServiceAuthKeys);
+
+            var _qSpaceId = qSpaceId;
+
+            await using var db = Registry.DB_Master.GetDB();
+
+            var viewKey = false;
+            try
+            {
+                await CheckPermission(ServicePermissions.ViewServiceAuthKeysWithKeys);
+                viewKey = true;
+            }
+            catch
+            {
+            }
+
+            return new()
+            {
+                IsSuccess = true,
+                AuthKeys = await db.ServiceAuthKeys.Where(k => k.QuantumSpaceId == _qSpaceId).OrderBy(k => k.Id).Select(k => new Manage.ServiceAuthKey.List.Response.AuthKey
+                {
+                    Id          = k.Id,
+                    KeyName     = k.Name,
+                    Comment     = k.Comment,
+                    ServiceName = k.ServiceName,
+                    CreatedAt   = k.CreatedAt,
+                    Key         = viewKey ? k.SerializedKey : null
+                }).ToListAsync()
+            };
+        }
+        catch (Exception ex)
+        {
+            if (ex is not PermissionDeniedException)
+            {
+                DebugEx.Assert(ex, "Unhandled exception");
+            }
+
+            return new()
+            {
+                IsSuccess         = false,
+                IsPermissionDenied = ex is PermissionDeniedException,
+                Message           = ex.InnerException?.Message ?? ex.Message
+            };
+        }
+    }
+
+    public async Task<Manage.ServiceAuthKey.Add.Response> handle_qSpace_Manage_ServiceAuthKey_Add(Manage.ServiceAuthKey.Add.Request req, CancellationToken cancellationToken)
+    {
+        try
+        {
+            await CheckPermission(ServicePermissions.AddServiceAuthKeys);
+            var key = new RSAQSpaceKey();
+            await using var db = Registry.DB_Master.GetDB();
+
+            var serialized_key = JsonSerializer.Serialize(key);
+
+            var new_key = new ServiceAuthKey
+            {
+                Name           = req.KeyName,
+                Comment        = req.Comment,
+                ServiceName    = req.ServiceName,
+                CreatedAt      = DateTime.UtcNow,
+                QuantumSpaceId = qSpace.Id,
+                SerializedKey  = serialized_key,
+            };
+
+            db.Add(new_key);
+            await db.SaveChangesAsync();
+
+            return new()
+            {
+                IsSuccess = true,
+                KeyId     = new_key.Id,
+            };
+        }
+        catch (Exception ex)
+        {
+            if (ex is not PermissionDeniedException)
+            {
+                DebugEx.Assert(ex, "Unhandled exception");
+            }
+
+            return new()
+            {
+                IsSuccess         = false,
+                IsPermissionDenied = ex is PermissionDeniedException,
+                Message           = ex.InnerException?.Message ?? ex.Message
+            };
+        }
+    }
+
+    public async Task<Manage.ServiceAuthKey.Delete.Response> handle_qSpace_Manage_ServiceAuthKey_Delete(Manage.ServiceAuthKey.Delete.Request req, CancellationToken cancellationToken)
+    {
+        try
+        {
+            await CheckPermission(ServicePermissions.DeleteServiceAuthKey);
+
+            var reqKeyId  = req.KeyId;
+            var _qSpaceId = qSpaceId;
+
+            await using var db = Registry.DB_Master.GetDB();
+
+            await db.ServiceAuthKeys.Where(k => k.QuantumSpaceId == _qSpaceId && k.Id == reqKeyId)
+                    .ExecuteDeleteAsync();
+
+            await db.SaveChangesAsync();
+
+            return new()
+            {
+                IsSuccess = true,
+            };
+        }
+        catch (Exception ex)
+        {
+            if (ex is not PermissionDeniedException)
+            {
+                DebugEx.Assert(ex, "Unhandled exception");
+            }
+
+            return new()
+            {
+                IsSuccess         = false,
+                IsPermissionDenied = ex is PermissionDeniedException,
+                Message           = ex.InnerException?.Message ?? ex.Message
+            };
+        }
+    }
+
+    public async Task<Manage.GenerateMaintenanceCookieToken.Response> handle_qSpace_Manage_GenerateMaintenanceCookieToken(Manage.GenerateMaintenanceCookieToken.Request req, CancellationToken cancellationToken)
+    {
+        try
+        {
+            await CheckPermission(ManagementPermissions.DevAction_GenerateMaintenanceCookieToken);
+
+            var _qSpaceId = qSpaceId;
+
+            await using var db = Registry.DB_Master.GetDB();
+
+            var hasCert = true;
+            var domain = await db.QuantumSpaceDomains.Where(q => q.QuantumSpaceId == _qSpaceId).Where(d => d.CertificateId != null).Select(d => d.Domain).FirstOrDefaultAsync();
+            if (domain is null)
+            {
+                hasCert = false;
+                domain  = await db.QuantumSpaceDomains.Where(q => q.QuantumSpaceId == _qSpaceId).Where(d => d.CertificateId == null).Select(d => d.Domain).FirstOrDefaultAsync();
+            }
+
+            if (domain is null)
+            {
+                domain = "qspace_domain";
+            }
+
+            var orgPubKey = await db.QuantumSpaces.Where(q => q.Id == _qSpaceId).Select(d => d.RSA_PublicKey).FirstOrDefaultAsync();
+
+            var tkdata = new MaintenanceCookieTokenData
+            {
+                Nonce     = MathTools.GetRandomNumber(),
+                ExpiresAt = DateTimeOffset.UtcNow.AddMinutes(15),
+                qspace    = _qSpaceId,
+            };
+
+            var data_to_encrypt = tkdata.ToMsgPack(false);
+
+            var token    = Convert.ToBase64String(RSA.RSAEncrypt(orgPubKey, data_to_encrypt));
+            var fullurl  = $"http{(hasCert ? "s" : "")}://{domain}/$glow$/maintenance/cookie/set?token={Uri.EscapeDataString(token)}";
+
+            return new()
+            {
+                IsSuccess = true,
+                Token     = token,
+                FullUrl   = fullurl
+            };
+        }
+        catch (Exception ex)
+        {
+            if (ex is not PermissionDeniedException)
+            {
+                DebugEx.Assert(ex, "Unhandled exception");
+            }
+
+            return new()
+            {
+                IsSuccess         = false,
+                IsPermissionDenied = ex is PermissionDeniedException,
+                Message           = ex.InnerException?.Message ?? ex.Message
+            };
+        }
+    }
+
+    public async Task<App.GetWidgetData.Response> handle_qSpace_App_GetWidgetData(App.GetWidgetData.Request req, CancellationToken cancellationToken)
+    {
+        try
+        {
+            var _qSpaceId = qSpaceId;
+            var time_now  = DateTime.UtcNow;
+
+            if (qSpace.SlotId is null)
+            {
+                return new()
+                {
+                    IsSuccess = false,
+                    Message   = "No slot id"
+                };
+            }
+
+            var slotId = qSpace.SlotId.Value;
+
+            var jobQueueCountTask = CountAppJobQueuesAsync(slotId);
+
+            var cachesTask = CountAppCachesAsync(slotId);
+
+            var mutexCountTask = CountAppMutexesAsync(_qSpaceId);
+            var featureFlagCountTask = CountAppFeatureFlagsAsync(_qSpaceId);
+            var fsmCountTask = CountAppFSMMachineStatesAsync(slotId);
+
+            var jobStateCountTask_Pending  = CountAppJobsInStateAsync(slotId, AppJobStates.Pending);
+            var jobStateCountTask_Faulted  = CountAppJobsInStateAsync(slotId, AppJobStates.Faulted);
+            var jobStateCountTask_Failed   = CountAppJobsInStateAsync(slotId, AppJobStates.Failed);
+            var jobStateCountTask_Canceled = CountAppJobsInStateAsync(slotId, AppJobStates.Canceled);
+            var jobStateCountTask_Completed = CountAppJobsInStateAsync(slotId, AppJobStates.Completed);
+            var jobStateCountTask_Running = CountAppJobsInStateAsync(slotId, AppJobStates.Running);
+            var jobStateCountTask_Scheduled = CountAppJobsInStateAsync(slotId, AppJobStates.Scheduled);
+
+            var jobsAddedDailyTasks = new Task<int>[]
+            {
+                CountAppJobsAddedBetweenAsync(slotId, time_now.AddDays(-1), time_now),
+                CountAppJobsAddedBetweenAsync(slotId, time_now.AddDays(-2), time_now.AddDays(-1)),
+                CountAppJobsAddedBetweenAsync(slotId, time_now.AddDays(-3), time_now.AddDays(-2)),
+                CountAppJobsAddedBetweenAsync(slotId, time_now.AddDays(-4), time_now.AddDays(-3)),
+                CountAppJobsAddedBetweenAsync(slotId, time_now.AddDays(-5), time_now.AddDays(-4)),
+                CountAppJobsAddedBetweenAsync(slotId, time_now.AddDays(-6), time_now.AddDays(-5)),
+                CountAppJobsAddedBetweenAsync(slotId, time_now.AddDays(-7), time_now.AddDays(-6)),
+            };
+
+            var jobsCompletedDailyTasks = new Task<int>[]
+            {
+                CountFinishedAppJobsBetweenAsync(slotId, time_now.AddDays(-1), time_now),
+                CountFinishedAppJobsBetweenAsync(slotId, time_now.AddDays(-2), time_now.AddDays(-1)),
+                CountFinishedAppJobsBetweenAsync(slotId, time_now.AddDays(-3), time_now.AddDays(-2)),
+                CountFinishedAppJobsBetweenAsync(slotId, time_now.AddDays(-4), time_now.AddDays(-3)),
+                CountFinishedAppJobsBetweenAsync(slotId, time_now.AddDays(-5), time_now.AddDays(-4)),
+                CountFinishedAppJobsBetweenAsync(slotId, time_now.AddDays(-6), time_now.AddDays(-5)),
+                CountFinishedAppJobsBetweenAsync(slotId, time_now.AddDays(-7), time_now.AddDays(-6)),
+            };
+
+            var jobsFailedDailyTasks = new Task<int>[]
+            {
+                CountQueuedAppJobsBetweenAsync(slotId, time_now.AddDays(-1), time_now),
+                CountQueuedAppJobsBetweenAsync(slotId, time_now.AddDays(-2), time_now.AddDays(-1)),
+                CountQueuedAppJobsBetweenAsync(slotId, time_now.AddDays(-3), time_now.AddDays(-2)),
+                CountQueuedAppJobsBetweenAsync(slotId, time_now.AddDays(-4), time_now.AddDays(-3)),
+                CountQueuedAppJobsBetweenAsync(slotId, time_now.AddDays(-5), time_now.AddDays(-4)),
+                CountQueuedAppJobsBetweenAsync(slotId, time_now.AddDays(-6), time_now.AddDays(-5)),
+                CountQueuedAppJobsBetweenAsync(slotId, time_now.AddDays(-7), time_now.AddDays(-6)),
+            };
+
+            return new()
+            {
+                IsSuccess = true,
+                Caches    = await cachesTask,
+                JobQueues = await jobQueueCountTask,
+                Mutexes   = await mutexCountTask,
+                FeatureFlaqs = await featureFlagCountTask,
+                StateMachineBuckets = await fsmCountTask,
+                Jobs_Pending = await jobStateCountTask_Pending,
+                Jobs_Faulted = await jobStateCountTask_Faulted,
+                Jobs_Failed = await jobStateCountTask_Failed,
+                Jobs_Canceled = await jobStateCountTask_Canceled,
+                Jobs_Completed = await jobStateCountTask_Completed,
+                Jobs_Running = await jobStateCountTask_Running,
+                Jobs_Scheduled = await jobStateCountTask_Scheduled,
+                Jobs_Added_Daily = await Task.WhenAll(jobsAddedDailyTasks),
+                Jobs_Completed_Daily = await Task.WhenAll(jobsCompletedDailyTasks),
+                Jobs_Failed_Daily = await Task.WhenAll(jobsFailedDailyTasks),
+            };
+        }
+        catch (Exception ex)
+        {
+            if (ex is not PermissionDeniedException)
+            {
+                DebugEx.Assert(ex, "Unhandled exception");
+            }
+
+            return new()
+            {
+                IsSuccess         = false,
+                IsPermissionDenied = ex is PermissionDeniedException,
+                Message           = ex.InnerException?.Message ?? ex.Message
+            };
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using System.CodeDom.Compiler;
+using System.Net;
+using System.Net.Http;
+using System.Runtime.CompilerServices;
+using System.Text.Json;
+using Welbelio.Glow.Kaleidoscope.Base.Lighthouse;
+using Welbelio.Glow.Lighthouse.SPChannelServer.Functions;
+using Welbelio.Glow.Lighthouse.WebUI.API;
+using Welbelio.Glow.Lighthouse.WebUI.Controllers.Api.V1;
+using Welbelio.Glow.Lighthouse.WebUI.Controllers.Api.V1.Accounts;
+using Welbelio.Glow.Lighthouse.WebUI.Controllers.Api.V1.Flows.V3.Deprecated;
+using Welbelio.Glow.Lighthouse.WebUI.Controllers.Api.V1.Flows.V5;
+using Welbelio.Glow.Lighthouse.WebUI.Controllers.Api.V1.Gateways;
+using Welbelio.Glow.Lighthouse.WebUI.Controllers.Api.V1.Nexuses;
+using Welbelio.Glow.Lighthouse.WebUI.Controllers.Api.V1.Permissions;
+using Microsoft.AspNetCore.Http.Features;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.Extensions.Primitives;
+
+namespace Welbelio.Glow.Lighthouse.WebUI
+{
+    public static class WebUITools
+    {
+        public static API.Internal.Lighthouse.SPChannelMessages.Login.Request CreateBrowserLoginRequest(User user, HttpContext httpContext, bool isWebAPI)
+        {
+            var browserString = isWebAPI ? "RestAPI" : "Browser";
+            var userAgent = httpContext.Request.Headers.TryGetOrDefault("User-Agent", StringValues.Empty).ToString().TrimOrNull() ?? browserString;
+            return new API.Internal.Lighthouse.SPChannelMessages.Login.Request()
+            {
+                Username = user.Username,
+                DeviceName = browserString + " " + userAgent.LeftOf("/")?.TrimOrNull()?.WrapWithParenthesis(),
+                DevicePlatform = userAgent,
+                DeviceType = isWebAPI ? API.Internal.DeviceTypes.RestAPI : API.Internal.DeviceTypes.WebUI
+            };
+        }
+
+        public static ObjectResult ForbidEx(this ControllerBase controller, string ErrorMessage)
+            => controller.StatusCode((int)HttpStatusCode.Forbidden, ErrorMessage);
+    }
+}

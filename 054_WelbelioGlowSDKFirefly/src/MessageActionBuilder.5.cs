@@ -1,0 +1,17 @@
+using Polly;
+using System;
+
+namespace Welbelio.Glow.SDK.Firefly;
+
+[HideApiDocumentation]
+public class MessageActionBuilder<TResp, TArg1, TArg2, TArg3> : MessageActionBuilderBase
+{
+#pragma warning disable IDE0060 // Remove unused parameter
+	/// <summary>
+	/// Three-argument message. Only the send outcome comes back as bool.
+	/// </summary>
+	internal MessageActionBuilder(FireflyModule.SendMessageDelegate CallHandlerCB, string OperationID, Func<TArg1, TArg2, TArg3, TResp> Action, bool IsBroadcast, TArg1 Arg1, TArg2 Arg2, TArg3 Arg3) :
+#pragma warning restore IDE0060
+		base(CallHandlerCB, OperationID, Action.Method, IsBroadcast, null, new Type[] { typeof(TArg1), typeof(TArg2), typeof(TArg3) }, new object[] { Arg1, Arg2, Arg3 })
+	{ }
+}

@@ -1,0 +1,34 @@
+using MessagePack;
+using MessagePack.Formatters;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Welbelio.Glow.SDK
+{
+    /// <summary>
+    /// Carries the validation results as exception data and always maps to 400.
+    /// </summary>
+    [SafeType]
+    [Serializable]
+    public sealed class ModelValidationException: PhotonException<SDK.Rest.ModelValidationResults>
+    {
+        public ModelValidationException() : this((SDK.Rest.ModelValidationResults)null) {}
+        public ModelValidationException(SDK.Rest.ModelValidationResults results) : base(HttpStatusCode.BadRequest)
+        {
+            ExceptionData = results;
+        }
+        public ModelValidationException(IList<SDK.Rest.ModelValidationResults.Result> errors) : base(HttpStatusCode.BadRequest)
+        {
+            // Errors is a copy of the given list, so later changes to the caller's list are not
+            // reflected.
+            var iv = new SDK.Rest.ModelValidationResults
+            {
+                IsValid = false,
+                Errors  = errors?.ToList(),
+            };
+            ExceptionData = iv;
+        }
+        public ModelValidationException(string message) : base(HttpStatusCode.BadRequest, message) { }
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using System.ComponentModel;
+
+namespace Welbelio.SPChannel.Transport.NamedPipes
+{
+    [Flags]
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    public enum ServerFlags : uint
+    {
+        None = 0,
+    }
+
+    [Flags]
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    public enum ClientFlags : uint
+    {
+        None = 0,
+        /// <summary>
+        /// IsSideLink is the only client option; ServerFlags defines none.
+        /// </summary>
+        IsSideLink = 1
+    }
+}

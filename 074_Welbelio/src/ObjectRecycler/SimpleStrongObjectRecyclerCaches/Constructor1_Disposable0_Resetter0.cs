@@ -1,0 +1,98 @@
+namespace Welbelio.ObjectRecycler.SimpleStrongObjectRecyclerCaches;
+
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Threading;
+
+/// <summary>
+/// Pool whose objects come from a supplied factory and are returned as is.
+/// </summary>
+[EditorBrowsable(EditorBrowsableState.Never)]
+public sealed class Constructor1_Disposable0_Resetter0<T> : StrongObjectRecycler<T> where T : class
+{
+	private readonly int MaxItems;
+	private readonly int MaxThreadLocalItems;
+
+	/// <summary>
+	/// Static per closed generic type, so instances with different factories for the same T share
+	/// this slot on a thread.
+	/// </summary>
+	[ThreadStatic] private static T _threadstatic;
+
+	private readonly ThreadLocal<Stack<T>> _threadlocal = new(() => new Stack<T>(1));
+
+	private int globalBagCount = 0;
+	private ConcurrentBag<T> globalBag = new();
+
+	private readonly Func<T> Constructor;
+	
+	public Constructor1_Disposable0_Resetter0(Func<T> constructor, int maxItems = 24)
+	{
+		this.MaxItems   = maxItems;
+		// Per-thread limit is maxItems divided by processor count, held within 2 to 8; 24 on 8
+		// cores gives 3.
+		this.MaxThreadLocalItems = Extensions.Clamp(maxItems / Environment.ProcessorCount, 2, 8);
+		this.Constructor = constructor;
+	}
+	
+	[MethodImpl(MethodImplOptions.AggressiveInlining)]
+	public override T GetRawObject()
+	{
+		if (TryGetRawObject(out T obj)) return obj;
+		// The factory runs only when every level is empty.
+		return Constructor.Invoke();
+	}
+
+	[MethodImpl(MethodImplOptions.AggressiveInlining)]
+	public override bool TryGetRawObject(out T?  obj)
+	{
+		if (_threadstatic != null)																		// 0
+		{
+			obj = _threadstatic;
+			_threadstatic = null;
+			return true;
+		}
+		
+		if (_threadlocal.Value.TryPop(out  obj)) return true;											// 1
+				
+		if (globalBag.TryTake(out  obj)) 																// 2
+		{
+			Interlocked.Decrement(ref globalBagCount);
+			return true;
+		}
+		
+		obj = null;
+		return false;
+	}
+	
+	[MethodImpl(MethodImplOptions.AggressiveInlining)]
+	public override bool Recycle(T?  obj)
+	{
+		if (obj == null) return false;
+		
+		if (_threadstatic == null)																		// 0 
+		{
+			_threadstatic = obj;
+			return true;
+		}
+		var threadstack = _threadlocal.Value;
+		if (threadstack.Count < MaxThreadLocalItems)													// 1 
+		{
+			threadstack.Push(obj);
+			return true;
+		}
+		// Reserve a place in the shared count first so concurrent adds keep the bag below
+		// MaxItems.
+		if (Interlocked.Increment(ref globalBagCount) < MaxItems)										// 2
+		{
+			globalBag.Add(obj);
+			return true;
+		}
+		// Bag is full; the reservation is undone and the object is dropped.
+		Interlocked.Decrement(ref globalBagCount);
+		return false;
+	}
+}
