@@ -13,7 +13,6 @@ using System.Threading.RateLimiting;
 using System.Threading.Tasks;
 using MessagePack;
 using Microsoft.Extensions.DependencyInjection;
-using Microsoft.Extensions.Features;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 using Welbelio.Glow.SDK;

@@ -15,7 +15,6 @@ using Microsoft.Extensions.Logging;
 using MessagePack;
 using Microsoft.Extensions.Configuration;
 using System.Collections;
-using Microsoft.Extensions.Features;
 using Microsoft.Extensions.Primitives;
 using Polly;
 using Polly.Registry;

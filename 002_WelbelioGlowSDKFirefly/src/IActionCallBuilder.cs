@@ -12,7 +12,6 @@ using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 using MessagePack;
 using Microsoft.Extensions.Configuration;
-using Microsoft.Extensions.Features;
 using Microsoft.Extensions.Primitives;
 using Polly;
 using Polly.Registry;

@@ -8,7 +8,6 @@ using Microsoft.AspNetCore.Http.Features;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 
-using Welbelio.Glow.SDK.Firefly.Annotations;
 
 namespace Welbelio.Glow.SDK.Firefly;
 /// <summary>

@@ -104,7 +104,7 @@ namespace Welbelio.Glow.SDK.Firefly {
       public interface IAppStateMachineManagment<T> where T : struct, Enum {
         System.Threading.Tasks.Task DeleteStateMachineAsync(System.Threading.CancellationToken cancellationToken);
         System.Threading.Tasks.Task CancelStateMachineAsync(System.Threading.CancellationToken cancellationToken);
-        System.Threading.Tasks.Task<Welbelio.Glow.SDK.AppStateMachineInfo<T>> GetStateMachineInfoAsync(System.Threading.CancellationToken cancellationToken,bool loadDataPayload=(false));
+        System.Threading.Tasks.Task<Welbelio.Glow.SDK.Firefly.AppStateMachineInfo<T>> GetStateMachineInfoAsync(System.Threading.CancellationToken cancellationToken,bool loadDataPayload=(false));
       }
       /// <summary>
       /// Transition builder. Like the create builder, it runs on ApplyAsync or when awaited.

@@ -18,7 +18,7 @@ public abstract class Database
 	public enum DatabaseEngines
 	{
 		MySql,
-		Sqlite,
+		SQLite,
 		MSSQL,
 		PostgreSQL,
 	}

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using MessagePack;
-using Welbelio.VFSharp.Utils;
 using Welbelio.Glow.API.Internal.Lighthouse;
 
 namespace Welbelio.Glow.API.Internal;

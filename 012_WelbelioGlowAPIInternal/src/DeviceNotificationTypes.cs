@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using MessagePack;
-using Welbelio.VFSharp.Utils;
 using Welbelio.Glow.API.Internal.Lighthouse;
 
 namespace Welbelio.Glow.API.Internal;

@@ -3,14 +3,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using MessagePack;
 using Welbelio.Cryptography.Asymmetric;
-using Welbelio.Cryptography.Asymmetric.Certificate;
-using Welbelio.Cryptography.Asymmetric.RSA;
-using Welbelio.Cryptography.Hashing;
-using Welbelio.Cryptography.KeyExchange;
-using Welbelio.Cryptography.Symmetric;
-using Welbelio.Cryptography.Symmetric.NoCipher;
-using Welbelio.Cryptography.Symmetric.RC4;
-using Welbelio.Cryptography.Symmetric.XCC20;
 using Welbelio.Glow.SDK;
 
 namespace Welbelio.Glow.API.Internal;
@@ -141,7 +133,7 @@ public sealed class EntityAuthKey : IAuthKey
         if(string.IsNullOrWhiteSpace(Signature)) return null;
         
         return $"{Signature}:" +
-               $"{Common.SignDataStr(PrivateKey, $"{AuthorityPublicKey}{EntityId}{QuantumSpaceFence.ToStringInvariant()}" +
+               $"{Cryptography.Asymmetric.Common.SignDataStr(PrivateKey, $"{AuthorityPublicKey}{EntityId}{QuantumSpaceFence.ToStringInvariant()}" +
                                                  $"{ServiceName?.ToLowerInvariant()}{nonce}")}";
     }
 

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using MessagePack;
 using Welbelio.Glow.API.Internal.Lighthouse;
-using Welbelio.VFSharp.Utils;
 
 namespace Welbelio.Glow.API.Internal;
 

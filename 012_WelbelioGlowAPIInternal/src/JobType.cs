@@ -1,5 +1,4 @@
 using MessagePack;
-using Welbelio.VFSharp.Utils;
 using Welbelio.Glow.API.Internal.Lighthouse;
 using System.ComponentModel;
 

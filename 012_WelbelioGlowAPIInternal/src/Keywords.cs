@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using Welbelio.Glow.API.Internal;
-using Welbelio.VFSharp;
 
 namespace Welbelio.Glow.API.Internal;
 

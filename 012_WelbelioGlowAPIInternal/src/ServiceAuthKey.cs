@@ -41,7 +41,7 @@ public class ServiceAuthKey
     /// </summary>
     public string SerializeToString() => System.Convert.ToBase64String(Serialize());
 
-    public byte[] Serialize() => Extensions.ToMsgPack(this, useMessagePack: true);
+    public byte[] Serialize() => Extensions.ToMsgPack(this, lz4: false);
 
     /// <summary>
     /// Null gives null. Malformed Base64 throws a FormatException.
@@ -50,5 +50,5 @@ public class ServiceAuthKey
         data is null ? null : Deserialize(System.Convert.FromBase64String(data));
 
     public static ServiceAuthKey Deserialize(byte[] data) =>
-        data is null ? null : Extensions.FromMsgPack<ServiceAuthKey>(data, useMessagePack: false);
+        data is null ? null : Extensions.FromMsgPack<ServiceAuthKey>(data, lz4: false);
 }

@@ -1,4 +1,3 @@
-using Welbelio.VFSharp;
 using System;
 using System.ComponentModel;
 

@@ -89,7 +89,7 @@ public static class ConnectionDescriptorTools
 			IsDirectory = e.IsDirectory,
 			Directory = e.Directory,
 			NotificationChannelToken = Guid.CreateVersion7(),
-			NotificationMode = ConnectionDescriptor.NotificationModes.None
+			NotificationMode = ConnectionDescriptor.NotificationModes.Enabled
 		};
 
 	[EditorBrowsable(EditorBrowsableState.Never)]

@@ -2,7 +2,6 @@ using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Deploy;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.HologramDescriptors;
-using Welbelio.Glow.SDK.Packing;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
 using System;
@@ -66,7 +65,7 @@ public class Deployer
 
 		Dictionary<string, (long length, string path)> differences = [];
 
-		if (mode == NewDeploymentModes.DeployStructure || mode == NewDeploymentModes.DeployEverything)
+		if (mode == NewDeploymentModes.FullDeploy || mode == NewDeploymentModes.PushHologramOnly)
 		{
 			//calculate necessary changes for deployment
 			cancellationToken.ThrowIfCancellationRequested();
@@ -169,7 +168,7 @@ public class Deployer
 					ArchiveId = ArchiveId
 				};
 				AsyncRef<string> messageRef = new();
-				deployChannel = await qSpaceChannel.CreateNewChannelAsync<SequentialChannel>(CreateChannelrequest, messageError: messageRef).ConfigureAwait(false);
+				deployChannel = await qSpaceChannel.CreateNewChannelAsync<SequentialChannel>(CreateChannelrequest, ErrorMessage: messageRef).ConfigureAwait(false);
 
 				if (deployChannel == null)
 				{
@@ -193,14 +192,14 @@ public class Deployer
 					Hologram = HologramTools.Serialize(hologram, true)
 				};
 
-				var response = await deployChannel.SendRequestAsync<NewHologramResponse>(request, cancellationToken, serializer: SPChannel.Serializers.MsgPack.Serializer).ConfigureAwait(false);
+				var response = await deployChannel.SendRequestAsync<NewHologramResponse>(request, cancellationToken, Serializer: SPChannel.Serializers.MsgPack.Serializer).ConfigureAwait(false);
 
 				if (response == null || !response.IsSuccess)
 				{
 					return new DeployResults() { Message = $"Failed to submit new hologram for deployment{Environment.NewLine}{response?.Message}" };
 				}
 
-				if (mode == NewDeploymentModes.DeployStructure || mode == NewDeploymentModes.DeployEverything)
+				if (mode == NewDeploymentModes.FullDeploy || mode == NewDeploymentModes.PushHologramOnly)
 				{
 					cancellationToken.ThrowIfCancellationRequested();
 
@@ -211,7 +210,7 @@ public class Deployer
 					{
 						FileHashes = differences.Keys.ToHashSet()
 					};
-					fileSyncChannel = await deployChannel.CreateNewChannelAsync<AsyncChannel>(ChannelFileSyncOpenInfo, cancellationToken: cancellationToken, serializer: SPChannel.Serializers.MsgPack.Serializer).ConfigureAwait(false);
+					fileSyncChannel = await deployChannel.CreateNewChannelAsync<AsyncChannel>(ChannelFileSyncOpenInfo, cancellationToken: cancellationToken, NewChannelSerializer: SPChannel.Serializers.MsgPack.Serializer).ConfigureAwait(false);
 
 					if (fileSyncChannel == null)
 					{
@@ -305,7 +304,7 @@ public class Deployer
 													Data = blob
 												};
 
-												var reply = await fileSyncChannel.SendRequestAsync<FileSyncResponse>(filesyncRequest, cancellationToken, serializer: SPChannel.Serializers.MsgPack.Serializer).ConfigureAwait(false);
+												var reply = await fileSyncChannel.SendRequestAsync<FileSyncResponse>(filesyncRequest, cancellationToken, Serializer: SPChannel.Serializers.MsgPack.Serializer).ConfigureAwait(false);
 												if (reply == null)
 												{
 													throw new Exception("null response received");
@@ -343,7 +342,7 @@ public class Deployer
 													Hash = hash,
 												};
 
-												await using StreamOutChannel streamChannel = await fileSyncChannel.CreateNewChannelAsync<StreamOutChannel>(filehashInfo, cancellationToken: cancellationToken, serializer: SPChannel.Serializers.MsgPack.Serializer).ConfigureAwait(false);
+												await using StreamOutChannel streamChannel = await fileSyncChannel.CreateNewChannelAsync<StreamOutChannel>(filehashInfo, cancellationToken: cancellationToken, NewChannelSerializer: SPChannel.Serializers.MsgPack.Serializer).ConfigureAwait(false);
 												if (streamChannel == null)
 												{
 													throw new Exception($"Failed to open filesync stream channel for file '{fkv.Value.path}'");
@@ -440,7 +439,7 @@ public class Deployer
 					if (lighthouseVersion > new Version(1, 1, 3))
 					{
 						cancellationToken.ThrowIfCancellationRequested();
-						if (mode == NewDeploymentModes.DeployEverything || mode == NewDeploymentModes.DeploySecrets)
+						if (mode == NewDeploymentModes.FullDeploy || mode == NewDeploymentModes.DeployNewConfigs)
 						{ 
 							StatusChangedCB("Loading secrets from Secrets Provider...");
 

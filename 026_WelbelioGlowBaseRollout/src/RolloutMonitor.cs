@@ -1,5 +1,4 @@
 using Welbelio.Glow.API.Internal.Firefly;
-using Welbelio.Glow.API.Internal.Lighthouse.Interfaces;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEntities;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.HologramDescriptors.Firefly;
@@ -30,7 +29,7 @@ public class RolloutMonitor<TEntityMV> where TEntityMV : EntityMV, new()
 
     public readonly DictionaryTS<string, HashSet<string>?> NewServiceDeploymentGroups = new(StringComparer.InvariantCultureIgnoreCase);
     public readonly Action<TEntityMV>? EntityMV_Configure;
-    public VFObservableCollectionFiltered<TEntityMV> Entities { get; } = [];
+    public VFFilteredList<TEntityMV> Entities { get; } = [];
     private readonly DictionaryTS<string, TEntityMV> _EntityLookup = new();
     private bool ticktock;
 
@@ -48,14 +47,14 @@ public class RolloutMonitor<TEntityMV> where TEntityMV : EntityMV, new()
             foreach (var srv in FinalHologram.FireflySchema.Services)
             {
                 if (srv is not null && !string.IsNullOrEmpty(srv.Name))
-                    NewServiceDeploymentGroups[srv.Name.ToLowerInvariant()] = srv.ServiceGroups?.ToHashSet(StringComparer.OrdinalIgnoreCase, default);
+                    NewServiceDeploymentGroups[srv.Name.ToLowerInvariant()] = srv.ServiceGroups?.ToHashSet(StringComparer.OrdinalIgnoreCase);
             }
 
             foreach (var srv in FinalHologram.FireflySchema.Services)
             {
-                // Services hosted Separate or QSpace are left out of both the upgrade counts and
+                // Services hosted Self_Hosted or Standalone are left out of both the upgrade counts and
                 // the failure checks.
-                if (!string.IsNullOrEmpty(srv.Name) && srv.ServiceHost != ServiceHosts.Separate && srv.ServiceHost != ServiceHosts.QSpace)
+                if (!string.IsNullOrEmpty(srv.Name) && srv.ServiceHost != ServiceHosts.Self_Hosted && srv.ServiceHost != ServiceHosts.Standalone)
                     InDeploymentServices.Add(srv.Name.ToLowerInvariant());
             }
         }
@@ -71,7 +70,7 @@ public class RolloutMonitor<TEntityMV> where TEntityMV : EntityMV, new()
         ServiceGroupsList.Request qSpaceGetServiceGroupsRequest = new();
         // The 30 s timeout applies only when the token cannot cancel. Otherwise the token alone
         // bounds the wait.
-        var serviceGroups = await Channel.SendRequestAsync<ServiceGroupsList.Response>(qSpaceGetServiceGroupsRequest, timeout: cancellationToken.CanBeCanceled ? default(TimespanEx?) : TimespanEx.FromSeconds(30), cancellationToken: cancellationToken);
+        var serviceGroups = await Channel.SendRequestAsync<ServiceGroupsList.Response>(qSpaceGetServiceGroupsRequest, Timeout: cancellationToken.CanBeCanceled ? default(TimespanEx?) : TimespanEx.FromSeconds(30), cancellationToken: cancellationToken);
         if (serviceGroups is null || !serviceGroups.IsSuccess)
             throw new Exception("Could not get service groups");
         if (serviceGroups.ServiceGroups is not null)
@@ -113,10 +112,10 @@ public class RolloutMonitor<TEntityMV> where TEntityMV : EntityMV, new()
             {
                 EntityTypes = ["Firefly", "Prism"],
                 DeploymentInfoRequestTimeout = (ticktock ? TimespanEx.FromSeconds(5) : TimespanEx.FromSeconds(20)).SecondsI,
-                Flags = Request.eFlags.GetStates | Request.eFlags.GetHash | Request.eFlags.GetDeploymentInfo | Request.eFlags.GetSpecialInfo
+                Flags = Request.eFlags.GetDeploymentInfo | Request.eFlags.GetServiceGroups | Request.eFlags.GetDisabledServices
             };
 
-            var EntitiesInfo = await Channel.SendRequestAsync<Response>(qSpaceGetEntities, timeout: cancellationToken.CanBeCanceled ? default(TimespanEx?) : TimespanEx.FromSeconds(30), cancellationToken: cancellationToken);
+            var EntitiesInfo = await Channel.SendRequestAsync<Response>(qSpaceGetEntities, Timeout: cancellationToken.CanBeCanceled ? default(TimespanEx?) : TimespanEx.FromSeconds(30), cancellationToken: cancellationToken);
 
             if (EntitiesInfo is not null && EntitiesInfo.IsSuccess && EntitiesInfo.Entities is not null)
             {
@@ -288,7 +287,7 @@ public class RolloutMonitor<TEntityMV> where TEntityMV : EntityMV, new()
     /// </summary>
     private bool n(ServiceDescriptor srv)
     {
-        return InDeploymentServices.Any(k => string.Equals(k, srv.ServiceName, StringComparison.OrdinalIgnoreCase) && DeploymentId == srv.DeploymentId) && srv.ExecutionStatus == ServiceExecutionStatus.Failed;
+        return InDeploymentServices.Any(k => string.Equals(k, srv.ServiceName, StringComparison.OrdinalIgnoreCase) && DeploymentId == srv.DeploymentId) && srv.ExecutionStatus == ServiceExecutionStatus.Error;
     }
 }
 

@@ -7,6 +7,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
+using StreamingDirection = Welbelio.Glow.SDK.Fiber.StreamingDirection;
 
 namespace Welbelio.Glow.Fiber
 {
@@ -162,13 +163,12 @@ namespace Welbelio.Glow.Fiber
             }
             else if ( msgType == typeof(FiberMsgPackedWithJson) )
             {
-                // Unwrapped like the MessagePack wrapper, but tagged Json. The bytes still come
-                // from ToMsgPackUnsafe, while UnPackMessage reads this id back with
-                // FromJSONUnsafe, so the two sides must agree on that format.
+                // Unwrapped like the MessagePack wrapper, but tagged Json: the bytes are the JSON
+                // of the inner message, which UnPackMessage reads back with FromJSONUnsafe.
                 Message = ((FiberMsgPackedWithJson)Message).Message;
                 msgType = Message.GetType();
                 SerializerID = (int)eFiberSerializers.Json;
-                return Message.ToMsgPackUnsafe();
+                return System.Text.Encoding.UTF8.GetBytes(Message.ToJSON());
             }
 
             // Default to MessagePack for generic messages.
@@ -216,8 +216,8 @@ namespace Welbelio.Glow.Fiber
 		#endregion
 
 		#region Messaging
-		public abstract ValueTask<bool> SendMessage(string ExchangeName, string RoutingKey, FiberMsg Message, TimespanEx? Timeout = null, ushort ConsumerSelectionKey = 0, bool EarlyExit = false, bool enableP2PForRoutingKey = false, MessagePriority priority = MessagePriority.Normal);
-        public abstract ValueTask<FiberMsg> CallAsync(string ExchangeName, string RoutingKey, FiberMsg Message, CancellationToken cancellationToken, TimespanEx? Timeout = null, int DeliveryRetries = 0, TimespanEx? DeliveryRetryTimeout = null, uint PreferredConsumer = 0, string AcceptOnlyFromEntityType = null, AsyncRef<uint> ResponseProducerId = null, AsyncRef<string> ResponseProducerEntityId = null, bool EarlyExit = false, bool enableP2PForRoutingKey = false, bool doNotUseP2P = false, MessagePriority priority = MessagePriority.Normal);
+		public abstract ValueTask<bool> SendMessage(string ExchangeName, string RoutingKey, FiberMsg Message, TimespanEx? Timeout = null, ushort ConsumerSelectionKey = 0, bool EarlyExit = false, bool enableP2PForRoutingKey = false, MessagePriority priority = MessagePriority.NormalPriority);
+        public abstract ValueTask<FiberMsg> CallAsync(string ExchangeName, string RoutingKey, FiberMsg Message, CancellationToken cancellationToken, TimespanEx? Timeout = null, int DeliveryRetries = 0, TimespanEx? DeliveryRetryTimeout = null, uint PreferredConsumer = 0, string AcceptOnlyFromEntityType = null, AsyncRef<uint> ResponseProducerId = null, AsyncRef<string> ResponseProducerEntityId = null, bool EarlyExit = false, bool enableP2PForRoutingKey = false, bool doNotUseP2P = false, MessagePriority priority = MessagePriority.NormalPriority);
         public abstract ValueTask<IEnumerable<TResp>> BroadcastCallAsync<TResp>(string ExchangeName, string RoutingKey, FiberMsg Message, CancellationToken cancellationToken, TimespanEx? Timeout = null, string AcceptOnlyFromEntityType = null, bool EarlyExit = false, bool enableP2PForRoutingKey = false) where TResp : SDK.Fiber.FiberMsg;
 		#endregion
 

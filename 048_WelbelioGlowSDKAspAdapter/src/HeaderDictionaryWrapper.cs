@@ -12,7 +12,7 @@ namespace Welbelio.Glow.SDK.AspAdapter;
 /// Exposes a host-owned header map as an ASP.NET Core header dictionary; reads and writes go
 /// straight through to the wrapped map, so nothing is copied.
 /// </summary>
-public sealed class HeaderDictionaryWrapper : IHeaderDictionary {
+public sealed class HeaderDictionaryWrapper : Microsoft.AspNetCore.Http.IHeaderDictionary {
 	public readonly IDictionary<string, StringValues> Headers;
 	public HeaderDictionaryWrapper(IDictionary<string, StringValues> Headers) {
 		this.Headers = Headers;

@@ -23,6 +23,14 @@ public sealed class HttpRequestWrapper : HttpRequest {
 	private readonly HeaderDictionaryWrapper _Headers;
 	private readonly QueryDictionaryWrapper _Query;
 
+	internal HttpRequestWrapper(HttpContextWrapper HttpContext, IPhotonActionRequest PhotonRequest) {
+		this._HttpContext = HttpContext;
+		this.PhotonRequest = PhotonRequest;
+		this._Cookies = new(PhotonRequest.Cookies);
+		this._Headers = new(PhotonRequest.Headers);
+		this._Query = new(PhotonRequest.Query);
+	}
+
     /// <summary>
     /// Blocks on the asynchronous body read, so every read of Body waits synchronously for the
     /// stream.
@@ -33,7 +41,7 @@ public sealed class HttpRequestWrapper : HttpRequest {
     public override IRequestCookieCollection Cookies { get => this._Cookies; set { } }
     public override IFormCollection? Form { get; set; }
     public override bool HasFormContentType => false;
-    public override IHeaderDictionary Headers => this._Headers;
+    public override Microsoft.AspNetCore.Http.IHeaderDictionary Headers => this._Headers;
     public override IQueryCollection Query { get => this._Query; set { } }
     public override HostString Host { get => new (PhotonRequest.Url.Host); set => throw new NotImplementedException(); }
     public override HttpContext HttpContext => this._HttpContext;
@@ -66,7 +74,7 @@ public sealed class HttpRequestWrapper : HttpRequest {
                     var formFileColl = new FormFileCollection();
 
                     foreach(var item in this.PhotonRequest.Files.Values)
-                        formFileColl.Add(new FormFile(item.GetReaderAsync().Result, 0, item.Length, item.Name, item.FileName));
+                        formFileColl.Add(new Microsoft.AspNetCore.Http.FormFile(item.GetReaderAsync().Result, 0, item.Length, item.Name, item.FileName));
 
                     this.cached_FormCollection = new (formDic, formFileColl);
                 }

@@ -12,7 +12,7 @@ namespace Welbelio.Glow.SDK.AspAdapter;
 /// Lets framework components that write through IHttpResponseBodyFeature, such as static file
 /// sending, target the wrapped response.
 /// </summary>
-[ApiDocumentation.HideApiDocumentation]
+[HideApiDocumentation]
 internal sealed class HttpResponseBodyFeatureAdapter : IHttpResponseBodyFeature {
 
     private readonly HttpResponseWrapper Response;

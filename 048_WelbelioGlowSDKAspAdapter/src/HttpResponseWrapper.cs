@@ -24,6 +24,14 @@ public sealed class HttpResponseWrapper : HttpResponse {
 	private readonly CookiesDictionaryWrapper _Cookies;
 	private readonly HeaderDictionaryWrapper _Headers;
 
+	internal HttpResponseWrapper(HttpContextWrapper HttpContext, IPhotonActionResponse PhotonResponse) {
+		this._ActionContext = HttpContext.ActionContext;
+		this._HttpContext = HttpContext;
+		this.PhotonResponse = PhotonResponse;
+		this._Cookies = new(PhotonResponse.Cookies);
+		this._Headers = new(PhotonResponse.Headers);
+	}
+
     public override Stream? Body { get => this.getOrCreateStream(); set => this.PhotonResponse.SetBody(value); }
     public override long? ContentLength { get => this.PhotonResponse.Body?.Length; set => _ = value; }
     public override string? ContentType { get => this.PhotonResponse.ContentType; set => this.PhotonResponse.ContentType = value; }
@@ -32,7 +40,7 @@ public sealed class HttpResponseWrapper : HttpResponse {
     /// Always false, so framework code never treats headers as already sent.
     /// </summary>
     public override bool HasStarted => false;
-    public override IHeaderDictionary Headers => this._Headers;
+    public override Microsoft.AspNetCore.Http.IHeaderDictionary Headers => this._Headers;
     public override HttpContext HttpContext => this._HttpContext;
     public override int StatusCode { get => (int)this.PhotonResponse.StatusCode; set => this.PhotonResponse.StatusCode = (HttpStatusCode)value; }
 

@@ -41,7 +41,7 @@ namespace Welbelio.Glow.SDK
 
 			var response = await base.SendAsync(request, cancellationToken);
 			// if 401 => user is unauthorized => sign out
-			if (response.StatusCode == HttpStatusCode.Unauthorized && this.authStateProvider != null)
+			if (response.StatusCode == System.Net.HttpStatusCode.Unauthorized && this.authStateProvider != null)
 			{
 				// SignOut also refetches user info, so a server that still rejects the cookie
 				// leaves the user signed out.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Welbelio.Glow.SDK.Constants;
 
 namespace Welbelio.Glow.SDK.Client.Logging {
     /// <summary>

@@ -7,7 +7,7 @@ using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Threading.Tasks;
 
-using Welbelio.Glow.SDK.Constants;
+using static Welbelio.Glow.SDK.Constants;
 
 using static Welbelio.Glow.SDK.Client.Logging.GlowClientLoggerOptions;
 

@@ -8,7 +8,6 @@ using System.Text.Json.Serialization;
 using System.Threading;
 
 using Microsoft.Extensions.Logging;
-using Welbelio.Glow.SDK.Constants;
 
 namespace Welbelio.Glow.SDK.Client.Logging {
 

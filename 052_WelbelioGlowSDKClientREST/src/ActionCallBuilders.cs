@@ -29,7 +29,7 @@ namespace Welbelio.Glow.SDK.Client.REST
         private string _ContentType;
         private string _IdempotencyKey;
         private Dictionary<int, List<Func<InterceptContext.BaseInterceptContext, ValueTask>>> _Interceptors;
-        private AsyncOut<List<Cookie>> _rsp_Cookies;
+        private AsyncOut<List<System.Net.Cookie>> _rsp_Cookies;
         private AsyncOut<HttpResponseHeaders> _rsp_Headers;
         private System.IO.Stream _BodyStream;
         private IAsyncPolicy<TResp> _ResiliencePolicy;
@@ -318,7 +318,7 @@ namespace Welbelio.Glow.SDK.Client.REST
             return this;
         }
 
-        public IRestActionCallBuilderBase<TResp> WriteReponseCookiesTo(AsyncOut<List<Cookie>> cookies)
+        public IRestActionCallBuilderBase<TResp> WriteReponseCookiesTo(AsyncOut<List<System.Net.Cookie>> cookies)
         {
             _rsp_Cookies = cookies;
             return this;

@@ -2,8 +2,6 @@ namespace Welbelio.Glow.SDK.Client.REST;
 
 using System.Text.Json;
 
-using Welbelio.Glow.SDK.Abstractions;
-
 internal sealed class AsyncIteratorJson<T> : AsyncIterator<T>
 {
     public AsyncIteratorJson(Stream stream) : base(stream)

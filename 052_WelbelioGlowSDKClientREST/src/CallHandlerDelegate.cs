@@ -39,7 +39,7 @@ internal delegate Task< TResp > CallHandlerDelegate< TResp >( Type respType
                                                            , Dictionary< int, List< Func< InterceptContext.BaseInterceptContext, ValueTask > > > _Interceptors
                                                            , IAsyncPolicy< TResp >     ResiliencePolicy
                                                            , string                                  IdempotencyKey
-                                                           , AsyncOut< List< Cookie > >              rsp_cookies
+                                                           , AsyncOut< List< System.Net.Cookie > >   rsp_cookies
                                                            , AsyncOut< HttpResponseHeaders > rsp_headers
 
                                                            , TResp __dummy = default! );

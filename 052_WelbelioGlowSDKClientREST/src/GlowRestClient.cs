@@ -1,7 +1,6 @@
 using Microsoft.Extensions.Primitives;
 using Welbelio.Glow.SDK.Client.Logging;
 using Welbelio.Glow.SDK.Client.REST.InterceptContext;
-using Welbelio.Glow.SDK.Constants;
 using Polly;
 using System;
 using System.Buffers;
@@ -555,7 +554,7 @@ public class GlowRestClient : IGlowRestClient
         // The non-short-circuit & still needs both sides true to throw. When the body is blank,
         // the message falls back to the status code, e.g. "StatusCode : NotFound".
         if (!isOk & ThrowRemoteException)
-            throw new RestException<TResp>(response.StatusCode, string.IsNullOrWhiteSpace(strContent) ? $"StatusCode : {response.StatusCode}" : strContent ?? string.Empty, (TResp)respObj!);
+            throw new RestException<TResp>((HttpStatusCode)response.StatusCode, string.IsNullOrWhiteSpace(strContent) ? $"StatusCode : {response.StatusCode}" : strContent ?? string.Empty, (TResp)respObj!);
         // On a non-2xx status without throwing, the caller gets whatever was decoded, possibly
         // null.
         return (TResp)respObj!;
@@ -636,7 +635,7 @@ public class GlowRestClient : IGlowRestClient
                             else
                                 objResp = JsonSerializer.Deserialize(respStr, typeof(object), jsonSettings);
                         }
-                        PhotonException inner = new(response.StatusCode, simpleResp, objResp);
+                        PhotonException inner = new((HttpStatusCode)response.StatusCode, simpleResp, objResp);
                         var result = metadata.ResultOf_Constructor!.Invoke([inner]);
                         return (result, respStr);
                     }

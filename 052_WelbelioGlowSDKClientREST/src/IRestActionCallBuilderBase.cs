@@ -86,6 +86,6 @@ public interface IRestActionCallBuilderBase<TResp> : IActionCallBuilderBase<TRes
   /// Response cookies are written through AsyncOut, because an async method cannot have out
   /// parameters.
   /// </summary>
-  IRestActionCallBuilderBase< TResp > WriteReponseCookiesTo( AsyncOut< List< Cookie > > cookies );
+  IRestActionCallBuilderBase< TResp > WriteReponseCookiesTo( AsyncOut< List< System.Net.Cookie > > cookies );
   IRestActionCallBuilderBase< TResp > WriteReponseHeadersTo( AsyncOut< HttpResponseHeaders > headers );
 }

@@ -1,4 +1,3 @@
-using Welbelio.Glow.SDK.Firefly.Abstractions.Exceptions;
 using System;
 
 namespace Welbelio.Glow.SDK.Firefly
@@ -8,7 +7,7 @@ namespace Welbelio.Glow.SDK.Firefly
     /// because an Action delegate has no return type to carry.
     /// </summary>
     [HideApiDocumentation]
-    public class BroadcastActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10> : BroadcastActionCallBuilderBase<dynamic>
+    public class BroadcastActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10> : BroadcastActionCallBuilderBase<dynamic>, IBroadcastActionCallBuilder
     {
         /// <summary>
         /// Parameter types come from the generic type arguments, not from the runtime values. A
@@ -52,7 +51,7 @@ namespace Welbelio.Glow.SDK.Firefly
     /// because the Action delegate has none.
     /// </summary>
     [HideApiDocumentation]
-    public class ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11> : RPCActionCallBuilderBase<dynamic>
+    public class ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11> : RPCActionCallBuilderBase<dynamic>, IRPCActionCallBuilder
     {
         /// <summary>
         /// Value-type arguments are boxed into the object array. The type array still records the
@@ -80,7 +79,7 @@ namespace Welbelio.Glow.SDK.Firefly
     /// Broadcast call with eleven arguments and no return value.
     /// </summary>
     [HideApiDocumentation]
-    public class BroadcastActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11> : BroadcastActionCallBuilderBase<dynamic>
+    public class BroadcastActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11> : BroadcastActionCallBuilderBase<dynamic>, IBroadcastActionCallBuilder
     {
         internal BroadcastActionCallVoidBuilder(FireflyModule.CallAsyncDelegate CallHandlerCB, string OperationID, Action<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11> Action, TArg1 Arg1, TArg2 Arg2, TArg3 Arg3, TArg4 Arg4, TArg5 Arg5, TArg6 Arg6, TArg7 Arg7, TArg8 Arg8, TArg9 Arg9, TArg10 Arg10, TArg11 Arg11) : base(CallHandlerCB, OperationID, Action.Method, null, new Type[] { typeof(TArg1), typeof(TArg2), typeof(TArg3), typeof(TArg4), typeof(TArg5), typeof(TArg6), typeof(TArg7), typeof(TArg8), typeof(TArg9), typeof(TArg10), typeof(TArg11) }, new object[] { Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10, Arg11 }) { }
     }
@@ -111,7 +110,7 @@ namespace Welbelio.Glow.SDK.Firefly
     /// Single-target call with twelve arguments and no return value.
     /// </summary>
     [HideApiDocumentation]
-    public class ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12> : RPCActionCallBuilderBase<dynamic>
+    public class ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12> : RPCActionCallBuilderBase<dynamic>, IRPCActionCallBuilder
     {
         internal ActionCallVoidBuilder(FireflyModule.CallAsyncDelegate CallHandlerCB, string OperationID, Action<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12> Action, TArg1 Arg1, TArg2 Arg2, TArg3 Arg3, TArg4 Arg4, TArg5 Arg5, TArg6 Arg6, TArg7 Arg7, TArg8 Arg8, TArg9 Arg9, TArg10 Arg10, TArg11 Arg11, TArg12 Arg12) : base(CallHandlerCB, OperationID, Action.Method, null, new Type[] { typeof(TArg1), typeof(TArg2), typeof(TArg3), typeof(TArg4), typeof(TArg5), typeof(TArg6), typeof(TArg7), typeof(TArg8), typeof(TArg9), typeof(TArg10), typeof(TArg11), typeof(TArg12) }, new object[] { Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10, Arg11, Arg12 }) { }
     }
@@ -131,7 +130,7 @@ namespace Welbelio.Glow.SDK.Firefly
     /// Broadcast call with twelve arguments and no return value.
     /// </summary>
     [HideApiDocumentation]
-    public class BroadcastActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12> : BroadcastActionCallBuilderBase<dynamic>
+    public class BroadcastActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12> : BroadcastActionCallBuilderBase<dynamic>, IBroadcastActionCallBuilder
     {
         internal BroadcastActionCallVoidBuilder(FireflyModule.CallAsyncDelegate CallHandlerCB, string OperationID, Action<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12> Action, TArg1 Arg1, TArg2 Arg2, TArg3 Arg3, TArg4 Arg4, TArg5 Arg5, TArg6 Arg6, TArg7 Arg7, TArg8 Arg8, TArg9 Arg9, TArg10 Arg10, TArg11 Arg11, TArg12 Arg12) : base(CallHandlerCB, OperationID, Action.Method, null, new Type[] { typeof(TArg1), typeof(TArg2), typeof(TArg3), typeof(TArg4), typeof(TArg5), typeof(TArg6), typeof(TArg7), typeof(TArg8), typeof(TArg9), typeof(TArg10), typeof(TArg11), typeof(TArg12) }, new object[] { Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10, Arg11, Arg12 }) { }
     }
@@ -163,7 +162,7 @@ namespace Welbelio.Glow.SDK.Firefly
     /// them.
     /// </summary>
     [HideApiDocumentation]
-    public class ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12, TArg13> : RPCActionCallBuilderBase<dynamic>
+    public class ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12, TArg13> : RPCActionCallBuilderBase<dynamic>, IRPCActionCallBuilder
     {
         /// <summary>
         /// Both arrays have thirteen entries, in the same order as the delegate's parameters.
@@ -186,7 +185,7 @@ namespace Welbelio.Glow.SDK.Firefly
     /// Broadcast call with thirteen arguments and no return value.
     /// </summary>
     [HideApiDocumentation]
-    public class BroadcastActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12, TArg13> : BroadcastActionCallBuilderBase<dynamic>
+    public class BroadcastActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12, TArg13> : BroadcastActionCallBuilderBase<dynamic>, IBroadcastActionCallBuilder
     {
         internal BroadcastActionCallVoidBuilder(FireflyModule.CallAsyncDelegate CallHandlerCB, string OperationID, Action<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12, TArg13> Action, TArg1 Arg1, TArg2 Arg2, TArg3 Arg3, TArg4 Arg4, TArg5 Arg5, TArg6 Arg6, TArg7 Arg7, TArg8 Arg8, TArg9 Arg9, TArg10 Arg10, TArg11 Arg11, TArg12 Arg12, TArg13 Arg13) : base(CallHandlerCB, OperationID, Action.Method, null, new Type[] { typeof(TArg1), typeof(TArg2), typeof(TArg3), typeof(TArg4), typeof(TArg5), typeof(TArg6), typeof(TArg7), typeof(TArg8), typeof(TArg9), typeof(TArg10), typeof(TArg11), typeof(TArg12), typeof(TArg13) }, new object[] { Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10, Arg11, Arg12, Arg13 }) { }
     }

@@ -76,7 +76,7 @@ namespace Welbelio.Glow.SDK.Firefly
             // Uses the factory when one is set and it returns a connection; a null from it falls
             // back to the default WebSocketConnection. The socket is passed as the UpgradeSocket
             // method, not called here, so the connection decides when the raw stream is taken.
-            var conn = WebSocketConnectionFactory?.Invoke(ctx, ctx.Response.Socket.UpgradeSocket, options) ?? new WebSocketConnection(ctx.Response.Socket.UpgradeSocket, options);
+            var conn = WebSocketConnectionFactory?.Invoke(ctx, ctx.Response.Socket.UpgradeSocket, options) ?? new WebSocketConnection(ctx, ctx.Response.Socket.UpgradeSocket, options);
 
             return conn;
         }

@@ -7,12 +7,13 @@ using System.Threading.Tasks;
 
 using MessagePack;
 
+using Microsoft.AspNetCore.Mvc;
+
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Options;
 using Microsoft.Extensions.Primitives;
 
 using Welbelio.Glow.SDK.Firefly.Info;
-using Welbelio.Glow.SDK.Firefly.Operations;
 
 using Polly;
 
@@ -395,8 +396,8 @@ namespace Welbelio.Glow.SDK.Firefly
         }
 
         /// <summary>
-        /// Unlike the push methods, a missing push service is reported as a failed result with an
-        /// internal-server-error code rather than as default. The client id must not be blank.
+        /// Unlike the push methods, a missing push service is reported as a failed result with the
+        /// NoPushServiceAvailable code rather than as default. The client id must not be blank.
         /// </summary>
         public ValueTask<DisconnectPushClientResult> DisconnectPushClient(string clientId, CancellationToken cancellationToken = default)
         {
@@ -408,7 +409,7 @@ namespace Welbelio.Glow.SDK.Firefly
                 return new ValueTask<DisconnectPushClientResult>(
                     new DisconnectPushClientResult() {
                         IsSuccess = false,
-                        ResultCode = DisconnectPushClientResult.ResultCodes.InternalServerError,
+                        ResultCode = DisconnectPushClientResult.ResultCodes.NoPushServiceAvailable,
                         Message = "No PushService available"
                     });
             }

@@ -29,7 +29,7 @@ public abstract class FireflyService : IFireflyService, IHost, IDisposable, EfCo
 
     protected ILogger logger => _logger;
     public FireflyServiceStates State { get => _State; }
-    public bool IsRunning { get => State == FireflyServiceStates.Started; }
+    public bool IsRunning { get => State == FireflyServiceStates.Running; }
 
     public IServiceTagManager ServiceTags { get; internal set; }
     public IAppFeatureFlagsService AppFeatureFlags { get; internal set; }

@@ -8,7 +8,7 @@ using System.Reflection;
 using System.Threading.Tasks;
 using Microsoft.Extensions.Options;
 using Welbelio.Glow.SDK;
-using Welbelio.Glow.SDK.ModelValidationResults;
+using static Welbelio.Glow.SDK.ModelValidationResults;
 namespace Welbelio.Glow.SDK.Firefly;
 
 /// <summary>

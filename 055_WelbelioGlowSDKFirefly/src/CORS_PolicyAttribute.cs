@@ -10,7 +10,7 @@ public class CORS_PolicyAttribute : Attribute
 	/// Defaults allow any origin, method and header, with credentials on.
 	/// </summary>
 	public string[] Origins = ["*"];
-	public Methods? Methods = Welbelio.Glow.SDK.Firefly.Methods.ANY;
+	public Methods? Methods = Welbelio.Glow.SDK.Methods.Any;
 	public string[] Headers = ["*"];
 	public string[] ExposedHeaders;
 	/// <summary>

@@ -1,6 +1,7 @@
 using Microsoft.AspNetCore.Mvc.ApiExplorer;
 using Microsoft.AspNetCore.Mvc.Formatters;
 using Microsoft.AspNetCore.Mvc.ModelBinding;
+using Microsoft.AspNetCore.Mvc.ModelBinding.Metadata;
 using Welbelio.Glow.SDK.HologramDescriptors.Firefly;
 using System.Collections.Frozen;
 using System.Reflection;
@@ -27,7 +28,7 @@ namespace Welbelio.Glow.SDK.Firefly.ApiExplorer
 
             /// <summary>
             /// Set once in the constructor; response types always pass true, parameters pass the
-            /// descriptor's RequiresValue flag.
+            /// descriptor's IsRequired flag.
             /// </summary>
             private readonly bool _IsRequired = false;
             public override bool IsRequired { get { return _IsRequired; } }
@@ -238,7 +239,7 @@ namespace Welbelio.Glow.SDK.Firefly.ApiExplorer
                             {
                                 foreach (var par in route.Parameters)
                                 {
-                                    bool required = par.Flags.HasFlag(HologramDescriptors.Prism.ActionParameterDescriptor.ActionParameterFlags.RequiresValue);
+                                    bool required = par.Flags.HasFlag(HologramDescriptors.Prism.ActionParameterDescriptor.ActionParameterFlags.IsRequired);
                                     ActionParameterRuntimeInfo param_info = null;
                                     action_info?.MethodParameterLookup?.TryGetValue(par.Name, out param_info);
                                     // Runtime parameter info, when present, wins over the

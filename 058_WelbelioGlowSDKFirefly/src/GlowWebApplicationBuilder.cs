@@ -9,7 +9,6 @@ using Microsoft.Extensions.Diagnostics.Metrics;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 
-using Welbelio.Glow.SDK.Enums;
 
 
 namespace Welbelio.Glow.SDK.Firefly;

@@ -11,18 +11,18 @@ namespace Welbelio.Glow.SDK
     /// </summary>
     [SafeType]
     [Serializable]
-    public sealed class ModelValidationException: PhotonException<SDK.Rest.ModelValidationResults>
+    public sealed class ModelValidationException: PhotonException<ModelValidationResults>
     {
-        public ModelValidationException() : this((SDK.Rest.ModelValidationResults)null) {}
-        public ModelValidationException(SDK.Rest.ModelValidationResults results) : base(HttpStatusCode.BadRequest)
+        public ModelValidationException() : this((ModelValidationResults)null) {}
+        public ModelValidationException(ModelValidationResults results) : base(HttpStatusCode.BadRequest)
         {
             ExceptionData = results;
         }
-        public ModelValidationException(IList<SDK.Rest.ModelValidationResults.Result> errors) : base(HttpStatusCode.BadRequest)
+        public ModelValidationException(IList<ModelValidationResults.Result> errors) : base(HttpStatusCode.BadRequest)
         {
             // Errors is a copy of the given list, so later changes to the caller's list are not
             // reflected.
-            var iv = new SDK.Rest.ModelValidationResults
+            var iv = new ModelValidationResults
             {
                 IsValid = false,
                 Errors  = errors?.ToList(),

@@ -3,7 +3,7 @@ using MessagePack.Formatters;
 using Welbelio.Glow.SDK.Photons;
 using Welbelio.Glow.SDK.Photons.Formatters;
 using Welbelio.Glow.SDK.Photons.Internal;
-using Welbelio.Glow.SDK.Rest;
+using StringValuesInterningFormatter = Welbelio.Glow.SDK.Photons.Internal.StringValuesInterningFormatter;
 using System;
 using System.Buffers;
 using System.Collections.Generic;

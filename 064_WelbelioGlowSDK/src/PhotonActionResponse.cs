@@ -20,6 +20,7 @@ namespace Welbelio.Glow.SDK
         {
             None = 0,
             IsStreamFromPrismRequest = 1,
+            IsBridgedPrismStream = IsStreamFromPrismRequest,
         }
 
         protected const int KeyBase = 7;

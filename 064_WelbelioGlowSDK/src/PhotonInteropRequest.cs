@@ -27,6 +27,13 @@ namespace Welbelio.Glow.SDK
                 IsPrimitive = 1,
                 IsJson      = 2,
                 IsMsgPack   = 4,
+
+                // Other names the hosts use for the flags above.
+                Primitive         = IsPrimitive,
+                IsJsonElement     = IsJson,
+                JSONSerialized    = IsJson,
+                IsPacked          = IsMsgPack,
+                MSGPackSerialized = IsMsgPack,
             }
 
             [Key(0)] public eFlags Flags { get; set; }

@@ -24,7 +24,17 @@ public sealed class PhotonInteropResponse : PhotonResponse, IPhotonInteropRespon
         None = 0,
         IsMsgPackPayload = 1,
         IsJsonPayload    = 2,
-        IsStreamingPayload = 4
+        IsStreamingPayload = 4,
+
+        // Other names the hosts use for the flags above.
+        IsPayloadMsgPack = IsMsgPackPayload,
+        MsgPack = IsMsgPackPayload,
+        MSGPackSerialised = IsMsgPackPayload,
+        IsPayloadJson = IsJsonPayload,
+        Json = IsJsonPayload,
+        JSONSerialised = IsJsonPayload,
+        MessageStreamed = IsStreamingPayload,
+        UseExtendedPayload = IsStreamingPayload,
     }
 
     [Key(KeyBase + 0)] public Type MsgType { get; set; }

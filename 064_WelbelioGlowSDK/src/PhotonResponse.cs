@@ -19,6 +19,12 @@ public abstract class PhotonResponse
         None = 0,
         IsAsyncEnumerable   = 1,
         RequestLogEnrichment = 2,
+        NoPhotonResponse    = 4,
+
+        // Other names the hosts use for the flags above.
+        ContainsStream      = IsAsyncEnumerable,
+        MoreMessages        = IsAsyncEnumerable,
+        ContainsTracingInformation = RequestLogEnrichment,
     }
 
     protected const int KeyCount = 2;

@@ -12,12 +12,12 @@ internal sealed class SimpleStrongObjectRecycler<T> where T : class
     private readonly Func<T> Constructor;
     private readonly Action<T> Resetter;
 
-    public SimpleStrongObjectRecycler(Func<T> constructor, Action<T> resetter, int maxItems = 24)
+    public SimpleStrongObjectRecycler(Func<T> constructor, Action<T> resetter, int maxRecycleSize = 24)
     {
-        MaxItems = maxItems;
+        MaxItems = maxRecycleSize;
         Constructor = constructor;
         Resetter = resetter;
-        _items = new(maxItems);
+        _items = new(maxRecycleSize);
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]

@@ -7,7 +7,6 @@ global using System.Threading.Tasks;
 global using MessagePack;
 global using MessagePack.Formatters;
 global using MessagePack.Resolvers;
-global using Welbelio.Glow.SDK.Attributes;
 global using Welbelio.Glow.SDK.Serialization.Abstractions;
 
 namespace Welbelio.Glow.SDK.Serialization.MsgPack;

@@ -11,10 +11,6 @@ using Welbelio.SPChannel.Messages.RequestCancellation;
 using Welbelio.SPChannel.Messages.RequestMonitor;
 using Welbelio.SPChannel.Messages.StreamChannel;
 using Welbelio.SPChannel.Serializers;
-using Welbelio.SPChannel.Transports;
-using Welbelio.VFSharp.Common.Buffers;
-using Welbelio.VFSharp.Common.Helpers;
-using Welbelio.VFSharp.Common.Streams;
 using System;
 using System.Buffers;
 using System.Collections.Concurrent;
@@ -27,14 +23,10 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Threading.Tasks.Sources;
 using System.Threading;
-using Welbelio.VFSharp.Common;
-using Welbelio.VFSharp.Common.Pools;
-using Welbelio.VFSharp.Common.Types.Collections;
 using System.Runtime.CompilerServices;
 using System.IO.Pipelines;
 using Welbelio.SPChannel.Messages.Mesh;
 using Welbelio.ObjectRecycler;
-using Welbelio.ByteTools;
 using Welbelio.ObjectRecycler.SimpleStrongObjectRecyclerCaches;
 
 namespace Welbelio.SPChannel;
@@ -2209,7 +2201,7 @@ public abstract class Connection : IConnection, IDisposable, IAsyncDisposable
 
 	#region Metrics
 
-	public (ulong Sent, ulong Received) GetMetrics(bool Reset)
+	public (ulong txMetric, ulong rxMetric) GetMetrics(bool Reset)
 	{
 		ulong sentnow = _TotalBytesSent;
 		ulong recnow = _TotalBytesReceived;

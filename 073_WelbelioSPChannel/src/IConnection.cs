@@ -1,13 +1,9 @@
 using Welbelio.SPChannel.Channels;
-using Welbelio.SPChannel.Extensions;
 using Welbelio.SPChannel.Messages;
-using Welbelio.SPChannel.Messages.ChannelController;
 using Welbelio.SPChannel.Messages.RequestMonitor;
-using Welbelio.SPChannel.PublicKeyEncryption;
 using Welbelio.SPChannel.Transport;
 using Welbelio.SPChannel.Transport.NamedPipes;
 using Welbelio.SPChannel.Transport.Sockets;
-using Welbelio.SPChannel.Utilities;
 
 using System;
 using System.Collections.Concurrent;
@@ -74,9 +70,9 @@ namespace Welbelio.SPChannel
 		public TimespanEx ClosedTimestamp { get; }
 		public TimespanEx LastReceiveTimestamp { get; }
 		/// <summary>
-		/// Computed from UtcNow on every read, so two reads never return the same span.
+		/// Computed from the monotonic clock on every read, so two reads never return the same span.
 		/// </summary>
-		public TimespanEx TimeSinceLastReceive { get { return (DateTime.UtcNow - this.LastReceiveTimestamp); } }
+		public TimespanEx TimeSinceLastReceive { get { return (TimespanEx.GetTimeStamp() - this.LastReceiveTimestamp); } }
 
 		public bool RegisterChannel(Channel channel);
 		public bool UnregisterChannel(Channel channel, bool IsDisposed, string Message);

@@ -8,9 +8,8 @@ namespace Welbelio.SPChannel
     public interface IDiscoveryService
     {
         /// <summary>
-        /// Each result pairs a host string with a port number; callers get no names for the tuple
-        /// items.
+        /// Each result pairs a host address (ip) with a port number.
         /// </summary>
-        public Task<IEnumerable<(string, int)>> Query();
+        public Task<IEnumerable<(string ip, int port)>> Query();
     }
 }

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Text;
-using Welbelio.VFSharp.Common.TypeConverters;
 namespace Welbelio;
 [EditorBrowsable(EditorBrowsableState.Never)]
 public sealed class AlphanumComparator<T> : IComparer<T>

@@ -10,7 +10,16 @@ namespace Welbelio
     [AttributeUsage(AttributeTargets.All,
      Inherited = true)]
     [EditorBrowsable(EditorBrowsableState.Never)]
-    class SafeTypeAttribute : Attribute
+    public class SafeTypeAttribute : Attribute
+    {
+    }
+
+    /// <summary>
+    /// Base of data types that are safe to deserialize by type name. It carries [SafeType], which
+    /// its subclasses inherit.
+    /// </summary>
+    [SafeType]
+    public abstract class SafeType
     {
     }
 

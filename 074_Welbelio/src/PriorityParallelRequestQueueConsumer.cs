@@ -618,7 +618,7 @@ public sealed class PriorityRequestQueueConsumer<T> : PriorityRequestQueueConsum
             return new(Task.CompletedTask);
 
         // Priorities below 0 are raised to the top priority, 0.
-        priority = priority.Clamp(0, PriorityCount);
+        priority = priority.Clamp(0, PriorityCount - 1);
         return RequestQueueWriters[priority].WriteAsync(req, cancellationToken);
     }
 
@@ -628,7 +628,7 @@ public sealed class PriorityRequestQueueConsumer<T> : PriorityRequestQueueConsum
         if (IsDisposed)
             return false;
 
-        priority = priority.Clamp(0, PriorityCount);
+        priority = priority.Clamp(0, PriorityCount - 1);
         return RequestQueueWriters[priority].TryWrite(req);
     }
 
@@ -654,7 +654,7 @@ public sealed class PriorityRequestQueueConsumer<T> : PriorityRequestQueueConsum
         if (IsDisposed)
             return;
 
-        priority = priority.Clamp(0, PriorityCount);
+        priority = priority.Clamp(0, PriorityCount - 1);
         var writer = RequestQueueWriters[priority];
         foreach (var r in reqs)
         {

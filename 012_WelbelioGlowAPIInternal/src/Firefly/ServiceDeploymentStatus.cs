@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using MessagePack;
-using Welbelio.VFSharp.Utils;
 
 namespace Welbelio.Glow.API.Internal.Firefly;
 

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Dynamic;
 using System.Text;
-using Welbelio.Photons;
 using Welbelio;
 
 
@@ -19,7 +18,7 @@ namespace Welbelio.Glow.API.Internal.Helpers
 		/// </summary>
 		[EditorBrowsable( EditorBrowsableState.Never )]
 		public static string GeneratePassword( string EntityType, string EntitySeed, string extra = null ) 
-			=> System.Convert.ToBase64String( Welbelio.Cryptography.Hashing.ComputeSha512_Binary( Encoding.UTF8.GetBytes( $"{EntityType}{EntitySeed}{extra}" ), extraTimesToHash: 1024 ) )
+			=> System.Convert.ToBase64String( Welbelio.Cryptography.Hashing.ComputeSha512_Binary( Encoding.UTF8.GetBytes( $"{EntityType}{EntitySeed}{extra}" ), ExtraTimesToHash: 1024 ) )
 				.FilterCharacterSet( Welbelio.Extensions.AlphaNumeric )
 				.Substring( 0, 32 );
 		#endregion

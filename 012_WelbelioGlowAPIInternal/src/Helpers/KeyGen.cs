@@ -27,8 +27,8 @@ namespace Welbelio.Glow.API.Internal.Helpers
 		{
 			// Null keys are hashed as empty arrays, so a missing key still yields a deterministic
 			// result instead of throwing.
-			byte[] a = Hashing.ComputeSha512_Binary( rsa_pubkey ?? new byte[0], extraTimesToHash: extraTimesToHash );
-			byte[] b = Hashing.ComputeSha512_Binary( rsa_privkey ?? new byte[0], extraTimesToHash: extraTimesToHash );
+			byte[] a = Hashing.ComputeSha512_Binary( rsa_pubkey ?? new byte[0], ExtraTimesToHash: extraTimesToHash );
+			byte[] b = Hashing.ComputeSha512_Binary( rsa_privkey ?? new byte[0], ExtraTimesToHash: extraTimesToHash );
 			byte[] c = new byte[keySize];
 			// keySize must not exceed 64, the SHA-512 length, or indexing a and b throws.
 			for(int i = 0; i < keySize; i++)

@@ -5,9 +5,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using Welbelio.Glow.SDK;
-using Welbelio.Glow.SDK.Internal;
 using Welbelio.Cryptography;
-using Welbelio.VFSharp;
 using Welbelio;
 
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Welbelio.Glow.SDK;
-using Welbelio.Photons;
 using Welbelio;
 
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Welbelio.Photons;
 using Welbelio;
 
 

@@ -7,6 +7,7 @@ using System.Text.Json.Serialization;
 using Welbelio.Glow.API.Internal;
 
 namespace Welbelio.Glow.API.Internal.Kaleidoscope;
+using Tools = Welbelio.Cryptography.Tools;
 
 /// <summary>
 /// Auth key for the Kaleidoscope entity type; MessagePack fields keep integer positions 0 to 3.

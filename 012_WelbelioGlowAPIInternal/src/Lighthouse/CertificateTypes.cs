@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using Welbelio.Glow.API.Internal.Lighthouse;
-using Welbelio.VFSharp.Utils;
 
 namespace Welbelio.Glow.API.Internal.Lighthouse;
 

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using MessagePack;
-using Welbelio.VFSharp;
 
 namespace Welbelio.Glow.API.Internal.Lighthouse;
 

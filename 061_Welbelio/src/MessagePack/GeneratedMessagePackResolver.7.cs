@@ -42,51 +42,51 @@ namespace MessagePack
 
                             var formatterResolver = options.Resolver;
                             writer.WriteMapHeader(23);
-                            writer.WriteRaw(this.GetSpan_Id());
+                            writer.WriteRaw(GetSpan_Id());
                             writer.Write(value.Id);
-                            writer.WriteRaw(this.GetSpan_SchemaVersion());
+                            writer.WriteRaw(GetSpan_SchemaVersion());
                             writer.Write(value.SchemaVersion);
-                            writer.WriteRaw(this.GetSpan_CompilerVersion());
+                            writer.WriteRaw(GetSpan_CompilerVersion());
                             this.__CompilerVersionCustomFormatter__.Serialize(ref writer, value.CompilerVersion, options);
-                            writer.WriteRaw(this.GetSpan_Flags());
+                            writer.WriteRaw(GetSpan_Flags());
                             formatterResolver.GetFormatterWithVerify<global::Welbelio.Glow.SDK.HologramDescriptors.HologramFlags>().Serialize(ref writer, value.Flags, options);
-                            writer.WriteRaw(this.GetSpan_Description());
+                            writer.WriteRaw(GetSpan_Description());
                             formatterResolver.GetFormatterWithVerify<string>().Serialize(ref writer, value.Description, options);
-                            writer.WriteRaw(this.GetSpan_CompileTimestamp());
+                            writer.WriteRaw(GetSpan_CompileTimestamp());
                             formatterResolver.GetFormatterWithVerify<global::System.DateTime>().Serialize(ref writer, value.CompileTimestamp, options);
-                            writer.WriteRaw(this.GetSpan_Git());
+                            writer.WriteRaw(GetSpan_Git());
                             formatterResolver.GetFormatterWithVerify<global::Welbelio.Glow.SDK.HologramDescriptors.GitInfo>().Serialize(ref writer, value.Git, options);
-                            writer.WriteRaw(this.GetSpan_SDK_Compatibility_Version());
+                            writer.WriteRaw(GetSpan_SDK_Compatibility_Version());
                             writer.Write(value.SDK_Compatibility_Version);
-                            writer.WriteRaw(this.GetSpan_PGProjectFile());
+                            writer.WriteRaw(GetSpan_PGProjectFile());
                             this.__PGProjectFileCustomFormatter__.Serialize(ref writer, value.PGProjectFile, options);
-                            writer.WriteRaw(this.GetSpan_PGProjectDir());
+                            writer.WriteRaw(GetSpan_PGProjectDir());
                             this.__PGProjectDirCustomFormatter__.Serialize(ref writer, value.PGProjectDir, options);
-                            writer.WriteRaw(this.GetSpan_Build());
+                            writer.WriteRaw(GetSpan_Build());
                             this.__BuildCustomFormatter__.Serialize(ref writer, value.Build, options);
-                            writer.WriteRaw(this.GetSpan_BuildMacros());
+                            writer.WriteRaw(GetSpan_BuildMacros());
                             formatterResolver.GetFormatterWithVerify<global::System.Collections.Generic.Dictionary<string, string>>().Serialize(ref writer, value.BuildMacros, options);
-                            writer.WriteRaw(this.GetSpan_PrismSchema());
+                            writer.WriteRaw(GetSpan_PrismSchema());
                             formatterResolver.GetFormatterWithVerify<global::Welbelio.Glow.SDK.HologramDescriptors.Prism.Schema>().Serialize(ref writer, value.PrismSchema, options);
-                            writer.WriteRaw(this.GetSpan_FireflySchema());
+                            writer.WriteRaw(GetSpan_FireflySchema());
                             formatterResolver.GetFormatterWithVerify<global::Welbelio.Glow.SDK.HologramDescriptors.Firefly.Schema>().Serialize(ref writer, value.FireflySchema, options);
-                            writer.WriteRaw(this.GetSpan_Services());
+                            writer.WriteRaw(GetSpan_Services());
                             formatterResolver.GetFormatterWithVerify<global::System.Collections.Generic.List<global::Welbelio.Glow.SDK.HologramDescriptors.HologramServiceDescriptor>>().Serialize(ref writer, value.Services, options);
-                            writer.WriteRaw(this.GetSpan_DeploymentId());
+                            writer.WriteRaw(GetSpan_DeploymentId());
                             writer.Write(value.DeploymentId);
-                            writer.WriteRaw(this.GetSpan_DeploymentVersion());
+                            writer.WriteRaw(GetSpan_DeploymentVersion());
                             writer.Write(value.DeploymentVersion);
-                            writer.WriteRaw(this.GetSpan_DeploymentTimestamp());
+                            writer.WriteRaw(GetSpan_DeploymentTimestamp());
                             formatterResolver.GetFormatterWithVerify<global::System.DateTime>().Serialize(ref writer, value.DeploymentTimestamp, options);
-                            writer.WriteRaw(this.GetSpan_QuantumSpaceId());
+                            writer.WriteRaw(GetSpan_QuantumSpaceId());
                             writer.Write(value.QuantumSpaceId);
-                            writer.WriteRaw(this.GetSpan_QuantumSpaceName());
+                            writer.WriteRaw(GetSpan_QuantumSpaceName());
                             this.__QuantumSpaceNameCustomFormatter__.Serialize(ref writer, value.QuantumSpaceName, options);
-                            writer.WriteRaw(this.GetSpan_QuantumSpaceType());
+                            writer.WriteRaw(GetSpan_QuantumSpaceType());
                             formatterResolver.GetFormatterWithVerify<global::Welbelio.Glow.SDK.QuantumSpaceTypes>().Serialize(ref writer, value.QuantumSpaceType, options);
-                            writer.WriteRaw(this.GetSpan_EnvironmentName());
+                            writer.WriteRaw(GetSpan_EnvironmentName());
                             this.__EnvironmentNameCustomFormatter__.Serialize(ref writer, value.EnvironmentName, options);
-                            writer.WriteRaw(this.GetSpan_QuantumSpaceDataSeed());
+                            writer.WriteRaw(GetSpan_QuantumSpaceDataSeed());
                             writer.Write(value.QuantumSpaceDataSeed);
                         }
 
@@ -259,7 +259,7 @@ namespace MessagePack
                                         result.FireflySchema = formatterResolver.GetFormatterWithVerify<global::Welbelio.Glow.SDK.HologramDescriptors.Firefly.Schema>().Deserialize(ref reader, options);
                                         continue;
                                     case 14:
-                                        if (global::System.MemoryExtensions.SequenceEqual<byte>(stringKey, this.GetSpan_QuantumSpaceId().Slice(1) /* QuantumSpaceId */))
+                                        if (global::System.MemoryExtensions.SequenceEqual<byte>(stringKey, GetSpan_QuantumSpaceId().Slice(1) /* QuantumSpaceId */))
                                         {
                                             result.QuantumSpaceId = reader.ReadInt64();
                                             continue;
@@ -324,7 +324,7 @@ namespace MessagePack
                                         result.QuantumSpaceName = this.__QuantumSpaceNameCustomFormatter__.Deserialize(ref reader, options);
                                         continue;
                                     case 17:
-                                        if (global::System.MemoryExtensions.SequenceEqual<byte>(stringKey, this.GetSpan_DeploymentVersion().Slice(1) /* DeploymentVersion */))
+                                        if (global::System.MemoryExtensions.SequenceEqual<byte>(stringKey, GetSpan_DeploymentVersion().Slice(1) /* DeploymentVersion */))
                                         {
                                             result.DeploymentVersion = reader.ReadUInt64();
                                             continue;
@@ -334,7 +334,7 @@ namespace MessagePack
                                     case 18:
                                         goto FAIL;
                                     case 19:
-                                        if (global::System.MemoryExtensions.SequenceEqual<byte>(stringKey, this.GetSpan_DeploymentTimestamp().Slice(1) /* DeploymentTimestamp */))
+                                        if (global::System.MemoryExtensions.SequenceEqual<byte>(stringKey, GetSpan_DeploymentTimestamp().Slice(1) /* DeploymentTimestamp */))
                                         {
                                             result.DeploymentTimestamp = formatterResolver.GetFormatterWithVerify<global::System.DateTime>().Deserialize(ref reader, options);
                                             continue;
@@ -342,7 +342,7 @@ namespace MessagePack
 
                                         goto FAIL;
                                     case 20:
-                                        if (global::System.MemoryExtensions.SequenceEqual<byte>(stringKey, this.GetSpan_QuantumSpaceDataSeed().Slice(1) /* QuantumSpaceDataSeed */))
+                                        if (global::System.MemoryExtensions.SequenceEqual<byte>(stringKey, GetSpan_QuantumSpaceDataSeed().Slice(1) /* QuantumSpaceDataSeed */))
                                         {
                                             result.QuantumSpaceDataSeed = global::MessagePack.Internal.CodeGenHelpers.GetArrayFromNullableSequence(reader.ReadBytes());
                                             continue;
@@ -358,7 +358,7 @@ namespace MessagePack
                                     case 24:
                                         goto FAIL;
                                     case 25:
-                                        if (!global::System.MemoryExtensions.SequenceEqual<byte>(stringKey, this.GetSpan_SDK_Compatibility_Version().Slice(1) /* SDK_Compatibility_Version */))
+                                        if (!global::System.MemoryExtensions.SequenceEqual<byte>(stringKey, GetSpan_SDK_Compatibility_Version().Slice(1) /* SDK_Compatibility_Version */))
                                         {
                                             goto FAIL;
                                         }

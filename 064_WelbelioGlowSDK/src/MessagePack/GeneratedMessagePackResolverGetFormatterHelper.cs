@@ -871,14 +871,12 @@ namespace MessagePack
                             // Values are gathered into locals and assigned after the loop, so the
                             // response object only ever sees a fully read set of values.
                             var __PhotonId__ = default(global::Welbelio.Glow.SDK.PhotonId);
-                            // The local is declared as a nullable uint, but slot 1 is read with
-                            // ReadUInt32, which expects an integer token.
-                            var __ParentPhotonIdNonce__ = default(uint?);
+                            var __ParentPhotonIdNonce__ = default(uint);
                             var __RayFlags__ = default(global::Welbelio.Glow.SDK.RayFlags);
                             var __PhotonFlags__ = default(global::Welbelio.Glow.SDK.PhotonFlags);
-                            // Headers is read into the case-insensitive recyclable dictionary type
+                            // Headers is read into the case-insensitive recyclable dictionary
                             // produced by the Headers formatter.
-                            var __Headers__ = default(global::Welbelio.Glow.SDK.Photons.Internal.CaseInsensitiveStringValueRecyclableDictionary);
+                            var __Headers__ = default(global::System.Collections.Generic.Dictionary<string, global::Microsoft.Extensions.Primitives.StringValues>);
                             var __ResponseFlags__ = default(global::Welbelio.Glow.SDK.PhotonResponse.PhotonResponseFlags);
                             var __StatusCode__ = default(global::Welbelio.Glow.SDK.HttpStatusCode);
                             var __ActionResponseFlags__ = default(global::Welbelio.Glow.SDK.PhotonActionResponse.PhotonActionResponseFlags);
@@ -1127,10 +1125,10 @@ namespace MessagePack
                             // Locals are filled first, and the response is created after the loop,
                             // the same as PhotonActionResponse.
                             var __PhotonId__ = default(global::Welbelio.Glow.SDK.PhotonId);
-                            var __ParentPhotonIdNonce__ = default(uint?);
+                            var __ParentPhotonIdNonce__ = default(uint);
                             var __RayFlags__ = default(global::Welbelio.Glow.SDK.RayFlags);
                             var __PhotonFlags__ = default(global::Welbelio.Glow.SDK.PhotonFlags);
-                            var __Headers__ = default(global::Welbelio.Glow.SDK.Photons.Internal.CaseInsensitiveStringValueRecyclableDictionary);
+                            var __Headers__ = default(global::System.Collections.Generic.Dictionary<string, global::Microsoft.Extensions.Primitives.StringValues>);
                             var __ResponseFlags__ = default(global::Welbelio.Glow.SDK.PhotonResponse.PhotonResponseFlags);
                             var __StatusCode__ = default(global::Welbelio.Glow.SDK.HttpStatusCode);
                             var __MsgType__ = default(global::System.Type?);

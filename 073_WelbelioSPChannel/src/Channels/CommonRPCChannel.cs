@@ -280,6 +280,7 @@ namespace Welbelio.SPChannel.Channels
         protected abstract ValueTask<object?> RequestReceived(InProcessRequestInfo context, object request);
         
         public override ValueTask<TResponse?> SendRequestAsync<TResponse>(object Request, TimespanEx? Timeout, CancellationToken cancellationToken, ISerializer Serializer, MessagePriority priority = MessagePriority.NormalPriority, bool throwRemoteExceptions = true, OnRequestProgressReceivedDelegate? progressReportCB = null)
+            where TResponse : class
         {
             // A Channel can never be a response, because responses are deserialized objects.
             if (typeof(Channel).IsAssignableFrom(typeof(TResponse)))
@@ -401,7 +402,7 @@ namespace Welbelio.SPChannel.Channels
 
                 if (result is CancelationConfirmation c)
                 {
-                    reqCtx.State = c.IsSuccess ? RequestStates.CancelationSuccess : RequestStates.CancelationFailed;
+                    reqCtx.State = c.IsSuccess ? RequestStates.Cancelled : RequestStates.CancelationFailed;
                     try
                     {
                         reqCtx.SourceTCS?.TrySetCanceled();

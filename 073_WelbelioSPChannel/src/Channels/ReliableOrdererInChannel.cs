@@ -18,8 +18,8 @@ namespace Welbelio.SPChannel.Channels
 
         public ReliableOrdererInChannelBase() : base()
         {
-            ackDispatcher = new RequestQueueConsumer<uint>(__ackDispatcherWorker, 512, RequestQueueConsumer.FloodingProtectionMethods.None, false, 16, false);
-            RQC = new RequestQueueConsumer<MessageInfo>(__msgHandlerWorker, 32, RequestQueueConsumer.FloodingProtectionMethods.None, false, 16, false);
+            ackDispatcher = new RequestQueueConsumer<uint>(__ackDispatcherWorker, 512, RequestQueueConsumer.FloodingProtectionMethods.BlockConsumer, false, 16, false);
+            RQC = new RequestQueueConsumer<MessageInfo>(__msgHandlerWorker, 32, RequestQueueConsumer.FloodingProtectionMethods.BlockConsumer, false, 16, false);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]

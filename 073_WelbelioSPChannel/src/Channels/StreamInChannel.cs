@@ -7,9 +7,6 @@ using Welbelio.SPChannel.Messages.StreamChannel;
 using System.IO.Pipelines;
 using System.IO;
 using System.Runtime.CompilerServices;
-using Welbelio.IO;
-using Welbelio.Logging;
-using Welbelio.SPChannel.Messages.Control;
 
 namespace Welbelio.SPChannel.Channels
 {

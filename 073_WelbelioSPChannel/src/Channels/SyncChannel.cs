@@ -1,7 +1,5 @@
-using Welbelio.SPChannel.Messages.RootChannel;
 using System.ComponentModel;
 using Welbelio.SPChannel.Transport.TunnelChannel;
-using Welbelio.Logging;
 
 
 

@@ -1,10 +1,8 @@
-using Welbelio.SPChannel.Messages.RootChannel;
 using System;
 using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;
 using Welbelio.SPChannel.Transport.TunnelChannel;
-using Welbelio.Threading;
 
 
 

@@ -4,12 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Net.Security;
 using Welbelio.SPChannel.Messages.TunnelChannel;
-using Welbelio.SPChannel.Messages.RootChannel;
 using Welbelio.SPChannel.Transport.TunnelChannel;
-using Welbelio.SPChannel.Protocol;
-using Welbelio.Logging;
-using Welbelio.SPChannel.Messages.Control;
-using Welbelio.Threading;
 
 
 
@@ -35,7 +30,7 @@ namespace Welbelio.SPChannel.Channels
         {
             // At most 64 messages are queued; past that the queue clogs, so the sender is held
             // back rather than messages being dropped.
-            RxConsumer = new RequestQueueConsumer<rx_process_req>(HandleRXSync, maxQueueSize: 64, protectionMode: RequestQueueConsumer.FloodingProtectionMethods.ClogAfterMax);
+            RxConsumer = new RequestQueueConsumer<rx_process_req>(HandleRXSync, MaxQueuedRequests: 64, floodingProtection: RequestQueueConsumer.FloodingProtectionMethods.BlockConsumer);
         }
         public static bool LinkChannels(TunnelChannel channel1, TunnelChannel channel2)
         {
@@ -99,7 +94,7 @@ namespace Welbelio.SPChannel.Channels
                         // forward to channel
                         if (!targetChannel.IsDisposed)
                         {
-                            await targetChannel.__txMessage(Message, IsRequest, IsResponse, CorrelationID, MessageID, MessagePriority.NormalPriority).ConfigureAwait(false);
+                            await targetChannel.__txMessage(Message, IsRequest, IsResponse, CorrelationID, MessageID, MessagePriority.NormalPriority, default).ConfigureAwait(false);
                         }
                     }
                     else if (targetConnection != null)
@@ -136,11 +131,11 @@ namespace Welbelio.SPChannel.Channels
 
         public ValueTask ForwardMessage(TunnelMessage Message, MessagePriority priority, CancellationToken cancellationToken)
         {
-            return __txMessage(Message, IsRequest: false, IsResponse: false, MessageID: GenerateMessageID(), Priority: priority, cancellationToken: cancellationToken);
+            return __txMessage(Message, IsRequest: false, IsResponse: false, CorrelationID: 0, MessageID: GenerateMessageID(), priority: priority, cancellationToken: cancellationToken);
         }
         public ValueTask SendMessage(Object Message, CancellationToken cancellationToken, MessagePriority priority = MessagePriority.NormalPriority)
         {
-            return __txMessage(Message, IsRequest: false, IsResponse: false, MessageID: GenerateMessageID(), Priority: priority, cancellationToken: cancellationToken);
+            return __txMessage(Message, IsRequest: false, IsResponse: false, CorrelationID: 0, MessageID: GenerateMessageID(), priority: priority, cancellationToken: cancellationToken);
         }
 
 

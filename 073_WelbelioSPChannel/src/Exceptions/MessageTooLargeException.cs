@@ -12,5 +12,13 @@ namespace Welbelio.SPChannel.Exceptions
         public readonly uint Size;
         public readonly uint Allowed;
         public readonly bool IsStream;
+
+        public MessageTooLargeException(uint Size, uint Allowed, bool IsStream)
+            : base($"{(IsStream ? "Stream" : "Message")} too large (size={Size}, max allowed={Allowed})")
+        {
+            this.Size = Size;
+            this.Allowed = Allowed;
+            this.IsStream = IsStream;
+        }
     }
 }

@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Threading;
 using System.Threading.Tasks;
 using Welbelio.SPChannel.Mesh;
-using Welbelio.SPChannel.Messages.Mesh.Registration;
 
 namespace Welbelio.SPChannel.Helpers;
 

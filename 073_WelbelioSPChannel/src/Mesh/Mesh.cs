@@ -7,7 +7,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Threading;
 using System.Threading.Tasks;
 using Welbelio.SPChannel.Channels;
-using Welbelio.SPChannel.Messages.Mesh.Registration;
+using static Welbelio.SPChannel.Messages.Mesh.Registration;
 using Welbelio.SPChannel.Transport;
 
 namespace Welbelio.SPChannel.Mesh;
@@ -64,7 +64,7 @@ public sealed class Mesh<TMeshNode, TMeshChannel>(string MeshName, uint NodeId) 
     {
         // Waits up to 40 seconds for the peer's registration request; if it is null the
         // negotiation fails and no node is created.
-        var RegistrationReq = (await NegotiationChannel.GetRequest<Request>(TimespanEx.FromSeconds(40)).ConfigureAwait(false)).Req;
+        var RegistrationReq = (await NegotiationChannel.GetRequest<Request>(TimespanEx.FromSeconds(40)).ConfigureAwait(false)).request;
         if (RegistrationReq == null) return false;
 
         var RegistrationResp = new Response

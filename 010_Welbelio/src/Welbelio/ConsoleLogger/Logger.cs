@@ -25,9 +25,9 @@ internal sealed class Logger : ILogger
     /// <summary>
     /// Reuses part lists across calls, keeping at most 24 cached.
     /// </summary>
-    private static readonly SimpleStrongObjectRecyclerCaches.Constructor0_Disposable0_Resetter0<List<WriteRequest>> messagePartsCache = new
+    private static readonly ObjectRecycler.SimpleStrongObjectRecyclerCaches.Constructor0_Disposable0_Resetter0<List<WriteRequest>> messagePartsCache = new
     (
-        maxItemsInCache: 24
+        maxItems: 24
     );
 
     private static readonly NoopScope NoopScopeInstance = new NoopScope();
@@ -149,10 +149,7 @@ internal sealed class Logger : ILogger
                             else if(kvp.Value is not null)
                             {
                                 v = kvp.Value.ToJSON(
-                                    indented: false,
-                                    includeFields: false,
-                                    includeProperties: true,
-                                    includeType: false
+                                    indent: false
                                 );
                             }
                         }

@@ -12,7 +12,7 @@ namespace Welbelio.Glow.SDK.Photons.Formatters;
 /// Interns keys and deserializes into case-insensitive dictionaries.
 /// </summary>
 /// <typeparam name="TValue">The value type.</typeparam>
-[global::MessagePack.HideApiDocumentationAttribute]
+[HideApiDocumentation]
 public sealed class CaseInsensitiveRecyclableDictionaryFormatter<TValue> : DictionaryFormatterBase<string, TValue, Dictionary<string, TValue>, Dictionary<string, TValue>.Enumerator, Dictionary<string, TValue>>
 {
     private static readonly SimpleStrongObjectRecycler<Dictionary<string, TValue>> cache_dictionary =

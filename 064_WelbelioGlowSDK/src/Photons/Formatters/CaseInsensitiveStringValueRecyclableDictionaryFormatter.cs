@@ -2,7 +2,7 @@ using MessagePack.Formatters;
 using MessagePack;
 using Microsoft.Extensions.Primitives;
 using Welbelio.Glow.SDK.Photons.Internal;
-using Welbelio.Glow.SDK.Photons.Abstractions;
+using StringValuesInterningFormatter = Welbelio.Glow.SDK.Photons.Internal.StringValuesInterningFormatter;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +13,7 @@ namespace Welbelio.Glow.SDK.Photons.Formatters;
 /// MessagePack formatter for case-insensitive dictionary of StringValues with recyclable storage.
 /// Keys and values are handled by interning formatters.
 /// </summary>
-[global::MessagePack.HideApiDocumentationAttribute]
+[HideApiDocumentation]
 
 public sealed class CaseInsensitiveStringValueRecyclableDictionaryFormatter
     : IMessagePackFormatter<Dictionary<string,StringValues>>

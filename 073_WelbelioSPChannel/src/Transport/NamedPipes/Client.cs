@@ -9,7 +9,6 @@ using TimeSpan = System.TimeSpan;
 
 namespace Welbelio.SPChannel.Transport.NamedPipes
 {
-    using static Welbelio.SPChannel.Client;
 
     [EditorBrowsable(EditorBrowsableState.Never)]
     public sealed class Client : CommonNamedPipeConnection
@@ -150,7 +149,7 @@ namespace Welbelio.SPChannel.Transport.NamedPipes
 
                         newLink = await AddNamedPipeLink(connectionInfo.NamedPipe, connectionInfo.ReaderStream, connectionInfo.WriterStream);
 
-                        if (await PerformClientSideNegotiation() == false)
+                        if (await PerformClientSideNegotiation(TimespanEx.FromSeconds(30)) == false)
                         {
                             LastConnectionError = "Negotiation failed";
 

@@ -11,7 +11,6 @@ using static Welbelio.DebugEx;
 namespace Welbelio.SPChannel.Transport.NamedPipes
 {
     using System.IO.Pipes;
-    using static Welbelio.SPChannel.Server;
 
     /// <summary>
     /// A single pipe link; the pipe serves as both read and write stream.

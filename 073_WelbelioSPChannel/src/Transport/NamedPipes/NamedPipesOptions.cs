@@ -20,4 +20,12 @@ namespace Welbelio.SPChannel.Transport.NamedPipes
         /// </summary>
         IsSideLink = 1
     }
+
+    /// <summary>
+    /// Options of a named-pipe client or server; none are defined yet.
+    /// </summary>
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    public sealed class NamedPipeOptions
+    {
+    }
 }

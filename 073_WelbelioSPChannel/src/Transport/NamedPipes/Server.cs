@@ -250,7 +250,7 @@ namespace Welbelio.SPChannel.Transport.NamedPipes
                 if (connection.ConnectedLinkCount() > 0)
                 {
                     // previous socket still active
-                    await connection.RemoveAllLinks(Message: "no multilinks allowed, terminating old connections");
+                    await connection.RemoveAllLinks("no multilinks allowed, terminating old connections");
                 }
 
                 // Locked so two pipes carrying the same key cannot set up one connection at the
@@ -291,7 +291,7 @@ namespace Welbelio.SPChannel.Transport.NamedPipes
 
                 // Negotiations BEFORE Open()
                 // if negotiation fails close the connection
-                if (await connection.PerformServerSideNegotiation(isNewConnection: isNewConnection) == false)
+                if (await connection.PerformServerSideNegotiation(TimespanEx.FromSeconds(30), IsNewConnection: isNewConnection) == false)
                 {
                     // failed!
                     throw new Exception("Negotiation Rejected");

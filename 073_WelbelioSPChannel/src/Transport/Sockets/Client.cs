@@ -9,7 +9,6 @@ using System.ComponentModel;
 using Welbelio.SPChannel.Exceptions;
 using Welbelio.Cryptography;
 using Welbelio.Cryptography.Asymmetric;
-using Welbelio.SPChannel.Threading;
 using RSA = Welbelio.Cryptography.Asymmetric.RSA;
 
 namespace Welbelio.SPChannel.Transport.Sockets;
@@ -668,7 +667,7 @@ public sealed class Client : CommonSocketConnection
       LastConnectionError = ex.Message;
 
       if (link is not null)
-        await this.RemoveLink(link, "Connection failed", false, disposeStream: false);
+        await this.RemoveLink(link, "Connection failed", false, false);
       else
       {
         await _ReaderStream.DisposeAsyncSafe().TimeoutAfter(TimespanEx.Seconds_10);
@@ -746,7 +745,7 @@ public sealed class Client : CommonSocketConnection
         if (discoveryResponse is not null)
         {
           foreach (var ip in discoveryResponse!)
-            toTry.Add(new ToTryEntry(ip.ip_address, ip.port));
+            toTry.Add(new ToTryEntry(ip.ip, ip.port));
         }
       }
       catch (Exception ex)

@@ -9,7 +9,6 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Welbelio;
-using Welbelio.Collections;
 using Welbelio.Cryptography;
 
 namespace Welbelio.SPChannel.Transport.Sockets

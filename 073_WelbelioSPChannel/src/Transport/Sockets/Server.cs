@@ -126,11 +126,11 @@ int clientEncryptedRSAKeySize;
                 privateKeyAlgo = Welbelio.Cryptography.Tools.GetAsymmetricAlgorithm(privateKey);
                 if (privateKeyAlgo == Welbelio.Cryptography.Asymmetric.Algorithm.RSA)
                 {
-                    this.publicKey = Welbelio.Cryptography.Asymmetric.RSA.ExportPublicKey(Welbelio.Cryptography.Asymmetric.RSA.LoadParameters(privateKey));
+                    this.publicKey = Welbelio.Cryptography.Asymmetric.RSA.ExportPublicKey(Welbelio.Cryptography.Asymmetric.RSA.LoadParameters(privateKey, true));
                 }
                 else if (privateKeyAlgo == Welbelio.Cryptography.Asymmetric.Algorithm.ECDSA)
                 {
-                    this.publicKey = Welbelio.Cryptography.Asymmetric.ECDSA.ExportPublicKey(Welbelio.Cryptography.Asymmetric.ECDSA.LoadParameters(privateKey));
+                    this.publicKey = Welbelio.Cryptography.Asymmetric.ECDSA.ExportPublicKey(Welbelio.Cryptography.Asymmetric.ECDSA.LoadParameters(privateKey, true));
                 }
                 else
 				{
@@ -153,7 +153,7 @@ int clientEncryptedRSAKeySize;
             {
                 privateKeyAlgo = Welbelio.Cryptography.Asymmetric.Algorithm.RSA;
                 IsPrivateKeyProvidedByUser = false;
-                Welbelio.Cryptography.Asymmetric.RSA.GenerateKeyPair(Welbelio.Cryptography.Asymmetric.RSA.KeySizes.RSA2048, out this.publicKey, out this.privateKey);
+                Welbelio.Cryptography.Asymmetric.RSA.GenerateKeyPair(Welbelio.Cryptography.Asymmetric.RSA.KeySizes.RSA_2048, out this.publicKey, out this.privateKey);
             }
 
             if (this.publicKey != null)
@@ -659,11 +659,11 @@ int clientEncryptedRSAKeySize;
                     byte[] signature = null;
                     if (privateKeyAlgo == Welbelio.Cryptography.Asymmetric.Algorithm.RSA)
                     {
-                        signature = Welbelio.Cryptography.Asymmetric.RSA.SignData(privateKey, txEncKey.Concat(rxDecKey).ToArray(), Welbelio.Cryptography.Hashing.SHA.SHA256);
+                        signature = Welbelio.Cryptography.Asymmetric.RSA.SignData(privateKey, txEncKey.Concat(rxDecKey).ToArray(), Welbelio.Cryptography.Hashing.SHA.SHA_512);
                     }
                     else if (privateKeyAlgo == Welbelio.Cryptography.Asymmetric.Algorithm.ECDSA)
                     {
-                        signature = Welbelio.Cryptography.Asymmetric.ECDSA.SignData(privateKey, txEncKey.Concat(rxDecKey).ToArray(), Welbelio.Cryptography.Hashing.SHA.SHA256);
+                        signature = Welbelio.Cryptography.Asymmetric.ECDSA.SignData(privateKey, txEncKey.Concat(rxDecKey).ToArray(), Welbelio.Cryptography.Hashing.SHA.SHA_512);
                     }
                     if (signature != null)
                     {
@@ -812,8 +812,8 @@ int clientEncryptedRSAKeySize;
                     continue;
 
                 var m = con.GetMetrics(Reset);
-                _recv += m.rx;
-                _sent += m.tx;
+                _recv += m.rxMetric;
+                _sent += m.txMetric;
             }
             return (_recv, _sent);
         }

@@ -19,7 +19,7 @@ namespace Welbelio.SPChannel.Transport.Sockets
 
         public TimespanEx ReconnectionTimeout { get; set; } = TimespanEx.FromMinutes(5);
 
-        public ServerConnection(Server Server, Protocol Protocol, IList<ISerializer> Serializers) : base(isServerSide: true, Protocol, Serializers)
+        public ServerConnection(Server Server, Protocol Protocol, IList<ISerializer> Serializers) : base(IsServerSide: true, Protocol, Serializers)
         {
             this.Server = Server;
         }

@@ -1,4 +1,3 @@
-using Welbelio.SPChannel.Serializers.MsgPack;
 using System.ComponentModel;
 using System.IO.Pipes;
 using static Welbelio.SPChannel.Transport.TrueAnonymousPipes.Client;

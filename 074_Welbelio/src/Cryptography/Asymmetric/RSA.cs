@@ -74,7 +74,7 @@ namespace Welbelio.Cryptography.Asymmetric
 					_WriteBuffer(writer, parameters.Value.Exponent);
 					_WriteBuffer(writer, parameters.Value.Modulus, parameters.Value.Modulus[0] == 0 ? null : new byte[]{ 0 });
 
-					return writer.ToArray().Compute_MD5(separator);
+					return Hashing.Compute_MD5(writer.ToArray(), separator);
 				}
 			}
 			catch { return null; }
@@ -315,7 +315,7 @@ namespace Welbelio.Cryptography.Asymmetric
 
 					var headerLen = 2 + keyLen;
 
-					return enc_data.DecryptBytes_AES(key, headerLen, enc_data.Length - headerLen);
+					return Symmetric.DecryptBytes_AES(enc_data, key, headerLen, enc_data.Length - headerLen);
 				}
 			}
 			catch { return null; }

@@ -71,6 +71,19 @@ public static class FireflyLoggingExtensions
         return logger.BeginScope(context);
     }
 
+    /// <summary>
+    /// Short forms of LogError, LogInformation and LogDebug, with the same message template and
+    /// arguments.
+    /// </summary>
+    public static void Error(this ILogger logger, Exception? exception, string? message, params object?[] args)
+        => logger.LogError(exception, message, args);
+
+    public static void Information(this ILogger logger, string? message, params object?[] args)
+        => logger.LogInformation(message, args);
+
+    public static void Debug(this ILogger logger, string? message, params object?[] args)
+        => logger.LogDebug(message, args);
+
     private sealed class NoopDisposable : IDisposable
     {
         /// <summary>

@@ -56,7 +56,7 @@ public static partial class FireflyAbstractionsExtensions
         {
             context?.ReportIncident(type,
                     !string.IsNullOrWhiteSpace(title) ? title : "Throwing exception (" + ex.GetType().Name + ")",
-                    description ?? ex.Message, exception: ex
+                    description ?? ex.Message, data: ex
                 );
         }
         catch

@@ -16,7 +16,7 @@ public sealed class Request : FiberMsg
     /// A single contract covers both directions: true for attach, false for detach.
     /// </summary>
     [Key(nameof(Attached))] public bool Attached { get; set; }
-    [Key(nameof(PrismSchema))] public Schema PrismSchema { get; set; }
+    [Key(nameof(PrismSchema))] public Welbelio.Glow.SDK.HologramDescriptors.Prism.Schema PrismSchema { get; set; }
     /// <summary>
     /// Marks a reactor debugger session.
     /// </summary>

@@ -1,6 +1,7 @@
 using Welbelio.Glow.API.Internal;
 using MessagePack;
 using System.ComponentModel.DataAnnotations;
+using KeyAttribute = MessagePack.KeyAttribute;
 using System.ComponentModel;
 
 namespace Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Licensing.SetLicense;

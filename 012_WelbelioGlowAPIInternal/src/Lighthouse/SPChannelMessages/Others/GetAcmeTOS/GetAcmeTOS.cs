@@ -1,6 +1,5 @@
 using Welbelio.Glow.API.Internal;
 using MessagePack;
-using System.ComponentModel.DataAnnotations;
 using System.ComponentModel;
 
 namespace Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Others.GetAcmeTOS;

@@ -20,7 +20,7 @@ public sealed class Request : SafeType
     /// Nullable; the Debugger_ prefix ties it to the Debugging tunnel type.
     /// </summary>
     [global::MessagePack.KeyAttribute ("Debugger_PrismSchema")]
-    public Schema? Debugger_PrismSchema { get; set; } 
+    public global::Welbelio.Glow.SDK.HologramDescriptors.Prism.Schema? Debugger_PrismSchema { get; set; } 
 
 
     /// <summary>

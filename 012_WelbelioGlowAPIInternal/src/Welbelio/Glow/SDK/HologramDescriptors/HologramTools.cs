@@ -123,7 +123,7 @@ public static class HologramTools
 			}
 			if (!string.IsNullOrWhiteSpace(Password))
 			{
-				header.Flags |= Hologram.PackedHologramHeader.HeaderFlags.EncryptedPayload;
+				header.Flags |= Hologram.PackedHologramHeader.HeaderFlags.Encrypted;
 				buffer = Symmetric.EncryptBytes_AES(buffer, Password);
 			}
 
@@ -331,7 +331,7 @@ public static class HologramTools
 			//
 			// DECRYPT, DECOMPRESS & DESERIALIZE
 			//
-			if (header.Flags.HasFlag(Hologram.PackedHologramHeader.HeaderFlags.EncryptedPayload))
+			if (header.Flags.HasFlag(Hologram.PackedHologramHeader.HeaderFlags.Encrypted))
 			{
 				if (string.IsNullOrWhiteSpace(Password))
 					throw new("No password provided for encrypted hologram.");

@@ -1,3 +1,5 @@
+extern alias WelbelioGlowSDK;
+
 using System.Collections.Concurrent;
 using System.ComponentModel;
 using System.Dynamic;
@@ -59,6 +61,10 @@ namespace Welbelio.Glow.Base.MsgPack
             // Adds this resolver to the framework's shared set so PhotonException values use the
             // formatter above.
             Extensions.GeneratedResolvers.RegisterResolver(WelbelioGlowTypeResolver.Instance);
+            // The generated resolvers of this part and of Welbelio.Glow.SDK (photons, cookies,
+            // form files, ids).
+            Extensions.GeneratedResolvers.RegisterResolver(global::MessagePack.GeneratedMessagePackResolver.Instance);
+            Extensions.GeneratedResolvers.RegisterResolver(WelbelioGlowSDK::MessagePack.GeneratedMessagePackResolver.Instance);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]

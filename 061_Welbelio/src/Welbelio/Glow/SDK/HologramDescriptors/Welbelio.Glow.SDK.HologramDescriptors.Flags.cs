@@ -6,6 +6,10 @@ namespace Welbelio.Glow.SDK.HologramDescriptors
         None = 0,
 
         TrimmedAppSettings = 1 << 0,
+        /// <summary>
+        /// Set when a compiled hologram's file list was changed afterwards (012 HologramTools).
+        /// </summary>
+        Modified = 1 << 1,
     }
 
     /// <summary>

@@ -8,7 +8,7 @@ static internal class FrozenRebuildWorker
 {
     static WeakHashSet<IFrozenRebuildHandler> queue = new();
     static List<IFrozenRebuildHandler> work_queue = new(128);
-    static readonly PeriodicWorker periodicWorker = new PeriodicWorker(workerEntry, Welbelio.Common.Extensions.TimespanEx.Seconds_30);
+    static readonly PeriodicWorker periodicWorker = new PeriodicWorker(workerEntry, TimespanEx.Seconds_30);
 
     [EditorBrowsable(EditorBrowsableState.Never)]
     static public void RequestRebuild(IFrozenRebuildHandler handler)

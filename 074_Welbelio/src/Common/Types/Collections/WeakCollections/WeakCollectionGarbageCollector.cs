@@ -1,4 +1,3 @@
-using Welbelio.Common.Extensions;
 using System.ComponentModel;
 
 namespace Welbelio.Common.Types.Collections.WeakCollections;

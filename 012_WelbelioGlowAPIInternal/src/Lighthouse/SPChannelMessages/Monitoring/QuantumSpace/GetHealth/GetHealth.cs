@@ -2,7 +2,6 @@ using Welbelio.Glow.API.Internal;
 using System;
 using System.Collections.Generic;
 using MessagePack;
-using System.ComponentModel.DataAnnotations;
 using System.ComponentModel;
 
 namespace Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Monitoring.QuantumSpace.GetHealth;

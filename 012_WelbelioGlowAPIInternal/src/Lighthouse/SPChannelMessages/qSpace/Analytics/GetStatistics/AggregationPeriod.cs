@@ -2,7 +2,7 @@
 
 namespace Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Analytics.GetStatistics
 {
-    using System.ComponentModel;
+    using global::System.ComponentModel;
     using MessagePack;
 
 

@@ -23,6 +23,25 @@ namespace Welbelio.Glow.SDK.HologramDescriptors.Firefly
         Linux_Arm64 = 7,
         Browser_Any = 8,
         Browser_Wasm = 9,
+
+        // Build channels: Lighthouse keeps a service's files per channel ("release:file.dll")
+        // and falls back along a chain that ends at Release (012 ServiceBuildChain). Numbered
+        // from 100 so the platform values above keep their wire values.
+        Release = 100,
+        Staging = 101,
+        StagingAlpha = 102,
+        StagingBeta = 103,
+        StagingCandidate = 104,
+        Debug = 105,
+        DebugLocal = 106,
+        DebugRemote = 107,
+        Testing = 108,
+        TestingIntegration = 109,
+        /// <summary>
+        /// Asked by Prism in developer mode: when the chain finds nothing, every build's files are
+        /// searched.
+        /// </summary>
+        Silver = 110,
     }
 
     public enum ServiceHosts

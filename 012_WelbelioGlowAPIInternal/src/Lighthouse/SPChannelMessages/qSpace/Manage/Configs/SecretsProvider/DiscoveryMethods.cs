@@ -2,7 +2,7 @@
 
 namespace Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Configs.SecretsProvider
 {
-    using System.ComponentModel;
+    using global::System.ComponentModel;
 
 
     /// <summary>

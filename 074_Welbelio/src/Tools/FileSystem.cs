@@ -1,0 +1,20 @@
+using System.IO.Compression;
+
+namespace Welbelio.Tools;
+
+[EditorBrowsable(EditorBrowsableState.Never)]
+public static partial class FileSystem
+{
+	/// <summary>
+	/// Reads a whole file and returns its content deflate-compressed (the same raw Deflate form as
+	/// the files embedded in a packed hologram).
+	/// </summary>
+	public static async Task<byte[]> ReadCompressed(string filepath, CancellationToken cancellationToken = default)
+	{
+		await using var src = new FileStream(filepath, FileMode.Open, FileAccess.Read, FileShare.Read, 81920, useAsync: true);
+		using var ms = new MemoryStream();
+		await using (var deflate = new DeflateStream(ms, CompressionLevel.Optimal, leaveOpen: true))
+			await src.CopyToAsync(deflate, cancellationToken).ConfigureAwait(false);
+		return ms.ToArray();
+	}
+}

@@ -1,0 +1,67 @@
+using Welbelio;
+using Xunit;
+
+namespace Foundation.Tests;
+
+public class WorkerTests
+{
+    [Fact]
+    public async Task PeriodicWorker_runs_on_schedule_and_stops()
+    {
+        int runs = 0;
+        var worker = new PeriodicWorker(_ => { Interlocked.Increment(ref runs); return ValueTask.CompletedTask; }, TimespanEx.FromMilliseconds(50));
+
+        await Task.Delay(600);
+        await worker.StopWithCompletion();
+        var afterStop = Volatile.Read(ref runs);
+        // Immediate first run, then one every 50 ms: well over three in 600 ms, but not unbounded.
+        Assert.InRange(afterStop, 4, 14);
+
+        await Task.Delay(300);
+        Assert.Equal(afterStop, Volatile.Read(ref runs));
+        worker.Dispose();
+    }
+
+    [Fact]
+    public async Task PeriodicWorker_not_started_until_Start()
+    {
+        int runs = 0;
+        using var worker = new PeriodicWorker(_ => { Interlocked.Increment(ref runs); return ValueTask.CompletedTask; }, TimespanEx.FromMilliseconds(20), syncstart: false);
+        await Task.Delay(150);
+        Assert.Equal(0, Volatile.Read(ref runs));
+
+        worker.Start();
+        await Task.Delay(150);
+        Assert.True(Volatile.Read(ref runs) > 0);
+    }
+
+    [Fact]
+    public async Task RequestQueueConsumer_hands_queued_items_in_batches()
+    {
+        var gate = new TaskCompletionSource();
+        var batches = new List<int[]>();
+        var all = new TaskCompletionSource();
+        int seen = 0;
+
+        var rqc = new RequestQueueConsumer<int>(async items =>
+        {
+            lock (batches) batches.Add(items.ToArray());
+            await gate.Task; // hold the consumer so the next items pile up
+            if (Interlocked.Add(ref seen, items.Count) == 100) all.TrySetResult();
+        }, BatchMaxItemCount: 32);
+
+        await rqc.EnqueueAsync(0);
+        for (int i = 1; i < 100; i++)
+            await rqc.EnqueueAsync(i);
+        gate.SetResult();
+
+        await all.Task.WaitAsync(TimeSpan.FromSeconds(10));
+        rqc.Dispose();
+
+        // Every item once, in order; items queued while the handler was busy came together,
+        // at most 32 a batch.
+        Assert.Equal(Enumerable.Range(0, 100), batches.SelectMany(b => b));
+        Assert.Contains(batches, b => b.Length > 1);
+        Assert.All(batches, b => Assert.InRange(b.Length, 1, 32));
+    }
+}
