@@ -9,6 +9,7 @@ using Welbelio.Glow.Fiber.Kaleidoscope;
 using Welbelio.Glow.SDK;
 
 namespace Welbelio.Glow.Base.Entities;
+using Fiber = Welbelio.Glow.Fiber.Kaleidoscope.Fiber;
 
 [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 public sealed class AnomalyDetection_CPU : IAnomalyDetector

@@ -12,6 +12,7 @@ using Welbelio.Glow.Fiber.Kaleidoscope;
 using Welbelio.Glow.SDK;
 
 namespace Welbelio.Glow.Base.Entities;
+using Fiber = Welbelio.Glow.Fiber.Kaleidoscope.Fiber;
 
 [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 public sealed class AnomalyDetection_Memory : IAnomalyDetector
@@ -93,7 +94,7 @@ public sealed class AnomalyDetection_Memory : IAnomalyDetector
         {
             // Reciprocal of host memory in MB, so a percentage is a multiply, e.g. 16384 MB gives
             // about 0.000061. If the lookup throws, the 1E-6 default remains.
-            inv_Host_MemoryAvailable_MB = 1 / (EnvironmentEx.TotalPhysicalMemory / toMB);
+            inv_Host_MemoryAvailable_MB = 1d / (EnvironmentEx.TotalPhysicalMemory / toMB);
         }
         catch { }
     }

@@ -3,6 +3,7 @@ using Welbelio.Glow.SDK;
 using System.ComponentModel;
 
 namespace Welbelio.Glow.Base.Entities;
+using Fiber = Welbelio.Glow.Fiber.Kaleidoscope.Fiber;
 
 /// <summary>
 /// Sealed pass-through over AppCacheServiceBase; all caching behaviour comes from the base class.

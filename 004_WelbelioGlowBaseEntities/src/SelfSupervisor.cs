@@ -6,6 +6,7 @@ using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.HologramDescriptors.Firefly;
 
 namespace Welbelio.Glow.Base.Entities;
+using Fiber = Welbelio.Glow.Fiber.Kaleidoscope.Fiber;
 
 /// <summary>
 /// Polls process memory, system memory and process CPU every 10 seconds and escalates only when a

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using Welbelio.Glow.SDK;
-using Welbelio.Glow.SDK.Abstractions;
 using Welbelio.SPChannel;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels;

@@ -1,4 +1,3 @@
-using Welbelio.GUI.Abstractions;
 using System.ComponentModel;
 using System.Security.Claims;
 using System.Security.Cryptography.X509Certificates;

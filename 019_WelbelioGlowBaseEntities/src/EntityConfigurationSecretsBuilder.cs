@@ -29,7 +29,7 @@ public static class EntityConfigurationSecretsBuilder
 		{
 			try
 			{
-				if (secretsProviderName==SecretsProviders.AWSSecretsManager)
+				if (secretsProviderName==SecretsProviders.AWS)
 				{
 					System.Console.WriteLine("Loading configs from AWS Secrets Manager...");
 					
@@ -108,7 +108,7 @@ public static class EntityConfigurationSecretsBuilder
 						}
 					}
 				}
-				else if (secretsProviderName == SecretsProviders.AzureKeyVault)
+				else if (secretsProviderName == SecretsProviders.Azure)
 				{
 					System.Console.WriteLine("Loading configs from Azure KeyVault...");
 					

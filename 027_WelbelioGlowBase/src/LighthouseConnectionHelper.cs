@@ -1,4 +1,5 @@
 using Welbelio.Glow.API.Internal;
+using Welbelio.Cryptography;
 using Microsoft.Extensions.Logging;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
@@ -32,9 +33,9 @@ namespace Welbelio.Glow.Base
             try
             {
                 await Task.Delay(0).ConfigureAwait(false);
-                // A server key is required when certificate checking is on, except for loopback
+                // A server key is required when the link checks it (RSA_AES), except for loopback
                 // hosts or the "root" user.
-                if (ServerPublicKey == null && secModes.HasFlag(SecurityModes.VerifyServerCertificate) == true && !((hostname == "127.0.0.1") || (hostname == "localhost")) && Username != "root")
+                if (ServerPublicKey == null && secModes.HasFlag(SecurityModes.RSA_AES) == true && !((hostname == "127.0.0.1") || (hostname == "localhost")) && Username != "root")
                 {
                     throw new Exception("No public key for server found in connection profile");
                 }
@@ -54,7 +55,7 @@ namespace Welbelio.Glow.Base
                 // Every key the local agent offers is listed up front; the server picks one by
                 // fingerprint, and the matching public key is looked up here when the challenge
                 // arrives.
-                Dictionary<string, byte[]>? pageantKeys = new();
+                Dictionary<string, string>? pageantKeys = new();
                 foreach (var key in PageantClient.ListKeys())
                 {
                     pageantKeys.Add(key.Fingerprint, key.PublicKey);
@@ -98,7 +99,7 @@ namespace Welbelio.Glow.Base
                         PasswordHash = _PasswordHash,
                         AuthKeyFingerprints = pageantKeys.Keys.ToList(),
                         LogInUsingCloudServices = UseCloudAuth,
-                        DeviceType = DeviceTypes.DesktopCLI,
+                        DeviceType = DeviceTypes.Desktop,
                         DeviceName = Environment.UserName + "\\" + Environment.MachineName,
                         DevicePlatform = Environment.OSVersion.VersionString,
                         FirebaseRegistrationToken = FirebaseDeviceToken,
@@ -106,7 +107,7 @@ namespace Welbelio.Glow.Base
                         IsCloudSynced = isCloudSynEnabled && CloudUserId.HasValue,
                         CloudUserName = CloudUserName
                     };
-                    var loginResp = await _channel.SendRequestAsync<API.Internal.Lighthouse.SPChannelMessages.Login.Response>(loginReq, cts: cancellationToken, usePrioritySending: true).ConfigureAwait(false);
+                    var loginResp = await _channel.SendRequestAsync<API.Internal.Lighthouse.SPChannelMessages.Login.Response>(loginReq, cancellationToken, MessagePriority.HighPriority).ConfigureAwait(false);
                     // Captured before the success checks, so a server rejection message survives
                     // the exception and is reported after Connect returns false.
                     errorMessage = loginResp?.Message;
@@ -145,7 +146,7 @@ namespace Welbelio.Glow.Base
                         {
                             throw new Exception("Could not get challenge answer (signature is null)");
                         }
-                        var challengeResp = await _channel.SendRequestAsync<API.Internal.Lighthouse.SPChannelMessages.Login.Response>(challengeReq, cts: cancellationToken, usePrioritySending: true).ConfigureAwait(false);
+                        var challengeResp = await _channel.SendRequestAsync<API.Internal.Lighthouse.SPChannelMessages.Login.Response>(challengeReq, cancellationToken, MessagePriority.HighPriority).ConfigureAwait(false);
                         errorMessage = challengeResp?.Message;
 
                         if (challengeResp == null) { throw new NegotiationFailedException("Login response 2 null"); }

@@ -23,6 +23,7 @@ using Welbelio.Glow.SDK.Fiber;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
 using IntrinsicMessages = Welbelio.Glow.API.Internal.Fiber.IntrinsicMessages;
+using StreamingDirection = Welbelio.Glow.SDK.Fiber.StreamingDirection;
 
 namespace Welbelio.Glow.Fiber.Kaleidoscope;
 
@@ -210,7 +211,7 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 		// Kaleidoscope entities; the host string itself is still passed to the client unchanged.
 		if (Hostname?.Split(',', StringSplitOptions.TrimEntries | StringSplitOptions.RemoveEmptyEntries)?.Contains("auto") == true)
 		{
-			this.DiscoveryService = new DiscoveryService(entityType: base.EntityType, entityId: EntityId)
+			this.DiscoveryService = new DiscoveryService(ServerPublicKey: null, Salt: null, EntityType: base.EntityType, EntityId: EntityId, UseCloudServices: false)
 			{
 				QueryFilter_EntityType = Welbelio.Glow.API.Internal.EntityNames.Kaleidoscope,
 			};
@@ -359,7 +360,7 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 
 		bool enableP2PForRoutingKey = false,
 
-		MessagePriority priority = MessagePriority.Normal
+		MessagePriority priority = MessagePriority.NormalPriority
 	)
 	{
 		//
@@ -418,7 +419,7 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 		bool enableP2PForRoutingKey = false,
 		bool doNotUseP2P = false,
 
-		MessagePriority priority = MessagePriority.Normal
+		MessagePriority priority = MessagePriority.NormalPriority
 	)
 	=> CallAsync(
 		ExchangeName,
@@ -465,7 +466,7 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 		bool enableP2PForRoutingKey = false,
 		bool doNotUseP2P = false,
 
-		MessagePriority priority = MessagePriority.Normal
+		MessagePriority priority = MessagePriority.NormalPriority
 	)
 	{
 		//
@@ -1151,7 +1152,7 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 			|| string.IsNullOrWhiteSpace(q.StreamToken)
 		) return null;
 
-		return await Client.OpenStream(q, Direction, cancellationToken, Timeout, Length).ConfigureAwait(false);
+		return await Client.OpenStream(q, (SPChannel.StreamingDirection)Direction, cancellationToken, Timeout, Length).ConfigureAwait(false);
 	}
 
 	public override async Task<Stream> CreateStream(
@@ -1174,7 +1175,7 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 
 		return await Client.OpenStream(
 			s,
-			Direction,
+			(SPChannel.StreamingDirection)Direction,
 			cancellationToken,
 			Timeout,
 			Length
@@ -1200,7 +1201,7 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 	{
 		return new IntrinsicMessages.OpenStreamAnswer()
 		{
-			Answer = Client.AcceptStream(Response, Direction, Context, NewStreamHandler, Timeout, Length)
+			Answer = Client.AcceptStream(Response, (SPChannel.StreamingDirection)Direction, Context, NewStreamHandler, Timeout, Length)
 		};
 	}
 
@@ -1229,11 +1230,11 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 	{
 		return QueueType switch
 		{
-			Welbelio.Glow.SDK.Fiber.QueueTypes.TransientExclusive => Welbelio.Glow.Kaleidoscope.Client.QueueTypes.TransientExclusive,
-			Welbelio.Glow.SDK.Fiber.QueueTypes.TransientReplayable => Welbelio.Glow.Kaleidoscope.Client.QueueTypes.TransientReplayable,
-			Welbelio.Glow.SDK.Fiber.QueueTypes.Volatile => Welbelio.Glow.Kaleidoscope.Client.QueueTypes.Volatile,
-			Welbelio.Glow.SDK.Fiber.QueueTypes.Persistent => Welbelio.Glow.Kaleidoscope.Client.QueueTypes.Persistent,
-			Welbelio.Glow.SDK.Fiber.QueueTypes.Recovered => Welbelio.Glow.Kaleidoscope.Client.QueueTypes.Recovered,
+			Welbelio.Glow.SDK.Fiber.QueueTypes.OrderedQueue => Welbelio.Glow.Kaleidoscope.Client.QueueTypes.OrderedQueue,
+			Welbelio.Glow.SDK.Fiber.QueueTypes.OrderedBroadcastQueue => Welbelio.Glow.Kaleidoscope.Client.QueueTypes.OrderedBroadcastQueue,
+			Welbelio.Glow.SDK.Fiber.QueueTypes.AsyncQueue => Welbelio.Glow.Kaleidoscope.Client.QueueTypes.AsyncQueue,
+			Welbelio.Glow.SDK.Fiber.QueueTypes.AsyncBroadcastQueue => Welbelio.Glow.Kaleidoscope.Client.QueueTypes.AsyncBroadcastQueue,
+			Welbelio.Glow.SDK.Fiber.QueueTypes.SingleMasterQueue => Welbelio.Glow.Kaleidoscope.Client.QueueTypes.SingleMasterQueue,
 			_ => throw new Exception("Unknown queue type"),
 		};
 	}

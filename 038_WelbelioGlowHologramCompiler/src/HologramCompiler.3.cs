@@ -35,9 +35,10 @@ namespace Welbelio.Glow.Hologram.Compiler
 					process.WaitForExit();
 					if (process.ExitCode == 0)
 					{
-						// Keeps only the text after the last "@", so "git@host:org/repo.git"
-						// becomes "host:org/repo.git".
-						var origin = output?.Trim()?.Trim('\r', '\n')?.RightOf("@", 1, true, true);
+						// Keeps only the text after the "@", so "git@host:org/repo.git"
+						// becomes "host:org/repo.git"; a URL without one stays whole.
+						var origin = output?.Trim()?.Trim('\r', '\n');
+						origin = origin?.RightOf("@") ?? origin;
 						info.Origin = origin;
 						// Takes the part after the last "." in origin and drops its extension.
 						info.RepositoryName = Path.GetFileNameWithoutExtension(origin.RightOf(".", 1, true, true)).TrimOrNull();

@@ -3,11 +3,8 @@
 using Microsoft.Extensions.Logging;
 
 using Welbelio.Glow.API.Internal.Project;
-using Welbelio.Glow.Base.Assets;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.Firefly;
-using Welbelio.Glow.SDK.Hologram;
-using Welbelio.Glow.SDK.Hologram.Attributes;
 using Welbelio.Glow.SDK.HologramDescriptors;
 using Welbelio.Glow.SDK.HologramDescriptors.Firefly;
 using Welbelio.Glow.SDK.HologramDescriptors.Prism;
@@ -330,7 +327,7 @@ public partial class HologramCompiler : IDisposable
 
         if (source is FixedWindowRateLimitPolicyAttribute fsrls)
         {
-            ret.PolicyType = RateLimit_Descriptor.RateLimitPolicyTypes.Fixed;
+            ret.PolicyType = RateLimit_Descriptor.RateLimitPolicyTypes.FixedWindow;
             ret.Window = fsrls.Window;
             ret.QueueLimit = fsrls.QueueLimit;
             ret.PermitLimit = fsrls.PermitLimit;
@@ -341,7 +338,7 @@ public partial class HologramCompiler : IDisposable
         {
             // Only the sliding policy carries SegmentsPerWindow. For example, a 60-second window
             // with 6 segments moves forward in 10-second steps.
-            ret.PolicyType = RateLimit_Descriptor.RateLimitPolicyTypes.Sliding;
+            ret.PolicyType = RateLimit_Descriptor.RateLimitPolicyTypes.SlidingWindow;
             ret.Window = srls.Window;
             ret.SegmentsPerWindow = srls.SegmentsPerWindow;
             ret.QueueLimit = srls.QueueLimit;
@@ -421,10 +418,10 @@ public partial class HologramCompiler : IDisposable
     /// </summary>
     private static string build_XFrameOptions(XFrameOptionsAttribute attr) => attr?.Option switch
     {
-        XFrameOptions.DENY => "DENY",
-        XFrameOptions.SAMEORIGIN => "SAMEORIGIN",
-        XFrameOptions.ALLOW_FROM => $"ALLOW-FROM({attr.AllowFromDomain})",
-        XFrameOptions.ALLOWALL => "ALLOWALL",
+        XFrameOptions.Deny => "DENY",
+        XFrameOptions.SameOrigin => "SAMEORIGIN",
+        XFrameOptions.AllowFrom => $"ALLOW-FROM({attr.AllowFromDomain})",
+        XFrameOptions.AllowAll => "ALLOWALL",
         _ => null
     };
     #endregion
@@ -465,141 +462,6 @@ public partial class HologramCompiler : IDisposable
         };
     }
 
-    /// <summary>
-    /// Reads the .git folder directly, with no git executable. When there is no .git folder, the
-    /// defaults "unset-branch", "unset-commit", "local" and "none" are returned.
-    /// </summary>
-    private static async Task<GitInfo> GetGitInfo(string filepath)
-    {
-        string branch = "unset-branch",
-            commit = "unset-commit",
-            origin = "local",
-            repositoryName = "none";
-
-        if (Directory.Exists(EnvironmentEx.PathCombineSafe(filepath, ".git")))
-        {
-            var filedir = EnvironmentEx.PathCombineSafe(filepath, ".git");
-            var headpath = EnvironmentEx.PathCombineSafe(filedir, "HEAD");
-            var origpath = EnvironmentEx.PathCombineSafe(filedir, "ORIG_HEAD");
-            var cfgpath = EnvironmentEx.PathCombineSafe(filedir, "config");
-            var packedrefspath = EnvironmentEx.PathCombineSafe(filedir, "packed-refs");
-            var refsdir = EnvironmentEx.PathCombineSafe(filedir, "refs");
-            var refsorigdir = EnvironmentEx.PathCombineSafe(refsdir, "remotes");
-
-            if (Directory.Exists(refsorigdir))
-            {
-                var refsorig = new DirectoryInfo(refsorigdir);
-                // For each remote, the repository name comes from the remote's "origin" file,
-                // whichever of main, master or origin is found first. Only the file name part
-                // before the first dot is kept, so ".../app.git" gives "app".
-                foreach (var remote in refsorig.GetDirectories())
-                {
-                    var mainfile = EnvironmentEx.PathCombineSafe(remote.FullName, "main");
-                    if (File.Exists(mainfile))
-                    {
-                        repositoryName = getFileNameOrEmpty(await File.ReadAllTextAsync(EnvironmentEx.PathCombineSafe(remote.FullName, "origin"))).Split('.')[0];
-                        break;
-                    }
-
-                    var masterfile = EnvironmentEx.PathCombineSafe(remote.FullName, "master");
-                    if (File.Exists(masterfile))
-                    {
-                        repositoryName = getFileNameOrEmpty(await File.ReadAllTextAsync(EnvironmentEx.PathCombineSafe(remote.FullName, "origin"))).Split('.')[0];
-                        break;
-                    }
-
-                    var file = EnvironmentEx.PathCombineSafe(remote.FullName, "origin");
-                    if (File.Exists(file))
-                    {
-                        repositoryName = getFileNameOrEmpty(await File.ReadAllTextAsync(EnvironmentEx.PathCombineSafe(remote.FullName, "origin"))).Split('.')[0];
-                        break;
-                    }
-                }
-            }
-
-            if (File.Exists(cfgpath))
-            {
-                var cfg = (await File.ReadAllLinesAsync(cfgpath)).Select(l => l.Trim()).ToArray();
-                bool isOrigRemote = false;
-                // Only lines inside the [remote "origin"] section are considered. Any other
-                // section header ends that section, and the last url line in it wins.
-                foreach (var line in cfg)
-                {
-                    if (line is "[remote \"origin\"]")
-                    {
-                        isOrigRemote = true;
-                        continue;
-                    }
-
-                    if (line.StartsWith("["))
-                    {
-                        isOrigRemote = false;
-                        continue;
-                    }
-
-                    if (!isOrigRemote) continue;
-
-                    if (line.StartsWith("url = "))
-                    {
-                        origin = line.Substring("url = ".Length);
-                    }
-                }
-            }
-
-            if (File.Exists(headpath))
-            {
-                var content = await File.ReadAllTextAsync(headpath);
-                // HEAD usually reads "ref: refs/heads/name". Taking the last path segment leaves
-                // just the branch name. A detached HEAD holds a bare commit id and is kept as it
-                // stands.
-                if (content.Contains(Environment.NewLine)) content = content.Substring(0, content.IndexOf(Environment.NewLine));
-                if (content.Contains("/")) content = getFileNameOrEmpty(content);
-
-                branch = content;
-            }
-
-            // This fallback runs only when HEAD could not be read, and it may set the branch to
-            // null.
-            if (branch == "unset-branch") branch = git_get_branch_from_packed_refs(packedrefspath);
-
-            // The commit id is shortened to its first 10 characters. ORIG_HEAD is tried first,
-            // then the branch's loose ref file. An id of 10 characters or fewer leaves the
-            // "unset-commit" default in place.
-            var commitlen = new char[10];
-            if (File.Exists(origpath))
-            {
-                var content = (await File.ReadAllLinesAsync(origpath)).FirstOrDefault();
-                if (content.Length > 10)
-                {
-                    content.AsSpan(0, 10).CopyTo(commitlen);
-                    commit = new string(commitlen);
-                }
-            }
-
-            if (commit == "unset-commit")
-            {
-                var head = EnvironmentEx.PathCombineSafe(refsdir, "heads", branch);
-                if (File.Exists(head))
-                {
-                    var content = (await File.ReadAllTextAsync(head));
-                    if (content.Contains(Environment.NewLine)) content = content.Substring(0, content.IndexOf(Environment.NewLine));
-                    if (content.Length > 10)
-                    {
-                        content.AsSpan(0, 10).CopyTo(commitlen);
-                        commit = new string(commitlen);
-                    }
-                }
-            }
-        }
-
-        return new GitInfo
-        {
-            Branch = branch,
-            CommitId = commit,
-            Origin = origin,
-            RepositoryName = repositoryName,
-        };
-    }
     /// <summary>
     /// Returns the last path segment of the first origin remote ref in packed-refs, or null. Lines
     /// starting with "^" are peeled tag entries and are skipped. Each entry line reads "&lt;sha&gt;

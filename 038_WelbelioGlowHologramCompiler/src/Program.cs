@@ -6,8 +6,6 @@ using System.Threading.Tasks;
 using System.Collections.Generic;
 using Welbelio;
 using Welbelio.Glow.SDK;
-using Welbelio.Glow.SDK.Abstractions;
-using Welbelio.Glow.SDK.Abstractions.Photons;
 using Welbelio.Glow.Base.MsgPack;
 using Welbelio.Glow.SDK.HologramDescriptors;
 using Welbelio.Glow.SDK.HologramDescriptors.Firefly;
@@ -137,25 +135,25 @@ namespace Welbelio.Glow.Hologram.Compiler
                 builds = new HashSet<ServiceBuilds>();
                 if (archArray.Contains("anycpu"))
                 {
-                    builds.Add(ServiceBuilds.AnyCPU);
+                    builds.Add(ServiceBuilds.AnyCpu);
                 }
                 if (archArray.Contains("win"))
                 {
                     builds.Add(ServiceBuilds.Win_x64);
-                    builds.Add(ServiceBuilds.Win_ARM64);
+                    builds.Add(ServiceBuilds.Win_AnyCpu);
                     builds.Add(ServiceBuilds.Win_x86);
                 }
                 if (archArray.Contains("linux"))
                 {
                     builds.Add(ServiceBuilds.Linux_x64);
-                    builds.Add(ServiceBuilds.Linux_ARM64);
-                    builds.Add(ServiceBuilds.Linux_ARM);
+                    builds.Add(ServiceBuilds.Linux_Arm64);
+                    builds.Add(ServiceBuilds.Linux_AnyCpu);
                     builds.Add(ServiceBuilds.Linux_x86);
                 }
                 if (archArray.Contains("browser"))
                 {
-                    builds.Add(ServiceBuilds.Browser_WASM);
-                    builds.Add(ServiceBuilds.Browser_WASM_NAOT);
+                    builds.Add(ServiceBuilds.Browser_Wasm);
+                    builds.Add(ServiceBuilds.Browser_Any);
                 }
                 // A list that names no known family, such as "mac", ends up null as well, so it
                 // behaves the same as giving no filter.
@@ -194,7 +192,7 @@ namespace Welbelio.Glow.Hologram.Compiler
 
             // Item1 holds the level and text of each message; Item2 is null when compilation
             // failed.
-            var result = await compiler.Compile(projectFile, build, data, outputHandler: null, this_StatusChange: null, this_ProgressChanged: null, deploymentVersion: deploymentVersion, outputDirectory: outDir, builds: builds);
+            var result = await compiler.Compile(projectFile, build, data, outputCB: null, progressCB: null, DeploymentVersion: deploymentVersion, OutputDir: outDir, allowed_Builds: builds);
 
             var messages = result?.Item1;
             var hologram = result?.Item2;
@@ -278,7 +276,7 @@ namespace Welbelio.Glow.Hologram.Compiler
                 Console.WriteLine("Writing hologram to file...");
                 using (var fs = new FileStream(outFile, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None))
                 {
-                    success = hologram.Serialize(fs, selfContained: selfContained);
+                    success = hologram.Serialize(fs, SelfContained: selfContained);
                 }
             }
             catch

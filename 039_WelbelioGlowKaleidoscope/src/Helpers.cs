@@ -31,11 +31,11 @@ namespace Welbelio.Glow.Kaleidoscope
         /// </summary>
         public static bool IsAsyncQueue(this QueueTypes QueueType)
         {
-            if (QueueType == QueueTypes.AsyncWork || QueueType == QueueTypes.Async)
+            if (QueueType == QueueTypes.AsyncQueue || QueueType == QueueTypes.AsyncBroadcastQueue)
             {
                 return true;
             }
-            if (QueueType == QueueTypes.Normal || QueueType == QueueTypes.Fanout || QueueType == QueueTypes.FanoutDurable)
+            if (QueueType == QueueTypes.OrderedQueue || QueueType == QueueTypes.OrderedBroadcastQueue || QueueType == QueueTypes.SingleMasterQueue)
             {
                 return false;
             }

@@ -1,9 +1,6 @@
-using Welbelio.Glow.API.Exceptions;
 using Welbelio.Glow.Kaleidoscope.Clustering;
 using Welbelio.Glow.Kaleidoscope.Clustering.Messages;
 using Welbelio.Glow.Kaleidoscope.Queues;
-using Welbelio.Glow.Kaleidoscope.Tunneling;
-using Welbelio.Glow.SDK.Fiber.Abstractions;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
 using System;
@@ -322,22 +319,22 @@ namespace Welbelio.Glow.Kaleidoscope
                     {
                         switch (QueueType)
                         {
-                            case Client.QueueTypes.Ordered:
+                            case Client.QueueTypes.OrderedQueue:
                                 // The queue object receives the caller's raw name, while the
                                 // dictionary key is the normalised name. QueueName on the object
                                 // may therefore differ in case or spacing from the lookup key.
                                 queue = new OrderedQueue(this, QueueName, AutoDelete);
                                 break;
-                            case Client.QueueTypes.OrderedBroadcast:
+                            case Client.QueueTypes.OrderedBroadcastQueue:
                                 queue = new OrderedBroadcastQueue(this, QueueName, AutoDelete);
                                 break;
-                            case Client.QueueTypes.SingleMaster:
+                            case Client.QueueTypes.SingleMasterQueue:
                                 queue = new SingleMasterQueue(this, QueueName, AutoDelete);
                                 break;
-                            case Client.QueueTypes.Async:
+                            case Client.QueueTypes.AsyncQueue:
                                 queue = new AsyncQueue(this, QueueName, AutoDelete);
                                 break;
-                            case Client.QueueTypes.AsyncBroadcast:
+                            case Client.QueueTypes.AsyncBroadcastQueue:
                                 queue = new AsyncBroadcastQueue(this, QueueName, AutoDelete);
                                 break;
                             default:

@@ -73,7 +73,7 @@ namespace Welbelio.Glow.Kaleidoscope {
     public static ClientUID Generate() {
       uint id;
       do {
-        id = Tools.GenerateRandomUInt32();
+        id = Cryptography.Tools.GenerateRandomUInt32();
       } while (id == 0);
       return new ClientUID(id);
     }

@@ -9,8 +9,8 @@ namespace Welbelio.Glow.SDK.Firefly.AspHost
     /// in ContentLength. The reply stays buffered until the application writes more than
     /// StreamingThreshold bytes or disables buffering; SwitchToStreamingSignal then completes and
     /// the reply is read from Reader while the application keeps writing. Files sent with
-    /// SendFileAsync are queued and written by FlushQueuedRequests, unless the reply is already
-    /// streaming.
+    /// SendFileAsync are queued and written by FlushQueuedRequests (or before the next write),
+    /// unless the reply is already streaming.
     /// </summary>
     internal sealed class FireflyStreamResponseBodyFeature : IHttpResponseBodyFeature
     {
@@ -77,6 +77,7 @@ namespace Welbelio.Glow.SDK.Firefly.AspHost
         {
             if (IsStreaming)
             {
+                await FlushQueuedRequests();
                 await copyFileAsync(path, offset, count, cancellationToken);
                 return;
             }
@@ -187,6 +188,9 @@ namespace Welbelio.Glow.SDK.Firefly.AspHost
 
             public override async ValueTask WriteAsync(ReadOnlyMemory<byte> buffer, CancellationToken cancellationToken = default)
             {
+                // Files sent before this write go first, so the body keeps the order of the calls.
+                if (owner.HasQueuedFileSendRequests)
+                    await owner.FlushQueuedRequests();
                 await owner.pipe.Writer.WriteAsync(buffer, cancellationToken);
                 owner.written(buffer.Length);
             }

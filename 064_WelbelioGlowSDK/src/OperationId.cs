@@ -23,7 +23,7 @@ public readonly struct OperationId
 
     public static implicit operator OperationId(string? Id) => new(Id);
 
-    public static explicit operator string?(OperationId operationId) => operationId.Id;
+    public static implicit operator string?(OperationId operationId) => operationId.Id;
 
     public override string ToString() => Id ?? string.Empty;
 }

@@ -56,6 +56,11 @@ namespace Welbelio.Glow.SDK
 
         [Key((13))] public string[]  ResponseCaching_VaryByQueryKeys    { get; set; }
 
+        /// <summary>
+        /// Set by the host that received the request when its connection can be upgraded.
+        /// </summary>
+        [JsonIgnore][IgnoreMember]   public IPhotonSocket Socket { get; set; }
+
         [IgnoreMember][JsonIgnore] CookieDictionary cached_CookiesDictionary;
 
         /// <summary>

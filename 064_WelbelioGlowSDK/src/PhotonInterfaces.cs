@@ -149,9 +149,21 @@ public interface IPhotonActionResponse : IPhotonResponse
     ICookieDictionary Cookies { get; }
     byte[] Body { get; set; }
     Stream BodyStream { get; set; }
+    IPhotonSocket Socket { get; }
     void SetBody(byte[] payload);
     void SetBody(string bodyText);
     void SetBody(Stream stream);
+}
+
+/// <summary>
+/// The connection of an action request, for upgrading it (for example to a WebSocket).
+/// </summary>
+public interface IPhotonSocket
+{
+    /// <summary>
+    /// The upgraded two-way stream of the connection; null when it cannot be upgraded.
+    /// </summary>
+    Task<Stream?> UpgradeSocket();
 }
 
 /// <summary>

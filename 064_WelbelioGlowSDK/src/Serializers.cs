@@ -20,6 +20,7 @@ namespace Welbelio.Glow.SDK.Serialization.Abstractions
     {
         object? Deserialize(ReadOnlyMemory<byte> input, Type type);
         T? Deserialize<T>(ReadOnlyMemory<byte> input);
+        ValueTask<T?> DeserializeAsync<T>(Stream input, CancellationToken cancellationToken = default);
     }
 }
 

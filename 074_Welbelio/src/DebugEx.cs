@@ -30,6 +30,9 @@ public static class DebugEx
 	/// <summary>Raised for every line written out.</summary>
 	public static event Action<eTraceType, string>? TraceLine;
 
+	/// <summary>Raised for every line written out that asks to be reported (reportIt).</summary>
+	public static event Action<eTraceType, string>? ReportLine;
+
 	#region Assert
 	/// <summary>Reports a caught exception that should not have happened.</summary>
 	public static void Assert(Exception ex, string? desc = null, bool reportIt = true)
@@ -99,5 +102,17 @@ public static class DebugEx
 			}
 			catch { }
 		}
+
+		if (reportIt)
+			report(type, line);
+	}
+
+	private static void report(eTraceType type, string line)
+	{
+		try
+		{
+			ReportLine?.Invoke(type, line);
+		}
+		catch { }
 	}
 }

@@ -79,6 +79,30 @@ public static partial class Extensions
 		offset += len;
 		return b;
 	}
+
+	/// <summary>ReadStringUTF8 that throws when the string is longer than maxStringLength bytes.</summary>
+	public static string? ReadStringUTF8(this ReadOnlySpan<byte> span, ref int offset, int maxStringLength)
+	{
+		var len = BinaryPrimitives.ReadInt32LittleEndian(span.Slice(offset));
+		if (len > maxStringLength) throw new InvalidDataException($"String length {len} exceeds the limit of {maxStringLength}");
+		return span.ReadStringUTF8(ref offset);
+	}
+
+	/// <summary>
+	/// ReadBuffer for a buffer of at most maxLength bytes: a longer one throws with throwOnTooLong,
+	/// otherwise it is skipped and null returned.
+	/// </summary>
+	public static byte[]? ReadBuffer(this ReadOnlySpan<byte> span, ref int offset, int maxLength, bool throwOnTooLong)
+	{
+		var len = BinaryPrimitives.ReadInt32LittleEndian(span.Slice(offset));
+		if (len > maxLength)
+		{
+			if (throwOnTooLong) throw new InvalidDataException($"Buffer length {len} exceeds the limit of {maxLength}");
+			offset += 4 + len;
+			return null;
+		}
+		return span.ReadBuffer(ref offset);
+	}
 	#endregion
 
 	#region Stream numbers
@@ -94,6 +118,20 @@ public static partial class Extensions
 		Span<byte> b = stackalloc byte[8];
 		BinaryPrimitives.WriteUInt64LittleEndian(b, value);
 		stream.Write(b);
+	}
+
+	public static void WriteUInt32(this Stream stream, uint value)
+	{
+		Span<byte> b = stackalloc byte[4];
+		BinaryPrimitives.WriteUInt32LittleEndian(b, value);
+		stream.Write(b);
+	}
+
+	public static uint ReadUInt32(this Stream stream)
+	{
+		Span<byte> b = stackalloc byte[4];
+		stream.ReadExactly(b);
+		return BinaryPrimitives.ReadUInt32LittleEndian(b);
 	}
 
 	public static long ReadInt64(this Stream stream)

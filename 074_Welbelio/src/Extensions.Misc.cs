@@ -87,8 +87,8 @@ public static partial class Extensions
 	/// <summary>s without its last character.</summary>
 	public static string RemoveLast(this string s) => string.IsNullOrEmpty(s) ? s : s.Substring(0, s.Length - 1);
 
-	public static uint? ParseToUInt32(this string? s)
-		=> uint.TryParse(s?.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out var v) ? v : null;
+	public static uint ParseToUInt32(this string? s, uint Default = 0)
+		=> uint.TryParse(s?.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out var v) ? v : Default;
 
 	/// <summary>Interned copy of s held weakly (Microsoft.NET.StringTools).</summary>
 	public static string WeakIntern(this string s) => s is null ? null! : Strings.WeakIntern(s);
@@ -125,6 +125,19 @@ public static partial class Extensions
 
 	/// <summary>A set of the items, or null when source is null.</summary>
 	public static HashSet<T>? ToHashSetOrNull<T>(this IEnumerable<T>? source) => source is null ? null : new HashSet<T>(source);
+
+	/// <summary>A set of the items (called as Extensions.ToHashSet(items): not an extension, so x.ToHashSet() stays LINQ's).</summary>
+	public static HashSet<T> ToHashSet<T>(IEnumerable<T> source) => new HashSet<T>(source);
+
+	/// <summary>A list of the items, or null when source is null or empty.</summary>
+	public static List<T>? ToListOrNull<T>(this IEnumerable<T>? source)
+	{
+		var list = source?.ToList();
+		return list is null || list.Count == 0 ? null : list;
+	}
+
+	/// <summary>A copy of the array that shares no storage with it (null stays null).</summary>
+	public static T[]? CloneStrong<T>(this T[]? array) => array is null ? null : (T[])array.Clone();
 
 	public static bool AreEqualBuffers(this byte[]? a, byte[]? b)
 		=> ReferenceEquals(a, b) || (a is not null && b is not null && a.AsSpan().SequenceEqual(b));
@@ -181,6 +194,13 @@ public static partial class Extensions
 	#region exceptions and tasks
 	/// <summary>Reports the exception through DebugEx.Assert.</summary>
 	public static void Assert(this Exception ex, string? message = null) => DebugEx.Assert(ex, message);
+
+	/// <summary>DebugEx.TraceLog / TraceWarning of the message, and TraceError of the exception.</summary>
+	public static void TraceLog(this string message) => DebugEx.TraceLog(message);
+
+	public static void TraceWarning(this string message) => DebugEx.TraceWarning(message);
+
+	public static void TraceError(this Exception ex, string? message = null) => DebugEx.TraceError(ex, message);
 
 	/// <summary>Blocks until the ValueTask has completed (rethrowing its exception).</summary>
 	public static void Wait(this ValueTask task)

@@ -71,8 +71,22 @@ public static partial class Extensions
 	public static string ToJSON(this object? obj, bool removeNulls = false, bool removeEmpty = false, bool indent = false, bool ignoreDefault = false)
 		=> JsonSerializer.Serialize(obj, obj?.GetType() ?? typeof(object), jsonOptions(removeNulls, removeEmpty, indent, ignoreDefault));
 
-	public static T? FromJSON<T>(this string json)
-		=> string.IsNullOrWhiteSpace(json) ? default : JsonSerializer.Deserialize<T>(json, readOptions);
+	/// <summary>JSON text of obj, written as its run-time type.</summary>
+	public static string ToJSONUnsafe(this object? obj) => ToJSON(obj);
+
+	/// <summary>Parses json; with throwOnError false, text that is not valid JSON for T gives default.</summary>
+	public static T? FromJSON<T>(this string json, bool throwOnError = true)
+	{
+		if (string.IsNullOrWhiteSpace(json)) return default;
+		try
+		{
+			return JsonSerializer.Deserialize<T>(json, readOptions);
+		}
+		catch (JsonException) when (!throwOnError)
+		{
+			return default;
+		}
+	}
 
 	/// <summary>Untyped parse: a JsonElement (null for empty text).</summary>
 	public static object? FromJSON(this string json)

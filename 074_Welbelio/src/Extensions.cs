@@ -231,6 +231,26 @@ public static partial class Extensions
 			target.Add(i);
 	}
 
+	/// <summary>Sets every element of the array to its default value.</summary>
+	public static void Clear<T>(this T[] array) => Array.Clear(array);
+
+	public static void Fill<T>(this T[] array, T value) => Array.Fill(array, value);
+
+	/// <summary>Shuffles the list in place (Fisher-Yates), passes times over.</summary>
+	public static void Shuffle<T>(this IList<T> list, int passes = 1)
+	{
+		if (list is null) return;
+		for (int p = 0; p < passes; p++)
+			for (int i = list.Count - 1; i > 0; i--)
+			{
+				int j = Random.Shared.Next(i + 1);
+				(list[i], list[j]) = (list[j], list[i]);
+			}
+	}
+
+	/// <summary>The item with the smallest key (default for an empty sequence).</summary>
+	public static T MinItem<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector) => source.MinBy(keySelector)!;
+
 	/// <summary>Keeps only the items for which predicate is true.</summary>
 	public static void FilterWhere<T>(this List<T> list, Func<T, bool> predicate) => list?.RemoveAll(i => !predicate(i));
 

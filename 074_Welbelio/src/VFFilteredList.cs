@@ -90,6 +90,24 @@ namespace Welbelio
             }
         }
 
+        /// <summary>
+        /// Removes each of the given items (one match each) from the list and from the view.
+        /// </summary>
+        public void RemoveFromSource(IEnumerable<T> items)
+        {
+            if (items != null)
+            {
+                lock (this)
+                {
+                    foreach (var item in items)
+                    {
+                        this.items.Remove(item);
+                        _filtered.Remove(item);
+                    }
+                }
+            }
+        }
+
         public bool Remove(T item)
         {
             lock (this)

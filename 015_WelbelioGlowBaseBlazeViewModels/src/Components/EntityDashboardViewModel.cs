@@ -7,10 +7,11 @@ using Welbelio;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Entities;
 using Welbelio.GUI;
 using Welbelio.GUI.LineChart;
-using Welbelio.GUI.Common;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Monitoring.Entities;
 using Welbelio.SPChannel;
 using Welbelio.VFSharp.Common.Types.Collections;
+using GetEntities = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Entities.GetEntities;
+using GetEntitiesHealth = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Monitoring.Entities.GetEntitiesHealth;
 
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Components;
@@ -180,7 +181,7 @@ public sealed class EntityDashboardViewModel : ViewModelBase
                 var req2 = new GetEntities.Request
                 {
                     EntityIds               = entity_ids,
-                    Flags                   = GetEntities.Request.eFlags.ReturnLatestMetrics | GetEntities.Request.eFlags.ReturnQuantumSpaces,
+                    Flags                   = GetEntities.Request.eFlags.GetEntityMetrics,
                     MetricsLogCount         = 100,
                     QuantumSpace            = QuantumSpaceId,
                     StartDate               = this.StartDate,
@@ -223,7 +224,7 @@ public sealed class EntityDashboardViewModel : ViewModelBase
                                 entity.IsOnline = true;
                                 entity.Health = 1f;
                                 entity.HealthUI = eHealth.Unknown;
-                                entity.IsPrimaryMode = !e.Flags.HasFlag(GetEntities.EntityDescriptor.eFlags.IsReplica);
+                                entity.IsPrimaryMode = !e.Flags.HasFlag(GetEntities.EntityDescriptor.eFlags.IsSecondaryMode);
 
 
                                 int id = 0;
@@ -418,11 +419,11 @@ public sealed class EntityDashboardViewModel : ViewModelBase
         if(health < -0.00001f)
             return eHealth.Offline;
         if(health > 0.65f)
-            return eHealth.Good;
+            return eHealth.Healthy;
         if(health > 0.25f)
-            return eHealth.Fair;
+            return eHealth.MediumHealth;
 
-        return eHealth.Bad;
+        return eHealth.Unhealthy;
     }
 
 

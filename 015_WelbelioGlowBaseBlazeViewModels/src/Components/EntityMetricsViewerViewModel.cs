@@ -457,7 +457,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Components;
                 {
                     EntityIds = [EntityId!],
                     MetricsLogCount = 150,
-                    Flags = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Entities.GetEntities.Request.eFlags.Metrics_IncludeLog | Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Entities.GetEntities.Request.eFlags.MetricsOf_IncludeServices,
+                    Flags = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Entities.GetEntities.Request.eFlags.GetEntityMetrics | Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Entities.GetEntities.Request.eFlags.GetServiceMetrics,
                     QuantumSpace = QuantumSpaceId,
                     StartDate = StartDate,
                     EndDate = EndDate,
@@ -698,7 +698,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Components;
                 var response = await Channel.SendSystemRequestAsync<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Monitoring.Entities.GetEntitiesHealth.Response>(new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Monitoring.Entities.GetEntitiesHealth.Request()
                 {
                     EntityIds = [EntityId!],
-                    Flags = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Monitoring.Entities.GetEntitiesHealth.Request.eFlags.World_IncludeOtherData,
+                    Flags = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Monitoring.Entities.GetEntitiesHealth.Request.eFlags.GetServiceMetrics,
                     QuantumSpace = QuantumSpaceId
                 });
 
@@ -710,7 +710,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Components;
 
                 // Online, ping age and health are updated on every successful tick, even when no
                 // new metrics sample arrived.
-                this.IsOnline = entity.Flags.HasFlag(Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Monitoring.Entities.GetEntitiesHealth.EntityDescriptor.eFlags.Online);
+                this.IsOnline = entity.Flags.HasFlag(Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Monitoring.Entities.GetEntitiesHealth.EntityDescriptor.eFlags.IsOnline);
                 this.LastPingBefore = entity.LastPingBefore;
 
                 this.Health = entity.Health;

@@ -349,7 +349,7 @@ public sealed class IncidentViewerViewModel : ViewModelBase
                 IncidentIds = incidents.Select(i => i.Id).ToArray()
             };
 
-            BusyOperationIcon = OperationIcons.Refresh;
+            BusyOperationIcon = OperationIcons.Loading;
             BusyStatusMsg = "Deleting incidents ...";
             IncidentMessages.Delete.Response? resp =
                 (ShowUserIncidents || ShowSystemIncidents)
@@ -581,7 +581,7 @@ public sealed class IncidentViewerViewModel : ViewModelBase
             if (!response)
                 return;
 
-            BusyOperationIcon = OperationIcons.Refresh;
+            BusyOperationIcon = OperationIcons.Loading;
 
             // No ids are sent, so which incidents change is decided by the backend from
             // FilterState; a null FilterState sends no state filter. The local lists are not
@@ -636,7 +636,7 @@ public sealed class IncidentViewerViewModel : ViewModelBase
             if (!response)
                 return;
 
-            BusyOperationIcon = OperationIcons.Refresh;
+            BusyOperationIcon = OperationIcons.Loading;
 
             var req = new IncidentMessages.Archive.Request()
             {
@@ -681,7 +681,7 @@ public sealed class IncidentViewerViewModel : ViewModelBase
             if (!response)
                 return;
 
-            BusyOperationIcon = OperationIcons.Refresh;
+            BusyOperationIcon = OperationIcons.Loading;
 
             // Purge sends no ids; PurgeArchived alone tells the backend to remove every archived
             // incident of this source.

@@ -76,7 +76,7 @@ public sealed class LogsGraphViewModel : ViewModelBase
         var data = Data[i];
         // Each day's total is weighted by its position, so the average below is a weighted mean
         // over the 30 days.
-        float weight = (i * invDataCount).Lerp(1, 0.5f, 1);
+        float weight = (i * invDataCount).Lerp(1, 0.5f);
         sum += (long)((data.Data[1] + data.Data[2] + data.Data[3]) * weight);
         divisor += weight;
       }

@@ -3,6 +3,7 @@ using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Logs;
+using ListOrphanRayEntries = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Logs.ListOrphanRayEntries;
 using Welbelio.Glow.SDK;
 using Welbelio.VFSharp.Common.Types.Collections;
 using System;
@@ -10,6 +11,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
+using DeleteOrphans = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Logs.DeleteOrphans;
+using GetEntities = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEntities;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Components
 {
@@ -37,7 +40,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Components
 
         private readonly HashSet<long> consumedIds = [];
 
-        public OrphanRayInspectorViewModel(IBusyPage BusyPage, Welbelio.SPChannel.IChannel Channel) : base(BusyPage, Channel)
+        public OrphanRayInspectorViewModel(IBusyPage BusyPage, IChannel Channel) : base(BusyPage, Channel)
         {
             CurrentChunk = new() { };
             EntryChunks.Add(CurrentChunk);
@@ -153,7 +156,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Components
             {
                 FilterForService = ServiceName,
                 EntityTypes = [nameof(EntityTypes.Firefly)],
-                Flags = GetEntities.Request.eFlags.IncludeChildren
+                Flags = GetEntities.Request.eFlags.GetRuntimeEntities
             };
 
             var entity_searchResponse = await Channel.SendRequestAsync<GetEntities.Response>(entity_searchRequest);
@@ -207,7 +210,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Components
 
             public string Category => Model.Category;
 
-            public bool IsEnrichment => Model.Flags.HasFlag(LogEntryFlags.IsEnrichment);
+            public bool IsEnrichment => Model.Flags.HasFlag(LogEntryFlags.Enrichment);
 
             public override long TimestampTicks => Model.TimestampTicks;
             public string TimestampLongLocal => $"Local : {LocalTimestamp.ToString(FullDateTimePattern)}";

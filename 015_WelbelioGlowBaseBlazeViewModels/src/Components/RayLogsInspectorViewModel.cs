@@ -219,7 +219,7 @@ public sealed class RayLogsInspectorViewModel : ViewModelBase
 
 								// Tracing state is left out of the raw text; it is turned into
 								// timing data further down.
-								if (item.HasStateData && item.Model.State is not null && item.Model.Flags.HasFlag(LogEntryFlags.TracingData) is false)
+								if (item.HasStateData && item.Model.State is not null && item.Model.Flags.HasFlag(LogEntryFlags.HasTraceData) is false)
 								{
 									temp.AppendLine("---- State Data Start ----");
 									var data = item.Model.State;
@@ -243,7 +243,7 @@ public sealed class RayLogsInspectorViewModel : ViewModelBase
 							if (entry.Model.PhotonId_Nonce is not 0)
 								group.PhotonNonce = entry.Model.PhotonId_Nonce;
 
-							if (entry.Model.Flags.HasFlag(LogEntryFlags.TracingData))
+							if (entry.Model.Flags.HasFlag(LogEntryFlags.HasTraceData))
 							{
 								var traceInfo = entry.Model.State?.FromJSON<PhotonTraceInfo>();
 								if (traceInfo is not null)
@@ -529,7 +529,7 @@ public sealed class RayLogsInspectorViewModel : ViewModelBase
 		/// Measured against the current UTC time, so the text changes on each read.
 		/// </summary>
 		public string TimestampPassed
-			=> "   ( " + HumanFriendlyTimeSpan(DateTime.UtcNow - new DateTime(Model.TimestampTicks, DateTimeKind.Utc)) + " ago )";
+			=> "   ( " + Extensions.HumanFriendlyTimeSpan(DateTime.UtcNow - new DateTime(Model.TimestampTicks, DateTimeKind.Utc)) + " ago )";
 
 		public string Message { get; set; }
 

@@ -1,7 +1,7 @@
 using System.ComponentModel;
-using Welbelio.Glow.Base.Hologram.Src.ViewModels;
 using Welbelio.SPChannel;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Diagnostics;
+using CollectThreadStack = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Diagnostics.CollectThreadStack;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Components
 {
@@ -37,7 +37,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Components
                 BusyPage.BusyCancellationTokenSource = cts;
                 try
                 {
-                    var request = await Channel.SendRequestAsync(new CollectThreadStack.Request()
+                    var request = await Channel.SendRequestAsync<CollectThreadStack.Response>(new CollectThreadStack.Request()
                     {
                         QuantumSpace = QuantumSpaceId,
                         EntityId = EntityId,

@@ -1,4 +1,3 @@
-using Welbelio.GUI.Abstractions;
 using Welbelio.SPChannel;
 using Welbelio.VFSharp;
 using System;
@@ -66,7 +65,7 @@ public sealed class TimelineViewerViewModel : ViewModelBase
 				Count = this.EventBatchSize,
 			};
 
-			var responseInfo = await Channel.SendSystemRequestAsync(requestInfo);
+			var responseInfo = await Channel.SendSystemRequestAsync<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Timeline.GetEvents.Response>(requestInfo);
 			if (responseInfo == null || responseInfo.IsSuccess == false || responseInfo.TimelineEvents == null)
 				return;
 
@@ -101,7 +100,7 @@ public sealed class TimelineViewerViewModel : ViewModelBase
 				Count = this.EventBatchSize,
 			};
 
-			var responseInfo = await Channel.SendSystemRequestAsync(requestInfo);
+			var responseInfo = await Channel.SendSystemRequestAsync<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Timeline.GetEvents.Response>(requestInfo);
 			if (responseInfo == null || responseInfo.IsSuccess == false || responseInfo.TimelineEvents == null)
 				return;
 
@@ -261,14 +260,14 @@ public sealed class TimelineViewerViewModel : ViewModelBase
 	{
 		{ Welbelio.Glow.API.Internal.Lighthouse.Timeline.TimelineEventAction.Unknown, TextRunColor.Action_Unknown },
 
-		{ Welbelio.Glow.API.Internal.Lighthouse.Timeline.TimelineEventAction.Created, TextRunColor.Action_Added },
-		{ Welbelio.Glow.API.Internal.Lighthouse.Timeline.TimelineEventAction.Deleted, TextRunColor.Action_Removed },
+		{ Welbelio.Glow.API.Internal.Lighthouse.Timeline.TimelineEventAction.Added, TextRunColor.Action_Added },
+		{ Welbelio.Glow.API.Internal.Lighthouse.Timeline.TimelineEventAction.Removed, TextRunColor.Action_Removed },
 
 		{ Welbelio.Glow.API.Internal.Lighthouse.Timeline.TimelineEventAction.Enabled, TextRunColor.Action_Enabled },
 		{ Welbelio.Glow.API.Internal.Lighthouse.Timeline.TimelineEventAction.Disabled, TextRunColor.Action_Disabled },
 
 		{ Welbelio.Glow.API.Internal.Lighthouse.Timeline.TimelineEventAction.Started, TextRunColor.Action_Disabled },
-		{ Welbelio.Glow.API.Internal.Lighthouse.Timeline.TimelineEventAction.Stopped, TextRunColor.Action_Enabled },
+		{ Welbelio.Glow.API.Internal.Lighthouse.Timeline.TimelineEventAction.Canceled, TextRunColor.Action_Enabled },
 
 	}.ToFrozenEx();
 	public static readonly TextRunColor TextHighlightColor = TextRunColor.TextHighlight;

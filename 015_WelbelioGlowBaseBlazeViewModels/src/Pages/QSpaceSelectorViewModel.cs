@@ -1,9 +1,7 @@
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.SystemEvents;
-using Welbelio.Glow.Base.Blaze.ViewModels.Controls;
 using Welbelio.Glow.SDK;
-using Welbelio.Glow.SDK.Abstractions;
 using Welbelio.Glow.SDK.HologramDescriptors.Prism;
 
 using System.ComponentModel;
@@ -11,6 +9,7 @@ using System.ComponentModel;
 using static Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.GetInfo.qSpaceInfo;
 
 using GetInfo = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.GetInfo;
+using List = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.List;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages
 {
@@ -163,7 +162,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages
 
 		public string? FilterText { get; private set; }
 
-		public QSpaceSelectorViewModel(IBusyPage BusyPage, Welbelio.SPChannel.IChannel Channel) : base(BusyPage, Channel)
+		public QSpaceSelectorViewModel(IBusyPage BusyPage, IChannel Channel) : base(BusyPage, Channel)
 		{
 			// Filter priority: owned spaces pass under Filter_IAmOwner, else accessible ones under
 			// Filter_IHasAccess, else spaces the user neither owns nor can access pass only under
@@ -327,7 +326,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages
 				}
 
 				BusyStatusMsg = "Restarting services...";
-				BusyOperationIcon = OperationIcons.RestartIndicator;
+				BusyOperationIcon = OperationIcons.Loading;
 				// The busy page's token source is reassigned after the dialog, probably because
 				// showing the dialog may replace it.
 				BusyCancellationTokenSource = CTS;
@@ -374,7 +373,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages
 				}
 
 				BusyStatusMsg = "Deleting space...";
-				BusyOperationIcon = OperationIcons.RestartIndicator;
+				BusyOperationIcon = OperationIcons.Loading;
 				BusyCancellationTokenSource = CTS;
 
 				var rsp = await this.Channel.SendSystemRequestAsync<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.Delete.Response>(new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.Delete.Request
@@ -429,7 +428,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages
 				}
 
 				BusyStatusMsg = "Sending request...";
-				BusyOperationIcon = OperationIcons.RestartIndicator;
+				BusyOperationIcon = OperationIcons.Loading;
 				BusyCancellationTokenSource = CTS;
 
 				var rsp = await this.Channel.SendSystemRequestAsync<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetEnabled.Response>(new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetEnabled.Request
@@ -481,7 +480,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages
 				}
 
 				BusyStatusMsg = "Sending request...";
-				BusyOperationIcon = OperationIcons.RestartIndicator;
+				BusyOperationIcon = OperationIcons.Loading;
 				BusyCancellationTokenSource = CTS;
 
 				var rsp = await this.Channel.SendSystemRequestAsync<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetMaintenance.Response>(new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetMaintenance.Request
@@ -527,7 +526,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages
 				}
 
 				BusyStatusMsg = "Sending request...";
-				BusyOperationIcon = OperationIcons.RestartIndicator;
+				BusyOperationIcon = OperationIcons.Loading;
 				BusyCancellationTokenSource = CTS;
 
 				var rsp = await this.Channel.SendSystemRequestAsync<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetInspectMode.Response>(new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetInspectMode.Request
@@ -594,7 +593,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages
 				}
 
 				BusyStatusMsg = "Sending request...";
-				BusyOperationIcon = OperationIcons.RestartIndicator;
+				BusyOperationIcon = OperationIcons.Loading;
 				BusyCancellationTokenSource = CTS;
 
 				var rsp = await this.Channel.SendSystemRequestAsync<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetDefault.Response>(new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetDefault.Request

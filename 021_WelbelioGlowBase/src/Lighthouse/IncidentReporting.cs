@@ -88,12 +88,12 @@ namespace Welbelio.Glow.Base.Lighthouse
 				{
 					// Serialization failures are captured as the payload text instead of aborting
 					// the report.
-					try { dataJson = exception.ToJSON(NoNS: false); }
+					try { dataJson = exception.ToJSON(); }
 					catch (Exception serex) { dataJson = $"Exception serialization failed ({serex.Message})"; }
 				}
 				else
 				{
-					try { dataJson = data?.ToJSON(NoNS: false); }
+					try { dataJson = data?.ToJSON(); }
 					catch (Exception serex) { dataJson = $"Data serialization failed ({serex.Message})"; }
 				}
 

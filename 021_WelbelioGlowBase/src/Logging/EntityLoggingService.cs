@@ -25,7 +25,7 @@ namespace Welbelio.Glow.Base.Logging
 		/// <summary>
 		/// One queue per tenant space and service pair, created lazily and removed only on dispose.
 		/// </summary>
-		private readonly DictionaryTS<(long QuantumSpaceId, string ServiceName), LoggingServiceQueue> msgQueues = new(concurrent: true);
+		private readonly DictionaryTS<(long QuantumSpaceId, string ServiceName), LoggingServiceQueue> msgQueues = new();
 		private readonly ConcurrentDictionary<Type, string?> cached_Types = new();
 
 		public EntityLoggingService(Welbelio.Glow.Fiber.Kaleidoscope.Fiber SystemFiberMQ, bool IsReactor)
@@ -89,9 +89,9 @@ namespace Welbelio.Glow.Base.Logging
 			if (!photon.RayId.IsValid()) { return null; }
 			var flags =
 				0
-				| (isEnrichment ? LogEntryFlags.IsEnrichment : 0)
-				| (isClientSide ? LogEntryFlags.IsClientSide : 0)
-				| ((state != null || stateJson != null) && (entryInfo != null || exitInfo != null) ? LogEntryFlags.HasEntryExitState : 0)
+				| (isEnrichment ? LogEntryFlags.Enrichment : 0)
+				| (isClientSide ? LogEntryFlags.ClientSide : 0)
+				| ((state != null || stateJson != null) && (entryInfo != null || exitInfo != null) ? LogEntryFlags.HasTraceData : 0)
 			;
 
 			var stateType_ = stateType;
@@ -121,7 +121,7 @@ namespace Welbelio.Glow.Base.Logging
 					? properties.Select(kv => new LogMsgBatch.LogMsg.LogProperty { Key = kv.Key, Value = kv.Value }).ToArray()
 					: null;
 			log.EventId = eventId;
-			log.State = stateJson ?? (state != null ? state.ToJSON(NoNS: false) : null);
+			log.State = stateJson ?? (state != null ? state.ToJSON() : null);
 			log.StateType = stateType_;
 			log.Scope = scope;
 
@@ -130,7 +130,7 @@ namespace Welbelio.Glow.Base.Logging
 
 			// A live exception is reduced to message and stack trace and takes precedence over the
 			// pre-serialized exception text.
-			log.Exception = exception is not null ? new { exception.Message, exception.StackTrace }.ToJSON(NoNS: false) : exceptionJson;
+			log.Exception = exception is not null ? new { exception.Message, exception.StackTrace }.ToJSON() : exceptionJson;
 			log.ExceptionType = exception?.GetType().AssemblyQualifiedName_Portable() ?? exceptionType;
 
 			log.App_UserId = app_userid;
@@ -182,7 +182,7 @@ namespace Welbelio.Glow.Base.Logging
 				{
 					// Each bucket holds at most 50,000 entries, discarding the oldest on overflow,
 					// and hands batches of up to 512 to the handler.
-					msgQueues[i] = new RequestQueueConsumer<LogMsgBatch.LogMsg>(_loggingPipeRQCHandler, queueCapacity: 50_000, floodingProtection: RequestQueueConsumer.FloodingProtectionMethods.DropOldest, waiting: false, itemsBatchMaxLength: BatchMaxItemCount);
+					msgQueues[i] = new RequestQueueConsumer<LogMsgBatch.LogMsg>(_loggingPipeRQCHandler, MaxQueuedRequests: 50_000, floodingProtection: RequestQueueConsumer.FloodingProtectionMethods.DropOlder, BatchMaxItemCount: BatchMaxItemCount);
 				}
 			}
 

@@ -14,9 +14,9 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering;
 
 internal static class Cluster
 {
-	private static readonly DictionaryTS<string, Client> spClients = new(isOrderedDict: true);
-	private static readonly DictionaryTS<string, Client> discoverySPClients = new(isOrderedDict: true);
-	private static Protocol proto = new("Kaleidoscope Cluster", 0,
+	private static readonly DictionaryTS<string, Welbelio.SPChannel.Transport.Sockets.Client> spClients = new(isOrderedDict: true);
+	private static readonly DictionaryTS<string, Welbelio.SPChannel.Transport.Sockets.Client> discoverySPClients = new(isOrderedDict: true);
+	private static Welbelio.SPChannel.Protocol proto = new("Kaleidoscope Cluster", 0,
 		Protocol.Types.Concat(Welbelio.Glow.API.Internal.Kaleidoscope.Constants.Protocol).Concat([
 			typeof(GenericResponse),
 			typeof(EnterMesh.Request),
@@ -84,8 +84,8 @@ internal static class Cluster
 		// start cluster server =================================
 		try
 		{
-			SecurityModes mode = SecurityModes.RSA_Server_FingerPrint;
-			spServer = new(serverClusterPort, proto: proto, mode: mode, privateKey: privKey);
+			SecurityModes mode = SecurityModes.RSA_AES;
+			spServer = new(serverClusterPort, Protocol: proto, SecurityMode: mode, PrivateKey: privKey);
 			spServer.ExchangePublicKeyFingerprintOnly = true;
 			spServer.Negotiator = ServerSideNegiator;
 		
@@ -218,23 +218,23 @@ internal static class Cluster
 		return true;
 	}
 
-	private static Client? createSPClient(IPAddress ip, int port)
+	private static Welbelio.SPChannel.Transport.Sockets.Client? createSPClient(IPAddress ip, int port)
 	{
 		lock (spClients)
 		{
 			try
 			{
-				var mode = SecurityModes.RSA_Server_FingerPrint;
+				var mode = SecurityModes.RSA_AES;
 
 				// Addresses are added to detectedSelfIPs only after a self connection is rejected.
 				// Until then a connection to one of our own addresses is attempted once.
 				if (detectedSelfIPs.Contains(ip.ToString()))
 					return null;
 
-				Client client = new(ip.ToStringEx(), port,
-					proto: proto,
-					mode: mode,
-					publicKey: PublicKey);
+				Welbelio.SPChannel.Transport.Sockets.Client client = new(ip.ToStringEx(), port,
+					Protocol: proto,
+					SecurityMode: mode,
+					ServerPublicKey: PublicKey);
 				client.IsPersistent = true;
 				client.Negotiator = ClientSideNegiator;
 				client.OnConnectionOpen += _c =>

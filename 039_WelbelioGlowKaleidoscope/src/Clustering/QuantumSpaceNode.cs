@@ -6,7 +6,7 @@ using Welbelio.Glow.Kaleidoscope.Messages.Streaming;
 using Welbelio.Glow.Kaleidoscope.Messages.Tunneling;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
-using Welbelio.SPChannel.Serializers.MsgPack;
+using static Welbelio.SPChannel.Serializers.MsgPack;
 using System;
 using System.Threading;
 using System.Threading.Tasks;

@@ -1,6 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
-using Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages;
+using DebuggerAttachDettach = Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.DebuggerAttachDettach;
 
 namespace Welbelio.Glow.Kaleidoscope.EntityBusHandlers
 {

@@ -8,14 +8,12 @@ using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
 using static Welbelio.SPChannel.Serializers.MsgPack;
 using Welbelio.VFSharp.Common;
-using Welbelio.VFSharp.Common.Extensions;
 using Welbelio.VFSharp.Common.Types.Collections._Bases;
-using Welbelio.VFSharp.Types;
 using _TimespanEx = Welbelio.TimespanEx;
 
 namespace Welbelio.Glow.Kaleidoscope.Queues;
 
-internal abstract partial class BrokerQueueBase<TConsumerInfo> : BrokerQueue where TConsumerInfo : ConsumerInfo, new()
+internal abstract partial class BrokerQueueBase<TConsumerInfo> : BrokerQueue where TConsumerInfo : BrokerQueue.ConsumerInfo, new()
 {
 	protected BrokerQueueBase(QuantumSpaceInfo qSpace, string QueueName, _TimespanEx AutoDeleteTime, Client.QueueTypes QueueType) : base(qSpace, QueueName, AutoDeleteTime, QueueType)
 	{
@@ -390,7 +388,7 @@ internal abstract partial class BrokerQueueBase<TConsumerInfo> : BrokerQueue whe
 		{
 			#pragma warning disable CS4014
 			// The exchange response is handled off this callback and is not awaited.
-			Task.Run(() => Exchange.HandleExchangeMsg(qSpace, consumer.ClientData!, msgResult.Response));
+			Task.Run(() => Exchange.HandleExchangeMsg(qSpace, consumer.ClientData!, msgResult.Response, true));
 			#pragma warning restore CS4014
 		}
 	}
@@ -792,7 +790,7 @@ internal abstract partial class BrokerQueueBase<TConsumerInfo> : BrokerQueue whe
 			}
 
 			ConsumerSetHashCode = hashCode;
-			ConsumerSetHashCode = hashCode_1;
+			ConnectedConsumerSetHashCode = hashCode_1;
 			// The routing-key hash is 0 unless every consumer has P2P enabled.
 			P2PRoutingKeyCodeSetHashCode = isP2PEnabled ? p2pRoutingKeyCodeHashCode : 0;
 		}

@@ -3,7 +3,7 @@ using Welbelio.Glow.Kaleidoscope.Messages;
 
 namespace Welbelio.Glow.Kaleidoscope.Queues;
 
-internal sealed class OrderedBroadcastQueue(QuantumSpaceInfo qSpace, string QueueName, TimespanEx AutoDeleteTime) : BrokerQueueBase<OrderedBroadcastQueueConsumerInfo>(qSpace, QueueName, AutoDeleteTime, QueueTypes.OrderedBroadcast)
+internal sealed class OrderedBroadcastQueue(QuantumSpaceInfo qSpace, string QueueName, TimespanEx AutoDeleteTime) : BrokerQueueBase<OrderedBroadcastQueueConsumerInfo>(qSpace, QueueName, AutoDeleteTime, QueueTypes.OrderedBroadcastQueue)
 {
     /// <summary>
     /// P2P is allowed only when no debugger is attached and every connected and remote consumer

@@ -3,7 +3,7 @@ using Welbelio.Glow.Kaleidoscope.Messages;
 
 namespace Welbelio.Glow.Kaleidoscope.Queues;
 
-internal sealed class OrderedQueue(QuantumSpaceInfo qSpace, string QueueName, TimespanEx AutoDeleteTime) : BrokerQueueBase<OrderedQueueConsumerInfo>(qSpace, QueueName, AutoDeleteTime, QueueTypes.Ordered)
+internal sealed class OrderedQueue(QuantumSpaceInfo qSpace, string QueueName, TimespanEx AutoDeleteTime) : BrokerQueueBase<OrderedQueueConsumerInfo>(qSpace, QueueName, AutoDeleteTime, QueueTypes.OrderedQueue)
 {
     /// <summary>
     /// Unlike broadcast, one P2P-capable consumer is enough, since each message goes to a single

@@ -3,7 +3,7 @@ using Welbelio.Glow.Kaleidoscope.Messages;
 
 namespace Welbelio.Glow.Kaleidoscope.Queues;
 
-internal sealed class SingleMasterQueue(QuantumSpaceInfo qSpace, string QueueName, TimespanEx AutoDeleteTime) : BrokerQueueBase<SingleMasterQueueConsumerInfo>(qSpace, QueueName, AutoDeleteTime, QueueTypes.SingleMaster)
+internal sealed class SingleMasterQueue(QuantumSpaceInfo qSpace, string QueueName, TimespanEx AutoDeleteTime) : BrokerQueueBase<SingleMasterQueueConsumerInfo>(qSpace, QueueName, AutoDeleteTime, QueueTypes.SingleMasterQueue)
 {
     /// <summary>
     /// Every message goes to one elected consumer, so peer-to-peer delivery is always off.

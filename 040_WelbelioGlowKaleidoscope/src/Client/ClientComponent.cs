@@ -31,7 +31,7 @@ public abstract class ClientComponent : IAsyncDisposable
     {
         this.ClientConnection = ClientConnection ?? throw new ArgumentNullException(nameof(ClientConnection));
 
-        this.restorationQueue = new RequestQueueConsumer<IConnection>(restorationWorker, maxQueueSize: 100);
+        this.restorationQueue = new RequestQueueConsumer<IConnection>(restorationWorker, MaxQueuedRequests: 100);
 
         lock (ClientConnection._Components)
         {
@@ -53,7 +53,7 @@ public abstract class ClientComponent : IAsyncDisposable
     /// completes at once.
     /// </summary>
     internal Task GetRestorationTask()
-        => restorationQueue?.FlushAsync().TimeoutAfter(5000).AsTask() ?? Task.CompletedTask;
+        => restorationQueue?.FlushAsync().TimeoutAfter(TimespanEx.FromMilliseconds(5000)) ?? Task.CompletedTask;
 
     public async Task RestoreComponent()
     {

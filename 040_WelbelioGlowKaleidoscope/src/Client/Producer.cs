@@ -1,6 +1,5 @@
 using Welbelio.Glow.Kaleidoscope.Client.P2P;
 using Welbelio.Glow.Kaleidoscope.Messages;
-using Welbelio.Glow.Kaleidoscope.Messages.Channels;
 using Welbelio.Glow.Kaleidoscope.Messages.Exchanges;
 using Welbelio.Glow.Kaleidoscope.Messages.Streaming;
 using Welbelio.Glow.Kaleidoscope.Messages.Tunneling;
@@ -678,9 +677,9 @@ namespace Welbelio.Glow.Kaleidoscope.Client
                 // make sure no dead p2p peers are there
                 bool removedPeers = false;
                 foreach (var queue in rkInfo.BroadcastQueues.Values)
-                    removedPeers |= queue.Clients.RemoveWhere(c => c.Value.Peer.IsDisposed);
+                    removedPeers |= queue.Clients.RemoveWhere(c => c.Value.Peer.IsDisposed) > 0;
                 foreach (var queue in rkInfo.SharedQueues.Values)
-                    removedPeers |= queue.Clients.RemoveWhere(c => c.Value.Peer.IsDisposed);
+                    removedPeers |= queue.Clients.RemoveWhere(c => c.Value.Peer.IsDisposed) > 0;
                 // A hash of zero forces a full resend for this key once a disposed peer has been
                 // removed.
                 if (removedPeers)
@@ -863,7 +862,7 @@ namespace Welbelio.Glow.Kaleidoscope.Client
                 foreach (var p2p in P2PRouting)
                 {
                     if (p2p.Value.SharedQueues != null)
-                        foreach (var queue in p2p.Value.SharedQueues.GetValuesLocked())
+                        foreach (var queue in p2p.Value.SharedQueues.Values)
                         {
                             try
                             {
@@ -893,7 +892,7 @@ namespace Welbelio.Glow.Kaleidoscope.Client
         /// <param name="priority">Priority of the request</param>
         /// <returns></returns>
         public ValueTask<DeliveryInformation> SendMessageAsync(object message, string routingKey, TimespanEx? timeout = null,
-            uint PreferredConsumer = 0, bool enableP2PForRoutingKey = false, MessagePriority priority = MessagePriority.Normal)
+            uint PreferredConsumer = 0, bool enableP2PForRoutingKey = false, MessagePriority priority = MessagePriority.NormalPriority)
         {
             if (message is byte[] bytes)
                 return SendMessageAsync(bytes, typeof(byte[]), routingKey, timeout, 0, PreferredConsumer, false, enableP2PForRoutingKey, priority);
@@ -911,7 +910,7 @@ namespace Welbelio.Glow.Kaleidoscope.Client
         /// <returns></returns>
         public async ValueTask<DeliveryInformation> SendMessageAsync(byte[] message, Type msgType, string routingKey,
             TimespanEx? timeout = null, byte Serializer = 0, uint PreferredConsumer = 0,
-            bool EarlyExit = false, bool enableP2PForRoutingKey = false, MessagePriority priority = MessagePriority.Normal)
+            bool EarlyExit = false, bool enableP2PForRoutingKey = false, MessagePriority priority = MessagePriority.NormalPriority)
         {
             var con = ClientConnection;
             if (IsDisposed)
@@ -1102,7 +1101,7 @@ namespace Welbelio.Glow.Kaleidoscope.Client
         /// <param name="priority">Priority of the request</param>
         /// <returns></returns>
         public ValueTask<TResp> CallAsync<TResp>(object message, string routingKey, CancellationToken cancellationToken, TimespanEx? timeout = null,
-            uint preferredConsumer = 0, bool earlyExit = false, OnProgressReportDelegate progressReport = null, bool enableP2PForRoutingKey = false, bool doNotUseP2P = false, MessagePriority priority = MessagePriority.Normal)
+            uint preferredConsumer = 0, bool earlyExit = false, OnProgressReportDelegate progressReport = null, bool enableP2PForRoutingKey = false, bool doNotUseP2P = false, MessagePriority priority = MessagePriority.NormalPriority)
                 where TResp : class
         {
             if (message is byte[] bytes)
@@ -1128,7 +1127,7 @@ namespace Welbelio.Glow.Kaleidoscope.Client
         /// <returns></returns>
         public async ValueTask<TResp> CallAsync<TResp>(byte[] message, Type msgType, string routingKey, CancellationToken cancellationToken, TimespanEx? timeout = null, byte serializer = 0,
             int deliveryRetries = 0, TimespanEx? deliveryRetryTimeout = null, uint preferredConsumer = 0,
-            bool earlyExit = false, OnProgressReportDelegate progressReport = null, bool enableP2PForRoutingKey = false, bool doNotUseP2P = false, MessagePriority priority = MessagePriority.Normal)
+            bool earlyExit = false, OnProgressReportDelegate progressReport = null, bool enableP2PForRoutingKey = false, bool doNotUseP2P = false, MessagePriority priority = MessagePriority.NormalPriority)
                 where TResp : class
         {
             bool cancellable = cancellationToken.CanBeCanceled;

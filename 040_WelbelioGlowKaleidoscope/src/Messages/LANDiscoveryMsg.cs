@@ -1,5 +1,5 @@
 using MessagePack;
-using Welbelio.SPChannel.Transport.Sockets.LANDiscoverer;
+using static Welbelio.SPChannel.Transport.Sockets.LANDiscoverer;
 using System;
 using System.ComponentModel;
 

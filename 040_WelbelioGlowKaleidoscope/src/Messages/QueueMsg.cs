@@ -164,13 +164,13 @@ public sealed class QueueMsg : ApiMessage, IFastMessage, IResetableMessage
 
     // try to encode EntityType compectly:
     if( ProducerEntityType == "Prism" )
-      stream.WriteByte( ref offset, (byte)EntityTypes.PRISM_ );
+      stream.WriteByte( ref offset, (byte)EntityTypes.Prism );
     else if( ProducerEntityType == "Firefly" )
-      stream.WriteByte( ref offset, (byte)EntityTypes.FIREFLY_ );
+      stream.WriteByte( ref offset, (byte)EntityTypes.Firefly );
     else if( ProducerEntityType == "Lighthouse" )
-      stream.WriteByte( ref offset, (byte)EntityTypes.LIGHTHOUSE_ );
+      stream.WriteByte( ref offset, (byte)EntityTypes.Lighthouse );
     else if( ProducerEntityType == "Kaleidoscope" )
-      stream.WriteByte( ref offset, (byte)EntityTypes.KALEIDOSCOPE_ );
+      stream.WriteByte( ref offset, (byte)EntityTypes.Kaleidoscope );
     else
     {
       stream.WriteByte( ref offset, (byte)0 );
@@ -196,13 +196,13 @@ public sealed class QueueMsg : ApiMessage, IFastMessage, IResetableMessage
     ProducerClientId = ClientUID.UnPack( stream, ref offset );
 
     EntityTypes entityType = (EntityTypes)stream.ReadByte( ref offset );
-    if( entityType == EntityTypes.PRISM_ )
+    if( entityType == EntityTypes.Prism )
       ProducerEntityType = "Prism";
-    else if( entityType == EntityTypes.FIREFLY_ )
+    else if( entityType == EntityTypes.Firefly )
       ProducerEntityType = "Firefly";
-    else if( entityType == EntityTypes.LIGHTHOUSE_ )
+    else if( entityType == EntityTypes.Lighthouse )
       ProducerEntityType = "Lighthouse";
-    else if( entityType == EntityTypes.KALEIDOSCOPE_ )
+    else if( entityType == EntityTypes.Kaleidoscope )
       ProducerEntityType = "Kaleidoscope";
     else
       ProducerEntityType = stream.ReadStringUTF8( ref offset ); /* Key = 3 */

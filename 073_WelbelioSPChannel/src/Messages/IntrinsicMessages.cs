@@ -141,6 +141,8 @@ namespace Welbelio.SPChannel.Messages.ChannelManagement
         [Key(1)] public uint ChannelID;
         [Key(2)] public string Reason;
         [Key(3)] public int ReasonCode;
+        /// <summary>Free data the accepting side attaches for the opener.</summary>
+        [Key(4)] public object UserData;
     }
 
     /// <summary>Tells the peer that a channel was disposed.</summary>

@@ -17,6 +17,15 @@ namespace Welbelio.Cryptography
 			return str is null ? null : ComputeSha256(Encoding.UTF8.GetBytes(str), ExtraTimesToHash: ExtraTimesToHash);
 		}
 
+		/// <summary>SHA-256 of only the first bytesToConsume bytes of the UTF-8 text.</summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public static string ComputeSha256(string str, int? bytesToConsume, int ExtraTimesToHash = 0)
+		{
+			if (str is null) return null;
+			var bytes = Encoding.UTF8.GetBytes(str);
+			return ComputeSha256(bytes, 0, bytesToConsume is null ? null : Math.Min(bytesToConsume.Value, bytes.Length), ExtraTimesToHash);
+		}
+
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public static string ComputeSha256(byte[] buffer, int offset = 0, int? count = default, int ExtraTimesToHash = 0)
 		{

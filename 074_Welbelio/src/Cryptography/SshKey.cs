@@ -155,7 +155,7 @@ namespace Welbelio.Cryptography
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
-		public static byte[] ReadBuffer(this Stream stream, int len)
+		private static byte[] ReadBuffer(this Stream stream, int len)
 		{
 			byte[] buf = new byte[len];
 			stream.Read(buf, 0, len);

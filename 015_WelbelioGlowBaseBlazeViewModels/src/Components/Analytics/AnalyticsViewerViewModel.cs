@@ -1,5 +1,3 @@
-using Welbelio.Glow.Base.Message.Abstractions;
-using Welbelio.Glow.Base.Services.Console.Abstractions.Slate;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Components.Analytics;
 

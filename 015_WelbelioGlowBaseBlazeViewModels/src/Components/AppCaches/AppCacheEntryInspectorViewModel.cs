@@ -3,7 +3,6 @@ using Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedCache;
 using AddEditEntry = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppCaches.AddEditEntry;
 using GetEntry = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppCaches.GetEntry;
 using Welbelio.Glow.SDK;
-using Welbelio.GUI.Abstractions;
 using Welbelio.SPChannel;
 
 

@@ -87,7 +87,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Components.AppCaches
                         var cacheEntryId = SelectedKey.Id;
                         if (await ShowOperationOkCancel("Are you sure you want to delete cache entry?"))
                         {
-                            BusyOperationIcon = OperationIcons.Working;
+                            BusyOperationIcon = OperationIcons.Loading;
                             BusyStatusMsg = "Deleting...";
                             var request = new API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppCaches.DeleteEntry.Request
                             {
@@ -132,7 +132,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Components.AppCaches
                 {
                     if (await ShowOperationOkCancel("Are you sure you want to clear cache?" + Environment.NewLine + "(This action will delete all cache entries)"))
                     {
-                        BusyOperationIcon = OperationIcons.Working;
+                        BusyOperationIcon = OperationIcons.Loading;
                         BusyStatusMsg = "Clearing Cache...";
                         // This sends the same request type as the single-entry delete, but leaves
                         // EntryId unset.

@@ -146,7 +146,7 @@ public sealed class AppFeatureFlagsViewerViewModel : ViewModelBase
     #nullable restore
     public bool IsEditing { get; set; }
 
-    public AppFeatureFlagsViewerViewModel(IBusyPage BusyPage, SPChannel.IChannel Channel, long QuantumSpaceId)
+    public AppFeatureFlagsViewerViewModel(IBusyPage BusyPage, IChannel Channel, long QuantumSpaceId)
         : base(BusyPage, Channel)
     {
         this.QuantumSpaceId = QuantumSpaceId;

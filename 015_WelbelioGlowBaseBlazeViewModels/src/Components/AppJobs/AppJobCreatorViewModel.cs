@@ -1,7 +1,5 @@
 using Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppJobs.AddEditJob;
-using Welbelio.Glow.Base.Blaze.ViewModels.Components.Stargazer;
-using Welbelio.Glow.Base.Blaze.ViewModels.Enums;
 using Welbelio.Glow.SDK;
 using Welbelio.SPChannel;
 using System;
@@ -57,10 +55,10 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Components.AppJobs
             {
                 // Declining returns false before anything is sent. The finally block still runs
                 // EndOperation, so the busy state is cleared.
-                if (!await ShowOperationOkCancel("Are you sure you want to create job?", OperationIcons.QuestionMark, "Cancel", "Yes"))
+                if (!await ShowOperationOkCancel("Are you sure you want to create job?", OperationIcons.Question, "Cancel", "Yes"))
                     return false;
 
-                BusyOperationIcon = OperationIcons.Cog;
+                BusyOperationIcon = OperationIcons.Loading;
                 BusyStatusMsg = "Creating job...";
 
                 // Flags start empty, and SuppressIncidents is the only bit this screen can set.
@@ -79,7 +77,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Components.AppJobs
                     ParentRayId = null,
                     MaxRetries = MaxRetries,
                     CronExpression = CronExpression,
-                    Tags = Tags?.ToDictionaryEx(predKey: e => e.Key, predValue: e => e.Value),
+                    Tags = Tags?.ToDictionaryEx(keySelector: e => e.Key, valueSelector: e => e.Value),
                     RequestData = (RequestData == null ? null : Encoding.UTF8.GetBytes(RequestData)),
                 };
                 var req = new Request()

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
-using Welbelio.Extensions;
-using Welbelio.GUI.Abstractions.ViewModels;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs;
 using SPC = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppJobs;

@@ -223,10 +223,10 @@ public sealed class AppStateMachineInspectorViewModel: ViewModelBase
                 // Declining the prompt returns before any request is sent, and the finally block
                 // still ends the busy operation.
                 if (!await ShowOperationOkCancel(
-                        question: "Are you sure you want to cancel job?",
-                        operationIcon: Welbelio.OperationIcons.User,
-                        title: "Cancel",
-                        yesCaption: "Yes"))
+                        "Are you sure you want to cancel job?",
+                        operationIcon: Welbelio.OperationIcons.Question,
+                        CancelButton: "Cancel",
+                        OKButton: "Yes"))
                     return;
 
                 BusyOperationIcon = OperationIcons.Delete;
@@ -273,10 +273,10 @@ public sealed class AppStateMachineInspectorViewModel: ViewModelBase
             try
             {
                 if (!await ShowOperationOkCancel(
-                        question: "Are you sure you want to delete job?",
-                        operationIcon: Welbelio.OperationIcons.User,
-                        title: "Cancel",
-                        yesCaption: "Yes"))
+                        "Are you sure you want to delete job?",
+                        operationIcon: Welbelio.OperationIcons.Question,
+                        CancelButton: "Cancel",
+                        OKButton: "Yes"))
                     return;
 
                 BusyOperationIcon = OperationIcons.Delete;

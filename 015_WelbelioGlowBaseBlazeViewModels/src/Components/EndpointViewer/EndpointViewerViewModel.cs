@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Threading.Tasks;
 using Welbelio;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.ListEndpoints;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.ListEndpoints.Response;
+using static Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.ListEndpoints.Response;
 using Welbelio.GUI;
 using Welbelio.SPChannel;
 
@@ -76,7 +76,7 @@ public sealed class EndpointViewerViewModel : ViewModelBase
         var request = new Request()
         {
             Service = this.ServiceName,
-            Flags = Request.eFlags.ViewMetadata | Request.eFlags.ViewInterops
+            Flags = Request.eFlags.IncludeActionEndpoints | Request.eFlags.IncludeInteropEndpoints
         };
 
         var response = await this.Channel.SendRequestAsync<Response>(request);
@@ -101,9 +101,9 @@ public sealed class EndpointViewerViewModel : ViewModelBase
                 module.Endpoints.Add(endpoint);
                 // An endpoint can carry both flags and then appears in both lists; one with
                 // neither appears only in Endpoints.
-                if(endpoint.Flags.HasFlag(EndpointDescriptor.eFlags.Action))
+                if(endpoint.Flags.HasFlag(EndpointDescriptor.eFlags.IsAction))
                     module.Actions.Add(endpoint);
-                if (endpoint.Flags.HasFlag(EndpointDescriptor.eFlags.Interop))
+                if (endpoint.Flags.HasFlag(EndpointDescriptor.eFlags.IsInterop))
                     module.Interops.Add(endpoint);
 
                 // Recomputed after every endpoint so the final state reflects the whole module: a

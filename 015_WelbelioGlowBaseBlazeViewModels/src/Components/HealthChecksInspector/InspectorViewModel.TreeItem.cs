@@ -1,7 +1,6 @@
 using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages;
 using Welbelio.Glow.SDK;
-using Welbelio.Glow.SDK.Abstractions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

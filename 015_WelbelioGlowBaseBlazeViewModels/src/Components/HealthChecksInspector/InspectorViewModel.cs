@@ -1,17 +1,7 @@
-using Certes;
-using Welbelio.AsyncBusy;
 using Welbelio.Glow.API;
 using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages;
-using Welbelio.Glow.Base.Blaze.ViewModels.Windows;
-using Welbelio.Glow.Extensions;
-using Welbelio.Glow.SDK.Abstractions;
-using Welbelio.GUI.Abstractions.BusyService;
-using Welbelio.GUI.Abstractions.HttpService;
-using Welbelio.GUI.Abstractions.Page;
-using Welbelio.Logging;
-using Welbelio.Logging.Extensions;
-using Welbelio.SPChannelExtended.Extensions;
+using qSpace = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

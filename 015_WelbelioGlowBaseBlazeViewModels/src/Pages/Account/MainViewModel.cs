@@ -1,7 +1,6 @@
 using Welbelio.Glow.API.Internal;
 using UserLoginsMsg = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Audit.UserLogins;
 using HasIncidentMsg = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Incidents.HasIncident;
-using Welbelio.GUI.Abstractions;
 using Welbelio.SPChannel;
 using System;
 using System.Collections.Generic;
@@ -9,7 +8,6 @@ using System.ComponentModel;
 using System.Threading.Tasks;
 using Welbelio.VFSharp;
 using Welbelio.Glow.SDK;
-using Welbelio.Glow.SDK.Hologram;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Account;
 

@@ -4,6 +4,7 @@ using Welbelio.Glow.SDK;
 using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
+using HasIncident = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Incidents.HasIncident;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin
 {

@@ -3,7 +3,6 @@ using GetHologram = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpa
 using GetDomainBindings = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.GetDomainBindings;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.HologramDescriptors;
-using Welbelio.Glow.SDK.Photons.Raycasts;
 using Welbelio.SPChannel;
 using System.ComponentModel;
 

@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using Welbelio.Glow.API.Internal;
+using Internal = Welbelio.Glow.API.Internal;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard;
 
@@ -27,7 +28,7 @@ public sealed class MainViewModel : ViewModelBase
     public bool HasDisabledService      { get; set; }
     public bool HasUnhealthyEndpoints   { get; set; }
     public bool IsQuantumSpaceEnabled   { get; set; } = true;
-    public MainViewModel(IBusyPage BusyPage, Glow.SDK.Abstractions.IChannel Channel) : base(BusyPage, Channel)
+    public MainViewModel(IBusyPage BusyPage, IChannel Channel) : base(BusyPage, Channel)
     {
     }
 
@@ -73,7 +74,7 @@ public sealed class MainViewModel : ViewModelBase
             // RefreshServiceStatus reads.
             var r = new Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Request()
             { 
-                Flags = Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Request.eFlags.AlsoGetReport, 
+                Flags = Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Request.eFlags.GetServiceMetrics, 
                 MetricsCount = 1 
             };
 
@@ -84,7 +85,7 @@ public sealed class MainViewModel : ViewModelBase
             // Only the first metrics entry is checked; a default timestamp means no sample, so
             // services without data are not treated as unhealthy.
             HasUnhealthyService         = ret.Services.Any(srv => (srv.MetricsLog is not null) && (srv.MetricsLog.FirstOrDefault().Timestamp != default) && (srv.MetricsLog.FirstOrDefault().Health.P0 <= 0.1f));
-            HasDisabledService          = ret.Services.Any(srv => !srv.Flags.HasFlag(Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response.ServiceDescriptor.eFlags.IsDisabled));
+            HasDisabledService          = ret.Services.Any(srv => !srv.Flags.HasFlag(Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response.ServiceDescriptor.eFlags.IsEnabled));
             
 
         }

@@ -1,6 +1,8 @@
 using System.ComponentModel;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace;
-using Welbelio.GUI.Playground;
+using ServiceGroups = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.ServiceGroups;
+using GetEntities = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEntities;
+using GetServices = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.GetServices;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard;
 
@@ -211,7 +213,7 @@ public sealed class ServiceGroupsViewModel : ViewModelBase
                 return;
             }
 
-            BusyOperationIcon = OperationIcons.Add;
+            BusyOperationIcon = OperationIcons.Loading;
 
             ServiceGroups.Create.Response _rsp = await Channel.SendRequestAsync<ServiceGroups.Create.Response>(
                 new ServiceGroups.Create.Request

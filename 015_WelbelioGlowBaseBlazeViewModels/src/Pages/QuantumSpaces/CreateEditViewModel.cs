@@ -23,7 +23,6 @@ using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.HologramDescriptors.Prism;
 using Welbelio.GUI;
 using Welbelio.SPChannel;
-using Welbelio.VersatileStandard;
 
 using Prism = Welbelio.Glow.API.Internal.Prism;
 using Kaleidoscope = Welbelio.Glow.API.Internal.Kaleidoscope;

@@ -1,4 +1,4 @@
-using System; using System.Collections.Generic; using System.Linq; using System.Text; using System.Threading; using System.Threading.Tasks; using System.Net; using System.ComponentModel; using Microsoft.Extensions.Logging; using Welbelio.IO.Cryptography; using Welbelio.Logging; using Welbelio.SPChannel; using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Backup; using NativeChannel = Welbelio.Glow.API.Internal.ChannelOverrides.NativeChannel; using Welbelio.Reporting; using Welbelio; 
+using System; using System.Collections.Generic; using System.Linq; using System.Text; using System.Threading; using System.Threading.Tasks; using System.Net; using System.ComponentModel; using Microsoft.Extensions.Logging; using Welbelio.SPChannel; using Welbelio; 
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.QuantumSpaces 
@@ -35,12 +35,12 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.QuantumSpaces
 					try 
 						{
 						var _Conf = await ShowOperationOkCancel 		(@"Are you sure you want to Enable inspect mode for Quantum Space?",
-																		OperationIcons.Info , "Cancel" , "OK") ;
+																		OperationIcons.Information , "Cancel" , "OK") ;
 																		
 						if (!_Conf) return false ;
 							
 						BusyStatusMsg = "Sending request...";
-						BusyOperationIcon = OperationIcons.Wait ;
+						BusyOperationIcon = OperationIcons.Loading ;
 						BusyCancellationTokenSource = _cts;
 						
 						var _Request = new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetInspectMode.Request
@@ -51,7 +51,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.QuantumSpaces
 													};
 
 						// perform API request
-						var _Response = await Channel.SendSystemRequestAsync(_Request , null , _cts.Token);
+						var _Response = await Channel.SendSystemRequestAsync<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetInspectMode.Response>(_Request , null , _cts.Token);
 
 						// A null response means the server could not be reached. Both failure
 						// cases are thrown so the general catch shows them as one error message.

@@ -1,4 +1,4 @@
-using System; using System.Collections.Generic; using System.Linq; using System.Text; using System.Threading; using System.Threading.Tasks; using System.Net; using System.ComponentModel; using Microsoft.Extensions.Logging; using Welbelio.IO.Cryptography; using Welbelio.Logging; using Welbelio.SPChannel; using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Backup; using NativeChannel = Welbelio.Glow.API.Internal.ChannelOverrides.NativeChannel; using Welbelio.Reporting; using Welbelio; 
+using System; using System.Collections.Generic; using System.Linq; using System.Text; using System.Threading; using System.Threading.Tasks; using System.Net; using System.ComponentModel; using Microsoft.Extensions.Logging; using Welbelio.SPChannel; using Welbelio; 
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.QuantumSpaces
 {
@@ -86,7 +86,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.QuantumSpaces
 		/// </summary>
 		public async Task UpdateQuantumSpaces ()
 			{
-			var _response1 = await this.Channel.SendSystemRequestAsync 	(new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.List.Request(),  
+			var _response1 = await this.Channel.SendSystemRequestAsync<API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.List.Response>	(new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.List.Request(),  
 																		cancellationToken: default) ;
 			if (_response1 == null)
 				{
@@ -157,12 +157,12 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.QuantumSpaces
 							
 						var _message = @$"Are you sure you want to transfer domain '{this.FromQuantumSpace.Name}:{this.SelectedDomainBinding.Domain}' to '{this.ToQuantumSpace.Name}'?";
 						var _result = await ShowOperationOkCancel 		(_message,
-																		OperationIcons.Info , "Cancel" , "Yes") ;
+																		OperationIcons.Information , "Cancel" , "Yes") ;
 																		
 						if (!_result) return false ;
 							
 						BusyStatusMsg = "Transferring...";
-						BusyOperationIcon = OperationIcons.Wait ;
+						BusyOperationIcon = OperationIcons.Loading ;
 						BusyCancellationTokenSource = _cts;
 						
 						var _request = new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.TransferBindings.Request() 
@@ -172,7 +172,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.QuantumSpaces
 											DomainBindings = new(){ this.SelectedDomainBinding.Domain }
 											} ;
 
-						var _response1 = await this.Channel.SendSystemRequestAsync 	(_request, cancellationToken: _cts.Token) ;
+						var _response1 = await this.Channel.SendSystemRequestAsync<API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.TransferBindings.Response>	(_request, cancellationToken: _cts.Token) ;
 						
 						// Failures are shown here and false is returned without throwing; the
 						// catch below handles only exceptions, cancellation included.

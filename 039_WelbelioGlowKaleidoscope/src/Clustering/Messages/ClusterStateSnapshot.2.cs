@@ -7,12 +7,10 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages;
 /// State digest of a node, compared by hash.
 /// </summary>
 [MessagePackObject]
-public sealed class ClusterStateSnapshot : SafeType
+public sealed partial class ClusterStateSnapshot : SafeType
 {
     [Key(0)]
     public KaleidoscopeUID Id { get; set; }
 
-    [Key(1)]
-    public ulong StateHashCode { get; set; }
 
 }

@@ -105,7 +105,7 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages
     namespace ForwardedMessages
     {
         [MessagePackObject]
-        public sealed class Forwarded_QueueMsg : IForwardedMessage
+        public sealed partial class Forwarded_QueueMsg : IForwardedMessage
         {
             [Key(0)]
             public ClientUID ClientId { get; set; }
@@ -122,7 +122,7 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages
         }
 
         [MessagePackObject]
-        public sealed class Forwarded_QueueMsgAck : IForwardedMessage
+        public sealed partial class Forwarded_QueueMsgAck : IForwardedMessage
         {
             [Key(0)]
             public ClientUID ClientId { get; set; }

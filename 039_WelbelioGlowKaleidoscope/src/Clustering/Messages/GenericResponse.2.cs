@@ -6,7 +6,7 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages;
 /// Common reply for cluster replication requests.
 /// </summary>
 [MessagePackObject]
-public sealed class GenericResponse : SafeType
+public sealed partial class GenericResponse : SafeType
 {
     [Key(0)]
     public bool IsSuccess { get; set; }

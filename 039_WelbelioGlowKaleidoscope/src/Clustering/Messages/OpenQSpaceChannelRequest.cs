@@ -2,8 +2,7 @@ using MessagePack;
 
 namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages;
 
-[MessagePackObject(false)]
-public class OpenQSpaceChannelRequest
+public partial class OpenQSpaceChannelRequest
 {
     /// <summary>
     /// Set to construction-time ticks; a received slot 0 overwrites it.

@@ -7,7 +7,6 @@ using System.Text.Json.Serialization;
 using Welbelio.Glow.SDK;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
-using Welbelio.SPChannel.Channels.RPC;
 
 namespace Welbelio.Glow.Kaleidoscope.Client.P2P;
 

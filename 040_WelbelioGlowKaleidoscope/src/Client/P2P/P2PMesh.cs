@@ -9,6 +9,8 @@ using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
 using Welbelio.Glow.Kaleidoscope.Client.P2P.Messages;
 using Welbelio.Glow.Kaleidoscope.Messages;
+using GetClients = Welbelio.Glow.Kaleidoscope.Messages.GetClients;
+using GetClientP2PInfo = Welbelio.Glow.Kaleidoscope.Messages.GetClientP2PInfo;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
 
@@ -316,7 +318,8 @@ public sealed class P2PMesh : IAsyncDisposable
 		ulong bi = 0, bo = 0;
 		foreach (var (cuid, cb) in Peers)
 		{
-			var (bii, boo) = cb.GetMetrics(Reset);
+			// links report (sent, received)
+			var (boo, bii) = cb.GetMetrics(Reset);
 			bi += bii; bo += boo;
 		}
 
@@ -331,6 +334,94 @@ public sealed class P2PMesh : IAsyncDisposable
 		if (changed | requestedPeers.Add(peer) | ignoredPeers.Remove(peer))
 			foreach (var (_, broker) in ClientConnection.Kaleidoscopes)
 				broker.lastClientSetHashCode = 0;
+	}
+
+	/// <summary>
+	/// Checks a broker's signature of the claims "from → this client" (P2PConnectionClaims, signed
+	/// with the broker's private key). Without a broker public key there is nothing to check
+	/// against, and the connection is allowed.
+	/// </summary>
+	internal bool VerifyPeerSignature(ClientUID fromClientId, string fromEntityId, string fromEntityType, long fromQuantumSpaceFence, string? fromServiceName, byte[]? signature, long signatureUnixTimestamp)
+	{
+		var authorityKey = ClientConnection.ServerPublicKey;
+		if (string.IsNullOrWhiteSpace(authorityKey)) return true;
+		if (signature is null) return false;
+
+		var claims = new P2PConnectionClaims()
+		{
+			QuantumSpaceId = ClientConnection.QuantumSpaceId,
+			FromClientId = fromClientId.ToString(),
+			FromEntityId = fromEntityId,
+			FromEntityType = fromEntityType,
+			FromQuantumSpaceFence = fromQuantumSpaceFence,
+			FromServiceName = fromServiceName,
+			ToClientId = MyUID.ToString(),
+			ToEntityId = ClientConnection.EntityId,
+			ToEntityType = ClientConnection.EntityType,
+			ToQuantumSpaceFence = ClientConnection.QuantumSpaceFence,
+			ToServiceName = ClientConnection.ServiceName,
+			UnixTimestamp = signatureUnixTimestamp,
+		}.GetSerialized();
+
+		return claims is not null && Welbelio.Cryptography.Asymmetric.Common.VerifyData(authorityKey, claims, signature);
+	}
+
+	/// <summary>
+	/// Server side of the P2P handshake (the listener found this mesh by the requested target id):
+	/// checks the requester's signature, attaches the connection to its peer (created if discovery
+	/// has not met it yet) and answers with this client's id and a broker signature for the
+	/// requester.
+	/// </summary>
+	internal async Task Negotiator(Connection Connection, SequentialChannel Channel, Messages.Hello.Request request)
+	{
+		var version = P2PProtocol.Version.ToString();
+		if (IsDisposed || !request.ClientId.IsValid())
+		{
+			await Channel.SendResponseAsync(request, new Messages.Hello.Response() { Version = version, IsSuccess = false, Message = "Invalid request", ClientId = MyUID });
+			throw new NegotiationFailedException("Invalid p2p hello");
+		}
+
+		if (!VerifyPeerSignature(request.ClientId, request.EntityId, request.EntityType, request.QuantumSpaceFence, request.ServiceName, request.Signature, request.SignatureUnixTimestamp))
+		{
+			await Channel.SendResponseAsync(request, new Messages.Hello.Response() { Version = version, IsSuccess = false, Message = "Invalid signature", ClientId = MyUID });
+			throw new NegotiationFailedException("Invalid p2p connection signature");
+		}
+
+		P2PPeer peer;
+		lock (Peers) if (!Peers.TryGetValue(request.ClientId, out peer!))
+		{
+			Peers[request.ClientId] = peer = new(this, request.ClientId, request.EntityId, request.EntityType, request.QuantumSpaceFence, request.ServiceName);
+		}
+
+		lock (peer)
+		{
+			peer.IncommingConnectionRequestSignature = request.Signature;
+			peer.IncommingConnectionRequestSignatureUnixTimestamp = request.SignatureUnixTimestamp;
+		}
+
+		byte[]? signature = null;
+		long signatureUnixTimestamp = 0;
+		var mainChannel = ClientConnection.ActiveMainChannel;
+		if (mainChannel is not null)
+		{
+			var sig = await mainChannel.SendRequestAsync<Welbelio.Glow.Kaleidoscope.Messages.SignP2PConnectionRequest.Response>(
+				new Welbelio.Glow.Kaleidoscope.Messages.SignP2PConnectionRequest.Request() { ToClientId = request.ClientId });
+			if (sig is { IsSuccess: true })
+			{
+				signature = sig.Signature;
+				signatureUnixTimestamp = sig.SignatureUnixTimestamp;
+			}
+		}
+
+		Connection.Tag = peer;
+		await Channel.SendResponseAsync(request, new Messages.Hello.Response()
+		{
+			Version = version,
+			IsSuccess = true,
+			ClientId = MyUID,
+			Signature = signature,
+			SignatureUnixTimestamp = signatureUnixTimestamp,
+		});
 	}
 
 	public async ValueTask DisposeAsync()

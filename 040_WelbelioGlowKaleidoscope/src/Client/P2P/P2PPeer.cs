@@ -49,7 +49,7 @@ public sealed partial class P2PPeer : IAsyncDisposable
     /// </summary>
     private volatile Connection? __cachedActiveConnection;
 
-    public readonly HashSetTS<Connection> IncomingConnections = new(1);
+    public readonly HashSetTS<Connection> IncomingConnections = new();
     public readonly DictionaryTS<string, Welbelio.SPChannel.Transport.Sockets.Client> OutgoingConnections = new();
 
     /// <summary>
@@ -151,7 +151,7 @@ public sealed partial class P2PPeer : IAsyncDisposable
             {
                 if (OutgoingConnections.ContainsKey(key)) return;
 
-                var securityFlags = SecurityModes.Encrypted | SecurityModes.DiffieHellmanKeyExchange;
+                var securityFlags = SecurityModes.RSA_AES;
 
                 var protocol = new Welbelio.SPChannel.Protocol(P2PProtocol.Name, P2PProtocol.Version, P2PProtocol.Types);
                 // The peer's public key, when known, is passed Base64 encoded; with no key, null
@@ -225,7 +225,7 @@ public sealed partial class P2PPeer : IAsyncDisposable
         if (__cachedActiveConnection == c)
         {
             __cachedActiveConnection = null;
-            TaskEx.RunSafe(SelectBestConnection);
+            TaskEx.RunSafe(() => SelectBestConnection());
         }
     }
 
@@ -351,7 +351,7 @@ public sealed partial class P2PPeer : IAsyncDisposable
     /// Serializes with the MessagePack index serializer imported statically; the other overloads
     /// use the channel default or a given serializer.
     /// </summary>
-    public ValueTask SendQueueMessageAsync(Messages.QueueMsg msg, CancellationToken cancellationToken, MessagePriority priority = MessagePriority.Normal)
+    public ValueTask SendQueueMessageAsync(Messages.QueueMsg msg, CancellationToken cancellationToken, MessagePriority priority = MessagePriority.NormalPriority)
     {
         var conn = Connection;
         var channel = conn?.MainChannel;
@@ -364,7 +364,7 @@ public sealed partial class P2PPeer : IAsyncDisposable
 
         return channel.SendMessageAsync(msg, cancellationToken, Serializer_Index, priority);
     }
-    public ValueTask SendMessageAsync(object msg, CancellationToken cancellationToken, MessagePriority priority = MessagePriority.Normal)
+    public ValueTask SendMessageAsync(object msg, CancellationToken cancellationToken, MessagePriority priority = MessagePriority.NormalPriority)
     {
         var conn = Connection;
         var channel = conn?.MainChannel;
@@ -376,9 +376,9 @@ public sealed partial class P2PPeer : IAsyncDisposable
         return channel.SendMessageAsync(msg, cancellationToken, priority);
     }
 
-    public ValueTask SendMessageAsync(object msg, ISerializer serializer, MessagePriority priority = MessagePriority.Normal)
+    public ValueTask SendMessageAsync(object msg, ISerializer serializer, MessagePriority priority = MessagePriority.NormalPriority)
         => SendMessageAsync(msg, CancellationToken.None, serializer, priority);
-    public ValueTask SendMessageAsync(object msg, CancellationToken cancellationToken, ISerializer serializer, MessagePriority priority = MessagePriority.Normal)
+    public ValueTask SendMessageAsync(object msg, CancellationToken cancellationToken, ISerializer serializer, MessagePriority priority = MessagePriority.NormalPriority)
     {
         var conn = Connection;
         var channel = conn?.MainChannel;

@@ -34,10 +34,10 @@ public sealed class P2PSockListener : IDisposable
 	public P2PSockListener()
 	{
 		//get a keypair and initialize p2p listener
-		ECDSA.GenerateKeyPair(ECDSA.CurveType.P256_SECP256r1, out PublicKey, out PrivateKey);
+		ECDSA.GenerateKeyPair(ECDSA.CurveType.NIST_P256, out PublicKey, out PrivateKey);
 
-		SecurityModes securityMode = SecurityModes.AllowExternalPublicKey;
-		Protocol protocol = new Protocol(P2PProtocol.Name, P2PProtocol.Version, P2PProtocol.Types);
+		SecurityModes securityMode = SecurityModes.RSA_AES;
+		Welbelio.SPChannel.Protocol protocol = new Welbelio.SPChannel.Protocol(P2PProtocol.Name, P2PProtocol.Version, P2PProtocol.Types);
 
 
 		// Port 0 here is only a placeholder; the real port is chosen from the range in _start and

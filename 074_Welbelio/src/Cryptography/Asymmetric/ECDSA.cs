@@ -47,12 +47,14 @@ public static class ECDSA
     [EditorBrowsable(EditorBrowsableState.Never)]
     public static CurveType GetCurveType(ECParameters? param)
     {
-        var curveType = param?.Curve.Oid?.FriendlyName;
-        return curveType switch
+        // Exported parameters name the curve by platform (e.g. "ECDSA_P256" with OpenSSL), so the
+        // OID decides; the friendly names stay for curves created from them.
+        var oid = param?.Curve.Oid;
+        return (oid?.Value, oid?.FriendlyName) switch
         {
-            "nistP256" => CurveType.NIST_P256,
-            "nistP384" => CurveType.NIST_P384,
-            "nistP521" => CurveType.NIST_P521,
+            ("1.2.840.10045.3.1.7", _) or (_, "nistP256") => CurveType.NIST_P256,
+            ("1.3.132.0.34", _) or (_, "nistP384") => CurveType.NIST_P384,
+            ("1.3.132.0.35", _) or (_, "nistP521") => CurveType.NIST_P521,
             _ => CurveType.NIST_P521
         };
     }

@@ -2,8 +2,6 @@ using System;
 using System.Threading.Tasks;
 using ComponentModel = System.ComponentModel;
 using Lighthouse = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages;
-using Welbelio.Glow.Base.SDK.ViewModels;
-using Welbelio.GUI.MVVM.Abstractions.ViewModels;
 using Welbelio.SPChannel;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Account.AuthKeys;

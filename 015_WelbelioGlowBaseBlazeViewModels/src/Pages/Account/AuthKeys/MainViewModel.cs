@@ -62,7 +62,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Account.AuthKeys
 				var message = $"Are you sure you want to delete key '{key.KeyName}'?{Environment.NewLine}(Fingerprint : {key.Fingerprint})";
 				if (!await ShowOperationOkCancel(message, OperationIcons.Question, "Cancel", "Delete!", true)) return;
 
-				BusyOperationIcon = OperationIcons.FindInPage;
+				BusyOperationIcon = OperationIcons.Loading;
 				var request = new AuthKeyDelete.Request()
 				{
 					KeyName = key.KeyName,

@@ -3,8 +3,6 @@ using DeviceList = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserM
 using DeviceUpdate = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Device.Update;
 using Welbelio.Glow.Base.Blaze.ViewModels;
 using Welbelio.Glow.SDK;
-using Welbelio.Glow.SDK.Abstractions;
-using Welbelio.GUI.Abstractions;
 using Welbelio.SPChannel;
 using System;
 using System.Collections.Generic;
@@ -56,7 +54,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Account.Devices
             this.Comment = dev.Comment;
             // Only the incident flag is read, so other bits in the server's notification mask are
             // not kept in this view model.
-            this.NotificationsEnabled_Incidents = dev.NotificationsEnabled.HasFlag(DeviceNotificationTypes.OnIncident);
+            this.NotificationsEnabled_Incidents = dev.NotificationsEnabled.HasFlag(DeviceNotificationTypes.Incidents);
             this.NotificationFilter_Incidents_MinLevel = dev.NotificationFilter_Incidents_MinLevel;
         }
 
@@ -75,7 +73,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Account.Devices
                         Name = this.DeviceName,
                         Description = this.Description,
                         Comment = this.Comment,
-                        NotificationsEnabled = DeviceNotificationTypes.None | (NotificationsEnabled_Incidents ? DeviceNotificationTypes.OnIncident : DeviceNotificationTypes.None),
+                        NotificationsEnabled = DeviceNotificationTypes.None | (NotificationsEnabled_Incidents ? DeviceNotificationTypes.Incidents : DeviceNotificationTypes.None),
                         NotificationFilter_Incidents_MinLevel = this.NotificationFilter_Incidents_MinLevel
                     };
                     var cmd_rsp = await this.Channel.SendSystemRequestAsync<DeviceUpdate.Response>(cmd);

@@ -59,11 +59,11 @@ public sealed class MainViewModel : ViewModelBase
 			// operation on this early return.
 			if (dev is null) { await ShowOperationError("No device selected!"); return; }
 			string s_DeviceName = dev.Name;
-			var result = await ShowOperationOkCancel($"Are you sure you want to delete/forget device '{s_DeviceName}'?", OperationIcons.WARNING, cancelBtnText: "Cancel", okBtnText: "Delete!");
+			var result = await ShowOperationOkCancel($"Are you sure you want to delete/forget device '{s_DeviceName}'?", OperationIcons.Warning, CancelButton: "Cancel", OKButton: "Delete!");
 			if (!result) return;
 
 			this.BusyStatusMsg = "Applying changes..";
-			this.BusyOperationIcon = OperationIcons.SPINNER1;
+			this.BusyOperationIcon = OperationIcons.Loading;
 
 			Delete_Request req = new()
 			{
@@ -98,11 +98,11 @@ public sealed class MainViewModel : ViewModelBase
 			string s_act = enable ? "Enable" : "Disable";
 			if (dev is null) { await ShowOperationError("No device selected!"); return; }
 			string s_DeviceName = dev.Name;
-			var result = await ShowOperationOkCancel($"Are you sure you want to {s_act} device '{s_DeviceName}'?", OperationIcons.WARNING, cancelBtnText: "Cancel", okBtnText: $"{s_act}!");
+			var result = await ShowOperationOkCancel($"Are you sure you want to {s_act} device '{s_DeviceName}'?", OperationIcons.Warning, CancelButton: "Cancel", OKButton: $"{s_act}!");
 			if (!result) return;
 
 			this.BusyStatusMsg = "Applying changes..";
-			this.BusyOperationIcon = OperationIcons.SPINNER1;
+			this.BusyOperationIcon = OperationIcons.Loading;
 
 			API.Internal.Lighthouse.SPChannelMessages.UserManagement.Device.EnableDisable.Request req = new()
 			{
@@ -164,6 +164,6 @@ public sealed class MainViewModel : ViewModelBase
 		/// <summary>
 		/// Shows the minimum level only when the INCIDENTS flag is set in NotificationsEnabled.
 		/// </summary>
-		public string IncidentNotificationsStr => NotificationsEnabled.HasFlag(DeviceNotificationTypes.INCIDENTS) ? $"Enabled (Minimum Level:{NotificationFilter_Incidents_MinLevel})" : "Disabled";
+		public string IncidentNotificationsStr => NotificationsEnabled.HasFlag(DeviceNotificationTypes.Incidents) ? $"Enabled (Minimum Level:{NotificationFilter_Incidents_MinLevel})" : "Disabled";
 	}
 }

@@ -1,8 +1,5 @@
-using ProphecySys.Base;
-using SPChannel;
 
 using Welbelio;
-using Welbelio.ComponentModel;
 
 using System;
 using System.ComponentModel;
@@ -21,7 +18,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Account.Incidents
         /// <summary>
         /// Initiates a new instance of <see cref="MainViewModel"/> View Model.
         /// </summary>
-        public MainViewModel(IBusyPage BusyPage, SPChannel.IChannel Channel) : base (BusyPage, Channel)
+        public MainViewModel(IBusyPage BusyPage, IChannel Channel) : base (BusyPage, Channel)
         {
         }
 

@@ -28,7 +28,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Certificates
         public bool                                               IsNew {get; init;} = false;
         public CertificateInfo?                                   editing_cer {get; private set;} = null;
         public readonly long                                      editing_CertId = -1;
-               public  CertificateTypes                           editing_CertificateType = CertificateTypes.PfxFile;
+               public  CertificateTypes                           editing_CertificateType = CertificateTypes.X509;
 
         public string? CertName {get; set;} = null;
         public string? CertComment {get; set;} = null;
@@ -180,7 +180,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Certificates
 
                     // The buttons are labelled "No" and "Yes"; a true result means the terms were
                     // accepted.
-                    bool accepted_tos = await ShowOperationOkCancel (q, Welbelio.OperationIcons.question, "No", "Yes");
+                    bool accepted_tos = await ShowOperationOkCancel (q, Welbelio.OperationIcons.Question, "No", "Yes");
 
                     if (!accepted_tos)
                     {
@@ -190,7 +190,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Certificates
                     }
 
                     this.BusyStatusMsg     = "Registering domains to letsencrypt.org ...";
-                    this.BusyOperationIcon = Welbelio.OperationIcons.info;
+                    this.BusyOperationIcon = Welbelio.OperationIcons.Information;
 
                     request.IsLetsEncrypt  = true;
                     request.LE_Email       = this.LE_Email;
@@ -206,7 +206,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Certificates
 
                 // Let's Encrypt issuance runs domain validation on the server, so it gets 120
                 // seconds instead of 20.
-                Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Certificates.AddEdit.Response     response = await Channel.SendSystemRequestAsync<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Certificates.AddEdit.Response>(request, timeout: request.IsLetsEncrypt ? Welbelio.TimespanEx.FromSeconds(120) : Welbelio.TimespanEx.FromSeconds(20));
+                Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Certificates.AddEdit.Response     response = await Channel.SendSystemRequestAsync<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Certificates.AddEdit.Response>(request, Timeout: request.IsLetsEncrypt ? Welbelio.TimespanEx.FromSeconds(120) : Welbelio.TimespanEx.FromSeconds(20));
                 if (response == null || !response.IsSuccess)  throw new Exception("Could not add certificate" + Environment.NewLine + response?.Message?.WrapWithParenthesis());
 
                 await ShowOperationSuccess("Certificate has been added successfully!");

@@ -58,12 +58,12 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Certificates
                 // The fingerprint is shown so certificates that share a name can be told apart
                 // before confirming.
                 string msg = $"Are you sure you want to delete certificate '{ctx.Model.Name}'?{Environment.NewLine}(Fingerprint : {ctx.Model.Fingerprint})";
-                bool res = await ShowOperationOkCancel(msg, OperationIcons.Question, Cancel: "Cancel", Ok: "Delete!");
+                bool res = await ShowOperationOkCancel(msg, OperationIcons.Question, CancelButton: "Cancel", OKButton: "Delete!");
                 // Cancelling returns here without an error message; the finally block still ends
                 // the operation.
                 if (!res) return;
 
-                BusyOperationIcon = OperationIcons.Progress_Undef;
+                BusyOperationIcon = OperationIcons.Loading;
                 
                 var request = new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Certificates.Delete.Request
                 {
@@ -111,7 +111,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Certificates
                     return default;
                 }
 
-                BusyOperationIcon = OperationIcons.Progress_Undef;
+                BusyOperationIcon = OperationIcons.Loading;
 
                 var request = new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Certificates.Get.Request
                 {

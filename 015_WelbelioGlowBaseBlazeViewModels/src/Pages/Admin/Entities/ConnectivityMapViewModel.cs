@@ -1,8 +1,8 @@
 using System.ComponentModel;
 
-using Welbelio.DevExpress.Mvvm;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Monitoring.Entities;
 using Welbelio.Glow.SDK;
+using GetConnectivityInfo = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Monitoring.Entities.GetConnectivityInfo;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Entities;
 

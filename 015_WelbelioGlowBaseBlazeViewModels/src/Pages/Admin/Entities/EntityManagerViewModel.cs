@@ -6,7 +6,6 @@ using Welbelio.Glow.API.Internal.Common.BlazeMessages;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Entities;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace;
 using Welbelio.Glow.Base.Blaze.ViewModels.Components;
-using Welbelio.GUI.Abstractions;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
 using Welbelio.SPChannel.Transport.TunnelChannel;
@@ -16,6 +15,11 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using ForgetEntity = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Entities.ForgetEntity;
+using GetInfo = Welbelio.Glow.API.Internal.Common.BlazeMessages.GetInfo;
+using OpenEntityTunnel = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.OpenEntityTunnel;
+using RestartEntity = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Entities.RestartEntity;
+using GetEntities = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Entities.GetEntities;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Entities
 {
@@ -69,7 +73,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Entities
             // Dispose old tunnel
             try { Interlocked.Exchange(ref TunnelConnection, null)?.Dispose(); } catch { }
             // Get info about entity
-            var request2 = new GetEntities.Request() { EntityIds = [EntityId], Flags = GetEntities.Request.eFlags.FlagNames };
+            var request2 = new GetEntities.Request() { EntityIds = [EntityId], Flags = GetEntities.Request.eFlags.GetHardwareInfo };
             var response2 = await Channel.SendSystemRequestAsync<GetEntities.Response>(request2);
             if (response2 == null || !response2.IsSuccess)
                 throw new Exception("Could not get entity info");
@@ -77,9 +81,9 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Entities
             if (entity == null)
                 throw new Exception("Entity not found");
             EntityName = entity.Name;
-            IsOnline = entity.Flags.HasFlag(GetEntities.EntityDescriptor.eFlags.ConnectionOnline);
-            IsSuspended = entity.Flags.HasFlag(GetEntities.EntityDescriptor.eFlags.EntitySuspended);
-            IsSecondary = entity.Flags.HasFlag(GetEntities.EntityDescriptor.eFlags.EntitySecondary);
+            IsOnline = entity.Flags.HasFlag(GetEntities.EntityDescriptor.eFlags.IsOnline);
+            IsSuspended = entity.Flags.HasFlag(GetEntities.EntityDescriptor.eFlags.IsSuspended);
+            IsSecondary = entity.Flags.HasFlag(GetEntities.EntityDescriptor.eFlags.IsSecondaryMode);
             HadwareInfoJson = entity.HadwareInfoJson;
             // Connect to tunnel
             var tunnelRequest = new OpenEntityTunnel.Request
@@ -89,7 +93,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Entities
                 TunnelType = OpenEntityTunnel.Request.TunnelTypes.BlazeAssist
             };
             var refError = new AsyncRef<string>();
-            var tunnel = await Channel.CreateNewSystemChannelAsync<TunnelChannel>(tunnelRequest, cancellationToken: cancellationToken, refError: refError);
+            var tunnel = await Channel.CreateNewSystemChannelAsync<TunnelChannel>(tunnelRequest, cancellationToken: cancellationToken, ErrorMessage: refError);
             if (tunnel == null)
             {
                 // Prefers the server's reason from refError over the generic text; the method
@@ -203,7 +207,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Entities
 
                     // Restart may take long on the server side, so the timeout is raised to 60
                     // seconds; success only means the restart was started.
-                    var response = await Channel.SendSystemRequestAsync<RestartEntity.Response>(request, timeout: Welbelio.TimespanEx.FromSeconds(60));
+                    var response = await Channel.SendSystemRequestAsync<RestartEntity.Response>(request, Timeout: Welbelio.TimespanEx.FromSeconds(60));
 
                     if (response == null)
                         await ShowOperationError("No response received from server.");
@@ -246,7 +250,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Entities
                         EntityId = EntityId
                     };
 
-                    var response = await Channel.SendSystemRequestAsync<ForgetEntity.Response>(request, timeout: Welbelio.TimespanEx.FromSeconds(60));
+                    var response = await Channel.SendSystemRequestAsync<ForgetEntity.Response>(request, Timeout: Welbelio.TimespanEx.FromSeconds(60));
 
                     if (response == null)
                         await ShowOperationError("No response received from server.");

@@ -1,6 +1,4 @@
 using System.ComponentModel;
-using Welbelio.GUI.Abstractions;
-using Welbelio.Glow.SDK.Abstractions;
 using Welbelio.SPChannel;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Entities;

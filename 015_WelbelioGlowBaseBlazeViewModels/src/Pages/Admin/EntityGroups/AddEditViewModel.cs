@@ -1,6 +1,10 @@
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.EntityGroups;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Entities;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement;
+using GetEntities = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Entities.GetEntities;
+using GetInfo = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.GetInfo;
+using Create = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.EntityGroups.Create;
+using Edit = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.EntityGroups.Edit;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.EntityGroups;
 
@@ -122,7 +126,7 @@ public sealed class AddEditViewModel : ViewModelBase
         /// Unlike EntityId, this dereferences Descriptor directly, so it needs a non-null
         /// descriptor.
         /// </summary>
-        public bool IsNotEphemeral => !Descriptor.Flags.HasFlag(GetEntities.EntityDescriptor.eFlags.Ephemeral);
+        public bool IsNotEphemeral => !Descriptor.Flags.HasFlag(GetEntities.EntityDescriptor.eFlags.IsEphemeral);
         public bool IsAssigned { get; set; }
     }
     [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]

@@ -176,12 +176,12 @@ public sealed class MainViewModel : ViewModelBase
                 }
 
                 string message = "Are you sure you want to delete entity group '" + ctx.Name + "'?";
-                bool confirmResult = await ShowOperationOkCancel(message, OperationIcons.Warning, Cancel_Text: "Cancel", Ok_Text: "Delete!", Ok_IsDefault: true);
+                bool confirmResult = await ShowOperationOkCancel(message, OperationIcons.Warning, CancelButton: "Cancel", OKButton: "Delete!", focusOk: true);
                 // Cancelling returns before any request is sent; the finally block still ends the
                 // operation.
                 if (!confirmResult) return;
 
-                BusyOperationIcon = OperationIcons.Busy;
+                BusyOperationIcon = OperationIcons.Loading;
 
                 var req = new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.EntityGroups.Delete.Request() { Name = ctx.Descriptor.Name! };
 

@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using Welbelio.GUI.Abstractions;
 using Welbelio.SPChannel;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Incidents

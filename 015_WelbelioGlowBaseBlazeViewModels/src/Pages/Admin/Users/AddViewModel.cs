@@ -7,8 +7,10 @@ using System.Threading.Tasks;
 using System.Collections.Generic;
 using System;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement;
+using ListRoles = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.ListRoles;
 using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Cryptography;
+using Create = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Create;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Users;
 
@@ -84,7 +86,7 @@ public sealed class AddViewModel : ViewModelBase
 
     public async Task LoadAsync()
     {
-        ListRoles.Response availableRolesResponse = await Channel.SendSystemRequestAsync(new ListRoles.Request());
+        ListRoles.Response availableRolesResponse = await Channel.SendSystemRequestAsync<ListRoles.Response>(new ListRoles.Request());
         // A null response, a failed call and a missing role map are all handled the same way, and
         // the current list and selection are left unchanged.
         if (availableRolesResponse?.IsSuccess != true || availableRolesResponse.Roles is null)
@@ -156,13 +158,13 @@ public sealed class AddViewModel : ViewModelBase
                 }
 
                 // The helper's message becomes the error shown to the administrator.
-                if (!Helpers.CheckPasswordStrength(password1, out string? passwordCheckResult))
+                if (!API.Internal.Lighthouse.Helpers.CheckPasswordStrength(password1, out string? passwordCheckResult))
                 {
                     throw new Exception(passwordCheckResult);
                 }
 
                 // Only the hash goes into the request, and the plain password is not sent.
-                request.PasswordHash = Helpers.PasswordHash(password1);
+                request.PasswordHash = API.Internal.Lighthouse.Helpers.PasswordHash(password1);
             }
             else
             {
@@ -185,7 +187,7 @@ public sealed class AddViewModel : ViewModelBase
             }
 
 
-            Create.Response response = await Channel.SendSystemRequestAsync(request);
+            Create.Response response = await Channel.SendSystemRequestAsync<Create.Response>(request);
             if (response is null || !response.IsSuccess)
             {
                 throw new Exception($"Could not add user{Environment.NewLine}{response?.Message?.WrapWithParenthesis()}");

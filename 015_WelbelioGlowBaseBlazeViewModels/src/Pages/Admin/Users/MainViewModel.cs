@@ -97,13 +97,12 @@ public sealed class MainViewModel : ViewModelBase
                     await ShowOperationOkCancel(
                         msg,
                         Welbelio.OperationIcons.Question,
-                        cancelButtonTitle: "Cancel",
-                        okButtonTitle: "Delete!",
-                        showCancelButton: true
+                        CancelButton: "Cancel",
+                        OKButton: "Delete!"
                     )
                 )
                 {
-                    BusyOperationIcon = Welbelio.OperationIcons.Working;
+                    BusyOperationIcon = Welbelio.OperationIcons.Loading;
 
                     var req = new Delete.Request()
                     {
@@ -158,9 +157,8 @@ public sealed class MainViewModel : ViewModelBase
                 !await ShowOperationOkCancel(
                     msg,
                     Welbelio.OperationIcons.Question,
-                    cancelButtonTitle: "Cancel",
-                    okButtonTitle: $"{actionStr}!",
-                    showCancelButton: true
+                    CancelButton: "Cancel",
+                    OKButton: $"{actionStr}!"
                 )
             )
             {
@@ -168,7 +166,7 @@ public sealed class MainViewModel : ViewModelBase
             }
 
             BusyStatusMsg = "Sending request...";
-            BusyOperationIcon = Welbelio.OperationIcons.Working;
+            BusyOperationIcon = Welbelio.OperationIcons.Loading;
 
             var rsp = await Channel.SendSystemRequestAsync<EnableDisable.Response>(new EnableDisable.Request() { Id = ctx.Model.Id, NewState = newState });
 

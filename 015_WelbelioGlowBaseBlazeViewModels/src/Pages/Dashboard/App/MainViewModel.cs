@@ -1,11 +1,8 @@
-using Welbelio.Extensions;
 using System.ComponentModel;
-using Welbelio.Glow.API.Internal.Common.SPChannelMessages.Constructor.Common;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App;
-using Welbelio.Glow.SDK.Abstractions.Photons;
-using Welbelio.Vfs;
 using Welbelio.VFSharp;
-using static Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.GetWidgetData;
+using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.GetWidgetData;
+using GetWidgetData = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.GetWidgetData;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.App;
 

@@ -106,7 +106,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Archives
 
                 // The icon switches to busy only after the operator confirms, so the confirmation
                 // dialog keeps the warning icon.
-                BusyOperationIcon = OperationIcons.Busy;
+                BusyOperationIcon = OperationIcons.Loading;
 
                 var response = await Channel.SendRequestAsync<API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.Delete.Response>(new API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.Delete.Request()
                 {
@@ -145,7 +145,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Archives
                 if (!confirm)
                     return;
 
-                BusyOperationIcon = OperationIcons.Busy;
+                BusyOperationIcon = OperationIcons.Loading;
 
                 // This is the same Delete request as a single delete, but with HologramId left
                 // unset. That unset id is the only thing that makes this request a purge, and no

@@ -7,6 +7,9 @@ using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.ServiceGrou
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
 using Welbelio.SPChannel.Transport.TunnelChannel;
+using GetInfo = Welbelio.Glow.API.Internal.Common.BlazeMessages.GetInfo;
+using OpenEntityTunnel = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.OpenEntityTunnel;
+using GetEntities = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Entities.GetEntities;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.EntityViewers;
 
@@ -115,7 +118,7 @@ public abstract class EntityViewerViewModelBase : ViewModelBase, IDisposable
                         if (TC.IsDisposed)
                             throw new Exception("Tunnel Channel is disposed");
                         GetInfo.Request GetInfoRq = new();
-                        var t_GetInfo = TC.MainChannel.SendRequestAsync<GetInfo.Response>(GetInfoRq, MessagePriority.Normal + 128);
+                        var t_GetInfo = TC.MainChannel.SendRequestAsync<GetInfo.Response>(GetInfoRq, MessagePriority.NormalPriority + 128);
                         GetInfoRsp = await t_GetInfo;
                         if (GetInfoRsp is not null && GetInfoRsp.IsSuccess)
                             break;

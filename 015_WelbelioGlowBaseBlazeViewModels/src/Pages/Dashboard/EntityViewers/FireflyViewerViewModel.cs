@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.ServiceGroups;
+using GetEntityGroups = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.ServiceGroups.GetEntityGroups;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.EntityViewers;
 

@@ -1,7 +1,5 @@
 using System.ComponentModel;
 
-using Welbelio.Glow.Base.Blaze.Messages.Public;
-using Welbelio.Glow.SDK.Abstractions.Interfaces;
 using Welbelio.SPChannel;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.EntityViewers;

@@ -1,3 +1,5 @@
+using System.ComponentModel;
+using Welbelio.Glow.SDK;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Logs.AutoCompleteSuggestions;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Logs;

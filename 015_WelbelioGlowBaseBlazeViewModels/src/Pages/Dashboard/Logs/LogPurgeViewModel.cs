@@ -1,7 +1,6 @@
 using Microsoft.Extensions.Logging;
 using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.API.Internal.Lighthouse;
-using Welbelio.GUI.ViewModels;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
 using System;
@@ -229,7 +228,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Logs
             {
                 // Reset first so that a failed run does not show the count from an earlier run.
                 this.ItemsDeleted = 0;
-                this.BusyOperationIcon = Welbelio.OperationIcons.Magnifier;
+                this.BusyOperationIcon = Welbelio.OperationIcons.Loading;
                 this.BusyStatusMsg = $"Purging logs ...";
 
                 this.BusyCancellationTokenSource = cts;
@@ -238,7 +237,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Logs
                 // is still running.
                 CommonRPCChannel.OnRequestProgressReceivedDelegate _progress_handler = this.OnServerPurgeLogsProgress;
 
-                var response = await this.Channel.SendRequestAsync<Response>(this.buildPurgeRequest(false), cancellationToken: cts.Token, onProgress: _progress_handler);
+                var response = await this.Channel.SendRequestAsync<Response>(this.buildPurgeRequest(false), cancellationToken: cts.Token, progressReportCB: _progress_handler);
                 if (response is null)
                 {
                     throw new Exception("No response from server");

@@ -1,6 +1,7 @@
 using System.ComponentModel;
 
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Logs;
+using GetStatistics = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Logs.GetStatistics;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Logs
 {

@@ -27,7 +27,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Logs
 		public int PageCount { get; set; } = 1;
 		public int ResultsPerPage { get; set; } = 100;
 		public System.Collections.Generic.List<PageMV> Pages { get; } = new System.Collections.Generic.List<PageMV>();
-		public Request.SortingRules SortingRule { get; set; } = Request.SortingRules.Latest;
+		public Request.SortingRules SortingRule { get; set; } = Request.SortingRules.Timestamp_New2Old;
 
 		#region Filters
 		public System.DateTime? filter_Date_From { get; set; }

@@ -41,7 +41,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Manage
 				ById = QuantumSpaceId
 			};
 
-			var res = await Channel.SendSystemRequestAsync(req);
+			var res = await Channel.SendSystemRequestAsync<Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.GetInfo.Response>(req);
 
 			if(res == null)
 				throw new Exception("Could not get qSpaces" + Environment.NewLine + "(No response from server)");
@@ -64,7 +64,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Manage
 			{
 			};
 
-			var res = await Channel.SendRequestAsync(req);
+			var res = await Channel.SendRequestAsync<Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.GenerateMaintenanceCookieToken.Response>(req);
 
 			if(res == null)
 				throw new Exception("Could not get qSpaces" + Environment.NewLine + "(No response from server)");

@@ -4,6 +4,9 @@ using Task = System.Threading.Tasks.Task;
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Services;
 
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Service;
+using List = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List;
+using EnableDisable = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.EnableDisable;
+using Restart = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.Restart;
 
 // ===========================================================================
 public sealed partial class MainViewModel
@@ -27,12 +30,12 @@ public sealed partial class MainViewModel
                 // Declining the confirmation returns through the finally block, so the busy
                 // overlay still closes.
                 bool result = await ShowOperationOkCancel($"Are you sure you want to restart service {serviceName}?"
-           , OperationIcons.SettingsQuestion, "Cancel", "RESTART!");
+           , OperationIcons.Question, "Cancel", "RESTART!");
                 if(!result)
                     return;
 
                 BusyStatusMsg = $"Restarting service {serviceName} ...";
-                BusyOperationIcon = OperationIcons.Working;
+                BusyOperationIcon = OperationIcons.Loading;
 
                 //---
                 Restart.Request request = new()
@@ -79,12 +82,12 @@ public sealed partial class MainViewModel
                 string action = enable ? "Enable" : "Disable";
                 string actionLowerCase = action.ToLower();
                 bool result = await ShowOperationOkCancel($"Are you sure you want to {actionLowerCase} service {serviceName}?"
-                    , OperationIcons.SettingsQuestion, "Cancel", action.ToUpper());
+                    , OperationIcons.Question, "Cancel", action.ToUpper());
                 if(!result)
                     return;
 
                 BusyStatusMsg = $"{(enable ? "Enabling" : "Disabling")} service {serviceName} ...";
-                BusyOperationIcon = OperationIcons.Working;
+                BusyOperationIcon = OperationIcons.Loading;
 
                 //---
                 EnableDisable.Request request = new()

@@ -1,5 +1,4 @@
 using Welbelio.GUI.LineChart;
-using Welbelio.SPChannel.Common.Runtime.Console;
 
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -12,10 +11,12 @@ using static Welbelio.GUI.LineChart.ILineChart;
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Services;
 
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Service;
+using List = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List;
 using Welbelio.GUI;
 
 using static Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response;
 using static Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response.ServiceDescriptor;
+using GetServiceHealth = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.GetServiceHealth;
 
 // ===========================================================================
 [EditorBrowsable(EditorBrowsableState.Never)]
@@ -132,7 +133,7 @@ public sealed partial class MainViewModel :
 	{
         List.Request request = new()
 		{
-			Flags = List.Request.eFlags.EnabledServices | (ListRuntimeServices ? List.Request.eFlags.RuntimeServices : List.Request.eFlags.None),
+			Flags = List.Request.eFlags.GetServiceMetrics | (ListRuntimeServices ? List.Request.eFlags.GetRuntimeServices : List.Request.eFlags.None),
 			MetricsCount = 100,
 			StartDate = StartDate,
 			EndDate = EndDate,
@@ -338,14 +339,14 @@ public sealed partial class MainViewModel :
 	}
 
 	/// <summary>
-	/// Above 0.65 is Good, above 0.25 Medium, else Bad; for example 0.65 itself is Medium and 0.25
-	/// is Bad.
+	/// Above 0.65 is Healthy, above 0.25 MediumHealth, else Unhealthy; for example 0.65 itself is
+	/// MediumHealth and 0.25 is Unhealthy.
 	/// </summary>
 	private static eHealth GetHealth(float? health)
 		=> health is null ? eHealth.Unknown :
-			health > 0.65f ? eHealth.Good :
-			health > 0.25f ? eHealth.Medium :
-			eHealth.Bad;
+			health > 0.65f ? eHealth.Healthy :
+			health > 0.25f ? eHealth.MediumHealth :
+			eHealth.Unhealthy;
 
 	/// <summary>
 	/// Null entries and a blank filter match everything; a service with no name never matches a

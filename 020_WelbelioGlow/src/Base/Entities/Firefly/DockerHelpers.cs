@@ -83,7 +83,7 @@ public static class DockerHelpers
                 return false;
             }
 
-            if (!Extensions.TryParse(str.Substring(0, str.Length - ext.Length), out ulong rmem))
+            if (!ulong.TryParse(str.Substring(0, str.Length - ext.Length), out ulong rmem))
             {
                 return false;
             }

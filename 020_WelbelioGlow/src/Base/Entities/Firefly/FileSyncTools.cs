@@ -160,7 +160,7 @@ public static class FileSyncTools
                         fiberMQ.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.LighthousePrimary, true),
                         req,
                         cancellationToken: cancellationToken,
-                        callTimeout: TimespanEx.FromSeconds(50)
+                        Timeout: TimespanEx.FromSeconds(50)
                         );
 #pragma warning restore
 
@@ -304,7 +304,7 @@ public static class FileSyncTools
 
                         // The expected size is passed along with the stream description when the
                         // stream is opened.
-                        Stream? stream = await fiberMQ.CreateStream(rsp.StreamInfo, StreamingDirection.In, cancellationToken, expectedSize: fd.Value.FileSize);
+                        Stream? stream = await fiberMQ.CreateStream(rsp.StreamInfo, StreamingDirection.In, cancellationToken, Length: fd.Value.FileSize);
 
                         if (stream is null)
                         {

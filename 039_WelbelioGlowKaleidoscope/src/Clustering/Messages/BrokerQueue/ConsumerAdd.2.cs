@@ -6,7 +6,7 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages.BrokerQueue
     /// Registers a client as consumer of a named queue on another node; keys fix the wire order.
     /// </summary>
     [MessagePackObject]
-    public sealed class ConsumerAdd
+    public sealed partial class ConsumerAdd
     {
         [Key(0)]
         public string QueueName { get; set; }
@@ -17,7 +17,5 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages.BrokerQueue
         [Key(2)]
         public bool IsAsync { get; set; }
 
-        [Key(3)]
-        public uint P2PRoutingKeyCode { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages.BrokerQueue
     /// Removes a client's consumer registration from a named queue; keys fix the wire order.
     /// </summary>
     [MessagePackObject]
-    public sealed class ConsumerRemove
+    public sealed partial class ConsumerRemove
     {
         [Key(0)]
         public string QueueName { get; set; }

@@ -6,7 +6,7 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages.BrokerQueue
     /// Reply to a forwarded queue message; KickClient is separate from IsSuccess.
     /// </summary>
     [MessagePackObject]
-    public sealed class ForwardQueueMsgAck
+    public sealed partial class ForwardQueueMsgAck
     {
         [Key(0)]
         public bool IsSuccess { get; set; }

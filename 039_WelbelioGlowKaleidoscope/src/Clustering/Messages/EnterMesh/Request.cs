@@ -6,7 +6,7 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages.EnterMesh
     /// Sent by a node joining the mesh; keys 0 and 1 fix field order.
     /// </summary>
     [MessagePackObject]
-    public sealed class Request : SafeType
+    public sealed partial class Request : SafeType
     {
         [Key(0)]
         public KaleidoscopeUID NodeId { get; set; }

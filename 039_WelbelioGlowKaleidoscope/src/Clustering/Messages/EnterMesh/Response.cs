@@ -6,13 +6,10 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages.EnterMesh
     /// Reply to a mesh join; key 1 is unused, so peers must keep keys 2 and 3.
     /// </summary>
     [MessagePackObject]
-    public sealed class Response : SafeType
+    public sealed partial class Response : SafeType
     {
         [Key(0)]
         public bool IsSuccess { get; set; }
-
-        [Key(2)]
-        public KaleidoscopeUID NodeId { get; set; }
 
         [Key(3)]
         public string EntityId { get; set; }

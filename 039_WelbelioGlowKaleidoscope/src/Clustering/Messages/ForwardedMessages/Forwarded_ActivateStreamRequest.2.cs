@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages.ForwardedMessages
     /// wrong type stores null.
     /// </summary>
     [MessagePackObject]
-    public sealed class Forwarded_ActivateStreamRequest : IForwardedMessage
+    public sealed partial class Forwarded_ActivateStreamRequest : IForwardedMessage
     {
         [Key(0)]
         public ClientUID ClientId { get; set; }

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages.ForwardedMessages
     /// and must not be renumbered.
     /// </summary>
     [MessagePackObject]
-    public sealed class Forwarded_QueueMsgAckBatch : IForwardedMessage
+    public sealed partial class Forwarded_QueueMsgAckBatch : IForwardedMessage
     {
         [Key(0)]
         public ClientUID ClientId { get; set; }

@@ -6,9 +6,6 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages.ForwardedMessages;
 /// <summary>
 /// Two-slot array: ClientId, then the ack batch, nil if null.
 /// </summary>
-[MessagePackObject(false)]
-public class Forwarded_QueueMsgAckBatch
+public partial class Forwarded_QueueMsgAckBatch
 {
-	[Key(0)] public ClientUID ClientId { get; set; }
-	[Key(1)] public QueueMsgAckBatch Message { get; set; }
 }

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages.ForwardedMessages
     /// peers.
     /// </summary>
     [MessagePackObject]
-    public sealed class Forwarded_QueueMsgResult : IForwardedMessage
+    public sealed partial class Forwarded_QueueMsgResult : IForwardedMessage
     {
         [Key(0)]
         public ClientUID ClientId { get; set; }

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages.ForwardedMessages
     /// layout.
     /// </summary>
     [MessagePackObject]
-    public sealed class Forwarded_QueueMsgResultBatch : IForwardedMessage
+    public sealed partial class Forwarded_QueueMsgResultBatch : IForwardedMessage
     {
         [Key(0)]
         public ClientUID ClientId { get; set; }

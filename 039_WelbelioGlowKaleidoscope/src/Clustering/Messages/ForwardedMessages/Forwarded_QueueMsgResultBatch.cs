@@ -6,9 +6,6 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages.ForwardedMessages;
 /// <summary>
 /// Two-slot array: ClientId, then the result batch, nil if null.
 /// </summary>
-[MessagePackObject(false)]
-public class Forwarded_QueueMsgResultBatch
+public partial class Forwarded_QueueMsgResultBatch
 {
-	[Key(0)] public ClientUID ClientId { get; set; }
-	[Key(1)] public QueueMsgResultBatch Message { get; set; }
 }

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages.ForwardedMessages
     /// must stay stable.
     /// </summary>
     [MessagePackObject]
-    public sealed class Forwarded_RequestCancelationMsg : IForwardedMessage
+    public sealed partial class Forwarded_RequestCancelationMsg : IForwardedMessage
     {
         [Key(0)]
         public ClientUID ClientId { get; set; }

@@ -6,9 +6,6 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages.ForwardedMessages;
 /// <summary>
 /// Two-slot array: ClientId, then the wrapped message, nil if null.
 /// </summary>
-[MessagePackObject(false)]
-public class Forwarded_RequestCancelationMsg
+public partial class Forwarded_RequestCancelationMsg
 {
-    [Key(0)] public ClientUID ClientId {get; set;}
-    [Key(1)] public RequestCancelationMsg Message {get; set;}
 }

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages.ForwardedMessages
     /// layout.
     /// </summary>
     [MessagePackObject]
-    public sealed class Forwarded_RequestStatusUpdateMsg : IForwardedMessage
+    public sealed partial class Forwarded_RequestStatusUpdateMsg : IForwardedMessage
     {
         [Key(0)]
         public ClientUID ClientId { get; set; }

@@ -6,9 +6,6 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages.ForwardedMessages;
 /// <summary>
 /// Two-slot array: ClientId, then the wrapped message, nil if null.
 /// </summary>
-[MessagePackObject(false)]
-public class Forwarded_RequestStatusUpdateMsg
+public partial class Forwarded_RequestStatusUpdateMsg
 {
-	[Key(0)] public ClientUID ClientId {get; set;}
-	[Key(1)] public RequestStatusUpdateMsg Message {get; set;}
 }

@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages.QuantumSpace;
 /// Announces a client joining on the sending node so peers can record it as remote.
 /// </summary>
 [MessagePackObject]
-public sealed class ClientConnected
+public sealed partial class ClientConnected
 {
     [Key(0)]
     public ClientUID ClientId { get; set; }
@@ -33,7 +33,7 @@ public sealed class ClientConnected
 /// Removes a remote client, identified by both node and client id.
 /// </summary>
 [MessagePackObject]
-public sealed class ClientDisconnected
+public sealed partial class ClientDisconnected
 {
     [Key(0)]
     public KaleidoscopeUID KaleidoscopeId { get; set; }

@@ -11,7 +11,7 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages.QuantumSpace;
 /// fields are set.
 /// </summary>
 [MessagePackObject]
-public sealed class CreateTunnelOrStream
+public sealed partial class CreateTunnelOrStream
 {
     [Key(0)]
     public ClientUID ClientId { get; set; }

@@ -7,7 +7,7 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages.QuantumSpace;
 /// Replicates an exchange declaration, with an optional binding to a queue.
 /// </summary>
 [MessagePackObject]
-public sealed class DeclareExchange : SafeType
+public sealed partial class DeclareExchange : SafeType
 {
     [Key(0)]
     public string ExchangeName { get; set; }

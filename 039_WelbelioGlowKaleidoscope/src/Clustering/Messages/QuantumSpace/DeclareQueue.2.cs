@@ -8,12 +8,10 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages.QuantumSpace;
 /// Replicates a queue declaration, including its auto-delete span and type.
 /// </summary>
 [MessagePackObject]
-public sealed class DeclareQueue : SafeType
+public sealed partial class DeclareQueue : SafeType
 {
     [Key(0)]
     public string QueueName { get; set; }
     [Key(1)]
     public TimespanEx AutoDelete { get; set; }
-    [Key(2)]
-    public QueueTypes QueueType { get; set; }
 }

@@ -7,7 +7,7 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages.QuantumSpace;
 /// Full-state snapshot sent to a peer; any list may be null and is then skipped.
 /// </summary>
 [MessagePackObject]
-public sealed class NodeSync
+public sealed partial class NodeSync
 {
     [Key(0)]
     public List<ExhangeInfo>? Exchanges { get; set; }
@@ -19,12 +19,13 @@ public sealed class NodeSync
     public List<DeclareQueue>? Queues { get; set; }
 
     [MessagePackObject]
-    public sealed class ExhangeInfo
+    public sealed partial class ExhangeInfo
     {
         [Key(0)]
         public string ExchangeName { get; set; }
         /// <summary>
-        /// Maps each routing key to the names of the queues bound under it.
+        /// Maps each routing key to the names of the queues bound under it. Encoded as a
+        /// MessagePack map from string to a string list.
         /// </summary>
         [Key(1)]
         public Dictionary<string, List<string>>? RoutingKeys { get; set; }

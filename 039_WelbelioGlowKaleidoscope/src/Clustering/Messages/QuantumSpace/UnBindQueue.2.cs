@@ -7,7 +7,7 @@ namespace Welbelio.Glow.Kaleidoscope.Clustering.Messages.QuantumSpace;
 /// Replicates removal of a queue binding for the given routing keys.
 /// </summary>
 [MessagePackObject]
-public sealed class UnBindQueue : SafeType
+public sealed partial class UnBindQueue : SafeType
 {
     [Key(0)]
     public string ExchangeName { get; set; }

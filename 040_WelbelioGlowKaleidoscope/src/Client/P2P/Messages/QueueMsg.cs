@@ -5,7 +5,6 @@ using MessagePack;
 using Welbelio;
 using Welbelio.SPChannel;
 
-using Key = MessagePack.KeyAttribute;
 
 
 

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using MessagePack;
 
-using Key = MessagePack.KeyAttribute;
 
 
 

@@ -75,7 +75,7 @@ public sealed class MainViewModel : ViewModelBase
                 return;
             }
             var text = $"Are you sure you want to delete Filter '{ctx.Model.Name}'?";
-            if (!await ShowOperationOkCancel(text, OperationIcons.Question3, okText: "Delete!", switchButtons: true))
+            if (!await ShowOperationOkCancel(text, OperationIcons.Question, OKButton: "Delete!"))
                 return;
             BusyOperationIcon = OperationIcons.Delete;
             var request = new API.Internal.Lighthouse.SPChannelMessages.qSpace.Incidents.IncidentFilters.Delete.Request()

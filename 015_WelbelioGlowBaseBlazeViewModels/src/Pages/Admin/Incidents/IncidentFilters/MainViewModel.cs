@@ -1,8 +1,6 @@
 using System.ComponentModel;
 using DeleteMsg = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Incidents.IncidentFilters.Delete;
 using ListMsg = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Incidents.IncidentFilters.List;
-using Welbelio.Glow.SDK.Abstractions;
-using Welbelio.Glow.SDK.Abstractions.Blaze;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Incidents.IncidentFilters;
 

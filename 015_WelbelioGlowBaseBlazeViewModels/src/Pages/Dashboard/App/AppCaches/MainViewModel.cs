@@ -266,7 +266,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.App.AppCaches
                     if (res1 == false) return;
 
                     BusyStatusMsg = "Deleting cache " + cache.Name + " ...";
-                    BusyOperationIcon = OperationIcons.Custom_Loading;
+                    BusyOperationIcon = OperationIcons.Loading;
 
                     var req = new AppCachesDelete.Request
                     {

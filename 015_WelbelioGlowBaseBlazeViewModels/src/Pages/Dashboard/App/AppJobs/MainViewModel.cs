@@ -277,10 +277,10 @@ public sealed class MainViewModel : ViewModelBase
 			{
 				try
 				{
-					if ( await ShowOperationOkCancel( "Are you sure you want to DELETE ALL job queue?", OperationIcons.CircleExclamation, "Cancel", "DELETE!" ) )
+					if ( await ShowOperationOkCancel( "Are you sure you want to DELETE ALL job queue?", OperationIcons.Exclamation, "Cancel", "DELETE!" ) )
 					{
 						BusyStatusMsg = "Deleting all job queue ...";
-						BusyOperationIcon = OperationIcons.Busy;
+						BusyOperationIcon = OperationIcons.Loading;
 
 						// Only the queues that pass the current filter are deleted, not every
 						// loaded queue. The snapshot is taken after confirmation, and it is used
@@ -332,10 +332,10 @@ public sealed class MainViewModel : ViewModelBase
 			{
 				try
 				{
-					if ( await ShowOperationOkCancel( $"Are you sure you want to DELETE job queue {queue.Name}?", OperationIcons.CircleExclamation, "Cancel", "DELETE!" ) )
+					if ( await ShowOperationOkCancel( $"Are you sure you want to DELETE job queue {queue.Name}?", OperationIcons.Exclamation, "Cancel", "DELETE!" ) )
 					{
 						BusyStatusMsg = $"Deleting job queue {queue.Name} ...";
-						BusyOperationIcon = OperationIcons.Busy;
+						BusyOperationIcon = OperationIcons.Loading;
 
 						DeleteRequest req = new DeleteRequest()
 						{

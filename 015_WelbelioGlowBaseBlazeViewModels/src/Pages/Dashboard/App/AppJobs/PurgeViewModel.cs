@@ -1,5 +1,5 @@
-using Welbelio.Extensions;
 using Welbelio.Glow.API.Internal.Lighthouse;
+using qSpace = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace;
 using Welbelio.SPChannel;
 using System;
 using System.Collections.Generic;

@@ -10,7 +10,6 @@ using Welbelio.Glow.API;
 using Welbelio.Glow.Base;
 using Welbelio.Glow.Base.Blaze.ViewModels;
 using Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.App.AppStateMachines;
-using Welbelio.Glow.SDK.Hologram;
 using Welbelio.GUI.LineChart;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines;
 using Welbelio.Glow.SDK;
@@ -204,10 +203,10 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.App.AppStateMachin
                 string btnOK = "DELETE!";
                 string btnCancel = "Cancel";
                 string sayFirst = "Are you sure you want to DELETE ALL fsm buckets?";
-                if (await ShowOperationOkCancel(sayFirst, Welbelio.OperationIcons.CrossCircle, btnCancel, btnOK))
+                if (await ShowOperationOkCancel(sayFirst, Welbelio.OperationIcons.Abort, btnCancel, btnOK))
                 {
                     BusyStatusMsg = "Deleting fsm bucket ...";
-                    BusyOperationIcon = Welbelio.OperationIcons.TrashBin;
+                    BusyOperationIcon = Welbelio.OperationIcons.Delete;
                     // Snapshots the currently filtered buckets. Only what the user sees is
                     // deleted, and the same list is removed locally after success even if the
                     // filter changes meanwhile.
@@ -260,10 +259,10 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.App.AppStateMachin
                 string btnCancel = "Cancel";
                 // A bucket with a null Name shows an empty name in the prompt.
                 string sayFirst = "Are you sure you want to DELETE fsm bucket " + queue.Name + "?";
-                if (await ShowOperationOkCancel(sayFirst, Welbelio.OperationIcons.CrossCircle, btnCancel, btnOK))
+                if (await ShowOperationOkCancel(sayFirst, Welbelio.OperationIcons.Abort, btnCancel, btnOK))
                 {
                     BusyStatusMsg = "Deleting fsm bucket " + queue.Name + " ...";
-                    BusyOperationIcon = Welbelio.OperationIcons.TrashBin;
+                    BusyOperationIcon = Welbelio.OperationIcons.Delete;
 
                     DeleteRequest qSpaceRequest = new DeleteRequest()
                     {

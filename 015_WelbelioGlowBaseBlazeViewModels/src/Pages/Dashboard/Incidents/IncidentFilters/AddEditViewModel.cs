@@ -2,6 +2,8 @@ using System.ComponentModel;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Incidents.IncidentFilters;
 using Welbelio.Glow.SDK;
 using Welbelio.SPChannel;
+using AddEdit = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Incidents.IncidentFilters.AddEdit;
+using View = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Incidents.IncidentFilters.View;
 
 
 

@@ -4,8 +4,6 @@ using System.ComponentModel;
 
 using Welbelio;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Incidents.IncidentFilters.List;
-using Welbelio.GUI.Abstractions.Blaze.Pages.Dashboard.Incidents.IncidentFilters;
-using Welbelio.GUI.Abstractions.Helpers;
 
 [EditorBrowsable(EditorBrowsableState.Never)]
 public sealed class MainViewModel : ViewModelBase
@@ -75,7 +73,7 @@ public sealed class MainViewModel : ViewModelBase
 
             if (await ShowOperationOkCancel($"Are you sure you want to delete Filter '{ctx.Model.Name}'?", OperationIcons.Warning, "Cancel", "Delete!"))
             {
-                BusyOperationIcon = OperationIcons.Calendar;
+                BusyOperationIcon = OperationIcons.Loading;
 
                 var request = new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Incidents.IncidentFilters.Delete.Request
                 {

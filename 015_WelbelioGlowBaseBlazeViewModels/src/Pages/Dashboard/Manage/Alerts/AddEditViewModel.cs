@@ -1,6 +1,8 @@
+using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Alerts;
 using System.ComponentModel;
 using System.Linq;
+using AddEdit = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Alerts.AddEdit;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Manage.Alerts;
 

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using List = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Alerts.List;
 using Delete = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Alerts.Delete;
 
@@ -75,11 +76,11 @@ public sealed class MainViewModel : ViewModelBase
             if (ctx is null) { await (ShowOperationError("No Alert selected!")); return; }
 
             var msg = $"Are you sure you want to delete Alert '{ctx.Model!.Name}'?";
-            var res = await ShowOperationOkCancel(msg, OperationIcons.WarningStop, "Cancel", "Delete!", true);
+            var res = await ShowOperationOkCancel(msg, OperationIcons.Warning, "Cancel", "Delete!", true);
             if (!res) return; // cancelled!
 
             // Switches the icon only after the user confirmed the delete.
-            BusyOperationIcon = OperationIcons.Start;
+            BusyOperationIcon = OperationIcons.Play;
 
             var req = new Delete.Request { Id = ctx.Id };
             var r = await Channel.SendRequestAsync<Delete.Response>(req);

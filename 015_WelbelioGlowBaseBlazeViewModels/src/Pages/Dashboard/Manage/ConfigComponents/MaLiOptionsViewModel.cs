@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Configs;
-using Welbelio.GUI.Abstractions;
 using Welbelio.SPChannel;
+using MaLiOptions = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Configs.MaLiOptions;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Manage.ConfigComponents;
 

@@ -1,5 +1,4 @@
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.IPFiltering.View;
-using Welbelio.Glow.SDK.Hologram;
 using System.ComponentModel;
 using AddEditChannelMessage = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.IPFiltering.AddEdit;
 using GetFilterChannelMessage = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.IPFiltering.View;

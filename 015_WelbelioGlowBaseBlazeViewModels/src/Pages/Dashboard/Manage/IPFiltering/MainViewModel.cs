@@ -1,6 +1,5 @@
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.IPFiltering.Delete;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.IPFiltering.List;
-using Welbelio.Glow.SDK.Hologram;
 using System.ComponentModel;
 using DeleteFilterChannelMessage = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.IPFiltering.Delete;
 using GetFilterChannelMessage = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.IPFiltering.List;
@@ -84,7 +83,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Manage.IPFiltering
 				// nothing.
 				if (await ShowOperationOkCancel(str, OperationIcons.Delete, "Cancel", "Delete!", true) is true)
 				{
-					BusyOperationIcon = OperationIcons.Busy;
+					BusyOperationIcon = OperationIcons.Loading;
 					DeleteFilterChannelMessage.Request req = new()
 					{
 						Id = ctx.Id

@@ -3,16 +3,12 @@ using System.Diagnostics.CodeAnalysis;
 using System.Threading.Tasks;
 using Welbelio;
 using Welbelio.Glow.API.Internal;
-using Logs = Welbelio.Glow.API.Internal.Lighthouse.Jobs.Logs;
-using Archives = Welbelio.Glow.API.Internal.Lighthouse.Jobs.Archives;
 using Metrics = Welbelio.Glow.API.Internal.Lighthouse.Jobs.Metrics;
 using AppJobs = Welbelio.Glow.API.Internal.Lighthouse.Jobs.AppJobs;
 using AppStateMachines = Welbelio.Glow.API.Internal.Lighthouse.Jobs.AppStateMachines;
 using AddEdit = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Jobs.AddEdit;
 using View = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Jobs.View;
 using Welbelio.Glow.Base.Blaze;
-using Welbelio.Glow.SDK.Abstractions.Internal;
-using Welbelio.Logging;
 using Welbelio.SPChannel;
 using Cronos;
 using System.Collections.Generic;
@@ -20,6 +16,9 @@ using System;
 
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Manage.Jobs;
+// Inside the namespace, so that these aliases win over the Pages.Dashboard.Logs/Archives namespaces.
+using Logs = Welbelio.Glow.API.Internal.Lighthouse.Jobs.Logs;
+using Archives = Welbelio.Glow.API.Internal.Lighthouse.Jobs.Archives;
     [EditorBrowsable(EditorBrowsableState.Never)]
     public sealed class AddEditViewModel : ViewModelBase
     {
@@ -140,7 +139,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Manage.Jobs;
             {
                 // SubCategory is checked against default (0), so no category may use 0 as a real
                 // sub-category.
-                if (Category == JobCategories.Invalid)
+                if (Category == JobCategories.None)
                     throw new Exception("Job must have a valid category");
                 if (SubCategory == default)
                     throw new Exception("Job must have a valid Sub-category");

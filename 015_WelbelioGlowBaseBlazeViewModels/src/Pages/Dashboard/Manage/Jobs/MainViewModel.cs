@@ -1,8 +1,6 @@
 using Welbelio.Glow.API.Internal;
-using Welbelio.Glow.API.Internal.Abstractions;
 using DeleteJob = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Jobs.Delete;
 using ListJobs = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Jobs.List;
-using Welbelio.GUI.Abstractions;
 using Welbelio.VFSharp;
 using System;
 using System.Collections.Generic;
@@ -106,7 +104,7 @@ public sealed class MainViewModel : ViewModelBase
             // cancel.
             if (await ShowOperationOkCancel(txt, OperationIcons.Question, "Cancel", "Delete!", true) is false) return;
 
-            BusyOperationIcon = OperationIcons.Sending;
+            BusyOperationIcon = OperationIcons.Loading;
             DeleteJob.Request req = new()
             {
                 Id = ctx.Id

@@ -1,7 +1,5 @@
 using Welbelio.Glow.API.Internal;
-using Welbelio.Glow.API.Internal.Abstractions;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Jobs.View;
-using Welbelio.GUI.Abstractions;
 using System;
 using System.ComponentModel;
 using System.Threading.Tasks;

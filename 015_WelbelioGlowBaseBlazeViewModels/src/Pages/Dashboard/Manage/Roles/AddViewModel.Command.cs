@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Threading.Tasks;
 
 using Welbelio.Glow.API.Internal.Lighthouse;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Roles.Add;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Manage.Roles;
@@ -152,7 +153,7 @@ public sealed partial class AddViewModel
             if (chk_App_AppJobs_View) app_appjobs |= QuantumSpacePermissions.App_AppJobPermissions.View;
             if (chk_App_AppJobs_Edit) app_appjobs |= QuantumSpacePermissions.App_AppJobPermissions.Edit;
             if (chk_App_AppJobs_Delete) app_appjobs |= QuantumSpacePermissions.App_AppJobPermissions.Delete;
-            if (chk_App_AppJobs_Clear) app_appjobs |= QuantumSpacePermissions.App_AppJobPermissions.Clear;
+            if (chk_App_AppJobs_Clear) app_appjobs |= QuantumSpacePermissions.App_AppJobPermissions.Purge;
             if (chk_App_AppJobs_Add_Job) app_appjobs |= QuantumSpacePermissions.App_AppJobPermissions.Add_Job;
             if (chk_App_AppJobs_Edit_Job) app_appjobs |= QuantumSpacePermissions.App_AppJobPermissions.Edit_Job;
             if (chk_App_AppJobs_Delete_Job) app_appjobs |= QuantumSpacePermissions.App_AppJobPermissions.Delete_Job;
@@ -161,7 +162,7 @@ public sealed partial class AddViewModel
             if (chk_App_AppStateMachine_View) app_appstatemachine |= QuantumSpacePermissions.App_AppStateMachinePermissions.View;
             if (chk_App_AppStateMachine_Edit) app_appstatemachine |= QuantumSpacePermissions.App_AppStateMachinePermissions.Edit;
             if (chk_App_AppStateMachine_Delete) app_appstatemachine |= QuantumSpacePermissions.App_AppStateMachinePermissions.Delete;
-            if (chk_App_AppStateMachine_Clear) app_appstatemachine |= QuantumSpacePermissions.App_AppStateMachinePermissions.Clear;
+            if (chk_App_AppStateMachine_Clear) app_appstatemachine |= QuantumSpacePermissions.App_AppStateMachinePermissions.Purge;
             if (chk_App_AppStateMachine_Add_FSM) app_appstatemachine |= QuantumSpacePermissions.App_AppStateMachinePermissions.Add_FSM;
             if (chk_App_AppStateMachine_Edit_FSM) app_appstatemachine |= QuantumSpacePermissions.App_AppStateMachinePermissions.Edit_FSM;
             if (chk_App_AppStateMachine_Delete_FSM) app_appstatemachine |= QuantumSpacePermissions.App_AppStateMachinePermissions.Delete_FSM;

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Roles.Add;
 using Welbelio.Glow.Base;
-using Welbelio.GUI.Abstractions;
 using Welbelio.SPChannel;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Manage.Roles;

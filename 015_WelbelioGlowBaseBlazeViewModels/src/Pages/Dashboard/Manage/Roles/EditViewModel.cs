@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
-using Welbelio.GUI.Abstractions;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 using Welbelio.SPChannel;
 using EditRoles = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Roles.Edit;
 using ListRoles = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Roles.List;
@@ -413,7 +413,7 @@ public sealed class EditViewModel
         chk_Incidents_View = incidents.HasFlag(QuantumSpacePermissions.IncidentsPermissions.View);
         // The property is named InReview but reads the MarkInReview flag. The save branch uses the
         // same pairing, so the two names have to be kept in step.
-        chk_Incidents_InReview = incidents.HasFlag(QuantumSpacePermissions.IncidentsPermissions.MarkInReview);
+        chk_Incidents_InReview = incidents.HasFlag(QuantumSpacePermissions.IncidentsPermissions.InReview);
         chk_Incidents_Resolve = incidents.HasFlag(QuantumSpacePermissions.IncidentsPermissions.Resolve);
         chk_Incidents_Archive = incidents.HasFlag(QuantumSpacePermissions.IncidentsPermissions.Archive);
         chk_Incidents_Delete = incidents.HasFlag(QuantumSpacePermissions.IncidentsPermissions.Delete);
@@ -428,7 +428,7 @@ public sealed class EditViewModel
         chk_Management_Jobs_Enable = management_Jobs.HasFlag(QuantumSpacePermissions.ManagementJobPermissions.Enable);
         chk_Management_Jobs_Disable = management_Jobs.HasFlag(QuantumSpacePermissions.ManagementJobPermissions.Disable);
         // The property is named Run but reads the RunNow flag, matching the save branch.
-        chk_Management_Jobs_Run = management_Jobs.HasFlag(QuantumSpacePermissions.ManagementJobPermissions.RunNow);
+        chk_Management_Jobs_Run = management_Jobs.HasFlag(QuantumSpacePermissions.ManagementJobPermissions.Run);
 
         QuantumSpacePermissions.ManagementAlertsPermissions management_Alerts = role.Management_Alerts;
 
@@ -465,10 +465,10 @@ public sealed class EditViewModel
         chk_App_AppJobs_View = app_appJobs.HasFlag(QuantumSpacePermissions.App_AppJobPermissions.View);
         chk_App_AppJobs_Edit = app_appJobs.HasFlag(QuantumSpacePermissions.App_AppJobPermissions.Edit);
         chk_App_AppJobs_Delete = app_appJobs.HasFlag(QuantumSpacePermissions.App_AppJobPermissions.Delete);
-        chk_App_AppJobs_Clear = app_appJobs.HasFlag(QuantumSpacePermissions.App_AppJobPermissions.Clear);
-        chk_App_AppJobs_Add_Job = app_appJobs.HasFlag(QuantumSpacePermissions.App_AppJobPermissions.Add);
-        chk_App_AppJobs_Edit_Job = app_appJobs.HasFlag(QuantumSpacePermissions.App_AppJobPermissions.Edit);
-        chk_App_AppJobs_Delete_Job = app_appJobs.HasFlag(QuantumSpacePermissions.App_AppJobPermissions.Delete);
+        chk_App_AppJobs_Clear = app_appJobs.HasFlag(QuantumSpacePermissions.App_AppJobPermissions.Purge);
+        chk_App_AppJobs_Add_Job = app_appJobs.HasFlag(QuantumSpacePermissions.App_AppJobPermissions.Add_Job);
+        chk_App_AppJobs_Edit_Job = app_appJobs.HasFlag(QuantumSpacePermissions.App_AppJobPermissions.Edit_Job);
+        chk_App_AppJobs_Delete_Job = app_appJobs.HasFlag(QuantumSpacePermissions.App_AppJobPermissions.Delete_Job);
 
         QuantumSpacePermissions.App_AppStateMachinePermissions app_appStateMachine = role.App_AppStateMachine;
 
@@ -478,7 +478,7 @@ public sealed class EditViewModel
         chk_App_AppStateMachine_View = app_appStateMachine.HasFlag(QuantumSpacePermissions.App_AppStateMachinePermissions.View);
         chk_App_AppStateMachine_Edit = app_appStateMachine.HasFlag(QuantumSpacePermissions.App_AppStateMachinePermissions.Edit);
         chk_App_AppStateMachine_Delete = app_appStateMachine.HasFlag(QuantumSpacePermissions.App_AppStateMachinePermissions.Delete);
-        chk_App_AppStateMachine_Clear = app_appStateMachine.HasFlag(QuantumSpacePermissions.App_AppStateMachinePermissions.Clear);
+        chk_App_AppStateMachine_Clear = app_appStateMachine.HasFlag(QuantumSpacePermissions.App_AppStateMachinePermissions.Purge);
         chk_App_AppStateMachine_Add_FSM = app_appStateMachine.HasFlag(QuantumSpacePermissions.App_AppStateMachinePermissions.Add_FSM);
         chk_App_AppStateMachine_Edit_FSM = app_appStateMachine.HasFlag(QuantumSpacePermissions.App_AppStateMachinePermissions.Edit_FSM);
         chk_App_AppStateMachine_Delete_FSM = app_appStateMachine.HasFlag(QuantumSpacePermissions.App_AppStateMachinePermissions.Delete_FSM);
@@ -671,7 +671,7 @@ public sealed class EditViewModel
 
             // Written back as MarkInReview, the same flag LoadAsync reads into this checkbox.
             if (chk_Incidents_InReview)
-                incidents |= QuantumSpacePermissions.IncidentsPermissions.MarkInReview;
+                incidents |= QuantumSpacePermissions.IncidentsPermissions.InReview;
 
             if (chk_Incidents_Resolve)
                 incidents |= QuantumSpacePermissions.IncidentsPermissions.Resolve;
@@ -707,7 +707,7 @@ public sealed class EditViewModel
 
             // Written back as RunNow, matching the load mapping.
             if (chk_Management_Jobs_Run)
-                management_Jobs |= QuantumSpacePermissions.ManagementJobPermissions.RunNow;
+                management_Jobs |= QuantumSpacePermissions.ManagementJobPermissions.Run;
 
             QuantumSpacePermissions.ManagementAlertsPermissions management_Alerts = QuantumSpacePermissions.ManagementAlertsPermissions.None;
 
@@ -779,16 +779,16 @@ public sealed class EditViewModel
                 app_appJobs |= QuantumSpacePermissions.App_AppJobPermissions.Delete;
 
             if (chk_App_AppJobs_Clear)
-                app_appJobs |= QuantumSpacePermissions.App_AppJobPermissions.Clear;
+                app_appJobs |= QuantumSpacePermissions.App_AppJobPermissions.Purge;
 
             if (chk_App_AppJobs_Add_Job)
-                app_appJobs |= QuantumSpacePermissions.App_AppJobPermissions.Add;
+                app_appJobs |= QuantumSpacePermissions.App_AppJobPermissions.Add_Job;
 
             if (chk_App_AppJobs_Edit_Job)
-                app_appJobs |= QuantumSpacePermissions.App_AppJobPermissions.Edit;
+                app_appJobs |= QuantumSpacePermissions.App_AppJobPermissions.Edit_Job;
 
             if (chk_App_AppJobs_Delete_Job)
-                app_appJobs |= QuantumSpacePermissions.App_AppJobPermissions.Delete;
+                app_appJobs |= QuantumSpacePermissions.App_AppJobPermissions.Delete_Job;
 
             QuantumSpacePermissions.App_AppStateMachinePermissions app_appStateMachine = QuantumSpacePermissions.App_AppStateMachinePermissions.None;
 
@@ -807,7 +807,7 @@ public sealed class EditViewModel
                 app_appStateMachine |= QuantumSpacePermissions.App_AppStateMachinePermissions.Delete;
 
             if (chk_App_AppStateMachine_Clear)
-                app_appStateMachine |= QuantumSpacePermissions.App_AppStateMachinePermissions.Clear;
+                app_appStateMachine |= QuantumSpacePermissions.App_AppStateMachinePermissions.Purge;
 
             if (chk_App_AppStateMachine_Add_FSM)
                 app_appStateMachine |= QuantumSpacePermissions.App_AppStateMachinePermissions.Add_FSM;

@@ -1,6 +1,4 @@
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Roles.List;
-using Welbelio.Glow.SDK.Abstractions;
-using Welbelio.GUI.Abstractions;
 using Welbelio.SPChannel;
 using Welbelio.VFSharp;
 using System;
@@ -134,7 +132,7 @@ public sealed class MainViewModel : ViewModelBase
 
             // Switches to the busy icon only after the user confirms, so the question icon stays
             // up while they decide.
-            BusyOperationIcon = OperationIcons.Busy;
+            BusyOperationIcon = OperationIcons.Loading;
 
             var request = new Request()
             {

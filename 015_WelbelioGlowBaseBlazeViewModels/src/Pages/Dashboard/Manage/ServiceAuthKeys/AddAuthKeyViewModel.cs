@@ -1,9 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
-using Welbelio.GUI.Abstractions.Components.Pages;
 using Welbelio.SPChannel;
-using Welbelio.GUI.Abstractions.Components;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.ServiceAuthKey.Add;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Manage.ServiceAuthKeys;

@@ -3,13 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using Welbelio;
-using Welbelio.Glow.Base.Blaze.Abstractions.ViewModels;
-using Welbelio.Glow.Base.Blaze.ViewModels.Base;
-using Welbelio.Glow.Base.Blaze.ViewModels.Base.Locales;
 using DeleteAuthKey = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.ServiceAuthKey.Delete;
 using ListAuthKeys = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.ServiceAuthKey.List;
-using Welbelio.Glow.Base.Blaze.ViewModels.Base.Popups;
-using Welbelio.GUI.Abstractions;
 using Welbelio.SPChannel;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Manage.ServiceAuthKeys;
@@ -111,7 +106,7 @@ public sealed class MainViewModel : ViewModelBase
                 }
 
                 var delConfirmed
-                    = await ShowOperationOkCancel( $"Are you sure you want to delete key '{key.KeyName}' for service '{key.ServiceName}'?", OperationIcons.LightBlue, "Cancel", "Delete!", true );
+                    = await ShowOperationOkCancel( $"Are you sure you want to delete key '{key.KeyName}' for service '{key.ServiceName}'?", OperationIcons.Question, "Cancel", "Delete!", true );
 
                 if( !delConfirmed )
                 {
@@ -120,7 +115,7 @@ public sealed class MainViewModel : ViewModelBase
 
                 // The busy icon is set only after the user confirms, so cancelling never shows
                 // progress.
-                BusyOperationIcon = OperationIcons.Busy;
+                BusyOperationIcon = OperationIcons.Loading;
 
                 var          request = new DeleteAuthKey.Request { KeyId = key.Id };
                 DeleteAuthKey.Response? response;

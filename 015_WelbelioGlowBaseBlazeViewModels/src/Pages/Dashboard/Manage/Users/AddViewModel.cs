@@ -30,7 +30,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Manage.Users
 		#region Methods
 		public async Task LoadAsync()
 		{
-			var userList = await Channel.SendSystemRequestAsync(new Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.List.Request());
+			var userList = await Channel.SendSystemRequestAsync<Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.List.Response>(new Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.List.Request());
 
 			// On a user-list failure the role list is never requested, so both lists keep their
 			// earlier contents.
@@ -50,7 +50,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Manage.Users
 						AvailableUsers.Add(new() { Model = item });
 			}
 
-			var roleList = await Channel.SendRequestAsync(new Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Roles.List.Request { });
+			var roleList = await Channel.SendRequestAsync<Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Roles.List.Response>(new Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Roles.List.Request { });
 
 			if(roleList == null || roleList.IsSuccess == false || roleList.Roles == null)
 			{
@@ -95,7 +95,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Manage.Users
 					UserId = SelectedUser.Id,
 					Roles = roles
 				};
-				var addRes = await Channel.SendRequestAsync(addReq);
+				var addRes = await Channel.SendRequestAsync<Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Users.Add.Response>(addReq);
 
 				// A missing response counts as failure, the same as IsSuccess being false.
 				if(addRes?.IsSuccess != true)

@@ -106,10 +106,10 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Manage.Users
                 string opMsg = $"Are you sure you want to delete user '{ctx.Model!.Username}' {ctx.Model.Name?.WrapWithParenthesis()} from quantum space ?";
                 // Only an explicit true (Delete!) continues. Cancel, false or a dismissed dialog
                 // all stop here.
-                if (true != await ShowOperationOkCancel(opMsg, OperationIcons.Critical, "Cancel", "Delete!"))
+                if (true != await ShowOperationOkCancel(opMsg, OperationIcons.Warning, "Cancel", "Delete!"))
                     return;
 
-                BusyOperationIcon = OperationIcons.Wait;
+                BusyOperationIcon = OperationIcons.Loading;
 
                 var req = new DeleteUser.Request()
                 {

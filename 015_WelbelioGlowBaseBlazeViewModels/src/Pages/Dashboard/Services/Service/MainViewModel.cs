@@ -5,8 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages;
-using Welbelio.Glow.SDK.Client.Blaze.Pages;
-using Welbelio.GUI.Abstractions.Bindings;
 using Welbelio.SPChannel;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Services.Service;
@@ -40,7 +38,7 @@ public sealed class MainViewModel : ViewModelBase
 		{
 			Services = [ServiceName],
 			Flags =
-				API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Request.eFlags.IncludeServiceGroups
+				API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Request.eFlags.GetServiceGroups
 		};
 
 		var s = await Channel.SendRequestAsync<API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.

@@ -143,7 +143,7 @@ namespace Welbelio.Glow.Base.Discovery
                 try 
                 { 
                     // Reports at most ten distinct IPv4 addresses.
-                    var localIPs = Network.FindIPAddressesFromNetworkInterfaces(useIPv6Also: false)
+                    var localIPs = Network.FindIPAddressesFromNetworkInterfaces()
                                            .Select(ip => ip.ToString())
                                            .GetUnique()
                                            .Take(10)

@@ -1,37 +1,17 @@
 using Cronos;
 using Welbelio;
-using Welbelio.Compression;
-using Welbelio.Crypt;
 using Welbelio.GUI;
 using Welbelio.GUI.LineChart;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Service;
-using Welbelio.Glow.SDK.Abstractions.IPC;
-using Welbelio.Glow.SDK.Abstractions.IPC.Protocols;
-using Welbelio.Glow.SDK.Abstractions.Lighthouse;
-using Welbelio.Glow.SDK.Abstractions.Problems;
-using Welbelio.Glow.SDK.Extensions;
-using Welbelio.Glow.SDK.Hologram.Components;
-using Welbelio.Glow.SDK.Photons.Neutron.NucleusConfig;
-using Welbelio.Glow.SDK.Photons.Neutron.PhotonConfig;
-using Welbelio.Processes;
-using Welbelios_Rendering_Framework.Abstractions.Controls.ComboBox;
-using Welbelios_Rendering_Framework.Abstractions.Controls.Menu;
-using Welbelios_Rendering_Framework.GUI.Icons;
+using List = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List;
 using System.Collections.Immutable;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Net.Sockets;
 using System.Security.Cryptography.X509Certificates;
 using System.Text.Json;
-using static Welbelio.Compression.Zip;
-using static Welbelio.Crypt.X509.CertificateX509;
-using static Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Helper.ResponseHelper;
-using static Welbelio.Glow.SDK.Abstractions.Problems.ProblemsCommon;
-using static Welbelio.Problems;
-using static Welbelios_Rendering_Framework.Abstractions.Controls.ComboBox.IComboBox;
-using static Welbelios_Rendering_Framework.Abstractions.Controls.Menu.IMenuItem;
-using static Welbelios_Rendering_Framework.GUI.Icons.PanelIcon;
 using static System.Net.Mime.MediaTypeNames;
+using GetServiceHealth = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.GetServiceHealth;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Services.Service.Components
 {
@@ -113,7 +93,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Services.Service.C
         {
             List.Request request = new List.Request();
             request.Services = [ServiceName];
-            request.Flags = List.Request.eFlags.Specified_Services_Only;
+            request.Flags = List.Request.eFlags.GetServiceMetrics;
             // The initial load asks for 150 samples, which matches the live window in
             // DataPointCount.
             request.MetricsCount = 150;
@@ -241,7 +221,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Services.Service.C
         {
             List.Request request = new List.Request();
             request.Services = [ServiceName];
-            request.Flags = List.Request.eFlags.Specified_Services_Only;
+            request.Flags = List.Request.eFlags.GetServiceMetrics;
             // This reload asks for 250 samples, more than the initial load. The ring buffers cap
             // what is kept at 300.
             request.MetricsCount = 250;

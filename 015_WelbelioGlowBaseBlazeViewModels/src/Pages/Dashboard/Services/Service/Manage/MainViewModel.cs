@@ -57,9 +57,9 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Services.Service.M
 
             // Each property reflects one bit of the descriptor's flags, so several can be true at
             // once.
-            IsDefault = serviceInfo.Flags.HasFlag(ListResponse.ServiceDescriptor.eFlags.DEFAULT);
-            IsEnabled = serviceInfo.Flags.HasFlag(ListResponse.ServiceDescriptor.eFlags.ENABLED);
-            IsQSpaceDisabled = serviceInfo.Flags.HasFlag(ListResponse.ServiceDescriptor.eFlags.QSPACE_DISABLED);
+            IsDefault = serviceInfo.Flags.HasFlag(ListResponse.ServiceDescriptor.eFlags.IsDefault);
+            IsEnabled = serviceInfo.Flags.HasFlag(ListResponse.ServiceDescriptor.eFlags.IsEnabled);
+            IsQSpaceDisabled = serviceInfo.Flags.HasFlag(ListResponse.ServiceDescriptor.eFlags.IsQSpaceDisabled);
 
             DeploymentId = serviceInfo.DeploymentId;
             DeploymentVersion = serviceInfo.DeploymentVersion;
@@ -82,15 +82,15 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Services.Service.M
                     string actionName = enable ? "Enable" : "Disable";
                     bool answer = await ShowOperationOkCancel(
                         $"Are you sure you want to {actionName.ToLower()} service {ServiceName}?",
-                        icon: OperationIcons.CLOSE,
-                        cancelButtonText: "Cancel",
-                        okButtonText: actionName.ToUpper());
+                        operationIcon: OperationIcons.Question,
+                        CancelButton: "Cancel",
+                        OKButton: actionName.ToUpper());
                     if (!answer)
                         return;
 
                     BusyStatusMsg = $"" +
                         $"{(enable ? "Enabling": "Disabling")} service {ServiceName} ...";
-                    BusyOperationIcon = OperationIcons.INFO;
+                    BusyOperationIcon = OperationIcons.Information;
 
                     EnableDisableRequest request = new()
                     {
@@ -100,7 +100,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Services.Service.M
 
                     // No timeout is passed, so the wait is limited only by the busy token; the
                     // caller keeps no other handle to cancel it.
-                    var response = await Channel.SendRequestAsync<EnableDisableResponse>(request, timeout: null, ctx: cancellationTokenSource.Token);
+                    var response = await Channel.SendRequestAsync<EnableDisableResponse>(request, Timeout: null, cancellationToken: cancellationTokenSource.Token);
 
                     if ((response is null) || (!response.IsSuccess))
                     {
@@ -141,15 +141,15 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Services.Service.M
                 {
                     bool answer = await ShowOperationOkCancel(
                         $"Are you sure you want to restart service {ServiceName}?",
-                        icon: OperationIcons.CLOSE,
-                        cancelButtonText: "Cancel",
-                        okButtonText: "RESTART!");
+                        operationIcon: OperationIcons.Question,
+                        CancelButton: "Cancel",
+                        OKButton: "RESTART!");
                     if (!answer)
                         return;
 
                     BusyStatusMsg = $"" +
                         $"Restarting service {ServiceName} ...";
-                    BusyOperationIcon = OperationIcons.INFO;
+                    BusyOperationIcon = OperationIcons.Information;
 
                     RestartRequest request = new()
                     {
@@ -158,7 +158,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Services.Service.M
 
                     // As with enable and disable, no timeout is set and only the busy token can
                     // cancel the request.
-                    var response = await Channel.SendRequestAsync<RestartResponse>(request, timeout: null, ctx: cancellationTokenSource.Token);
+                    var response = await Channel.SendRequestAsync<RestartResponse>(request, Timeout: null, cancellationToken: cancellationTokenSource.Token);
 
                     if ((response is null) || (!response.IsSuccess))
                     {

@@ -3,8 +3,6 @@ using LiteDB;
 using Welbelio.Cryptography.Asymmetric;
 using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.Blaze;
-using Welbelio.Glow.ViewModels.Busy;
-using Welbelio.GUI.Dialogs;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Transport.Sockets;
 
@@ -86,7 +84,7 @@ public class CreateConnectionViewModel : ViewModelBase
         server_key = desc.ServerPublicKey;
         // No fingerprint is shown without a stored key, so the first fetch always asks for
         // confirmation.
-        txt_ServerKeyFingerprint = string.IsNullOrWhiteSpace(server_key) ? null : Common.GetFingerprint(server_key);
+        txt_ServerKeyFingerprint = string.IsNullOrWhiteSpace(server_key) ? null : Cryptography.Asymmetric.Common.GetFingerprint(server_key);
         {
             // All three auth flags are cleared first so exactly one ends up true; cloud auth wins
             // over the agent, and password is the fallback.
@@ -252,7 +250,7 @@ public class CreateConnectionViewModel : ViewModelBase
                 Username = txt_Username,
                 UseCloudAuth = rbtn_auth_cloud,
                 UseAuthAgent = rbtn_auth_key,
-                PasswordHash = rbtn_auth_pass ? ((txt_Password == hashedPWD_keyword) ? hashedPWD : Lighthouse.Helpers.PasswordHash(txt_Password)) : null,
+                PasswordHash = rbtn_auth_pass ? ((txt_Password == hashedPWD_keyword) ? hashedPWD : API.Internal.Lighthouse.Helpers.PasswordHash(txt_Password)) : null,
                 ServerPublicKey = server_key,
                 UseSSL = rbtn_enc_ssl,
                 Directory = this.currentDirectory ?? "/",
@@ -375,11 +373,11 @@ public class CreateConnectionViewModel : ViewModelBase
             var hostname = txt_HostName;
             var port = txt_Port?.ParseToInt32(0) ?? 0;
 
-            var proto = new SPChannel.Protocol(Lighthouse.Protocol.Name, Lighthouse.Protocol.Version, Lighthouse.Protocol.Types);
-            SecurityModes secmode = SecurityModes.Managed;
+            var proto = new SPChannel.Protocol(API.Internal.Lighthouse.Protocol.Name, API.Internal.Lighthouse.Protocol.Version, API.Internal.Lighthouse.Protocol.Types);
+            SecurityModes secmode = SecurityModes.RSA_AES;
 
             // connect, fetch server's public key
-            using (var connection = new Client(hostname, port, proto, secmode, customClientName: "KeyPeek"))
+            using (var connection = new Client(hostname, port, proto, secmode))
             {
                 // This connection exists only to read the server's key and is disposed right
                 // after, so it is not kept alive.
@@ -425,7 +423,7 @@ public class CreateConnectionViewModel : ViewModelBase
         }
         else
         {
-            var fingerprint = Common.GetFingerprint(pubKey);
+            var fingerprint = Cryptography.Asymmetric.Common.GetFingerprint(pubKey);
 
             // An unchanged fingerprint is accepted silently; any first or changed key needs the
             // user to confirm the displayed fingerprint before it replaces server_key.

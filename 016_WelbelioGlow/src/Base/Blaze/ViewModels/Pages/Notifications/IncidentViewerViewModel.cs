@@ -1,3 +1,5 @@
+using Welbelio.Glow.SDK;
+using Welbelio.Glow.Blaze;
 using System.ComponentModel;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Notifications
@@ -11,7 +13,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Notifications
 
         private Models.Notification? _notification = null;
         
-        public IncidentViewerViewModel( IBusyPage BusyPage, SPChannel.IChannel Channel, int notificationId )
+        public IncidentViewerViewModel( IBusyPage BusyPage, IChannel Channel, int notificationId )
             : base( BusyPage, Channel )
         {
             NotificationId = notificationId;

@@ -1,4 +1,5 @@
 using LiteDB;
+using Welbelio.Glow.Blaze;
 
 using System.ComponentModel;
 
