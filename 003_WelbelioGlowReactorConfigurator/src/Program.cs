@@ -154,7 +154,7 @@ static class Program
                 var cStr = await File.ReadAllTextAsync(configPath);
                 // A file that holds only JSON null leaves config null, which is replaced by
                 // defaults below.
-                config = cStr?.FromJSON<Configs>(useJsonDotNet: false);
+                config = cStr?.FromJSON<Configs>();
             }
         }
         catch (Exception ex)
@@ -177,21 +177,21 @@ static class Program
             Console.WriteLine();
             // Both sides are serialized with the same options, so an unchanged config yields
             // identical text and is treated as default.
-            var defaultConfigsJson = new Configs().ToJSON(includeFields: false, includeReadonlyProperties: false, indented: true, skipNullProperties: false)?.Trim();
-            var configsJson = config?.ToJSON(includeFields: false, includeReadonlyProperties: false, indented: true, skipNullProperties: false)?.Trim();
+            var defaultConfigsJson = new Configs().ToJSON(removeNulls: false, indent: true)?.Trim();
+            var configsJson = config?.ToJSON(removeNulls: false, indent: true)?.Trim();
             // An empty object or a null result is also treated as all defaults.
             if (configsJson == null || configsJson == "{}" || configsJson == defaultConfigsJson)
             {
                 Console.WriteLine("Using default configurations.");
                 // The file is written and then deleted, so no stale config is left; a failed
                 // delete is ignored and leaves the file holding the current values.
-                await File.WriteAllTextAsync(configPath, config!.ToJSON(indented: true));
+                await File.WriteAllTextAsync(configPath, config!.ToJSON(indent: true));
                 try { File.Delete(configPath); } catch { }
             }
             else
             {
-                var defaultCfgDic = defaultConfigsJson?.FromJSON<Dictionary<string,System.Text.Json.Nodes.JsonNode>>(useJsonDotNet: false);
-                var cfgDic = configsJson?.FromJSON<Dictionary<string, System.Text.Json.Nodes.JsonNode>>(useJsonDotNet: false);
+                var defaultCfgDic = defaultConfigsJson?.FromJSON<Dictionary<string,System.Text.Json.Nodes.JsonNode>>();
+                var cfgDic = configsJson?.FromJSON<Dictionary<string, System.Text.Json.Nodes.JsonNode>>();
 
                 // Iterates over a snapshot because entries are removed from the dictionary during
                 // the loop.
@@ -206,7 +206,7 @@ static class Program
                 }
 
                 Console.WriteLine("Writing configs at " + configPath);
-                await File.WriteAllTextAsync(configPath, cfgDic!.ToJSON(indented: true));
+                await File.WriteAllTextAsync(configPath, cfgDic!.ToJSON(indent: true));
             }
 
             Console.WriteLine($"{EntityType} configs updated.!");

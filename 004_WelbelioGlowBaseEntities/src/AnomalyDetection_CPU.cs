@@ -117,8 +117,8 @@ public sealed class AnomalyDetection_CPU : IAnomalyDetector
                          IncidentTypes.Warning,
                          "High CPU usage detected.",
                          $"MaLi has detected an anomaly in CPU usage for entity '{EntityId}'. The CPU usage has been high for the past {(int)HighUsageDetectorActivatationTime.TotalMinutes} minutes, indicating a possible software fault!",
-                         category: $"{EntityType}.MaLi.CPU.HighUsage",
-                         serviceName: ServiceName
+                         data: null, category: $"{EntityType}.MaLi.CPU.HighUsage",
+                         TargetService: ServiceName
                     );
 
                     // Pauses detection for a day and clears the start time, so a lasting high load

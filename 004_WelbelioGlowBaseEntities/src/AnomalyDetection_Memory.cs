@@ -201,9 +201,9 @@ public sealed class AnomalyDetection_Memory : IAnomalyDetector
              IncidentTypes.Warning,
              "Monotonically increasing memory usage detected. (possible memory leak)",
              "MaLi has detected an anomaly in Memory usage for " + (!string.IsNullOrWhiteSpace(ServiceName) ? $"service {ServiceName}" : $"entity '{EntityId}'") + ". The memory has been monotonically increasing for the past 12 hours, indicating a possible memory leak!",
-             extraInfo: memUsageHistory,
+             data: memUsageHistory,
             category: $"{EntityType}.MaLi.Memory.Leak",
-            serviceName: ServiceName
+            TargetService: ServiceName
         );
     }
 

@@ -17,6 +17,15 @@ using Microsoft.Extensions.Caching.Distributed;
 using Microsoft.Extensions.Caching.Memory;
 using Welbelio.Glow.API.Internal.Fiber.AppBus;
 using Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedCache;
+using GetTimestamp = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedCache.GetTimestamp;
+using GetTimestamps = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedCache.GetTimestamps;
+using Increment = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedCache.Increment;
+using InvalidationEvent = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedCache.InvalidationEvent;
+using ListKeys = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedCache.ListKeys;
+using Read = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedCache.Read;
+using Remove = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedCache.Remove;
+using Touch = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedCache.Touch;
+using Write = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedCache.Write;
 using Welbelio.Glow.Fiber.Kaleidoscope;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.Firefly;
@@ -113,61 +122,61 @@ namespace Welbelio.Glow.Base.Entities
                 };
 
                 if (Persist) flags |= CacheEntry.eFlags.Persist;
-                if (DoWaitForFullPropagation) flags |= CacheEntry.eFlags.WaitForGossipDissemination;
+                if (DoWaitForFullPropagation) flags |= CacheEntry.eFlags.WaitForFullPropagation;
 
                 if (Value is null)
                 {
-                    flags |= CacheEntry.eFlags.Value_Null;
+                    flags |= CacheEntry.eFlags.ValueType_Null;
                 }
                 else if (Value is string str)
                 {
-                    flags |= CacheEntry.eFlags.Value_String;
+                    flags |= CacheEntry.eFlags.ValueType_String;
                     ret.Value_String = str;
                 }
                 else if (Value is byte[] buff)
                 {
-                    flags |= CacheEntry.eFlags.Value_Binary;
+                    flags |= CacheEntry.eFlags.ValueType_Buffer;
                     ret.Value_Buffer = buff;
                 }
                 else if (Value is int int32)
                 {
-                    flags |= CacheEntry.eFlags.ValueType_Number;
+                    flags |= CacheEntry.eFlags.ValueType_Number_Integer;
                     ret.Value_Number = int32;
                 }
                 else if (Value is uint uint32)
                 {
-                    flags |= CacheEntry.eFlags.ValueType_Number;
+                    flags |= CacheEntry.eFlags.ValueType_Number_Integer;
                     ret.Value_Number = uint32;
                 }
                 else if (Value is long int64)
                 {
-                    flags |= CacheEntry.eFlags.ValueType_Number;
+                    flags |= CacheEntry.eFlags.ValueType_Number_Integer;
                     ret.Value_Number = int64;
                 }
                 else if (Value is ulong uint64)
                 {
-                    flags |= CacheEntry.eFlags.ValueType_Number;
+                    flags |= CacheEntry.eFlags.ValueType_Number_Integer;
                     // Values above long.MaxValue wrap to negatives here; reading back as ulong
                     // restores the same bit pattern.
                     ret.Value_Number = (long)uint64;
                 }
                 else if (Value is float valFloat)
                 {
-                    flags |= CacheEntry.eFlags.ValueType_Number64AsFloatingPoint;
+                    flags |= CacheEntry.eFlags.ValueType_Number_Decimal;
                     BitcastNumber tmp = new BitcastNumber();
                     tmp.DoubleValue = (double)valFloat;
                     ret.Value_Number = tmp.Int64Value;
                 }
                 else if (Value is double valDouble)
                 {
-                    flags |= CacheEntry.eFlags.ValueType_Number64AsFloatingPoint;
+                    flags |= CacheEntry.eFlags.ValueType_Number_Decimal;
                     BitcastNumber tmp = new BitcastNumber();
                     tmp.DoubleValue = (double)valDouble;
                     ret.Value_Number = tmp.Int64Value;
                 }
                 else if (Serializer == AppDataSerializer.Json)
                 {
-                    flags |= CacheEntry.eFlags.Value_Serialized;
+                    flags |= CacheEntry.eFlags.ValueType_Object;
                     var options = SerializerOptions as JsonSerializerOptions;
                     var deser = Owner.serializer_json;
                     if (deser is not null)
@@ -177,7 +186,7 @@ namespace Welbelio.Glow.Base.Entities
                 }
                 else if (Serializer == AppDataSerializer.MessagePack)
                 {
-                    flags |= CacheEntry.eFlags.Value_Serialized;
+                    flags |= CacheEntry.eFlags.ValueType_Object;
                     var options = SerializerOptions as MessagePackSerializerOptions;
                     var deser = Owner.serializer_msgPack;
                     if (deser is not null)
@@ -374,8 +383,8 @@ namespace Welbelio.Glow.Base.Entities
             SetupFiber(fiber);
             // Touch queues run with as many workers as there are lock stripes and drop requests
             // when full, so touches are best effort.
-            rqc_Touch = new RequestQueueConsumer<long>(rqcworker_Touch, 256 * 1024, flooding: RequestQueueConsumer.FloodingProtectionMethods.DropOnFlooding, autoRemoveDuplicates: false, workerCount: LockerCount);
-            rqc_TouchByKey = new RequestQueueConsumer<(LocalCacheKey, string)>(rqcworker_TouchByKey, 256 * 1024, flooding: RequestQueueConsumer.FloodingProtectionMethods.DropOnFlooding, autoRemoveDuplicates: false, workerCount: LockerCount);
+            rqc_Touch = new ParallelRequestQueueConsumer<long>(rqcworker_Touch, LockerCount, 256 * 1024, RequestQueueConsumer.FloodingProtectionMethods.DropRequest);
+            rqc_TouchByKey = new ParallelRequestQueueConsumer<(LocalCacheKey, string)>(rqcworker_TouchByKey, LockerCount, 256 * 1024, RequestQueueConsumer.FloodingProtectionMethods.DropRequest);
             periodicWorker_CheckTimestamps = new PeriodicWorker(periodicWorker_CheckTimestamps_Handler, TimespanEx.FromSeconds(30), true, TimespanEx.FromSeconds(60));
         }
 
@@ -394,8 +403,8 @@ namespace Welbelio.Glow.Base.Entities
         private readonly object[] Lockers = new object[LockerCount];
 
         private Fiber.Kaleidoscope.Fiber? FiberMQ;
-        private readonly RequestQueueConsumer<long> rqc_Touch;
-        private readonly RequestQueueConsumer<(LocalCacheKey cacheKey, string key)> rqc_TouchByKey;
+        private readonly ParallelRequestQueueConsumer<long> rqc_Touch;
+        private readonly ParallelRequestQueueConsumer<(LocalCacheKey cacheKey, string key)> rqc_TouchByKey;
         private readonly PeriodicWorker periodicWorker_CheckTimestamps;
 
         private readonly ConcurrentDictionary<LocalCacheKey, MemoryCache> LocalCaches
@@ -428,13 +437,13 @@ namespace Welbelio.Glow.Base.Entities
             // Consumers
             // ***************************************************
             if (fiber.RegisterConsumer(
-                    exchange: Constants.ExchangeName_DistributedCache_Announcements,
-                    name: Constants.ExchangeName_DistributedCache_Announcements + " => " + fiber.EntityType + " [Shared]",
-                    rtKey: [
+                    ExchangeName: Constants.ExchangeName_DistributedCache_Announcements,
+                    QueueName: Constants.ExchangeName_DistributedCache_Announcements + " => " + fiber.EntityType + " [Shared]",
+                    RoutingKeys: [
                         fiber.BuildRoutingKey(CommonConstants.TopicBroadcastToken),
                         fiber.BuildRoutingKey(CommonConstants.TopicBroadcastToken, fiber.EntityType)
                         ],
-                    entityWide: true, queueType: QueueTypes.FIFO, asyncHandler: OnFiberRx
+                    IsShared: true, QueueType: QueueTypes.OrderedQueue, Callback: OnFiberRx
                 ) == null)
                 DebugEx.TraceLog("[Fiber.MQ] Could not register personal consumer (AppBus.DistributedCache)");
 
@@ -651,7 +660,7 @@ namespace Welbelio.Glow.Base.Entities
                 {
                     try
                     {
-                        var rspMsg = await fiber.CallAsync(exchange, rk, req, cancellationToken, preferredConsumerHint: preferredConsumer);
+                        var rspMsg = await fiber.CallAsync(exchange, rk, req, cancellationToken, PreferredConsumer: preferredConsumer);
                         rsp = rspMsg as Read.Response;
                         if (rsp != null) break;
                         else throw new Exception("no response");
@@ -810,7 +819,7 @@ namespace Welbelio.Glow.Base.Entities
                             throw new InvalidOperationException("Cache value is not a number");
 
                         // this is unforgiving, but accurate
-                        if (!entry.Flags.HasFlag(CacheEntry.eFlags.ValueType_Number))
+                        if (!entry.Flags.HasFlag(CacheEntry.eFlags.ValueType_Number_Integer))
                             throw new InvalidOperationException("Cache value is not an integer number");
 
                         // Locks on the entry so concurrent local increments of one object do not
@@ -846,7 +855,7 @@ namespace Welbelio.Glow.Base.Entities
             {
                 try
                 {
-                    var rspMsg = await fiber.CallAsync(exchange, rk, req, cancellationToken, preferredConsumerHint: preferredConsumer);
+                    var rspMsg = await fiber.CallAsync(exchange, rk, req, cancellationToken, PreferredConsumer: preferredConsumer);
                     rsp = rspMsg as Increment.Response;
                     if (rsp != null) break;
                     else throw new Exception("no response");
@@ -876,21 +885,21 @@ namespace Welbelio.Glow.Base.Entities
             var flags = entry.Flags;
 
             // The null flag wins over the target type: any TValue reads back as its default.
-            if (flags.HasFlag(CacheEntry.eFlags.Value_Null)) return default;
+            if (flags.HasFlag(CacheEntry.eFlags.ValueType_Null)) return default;
 
             if (typeof(TValue) == typeof(string))
             {
-                if (flags.HasFlag(CacheEntry.eFlags.ValueType_Number))
+                if (flags.HasFlag(CacheEntry.eFlags.ValueType_Number_Integer))
                 {
                     return (TValue)(object)entry.Value_Number.ToStringInvariant();
                 }
-                else if (flags.HasFlag(CacheEntry.eFlags.ValueType_Number64AsFloatingPoint))
+                else if (flags.HasFlag(CacheEntry.eFlags.ValueType_Number_Decimal))
                 {
                     BitcastNumber tmp = new BitcastNumber();
                     tmp.Int64Value = (long)entry.Value_Number!.Value;
                     return (TValue)(object)tmp.DoubleValue.ToStringInvariant();
                 }
-                else if (flags.HasFlag(CacheEntry.eFlags.Value_Binary))
+                else if (flags.HasFlag(CacheEntry.eFlags.ValueType_Buffer))
                 {
                     if (entry.Value_Buffer != null)
                         return (TValue)(object)Encoding.UTF8.GetString(entry.Value_Buffer);
@@ -905,7 +914,7 @@ namespace Welbelio.Glow.Base.Entities
             }
             else if (typeof(TValue) == typeof(byte[]))
             {
-                if (flags.HasFlag(CacheEntry.eFlags.Value_String))
+                if (flags.HasFlag(CacheEntry.eFlags.ValueType_String))
                 {
                     if (entry.Value_String != null)
                         return (TValue)(object)Encoding.UTF8.GetBytes(entry.Value_String);
@@ -918,7 +927,7 @@ namespace Welbelio.Glow.Base.Entities
                     else return default;
                 }
             }
-            else if (flags.HasFlag(CacheEntry.eFlags.ValueType_Number))
+            else if (flags.HasFlag(CacheEntry.eFlags.ValueType_Number_Integer))
             {
                 if (!entry.Value_Number.HasValue)
                 {
@@ -948,7 +957,7 @@ namespace Welbelio.Glow.Base.Entities
                 else
                     throw new NotSupportedException("Only (u)int/(u)int64/float/double are numbers are allowed");
             }
-            else if (flags.HasFlag(CacheEntry.eFlags.ValueType_Number64AsFloatingPoint))
+            else if (flags.HasFlag(CacheEntry.eFlags.ValueType_Number_Decimal))
             {
                 if (!entry.Value_Number.HasValue)
                 {
@@ -969,7 +978,7 @@ namespace Welbelio.Glow.Base.Entities
                 else
                     throw new NotSupportedException("Only (u)int/(u)int64/float/double are numbers are allowed");
             }
-            else if (flags.HasFlag(CacheEntry.eFlags.Value_Serialized))
+            else if (flags.HasFlag(CacheEntry.eFlags.ValueType_Object))
             {
                 if (entry.Serializer == AppDataSerializer.Json)
                 {
@@ -1039,7 +1048,7 @@ namespace Welbelio.Glow.Base.Entities
             {
                 try
                 {
-                    var rspMsg = await fiber.CallAsync(exchange, rk, req, cancellationToken, preferredConsumerHint: preferredConsumer);
+                    var rspMsg = await fiber.CallAsync(exchange, rk, req, cancellationToken, PreferredConsumer: preferredConsumer);
                     rsp = rspMsg as InvalidationEvent.Response;
                     if (rsp != null) break;
                     else throw new Exception("no response");
@@ -1103,7 +1112,7 @@ namespace Welbelio.Glow.Base.Entities
             {
                 try
                 {
-                    var rspMsg = await fiber.CallAsync(exchange, rk, req, cancellationToken, preferredConsumerHint: preferredConsumer);
+                    var rspMsg = await fiber.CallAsync(exchange, rk, req, cancellationToken, PreferredConsumer: preferredConsumer);
                     rsp = rspMsg as Remove.Response;
                     if (rsp != null) break;
                     else throw new Exception("no response");
@@ -1166,7 +1175,7 @@ namespace Welbelio.Glow.Base.Entities
             {
                 try
                 {
-                    var rspMsg = await fiber.CallAsync(exchange, rk, req, cancellationToken, preferredConsumerHint: preferredConsumer);
+                    var rspMsg = await fiber.CallAsync(exchange, rk, req, cancellationToken, PreferredConsumer: preferredConsumer);
                     rsp = rspMsg as GetTimestamp.Response;
                     if (rsp != null) break;
                     else throw new Exception("no response");
@@ -1224,7 +1233,7 @@ namespace Welbelio.Glow.Base.Entities
             {
                 try
                 {
-                    var rspMsg = await fiber.CallAsync(exchange, rk, req, cancellationToken, preferredConsumerHint: preferredConsumer);
+                    var rspMsg = await fiber.CallAsync(exchange, rk, req, cancellationToken, PreferredConsumer: preferredConsumer);
                     rsp = rspMsg as ListKeys.Response;
                     if (rsp != null) break;
                     else throw new Exception("no response");
@@ -1292,7 +1301,7 @@ namespace Welbelio.Glow.Base.Entities
             {
                 try
                 {
-                    var rspMsg = await fiber.CallAsync(exchange, rk, req);
+                    var rspMsg = await fiber.CallAsync(exchange, rk, req, CancellationToken.None);
                     if (rspMsg is not null) break;
                     else throw new Exception("no response");
                 }
@@ -1332,7 +1341,7 @@ namespace Welbelio.Glow.Base.Entities
                 {
                     try
                     {
-                        var rspMsg = await fiber.CallAsync(exchange, rk, req, CancellationToken.None, preferredConsumerHint: preferredConsumer);
+                        var rspMsg = await fiber.CallAsync(exchange, rk, req, CancellationToken.None, PreferredConsumer: preferredConsumer);
                         if (rspMsg is not null) break;
                         else throw new Exception("no response");
                     }

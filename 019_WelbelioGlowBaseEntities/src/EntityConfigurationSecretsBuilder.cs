@@ -95,7 +95,7 @@ public static class EntityConfigurationSecretsBuilder
 						// A JSON-object secret is also flattened one level: each non-blank key
 						// becomes its own entry beside the raw string stored under the secret's
 						// name, and later entries overwrite earlier ones with the same key.
-						var parsedSecrets = result.SecretString?.FromJSON<Dictionary<string, string?>>();
+						var parsedSecrets = result.SecretString?.FromJSON<Dictionary<string, string?>>(false);
 						if (parsedSecrets != null)
 						{
 							foreach (var secret in parsedSecrets)

@@ -160,7 +160,7 @@ namespace Welbelio.Glow.Hologram.Compiler
             {
                 var mdA = _Exts.GetCustomAttribute2<T>(param.apiParameter, inherit);
                 var mdB = _Exts.GetCustomAttribute2<T>(param.bodyParameter, inherit);
-                var pretty = RemoveLast(typeof(T).Name, "Attribute", true);
+                var pretty = typeof(T).Name.RemoveLast("Attribute", true);
 
                 // None have the attributes.. return.
                 if (mdA == null && mdB == null)
@@ -199,7 +199,7 @@ namespace Welbelio.Glow.Hologram.Compiler
 
             internal async ValueTask AddFile(string fname, CancellationToken ct)
             {
-                var relativeName = RightOf(fname, assemblyRootDir, 1, true, true).Replace('/', '\\');
+                var relativeName = fname.RightOf(assemblyRootDir, 1, true, true).Replace('/', '\\');
                 // For the reactor debugger only files under wwwroot are packaged. The check runs
                 // after slashes become backslashes, so it matches both separator styles.
                 if (compilation.isReactorDebugger && !relativeName.StartsWith("wwwroot\\", StringComparison.Ordinal))

@@ -50,7 +50,7 @@ public partial class HologramCompiler
     private struct FeatureTypeCheck
     {
         public TypeDefinition featureType;
-        public AppFeatureFlagBaseParametersAttribute parameter;
+        public Welbelio.Glow.SDK.Firefly.AppFeatureFlagBaseParametersAttribute parameter;
     }
 
     /// <summary>

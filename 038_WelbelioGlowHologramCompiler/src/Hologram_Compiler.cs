@@ -347,9 +347,10 @@ internal static partial class _Exts
 {
 	/// <summary>
 	/// Every non-zero Methods value, used to split a flags value into single HTTP methods. The zero
-	/// value is left out because HasFlag of zero is always true.
+	/// value is left out because HasFlag of zero is always true; names sharing a value (GET, Get)
+	/// count once, else one action would clash with itself.
 	/// </summary>
-	private static readonly Methods[] SDKMethodsValues = Enum.GetValues<Methods>().Where(m=>((ulong)(Int64)m) != 0).ToArray();
+	private static readonly Methods[] SDKMethodsValues = Enum.GetValues<Methods>().Where(m=>((ulong)(Int64)m) != 0).Distinct().ToArray();
 
 	/// <summary>
 	/// Collects public instance action and interop methods of type and its bases, keyed as

@@ -69,6 +69,14 @@ namespace Welbelio.Glow.Kaleidoscope
         public override ValueTask<TRsp> SendRequestAsync<TRsp>(object Request, TimespanEx? Timeout = default, CancellationToken cancellationToken = default, ISerializer Serializer = null)
             => Connection.MainChannel.SendRequestAsync<TRsp>(Request, Timeout, cancellationToken, Serializer);
 
+        /// <summary>Hands a message a peer node forwarded for this client to its connection.</summary>
+        public ValueTask ForwardMessage(object Message, CancellationToken cancellationToken)
+            => Connection.MainChannel.SendMessageAsync(Message, cancellationToken);
+
+        /// <summary>Hands a request a peer node forwarded for this client to its connection and returns the client's answer.</summary>
+        public async ValueTask<object> ForwardRequest(object Request, CancellationToken cancellationToken)
+            => await Connection.MainChannel.SendRequestAsync<object>(Request, null, cancellationToken).ConfigureAwait(false);
+
         public override Task<TunnelChannel> CreateTunnelAsync(object Request, TimespanEx? Timeout = default, CancellationToken cancellationToken = default, ISerializer Serializer = null)
             => Connection.MainChannel.CreateNewChannelAsync<TunnelChannel>(Request, Timeout, cancellationToken, Serializer ?? Welbelio.SPChannel.Serializers.MsgPack.Serializer_Index);
     }

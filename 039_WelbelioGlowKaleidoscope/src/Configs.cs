@@ -40,5 +40,10 @@ namespace Welbelio.Glow.Kaleidoscope
         public bool RestartWhenLocalConnectionLost { get; set; } = false;
 
         public List<string> ClusterNodes { get; set; } = null;
+
+        /// <summary>
+        /// Address the client listener binds to (for example 127.0.0.1); all addresses when empty.
+        /// </summary>
+        public string ListenAddress { get; set; } = null;
     }
 }

@@ -4,6 +4,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Welbelio.Glow.Kaleidoscope.Queues;
 
 namespace Welbelio.Glow.Kaleidoscope
 {
@@ -25,7 +26,7 @@ namespace Welbelio.Glow.Kaleidoscope
         }
 
         private readonly ConcurrentDictionary<string, RoutingKeyBindingInfo> _RoutingKeys = new ConcurrentDictionary<string, RoutingKeyBindingInfo>(Welbelio.Extensions.ClampFloor(Environment.ProcessorCount, 16), 31);
-        public IReadOnlyCollection<string> RoutingKeys => new ReadOnlyCollection<string>(_RoutingKeys.Keys);
+        public IReadOnlyCollection<string> RoutingKeys => new System.Collections.ObjectModel.ReadOnlyCollection<string>(_RoutingKeys.Keys.ToList());
 
         public readonly string ExchangeName;
 
@@ -162,7 +163,7 @@ namespace Welbelio.Glow.Kaleidoscope
             ConsumerEstimation = 0;
             QueueDeliveryCount = 0;
             var rk = msg.RoutingKey.ToNormalizedString();
-            if (rk == null) return Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.NoRoutingKeySpecified;
+            if (rk == null) return Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.InvalidRoutingKey;
 
             RoutingKeyBindingInfo rkInfo;
             if (!_RoutingKeys.TryGetValue(rk, out rkInfo) || rkInfo == null)
@@ -173,7 +174,7 @@ namespace Welbelio.Glow.Kaleidoscope
                 int ex_ind = rk.AsSpan().IndexOf('>');
                 if (ex_ind == -1)
                 {
-                    return Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.InvalidRoutingKeyPattern;
+                    return Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.InvalidRoutingKey;
                 }
 
                 string pattern_prefix = rk.Substring(0, ex_ind);
@@ -182,7 +183,7 @@ namespace Welbelio.Glow.Kaleidoscope
                 var pattern = rest_.Split('|', StringSplitOptions.RemoveEmptyEntries);
                 if (pattern == null || pattern.Length == 0)
                 {
-                    return Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.InvalidRoutingKeyPattern;
+                    return Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.InvalidRoutingKey;
                 }
 
                 // Pattern matches compare queue names ignoring case, unlike the bindings
@@ -196,7 +197,7 @@ namespace Welbelio.Glow.Kaleidoscope
                     RoutingKeyBindingInfo tmpRKInfo;
                     if (!_RoutingKeys.TryGetValue(rkey, out tmpRKInfo) || tmpRKInfo == null)
                     {
-                        return Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.InvalidRoutingKeyPattern;
+                        return Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.InvalidRoutingKey;
                     }
                     if (first)
                     {
@@ -214,7 +215,7 @@ namespace Welbelio.Glow.Kaleidoscope
                 // An empty intersection is reported as an invalid pattern, not as zero deliveries.
                 if (S.Count == 0)
                 {
-                    return Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.InvalidRoutingKeyPattern;
+                    return Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.InvalidRoutingKey;
                 }
 
                 // This is a throwaway entry built for this message; it is never stored in the map.
@@ -225,9 +226,9 @@ namespace Welbelio.Glow.Kaleidoscope
             var qmsg = Helpers.QueueMsgFromExchangeMsg(client, msg);
             if (qmsg == null)
             {
-                return Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.InvalidMessage;
+                return Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.QueueMessageInvalid;
             }
-            Span<string> sl = rkInfo.Queues.GetCachedCollectionValuesArray().AsSpan();
+            Span<string> sl = rkInfo.Queues.ToArray().AsSpan();
             for (int i = 0; i < sl.Length; i++)
             {
                 var queueId = sl[i];
@@ -246,7 +247,7 @@ namespace Welbelio.Glow.Kaleidoscope
                     }
                 }
             }
-            return Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.Ok;
+            return Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.None;
         }
 
         /// <summary>
@@ -256,7 +257,7 @@ namespace Welbelio.Glow.Kaleidoscope
         public static async ValueTask<Glow.Kaleidoscope.Messages.ExchangeMsgAck> HandleExchangeMsg(QuantumSpaceInfo quantumSpace, ClientData client, Glow.Kaleidoscope.Messages.ExchangeMsg req, bool isMsg)
         {
             var exchangeName = req.ExchangeName.ToNormalizedString();
-            bool includeLDDR = req.Flags.HasFlag(Glow.Kaleidoscope.Messages.ExchangeMsg.ExchangeMsgFlags.IncludeLCDR);
+            bool includeLDDR = req.Flags.HasFlag(Glow.Kaleidoscope.Messages.ExchangeMsg.ExchangeMsgFlags.NeedDeliveryInformation);
             req.ArrivalTimestamp = TimespanEx.GetTimeStamp();
 
             Glow.Kaleidoscope.Messages.ExchangeMsgAck result;
@@ -268,7 +269,7 @@ namespace Welbelio.Glow.Kaleidoscope
                     return new Glow.Kaleidoscope.Messages.ExchangeMsgAck
                     {
                         IsSuccess = false,
-                        ErrorCode = Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.NoExchangeSpecified
+                        ErrorCode = Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.InvalidParameters
                     };
                 }
 
@@ -278,7 +279,7 @@ namespace Welbelio.Glow.Kaleidoscope
                     return new Glow.Kaleidoscope.Messages.ExchangeMsgAck
                     {
                         IsSuccess = false,
-                        ErrorCode = Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.InvalidReplyInfo
+                        ErrorCode = Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.InvalidParameters
                     };
                 }
 
@@ -288,7 +289,7 @@ namespace Welbelio.Glow.Kaleidoscope
                     return new Glow.Kaleidoscope.Messages.ExchangeMsgAck
                     {
                         IsSuccess = false,
-                        ErrorCode = Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.InvalidReplyInfoClientNotFound
+                        ErrorCode = Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.ClientNotFound
                     };
                 }
 
@@ -298,7 +299,7 @@ namespace Welbelio.Glow.Kaleidoscope
                     return new Glow.Kaleidoscope.Messages.ExchangeMsgAck
                     {
                         IsSuccess = false,
-                        ErrorCode = Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.InvalidReplyInfoMessage
+                        ErrorCode = Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.QueueMessageInvalid
                     };
                 }
 
@@ -310,7 +311,7 @@ namespace Welbelio.Glow.Kaleidoscope
                     return new Glow.Kaleidoscope.Messages.ExchangeMsgAck
                     {
                         IsSuccess = true,
-                        ErrorCode = Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.Ok,
+                        ErrorCode = Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.None,
                         DeliveredToQueuesCount = 1,
                         DeliveredToConsumerEstimationCount = 1
                     };
@@ -320,7 +321,7 @@ namespace Welbelio.Glow.Kaleidoscope
                     return new Glow.Kaleidoscope.Messages.ExchangeMsgAck
                     {
                         IsSuccess = false,
-                        ErrorCode = Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.ReplyInfoDeliveryFailed,
+                        ErrorCode = Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.ClientDeliveryFailed,
                         DeliveredToQueuesCount = 0,
                         DeliveredToConsumerEstimationCount = 0
                     };
@@ -342,7 +343,7 @@ namespace Welbelio.Glow.Kaleidoscope
                 // Consumers are estimated only for requests, not for plain messages; the queue
                 // names are collected only when the sender asked for them.
                 var errorCode = exchange.Enqueue(client, req, _LCDR, !isMsg, out var deliveredToQueues, out var deliveredToConsumerEstimations);
-                if (errorCode != Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.Ok)
+                if (errorCode != Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.None)
                 {
                     return new Glow.Kaleidoscope.Messages.ExchangeMsgAck
                     {
@@ -354,7 +355,7 @@ namespace Welbelio.Glow.Kaleidoscope
                 result = new Glow.Kaleidoscope.Messages.ExchangeMsgAck
                 {
                     IsSuccess = true,
-                    ErrorCode = Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.Ok,
+                    ErrorCode = Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.None,
                     DeliveredToQueuesCount = deliveredToQueues,
                     DeliveredToConsumerEstimationCount = deliveredToConsumerEstimations,
                     DeliveredToQueues = _LCDR

@@ -64,10 +64,10 @@ namespace Welbelio.Glow.Kaleidoscope
                 Timeout = exmsg.Timeout,
                 ToF = exmsg.ToF,
 
-                Flags = (exmsg.Flags.HasFlag(ExchangeMsg.ExchangeMsgFlags.DisableRerouting) ? QueueMsg.QueueMsgFlags.DisableRerouting : QueueMsg.QueueMsgFlags.NONE) |
-                        (exmsg.Flags.HasFlag(ExchangeMsg.ExchangeMsgFlags.DoNotAcceptP2P) ? QueueMsg.QueueMsgFlags.DoNotAcceptP2P : QueueMsg.QueueMsgFlags.NONE) |
-                        (exmsg.Flags.HasFlag(ExchangeMsg.ExchangeMsgFlags.RequestP2PisFireAndForget) ? QueueMsg.QueueMsgFlags.DoNotNeedConfirmationForP2P : QueueMsg.QueueMsgFlags.NONE) |
-                        (exmsg.Flags.HasFlag(ExchangeMsg.ExchangeMsgFlags.OnDemand) ? QueueMsg.QueueMsgFlags.OnDemand : QueueMsg.QueueMsgFlags.NONE),
+                Flags = (exmsg.Flags.HasFlag(ExchangeMsg.ExchangeMsgFlags.IsRequest) ? QueueMsg.QueueMsgFlags.IsRequest : QueueMsg.QueueMsgFlags.None) |
+                        (exmsg.Flags.HasFlag(ExchangeMsg.ExchangeMsgFlags.IsResponse) ? QueueMsg.QueueMsgFlags.IsResponse : QueueMsg.QueueMsgFlags.None) |
+                        (exmsg.Flags.HasFlag(ExchangeMsg.ExchangeMsgFlags.EarlyExit) ? QueueMsg.QueueMsgFlags.EarlyExit : QueueMsg.QueueMsgFlags.None) |
+                        (exmsg.Flags.HasFlag(ExchangeMsg.ExchangeMsgFlags.IsCancellable) ? QueueMsg.QueueMsgFlags.IsCancellable : QueueMsg.QueueMsgFlags.None),
                 _ArrivalTimestamp = TimespanEx.GetTimeStamp(),
                 _PreferredConsumer = exmsg.PreferredConsumer
             };

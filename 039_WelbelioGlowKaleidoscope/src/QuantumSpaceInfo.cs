@@ -2,6 +2,7 @@ using Welbelio.Glow.Kaleidoscope.Clustering;
 using Welbelio.Glow.Kaleidoscope.Clustering.Messages;
 using Welbelio.Glow.Kaleidoscope.Queues;
 using Welbelio.SPChannel;
+using QuantumSpace = Welbelio.Glow.Kaleidoscope.Clustering.Messages.QuantumSpace;
 using Welbelio.SPChannel.Channels;
 using System;
 using System.Collections.Generic;
@@ -67,7 +68,7 @@ namespace Welbelio.Glow.Kaleidoscope
             Nodes = _Nodes.AsReadOnly();
             Queues = _Queues.AsReadOnly();
             Exchanges = _Exchanges.AsReadOnly();
-            Logger = new ServiceLogger(this);
+            Logger = new ServiceLogger(this, null);
         }
 
         public ServiceLogger GetServiceLogger(string serviceName, bool GetOrCreate = true)
@@ -456,7 +457,7 @@ namespace Welbelio.Glow.Kaleidoscope
                 IsAsync = IsAsync,
                 P2PRoutingKeyCode = P2PRoutingKeyCode,
             };
-            var res = await txChannel.SendRequestAsync<GenericResponse>(req, MessagePriority.High, true).ConfigureAwait(false);
+            var res = await txChannel.SendRequestAsync<GenericResponse>(req, MessagePriority.HighPriority, true).ConfigureAwait(false);
             return res?.IsSuccess == true;
         }
 

@@ -82,7 +82,7 @@ static class Registry
     /// Computed once during static initialisation from EntitySeed as it is then (null); assigning
     /// EntitySeed afterwards does not change EntityId.
     /// </summary>
-    public static string EntityId = NamingHelpers.GetProperEntityId(Registry.EntityType, Registry.EntitySeed);
+    public static string EntityId = NamingHelpers.GetProperEntityId(Registry.EntityType, Registry.EntitySeed, null);
 
     public static readonly System.Type[] FiberProtocol = Welbelio.Glow.API.Internal.Fiber.FiberProtocol.Types.ToArray();
 
@@ -107,7 +107,7 @@ static class Registry
         typeof(Messages.GetRoutingTargets.Request),
         typeof(Messages.GetClients.Request),
         typeof(Messages.GetClientP2PInfo.Request)
-    ]).ToFrozenEx();
+    ]).ToFrozenSet();
 
     public static long SystemSpaceId = 0;
     /// <summary>
@@ -115,5 +115,5 @@ static class Registry
     /// </summary>
     public static string SystemSpaceNameLower = "glow.system".ToLowerInvariant();
     public static QuantumSpaceInfo SystemSpace = QuantumSpaceInfo.SystemSpace;
-    public static DictionaryTS<long, QuantumSpaceInfo> QuantumSpaces = new (multithreadSafe: true);
+    public static DictionaryTS<long, QuantumSpaceInfo> QuantumSpaces = new ();
 }

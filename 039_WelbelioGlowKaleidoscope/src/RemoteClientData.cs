@@ -31,7 +31,7 @@ namespace Welbelio.Glow.Kaleidoscope
         /// </summary>
         private readonly DictionaryTS<KaleidoscopeUID, KaleidoscopeInfo> _Kaleidoscopes = new DictionaryTS<KaleidoscopeUID, KaleidoscopeInfo>(true);
 
-        public ICollection<KaleidoscopeUID> Kaleidoscopes => _Kaleidoscopes.Keys;
+        public IReadOnlyList<KaleidoscopeUID> Kaleidoscopes => _Kaleidoscopes.Keys;
 
         public RemoteClientData(
             ClientUID ClientId,

@@ -36,7 +36,7 @@ sealed class ServiceLogger
         this.blazeLogConsumer = new(this.blazeLogConsumerHandler, int.MaxValue);
 
         // Holds up to 8192 entries; when full, callers wait instead of entries being dropped.
-        this.logWriterRQC = new(this.logWriterRQCWorker, 8192, RequestQueueConsumer.FloodingProtectionMethods.Wait);
+        this.logWriterRQC = new(this.logWriterRQCWorker, 8192, RequestQueueConsumer.FloodingProtectionMethods.BlockConsumer);
         this.ReOpenLogFile();
     }
 
@@ -107,7 +107,7 @@ sealed class ServiceLogger
 
         var sendTasks = spt
             .Where(t => t != null && t.IsOpen)
-            .Select(t => t.MainChannel?.SendMessageAsync(msg, MessagePriority.High).AsTask() ?? TaskEx.False)
+            .Select(t => t.MainChannel?.SendMessageAsync(msg, MessagePriority.HighPriority).AsTask() ?? TaskEx.False)
             .ToArrayOrNull();
 
         if(sendTasks != null)

@@ -5,9 +5,16 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
 
     using Welbelio.Cryptography;
     using Welbelio.Glow.API.Internal.Lighthouse;
-    using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement;
-    using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.AuthKey;
     using Welbelio.SPChannel;
+    using Welbelio.SPChannel.Channels;
+
+    using Add = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.AuthKey.Add;
+    using Create = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Create;
+    using Delete = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Delete;
+    using EnableDisable = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.EnableDisable;
+    using List = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.List;
+    using ListRoles = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.ListRoles;
+    using ResetPassword = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.ResetPassword;
 
     internal static class User
     {
@@ -56,8 +63,8 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
             // mainChannel is cast to CommonRPCChannelBase. Any other channel type would throw an
             // InvalidCastException here, as in each request below.
             Delete.Response? response = await ((CommonRPCChannelBase)mainChannel).SendRequestAsync<Delete.Response>(
-                request: request,
-                messagePriority: MessagePriority.High).ConfigureAwait(false);
+                Request: request,
+                priority: MessagePriority.HighPriority).ConfigureAwait(false);
 
             if (response is null)
             {
@@ -172,7 +179,7 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
                             continue;
                         }
 
-                        if (!password_1.CheckPasswordStrength(out string? msg))
+                        if (!API.Internal.Lighthouse.Helpers.CheckPasswordStrength(password_1, out string? msg))
                         {
                             Console.WriteLine("*** ERROR : " + msg);
                             continue;
@@ -191,7 +198,7 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
                         // Only the hash leaves this method. The plain password is checked for
                         // strength and confirmed first, then PasswordHash is applied and sent as
                         // PasswordHash.
-                        password = password_1.PasswordHash();
+                        password = API.Internal.Lighthouse.Helpers.PasswordHash(password_1);
                     }
                     break;
 
@@ -202,7 +209,7 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
                         // The decoded key and the comment taken from the key line are both sent.
                         // sshKeyComment is written on every attempt, so it always comes from the
                         // last key that was read.
-                        string? sshKey_1 = (Registry.IsInScriptMode ? Registry.ReadLine() : ConsoleEx.ReadLongLine(useHistory: true))?.Trim();
+                        string? sshKey_1 = (Registry.IsInScriptMode ? Registry.ReadLine() : ConsoleEx.ReadLongLine())?.Trim();
                         if (string.IsNullOrWhiteSpace(sshKey_1))
                         {
                             Console.WriteLine("*** ERROR : Invalid ssh key.");
@@ -233,7 +240,7 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
             // command ends and the password or key entered so far is discarded.
             ListRoles.Response? availableRoles = await ((CommonRPCChannelBase)mainChannel).SendRequestAsync<ListRoles.Response>(
                 new ListRoles.Request(),
-                MessagePriority.High
+                MessagePriority.HighPriority
             ).ConfigureAwait(false);
 
             // An empty role list stops the command, because no role id could then be valid.
@@ -336,8 +343,8 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
             };
 
             Create.Response? response = await ((CommonRPCChannelBase)mainChannel).SendRequestAsync<Create.Response>(
-                request: request,
-                messagePriority: MessagePriority.High).ConfigureAwait(false);
+                Request: request,
+                priority: MessagePriority.HighPriority).ConfigureAwait(false);
 
             if (response is null)
             {
@@ -388,7 +395,7 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
             while (true)
             {
                 string? key_chunk = Registry.IsInScriptMode ? Registry.ReadLine()
-                                                            : ConsoleEx.ReadLongLine(useHistory: true);
+                                                            : ConsoleEx.ReadLongLine();
                 if (string.IsNullOrWhiteSpace(key_chunk))
                     break;
 
@@ -414,8 +421,8 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
 
             // Unlike the other requests here, this await has no ConfigureAwait(false).
             Add.Response? response = await ((CommonRPCChannelBase)mainChannel).SendRequestAsync<Add.Response>(
-                request: request,
-                messagePriority: MessagePriority.High);
+                Request: request,
+                priority: MessagePriority.HighPriority);
 
             // A missing reply and a refused request are reported the same way here; Message is
             // empty when there was no reply.
@@ -475,8 +482,8 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
             };
 
             EnableDisable.Response? response = await ((CommonRPCChannelBase)mainChannel).SendRequestAsync<EnableDisable.Response>(
-                request: request,
-                messagePriority: MessagePriority.High).ConfigureAwait(false);
+                Request: request,
+                priority: MessagePriority.HighPriority).ConfigureAwait(false);
 
             if (response is null)
             {
@@ -524,7 +531,7 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
                     continue;
                 }
 
-                if (!password_1.CheckPasswordStrength(out string? msg))
+                if (!API.Internal.Lighthouse.Helpers.CheckPasswordStrength(password_1, out string? msg))
                 {
                     Console.WriteLine("*** ERROR : " + msg);
                     continue;
@@ -542,7 +549,7 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
 
                 // As in Add, the server receives only the hash; the loop runs until a strong,
                 // confirmed password is entered.
-                password = password_1.PasswordHash();
+                password = API.Internal.Lighthouse.Helpers.PasswordHash(password_1);
             }
 
             Console.WriteLine("Resetting password for user " + username + " ...");
@@ -553,8 +560,8 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
             };
 
             ResetPassword.Response? response = await ((CommonRPCChannelBase)mainChannel).SendRequestAsync<ResetPassword.Response>(
-                request: request,
-                messagePriority: MessagePriority.High).ConfigureAwait(false);
+                Request: request,
+                priority: MessagePriority.HighPriority).ConfigureAwait(false);
 
             if (response is null)
             {
@@ -586,8 +593,8 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
             };
 
             List.Response? response = await ((CommonRPCChannelBase)mainChannel).SendRequestAsync<List.Response>(
-                request: request,
-                messagePriority: MessagePriority.High).ConfigureAwait(false);
+                Request: request,
+                priority: MessagePriority.HighPriority).ConfigureAwait(false);
 
             if (response is null)
             {

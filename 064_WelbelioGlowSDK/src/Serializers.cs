@@ -33,6 +33,9 @@ namespace Welbelio.Glow.SDK
     {
         string SerializeToString(object obj);
         T Deserialize<T>(string input);
+        /// <summary>settings: JsonSerializerOptions, else the serializer's own options.</summary>
+        string SerializeToString(object obj, object settings);
+        T Deserialize<T>(string input, object settings);
     }
 
     /// <summary>
@@ -40,6 +43,9 @@ namespace Welbelio.Glow.SDK
     /// </summary>
     public interface IMsgPackSerializer : ISerializer, IDeserializer
     {
+        /// <summary>settings: MessagePackSerializerOptions, else the serializer's own options.</summary>
+        byte[]? Serialize(object obj, Type type, object? settings);
+        T? Deserialize<T>(ReadOnlyMemory<byte> input, object? settings);
     }
 
     /// <summary>

@@ -90,6 +90,9 @@ public static partial class Extensions
 	public static uint ParseToUInt32(this string? s, uint Default = 0)
 		=> uint.TryParse(s?.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out var v) ? v : Default;
 
+	public static ulong ParseToUInt64(this string? s, ulong Default = 0)
+		=> ulong.TryParse(s?.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out var v) ? v : Default;
+
 	/// <summary>Interned copy of s held weakly (Microsoft.NET.StringTools).</summary>
 	public static string WeakIntern(this string s) => s is null ? null! : Strings.WeakIntern(s);
 

@@ -28,6 +28,10 @@ public static partial class Extensions
 	public static long ParseToInt64(this string? s, long Default = 0)
 		=> long.TryParse(s?.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out var v) ? v : Default;
 
+	/// <summary>Whether s (trimmed) is a whole number that fits a long, as ParseToInt64 reads it.</summary>
+	public static bool IsInteger(this string? s)
+		=> long.TryParse(s?.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out _);
+
 	/// <summary>"true"/"false" in any case, or a whole number (non-zero is true); anything else gives Default.</summary>
 	public static bool ParseToBool(this string? s, bool Default = false)
 	{

@@ -404,6 +404,40 @@ public static partial class Extensions
 		PropertyInfo p => p.CanRead && p.GetIndexParameters().Length == 0,
 		_ => false,
 	};
+
+	/// <summary>
+	/// Sets a field or property of target; a number given for an enum member is taken as its
+	/// underlying value.
+	/// </summary>
+	public static void SetValue(this MemberInfo member, object? target, object? value)
+	{
+		var type = member.GetMemberType();
+		if (value is not null && type.IsEnum && value.GetType() != type)
+			value = Enum.ToObject(type, value);
+		switch (member)
+		{
+			case FieldInfo f: f.SetValue(target, value); break;
+			case PropertyInfo p: p.SetValue(target, value); break;
+			default: throw new ArgumentException($"Member {member?.Name} is neither a field nor a property");
+		}
+	}
+
+	/// <summary>Simple name of the assembly.</summary>
+	public static string? Name(this Assembly assembly) => assembly?.GetName().Name;
+
+	/// <summary>
+	/// The items as an array typed by the type of the first non-null item (object[] when all are
+	/// null), e.g. boxed strings give a string[].
+	/// </summary>
+	public static Array ToArrayOfElementType(this IEnumerable<object?> source)
+	{
+		var items = source.ToArray();
+		var elementType = items.FirstOrDefault(i => i is not null)?.GetType() ?? typeof(object);
+		var array = Array.CreateInstance(elementType, items.Length);
+		for (var i = 0; i < items.Length; i++)
+			array.SetValue(items[i], i);
+		return array;
+	}
 	#endregion
 
 	#region network

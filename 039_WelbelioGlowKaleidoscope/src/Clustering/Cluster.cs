@@ -5,6 +5,7 @@ using Welbelio.Glow.Kaleidoscope.Clustering.Messages;
 using Welbelio.Glow.Kaleidoscope.Clustering.Messages.ForwardedMessages;
 using Welbelio.Glow.Kaleidoscope.Clustering.Messages.QuantumSpace;
 using Welbelio.SPChannel;
+using EnterMesh = Welbelio.Glow.Kaleidoscope.Clustering.Messages.EnterMesh;
 using Welbelio.SPChannel.Channels;
 using Welbelio.SPChannel.Mesh;
 using Welbelio.SPChannel.Messages.ChannelManagement;
@@ -203,12 +204,12 @@ internal static class Cluster
 
 		if (enableDiscovery && Kaleidoscope.Registry.DiscoveryService != null)
 		{
-			_ = Task.Run(DiscoveryHeartbeat).IgnoreWarning();
+			Task.Run(DiscoveryHeartbeat).IgnoreWarning();
 		}
 
 		if (monitorDomains != null && monitorDomains.Count > 0)
 		{
-			_ = Task.Run(DomainMonitorHeartbeat).IgnoreWarning();
+			Task.Run(DomainMonitorHeartbeat).IgnoreWarning();
 		}
 
 		// The interval is 15 seconds plus a random offset from -2 to 2, for example 13.4 or 16.9
@@ -252,7 +253,7 @@ internal static class Cluster
 				// Add comes before Connect, so a duplicate key throws here and no connection is
 				// started.
 				spClients.Add($"{ip}:{port}", client);
-				_ = Task.Run(client.Connect).IgnoreWarning();
+				Task.Run(client.Connect).IgnoreWarning();
 
 				return client;
 			}

@@ -5,8 +5,9 @@ using Welbelio.Glow.Kaleidoscope.Clustering.Messages.QuantumSpace;
 using Welbelio.Glow.Kaleidoscope.Messages.Streaming;
 using Welbelio.Glow.Kaleidoscope.Messages.Tunneling;
 using Welbelio.SPChannel;
+using QuantumSpace = Welbelio.Glow.Kaleidoscope.Clustering.Messages.QuantumSpace;
 using Welbelio.SPChannel.Channels;
-using static Welbelio.SPChannel.Serializers.MsgPack;
+using MsgPack = Welbelio.SPChannel.Serializers.MsgPack;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
@@ -331,21 +332,21 @@ internal class QuantumSpaceNode : IDisposable
             // Tunnel setup must be answered with accept or deny on the channel, not an ordinary
             // response.
             if (target == null)
-                return Channel.DenyNewChannel("Client not found");
+                return Channel.DenyNewChannel("Client not found", 0);
             try
             {
                 // Whichever of the two requests is set is passed on, with the tunnel request
                 // taking precedence if both are.
                 var tnl = await target.CreateTunnelAsync(ctos.OpenTunnelRequest ?? ((object?)ctos.OpenStreamChannelRequest), default, cancellationToken);
                 if (tnl == null)
-                    return Channel.DenyNewChannel("could not create tunnel with final endpoint/client");
+                    return Channel.DenyNewChannel("could not create tunnel with final endpoint/client", 0);
                 var chann = Channel.AcceptNewChannel<TunnelChannel>(ctos, MsgPack.Serializer, out var rsp);
                 // If the peer side cannot be accepted, the tunnel already opened to the client is
                 // disposed so it does not stay open unpaired.
                 if (chann == null)
                 {
                     await tnl.DisposeAsyncSafe();
-                    return Channel.DenyNewChannel("Could not create tunnel");
+                    return Channel.DenyNewChannel("Could not create tunnel", 0);
                 }
                 // Joins the peer-facing channel and the client tunnel so traffic is relayed both
                 // ways.
@@ -355,7 +356,7 @@ internal class QuantumSpaceNode : IDisposable
             }
             catch (Exception ex)
             {
-                return Channel.DenyNewChannel(ex.Message);
+                return Channel.DenyNewChannel(ex.Message, 0);
             }
         }
         return null;

@@ -7,6 +7,10 @@ using Welbelio.SPChannel.Channels;
 using Welbelio.VFSharp.Common.Types.Collections._Bases;
 using EntityRestartMessage = Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.EntityRestart;
 using ConnectivityInfoMessage = Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.ConnectivityInfo;
+using DebuggerAttachDettach = Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.DebuggerAttachDettach;
+using OpenBlazeTunnel = Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.OpenBlazeTunnel;
+using GetDeploymentInfo = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.GetDeploymentInfo;
+using ServiceRestart = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.ServiceRestart;
 
 namespace Welbelio.Glow.Kaleidoscope.EntityBusHandlers
 {

@@ -22,12 +22,12 @@ internal sealed class AsyncQueue(QuantumSpaceInfo qSpace, string QueueName, Time
     protected sealed override AsyncQueueConsumerInfo? GetConsumer(QueueMsg formsg)
     {
         // Debuggers first, then connected, then remote consumers, as in the other queues.
-        IDictionary<ClientUID, AsyncQueueConsumerInfo> consumers =
+        DictionaryTS<ClientUID, AsyncQueueConsumerInfo> consumers =
             _DebuggerConsumers.Count > 0 ? _DebuggerConsumers :
             _ConnectedConsumers.Count > 0 ? _ConnectedConsumers : _RemoteConsumers;
 
         if (formsg._PreferredConsumer != 0
-            && (_ConnectedConsumers.TryGetValue(formsg._PreferredConsumer, out var pc) || _RemoteConsumers.TryGetValue(formsg._PreferredConsumer, out pc))
+            && (_ConnectedConsumers.TryGetValue(new ClientUID(formsg._PreferredConsumer), out var pc) || _RemoteConsumers.TryGetValue(new ClientUID(formsg._PreferredConsumer), out pc))
             && pc is not null && !pc.IsDisposed && pc.IsOpen && !pc.IsFrozen)
             return pc;
 

@@ -19,7 +19,7 @@ internal abstract partial class BrokerQueueBase<TConsumerInfo> : BrokerQueue whe
 	{
 		// The queue holds at most 131072 waiting messages. TryEnqueue reports whether a message
 		// was accepted.
-		waiting = new RequestQueueConsumer<QueueMsg>(workerThread_entrypoint, 131072, RequestQueueConsumer.FloodingProtectionMethods.Successive);
+		waiting = new RequestQueueConsumer<QueueMsg>(workerThread_entrypoint, 131072, RequestQueueConsumer.FloodingProtectionMethods.DropRequest);
 		// Unacked deliveries are checked every 4 seconds.
 		ackPeriodicWorker = new PeriodicWorker(ackWorker, _TimespanEx.Seconds_4, true);
 		// The consumer-set hash is recomputed every 15 seconds, in addition to each change of the
@@ -54,7 +54,7 @@ internal abstract partial class BrokerQueueBase<TConsumerInfo> : BrokerQueue whe
 		if (IsDisposed || msg is null) return false;
 		// Messages flagged Reserved3 or with no positive timeout are refused when the queue has no
 		// consumer at all.
-		if (msg.Flags.HasFlag(QueueMsg.QueueMsgFlags.Reserved3) || msg.Timeout <= 0)
+		if (msg.Flags.HasFlag(QueueMsg.QueueMsgFlags.IsRequest) || msg.Timeout <= 0)
 		{
 			//if there's no consumers, because the exchange
 			//makes sure there's at least one consumer
@@ -265,7 +265,7 @@ internal abstract partial class BrokerQueueBase<TConsumerInfo> : BrokerQueue whe
 			{
 				var msg = new ConsumerRemove() { QueueName = QueueNameLower, ClientId = cInfo.ClientData.ClientId };
 				await qSpace.BroadcastRequest<GenericResponse>(msg)
-					.TimeoutAfter(_TimespanEx.FromMilliseconds(250));
+					.AsTask().TimeoutAfter(_TimespanEx.FromMilliseconds(250));
 			}
 		}
 		catch (Exception ex)
@@ -431,12 +431,12 @@ internal abstract partial class BrokerQueueBase<TConsumerInfo> : BrokerQueue whe
 		while (consumer is null);
 
 		//tiny wait so consumers can finish processing
-		if (!waiting.TryPeek(out _))
+		if (waiting.Count == 0)
 		{
 			await Task.Yield();
 			await Task.Yield();
 
-			if (!waiting.TryPeek(out _))
+			if (waiting.Count == 0)
 			{
 				await Task.Yield();
 			}
@@ -577,7 +577,7 @@ internal abstract partial class BrokerQueueBase<TConsumerInfo> : BrokerQueue whe
 			{
 				// A single message is sent as itself and a batch as the batch object. Any send
 				// exception counts as a transmit error.
-				await Channel.SendMessageAsync(msg ?? (object)batchMsg!, Serializer_Index, MessagePriority.Normal);
+				await Channel.SendMessageAsync(msg ?? (object)batchMsg!, Serializer_Index, MessagePriority.NormalPriority);
 			}
 			catch
 			{

@@ -43,7 +43,7 @@ internal sealed class OrderedBroadcastQueue(QuantumSpaceInfo qSpace, string Queu
     {
         base._SetupNewQueueConsumer(info);
         info.msgQueue = new RequestQueueConsumer<(QueueMsg, QueueMsgBatch)>(
-            requestHandler: tuple => __sendMsg(info, tuple.Item1, tuple.Item2));
+            RequestHandler: tuple => __sendMsg(info, tuple.Item1, tuple.Item2));
     }
 
     /// <summary>

@@ -23,7 +23,7 @@ internal sealed class OrderedQueue(QuantumSpaceInfo qSpace, string QueueName, Ti
 
     protected sealed override OrderedQueueConsumerInfo? GetConsumer(QueueMsg formsg)
     {
-        IDictionary<ClientUID, OrderedQueueConsumerInfo> consumers;
+        DictionaryTS<ClientUID, OrderedQueueConsumerInfo> consumers;
         // Debuggers win over connected consumers, and connected over remote. Only the first
         // non-empty group takes part in rotation.
         if (_DebuggerConsumers.Count > 0)
@@ -54,8 +54,8 @@ internal sealed class OrderedQueue(QuantumSpaceInfo qSpace, string QueueName, Ti
         {
             OrderedQueueConsumerInfo? ci = null;
 
-            ci ??= _ConnectedConsumers.TryGetValue(formsg._PreferredConsumer, out var _ci0) ? _ci0 : null;
-            ci ??= _RemoteConsumers.TryGetValue(formsg._PreferredConsumer, out var _ci1) ? _ci1 : null;
+            ci ??= _ConnectedConsumers.TryGetValue(new ClientUID(formsg._PreferredConsumer), out var _ci0) ? _ci0 : null;
+            ci ??= _RemoteConsumers.TryGetValue(new ClientUID(formsg._PreferredConsumer), out var _ci1) ? _ci1 : null;
             if (ci is not null)
             {
                 if (ci.IsDisposed || !ci.IsOpen)
@@ -75,7 +75,7 @@ internal sealed class OrderedQueue(QuantumSpaceInfo qSpace, string QueueName, Ti
         {
             if (_ConsumersDequeue.Count == 0)
             {
-                _ConsumersDequeue.AddFromSource(consumers.Values);
+                foreach (var c in consumers.Values) _ConsumersDequeue.Enqueue(c);
             }
             while (_ConsumersDequeue.Count > 0)
             {
@@ -96,7 +96,7 @@ internal sealed class OrderedQueue(QuantumSpaceInfo qSpace, string QueueName, Ti
     {
         base._SetupNewQueueConsumer(info);
         info.msgQueue = new RequestQueueConsumer<(QueueMsg, QueueMsgBatch)>(
-            requestHandler: tuple => __sendMsg(info, tuple.Item1, tuple.Item2));
+            RequestHandler: tuple => __sendMsg(info, tuple.Item1, tuple.Item2));
     }
 
     protected override void ConsumeMsg(OrderedQueueConsumerInfo consumer, QueueMsg msg, QueueMsgBatch batchMsg)

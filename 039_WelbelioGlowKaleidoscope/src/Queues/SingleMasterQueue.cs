@@ -41,7 +41,7 @@ internal sealed class SingleMasterQueue(QuantumSpaceInfo qSpace, string QueueNam
         // electedConsumer.
         lock (this)
         {
-            IDictionary<ClientUID, SingleMasterQueueConsumerInfo>? consumers = null;
+            DictionaryTS<ClientUID, SingleMasterQueueConsumerInfo>? consumers = null;
 
             if (_DebuggerConsumers.Count > 0)
             {

@@ -127,6 +127,8 @@ public sealed class QueueMsg : ApiMessage, IFastMessage, IResetableMessage
     /// Specifies that the message is cancellable, when supported by the consumer.
     /// </summary>
     IsCancellable = 64,
+    /// <summary>Set by the broker on deliveries to a directly connected consumer, which acks them.</summary>
+    WaitsAck = 128,
   }
   #endregion ENUMS
 

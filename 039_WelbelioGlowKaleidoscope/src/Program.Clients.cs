@@ -1,0 +1,354 @@
+using System.Net;
+using Welbelio.Glow.API.Internal;
+using Welbelio.Glow.Kaleidoscope.Messages;
+using Welbelio.Glow.Kaleidoscope.Messages.Exchanges;
+using Welbelio.Glow.Kaleidoscope.Messages.QueueConsumer;
+using Welbelio.Glow.Kaleidoscope.Messages.Streaming;
+using Welbelio.Glow.Kaleidoscope.Messages.Tunneling;
+using Welbelio.SPChannel;
+using Welbelio.SPChannel.Channels;
+using Welbelio.SPChannel.Transport.Sockets;
+using Hello = Welbelio.Glow.Kaleidoscope.Messages.Hello;
+using GetClients = Welbelio.Glow.Kaleidoscope.Messages.GetClients;
+
+namespace Welbelio.Glow.Kaleidoscope;
+
+/// <summary>
+/// The client side of the broker: the socket listener, the Hello negotiation that places a client
+/// in its quantum space, and the main-channel requests that reach the exchanges and queues.
+/// </summary>
+public static partial class Program
+{
+    internal static EntityAuthKey? AuthKey;
+    internal static bool AllowExternalDebuggers;
+    internal static bool AllowUnauthenticatedExternalDebuggers;
+
+    private static Server? spServer;
+
+    private static async Task<bool> StartServerAsync(int port, string? listenAddress)
+    {
+        var server = new Server(port, Registry.SPServerProtocol, SecurityModes.RSA_AES);
+        // The client library talks unencrypted to a broker on the same machine.
+        server.AllowUnencryptedForLocalConnections = true;
+        server.SocketOptions.NoDelay = true;
+        if (!string.IsNullOrWhiteSpace(listenAddress))
+            server.SocketOptions.BindIP = [IPAddress.Parse(listenAddress)];
+        server.Negotiator = ClientNegotiator;
+        server.OnConnectionAccepted += (IServer _s, IServerConnection _c, bool isNew) =>
+        {
+            var connection = (IConnection)_c;
+            connection.MaxMessageSize = Protocol.MaxMessageSize;
+            if (isNew)
+                connection.OnConnectionClose += Client_OnConnectionClose;
+        };
+
+        Registry.SPServer = spServer = server;
+        Registry.SPServerPort = port.ToString();
+        return await server.StartAsync().ConfigureAwait(false);
+    }
+
+    private static async Task StopServerAsync()
+    {
+        var server = spServer;
+        spServer = null;
+        if (server != null)
+            await server.StopAsync(true).ConfigureAwait(false);
+    }
+
+    /// <summary>
+    /// Server side of the handshake: the client's Hello names its quantum space and identity; the
+    /// answer carries this broker's id. A rejected client gets IsSuccess false and is dropped.
+    /// </summary>
+    private static async Task ClientNegotiator(Connection connection, SequentialChannel channel, bool isNewConnection)
+    {
+        var (hello, _) = await channel.GetRequest<Hello.Request>(TimespanEx.FromSeconds(20)).ConfigureAwait(false);
+
+        async Task reject(string reason)
+        {
+            await channel.SendResponseAsync(hello, new Hello.Response() { Version = Protocol.Version.ToString(), IsSuccess = false, Message = reason }).ConfigureAwait(false);
+            await Task.Delay(250).ConfigureAwait(false);
+            throw new NegotiationFailedException(reason);
+        }
+
+        if (hello == null || !hello.ClientId.IsValid())
+            await reject("Invalid hello");
+        if (!IsRunning || IsShuttingDown)
+            await reject("Kaleidoscope is shutting down");
+
+        bool isDebugger = AllowExternalDebuggers && string.Equals(hello.EntityType, nameof(SDK.EntityTypes.ReactorDebugger), StringComparison.OrdinalIgnoreCase);
+        var authError = await CheckClientAuthAsync(connection, hello, isDebugger).ConfigureAwait(false);
+        if (authError != null)
+            await reject(authError);
+
+        var qSpace = await QuantumSpaceInfo.GetOrCreateQuantumSpace(hello.QuantumSpaceId).ConfigureAwait(false);
+        var client = new ConnectedClientData(connection, qSpace, hello, isDebugger);
+        connection.Tag = client;
+        connection.MainChannel.OnRequestReceived = Client_OnRequestReceived;
+        connection.MainChannel.OnMessageReceived = Client_OnMessageReceived;
+
+        await channel.SendResponseAsync(hello, new Hello.Response()
+        {
+            Version = Protocol.Version.ToString(),
+            IsSuccess = true,
+            KaleidoscopeEntityId = Registry.EntityId,
+            KaleidoscopeId = Registry.KaleidoscopeId,
+        }).ConfigureAwait(false);
+
+        await qSpace.AddConnectedClient(client).ConfigureAwait(false);
+    }
+
+    /// <summary>
+    /// Null when the client may connect, else the reason. Without a key a client is let in only
+    /// when the settings allow unauthenticated clients, when it is an allowed debugger, or when it
+    /// comes from this machine and is this broker's own fiber or a part of the same Reactor. A key
+    /// must be present, come with its signature and not be blocked.
+    /// </summary>
+    private static async Task<string?> CheckClientAuthAsync(Connection connection, Hello.Request hello, bool isDebugger)
+    {
+        if (string.IsNullOrWhiteSpace(hello.AuthKeyId))
+        {
+            if (Registry.Configs.AllowUnauthenticatedClient)
+                return null;
+            if (isDebugger && AllowUnauthenticatedExternalDebuggers)
+                return null;
+            if ((Registry.IsRunningInReactor || hello.EntityId == Registry.EntityId) && await connection.IsLoopbackAsync().ConfigureAwait(false))
+                return null;
+            return "Authentication required";
+        }
+
+        if (string.IsNullOrWhiteSpace(hello.AuthSignature))
+            return "Invalid authentication signature";
+
+        var keyId = hello.AuthKeyId;
+        var blocked = await Registry.DB_Master.ExecuteQueryAsync(db => Task.FromResult(db.BlockedAuthKeys.Any(k => k.KeyId == keyId))).ConfigureAwait(false);
+        return blocked ? "Authentication key is blocked" : null;
+    }
+
+    private static void Client_OnConnectionClose(IConnection connection, string message)
+    {
+        if (connection.Tag is ConnectedClientData client)
+            TaskEx.RunSafe(() => client.QuantumSpace.RemoveConnectedClient(client.ClientId));
+    }
+
+    private static async ValueTask Client_OnMessageReceived(IConnection connection, CommonRPCChannel channel, object message)
+    {
+        if (connection.Tag is not ConnectedClientData client)
+            return;
+        try
+        {
+            switch (message)
+            {
+                case ExchangeMsg exmsg:
+                    await Exchange.HandleExchangeMsg(client.QuantumSpace, client, exmsg, true).ConfigureAwait(false);
+                    break;
+                case RequestCancelationMsg cancel:
+                    await forwardMessage(client.QuantumSpace, cancel.ConsumerClientId, cancel).ConfigureAwait(false);
+                    break;
+                case RequestStatusUpdateMsg status:
+                    await forwardMessage(client.QuantumSpace, status.ProducerClientId, status).ConfigureAwait(false);
+                    break;
+                default:
+                    DebugEx.TraceWarning($"[Kaleidoscope] Unknown message from client {client.ClientId}: {message?.GetType().Name}");
+                    break;
+            }
+        }
+        catch (Exception ex)
+        {
+            DebugEx.Assert(ex, "Unhandled exception while handling a client message");
+        }
+    }
+
+    private static async ValueTask forwardMessage(QuantumSpaceInfo qSpace, ClientUID target, object message)
+    {
+        var rcl = qSpace.GetClient(target);
+        if (rcl != null)
+            await rcl.SendMessageAsync(message).ConfigureAwait(false);
+    }
+
+    private static async ValueTask<object?> Client_OnRequestReceived(IConnection connection, CommonRPCChannel channel, object request, CancellationToken cancellationToken)
+    {
+        if (connection.Tag is not ConnectedClientData client)
+            return null;
+        var qSpace = client.QuantumSpace;
+        if (!Registry.IgnoredMetricTypes.Contains(request.GetType()))
+            Interlocked.Increment(ref qSpace.RequestCount);
+
+        switch (request)
+        {
+            case ExchangeMsg exmsg:
+                return await Exchange.HandleExchangeMsg(qSpace, client, exmsg, false).ConfigureAwait(false);
+
+            case DeclareExchangeRequest decl:
+                return new DeclareExchangeResponse() { IsSuccess = await qSpace.DeclareExchange(decl.ExchangeName, decl.BindRoutingKeys, decl.BindQueueName).ConfigureAwait(false) };
+
+            case DeleteBindingsRequest del:
+                return new DeleteBindingsResponse() { IsSuccess = await qSpace.UnBindQueue(del.ExchangeName, del.BindRoutingKeys, del.BindQueueName).ConfigureAwait(false) };
+
+            case SubscribeToQueueRequest sub:
+                return await subscribeToQueue(client, channel, sub).ConfigureAwait(false);
+
+            case OpenTunnelRequest or OpenStreamChannelRequest:
+                return await relayTunnel(client, channel, request, cancellationToken).ConfigureAwait(false);
+
+            case ActivateTunnelRequest act:
+                return await (qSpace.GetClient(act.ClientId)?.SendRequestAsync<ActivateTunnelResponse>(act, null, cancellationToken) ?? ValueTask.FromResult<ActivateTunnelResponse>(new() { IsAccepted = false })).ConfigureAwait(false);
+
+            case ActivateStreamRequest act:
+                return await (qSpace.GetClient(act.ClientId)?.SendRequestAsync<ActivateStreamResponse>(act, null, cancellationToken) ?? ValueTask.FromResult<ActivateStreamResponse>(new() { IsAccepted = false })).ConfigureAwait(false);
+
+            case GetClients.Request gc:
+                return getClients(qSpace, gc);
+
+            default:
+                DebugEx.TraceWarning($"[Kaleidoscope] Unknown request from client {client.ClientId}: {request?.GetType().Name}");
+                return null;
+        }
+    }
+
+    /// <summary>
+    /// Declares the queue (if new), opens the consumer channel the client asked for and adds the
+    /// client as a consumer on it.
+    /// </summary>
+    private static async Task<object> subscribeToQueue(ConnectedClientData client, CommonRPCChannel channel, SubscribeToQueueRequest sub)
+    {
+        if (string.IsNullOrWhiteSpace(sub.QueueName))
+            return channel.DenyNewChannel("Invalid queue name", (int)SubscribeToQueueRequest.ErrorCodes.InvalidQueueName);
+
+        var qSpace = client.QuantumSpace;
+        if (!await qSpace.DeclareQueue(sub.QueueName, sub.AutoDelete, sub.QueueType).ConfigureAwait(false))
+            return channel.DenyNewChannel("Could not declare queue", (int)SubscribeToQueueRequest.ErrorCodes.CouldNotDeclareQueue);
+
+        var consumerChannel = channel.AcceptNewChannel<AsyncChannel>(sub, out var rsp);
+        if (consumerChannel == null)
+            return channel.DenyNewChannel("Could not open channel", (int)SubscribeToQueueRequest.ErrorCodes.CouldNotOpenChannel);
+
+        if (!await qSpace.AddConnectedQueueConsumer(client, sub.QueueName, consumerChannel, sub.P2PRoutingKeyCode).ConfigureAwait(false)
+            && qSpace.TryGetQueueOrDefault(sub.QueueName.Trim())?.GetConsumer(client.ClientId) == null)
+        {
+            await consumerChannel.DisposeAsyncSafe().ConfigureAwait(false);
+            return channel.DenyNewChannel("Could not add queue consumer", (int)SubscribeToQueueRequest.ErrorCodes.CouldNotAddQueueConsumer);
+        }
+
+        return rsp;
+    }
+
+    /// <summary>
+    /// A tunnel or stream between two clients: the broker opens a tunnel to the target (which
+    /// checks the offer's token), accepts the requester's channel and links the two.
+    /// </summary>
+    private static async Task<object> relayTunnel(ConnectedClientData client, CommonRPCChannel channel, object request, CancellationToken cancellationToken)
+    {
+        var targetId = request is OpenTunnelRequest t ? t.ClientId : ((OpenStreamChannelRequest)request).ClientId;
+        var target = client.QuantumSpace.GetClient(targetId);
+        if (target == null)
+            return channel.DenyNewChannel("Client not found", 1);
+
+        try
+        {
+            var tnl = await target.CreateTunnelAsync(request, default, cancellationToken).ConfigureAwait(false);
+            if (tnl == null)
+                return channel.DenyNewChannel("could not create tunnel with final endpoint/client", 2);
+            var chann = channel.AcceptNewChannel<TunnelChannel>(request, Welbelio.SPChannel.Serializers.MsgPack.Serializer, out var rsp);
+            if (chann == null)
+            {
+                await tnl.DisposeAsyncSafe().ConfigureAwait(false);
+                return channel.DenyNewChannel("Could not create tunnel", 3);
+            }
+            TunnelChannel.LinkChannels(chann, tnl);
+            return rsp;
+        }
+        catch (Exception ex)
+        {
+            return channel.DenyNewChannel(ex.Message, 4);
+        }
+    }
+
+    /// <summary>
+    /// The clients of the space with their P2P endpoints; NotModified when the caller already
+    /// holds the set with this hash.
+    /// </summary>
+    private static GetClients.Response getClients(QuantumSpaceInfo qSpace, GetClients.Request req)
+    {
+        var connected = qSpace.ConnectedClients.Values.ToList();
+        uint hash = 0;
+        foreach (var c in connected)
+            hash ^= c.ClientId.Value;
+
+        if (req.KnownSetHashCode != 0 && req.KnownSetHashCode == hash)
+            return new GetClients.Response() { IsSuccess = true, NotModified = true, ClientSetHashCode = hash };
+
+        return new GetClients.Response()
+        {
+            IsSuccess = true,
+            ClientSetHashCode = hash,
+            Clients = connected.Select(c => new GetClients.Response.ClientInfo()
+            {
+                ClientId = c.ClientId,
+                IP = c.Connection.RemoteHost,
+                IsP2PEnabled = c.P2PPort > 0 && c.P2PPublicKey != null,
+                P2PPort = c.P2PPort,
+            }).ToList(),
+        };
+    }
+
+    /// <summary>
+    /// This broker's own fiber (to itself, in the system space) for the entity and announcement
+    /// busses; Lighthouse reaches it through them (restart, connectivity, Blaze tunnels).
+    /// </summary>
+    private static async Task StartSystemFiberAsync(int port)
+    {
+        try
+        {
+            var fiber = new Welbelio.Glow.Fiber.Kaleidoscope.Fiber("Glow.System",
+                                                                  0L,
+                                                                  Registry.FiberProtocol,
+                                                                  Registry.EntityId,
+                                                                  Registry.EntityType,
+                                                                  $"Host=127.0.0.1;Port={port};p2p=false;",
+                                                                  AuthKey?.KeyId,
+                                                                  AuthKey?.CreateConnectionSignature(Registry.EntityId, 0L, null, null),
+                                                                  AuthKey?.AuthorityPublicKey,
+                                                                  AuthKey?.Salt,
+                                                                  Microsoft.Extensions.Logging.LogLevel.Warning,
+                                                                  false,
+                                                                  0L,
+                                                                  null,
+                                                                  true);
+            Registry.SystemFiberMQ = fiber;
+            await fiber.StartAsync().TimeoutAfter(TimespanEx.Seconds_10).ConfigureAwait(false);
+
+            if (fiber.RegisterConsumer(API.Internal.Fiber.EntityBus.Constants.ExchangeName,
+                                       API.Internal.Fiber.EntityBus.Constants.ExchangeName + " => " + Registry.EntityType + " [Shared]",
+                                       [fiber.BuildRoutingKey(API.Internal.Fiber.Common.Constants.TopicSharedToken, Registry.EntityType, true)],
+                                       true,
+                                       SDK.Fiber.QueueTypes.OrderedQueue,
+                                       EntityBusHandlers.Bus.OnRx) == null)
+                DebugEx.TraceLog("[Fiber.MQ] Could not register entitybus shared consumer");
+
+            if (fiber.RegisterConsumer(API.Internal.Fiber.EntityBus.Constants.ExchangeName,
+                                       API.Internal.Fiber.EntityBus.Constants.ExchangeName + " => " + Registry.EntityId,
+                                       [
+                                           fiber.BuildRoutingKey(API.Internal.Fiber.Common.Constants.TopicBroadcastToken, true),
+                                           fiber.BuildRoutingKey(API.Internal.Fiber.Common.Constants.TopicBroadcastToken, Registry.EntityType, true),
+                                           fiber.BuildRoutingKey(API.Internal.Fiber.Common.Constants.TopicEntityIdToken, Registry.EntityId, true),
+                                           fiber.BuildRoutingKey(Registry.EntityType, Registry.EntityId, true),
+                                       ],
+                                       false,
+                                       SDK.Fiber.QueueTypes.OrderedQueue,
+                                       EntityBusHandlers.Bus.OnRx) == null)
+                DebugEx.TraceLog("[Fiber.MQ] Could not register entitybus personal consumer");
+
+            if (fiber.RegisterConsumer(API.Internal.Fiber.AnnouncementBus.Constants.ExchangeName,
+                                       API.Internal.Fiber.AnnouncementBus.Constants.ExchangeName + " => " + Registry.EntityId,
+                                       [fiber.BuildRoutingKey(API.Internal.Fiber.Common.Constants.TopicBroadcastToken, true)],
+                                       false,
+                                       SDK.Fiber.QueueTypes.OrderedQueue,
+                                       AnnouncementBusHandlers.Bus.OnRx) == null)
+                DebugEx.TraceLog("[Fiber.MQ] Could not register announcementbus consumer");
+        }
+        catch (Exception ex)
+        {
+            DebugEx.TraceError(ex, "Could not start the system fiber");
+        }
+    }
+}
