@@ -1,5 +1,6 @@
 using Welbelio.Glow.Base.Blaze.ViewModels;
 using Welbelio.SPChannel;
+using Welbelio.SPChannel.Channels;
 using System.ComponentModel;
 
 namespace Welbelio.Glow.Base.GUI;
@@ -33,6 +34,35 @@ public class NoopConnectionManager : IConnectionManager
     {
         return Task.CompletedTask;
     }
+
+    /// <summary>
+    /// There is no server, so no space opens.
+    /// </summary>
+    public Task<bool> OpenQuantumSpace(long id, CancellationToken cancellationToken)
+    {
+        return Task.FromResult(false);
+    }
+
+    /// <summary>
+    /// Requests and channels fail: there is no connection to send them on.
+    /// </summary>
+    public ValueTask<TResp> SendRequestAsync<TResp>(object request, TimespanEx? Timeout = null, CancellationToken cancellationToken = default, CommonRPCChannel.OnRequestProgressReceivedDelegate? progressReportCB = null)
+        where TResp : class
+        => ValueTask.FromException<TResp>(notConnected());
+
+    public ValueTask<TResp> SendSystemRequestAsync<TResp>(object request, TimespanEx? Timeout = null, CancellationToken cancellationToken = default, CommonRPCChannel.OnRequestProgressReceivedDelegate? progressReportCB = null)
+        where TResp : class
+        => ValueTask.FromException<TResp>(notConnected());
+
+    public Task<TChannel> CreateNewChannelAsync<TChannel>(object Request, TimespanEx? Timeout = null, CancellationToken cancellationToken = default, ISerializer? NewChannelSerializer = null, AsyncRef<int> ErrorCode = null, AsyncRef<string> ErrorMessage = null)
+        where TChannel : Channel, new()
+        => Task.FromException<TChannel>(notConnected());
+
+    public Task<TChannel> CreateNewSystemChannelAsync<TChannel>(object Request, TimespanEx? Timeout = null, CancellationToken cancellationToken = default, ISerializer? NewChannelSerializer = null, AsyncRef<int> ErrorCode = null, AsyncRef<string> ErrorMessage = null)
+        where TChannel : Channel, new()
+        => Task.FromException<TChannel>(notConnected());
+
+    private static Exception notConnected() => new InvalidOperationException("Not connected");
 
     public void RemoveListener(IChannelEventListener listener)
     {

@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Logging;
 using Welbelio;
-using Welbelio.Glow.SDK.GUI;
 
 namespace Welbelio.Glow.Base.GUI
 {
@@ -222,7 +221,7 @@ namespace Welbelio.Glow.Base.GUI
             IsCanceling = false;
             this.Title = Title?.ToUpperInvariant();
             Text = Message;
-            OperationIcon = Icon ?? OperationIcons.Progress;
+            OperationIcon = Icon ?? OperationIcons.Loading;
             Button1IsVisible = false;
             Button2IsVisible = false;
             IsBusy = true;
@@ -270,7 +269,7 @@ namespace Welbelio.Glow.Base.GUI
                 OperationIcon = OperationIcons.Success;
                 Text = Message;
                 await _showOperationButton("Done");
-                OperationIcon = OperationIcons.Progress;
+                OperationIcon = OperationIcons.Loading;
             }
             finally
             {
@@ -291,7 +290,7 @@ namespace Welbelio.Glow.Base.GUI
                 this.Title = Title;
                 Text = Message;
                 await _showOperationButton("Done");
-                OperationIcon = OperationIcons.Progress;
+                OperationIcon = OperationIcons.Loading;
             }
             finally
             {
@@ -311,7 +310,7 @@ namespace Welbelio.Glow.Base.GUI
                 OperationIcon = OperationIcons.Warning;
                 Text = Message;
                 await _showOperationButton("Done");
-                OperationIcon = OperationIcons.Progress;
+                OperationIcon = OperationIcons.Loading;
             }
             finally
             {
@@ -331,7 +330,7 @@ namespace Welbelio.Glow.Base.GUI
                 OperationIcon = OperationIcons.Error;
                 Text = Message;
                 await _showOperationButton("Done");
-                OperationIcon = OperationIcons.Progress;
+                OperationIcon = OperationIcons.Loading;
             }
             finally
             {
@@ -352,7 +351,7 @@ namespace Welbelio.Glow.Base.GUI
                 this.Title = Title;
                 Text = Message;
                 await _showOperationButton("Done");
-                OperationIcon = OperationIcons.Progress;
+                OperationIcon = OperationIcons.Loading;
             }
             finally
             {
@@ -378,13 +377,13 @@ namespace Welbelio.Glow.Base.GUI
             {
                 CancellationSource = null;
                 IsCanceling = false;
-                OperationIcon = OperationIcons.Cancelled;
+                OperationIcon = OperationIcons.Abort;
                 if (Message != null && Message != "The operation was canceled.")
                     Text = "The operation was canceled." + Environment.NewLine + Message;
                 else
                     Text = Message ?? "The operation was canceled.";
                 await _showOperationButton("Done");
-                OperationIcon = OperationIcons.Progress;
+                OperationIcon = OperationIcons.Loading;
             }
             finally
             {

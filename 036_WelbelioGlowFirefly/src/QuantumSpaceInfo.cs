@@ -1,5 +1,4 @@
 using Welbelio.Glow.Base;
-using Welbelio.Glow.Base.Entities.Configuration;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.HologramDescriptors;
 using Welbelio.Glow.SDK.HologramDescriptors.Firefly;

@@ -1,5 +1,4 @@
 using Welbelio.Glow.API.Internal.Common;
-using Welbelio.Glow.API.Internal.Common.Helpers;
 using Welbelio.SPChannel.Channels;
 
 using System;

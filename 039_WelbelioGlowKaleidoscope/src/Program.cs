@@ -37,10 +37,6 @@ public static partial class Program
 
     private static async Task<int> Main(string[] args)
     {
-        // Trace output goes to stdout so it ends up in the systemd journal.
-        Trace.Listeners.Add(new TextWriterTraceListener(Console.Out));
-        Trace.AutoFlush = true;
-
         try { Console.OutputEncoding = Encoding.UTF8; } catch { }
 
         appHost = Host.CreateDefaultBuilder()

@@ -12,7 +12,7 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Primitives;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.Firefly;
-using Welbelio.Glow.SDK.ModelValidationResults;
+using static Welbelio.Glow.SDK.ModelValidationResults;
 
 namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
 {

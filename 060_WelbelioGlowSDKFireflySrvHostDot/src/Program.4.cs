@@ -1,3 +1,4 @@
+using Welbelio.Tools.FastInvoke;
 using System;
 using System.Collections.Frozen;
 using System.Collections.Generic;
@@ -14,7 +15,6 @@ using Welbelio;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.Firefly;
 using Welbelio.Glow.SDK.Firefly.SrvHost.DotNet.SubSystems;
-using Welbelio.Tools.FastInvoke;
 using ServiceDescriptor = Welbelio.Glow.SDK.HologramDescriptors.Firefly.ServiceDescriptor;
 
 namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet

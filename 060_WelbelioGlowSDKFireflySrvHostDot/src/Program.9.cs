@@ -32,8 +32,9 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
         /// routing fails, a packed exception when the handler throws, and otherwise the response.
         /// Timing metrics are always recorded in the outer finally block.
         /// </summary>
-        static async ValueTask<FiberMsg> OnRx(PhotonRequest req, QueueConsumer.DispatcherRPCContext ctx, CancellationToken cancellationToken)
+        static async Task<FiberMsg> OnRx(IFiber fiber, FiberMsg msg, CancellationToken cancellationToken, IHandlerContext ctx)
         {
+            var req = msg as PhotonRequest;
             // These locals are declared outside the try blocks because the finally block reads
             // them for metrics and cleanup even when an early return or an exception leaves them
             // unset.

@@ -1,14 +1,10 @@
 using Microsoft.Extensions.DependencyInjection;
 using Welbelio.Glow.API.Internal.Fiber.Common;
-using Welbelio.Glow.API.Internal.Fiber.GlowAppAssets;
-using Welbelio.Glow.API.Internal.Fiber.GlowAppManifest;
-using Welbelio.Glow.API.Internal.Fiber.GlowAppRegistry;
 using Welbelio.Glow.API.Internal.Fiber.PushBus.Messages;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.Firefly;
 using Welbelio.Glow.SDK.Firefly.SrvHost;
 using Welbelio.Glow.SDK.Fiber;
-using Welbelio.IO;
 using System;
 using System.Collections.Generic;
 using System.Linq;

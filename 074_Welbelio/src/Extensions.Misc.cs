@@ -124,6 +124,10 @@ public static partial class Extensions
 	public static IEnumerable<TResult> SelectNotNull<T, TResult>(this IEnumerable<T> source, Func<T, TResult> selector)
 		=> source?.Select(selector).Where(r => r is not null)!;
 
+	/// <summary>Each item expanded into the items selector gives for it, in order (empty when source is null).</summary>
+	public static IEnumerable<TResult> ExpandAs<T, TResult>(this IEnumerable<T> source, Func<T, IEnumerable<TResult>> selector)
+		=> source is null ? [] : source.SelectMany(selector);
+
 	public static ListTS<T> ToListTS<T>(this IEnumerable<T> source) => new ListTS<T>(source);
 
 	/// <summary>A set of the items, or null when source is null.</summary>

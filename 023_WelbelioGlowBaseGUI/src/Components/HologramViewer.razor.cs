@@ -2,12 +2,12 @@ using BlazorContextMenu;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
+using Microsoft.JSInterop;
 using MudBlazor;
 using Welbelio.Glow.Base.Blaze.ViewModels;
 using Welbelio.Glow.Base.Blaze.ViewModels.Components;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.HologramDescriptors;
-using Welbelio.Logging;
 
 
 namespace Welbelio.Glow.Base.GUI.Components;

@@ -1,3 +1,4 @@
+using Welbelio.Glow.SDK.Fiber;
 using Welbelio.Glow.API.Internal.Lighthouse.FiberMessages;
 using Welbelio.Glow.SDK.Firefly.SrvHost.DotNet.ServicesImpl;
 

@@ -1,9 +1,7 @@
 using Microsoft.Extensions.Primitives;
 using Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages;
 using Welbelio.Glow.API.Internal.Firefly;
-using Welbelio.Glow.API.Internal.Firefly.ApiMessages;
 using Welbelio.Glow.SDK.Firefly;
-using Welbelio.Glow.SDK.Firefly.Providers;
 
 namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet.ModelBinders;
 

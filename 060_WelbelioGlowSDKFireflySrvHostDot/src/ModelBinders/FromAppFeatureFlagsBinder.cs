@@ -2,9 +2,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Primitives;
 using Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages;
 using Welbelio.Glow.API.Internal.Firefly;
-using Welbelio.Glow.API.Internal.Firefly.ApiMessages;
 using Welbelio.Glow.SDK.Firefly;
-using Welbelio.Glow.SDK.Firefly.Providers;
 
 namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet.ModelBinders;
 

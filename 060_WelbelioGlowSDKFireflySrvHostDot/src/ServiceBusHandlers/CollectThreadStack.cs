@@ -2,7 +2,6 @@ using System.Diagnostics;
 using Microsoft.Diagnostics.Runtime;
 using Microsoft.Diagnostics.Runtime.Interfaces;
 using Welbelio.Glow.API.Internal.Lighthouse.FiberMessages;
-using Welbelio.Glow.Firefly.SrvHost;
 using Welbelio.Glow.SDK.Fiber;
 using CollectThreadStackMsg = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.CollectThreadStack;
 

@@ -1,6 +1,5 @@
 using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages;
-using Welbelio.Glow.Firefly.SrvHost;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.Fiber;
 using ConnectivityInfoMsg = Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.ConnectivityInfo;

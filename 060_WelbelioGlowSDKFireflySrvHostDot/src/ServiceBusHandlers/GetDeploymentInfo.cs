@@ -1,6 +1,5 @@
 using Welbelio.Glow.API.Internal.Firefly;
 using Welbelio.Glow.API.Internal.Lighthouse.FiberMessages;
-using Welbelio.Glow.Firefly.SrvHost;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.Fiber;
 using GetDeploymentInfoMsg = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.GetDeploymentInfo;

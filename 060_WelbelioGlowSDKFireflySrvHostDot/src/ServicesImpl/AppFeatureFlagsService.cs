@@ -151,7 +151,7 @@ sealed class AppFeatureFlagsService : IAppFeatureFlagsService
     return afelist;
   }
 
-  internal void initFromServiceMain(Type srvMainType, ServiceDescriptor? ServiceDescriptor, IServiceProvider services)
+  internal void initFromServiceMain(Type srvMainType, Welbelio.Glow.SDK.HologramDescriptors.Firefly.ServiceDescriptor? ServiceDescriptor, IServiceProvider services)
   {
     List<EnableAppFeatureFlagAttribute> list = CollectAppFeatureFlagTypes(srvMainType.Assembly);
 

@@ -9,14 +9,11 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Welbelio.Glow.API.Internal.Fiber.AppBus;
 using Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs;
-using Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.AppMutex;
-using Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.Logheap;
+using RequestJob = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.RequestJob;
 using Welbelio.Glow.Fiber.Kaleidoscope;
 using Welbelio.Glow.SDK;
-using Welbelio.Glow.SDK.DataTypes;
 using Welbelio.Glow.SDK.Fiber;
 using Welbelio.Glow.SDK.Firefly;
-using Welbelio.Glow.SDK.Firefly.AppAbstractions.Configuration;
 using Welbelio.Glow.SDK.Firefly.Helpers;
 using static Welbelio.Glow.SDK.Firefly.FireflyAbstractionsExtensions;
 

@@ -15,7 +15,7 @@ using Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs;
 using DistributedJobs = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs;
 
 using Kaleidoscope = Welbelio.Glow.Fiber.Kaleidoscope;
-using Welbelio.Glow.SDK.Hologram;
+using static Welbelio.Glow.SDK.Hologram;
 using Constants = Welbelio.Glow.API.Internal.Fiber.AppBus.Constants;
 using MsgPack = MessagePack.MessagePackSerializer;
 using Welbelio.Glow.SDK.Fiber;

@@ -1,6 +1,5 @@
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
-using Welbelio.Glow.API.Apps;
 using RequestJob = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedFSM.RequestJob;
 using SubmitResult = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedFSM.SubmitResult;
 using SubmitStatus = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedFSM.SubmitStatus;

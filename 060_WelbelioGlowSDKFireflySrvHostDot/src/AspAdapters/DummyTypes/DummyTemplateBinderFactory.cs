@@ -1,3 +1,6 @@
+using Microsoft.AspNetCore.Routing;
+using Microsoft.AspNetCore.Routing.Patterns;
+using Microsoft.AspNetCore.Routing.Template;
 namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet.AspAdapters.DummyTypes;
 
 /// <summary>

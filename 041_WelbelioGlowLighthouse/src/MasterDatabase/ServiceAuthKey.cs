@@ -1,0 +1,12 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace Welbelio.Glow.Lighthouse;
+
+/// <summary>
+/// Row of the main (dbMaster) database; members as its callers use them.
+/// </summary>
+public class ServiceAuthKey
+{
+    [Key]
+    public long Id { get; set; }
+}

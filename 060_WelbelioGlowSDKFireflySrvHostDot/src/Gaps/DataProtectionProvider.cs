@@ -1,0 +1,5 @@
+namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet;
+
+internal sealed class DataProtectionProvider
+{
+}
