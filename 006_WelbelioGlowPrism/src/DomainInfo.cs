@@ -34,7 +34,7 @@ public sealed class DomainInfo : IDisposable, IEquatable<DomainInfo>
             return;
         }
 
-        if (CertificateType == CertificateTypes.PKCS12)
+        if (CertificateType == CertificateTypes.X509)
         {
             try
             {

@@ -7,7 +7,7 @@ namespace Welbelio.Glow.Prism
     using System.Threading.Tasks;
     using Microsoft.AspNetCore.Http;
 
-    internal static class Helpers
+    internal static partial class Helpers
     {
         /// <summary>
         /// The name of the default (catch all) host
@@ -20,7 +20,7 @@ namespace Welbelio.Glow.Prism
         public static readonly char[]                                queryKVSplitter = ['='];
         public static readonly char[]                                pathSplitter = ['/', '\\'];
         public const           char                                  querySplitter = '&';
-        public static readonly StrongObjectRecycler<Queue<string>>   cache_ArgsQueue = StrongObjectRecycler.Create((_q) => { _q.Clear(); }, 24);
+        public static readonly StrongObjectRecycler<Queue<string>>   cache_ArgsQueue = StrongObjectRecycler.Create<Queue<string>>((_q) => { _q.Clear(); }, 24);
         private static readonly DefaultPageHTML_UTF8                 DefaultHtmls = new DefaultPageHTML_UTF8(null);
         private static readonly ConditionalWeakTable<IPAddress,string> __ip_cache = [];
         private static DefaultPageHTML_UTF8?                         ConfigHtmls;
@@ -28,7 +28,7 @@ namespace Welbelio.Glow.Prism
         private const long const_80kb               = 80 * 1024;
         private const long const_MaxZeroPayloadLength = 8 * 1024 * 1024;
 
-        public static string WeakInternSafe(string str)
+        public static string WeakInternSafe(this string str)
         {
             if (!string.IsNullOrEmpty(str))
                 return Microsoft.NET.StringTools.Strings.WeakIntern(str);
@@ -100,7 +100,7 @@ namespace Welbelio.Glow.Prism
         {
             domainInfo = null!;
             if (!string.IsNullOrEmpty(Registry.Configs.ResolveQuantumSpaceFromHeader) && headers != null) {
-                string QspaceHeaderPath = headers?[Registry.Configs.ResolveQuantumSpaceFromHeader]?.ToString()?.ToLowerInvariant() ?? string.Empty;
+                string QspaceHeaderPath = headers?[Registry.Configs.ResolveQuantumSpaceFromHeader].ToString()?.ToLowerInvariant() ?? string.Empty;
                 if (Registry.QuantumSpaces2.TryGetValue(QspaceHeaderPath, out var qSpaceDyn)) {
                     domainInfo = null!;
                     return qSpaceDyn;
@@ -109,7 +109,7 @@ namespace Welbelio.Glow.Prism
 
             var host_ = string.IsNullOrEmpty(Registry.Configs.ResolveDomainFromHeader)
                 ? (host ?? string.Empty)
-                : (headers?[Registry.Configs.ResolveDomainFromHeader]?.ToString() ?? string.Empty);
+                : (headers?[Registry.Configs.ResolveDomainFromHeader].ToString() ?? string.Empty);
 
             return GetQuantumSpaceFromDomain(host_, out domainInfo);
         }
@@ -179,9 +179,7 @@ namespace Welbelio.Glow.Prism
                             Registry.AuthKey?.Salt,
                             Microsoft.Extensions.Logging.LogLevel.Debug,
                             Registry.Configs.IsP2PEnabled,
-                            qSpaceId,
-                            IPEndPoint: null,
-                            dontSendBuiltinMetrics: true
+                            qSpaceId
                         );
                         fiber.StartAsync().Wait(TimeSpan.FromSeconds(5));
                         Registry.FibersMQ.Add(qSpaceId, fiber);
@@ -246,15 +244,14 @@ namespace Welbelio.Glow.Prism
 
         internal static ValueTask<SDK.Fiber.FiberMsg> go(Fiber.Kaleidoscope.Fiber fiber, AsyncRef<uint>? ResponseProducerId, SDK.PhotonActionRequest photonRequest, uint preferredConsumer, string fiber_routingKey, string? fiberExchangeName, TimespanEx? timeout, int delivery_retries, bool doNotUseP2P, CancellationToken cancellationToken) {
             return fiber.CallAsync(
-                preferredConsumer: preferredConsumer,
-                msgType: photonRequest,
+                PreferredConsumer: preferredConsumer,
+                Message: photonRequest,
                 cancellationToken: cancellationToken,
-                exchangeName: fiberExchangeName,
-                routingKey: fiber_routingKey,
-                correlationResponseProducer: ResponseProducerId,
-                timeout: timeout,
-                retries: delivery_retries,
-                discoveryMinTimeout: TimespanEx.Seconds_5,
+                ExchangeName: fiberExchangeName,
+                RoutingKey: fiber_routingKey,
+                ResponseProducerId: ResponseProducerId,
+                Timeout: timeout,
+                DeliveryRetries: delivery_retries,
                 doNotUseP2P: doNotUseP2P
             );
         }
@@ -751,11 +748,11 @@ namespace Welbelio.Glow.Prism
             if (gp(reqMethod, Microsoft.AspNetCore.Http.HttpMethods.Head))
                 return SDK.Methods.HEAD;
             if (gp(reqMethod, Microsoft.AspNetCore.Http.HttpMethods.Trace))
-                return SDK.Methods.NULL;
+                return SDK.Methods.NONE;
             if (gp(reqMethod, Microsoft.AspNetCore.Http.HttpMethods.Connect))
-                return SDK.Methods.NULL;
+                return SDK.Methods.NONE;
 
-            return SDK.Methods.NULL;
+            return SDK.Methods.NONE;
         }
 
         public sealed class DefaultPageHTML_UTF8(Configs.DefaultPageHTMLs? htmls) {

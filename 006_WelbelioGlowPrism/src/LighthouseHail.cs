@@ -10,7 +10,6 @@ using Welbelio.Glow.API.Internal.Lighthouse.FiberMessages;
 using Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Hail;
 using Welbelio.Glow.API.Internal.Prism;
 using Welbelio.Glow.Base.Entities;
-using Welbelio.Glow.Base.Fiber;
 using Welbelio.Glow.Fiber.Kaleidoscope;
 using Welbelio.Glow.Kaleidoscope.Client;
 using Welbelio.Glow.Prism.Tools;
@@ -18,6 +17,7 @@ using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.Fiber;
 using Welbelio.Glow.SDK.HologramDescriptors;
 using Welbelio.VFSharp.Common.Types.Collections;
+using GetHologram = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.GetHologram;
 
 namespace Welbelio.Glow.Prism;
 
@@ -30,7 +30,7 @@ internal static class LighthouseHail {
     internal static void StartPeriodicHail() {
         // Runs the handler every 60 seconds and also starts it at once, so the first hail does not
         // wait a full period.
-        periodic_hail = new(periodic_hail_handler, TimespanEx.Seconds_60, forceStartRunning: true);
+        periodic_hail = new(periodic_hail_handler, TimespanEx.Seconds_60, syncstart: true);
     }
     private static ValueTask periodic_hail_handler(CancellationToken ct) {
         // Asynchronous continuations keep the queue consumer from running the periodic worker's
@@ -41,7 +41,7 @@ internal static class LighthouseHail {
     }
 
     private static readonly RequestQueueConsumer<(bool forcePush, TaskCompletionSource<bool> responseTCS)> rqc = new(
-        _doHailLighhouse, int.MaxValue, RequestQueueConsumer.FloodingProtectionMethods.NoProtection, false, 64, false);
+        _doHailLighhouse, int.MaxValue, RequestQueueConsumer.FloodingProtectionMethods.BlockConsumer, false, 64, false);
 
 
     /// <summary>
@@ -67,7 +67,7 @@ internal static class LighthouseHail {
                     MachineName = Environment.MachineName,
                     UserName = Environment.UserName,
                     DataPath = Registry.Configs.DataPath,
-                    Flags = Registry.Configs.IsEphemeral ? Request.RequestFlags.IsEphemeral : Request.RequestFlags.Default
+                    Flags = Registry.Configs.IsEphemeral ? Request.RequestFlags.IsEphemeral : Request.RequestFlags.None
                 };
                 // Hardware details go out only until a hail is answered with OK. The flag is set
                 // after that reply, so a failed or retried attempt sends them again.
@@ -119,9 +119,9 @@ internal static class LighthouseHail {
                             goto retry;
                         }
                         var rr = await fiber.CallAsync(
-                            exchange: exchangeName,
+                            ExchangeName: exchangeName,
                             fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.LighthousePrimary, true),
-                            cargo: request,
+                            Message: request,
                             CancellationToken.None).ConfigureAwait(false);
                         rsp = rr as Response;
                         // A reply that is not a Response gets a 1 second pause, Forbidden gets 10
@@ -131,12 +131,12 @@ internal static class LighthouseHail {
                             await Task.Delay(1000).ConfigureAwait(false);
                             goto retry;
                         }
-                        if (rsp.StatusCode == System.Net.HttpStatusCode.Forbidden) {
+                        if (rsp.StatusCode == HttpStatusCode.Forbidden) {
                             ConsoleEx.WriteLine("Hailing the Lighthouse rejected (returned HttpStatusCode.Forbidden).");
                             await Task.Delay(10000).ConfigureAwait(false);
                             goto retry;
                         }
-                        if (rsp.StatusCode != System.Net.HttpStatusCode.OK) {
+                        if (rsp.StatusCode != HttpStatusCode.OK) {
                             ConsoleEx.WriteLine($"Hailing the Lighthouse rejected (returned HttpStatusCode.{rsp.StatusCode}).");
                             await Task.Delay(5000).ConfigureAwait(false);
                             goto retry;
@@ -330,14 +330,14 @@ internal static class LighthouseHail {
                                 // A hologram is fetched only when the reply flags it as missing. A
                                 // failed fetch or a payload that cannot be read leaves it null,
                                 // and the reload below still runs.
-                                if (qSpaceInfo.Flags.HasFlag(Response.QuantumSpaceInfo.qFlags.QSpaceHologramMissing)) {
+                                if (qSpaceInfo.Flags.HasFlag(Response.QuantumSpaceInfo.qFlags.NewHologramAvailable)) {
                                     GetHologram.Request getHoloRequest = new() {
                                         QuantumSpaceId = qSpaceInfo.Id
                                     };
                                     FiberMsg getHoloRsp = await fiber.CallAsync(
-                                        exchange: exchangeName,
+                                        ExchangeName: exchangeName,
                                         fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.LighthousePrimary, true),
-                                        cargo: getHoloRequest,
+                                        Message: getHoloRequest,
                                         CancellationToken.None).ConfigureAwait(false);
                                     if (getHoloRsp is GetHologram.Response getHoloRsp_casted && getHoloRsp_casted.IsSuccess && getHoloRsp_casted.Payload is not null) {
                                         try {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Welbelio.Glow.SDK;
-using Welbelio.Glow.SDK.ModelValidationResults;
+using static Welbelio.Glow.SDK.ModelValidationResults;
+using Microsoft.AspNetCore.Mvc;
 
 namespace Welbelio.Glow.Prism;
 

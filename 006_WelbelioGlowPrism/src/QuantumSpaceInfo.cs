@@ -14,7 +14,6 @@ using Welbelio.Glow.API.Internal.Lighthouse.FiberMessages;
 using Welbelio.Glow.API.Internal.Prism;
 using Welbelio.Glow.Base.Entities;
 using Welbelio.Glow.Fiber.Kaleidoscope;
-using Welbelio.Glow.Prism.AnomalyDetection;
 using Welbelio.Glow.Prism.PushHub;
 using Welbelio.Glow.Prism.REST;
 using Welbelio.Glow.Prism.SubSystems;
@@ -23,6 +22,8 @@ using Welbelio.Glow.SDK.Fiber;
 using Welbelio.Glow.SDK.HologramDescriptors;
 using Welbelio.Glow.SDK.HologramDescriptors.Firefly;
 using Welbelio.Glow.SDK.HologramDescriptors.Prism;
+using ServiceDescriptor = Welbelio.Glow.SDK.HologramDescriptors.Prism.ServiceDescriptor;
+using Schema = Welbelio.Glow.SDK.HologramDescriptors.Prism.Schema;
 using Welbelio.Glow.SDK.Photons;
 using System;
 using System.Collections.Concurrent;
@@ -110,7 +111,7 @@ internal sealed class QuantumSpaceInfo : System.IAsyncDisposable
     public bool IsProduction => Hologram?.QuantumSpaceType == QuantumSpaceTypes.Production;
     public bool IsDevelopment => Hologram?.QuantumSpaceType == QuantumSpaceTypes.Development || Hologram is null;
 
-    public bool LogStaticFileRequests => LoggingFlags.HasFlag(LoggingFlags.LogStaticFileRequests);
+    public bool LogStaticFileRequests => LoggingFlags.HasFlag(LoggingFlags.LogStaticContentRequests);
     public bool LogRequestBody => LoggingFlags.HasFlag(LoggingFlags.LogRequestBody);
     public bool LogResponseBody => LoggingFlags.HasFlag(LoggingFlags.LogResponseBody);
 
@@ -187,11 +188,11 @@ internal sealed class QuantumSpaceInfo : System.IAsyncDisposable
     {
         this.Id = Id;
         RESTHookRouter = new RESTRouter(this);
-        Logger = new ServiceLogger(this);
+        Logger = new ServiceLogger(this, null);
         rqc_reloadRequests = new RequestQueueConsumer<(TaskCompletionSource completionTask, Hologram newHolo)>(
             reloadHandler,
             int.MaxValue,
-            RequestQueueConsumer.FloodingProtectionMethods.None,
+            RequestQueueConsumer.FloodingProtectionMethods.BlockConsumer,
             false,
             64);
         //
@@ -321,7 +322,7 @@ internal sealed class QuantumSpaceInfo : System.IAsyncDisposable
     /// </summary>
     private async ValueTask reloadHandler(ArraySegment<(TaskCompletionSource completionTask, Hologram newHolo)> req)
     {
-        TaskEx.RunSafe(GetQuantumSpaceFiber, true).IgnoreWarning();
+        TaskEx.RunSafe(() => { GetQuantumSpaceFiber(); }, null, true).IgnoreWarning();
         // The shared locker serialises reloads with anything else that takes it. It must be
         // released in the finally block, or every later reload would wait forever.
         await locker.GetLockAsync();
@@ -385,7 +386,7 @@ internal sealed class QuantumSpaceInfo : System.IAsyncDisposable
             // Enabling is only published at the end, after files and router are ready.
             if (!isEnabled) _IsEnabled = isEnabled;
             //
-            var newHologram = req.Where(k => k.newHolo is not null).MaxItem(k => k.newHolo.DeploymentId).newHolo;
+            var newHologram = req.Where(k => k.newHolo is not null).MaxBy(k => k.newHolo.DeploymentId).newHolo;
             if (isEnabled && newHologram is not null)
             {
                 // A change in the service count forces a redeploy even when the deployment id is
@@ -547,7 +548,7 @@ internal sealed class QuantumSpaceInfo : System.IAsyncDisposable
                                 ServiceName = srv.Name,
                                 Filename = fd.Value.Filename,
                                 FileHash = fd.Value.Hash,
-                                Build = ServiceBuilds.Undefined,
+                                Build = ServiceBuilds.AnyCpu,
                             };
                             // Each file gets up to 100 attempts. Transient failures wait 2 to 5 s
                             // before the next attempt. Responses that mean the whole sync is
@@ -696,7 +697,7 @@ internal sealed class QuantumSpaceInfo : System.IAsyncDisposable
                                         // The expected file size is passed when the inbound stream
                                         // is opened. Files too big to send inline arrive through
                                         // this stream.
-                                        Stream fileResponseStream = await qspaceFiber.CreateStream(rsp.StreamInfo, StreamingDirection.InboundStream, CancellationToken.None, null, fd.Value.FileSize);
+                                        Stream fileResponseStream = await qspaceFiber.CreateStream(rsp.StreamInfo, StreamingDirection.In, CancellationToken.None, null, fd.Value.FileSize);
                                         if (fileResponseStream is null)
                                         {
                                             DebugEx.TraceLog($"Could not connect to stream for file {filesyncCall.Filename}");
@@ -1019,7 +1020,7 @@ internal sealed class QuantumSpaceInfo : System.IAsyncDisposable
             LoggingHandlingMode_CreditCard = LoggingHandlingMode_CreditCard,
             LogLevel = LogLevel,
             LoggingFlags2 = (int) LoggingFlags,
-            Domains = Domains?.ToJSON2(false, false, true, false),
+            Domains = Domains?.ToJSON2Unsafe(false, false, true, false),
             Children = Children.ToArrayOrNull(),
             XFrameOptions = XFrameOptions,
             ExtraCORS = ExtraCORS?.ToArray(),
@@ -1049,7 +1050,7 @@ internal sealed class QuantumSpaceInfo : System.IAsyncDisposable
         };
         try
         {
-            var json = dbEntry.ToJSON2(false, false, true, false);
+            var json = dbEntry.ToJSON2Unsafe(false, false, true, false);
             // Settings are stored as JSON encrypted with the registry's hologram password. The RSA
             // private key is inside this file. Any failure returns false instead of throwing.
             var encrypted = Cryptography.Symmetric.EncryptBytes_AES(json, Registry.HologramPassword);

@@ -92,7 +92,7 @@ public sealed class RateLimiterInfo : IAsyncDisposable
         RateLimiter? limiter = null;
         try
         {
-            if (desc.PolicyType == RateLimitPolicyTypes.Fixed)
+            if (desc.PolicyType == RateLimitPolicyTypes.FixedWindow)
             {
                 var opts = new FixedWindowRateLimiterOptions
                 {
@@ -104,7 +104,7 @@ public sealed class RateLimiterInfo : IAsyncDisposable
                 };
                 limiter = new FixedWindowRateLimiter(opts);
             }
-            else if (desc.PolicyType == RateLimitPolicyTypes.Sliding)
+            else if (desc.PolicyType == RateLimitPolicyTypes.SlidingWindow)
             {
                 var opts = new SlidingWindowRateLimiterOptions
                 {

@@ -1,5 +1,4 @@
 using Welbelio.Glow.API.Internal.Fiber.FileBus.Messages.FileSync;
-using Welbelio.Glow.Base.Entities.QuantumSpaceServices;
 using Microsoft.Extensions.FileProviders;
 using Microsoft.Extensions.Primitives;
 using Welbelio.Glow.Prism.REST;
@@ -91,7 +90,7 @@ namespace Welbelio.Glow.Prism
                         ServiceName = serviceInfo.Name,
                         Filename = fInfo.FileKey,
                         FileHash = fInfo.FileHash,
-                        Build = Glow.SDK.HologramDescriptors.Firefly.ServiceBuilds.None,
+                        Build = Glow.SDK.HologramDescriptors.Firefly.ServiceBuilds.AnyCpu,
                     };
                     var fiberMQ = Registry.SystemFiberMQ;
                     // This blocks the caller synchronously for up to 40 seconds. Task.Run keeps
@@ -105,7 +104,7 @@ namespace Welbelio.Glow.Prism
                             return new MemoryStream(rsp.FileData); // data are actual bytes. 
                         else if (rsp.StreamInfo != null)
                         {
-                            var outStream = Task.Run(() => fiberMQ.CreateStream(rsp.StreamInfo, Glow.SDK.Fiber.StreamingDirection.NodeReceiving)).Result;
+                            var outStream = Task.Run(() => fiberMQ.CreateStream(rsp.StreamInfo, Glow.SDK.Fiber.StreamingDirection.In, CancellationToken.None)).Result;
                             // A null stream also falls through to the fallback file.
                             if (outStream != null)
                                 return outStream;

@@ -6,7 +6,6 @@ using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.API.Internal.Helpers;
 using Welbelio.Glow.Base;
 using Welbelio.Glow.Base.Entities;
-using Welbelio.Glow.Base.Fiber;
 using Welbelio.Glow.Base.Logging;
 using Welbelio.Glow.Fiber.Kaleidoscope;
 using Welbelio.Glow.Prism.REST;
@@ -36,7 +35,7 @@ namespace Welbelio.Glow.Prism
         public readonly static string EntityType = "Prism";
         public readonly static EntityTypes EntityTypeSdk = EntityTypes.Prism;
         public static string? EntitySeed = null;
-        public static string EntityId = NamingHelpers.GetProperEntityId(EntityType);
+        public static string EntityId = NamingHelpers.GetProperEntityId(EntityType, null, null);
         public static bool IsRunningInReactor = false;
         public readonly static Type[] FiberProtocol = API.Internal.Fiber.FiberProtocol.Types.ToArray();
         public readonly static DictionaryTS<long, Fiber.Kaleidoscope.Fiber> FibersMQ = new(true);
@@ -61,8 +60,8 @@ namespace Welbelio.Glow.Prism
         public const string IncidentCategory = "Prism";
         // --
         private static object _searchListLocker = new object();
-        public static KeyValuePair<string, (QuantumSpaceInfo, DomainInfo)>[] QuantumSpaceDomainWildcharSearch = new KeyValuePair<string, (QuantumSpaceInfo, DomainInfo)>[0];
-        public static FrozenDictionary<string, (QuantumSpaceInfo, DomainInfo)> QuantumSpaceDomainInfo = FrozenDictionary<string, (QuantumSpaceInfo, DomainInfo)>.Empty;
+        public static KeyValuePair<string, (QuantumSpaceInfo quantumSpace, DomainInfo domainInfo)>[] QuantumSpaceDomainWildcharSearch = new KeyValuePair<string, (QuantumSpaceInfo quantumSpace, DomainInfo domainInfo)>[0];
+        public static FrozenDictionary<string, (QuantumSpaceInfo quantumSpace, DomainInfo domainInfo)> QuantumSpaceDomainInfo = FrozenDictionary<string, (QuantumSpaceInfo quantumSpace, DomainInfo domainInfo)>.Empty;
         /// <summary>
         /// Rebuilds both domain lookups from every space's Domains. Call it after any change to
         /// spaces or domains, because the lookups are snapshots.
@@ -152,7 +151,7 @@ namespace Welbelio.Glow.Prism
             blazeLogConsumer = new RequestQueueConsumer<string>(blazeLogConsumerHandler);
             // Holds at most 8192 pending entries. Once full, new entries are dropped, so
             // TryWriteLog returns its result without blocking.
-            logWriterRQC = new RequestQueueConsumer<(LogLevel loglevel, string category, string text)>(logWriterRQCWorker, 8192, RequestQueueConsumer.FloodingProtectionMethods.DropNew);
+            logWriterRQC = new RequestQueueConsumer<(LogLevel loglevel, string category, string text)>(logWriterRQCWorker, 8192, RequestQueueConsumer.FloodingProtectionMethods.DropRequest);
             ReOpenLogFile();
         }
         public bool TryWriteLog(LogLevel loglevel, string category, string text) => logWriterRQC.TryEnqueue((loglevel, category, text));
@@ -198,7 +197,7 @@ namespace Welbelio.Glow.Prism
             // result instead of failing the batch.
             await cgroup
                 .Where(t => t != null && t.IsOpen)
-                .Select(t => t.MainChannel?.SendMessageAsync(msg, SPChannel.MessagePriority.High).AsTask() ?? TaskEx.False)
+                .Select(t => t.MainChannel?.SendMessageAsync(msg, SPChannel.MessagePriority.HighPriority).AsTask() ?? TaskEx.False)
                 .ToArrayOrNull()
                 .WhenAll();
 

@@ -1,4 +1,4 @@
-using Welbelio.Glow.Prism.Configs;
+using static Welbelio.Glow.Prism.Configs;
 using System.Net;
 using System.Net.Sockets;
 using System.Net.Security;

@@ -16,7 +16,7 @@ namespace Welbelio.Glow.Firefly
         /// Every hail request goes through this one consumer, so hails never run concurrently;
         /// requests queued while one runs are handed over together as a single batch.
         /// </summary>
-        static readonly RequestQueueConsumer<(bool isPeriodic, TaskCompletionSource<bool>? source)> rqc = new(_doHailLighhouse, int.MaxValue, debug: false);
+        static readonly RequestQueueConsumer<(bool isPeriodic, TaskCompletionSource<bool>? source)> rqc = new(_doHailLighhouse, int.MaxValue);
         /// <summary>
         /// Stays false until a successful response arrives for a request that carried hardware
         /// info; until then each hail attaches it again, so a lost reply does not lose the data.
@@ -112,7 +112,7 @@ namespace Welbelio.Glow.Firefly
                         UserName = Environment.UserName,
                         DataPath = Registry.Configs.DataPath,
                         SDK_Compatibility_Version = Registry.MySdkCompatibilityVersion,
-                        Flags = Registry.Configs.IsEphemeral ? global::Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Hail.Request.RequestFlags.Ephemeral : 0,
+                        Flags = Registry.Configs.IsEphemeral ? global::Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Hail.Request.RequestFlags.IsEphemeral : 0,
                         EntityGroups = Registry.Configs.EntityGroup is null ? Registry.Configs.EntityGroups : new HashSet<string> { Registry.Configs.EntityGroup },
                         ServiceGroups = Registry.Configs.QuantumSpaces?
                                                 .Where(kv => kv.Value.ServiceGroups is not null && kv.Value.ServiceGroups.Count > 0)
@@ -200,7 +200,7 @@ namespace Welbelio.Glow.Firefly
                                 await Task.Delay(3000).ConfigureAwait(false);
                                 goto RETRY_HAIL;
                             }
-                            rsp = (await fiber.CallAsync(fn, fiber.BuildRoutingKey(Glow.API.Internal.Fiber.Common.Constants.LighthousePrimary), req).ConfigureAwait(false)) as global::Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Hail.Response;
+                            rsp = (await fiber.CallAsync(fn, fiber.BuildRoutingKey(Glow.API.Internal.Fiber.Common.Constants.LighthousePrimary), req, CancellationToken.None).ConfigureAwait(false)) as global::Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Hail.Response;
                             if (rsp is null)
                             {
                                 await Task.Delay(1000).ConfigureAwait(false);
@@ -217,13 +217,13 @@ namespace Welbelio.Glow.Firefly
                             {
                                 // Forbidden retries after 10 seconds and other non-OK codes after
                                 // 5; both repeat forever with the same request.
-                                if (rsp.StatusCode == System.Net.HttpStatusCode.Forbidden)
+                                if (rsp.StatusCode == Welbelio.Glow.SDK.HttpStatusCode.Forbidden)
                                 {
                                     ConsoleEx.WriteLine("Hailing the Lighthouse rejected (returned HttpStatusCode.Forbidden).");
                                     await Task.Delay(10000).ConfigureAwait(false);
                                     goto RETRY_HAIL;
                                 }
-                                else if (rsp.StatusCode != System.Net.HttpStatusCode.OK)
+                                else if (rsp.StatusCode != Welbelio.Glow.SDK.HttpStatusCode.OK)
                                 {
                                     ConsoleEx.WriteLine($"Hailing the Lighthouse rejected (returned HttpStatusCode.{rsp.StatusCode}).");
                                     await Task.Delay(5000).ConfigureAwait(false);
@@ -369,9 +369,9 @@ namespace Welbelio.Glow.Firefly
                                             // The hologram is fetched only when the coordinator
                                             // flags it as fresh; otherwise null is passed to the
                                             // reload.
-                                            if (qsp.Flags.HasFlag(global::Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Hail.Response.QuantumSpaceInfo.qFlags.HasFreshHologram))
+                                            if (qsp.Flags.HasFlag(global::Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Hail.Response.QuantumSpaceInfo.qFlags.NewHologramAvailable))
                                             {
-                                                var tmpRsp = (await fiber.CallAsync(fn, fiber.BuildRoutingKey(Glow.API.Internal.Fiber.Common.Constants.LighthousePrimary), new global::Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.GetHologram.Request() { QuantumSpaceId = qsp.Id }).ConfigureAwait(false)) as global::Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.GetHologram.Response;
+                                                var tmpRsp = (await fiber.CallAsync(fn, fiber.BuildRoutingKey(Glow.API.Internal.Fiber.Common.Constants.LighthousePrimary), new global::Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.GetHologram.Request() { QuantumSpaceId = qsp.Id }, CancellationToken.None).ConfigureAwait(false)) as global::Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.GetHologram.Response;
 
                                                 // If the response is not a GetHologram response, the
                                                 // null dereference throws; the per-space catch logs

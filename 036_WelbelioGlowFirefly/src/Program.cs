@@ -41,6 +41,11 @@ using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
 using static Welbelio.Glow.DockerSecretConfigurationExtensions;
+using GetInfo = Welbelio.Glow.API.Internal.Common.BlazeMessages.GetInfo;
+using GetLogsArchive = Welbelio.Glow.API.Internal.Common.BlazeMessages.GetLogsArchive;
+using GetServiceDump = Welbelio.Glow.API.Internal.Common.BlazeMessages.GetServiceDump;
+using Ping = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Ping;
+using NamingHelpers = Welbelio.Glow.API.Internal.Helpers.NamingHelpers;
 
 namespace Welbelio.Glow.Firefly
 {
@@ -244,7 +249,7 @@ namespace Welbelio.Glow.Firefly
 			}
 			Registry.Configs = configs;
 
-			configs.DataPath = NamingHelpers.FixFilePath(configs.DataPath, isDir: true);
+			configs.DataPath = NamingHelpers.FixFilePath(configs.DataPath, AddDirectorySeparator: true);
 			ConsoleEx.WriteLine($"Configs.DataPath = {configs.DataPath}");
 			if (!Directory.Exists(configs.DataPath))
 			{
@@ -270,10 +275,10 @@ namespace Welbelio.Glow.Firefly
 			// This password decrypts the quantum space info files and holograms loaded later, so
 			// it must come from the same seed and auth key that wrote them.
 			Registry.HologramPassword = HologramHelpers.GeneratePassword(
-				ServiceName: Registry.EntityType, ServiceSeed: Registry.EntitySeed, authKey: configs.EntityAuthKey
+				EntityType: Registry.EntityType, EntitySeed: Registry.EntitySeed, extra: configs.EntityAuthKey
 			);
 
-			configs.ServicePersistentDataDir = NamingHelpers.FixFilePath(configs.ServicePersistentDataDir, isDir: true);
+			configs.ServicePersistentDataDir = NamingHelpers.FixFilePath(configs.ServicePersistentDataDir, AddDirectorySeparator: true);
 			// The check passes if the path contains any one of the four macros, even though the
 			// error text asks for both a service macro and a quantum space macro.
 			if (!configs.ServicePersistentDataDir.Contains("%ServiceDir%", StringComparison.OrdinalIgnoreCase) &&
@@ -285,7 +290,7 @@ namespace Welbelio.Glow.Firefly
 				throw new Exception("Invalid 'ServicePersistentDataDir' field in config file. Must have at least one of macro %ServiceRoot% or %ServiceName% and one of %QuantumSpaceDir% or %QuantumSpace%");
 			}
 
-			configs.ServiceLogFilesDir = NamingHelpers.FixFilePath(configs.ServiceLogFilesDir, isDir: true);
+			configs.ServiceLogFilesDir = NamingHelpers.FixFilePath(configs.ServiceLogFilesDir, AddDirectorySeparator: true);
 			if (!configs.ServiceLogFilesDir.Contains("%ServiceDir%", StringComparison.OrdinalIgnoreCase) &&
 				!configs.ServiceLogFilesDir.Contains("%Service%", StringComparison.OrdinalIgnoreCase) &&
 				!configs.ServiceLogFilesDir.Contains("%QuantumSpaceDir%", StringComparison.OrdinalIgnoreCase) &&
@@ -404,8 +409,8 @@ namespace Welbelio.Glow.Firefly
 				{
 					try
 					{
-						Registry.ErrorReporting = new(Registry.EntityType, Registry.VersionStr, protocolVersion: 10, sdkCompatibilityVersion: 0, workQueueLimit: 0, traceTypesToReport: DebugEx.eTraceType.Assert | DebugEx.eTraceType.Critical) { ReportErrors = configs.Telemetry };
-						await Registry.ErrorReporting.GetVersionAsync().TimeoutAfter(TimespanEx.FromSeconds(10), null);
+						Registry.ErrorReporting = new(Registry.EntityType, Registry.VersionStr, productId: 10, licenseType: 0, userId: 0, traceTypesToReport: DebugEx.eTraceType.Assert | DebugEx.eTraceType.Critical) { ReportErrors = configs.Telemetry };
+						await Registry.ErrorReporting.GetVersionAsync().AwaitEx(TimespanEx.FromSeconds(10), null);
 					}
 					catch (Exception exxx)
 					{
@@ -452,21 +457,18 @@ namespace Welbelio.Glow.Firefly
 					var connectionString = configs.KaleidoscopeConnectionString;
 					Registry.SystemFiberMQ =
 					 new Fiber.Kaleidoscope.Fiber(
-						connectionStringOrPath        : connectionString,
-						entityId                      : Registry.EntityId,
-						entityType                    : Registry.EntityType,
-						protocol                      : Registry.FiberProtocol,
-						qspaceId                      : 0,
-						qspaceName                    : "Glow.System",
-						pubKey                        : Registry.AuthKey?.KeyId,
-						pubKeyauthSig                 : Registry.AuthKey?.CreateConnectionSignature(entityId: Registry.EntityId, qspaceId: 0),
-						pubKeyAuthority               : Registry.AuthKey?.AuthorityPublicKey,
-						pubKeyAuthoritySalt           : Registry.AuthKey?.Salt,
-						minimumLogLevel               : LogLevel.Debug,
-						enableP2P                     : configs.IsP2PEnabled,
-						hologramVersion               : 0,
-						deploymentId                  : null,
-						isSystemFiber                 : true
+						qSpaceName                    : "Glow.System",
+						qSpaceId                      : 0,
+						FiberProtocol                 : Registry.FiberProtocol,
+						EntityID                      : Registry.EntityId,
+						EntityType                    : Registry.EntityType,
+						ConnectionString              : connectionString,
+						AuthKeyId                     : Registry.AuthKey?.KeyId,
+						AuthKey                       : Registry.AuthKey?.CreateConnectionSignature(EntityId: Registry.EntityId, QuantumSpaceFence: 0),
+						ServerPublicKey               : Registry.AuthKey?.AuthorityPublicKey,
+						ServerPublicKeySalt           : Registry.AuthKey?.Salt,
+						loglevel                      : LogLevel.Debug,
+						IsP2PEnabled                  : configs.IsP2PEnabled
 					);
 					var fiber = Registry.SystemFiberMQ;
 					if (fiber == null)
@@ -478,30 +480,30 @@ namespace Welbelio.Glow.Firefly
 					// Register consumers
 					ConsoleEx.WriteLine($"Registering fiber consumers ...");
 					if (fiber.RegisterConsumer(
-						exchangeName     : EntityBus.Constants.ExchangeName,
-						consumerName     : $"{EntityBus.Constants.ExchangeName} => {Registry.EntityId}",
-						routingKeyEntries: [fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicBroadcastToken, isPrivateChannel: true),
-											fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicBroadcastToken, Registry.EntityType, isPrivateChannel: true),
-											fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicEntityIdToken, Registry.EntityId, isPrivateChannel: true),
-											fiber.BuildRoutingKey(Registry.EntityType, Registry.EntityId, isPrivateChannel: true)
+						ExchangeName     : Welbelio.Glow.API.Internal.Fiber.EntityBus.Constants.ExchangeName,
+						QueueName        : $"{Welbelio.Glow.API.Internal.Fiber.EntityBus.Constants.ExchangeName} => {Registry.EntityId}",
+						RoutingKeys      : [fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicBroadcastToken, true),
+											fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicBroadcastToken, Registry.EntityType, true),
+											fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicEntityIdToken, Registry.EntityId, true),
+											fiber.BuildRoutingKey(Registry.EntityType, Registry.EntityId, true)
 										   ],
-						requireExactTopicMatch: false,
-						queueType         : SDK.Fiber.QueueTypes.Queued | SDK.Fiber.QueueTypes.Broadcast,
+						IsShared         : false,
+						QueueType        : SDK.Fiber.QueueTypes.OrderedBroadcastQueue,
 						EntityBusHandlers.Bus.OnRx
 					) is null)
 					{
 						DebugEx.TraceLog($"[Fiber.MQ] Could not register personal consumer (EntityBus)");
 					}
 					if (fiber.RegisterConsumer(
-						exchangeName     : AnnouncementBus.Constants.ExchangeName,
-						consumerName     : $"{AnnouncementBus.Constants.ExchangeName} => {Registry.EntityId}",
-						routingKeyEntries: [fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicBroadcastToken, isPrivateChannel: true),
-											fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicBroadcastToken, Registry.EntityType, isPrivateChannel: true),
-											fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicEntityIdToken, Registry.EntityId, isPrivateChannel: true),
-											fiber.BuildRoutingKey(Registry.EntityType, Registry.EntityId, isPrivateChannel: true)
+						ExchangeName     : Welbelio.Glow.API.Internal.Fiber.AnnouncementBus.Constants.ExchangeName,
+						QueueName        : $"{Welbelio.Glow.API.Internal.Fiber.AnnouncementBus.Constants.ExchangeName} => {Registry.EntityId}",
+						RoutingKeys      : [fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicBroadcastToken, true),
+											fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicBroadcastToken, Registry.EntityType, true),
+											fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicEntityIdToken, Registry.EntityId, true),
+											fiber.BuildRoutingKey(Registry.EntityType, Registry.EntityId, true)
 										   ],
-						requireExactTopicMatch: false,
-						queueType         : SDK.Fiber.QueueTypes.Transient,
+						IsShared         : false,
+						QueueType        : SDK.Fiber.QueueTypes.AsyncQueue,
 						AnnouncementBusHandlers.Bus.OnRx
 					) is null)
 					{
@@ -535,8 +537,8 @@ namespace Welbelio.Glow.Firefly
 							// which the split on " : " below relies on.
 							var listDockerContainersCmd = "container ls --format \"{{.ID}} : {{.Names}}\"";
 							var lsResp = await Welbelio.Tools.VFTools.RunShellCommandAsync(
-								cmd: "docker", args: listDockerContainersCmd,
-								isSilent: true
+								command: "docker", arguments: listDockerContainersCmd,
+								CreateNoWindow: true
 							).TimeoutAfter(Welbelio.TimespanEx.Seconds_10);
 
 							if (lsResp.exitCode == 0)
@@ -571,7 +573,7 @@ namespace Welbelio.Glow.Firefly
 							{
 								ConsoleEx.WriteLine($"Removing old container {id} ({name})");
 								var removeContainerCmd = $"rm -f \"{id}\"";
-								_ = await VFTools.RunShellCommandAsync(cmd: "docker", args: removeContainerCmd, isSilent: true).TimeoutAfter(Welbelio.TimespanEx.Seconds_5);
+								_ = await VFTools.RunShellCommandAsync(command: "docker", arguments: removeContainerCmd, CreateNoWindow: true).TimeoutAfter(Welbelio.TimespanEx.Seconds_5);
 							}
 							catch { }
 						}
@@ -862,12 +864,12 @@ namespace Welbelio.Glow.Firefly
 						Health = 255,
 						RequestCount = Interlocked.Exchange(ref q.RequestCounter, 0u),
 						Services = q.Supervisors
-							.Where(s => s.Value.ServiceHost == ServiceHosts.NETCore)
+							.Where(s => s.Value.ServiceHost == ServiceHosts.DotNet_Portable)
 							.Select(s => s.Value)
 							.Select(s => new Ping.Request.QuantumSpaceDescriptor.ServiceDescriptor
 							{
 								Name = s.ServiceName,
-								Health = s.ServiceHealthStatus == ServiceHealthStatus.Informational && s.ServiceExecutionStatus == ServiceExecutionStatus.Running ? (byte)255 : (byte)0
+								Health = s.ServiceHealthStatus == ServiceHealthStatus.Healthy && s.ServiceExecutionStatus == ServiceExecutionStatus.Running ? (byte)255 : (byte)0
 							}
 						).ToList()
 					}).ToList(),
@@ -947,7 +949,7 @@ namespace Welbelio.Glow.Firefly
 				try
 				{
 					ulong _in = 0, _out = 0;
-					(_out, _in) = fiber.GetMetrics(resetCounters: true);
+					(_out, _in) = fiber.GetMetrics(Reset: true);
 					// The values are divided by 1024 although the variables are named MB.
 					var _mbIn = (uint)(_in / 1024);
 					var _mbOut = (uint)(_out / 1024);
@@ -959,7 +961,7 @@ namespace Welbelio.Glow.Firefly
 				//
 				// send ping
 				//
-				var isSucceed = await fiber.SendMessage(Welbelio.Glow.API.Internal.Fiber.PingBus.Constants.ExchangeName, fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.LighthousePrimary, isPrivateChannel: true), req, timeout: Welbelio.Glow.API.Internal.Lighthouse.Constants.PingInterval * 2.25f);
+				var isSucceed = await fiber.SendMessage(Welbelio.Glow.API.Internal.Fiber.PingBus.Constants.ExchangeName, fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.LighthousePrimary, true), req, Timeout: Welbelio.Glow.API.Internal.Lighthouse.Constants.PingInterval * 2.25f);
 				if (!isSucceed && !Registry.IsRunningInReactor)
 				{
 					// The failure warning prints for the first five consecutive failures, a
@@ -1159,7 +1161,7 @@ namespace Welbelio.Glow.Firefly
 			{
 				// The supervisor map is emptied atomically, and at most 8 services are removed at
 				// once; a failure on one service does not stop the others.
-				await ParallelEx.AsyncConsumption( spaceInfo.Supervisors.GetAndClear(), maxDegreeOfParallelism: 8, async kv => 
+				await ParallelEx.AsyncConsumption( spaceInfo.Supervisors.GetAndClear(), maxParallelism: 8, async kv => 
 				{
 					try
 					{
@@ -1317,8 +1319,8 @@ namespace Welbelio.Glow.Firefly
 					{
 						var removeDockerBridgeCommand = $"rm -f \"welbelio.glow.dockerbridge.localhost\"";
 						var removeDockerBridgeResp = await Welbelio.Tools.VFTools.RunShellCommandAsync(
-							cmd: "docker", args: removeDockerBridgeCommand,
-							isSilent: true
+							command: "docker", arguments: removeDockerBridgeCommand,
+							CreateNoWindow: true
 						).TimeoutAfter(Welbelio.TimespanEx.Seconds_5);
 						if (removeDockerBridgeResp.exitCode != 0)
 						{

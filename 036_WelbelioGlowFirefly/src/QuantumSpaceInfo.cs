@@ -35,8 +35,8 @@ internal sealed class QuantumSpaceInfo
 
     public QuantumSpaceInfo()
     {
-	rqc_reloadRequests = new(reloadHandler, int.MaxValue, RequestQueueConsumer.FloodingProtectionMethods.Off);
-	Logger = new(this);
+	rqc_reloadRequests = new(reloadHandler, int.MaxValue, RequestQueueConsumer.FloodingProtectionMethods.BlockConsumer);
+	Logger = new(this, null);
     }
 
 
@@ -256,8 +256,8 @@ internal sealed class QuantumSpaceInfo
 		{
 		    // Services hosted as their own process are never deployed here, so any existing
 		    // supervisor for them is removed below.
-		    if (services.Any(s => s.ServiceHost == ServiceHosts.AsOwnProcess))
-			services = services.WhereNot(s => s.ServiceHost == ServiceHosts.AsOwnProcess).ToList();
+		    if (services.Any(s => s.ServiceHost == ServiceHosts.Self_Hosted))
+			services = services.WhereNot(s => s.ServiceHost == ServiceHosts.Self_Hosted).ToList();
 		}
 
 		if (services is not null)

@@ -153,14 +153,13 @@ namespace Welbelio.Glow.Firefly
             // Order matters: "%QuantumSpaceDir%" and "%QuantumSpaceId%" are replaced before
             // "%QuantumSpace%", whose text is their prefix, and "%ServiceDir%" before "%Service%".
             // A null path stays null through the chain.
-            return (path
-                ?.Replace("%DataPath%", Configs.DataPath, false)
-                ?.Replace("%QuantumSpaceDir%", GetDirectory_QSpace(qSpaceId), false)
-                ?.Replace("%ServiceDir%", GetDirectory_Service(qSpaceId, serviceName), false)
-                ?.Replace("%QuantumSpaceId%", qSpaceId.ToString(), false)
-                ?.Replace("%QuantumSpace%", qSpaceName, false)
-                ?.Replace("%Service%", serviceName, false))
-                .FixDirectorySeparator();
+            return EnvironmentEx.FixDirectorySeparator(path
+                ?.Replace("%DataPath%", Configs.DataPath, StringComparison.Ordinal)
+                ?.Replace("%QuantumSpaceDir%", GetDirectory_QSpace(qSpaceId), StringComparison.Ordinal)
+                ?.Replace("%ServiceDir%", GetDirectory_Service(qSpaceId, serviceName), StringComparison.Ordinal)
+                ?.Replace("%QuantumSpaceId%", qSpaceId.ToString(), StringComparison.Ordinal)
+                ?.Replace("%QuantumSpace%", qSpaceName, StringComparison.Ordinal)
+                ?.Replace("%Service%", serviceName, StringComparison.Ordinal));
         }
     }
 }

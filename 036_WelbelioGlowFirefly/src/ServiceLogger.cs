@@ -1,5 +1,6 @@
 using Welbelio.Glow.API.Internal.Common;
 using Welbelio.SPChannel.Channels;
+using BlazeMessages = Welbelio.Glow.API.Internal.Common.BlazeMessages;
 
 using System;
 using System.ComponentModel;
@@ -36,10 +37,10 @@ namespace Welbelio.Glow.Firefly
 
             // Batches up to 64 lines per call to blazeLogConsumerHandler with no queue limit, so
             // live viewers never drop lines.
-            blazeLogConsumer = new RequestQueueConsumer<string>(blazeLogConsumerHandler, int.MaxValue, RequestQueueConsumer.FloodingProtectionMethods.DoNoting, false, 64, false);
+            blazeLogConsumer = new RequestQueueConsumer<string>(blazeLogConsumerHandler, int.MaxValue, RequestQueueConsumer.FloodingProtectionMethods.BlockConsumer, false, 64, false);
             // Bounded at 8192 pending entries; once full, new entries are rejected rather than
             // blocking the caller.
-            logWriterRQC = new RequestQueueConsumer<(LogLevel loglevel, string category, string text)>(logWriterRQCWorker, 8192, RequestQueueConsumer.FloodingProtectionMethods.RejectNewRequest, false, false);
+            logWriterRQC = new RequestQueueConsumer<(LogLevel loglevel, string category, string text)>(logWriterRQCWorker, 8192, RequestQueueConsumer.FloodingProtectionMethods.DropRequest, false, false);
 
             ReOpenLogFile();
         }

@@ -10,6 +10,9 @@ using Welbelio.SPChannel.Channels;
 using Welbelio.SPChannel.Transport.Sockets;
 using Hello = Welbelio.Glow.Kaleidoscope.Messages.Hello;
 using GetClients = Welbelio.Glow.Kaleidoscope.Messages.GetClients;
+using GetRoutingTargets = Welbelio.Glow.Kaleidoscope.Messages.GetRoutingTargets;
+using GetClientP2PInfo = Welbelio.Glow.Kaleidoscope.Messages.GetClientP2PInfo;
+using SignP2PConnectionRequest = Welbelio.Glow.Kaleidoscope.Messages.SignP2PConnectionRequest;
 
 namespace Welbelio.Glow.Kaleidoscope;
 
@@ -24,10 +27,13 @@ public static partial class Program
     internal static bool AllowUnauthenticatedExternalDebuggers;
 
     private static Server? spServer;
+    /// <summary>The client listener's key; P2P connection claims are signed with it.</summary>
+    private static string? spServerPrivateKey;
 
-    private static async Task<bool> StartServerAsync(int port, string? listenAddress)
+    private static async Task<bool> StartServerAsync(int port, string? listenAddress, string privateKey)
     {
-        var server = new Server(port, Registry.SPServerProtocol, SecurityModes.RSA_AES);
+        spServerPrivateKey = privateKey;
+        var server = new Server(port, Registry.SPServerProtocol, SecurityModes.RSA_AES, PrivateKey: privateKey);
         // The client library talks unencrypted to a broker on the same machine.
         server.AllowUnencryptedForLocalConnections = true;
         server.SocketOptions.NoDelay = true;
@@ -199,6 +205,18 @@ public static partial class Program
             case GetClients.Request gc:
                 return getClients(qSpace, gc);
 
+            case GetRoutingTargets.Request rt:
+                return getRoutingTargets(qSpace, rt);
+
+            case GetClientP2PInfo.Request pi:
+                return getClientP2PInfo(client, pi);
+
+            case SignP2PConnectionRequest.Request sr:
+                return signP2PConnectionRequest(client, sr);
+
+            case Messages.Tunnel.OpenTunnel.Request ot:
+                return openBrokerTunnel(channel, ot);
+
             default:
                 DebugEx.TraceWarning($"[Kaleidoscope] Unknown request from client {client.ClientId}: {request?.GetType().Name}");
                 return null;
@@ -289,6 +307,134 @@ public static partial class Program
                 P2PPort = c.P2PPort,
             }).ToList(),
         };
+    }
+
+    /// <summary>
+    /// For each routing key of the exchange: the queues bound to it with their P2P-enabled
+    /// consumers, split into shared and broadcast queues; NoModification when the caller already
+    /// holds the key's current hash. A key is left out when it is unknown or one of its queues
+    /// cannot be reached P2P, so the producer sends it through the broker.
+    /// </summary>
+    private static GetRoutingTargets.Response getRoutingTargets(QuantumSpaceInfo qSpace, GetRoutingTargets.Request req)
+    {
+        var targets = new Dictionary<string, GetRoutingTargets.Response.RoutingKeyTargetInfo>();
+        var exchange = Registry.Configs.AllowClientP2P ? qSpace.TryGetExchangeOrDefault(req.ExchangeName.ToNormalizedString()) : null;
+        if (exchange != null && req.RoutingKeys != null)
+        {
+            foreach (var (rk, knownHash) in req.RoutingKeys)
+            {
+                var hash = exchange.ComputeP2PHashCode(rk);
+                if (hash == 0)
+                    continue;
+                if (knownHash == hash)
+                {
+                    targets[rk] = new() { NoModification = true, HashCode = hash };
+                    continue;
+                }
+
+                var info = new GetRoutingTargets.Response.RoutingKeyTargetInfo() { HashCode = hash, SharedQueues = new(), BroadcastQueues = new() };
+                bool reachable = true;
+                foreach (var qname in exchange.GetBindings(rk))
+                {
+                    var queue = qSpace.TryGetQueueOrDefault(qname);
+                    if (queue == null || !queue.IsP2PEnabled)
+                    {
+                        reachable = false;
+                        break;
+                    }
+                    var clients = queue.GetConsumers().Where(c => c.IsP2PEnabled && c.ClientData != null)
+                                       .ToDictionary(c => c.ClientData!.ClientId, c => new GetRoutingTargets.Response.RoutingKeyTargetClientInfo() { P2PRoutingKeyCode = c.P2PRoutingKeyCode });
+                    var queueInfo = new GetRoutingTargets.Response.RoutingKeyTargetQueueInfo() { Clients = clients };
+                    if (queue.QueueType is Client.QueueTypes.OrderedBroadcastQueue or Client.QueueTypes.AsyncBroadcastQueue)
+                        info.BroadcastQueues[qname] = queueInfo;
+                    else
+                        info.SharedQueues[qname] = queueInfo;
+                }
+                if (reachable)
+                    targets[rk] = info;
+            }
+        }
+        return new GetRoutingTargets.Response() { IsSuccess = true, RoutingTargets = targets };
+    }
+
+    /// <summary>
+    /// How the requester reaches a client of its space directly: the target's identity, P2P key,
+    /// address and port, with this broker's signature of the claims "requester → target".
+    /// </summary>
+    private static GetClientP2PInfo.Response getClientP2PInfo(ConnectedClientData client, GetClientP2PInfo.Request req)
+    {
+        var target = client.QuantumSpace.GetConnectedClient(req.ClientId);
+        if (!Registry.Configs.AllowClientP2P || target == null || target.P2PPort <= 0 || target.P2PPublicKey == null)
+            return new GetClientP2PInfo.Response() { IsSuccess = false };
+
+        var (signature, timestamp) = signP2PClaims(client, target);
+        return new GetClientP2PInfo.Response()
+        {
+            IsSuccess = true,
+            EntityId = target.EntityId,
+            EntityType = target.EntityType,
+            QuantumSpaceFence = target.QuantumSpaceFence,
+            ServiceName = target.ServiceName,
+            PublicKey = target.P2PPublicKey,
+            IP = target.Connection.RemoteHost,
+            Port = target.P2PPort,
+            ConnectionRequestSignature = signature,
+            ConnectionRequestSignatureUnixTimestamp = timestamp,
+        };
+    }
+
+    /// <summary>The broker's signature of the claims "requester → ToClientId", for a P2P handshake answer.</summary>
+    private static SignP2PConnectionRequest.Response signP2PConnectionRequest(ConnectedClientData client, SignP2PConnectionRequest.Request req)
+    {
+        var target = client.QuantumSpace.GetClient(req.ToClientId);
+        if (!Registry.Configs.AllowClientP2P || target == null)
+            return new SignP2PConnectionRequest.Response() { IsSuccess = false, ErrorMessage = "Client not found" };
+
+        var (signature, timestamp) = signP2PClaims(client, target);
+        if (signature == null)
+            return new SignP2PConnectionRequest.Response() { IsSuccess = false, ErrorMessage = "Could not sign" };
+        return new SignP2PConnectionRequest.Response() { IsSuccess = true, Signature = signature, SignatureUnixTimestamp = timestamp };
+    }
+
+    private static (byte[]? signature, long unixTimestamp) signP2PClaims(ClientData from, ClientData to)
+    {
+        var timestamp = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        var claims = new Client.P2P.P2PConnectionClaims()
+        {
+            QuantumSpaceId = from.QuantumSpaceId,
+            FromClientId = from.ClientId.ToString(),
+            FromEntityId = from.EntityId,
+            FromEntityType = from.EntityType,
+            FromQuantumSpaceFence = from.QuantumSpaceFence,
+            FromServiceName = from.ServiceName,
+            ToClientId = to.ClientId.ToString(),
+            ToEntityId = to.EntityId,
+            ToEntityType = to.EntityType,
+            ToQuantumSpaceFence = to.QuantumSpaceFence,
+            ToServiceName = to.ServiceName,
+            UnixTimestamp = timestamp,
+        }.GetSerialized();
+        return (Welbelio.Cryptography.Asymmetric.Common.SignData(spServerPrivateKey, claims, Welbelio.Cryptography.Hashing.SHA.SHA_512), timestamp);
+    }
+
+    /// <summary>
+    /// A tunnel to the broker itself (Lighthouse opens one for a Blaze user): the far end talks to
+    /// this broker as a client over it, with the same Hello negotiation as a socket client.
+    /// </summary>
+    private static object openBrokerTunnel(CommonRPCChannel channel, Messages.Tunnel.OpenTunnel.Request req)
+    {
+        var tunnel = channel.AcceptNewChannel<TunnelChannel>(req, Welbelio.SPChannel.Serializers.MsgPack.Serializer, out var rsp);
+        if (tunnel == null)
+            return channel.DenyNewChannel("Could not create tunnel", 1);
+
+        var connection = new Welbelio.SPChannel.Transport.TunnelChannel.TunnelConnection(true, tunnel, Registry.SPServerProtocol);
+        connection.MaxMessageSize = Protocol.MaxMessageSize;
+        connection.Negotiator = ClientNegotiator;
+        connection.OnConnectionClose += Client_OnConnectionClose;
+        tunnel.Disposed += (_, _) => connection.DisposeAsyncSafe().AsTask();
+        // the far end negotiates once it has this answer, so the connect is not awaited here
+        TaskEx.RunSafe(() => connection.Connect());
+        return rsp;
     }
 
     /// <summary>

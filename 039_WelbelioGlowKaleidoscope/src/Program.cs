@@ -131,20 +131,21 @@ public static partial class Program
         Registry.DB_Master = new Welbelio.Database<dbMasterSchemaContext>($"Data Source={dbPath}");
         await Registry.DB_Master.Migrate().ConfigureAwait(false);
 
+        // The client and cluster listeners' key: nodes of one cluster share the key pair of their entity auth key.
+        string? clusterPrivKey = AuthKey?.PrivateKey;
+        string? clusterPubKey = clusterPrivKey == null ? null : Welbelio.Cryptography.Asymmetric.Common.ExportPublicKeyFromPrivate(clusterPrivKey);
+        if (clusterPubKey == null)
+            Welbelio.Cryptography.Asymmetric.RSA.GenerateKeyPair(Welbelio.Cryptography.Asymmetric.RSA.KeySizes.RSA_2048, out clusterPubKey, out clusterPrivKey);
+
         // Client listener
         int spPort = int.TryParse(port, out var p) && p > 0 ? p : DefaultPort;
-        if (!await StartServerAsync(spPort, configs.ListenAddress).ConfigureAwait(false))
+        if (!await StartServerAsync(spPort, configs.ListenAddress, clusterPrivKey).ConfigureAwait(false))
         {
             ConsoleEx.WriteLine($"Could not start the client listener on port {spPort}");
             return false;
         }
         ConsoleEx.WriteLine($"[SPChannel.Server] Started on port {spPort}.");
 
-        // Cluster listener: nodes of one cluster share the key pair of their entity auth key.
-        string? clusterPrivKey = AuthKey?.PrivateKey;
-        string? clusterPubKey = clusterPrivKey == null ? null : Welbelio.Cryptography.Asymmetric.Common.ExportPublicKeyFromPrivate(clusterPrivKey);
-        if (clusterPubKey == null)
-            Welbelio.Cryptography.Asymmetric.RSA.GenerateKeyPair(Welbelio.Cryptography.Asymmetric.RSA.KeySizes.RSA_2048, out clusterPubKey, out clusterPrivKey);
         await Cluster.StartClusterAsync(clusterPubKey, clusterPrivKey, spPort + 1).ConfigureAwait(false);
 
         StartTimers();

@@ -134,7 +134,7 @@ namespace Welbelio.Glow.Kaleidoscope
 
             // Peers get at most 250 ms to switch to the new space. After that the space is
             // returned anyway, so a slow node may briefly miss traffic for it.
-            if (waitTask != null) await waitTask.TimeoutAfter(TimespanEx.MilliSeconds_250); //Wait for all nodes to switch to new quantum space
+            if (waitTask != null) await waitTask.TimeoutAfter(TimespanEx.MilliSeconds_250, false); //Wait for all nodes to switch to new quantum space
 
             return qSpace;
         }

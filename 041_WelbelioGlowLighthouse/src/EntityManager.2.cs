@@ -1,7 +1,6 @@
-using Welbelio.Extensions;
+using static Welbelio.Extensions;
 using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.API.Internal.Lighthouse;
-using Welbelio.Glow.Lighthouse.WebUI.API;
 
 namespace Welbelio.Glow.Lighthouse
 {

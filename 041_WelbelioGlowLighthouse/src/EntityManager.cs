@@ -11,6 +11,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using static Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Ping.Request.QuantumSpaceDescriptor.ServiceDescriptor;
 using static Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Ping.Request.QuantumSpaceDescriptor.ServiceDescriptor.ModuleDescriptor;
+using FiberMessages = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages;
 
 namespace Welbelio.Glow.Lighthouse;
 

@@ -7,8 +7,7 @@ using Microsoft.EntityFrameworkCore.Query;
 using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.DependencyInjection;
 using Welbelio;
-using Welbelio.Database;
-using Welbelio.Extensions.ELT;
+using static Welbelio.Database;
 using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.API.Internal.Fiber.Common;
 using Welbelio.Glow.API.Internal.Firefly;
@@ -19,34 +18,15 @@ using Welbelio.Glow.API.Internal.Lighthouse.Jobs.Archives;
 using Welbelio.Glow.API.Internal.Lighthouse.Jobs.AppStateMachines;
 using Welbelio.Glow.API.Internal.Lighthouse.Jobs.Logs;
 using Welbelio.Glow.API.Internal.Lighthouse.Jobs.Metrics;
-using Welbelio.Glow.API.Internal.Lighthouse.Members.Servers.Prism;
-using Welbelio.Glow.API.Internal.Lighthouse.Sites;
 using Welbelio.Glow.API.Internal.Lighthouse.Timeline;
 using Welbelio.Glow.API.Internal.Prism;
-using Welbelio.Glow.API.Internal.Server;
-using Welbelio.Glow.API.Internal.Server.Telemetry;
 using Welbelio.Glow.Base;
 using Welbelio.Glow.Base.Entities;
 using Welbelio.Glow.Base.Tools.Certificates;
-using Welbelio.Glow.Base.Tools.ProviderInfo;
-using Welbelio.Glow.Base.Tools.Security;
 using Welbelio.Glow.Fiber.Kaleidoscope;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
-using Welbelio.Glow.Lighthouse.Common.v1;
 using Welbelio.Glow.Lighthouse.LoggingDatabase;
-using Welbelio.Glow.Lighthouse.ModelTools;
-using Welbelio.Glow.Lighthouse.ModelTools.ArchiveExporters;
-using Welbelio.Glow.Lighthouse.ModelTools.LuaModuleData;
-using Welbelio.Glow.Lighthouse.ModelTools.Queries;
-using Welbelio.Glow.Lighthouse.ModelTools.Relics;
-using Welbelio.Glow.Lighthouse.NugetRepository;
-using Welbelio.Glow.Lighthouse.Services.REST;
-using Welbelio.Glow.Lighthouse.Services.REST.Callbacks;
-using Welbelio.Glow.Lighthouse.Services.SPC;
-using Welbelio.Glow.Lighthouse.SPIProxy;
 using Welbelio.Glow.SDK;
-using Welbelio.Glow.SDK.Fiber.Abstractions;
-using Welbelio.Security.Password;
 using Swashbuckle.AspNetCore.Swagger;
 using System.Collections.Frozen;
 using System.ComponentModel.DataAnnotations;
@@ -83,7 +63,7 @@ static class Helpers
 	/// PFX bytes. Cancellation is checked between steps; the ACME calls themselves take no token
 	/// and run to completion once started.
 	/// </summary>
-	public static async Task<byte[]> getLetsEncryptCertificate(IList<string> domains, string email, KeyAlgorithm keyalgo, string? certPassword, CancellationToken cancellationToken)
+	public static async Task<byte[]> getLetsEncryptCertificate(IList<string> domains, string email, KeyAlgorithm keyalgo, string? certPassword, CancellationToken cancellationToken = default)
 	{
 		var uri = Certes.Acme.WellKnownServers.LetsEncryptV2;
 		var acme_context = new AcmeContext(uri);

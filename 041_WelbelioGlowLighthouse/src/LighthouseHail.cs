@@ -6,25 +6,20 @@ using EFCoreSecondLevelCacheInterceptor;
 
 using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.API.Internal.Lighthouse;
-using Welbelio.Glow.API.Internal.Base;
-using Welbelio.Glow.API.Internal.PostOfficeTower;
-using Welbelio.Glow.API.Internal.EntityBus;
 using Welbelio.Glow.API.Internal.Lighthouse.FiberMessages;
-using Welbelio.Glow.API.Internal.Common.FiberMessages.Report;
 using Welbelio.Glow.API.Internal.Fiber;
 
 using Welbelio.Glow.Fiber;
 
 using Welbelio.Glow.Kaleidoscope.Client;
 
-using static Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Hail;
+using Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Hail;
 using static Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Hail.Response;
 
 using Welbelio.Glow.Base.Entities;
 
 using Welbelio.Glow.SDK.Fiber;
 
-using EntityType = Welbelio.Glow.API.Common.EntityType;
 using static Welbelio.Glow.API.Internal.Fiber.Common.Constants;
 
 namespace Welbelio.Glow.Lighthouse

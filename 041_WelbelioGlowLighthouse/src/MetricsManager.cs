@@ -1,12 +1,13 @@
 using EFCoreSecondLevelCacheInterceptor;
 using Microsoft.EntityFrameworkCore;
-using Welbelio.Database;
+using static Welbelio.Database;
 using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.Lighthouse.MetricsDatabase;
 using Welbelio.Glow.SDK;
 using System.Buffers;
 using System.Linq;
 using System.Linq.Expressions;
+using SPChannelMessages = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages;
 
 namespace Welbelio.Glow.Lighthouse;
 

@@ -6,7 +6,6 @@ using Microsoft.Extensions.Configuration;
 using Welbelio;
 using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.Lighthouse;
-using Welbelio.Glow.Lighthouse.WebUI.API;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.IO;
@@ -22,7 +21,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
-using static Welbelio.Glow.API.Internal.Lighthouse.Timeline;
+using Welbelio.Glow.API.Internal.Lighthouse.Timeline;
 
 namespace Welbelio.Glow.Lighthouse
 {

@@ -8,26 +8,16 @@ using Microsoft.AspNetCore.Server.Kestrel.Https;
 using Microsoft.AspNetCore.SignalR;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.IdentityModel.Tokens;
-using Welbelio.Database;
+using static Welbelio.Database;
 using Welbelio.Glow.API.Internal.Common.BlazeMessages;
-using Welbelio.Glow.API.Internal.Common.Kaleidoscope;
 using Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Ping;
-using Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.UpdateDeployment;
 using Welbelio.Glow.Base;
-using Welbelio.Glow.Base.DataModels;
 using Welbelio.Services.Glow.Report.v1.API;
 using Welbelio.Glow.Fiber.Kaleidoscope;
 using Welbelio.Glow.Lighthouse;
-using Welbelio.Glow.Lighthouse.ApiAuthentication;
 using Welbelio.Glow.Lighthouse.FiberBusses;
-using Welbelio.Glow.Lighthouse.HTTP_Handlers;
-using Welbelio.Glow.Lighthouse.WebUI.API;
-using Welbelio.Glow.Lighthouse.WebUI.Common;
 using Welbelio.Glow.SDK;
-using Welbelio.Glow.SDK.EntityFrameworkCore;
 using Welbelio.Glow.SDK.Fiber;
-using Welbelio.Glow.Services;
-using Welbelio.Glow.VFS;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -263,7 +253,7 @@ public static partial class Program
         public dbMasterSchemaContext Context;
     }
 
-    private sealed class Bootstrapper
+    private sealed partial class Bootstrapper
     {
         public QuantumSpaceInfo qSpace;
 

@@ -24,41 +24,20 @@ using Welbelio.SPChannel;
 using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.API.Internal.Helpers;
 using Welbelio.Glow.API.Internal.Lighthouse;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Oob;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement;
 using Welbelio.Glow.Base;
-using Welbelio.Glow.Base.Attributes;
 using Welbelio.Glow.Base.Entities;
-using Welbelio.Glow.Base.Info;
-using Welbelio.Glow.Lighthouse.AlertDefinitions;
-using Welbelio.Glow.Lighthouse.AnnouncementDefinitions;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
-using Welbelio.Glow.Lighthouse.Distributed;
-using Welbelio.Glow.Lighthouse.Distributed.FSM;
-using Welbelio.Glow.Lighthouse.Distributed.Mutex;
 using Welbelio.Glow.Lighthouse.FiberBusses;
-using Welbelio.Glow.Lighthouse.Logging;
-using Welbelio.Glow.Lighthouse.Metrics;
 using Welbelio.Glow.Lighthouse.MetricsDatabase;
 using Welbelio.Glow.Lighthouse.Migrations;
-using Welbelio.Glow.Lighthouse.Services;
-using Welbelio.Glow.Lighthouse.Services.Backend;
-using Welbelio.Glow.Lighthouse.SystemMetrics.Metrics;
-using Welbelio.Glow.Lighthouse.SystemMetrics.Metrics._Base;
-using Welbelio.Glow.Lighthouse.Utils;
 using Welbelio.Glow.Lighthouse.WebUI;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.Fiber;
-using Welbelio.Glow.SDK.Hologram;
+using static Welbelio.Glow.SDK.Hologram;
 using Welbelio.Glow.SDK.HologramDescriptors.Firefly;
-using Welbelio.Glow.SDK.HologramDescriptors.Starlight.Interfaces._Base;
-using Welbelio.Glow.SDK.Photons.Timeseries;
-using Welbelio.Glow.SDK.Photons.Timeseries.ValueObjects;
-using Welbelio.Glow.SDK.QuantumSpaceDescriptors.Firefly.LogicObjects;
-using Welbelio.Glow.Services.Glow.Report.v1.API.DataModels;
 using Welbelio.VFSharp.Common.Types.Collections._Bases;
 using Microsoft.EntityFrameworkCore.Infrastructure;
-using Welbelio.Glow.Lighthouse.EntityManagement;
 using Welbelio.Glow.Lighthouse.LoggingDatabase;
 
 using Welbelio.Glow.Fiber.Kaleidoscope;
@@ -73,10 +52,9 @@ namespace Welbelio.Glow.Lighthouse
     {
         private sealed partial class Bootstrapper
         {
-            public QuantumSpaceInfo qSpace;
         }
 
-        public static async Task<LighthouseExitCodes> StartAsync(string[] args, bool IsRunningInReactor, IServiceProvider services)
+        public static async Task<LighthouseExitCodes> StartAsync(IServiceProvider services, bool IsRunningInReactor, Configs configs, string[] args)
         {
             Registry.IsRunningInReactor = IsRunningInReactor;
             Registry.Services = services;
@@ -90,7 +68,7 @@ namespace Welbelio.Glow.Lighthouse
             ConsoleEx.WriteLine($"Is Server GC : {GCSettings.IsServerGC}");
 
             if (IsRunning == false)
-                return LighthouseExitCodes.None;
+                return LighthouseExitCodes.StartupCancelled;
 
             var configBuilder = new ConfigurationBuilder();
             if (configs == null)
@@ -229,7 +207,7 @@ namespace Welbelio.Glow.Lighthouse
             ConsoleEx.WriteLine();
 
             if (!IsRunning)
-                return LighthouseExitCodes.None;
+                return LighthouseExitCodes.StartupCancelled;
 
             if (!string.IsNullOrWhiteSpace(configs.DefaultDatabaseProvider))
             {
@@ -244,14 +222,14 @@ namespace Welbelio.Glow.Lighthouse
             {
                 ConsoleEx.WriteLine("\r\n------------------------------------------------------------\r\n        SECONDARY LIGHTHOUSE NOT ALLOWED!  (db-engine)\r\n------------------------------------------------------------\r\nSecondary mode is not allowed with SQLite db engine.\r\nLighthouse is shutting down...\r\n");
                 await Task.Delay(10000);
-                return LighthouseExitCodes.DatabaseEngineNotAllowed;
+                return LighthouseExitCodes.SecondaryModeInvalidDBEngine;
             }
 
             if (Registry.LighthouseMode == LighthouseMode.Primary && configs.IsEphemeral)
             {
                 ConsoleEx.WriteLine("\r\n------------------------------------------------------------\r\n              PRIMARY LIGHTHOUSE FAILURE!\r\n------------------------------------------------------------\r\nPrimary (mode) Lighthouse cannot be Ephemeral (config.IsEphemeral)\r\nLighthouse is shutting down...\r\n");
                 await Task.Delay(10000);
-                return LighthouseExitCodes.InvalidConfiguration;
+                return LighthouseExitCodes.PrimaryCannotBeEphemeral;
             }
 
             if (configs.StartDelay > 0)
@@ -286,7 +264,7 @@ namespace Welbelio.Glow.Lighthouse
             }
 
             if (!IsRunning)
-                return LighthouseExitCodes.None;
+                return LighthouseExitCodes.StartupCancelled;
 
             var initInfo = Registry.Configs?.Init;
             var isFirstTimeInit = false;
@@ -714,7 +692,7 @@ namespace Welbelio.Glow.Lighthouse
             }
 
             if (!IsRunning)
-                return LighthouseExitCodes.None;
+                return LighthouseExitCodes.StartupCancelled;
 
             Database<dbLoggingSchemaContext> loggingDatabase = null;
             if (configs.LoggingDatabase == null)
@@ -906,7 +884,7 @@ namespace Welbelio.Glow.Lighthouse
             }
 
             if (!IsRunning)
-                return LighthouseExitCodes.None;
+                return LighthouseExitCodes.StartupCancelled;
 
             if (Registry.LighthouseMode == LighthouseMode.Primary)
             {
@@ -1001,7 +979,7 @@ namespace Welbelio.Glow.Lighthouse
             ConsoleEx.WriteLine();
 
             if (!IsRunning)
-                return LighthouseExitCodes.None;
+                return LighthouseExitCodes.StartupCancelled;
 
             var metricsCachePath = Path.Combine(Path.GetTempPath(), "lighthouse.metricsCache");
             if (Directory.Exists(metricsCachePath))
@@ -1027,7 +1005,7 @@ namespace Welbelio.Glow.Lighthouse
                 await Registry.EntityManager.Initialize();
 
             if (!IsRunning)
-                return LighthouseExitCodes.None;
+                return LighthouseExitCodes.StartupCancelled;
 
             try
             {
@@ -1159,7 +1137,7 @@ namespace Welbelio.Glow.Lighthouse
             }
 
             if (!IsRunning)
-                return LighthouseExitCodes.None;
+                return LighthouseExitCodes.StartupCancelled;
 
             if (configs?.WebUI?.IsEnabled == true && Registry.LighthouseMode == LighthouseMode.Primary)
             {
@@ -1269,7 +1247,7 @@ namespace Welbelio.Glow.Lighthouse
             }
 
             if (!IsRunning)
-                return LighthouseExitCodes.None;
+                return LighthouseExitCodes.StartupCancelled;
 
             if (Registry.LighthouseMode == LighthouseMode.Primary)
             {
@@ -1283,7 +1261,7 @@ namespace Welbelio.Glow.Lighthouse
             }
 
             if (!IsRunning)
-                return LighthouseExitCodes.None;
+                return LighthouseExitCodes.StartupCancelled;
 
             var kaleidoscopeConnectionString = configs.KaleidoscopeConnectionString;
             var fiber = new Welbelio.Glow.Fiber.Kaleidoscope.Fiber("Glow.System",
@@ -1447,7 +1425,7 @@ namespace Welbelio.Glow.Lighthouse
             fiber = null;
 
             if (!IsRunning)
-                return LighthouseExitCodes.None;
+                return LighthouseExitCodes.StartupCancelled;
 
             if (isFirstTimeInit)
                 await Registry.WriteConfig("FirstTimeInit", "completed");
@@ -1456,7 +1434,7 @@ namespace Welbelio.Glow.Lighthouse
                 Registry.MetricsManager.Start();
 
             if (!IsRunning)
-                return LighthouseExitCodes.None;
+                return LighthouseExitCodes.StartupCancelled;
 
             if (IsRunningInReactor)
             {
@@ -1487,7 +1465,7 @@ namespace Welbelio.Glow.Lighthouse
             }
 
             if (!IsRunning)
-                return LighthouseExitCodes.None;
+                return LighthouseExitCodes.StartupCancelled;
 
             LighthouseHail.StartPeriodicHail();
             Task.Run<bool>(LighthouseHail.HailAsync).Wait(1000);
@@ -1530,7 +1508,7 @@ namespace Welbelio.Glow.Lighthouse
                 catch { }
             }).IgnoreWarning();
 
-            return LighthouseExitCodes.None;
+            return LighthouseExitCodes.Normal;
         }
     }
 }

@@ -28,7 +28,7 @@ public static partial class Program
             await Task.Yield();
 
             // DATABASE healthcheck
-            if (Registry.LighthouseMode == LighthouseMode.Normal && TimespanEx.GetTimeStamp() > _dbCheckLastTimestamp)
+            if (Registry.LighthouseMode == LighthouseMode.Primary && TimespanEx.GetTimeStamp() > _dbCheckLastTimestamp)
             {
                 var exception = (Exception?)null;
                 try
@@ -160,7 +160,7 @@ public static partial class Program
             };
 
             // Send local message
-            if (Registry.LighthouseMode == LighthouseMode.Normal)
+            if (Registry.LighthouseMode == LighthouseMode.Primary)
             {
                 msg.SetEntityType(Registry.EntityType);
                 msg.SetEntityId(Registry.EntityId);

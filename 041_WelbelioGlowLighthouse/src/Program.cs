@@ -1,5 +1,5 @@
 using Welbelio.Glow.API.Internal.Lighthouse;
-using static Welbelio.Glow.API.Internal.Lighthouse.Timeline;
+using Welbelio.Glow.API.Internal.Lighthouse.Timeline;
 using static Welbelio.Glow.API.Internal.Lighthouse.LighthouseExitCodes;
 using Welbelio.Glow.API.Internal.Common.BlazeMessages;
 using Microsoft.EntityFrameworkCore;
@@ -120,7 +120,7 @@ namespace Welbelio.Glow.Lighthouse
 				return (int)(Environment.ExitCode = 1);
 			}
 
-			if (exitCode == LighthouseExitCodes.OK)
+			if (exitCode == LighthouseExitCodes.Normal)
 				await host.WaitForShutdownAsync();
 
 			return (int)(Environment.ExitCode = (int)exitCode);

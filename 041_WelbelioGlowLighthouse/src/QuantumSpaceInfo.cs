@@ -2,7 +2,6 @@ using Microsoft.EntityFrameworkCore;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.HologramDescriptors;
 using Welbelio.Glow.SDK.HologramDescriptors.Firefly;
-using Welbelio.Glow.SDK.HologramLifeCycleProviders.Container;
 using Welbelio.Services.Glow.Report.v1.API;
 using System;
 using System.Collections.Concurrent;
@@ -37,7 +36,7 @@ internal sealed class QuantumSpaceInfo : IAsyncDisposable
     /// <summary>
     /// Contains the hologram info.
     /// </summary>
-    public Hologram Hologram;
+    public Welbelio.Glow.SDK.Hologram Hologram;
 
     /// <summary>
     /// This is the directory on which the persistent contents of the service are kept.
@@ -82,7 +81,7 @@ internal sealed class QuantumSpaceInfo : IAsyncDisposable
         public string Name;
         public HologramServiceDescriptor Descriptor;
         public bool IsEnabled = true;
-        public readonly Dictionary<string, FileInfo> Files = new Dictionary<string, FileInfo>();
+        public readonly Dictionary<string, Welbelio.Glow.SDK.HologramDescriptors.FileInfo> Files = new Dictionary<string, Welbelio.Glow.SDK.HologramDescriptors.FileInfo>();
 
         /// <summary>
         /// Endpoints/Interops info indexed first by module name, then by action name.

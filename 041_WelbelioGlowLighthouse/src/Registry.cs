@@ -6,13 +6,8 @@ using Welbelio.Glow.API.Internal.Fiber;
 using Welbelio.Glow.API.Internal.Helpers;
 using Welbelio.Glow.Base;
 using Welbelio.Glow.Base.Entities;
-using Welbelio.Glow.Common;
 using Welbelio.Glow.Fiber.Kaleidoscope;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
-using Welbelio.Glow.Lighthouse.AppDataDatabase.Entities;
-using Welbelio.Glow.Lighthouse.AppDataDatabase.Managers;
-using Welbelio.Glow.Lighthouse.MasterDatabase;
-using Welbelio.Glow.Lighthouse.MasterDatabase.Entities;
 using Welbelio.Glow.Lighthouse.MetricsDatabase;
 using Welbelio.Glow.Lighthouse.SPChannelServer;
 using Welbelio.Glow.Lighthouse.SubSystems.Alerts;
@@ -80,7 +75,7 @@ namespace Welbelio.Glow.Lighthouse
 
 		public readonly static Type[] FiberProtocol = Welbelio.Glow.API.Internal.Fiber.FiberProtocol.Types!.ToArray();
 
-		public static Fiber SystemFiberMQ = null!;
+		public static Welbelio.Glow.Fiber.Kaleidoscope.Fiber SystemFiberMQ = null!;
 
 		public static ErrorReporting ErrorReporting = null!;
 

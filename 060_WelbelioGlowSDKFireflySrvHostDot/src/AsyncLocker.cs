@@ -33,6 +33,11 @@ sealed class AsyncLocker
         return GetLockAsync(CancellationToken.None);
     }
 
+    /// <summary>
+    /// Waits synchronously until the lock is held.
+    /// </summary>
+    public void ObtainLock(CancellationToken cancellationToken) => GetLockAsync(cancellationToken).AsTask().Wait(cancellationToken);
+
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public ValueTask GetLockAsync(CancellationToken cancellationToken)
     {

@@ -14,6 +14,18 @@ using ServiceDescriptor = Welbelio.Glow.SDK.HologramDescriptors.Firefly.ServiceD
 namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet {
     static class Helpers {
         /// <summary>
+        /// Runs the process under en-US culture, so number and date text is the same on every
+        /// machine.
+        /// </summary>
+        public static void Enforce_ENUS_Culture() {
+            var culture = System.Globalization.CultureInfo.GetCultureInfo("en-US");
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = culture;
+            System.Globalization.CultureInfo.DefaultThreadCurrentUICulture = culture;
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+            System.Globalization.CultureInfo.CurrentUICulture = culture;
+        }
+
+        /// <summary>
         /// Null and empty strings are handed back as they are and only non-empty text goes into the
         /// weak intern pool.
         /// </summary>
@@ -59,7 +71,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet {
         /// The zero value of Methods is left out because every value has its zero flag set, so it
         /// would match every action.
         /// </summary>
-        static readonly Methods[] SDKMethodsValues = Enum.GetValues<Methods>().Where(m => ((long)m) != 0).ToArray();
+        internal static readonly Methods[] SDKMethodsValues = Enum.GetValues<Methods>().Where(m => ((long)m) != 0).ToArray();
         /// <summary>
         /// Builds a map from "method:name" or "interop:name" to the handler, walking from the type
         /// up through its base types. The derived type is read first, so when a base type declares

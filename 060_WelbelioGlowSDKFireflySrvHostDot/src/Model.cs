@@ -12,7 +12,6 @@ using System.Threading.Tasks;
 using Welbelio.SPChannel;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Options;
-using static Welbelio.Glow.SDK.Firefly.AspHost.FireflyControllerTypeProvider;
 using System.Diagnostics.CodeAnalysis;
 using Microsoft.AspNetCore.Http.Features;
 using System.Reflection.PortableExecutable;

@@ -61,7 +61,7 @@ public static partial class Program
                     {
                         break;
                     }
-                    if (serviceInfo?.ServiceMain?._State == FireflyServiceStates.Started)
+                    if (serviceInfo?.ServiceMain?._State == FireflyServiceStates.Running)
                     {
                         break;
                     }

@@ -431,9 +431,9 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                                 // The hierarchy path is used only when a node was built and the
                                 // binder supports it. Otherwise the flat string value is bound.
                                 if (node is not null && customMdlBinder is IModelBindFromHierarchy customMdlBinderFromHierarchy)
-                                    customMdlBinderValid = customMdlBinderFromHierarchy.TryGetModelFromHierarchy(actionContext!, input, node, out output);
+                                    customMdlBinderValid = customMdlBinderFromHierarchy.TryGetModelFromHierarchy(actionContext!, input, node, ref output);
                                 else
-                                    customMdlBinderValid = customMdlBinder!.TryGetModelFromString(actionContext!, input, value, out output);
+                                    customMdlBinderValid = customMdlBinder!.TryGetModelFromString(actionContext!, input, value, ref output);
                             }
                             catch (Exception ex)
                             {
@@ -516,7 +516,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                     idempotencyPayload = await AppCacheService.TryReadOrDefaultAsync<CachedIdempotencyPayload?>("$sys$-idempotency", idempotencyCacheKey, actionContext.CancellationToken);
                     // A cache hit sets RET, which skips the filter chain entirely.
                     RET = idempotencyPayload;
-                    Welbelio.Glow.SDK.ILoggerExtensions.Information(actionContext.Logger, "Used cached version of idempotency key {idempotency_key}", idempotencyKey);
+                    actionContext.Logger.Information("Used cached version of idempotency key {idempotency_key}", idempotencyKey);
                 }
             }
 
@@ -546,7 +546,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
             // request's accept set.
             if (RET is IAsyncDisposable && RET.GetType().IsIAsyncEnumerable(out var ienmaretType))
             {
-                RET = Activator.CreateInstance(typeof(AsyncIteratorREST<>).MakeGenericType(ienmaretType), RET, request.Url, request.ContentType, request.BuildAcceptSetFromRequest(), actionContext.Services);
+                RET = Activator.CreateInstance(typeof(AsyncIteratorREST<>).MakeGenericType(ienmaretType), RET, request.Url, request.ContentType, FireflyAbstractionsExtensions.BuildAcceptSetFromRequest(request), actionContext.Services);
             }
             if (RET is IQueryable iqeryable)
             {
@@ -642,7 +642,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                     RES.StatusCode = idemp.StatusCode;
                     RES.ContentType = idemp?.ContentType ?? RES.ContentType;
                     RES = RES.AsBinary(idemp.Data, false);
-                    RES.AddHeader("X-Idempotency-Cached", "true");
+                    (RES as Photon)?.AddHeader("X-Idempotency-Cached", "true");
                 }
                 else if (RET is WebSocketConnection wscon)
                 {

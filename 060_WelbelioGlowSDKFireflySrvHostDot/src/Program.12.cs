@@ -158,8 +158,8 @@ public static partial class Program
 													},
 													Tags = report.Tags?.ToHashSetOrNull(),
 													Duration = report.Duration,
-													Exception = report.Exception?.ToJSON(false, TextCasing.Unmodified, true, false),
-													Data = ((report.Data is null || report.Data.Count == 0) ? null : report.Data.ToJSON(false, TextCasing.Unmodified, true, false)),
+													Exception = report.Exception?.ToJSON(false, false, true, false),
+													Data = ((report.Data is null || report.Data.Count == 0) ? null : report.Data.ToJSON(false, false, true, false)),
 												});
 											}
 										}
@@ -193,12 +193,12 @@ public static partial class Program
 							HostMachine_MemoryUsed_MB = hostMachineMemoryUsed_MB,
 							HostMachine_TotalPhysicalMemory_MB = totalPhysicalMem_MB,
 							RequestCount = accMetrics_RequestCount + Interlocked.Exchange(ref Metrics_RequestCounter, 0u).Clamp(0u, uint.MaxValue),
-							RequestDuration = Metrics_RequestDuration.GetPercentiles().GetValueOrDefault(),
+							RequestDuration = Metrics_RequestDuration.GetPercentiles1().GetValueOrDefault(),
 							ResponseStatusCodes_000 = accMetrics_ResponseStatusCodes_000 + Interlocked.Exchange(ref Metrics_ResponseStatusCodes_000, 0u).Clamp(0u, uint.MaxValue),
 							ResponseStatusCodes_2xx = accMetrics_ResponseStatusCodes_2xx + Interlocked.Exchange(ref Metrics_ResponseStatusCodes_2xx, 0u).Clamp(0u, uint.MaxValue),
 							ResponseStatusCodes_4xx = accMetrics_ResponseStatusCodes_4xx + Interlocked.Exchange(ref Metrics_ResponseStatusCodes_4xx, 0u).Clamp(0u, uint.MaxValue),
 							ResponseStatusCodes_5xx = accMetrics_ResponseStatusCodes_5xx + Interlocked.Exchange(ref Metrics_ResponseStatusCodes_5xx, 0u).Clamp(0u, uint.MaxValue),
-							DBQueryDuration = Metrics_DBQueryDuration.GetPercentiles().GetValueOrDefault(),
+							DBQueryDuration = Metrics_DBQueryDuration.GetPercentiles1().GetValueOrDefault(),
 							NetworkTx = accMetrics_NetworkTx + networkTx,
 							NetworkRx = accMetrics_NetworkRx + networkRx,
 							AppHealthCheckReports = healthReports,
@@ -209,19 +209,19 @@ public static partial class Program
 									.Select(a => new Lighthouse.FiberMessages.ServicePing.Request.ModuleDescriptor.ActionDescriptor() {
 										Name = a.Name,
 										RequestCount = Interlocked.Exchange(ref a.Metrics_RequestCounter, 0),
-										RequestDuration = a.Metrics_RequestDuration.GetPercentiles().GetValueOrDefault(),
+										RequestDuration = a.Metrics_RequestDuration.GetPercentiles1().GetValueOrDefault(),
 										ResponseStatusCodes_000 = Interlocked.Exchange(ref a.Metrics_ResponseStatusCodes_000, 0),
 										ResponseStatusCodes_2xx = Interlocked.Exchange(ref a.Metrics_ResponseStatusCodes_2xx, 0),
 										ResponseStatusCodes_4xx = Interlocked.Exchange(ref a.Metrics_ResponseStatusCodes_4xx, 0),
 										ResponseStatusCodes_5xx = Interlocked.Exchange(ref a.Metrics_ResponseStatusCodes_5xx, 0),
-										DBQueryDuration = a.Metrics_DBQueryDuration.GetPercentiles().GetValueOrDefault(),
+										DBQueryDuration = a.Metrics_DBQueryDuration.GetPercentiles1().GetValueOrDefault(),
 									}).ToListOrNull(),
 							}).WhereNotNull().ToListOrNull(),
 						};
 
 						string CHANNEL_EXCHANGE = Welbelio.Glow.API.Internal.Fiber.PingBus.Constants.ExchangeName;
 						string CHANNEL_ROUTINGKEY = fiberMQ.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.LighthousePrimary);
-						float PING_INTERVAL_SECONDS = Lighthouse.Constants.PingInterval * 2.25f;
+						float PING_INTERVAL_SECONDS = Lighthouse.Constants.PingInterval.SecondsF * 2.25f;
 						bool pingSent = false;
 						try {
 							pingSent = await fiberMQ.SendMessage(CHANNEL_EXCHANGE, CHANNEL_ROUTINGKEY, request, TimespanEx.Seconds_15);

@@ -90,9 +90,9 @@ public static partial class Program
             // Cancellation is checked first, so a cancelled remote call always surfaces as
             // PhotonRemoteOperationCancelledException, even when remote exceptions or OnError are
             // requested.
-            if (pex.Flags.HasFlag(PhotonExceptionPacked.eFlags.CancellationRequested))
+            if (pex.Flags.HasFlag(PhotonExceptionPacked.eFlags.IsOperationCancelledException))
             {
-                throw new PhotonRemoteOperationCancelledException(ret?.GetEntityId(), ret?.GetEntityType(), sc, pex.ErrorMessage);
+                throw new PhotonRemoteOperationCancelledException(ret?.GetEntityId(), ret?.GetEntityType(), sc, pex.ErrorMessage, null);
             }
             else if (IncludeRemoteExceptions == false && OnError == null)
             {
@@ -564,7 +564,7 @@ public static partial class Program
             if (id.Id != null)
             {
                 Operations.Remove(id.Id);
-                await AppCacheService.RemoveAsync("$sys$-eph_ops", id.ToString());
+                await AppCacheService.RemoveAsync("$sys$-eph_ops", id.ToString(), CancellationToken.None);
             }
 
             try
@@ -631,7 +631,7 @@ public static partial class Program
             return;
         }
 
-        await AppCacheService.RemoveAsync("$sys$-eph_ops", id.ToString());
+        await AppCacheService.RemoveAsync("$sys$-eph_ops", id.ToString(), CancellationToken.None);
 
         // The short delay comes after the cache removal and before the stored record and the
         // instance are torn down.

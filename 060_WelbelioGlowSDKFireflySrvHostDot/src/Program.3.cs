@@ -171,10 +171,10 @@ public static partial class Program
         string description,
         object? data,
         string category,
-        string? TargetUser,
-        string? TargetModule,
-        string? TargetAction,
-        PhotonId TargetPhotonId,
+        string? TargetUser = null,
+        string? TargetModule = null,
+        string? TargetAction = null,
+        PhotonId TargetPhotonId = default,
         bool IsEntitySpecific = false,
         bool IsDeploymentIdSpecific = false
     )
@@ -573,7 +573,7 @@ public static partial class Program
             }
 
             IsShuttingDown = true;
-            return _shutDownTask = _doStopAsync();
+            return _shutDownTask = _doStopAsync(CancellationToken.None).AsTask();
         }
     }
 
@@ -738,7 +738,7 @@ public static partial class Program
         }
     }
 
-    internal static bool isSafeType(Type type, ISet<Type> AllowedReturnTypes)
+    internal static bool _isSafeType(Type type, ISet<Type> AllowedReturnTypes)
     {
         if (type == null)
         {

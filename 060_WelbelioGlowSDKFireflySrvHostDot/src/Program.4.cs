@@ -21,7 +21,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
 {
     public static partial class Program
     {
-        internal static object DeserializeInteropResponse(byte[] payload, Type msgType, PhotonInteropResponse.PhotonInteropResponseFlags flags)
+        internal static object _deserializePayload(byte[] payload, Type msgType, PhotonInteropResponse.PhotonInteropResponseFlags flags)
         {
             // MessagePack is checked before JSON, so if both flags are set the payload is read as
             // MessagePack. A null payload yields null only when one of the two flags is present;

@@ -269,16 +269,16 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                 else
                 {
                     // Otherwise an existing system fiber is reused and only a missing one is
-                    // created, with self-receive forced on the quantum space id.
+                    // created, fenced to the quantum space id.
                     Registry.SystemFiberMQ ??= new Welbelio.Glow.Fiber.Kaleidoscope.Fiber("Glow.System", 0, Registry.FiberProtocol, Registry.EntityId, Registry.EntityType, Registry.Configs.KaleidoscopeConnectionString,
-                        authKeyId: Registry.Configs.EntityAuthKeyId,
-                        authSig: Registry.Configs.EntityAuthSignature,
-                        serverPubKey: Registry.Configs.ServerPublicKey!,
-                        serverPubKeySalt: Registry.Configs.ServerPublicKeySalt!,
-                        logLevel: LogLevel.Warning,
-                        enableP2P: enableP2P,
-                        selfReceive: Program.QuantumSpaceId,
-                        connectionLabel: Program.ServiceName, forceSelfReceive: true);
+                        AuthKeyId: Registry.Configs.EntityAuthKeyId,
+                        AuthKey: Registry.Configs.EntityAuthSignature,
+                        ServerPublicKey: Registry.Configs.ServerPublicKey!,
+                        ServerPublicKeySalt: Registry.Configs.ServerPublicKeySalt!,
+                        loglevel: LogLevel.Warning,
+                        IsP2PEnabled: enableP2P,
+                        QuantumSpaceFence: Program.QuantumSpaceId,
+                        ServiceName: Program.ServiceName);
 
                     // If docker-bridge is enabled, add the dockerbridge host as an extra host for this fiber.
                     if (Program.arg_UseDockerBridge) Registry.SystemFiberMQ?.ExtraHosts?.Add(("welbelio.glow.dockerbridge.localhost", 15010));
@@ -306,14 +306,14 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                     // An existing service fiber is reused; only a missing one is created from
                     // configuration.
                     Registry.FiberMQ ??= new Welbelio.Glow.Fiber.Kaleidoscope.Fiber(Program.QuantumSpace!, Program.QuantumSpaceId, Registry.FiberProtocol, Registry.EntityId, Registry.EntityType, Registry.Configs.KaleidoscopeConnectionString,
-                       authKeyId: Registry.Configs.EntityAuthKeyId,
-                       authSig: Registry.Configs.EntityAuthSignature,
-                       serverPubKey: Registry.Configs.ServerPublicKey!,
-                       serverPubKeySalt: Registry.Configs.ServerPublicKeySalt!,
-                       logLevel: LogLevel.Warning,
-                       enableP2P: enableP2P,
-                       selfReceive: Program.QuantumSpaceId,
-                       connectionLabel: Program.ServiceName, forceSelfReceive: true);
+                       AuthKeyId: Registry.Configs.EntityAuthKeyId,
+                       AuthKey: Registry.Configs.EntityAuthSignature,
+                       ServerPublicKey: Registry.Configs.ServerPublicKey!,
+                       ServerPublicKeySalt: Registry.Configs.ServerPublicKeySalt!,
+                       loglevel: LogLevel.Warning,
+                       IsP2PEnabled: enableP2P,
+                       QuantumSpaceFence: Program.QuantumSpaceId,
+                       ServiceName: Program.ServiceName);
 
                     // If docker-bridge is enabled, add the dockerbridge host as an extra host for this fiber.
                     if (Program.arg_UseDockerBridge) Registry.FiberMQ?.ExtraHosts?.Add(("welbelio.glow.dockerbridge.localhost", 15010));

@@ -45,7 +45,9 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
 {
     public static partial class Program
     {
-        private static void LoadService(Type moduleType) {
+      private sealed partial class LoadServiceClosure
+      {
+        internal void LoadService(Type moduleType) {
             var assemblyName = moduleType.Assembly.GetName().Name;
             var moduleName = NamingHelpers.GetModuleNameFromClassName(moduleType.FullName, assemblyName);
             var moduleLower = moduleName.ToLowerInvariant();
@@ -89,8 +91,8 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
             
             var moduleLevelAttributes = moduleType.GetCustomAttributes<Attribute>(false).GroupBy(attr => attr.GetType())
                 .ToDictionaryEx(e => e.Key, e => e.ToList());
-            moduleInfo.Middlewares = moduleInfo.Middlewares.ToDictionaryEx().Concat(collectMiddlewares(allApps, moduleLevelAttributes)).ToFrozenDictionary();
-            moduleInfo.InteropMiddlewares = moduleInfo.InteropMiddlewares.ToDictionaryEx().Concat(collectMiddlewares(allInteropApps, moduleLevelAttributes)).ToFrozenDictionary();
+            moduleInfo.Middlewares = moduleInfo.Middlewares.ToDictionaryEx().Concat(buildModuleMiddlewares(allApps, moduleLevelAttributes)).ToFrozenDictionary();
+            moduleInfo.InteropMiddlewares = moduleInfo.InteropMiddlewares.ToDictionaryEx().Concat(buildModuleMiddlewares(allInteropApps, moduleLevelAttributes)).ToFrozenDictionary();
 
             // set actions
             foreach(var (key, method) in Helpers.CollectModuleMethods(moduleType)) {
@@ -179,8 +181,8 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                     actionInfo.Middlewares = moduleInfo.Middlewares;
                     actionInfo.InteropMiddlewares = moduleInfo.InteropMiddlewares;
                 } else {
-                    actionInfo.Middlewares = mergeMiddlewares(allApps, moduleInfo.Middlewares, actionLevelAttributes, moduleLevelAttributes).ToFrozenEx();
-                    actionInfo.InteropMiddlewares = mergeMiddlewares(allInteropApps, moduleInfo.InteropMiddlewares, actionLevelAttributes, moduleLevelAttributes).ToFrozenEx();
+                    actionInfo.Middlewares = buildActionMiddlewares(allApps, moduleInfo.Middlewares, actionLevelAttributes, moduleLevelAttributes).ToFrozenEx();
+                    actionInfo.InteropMiddlewares = buildActionMiddlewares(allInteropApps, moduleInfo.InteropMiddlewares, actionLevelAttributes, moduleLevelAttributes).ToFrozenEx();
                 }
                 actionInfo.RootAppChain = actionInfo.Middlewares.TryGetOrDefault(glowRootApp) ?? null;
                 actionInfo.RootAppInteropChain = actionInfo.InteropMiddlewares.TryGetOrDefault(glowRootAppInterop) ?? null;
@@ -288,7 +290,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                 var httpMethods = (Methods)(actionAttribute != null ? (long)actionAttribute.Method : 0);
                 if (httpMethods != Methods.Unset) {
                     // narrow to the method of this action key
-                    foreach (var sm in SDKMethodsValues) {
+                    foreach (var sm in Helpers.SDKMethodsValues) {
                         if (fullActionName.StartsWithInvariant($"{sm}:")) {
                             httpMethods = sm;
                             break;
@@ -418,11 +420,13 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
             if (apiTypes != null && apiTypes.Count > 0 && moduleInfo.Actions_Interop.Count > 0) {
                 foreach (var interopApiType in apiTypes) {
                     var interopApiTypeName = Welbelio.Glow.API.Internal.Helpers.NamingHelpers.GetFireflyRoutingKeyForApiType(interopApiType);
-                    lock (InteropLookup.Locker) InteropLookup[interopApiTypeName] = moduleLower;
+                    lock (InteropLookup) InteropLookup[interopApiTypeName] = moduleLower;
                 }
             }
 
             lock(Program.serviceInfo.Modules.Locker) Program.serviceInfo.Modules[moduleLower] = moduleInfo;
         }
     }
+      }
+
 }

@@ -47,7 +47,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
             // the source stream stay alive until the download has finished.
             bool keepAction = true;
             IServiceScope? perRequestScope = null;
-            ApiActionInfo? ai = default;
+            ActionInfo? ai = default;
             ActionContext actionCtx = default;
 
             // Remember start timestamp
@@ -225,7 +225,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
 
                             string ephemeralCacheAppId_Operations = "$sys$-eph_ops";
 
-                            var op = await Program.AppCacheService.ReadAsync<string>(ephemeralCacheAppId_Operations, operationID);
+                            var op = await Program.AppCacheService.ReadAsync<string>(ephemeralCacheAppId_Operations, operationID, cancellationToken);
 
                         }
                         catch (Exception)
@@ -916,7 +916,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
 
                         // These method values are treated as malformed requests, and their
                         // failures are never reported as incidents.
-                        bool malformedRequest = actionReq?.Method == HttpMethod.__CONNECT__ || actionReq?.Method == HttpMethod.__TRACE__ || actionReq?.Method == HttpMethod.__TRACK__;
+                        bool malformedRequest = actionReq?.Method == Methods.__CONNECT__ || actionReq?.Method == Methods.__TRACE__ || actionReq?.Method == Methods.__TRACK__;
 
 
 
@@ -975,9 +975,9 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                             var __actionName = actionCtx.ActionName;
                             var __photonId = actionCtx.PhotonId;
 
-                            // The report is queued with waitFor set to true, and the summary is
+                            // The report is queued with errors reported, and the summary is
                             // limited to 256 characters.
-                            TaskEx.RunSafe2(() => Program.Report(IncidentTypes.ProgrammaticThread | IncidentTypes.ModuleAction | IncidentTypes.Safe, summary: ex.Message.Clamp(256, "..."), title: "Unhandled service exception caught. Message: " + ex.Message, exception: ex, code: "Firefly.SrvHost.DotNet" + $".ServiceException.{ServiceName}.{__modName ?? "[none]"}.{__actionName ?? "[none]"}", attributes: null, moduleName: __modName, actionName: __actionName, ___sourcePhotonId: __photonId), waitFor: true).IgnoreWarning();
+                            TaskEx.RunSafe2(() => Program.Report(IncidentTypes.ProgrammaticThread | IncidentTypes.ModuleAction | IncidentTypes.Safe, ex.Message.Clamp(256, "..."), "Unhandled service exception caught. Message: " + ex.Message, ex, "Firefly.SrvHost.DotNet" + $".ServiceException.{ServiceName}.{__modName ?? "[none]"}.{__actionName ?? "[none]"}", null, __modName, __actionName, __photonId), reportErrors: true).IgnoreWarning();
                         }
 
                         // The failure status is counted here, and the function returns inside this
@@ -995,11 +995,11 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                             {
                                 // Model validation failures on action requests carry a flag
                                 // telling the receiver to ignore model mismatches.
-                                rp.Flags |= PhotonExceptionPacked.eFlags.IgnoreMismatchModelException;
+                                rp.Flags |= PhotonExceptionPacked.eFlags.IsModelValidationException;
                             }
                             if (actionReq != null && ex is OperationCanceledException)
                             {
-                                rp.Flags |= PhotonExceptionPacked.eFlags.RequestWasCanceled;
+                                rp.Flags |= PhotonExceptionPacked.eFlags.IsOperationCancelledException;
                             }
 
                             return rp;
@@ -1013,7 +1013,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                                 StatusCode = 500,
                                 ErrorMessage = ex.Message ?? "Unhandled exception",
                                 StackTrace = serviceInfo.IsProduction ? null : ex.StackTrace,
-                                Flags = PhotonExceptionPacked.eFlags.NotManaged | (ex is OperationCanceledException ? PhotonExceptionPacked.eFlags.RequestWasCanceled : 0)
+                                Flags = PhotonExceptionPacked.eFlags.IsUnhandledException | (ex is OperationCanceledException ? PhotonExceptionPacked.eFlags.IsOperationCancelledException : 0)
                             };
                         }
 
@@ -1101,7 +1101,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                                         // Tags are masked and db.statement is cut to 1024
                                         // characters before the tags are serialized into the trace
                                         // log.
-                                        MaskPhotonActivityTags(actvt.Tags);
+                                        removeSensitiveTags(actvt.Tags);
 
                                         if (actvt.Tags.TryGetValue("db.statement", out var _dbStmt) && _dbStmt.ToString().Length > 1024)
                                         {

@@ -44,7 +44,8 @@ using Microsoft.Extensions.Primitives;
 using Microsoft.Extensions.Options;
 using Microsoft.Extensions.Configuration.Memory;
 using Microsoft.Extensions.Hosting.Internal;
-using FireflyConstants=Welbelio.Glow.API.Internal.Fiber.Firefly.Constants;
+using FireflyFiberConstants=Welbelio.Glow.API.Internal.Fiber.Firefly.Constants;
+using Constants=Welbelio.Glow.API.Internal.Fiber.Common.Constants;
 #endregion
 
 namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet;
@@ -211,7 +212,7 @@ public static partial class Program
             }
         }
 
-        var responseExchange = FireflyConstants.InteropExchangeName;
+        var responseExchange = FireflyFiberConstants.InteropExchangeName;
         var requestExchange = responseExchange;
         var apiRoutingKey = ActionInfo.DeclaringType.GetFireflyRoutingKeyForApiType();
 

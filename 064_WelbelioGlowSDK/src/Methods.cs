@@ -49,4 +49,21 @@ public enum Methods : ulong
     PUSH_CALL = 1UL << 12,
     PUSH_CONNECTING = PUSH_EVENT_CONNECT,
     PUSH_DISCONNECTED = PUSH_EVENT_DISCONNECT,
+
+    /// <summary>
+    /// SignalR transport requests of a push hub (hub connection, long-polling post, negotiation,
+    /// stream), which Prism hands to its SignalR pipeline.
+    /// </summary>
+    SIGNALR_HUB = 1UL << 13,
+    SIGNALR_POST = 1UL << 14,
+    SIGNALR_NEGOTIATION = 1UL << 15,
+    SIGNALR_STREAM = 1UL << 16,
+
+    /// <summary>
+    /// HTTP verbs a service never serves (CONNECT, TRACE and the TRACK variant); the service host
+    /// answers them as malformed requests without reporting an incident.
+    /// </summary>
+    __CONNECT__ = 1UL << 17,
+    __TRACE__ = 1UL << 18,
+    __TRACK__ = 1UL << 19,
 }

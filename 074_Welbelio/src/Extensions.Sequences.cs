@@ -15,6 +15,18 @@ public static partial class Extensions
 		return h;
 	}
 
+	/// <summary>
+	/// Order-independent 32-bit hash of a string sequence: the XOR of each item's ComputeSimpleUHash.
+	/// </summary>
+	public static uint ComputeUnorderedSequenceSimpleUHash(this IEnumerable<string> items)
+	{
+		uint h = 0;
+		if (items is null) return h;
+		foreach (var s in items)
+			h ^= s.ComputeSimpleUHash();
+		return h;
+	}
+
 	/// <summary>XOR of all values (0 for an empty or null sequence).</summary>
 	public static uint XOR_UInt(this IEnumerable<uint> items)
 	{

@@ -251,6 +251,12 @@ public static partial class Extensions
 	/// <summary>The item with the smallest key (default for an empty sequence).</summary>
 	public static T MinItem<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector) => source.MinBy(keySelector)!;
 
+	/// <summary>The item with the largest key (default for an empty sequence).</summary>
+	public static T MaxItem<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector) => source.MaxBy(keySelector)!;
+
+	/// <summary>The items for which predicate is false.</summary>
+	public static IEnumerable<T> WhereNot<T>(this IEnumerable<T> source, Func<T, bool> predicate) => source.Where(i => !predicate(i));
+
 	/// <summary>Keeps only the items for which predicate is true.</summary>
 	public static void FilterWhere<T>(this List<T> list, Func<T, bool> predicate) => list?.RemoveAll(i => !predicate(i));
 

@@ -87,6 +87,8 @@ public struct TimespanEx : IEquatable<TimespanEx>, IComparable<TimespanEx>, ICom
 	public float MillisecondsF => (float)((double)InternalTime / TimeSpan.TicksPerMillisecond);
 	public int MillisecondsI => (int)(InternalTime / TimeSpan.TicksPerMillisecond);
 	public long MillisecondsL => InternalTime / TimeSpan.TicksPerMillisecond;
+	/// <summary>Whole milliseconds, clamped to the uint range (negative spans give 0).</summary>
+	public uint MillisecondsUInt => (uint)Math.Clamp(InternalTime / TimeSpan.TicksPerMillisecond, 0L, uint.MaxValue);
 	public float SecondsF => (float)((double)InternalTime / TimeSpan.TicksPerSecond);
 	public int SecondsI => (int)(InternalTime / TimeSpan.TicksPerSecond);
 	/// <summary>Whole seconds of the span (all of them, not the 0-59 component).</summary>

@@ -209,8 +209,8 @@ public static class Bus
                 // The serialized comparison has to run before the exchange below, which replaces
                 // qs.Children with the announced value. When both sides are null, the strings
                 // compare equal and no reload is triggered.
-                anythingChanged |= qs.Children?.ToJSON(useIndentation: false, ignoreDefaultIgnores: false, useSnakeCase: true, useCompression: false) !=
-                                   quantumSpaceUpdateAnnouncement.Children?.ToJSON(useIndentation: false, ignoreDefaultIgnores: false, useSnakeCase: true, useCompression: false);
+                anythingChanged |= qs.Children?.ToJSON(indent: false) !=
+                                   quantumSpaceUpdateAnnouncement.Children?.ToJSON(indent: false);
 
                 // The reference is swapped atomically, so concurrent readers see either the whole
                 // old child set or the whole new one.

@@ -7,6 +7,9 @@ using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.Fiber;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Transport.TunnelChannel;
+using GetDeploymentInfo = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.GetDeploymentInfo;
+using LetsEncryptChallenge = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.LetsEncryptChallenge;
+using OpenBlazeTunnel = Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.OpenBlazeTunnel;
 
 namespace Welbelio.Glow.Prism.EntityBusHandlers;
 
@@ -181,7 +184,7 @@ public static class Bus
      };
      // Waits at most 350 ms for the connect; a slower connect keeps running in the background
      // while acceptance is reported.
-     Task.Run(tunnel.Connect).Wait(350);
+     Task.Run(() => tunnel.Connect()).Wait(350);
      return TaskEx.True;
     },
     TimespanEx.FromMinutes(1));

@@ -1,6 +1,7 @@
 using System.Collections.Concurrent;
 
 using Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages;
+using DebuggerAttachDettach = Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.DebuggerAttachDettach;
 
 using Welbelio.Glow.SDK.Fiber;
 

@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
 
 using Microsoft.Extensions.Primitives;
 
@@ -7,7 +8,6 @@ using Welbelio.Glow.SDK;
 using System;
 using System.Threading.Tasks;
 
-using static Welbelio.Glow.Constants;
 
 namespace Welbelio.Glow.Prism.REST
 {

@@ -52,9 +52,10 @@ namespace Welbelio.Glow.Prism.REST {
         private ulong currentDeploymentVersion;
 
         /// <summary>
-        /// The enum value 0 is left out so that flag tests over this list only see real methods.
+        /// The enum value 0 is left out so that flag tests over this list only see real methods;
+        /// alias names of one value (GET/Get) are kept once, so no "{method}:{action}" key repeats.
         /// </summary>
-        public static readonly Methods[] SDKMethodsValues = Enum.GetValues<Methods>().Where(m => (long)m != 0).ToArray();
+        public static readonly Methods[] SDKMethodsValues = Enum.GetValues<Methods>().Where(m => (long)m != 0).Distinct().ToArray();
 
         public RESTRouter( QuantumSpaceInfo qSpaceInfo ) {
             this.qSpaceInfo = qSpaceInfo;
@@ -746,9 +747,9 @@ namespace Welbelio.Glow.Prism.REST {
                                 // A trailing '*' marks a prefix rule. The '*' is removed from the
                                 // key, and from the value when present. For example, "docs*"
                                 // becomes the prefix key "/docs".
-                                key = key.RemoveLast( 1 );
+                                key = key.RemoveLast();
                                 if ( val.EndsWith( "*" ) ) {
-                                    val = val.RemoveLast( 1 );
+                                    val = val.RemoveLast();
                                 }
                                 urlRewriteRulesWildChar.Add( "/" + key, val );
                             }
@@ -777,9 +778,9 @@ namespace Welbelio.Glow.Prism.REST {
 
                             ExchangeName = Helpers.WeakInternSafe( NameConstructor.ExchangeName( mdt.Name ) ),
 
-                            IsAsp = mdt.Flags.HasFlag( ServiceDescriptor.eFlags.isAsp ),
-                            IsBlazorWebAssembly = mdt.Flags.HasFlag( ServiceDescriptor.eFlags.isBlazorWebAssembly ),
-                            IsStaticFilesService = mdt.Flags.HasFlag( ServiceDescriptor.eFlags.IsStaticFilesService ),
+                            IsAsp = mdt.Flags.HasFlag( ServiceDescriptor.eFlags.IsAsp ),
+                            IsBlazorWebAssembly = mdt.Flags.HasFlag( ServiceDescriptor.eFlags.IsBlazorWebAssembly ),
+                            IsStaticFilesService = mdt.Flags.HasFlag( ServiceDescriptor.eFlags.IsStaticFiles ),
                             IsSelfHosted = mdt.Flags.HasFlag( ServiceDescriptor.eFlags.IsSelfHosted ),
                             IgnoreDeploymentVersion = mdt.Flags.HasFlag( ServiceDescriptor.eFlags.IgnoreDeploymentVersion ),
 
@@ -862,8 +863,8 @@ namespace Welbelio.Glow.Prism.REST {
                                             Name = Helpers.WeakInternSafe( mi1.Name ),
 
                                             IsPushHub = mi1.Flags.HasFlag( ModuleDescriptor.eFlags.IsPushHub ),
-                                            IsPushHub_RestrictToService = mi1.Flags.HasFlag( ModuleDescriptor.eFlags.IsPushHub_RestrictToService ),
-                                            IsPushHub_RequiresRegistration = mi1.Flags.HasFlag( ModuleDescriptor.eFlags.IsPushHub_RequiresRegistration )
+                                            IsPushHub_RestrictToService = mi1.Flags.HasFlag( ModuleDescriptor.eFlags.PushHub_RestrictToService ),
+                                            IsPushHub_RequiresRegistration = mi1.Flags.HasFlag( ModuleDescriptor.eFlags.PushHub_RequiresRegistration )
                                         };
                                         NamingHelpers.GetVersionFromNamespace( mm1, out modInfo1.DottedVersion, out var mn1 );
                                         modInfo1.UnderscoredVersion = modInfo1.DottedVersion.Replace( ".", "_" );

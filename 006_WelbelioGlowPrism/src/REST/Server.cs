@@ -431,7 +431,7 @@ namespace Welbelio.Glow.Prism.REST
 		/// trimming overwrites an earlier one. The reference becomes null when nothing was copied,
 		/// so callers can treat "no headers" as null.
 		/// </summary>
-		internal static void CopyRequestHeaders(IHeaderDictionary reqHeaders, ref Dictionary<string, StringValues>? headers)
+		internal static void CopyRequestHeaders(Microsoft.AspNetCore.Http.IHeaderDictionary reqHeaders, ref Dictionary<string, StringValues>? headers)
 		{
 			foreach (var (key, value) in reqHeaders)
 			{

@@ -22,7 +22,7 @@ namespace Welbelio.Glow.Prism.REST
                     context.Request.PathBase = PathString.Empty;
 
                     if (data.Args.Count > 0)
-                        context.Request.Path = new PathString("/Glow.SignalR/" + data.Args.Build(ch: '/'));
+                        context.Request.Path = new PathString("/Glow.SignalR/" + data.Args.Build(separator: '/'));
                     else
                         context.Request.Path = new PathString("/Glow.SignalR");
 

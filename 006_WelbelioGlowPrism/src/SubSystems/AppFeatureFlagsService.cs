@@ -1,5 +1,6 @@
 using Welbelio.Glow.API.Internal.Helpers;
 using Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.GetAppFeatureFlagsValues;
+using GetAppFeatureFlagsValues = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.GetAppFeatureFlagsValues;
 using Welbelio.Glow.Prism;
 using CommonConstants = Welbelio.Glow.API.Internal.Fiber.Common.Constants;
 using EntityBusConstants = Welbelio.Glow.API.Internal.Fiber.EntityBus.Constants;
@@ -114,7 +115,7 @@ internal sealed class AppFeatureFlagsService
             var fibRK = fibs.BuildRoutingKey(CommonConstants.TopicBroadcastToken, "Lighthouse");
             var req = new GetAppFeatureFlagsValues.Request { QuantumSpace = this.QuantumSpaceId };
 
-            var retMsg = await fibs.CallAsync(exchange, fibRK, req);
+            var retMsg = await fibs.CallAsync(exchange, fibRK, req, CancellationToken.None);
             if (retMsg is GetAppFeatureFlagsValues.Response resp)
             {
                 if (resp.AppFeatureFlags != null)
@@ -142,7 +143,7 @@ internal sealed class AppFeatureFlagsService
             if (!fibs.IsConnected) return;
             var req = new GetAppFeatureFlagsValues.Request { QuantumSpace = this.QuantumSpaceId, HashCode = this.ComputeHashCode() };
 
-            var retMsg = await fibs.CallAsync(exchange, fibRK, req);
+            var retMsg = await fibs.CallAsync(exchange, fibRK, req, CancellationToken.None);
             if (retMsg is GetAppFeatureFlagsValues.Response resp)
             {
                 if (resp.AppFeatureFlags != null)

@@ -116,9 +116,9 @@ namespace Welbelio.Glow.Prism.SubSystems
 
             REST.Server.LogResponseResult(qSpaceInfo, data, ref data.PhotonId, null, inspecting, startTimestamp,
                 statusCode: context.Response.StatusCode,
-                responseContentType: context.Response.ContentType?.ToString(),
-                extraTags: null,
-                responseBytesCount: context.Response.ContentLength);
+                contentType: context.Response.ContentType?.ToString(),
+                bodyPayload: null,
+                contentLength: context.Response.ContentLength);
         }
     }
 }

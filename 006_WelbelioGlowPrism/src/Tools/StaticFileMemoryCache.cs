@@ -13,7 +13,7 @@ internal static class StaticFileMemoryCache
     static readonly MemoryCache memoryCache = new MemoryCache(
      new MemoryCacheOptions()
      {
-         SizeLimit = (long)(EnvironmentEx.TotalPhysicalMemoryMB / 20).Clamp(10,100) * 1024 * 1024 // 10-100 MB
+         SizeLimit = (long)(EnvironmentEx.TotalPhysicalMemoryMB / 20).Clamp(10UL,100UL) * 1024 * 1024 // 10-100 MB
 
      });
 

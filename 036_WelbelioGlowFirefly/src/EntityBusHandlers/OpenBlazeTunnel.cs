@@ -40,7 +40,7 @@ public static class OpenBlazeTunnel
                 return fiber!.RejectTunnel($"QuantumSpace id:{quantumSpaceId} does not exists in entity");
         }
 
-        return fiber!.AcceptTunnel(config: null, ctx: null, onTunnelChannelCreation: (__ctx, _t) =>
+        return fiber!.AcceptTunnel(Response: null, Context: null, NewTunnelHandler: (__ctx, _t) =>
         {
             var protocol = new SPChannel.Protocol(BlazeProtocol.Name, BlazeProtocol.Version, BlazeProtocol.Types);
             var controller = new TunnelConnection(true, _t, protocol);
@@ -67,7 +67,7 @@ public static class OpenBlazeTunnel
 
             // Connect is started but waited on for at most 350 ms. The callback returns true
             // whether or not it has finished.
-            TaskEx.RunSafe(controller.Connect, true, false).Wait(350);
+            TaskEx.RunSafe(() => controller.Connect(), true, false).Wait(350);
             return TaskEx.True;
         }, TimespanEx.FromMinutes(1));
     }

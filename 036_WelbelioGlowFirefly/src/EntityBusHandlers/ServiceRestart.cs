@@ -45,7 +45,7 @@ public static class ServiceRestart
         // request failed.
         await ParallelEx.AsyncConsumption(services, async supervisor => 
         {
-            if (!await supervisor.Restart(isManual: true).TimeoutAfter(TimespanEx.FromMinutes(10), false))
+            if (!await supervisor.Restart(isManual: true).AwaitEx(TimespanEx.FromMinutes(10), false))
                 hadErrors = true;
         }, true);
 

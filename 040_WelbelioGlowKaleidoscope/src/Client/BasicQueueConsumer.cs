@@ -39,6 +39,9 @@ public sealed class BasicQueueConsumer : QueueConsumer
     private readonly DictionaryTS<string, HashSet<string>> bindings = new();
     private readonly DictionaryTS<IConnection, AsyncChannel> channels = new();
     private readonly DictionaryTS<ReplyInfo, RunningRequest> running = new();
+    // queue channels hand over messages without waiting for the previous one, so an ordered
+    // queue's messages are lined up here, in arrival order, and handled one at a time
+    private readonly RequestQueueConsumer<(IConnection, CommonRPCChannel, object)> orderedRx;
 
     private static readonly TimespanEx DefaultAutoDelete = TimespanEx.FromMinutes(1);
 
@@ -52,6 +55,8 @@ public sealed class BasicQueueConsumer : QueueConsumer
         this.DisableP2P = DisableP2P;
         this.AutoDelete = AutoDelete ?? DefaultAutoDelete;
         this.QueueType = QueueType;
+        if (isOrdered)
+            orderedRx = new(m => rx(m.Item1, m.Item2, m.Item3));
 
         if (ExchangeName != null && RoutingKeys != null)
             bindings[ExchangeName] = RoutingKeys.Where(k => k != null).ToHashSet();
@@ -207,7 +212,15 @@ public sealed class BasicQueueConsumer : QueueConsumer
     #endregion
 
     #region Receiving
-    private async ValueTask consumerChannel_OnMessageReceived(IConnection Connection, CommonRPCChannel Channel, object Message)
+    private ValueTask consumerChannel_OnMessageReceived(IConnection Connection, CommonRPCChannel Channel, object Message)
+    {
+        if (orderedRx == null)
+            return rx(Connection, Channel, Message);
+        orderedRx.TryEnqueue((Connection, Channel, Message));
+        return default;
+    }
+
+    private async ValueTask rx(IConnection Connection, CommonRPCChannel Channel, object Message)
     {
         switch (Message)
         {
@@ -457,5 +470,6 @@ public sealed class BasicQueueConsumer : QueueConsumer
         foreach (var (_, channel) in channels.ToList())
             await channel.DisposeAsyncSafe().ConfigureAwait(false);
         channels.Clear();
+        orderedRx?.Dispose();
     }
 }

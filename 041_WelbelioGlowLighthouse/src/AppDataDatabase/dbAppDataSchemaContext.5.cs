@@ -1,6 +1,6 @@
 using EFCoreSecondLevelCacheInterceptor;
 using Microsoft.EntityFrameworkCore;
-using Welbelio.Database;
+using static Welbelio.Database;
 using Welbelio.Glow.Base;
 
 namespace Welbelio.Glow.Lighthouse.AppDataDatabase;

@@ -10,3 +10,22 @@ namespace Welbelio.Glow.Lighthouse.LoggingDatabase
 		public string String { get; set; }
 	}
 }
+
+namespace Welbelio.Glow.Lighthouse.LoggingDatabase
+{
+	/// <summary>
+	/// A strings row keyed by a 32-bit id.
+	/// </summary>
+	public interface IStringsEntry32 : IStringsEntry
+	{
+		public int Id { get; set; }
+	}
+
+	/// <summary>
+	/// A strings row keyed by a 64-bit id.
+	/// </summary>
+	public interface IStringsEntry64 : IStringsEntry
+	{
+		public long Id { get; set; }
+	}
+}

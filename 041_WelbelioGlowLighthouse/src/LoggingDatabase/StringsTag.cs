@@ -1,4 +1,3 @@
-using Base.Entities;
 using Microsoft.EntityFrameworkCore;
 using System;
 using System.Collections.Generic;

@@ -9,4 +9,6 @@ public class AppFeatureFlag
 {
     [Key]
     public long Id { get; set; }
+    public long QuantumSpaceId { get; set; }
+    public QuantumSpace? QuantumSpace { get; set; }
 }

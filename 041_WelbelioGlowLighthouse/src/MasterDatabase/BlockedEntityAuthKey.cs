@@ -9,4 +9,6 @@ public class BlockedEntityAuthKey
 {
     [Key]
     public long Id { get; set; }
+    public string KeyId { get; set; } = null!;
+    public string? Comment { get; set; }
 }

@@ -30,7 +30,7 @@ public class Certificate
     [MaxLength(512)]
     public string? IssuerName { get; set; }
     public System.DateTime LastUpdate { get; set; }
-    public int LetsEncrypt_KeyAlgorithm { get; set; }
+    public Certes.KeyAlgorithm LetsEncrypt_KeyAlgorithm { get; set; }
     [MaxLength(256)]
     public string? LetsEncrypt_RegisteredEmail { get; set; }
     [MaxLength(256)]
@@ -49,4 +49,13 @@ public class Certificate
     public string? SubjectName { get; set; }
 
     public ICollection<QuantumSpaceDomain>? QuantumSpaceDomains { get; set; }
+    public CertificateStatus Status { get; set; }
+}
+
+/// <summary>
+/// State of a stored certificate; the certificate refresh renews any that is not Active.
+/// </summary>
+public enum CertificateStatus
+{
+    Active = 0,
 }

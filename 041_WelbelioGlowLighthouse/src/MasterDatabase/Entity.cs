@@ -29,4 +29,5 @@ public class Entity
 
     public ICollection<EntityGroup>? EntityGroups { get; set; }
     public ICollection<ServiceGroup>? ServiceGroups { get; set; }
+    public Welbelio.Glow.SDK.EntityTypes SdkType { get; set; }
 }

@@ -30,4 +30,6 @@ public class Hologram
     public QuantumSpace? QuantumSpace { get; set; }
     public ICollection<Service>? Services { get; set; }
     public ICollection<TimelineEvent>? TimelineEntries { get; set; }
+    public DateTime AddedAt { get; set; }
+    public Deployment? Deployment { get; set; }
 }

@@ -19,7 +19,7 @@ public class Incident
     [MaxLength(1024)]
     public string? Description { get; set; }
     public long HashCode { get; set; }
-    public int IncidentType { get; set; }
+    public Welbelio.Glow.SDK.IncidentTypes IncidentType { get; set; }
     public bool IsRead { get; set; }
     public long? QuantumSpaceId { get; set; }
     public System.DateTime ReadTimestamp { get; set; }
@@ -45,4 +45,14 @@ public class Incident
 
     public QuantumSpace? QuantumSpace { get; set; }
     public User? User { get; set; }
+    public Welbelio.Glow.SDK.IncidentFlags IncidentFlags { get; set; }
+    public string? Category { get; set; }
+    public Welbelio.Glow.SDK.EntityTypes ReportedByEntityType2 { get; set; }
+    public string? TargetEndpoint { get; set; }
+    public long Count { get; set; }
+    public long? AlertId { get; set; }
+    public long? AppJobQueueId { get; set; }
+    public Guid? AppJobId { get; set; }
+    public Welbelio.Glow.API.Internal.IncidentStates State { get; set; }
+    public Alert? Alert { get; set; }
 }

@@ -14,7 +14,7 @@ public class QuantumSpace
     public long Id { get; set; }
     public long? DeploymentId { get; set; }
     public string? EnvironmentName { get; set; }
-    public long Flags { get; set; }
+    public QuantumSpaceFlags Flags { get; set; }
     public bool IsEnabled { get; set; }
     public bool IsInMaintenance { get; set; }
     public bool IsVirtual { get; set; }
@@ -23,14 +23,14 @@ public class QuantumSpace
     public int LogEnrichmentLevel_Kaleidoscope { get; set; }
     public int LogEnrichmentLevel_Lighthouse { get; set; }
     public int LogEnrichmentLevel_Prism { get; set; }
-    public int LogLevel_Firefly { get; set; }
-    public int LogLevel_Kaleidoscope { get; set; }
-    public int LogLevel_Lighthouse { get; set; }
-    public int LogLevel_Prism { get; set; }
-    public uint LoggingFlags_Firefly { get; set; }
-    public uint LoggingFlags_Kaleidoscope { get; set; }
-    public uint LoggingFlags_Lighthouse { get; set; }
-    public uint LoggingFlags_Prism { get; set; }
+    public Microsoft.Extensions.Logging.LogLevel LogLevel_Firefly { get; set; }
+    public Microsoft.Extensions.Logging.LogLevel LogLevel_Kaleidoscope { get; set; }
+    public Microsoft.Extensions.Logging.LogLevel LogLevel_Lighthouse { get; set; }
+    public Microsoft.Extensions.Logging.LogLevel LogLevel_Prism { get; set; }
+    public Welbelio.Glow.API.Internal.Firefly.LoggingFlags LoggingFlags_Firefly { get; set; }
+    public Welbelio.Glow.API.Internal.Kaleidoscope.LoggingFlags LoggingFlags_Kaleidoscope { get; set; }
+    public Welbelio.Glow.API.Internal.Lighthouse.LoggingFlags LoggingFlags_Lighthouse { get; set; }
+    public Welbelio.Glow.API.Internal.Prism.LoggingFlags LoggingFlags_Prism { get; set; }
     [MaxLength(512)]
     public string Name { get; set; } = null!;
     [MaxLength(512)]
@@ -40,7 +40,7 @@ public class QuantumSpace
     public byte[]? RSA_PrivateKey { get; set; }
     [MaxLength(1024)]
     public byte[]? RSA_PublicKey { get; set; }
-    public int Type { get; set; }
+    public Welbelio.Glow.SDK.QuantumSpaceTypes Type { get; set; }
     public string? XFrameOptions { get; set; }
 
     public ICollection<Hologram>? Holograms { get; set; }
@@ -55,4 +55,42 @@ public class QuantumSpace
     public ICollection<TimelineEvent>? TimelineEntries { get; set; }
     public ICollection<EntityGroup>? EntityGroups { get; set; }
     public ICollection<User>? AllowedUsers { get; set; }
+    public string? Description { get; set; }
+    public bool IsInInspect { get; set; }
+    public string? InspectUrlFilter { get; set; }
+    public bool DisableDeployments { get; set; }
+    public ulong DeploymentVersion { get; set; }
+    public long? SlotId { get; set; }
+    public byte[]? Lighthouse_RSA_PublicKey { get; set; }
+    public byte[]? Lighthouse_RSA_PrivateKey { get; set; }
+    public byte[]? DataSeed { get; set; }
+    public Welbelio.Glow.SDK.PIIHandlingModes LoggingHandlingMode_IP { get; set; }
+    public Welbelio.Glow.SDK.PIIHandlingModes LoggingHandlingMode_Email { get; set; }
+    public Welbelio.Glow.SDK.PIIHandlingModes LoggingHandlingMode_Telephone { get; set; }
+    public Welbelio.Glow.SDK.PIIHandlingModes LoggingHandlingMode_CreditCard { get; set; }
+    public float? MaLi_AnomalyDetector_RequestCount_Threshold { get; set; }
+    public float? MaLi_AnomalyDetector_RequestCount_Sensitivity { get; set; }
+    public float? MaLi_AnomalyDetector_RequestDuration_Threshold { get; set; }
+    public float? MaLi_AnomalyDetector_RequestDuration_Sensitivity { get; set; }
+    public float? MaLi_AnomalyDetector_ResponseStatusCodes_000_Threshold { get; set; }
+    public float? MaLi_AnomalyDetector_ResponseStatusCodes_000_Sensitivity { get; set; }
+    public float? MaLi_AnomalyDetector_ResponseStatusCodes_2xx_Threshold { get; set; }
+    public float? MaLi_AnomalyDetector_ResponseStatusCodes_2xx_Sensitivity { get; set; }
+    public float? MaLi_AnomalyDetector_ResponseStatusCodes_4xx_Threshold { get; set; }
+    public float? MaLi_AnomalyDetector_ResponseStatusCodes_4xx_Sensitivity { get; set; }
+    public float? MaLi_AnomalyDetector_ResponseStatusCodes_5xx_Threshold { get; set; }
+    public float? MaLi_AnomalyDetector_ResponseStatusCodes_5xx_Sensitivity { get; set; }
+    public string? ExtraCORS { get; set; }
+    public int GlobalRateLimit { get; set; }
+    public bool ServerTimings { get; set; }
+    public bool ResponseCompression { get; set; }
+    public bool ResponseCompressionOverHttps { get; set; }
+    public string? ResponseCompression_MimeTypes { get; set; }
+    public string? ResponseCompression_ExcludeMimeTypes { get; set; }
+    public bool ResponseCaching { get; set; }
+    public ICollection<QuantumSpaceRole>? QuantumSpaceRoles { get; set; }
+    public ICollection<Job>? Jobs { get; set; }
+    public ICollection<Alert>? Alerts { get; set; }
+    public ICollection<IPFilter>? IPFilters { get; set; }
+    public ICollection<Service>? Services { get; set; }
 }

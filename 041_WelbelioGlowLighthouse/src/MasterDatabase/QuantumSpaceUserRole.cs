@@ -9,4 +9,10 @@ public class QuantumSpaceUserRole
 {
     [Key]
     public long Id { get; set; }
+    public long QuantumSpaceId { get; set; }
+    public long RoleId { get; set; }
+    public long UserId { get; set; }
+    public QuantumSpace? QuantumSpace { get; set; }
+    public QuantumSpaceRole? Role { get; set; }
+    public User? User { get; set; }
 }

@@ -9,4 +9,9 @@ public class QuantumSpaceUserSavedRayLog
 {
     [Key]
     public long Id { get; set; }
+    public long QuantumSpaceId { get; set; }
+    public long UserId { get; set; }
+    public string RayId { get; set; } = null!;
+    public QuantumSpace? QuantumSpace { get; set; }
+    public User? User { get; set; }
 }

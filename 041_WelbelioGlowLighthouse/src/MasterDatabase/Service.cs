@@ -23,4 +23,10 @@ public class Service
 
     public Hologram? Hologram { get; set; }
     public ICollection<ServiceConfiguration>? ServiceConfigurations { get; set; }
+    public long? QuantumSpaceId { get; set; }
+    public string? NameNORMALIZED { get; set; }
+    public bool IsEnabled { get; set; }
+    public DateTime Modified { get; set; }
+    public QuantumSpace? QuantumSpace { get; set; }
+    public ICollection<ServiceGroup>? ServiceGroups { get; set; }
 }

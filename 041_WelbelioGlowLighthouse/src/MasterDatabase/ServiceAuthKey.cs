@@ -9,4 +9,8 @@ public class ServiceAuthKey
 {
     [Key]
     public long Id { get; set; }
+    public long QuantumSpaceId { get; set; }
+    public string? NameNormalized { get; set; }
+    public string? KeyNonce { get; set; }
+    public QuantumSpace? QuantumSpace { get; set; }
 }

@@ -22,4 +22,5 @@ public class ServiceGroup
 
     public QuantumSpace? QuantumSpace { get; set; }
     public ICollection<Entity>? Entities { get; set; }
+    public ICollection<Service>? Services { get; set; }
 }

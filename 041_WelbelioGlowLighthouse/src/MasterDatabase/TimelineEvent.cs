@@ -29,4 +29,5 @@ public class TimelineEvent
     public Hologram? Hologram { get; set; }
     public QuantumSpace? QuantumSpace { get; set; }
     public User? User { get; set; }
+    public string? ChangeSet { get; set; }
 }

@@ -1,4 +1,3 @@
-using Welbelio.Glow.Base.Entities.Metrics;
 
 namespace Welbelio.Glow.Lighthouse.MetricsDatabase
 {

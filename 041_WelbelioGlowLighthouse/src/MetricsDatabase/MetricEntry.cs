@@ -1,5 +1,4 @@
 using System;
-using Welbelio.Glow.Base.Entities.Metrics;
 
 namespace Welbelio.Glow.Lighthouse.MetricsDatabase
 {

@@ -13,14 +13,9 @@ using Microsoft.Extensions.Primitives;
 using Microsoft.IdentityModel.Tokens;
 using Microsoft.OpenApi;
 using Welbelio.Glow.Lighthouse.SPChannelServer;
-using Welbelio.Glow.Lighthouse.SPChannelServer.Tags;
-using Welbelio.Glow.Lighthouse.WebUI.API;
 using Welbelio.Glow.Lighthouse.WebUI.Controllers;
-using Welbelio.Glow.Lighthouse.WebUI.Controllers.Api.V1;
-using Welbelio.Glow.Lighthouse.WebUI.Controllers.Api.V1.Files;
 using Welbelio.Glow.Lighthouse.WebUI.Middleware;
 using Welbelio.Glow.Lighthouse.WebUI.Services;
-using Welbelio.Services.Glow.Report.v1.API.Enums;
 using Swashbuckle.AspNetCore.SwaggerGen;
 
 namespace Welbelio.Glow.Lighthouse.WebUI

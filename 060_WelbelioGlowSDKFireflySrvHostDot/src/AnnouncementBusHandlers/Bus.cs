@@ -32,7 +32,7 @@ internal static class Bus
 
       // if service upgrade method is prestop, then put the service into hold mode
 
-      if (Program.ServiceDescriptor?.UpgradePolicy?.UpgradeMethod == SDK.HologramDescriptors.ServiceUpgradeMethods.PreStop)
+      if (Program.ServiceDescriptor?.UpgradePolicy?.UpgradeMethod == SDK.HologramDescriptors.ServiceUpgradeMethods.Basic)
       {
         Console.WriteLine("Putting service into hold mode (pre-stop)");
         Program.SetHoldMode();

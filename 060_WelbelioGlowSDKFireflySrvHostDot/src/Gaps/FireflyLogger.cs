@@ -87,3 +87,12 @@ internal sealed class FireflyLoggerProvider : ILoggerProvider
 
     public void Dispose() { }
 }
+
+internal static class FireflyLoggerExtensions
+{
+    /// <summary>
+    /// Logs message at level with the exception attached.
+    /// </summary>
+    public static void Log2(this ILogger logger, LogLevel level, Exception exception, string message)
+        => logger.Log(level, exception, message);
+}

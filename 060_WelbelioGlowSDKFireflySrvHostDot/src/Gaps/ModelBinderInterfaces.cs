@@ -33,3 +33,22 @@ internal interface IInputFormatterJsonSerializer
 {
     T? Deserialize<T>(string json);
 }
+
+/// <summary>
+/// Reads an action parameter from the request body: from payload when the whole body came with
+/// the request, else from body.
+/// </summary>
+internal interface IInputFormatter
+{
+    ValueTask<object?> ReadAsync(IActionContext context, ModelBindingParameterInfo paramInfo, Microsoft.Extensions.Primitives.StringValues contentType, ReadOnlyMemory<byte> payload, Stream? body, CancellationToken cancellationToken);
+}
+
+/// <summary>
+/// The input formatter for parameters of type T.
+/// </summary>
+internal interface IInputFormatter<T> : IInputFormatter { }
+
+/// <summary>
+/// The output formatter for results of type T.
+/// </summary>
+internal interface IOutputFormatter<T> : IOutputFormatter { }

@@ -18,7 +18,7 @@ internal sealed class ValidateAntiForgeryTokenMiddleware : IMiddleware
     var attr = metadata?.OfType<ValidateAntiForgeryTokenAttribute>()?.FirstOrDefault();
 
     if (attr == null)
-      throw new AntiForgeryTokenValidationException(AntiForgeryTokenValidationException.Errors.AntiForgeryMetadataNotFound, "Could not find [ValidateAntiForgeryToken] metadata");
+      throw new AntiForgeryTokenValidationException(AntiForgeryTokenValidationException.Errors.InternalError, "Could not find [ValidateAntiForgeryToken] metadata");
 
     // Methods is a flags set, so methods not listed bypass validation.
     if (!attr.Methods.HasFlag(context.Request.Method))
@@ -32,15 +32,15 @@ internal sealed class ValidateAntiForgeryTokenMiddleware : IMiddleware
     var token = cookie ?? header;
 
     if (string.IsNullOrEmpty(form))
-      throw new AntiForgeryTokenValidationException(AntiForgeryTokenValidationException.Errors.AntiForgeryTokenNotFoundInForm, "Request Verification Token not found in form data");
+      throw new AntiForgeryTokenValidationException(AntiForgeryTokenValidationException.Errors.NoFormTokenFound, "Request Verification Token not found in form data");
 
     if (string.IsNullOrEmpty(token))
-      throw new AntiForgeryTokenValidationException(AntiForgeryTokenValidationException.Errors.AntiForgeryTokenNotFoundInCookiesOrHeaders, "Request Verification Token not found in cookies or headers");
+      throw new AntiForgeryTokenValidationException(AntiForgeryTokenValidationException.Errors.NoCookieHeaderTokenFound, "Request Verification Token not found in cookies or headers");
 
     // Plain ordinal equality; both values were trimmed, so surrounding spaces never cause a
     // mismatch.
     if (form != token)
-      throw new AntiForgeryTokenValidationException(AntiForgeryTokenValidationException.Errors.AntiForgeryTokenMismatch, "Request Verification Token mismatch (Please go back and refresh the page)");
+      throw new AntiForgeryTokenValidationException(AntiForgeryTokenValidationException.Errors.TokenMismatch, "Request Verification Token mismatch (Please go back and refresh the page)");
 
     return chain.InvokeNextAsync();
   }

@@ -10,6 +10,7 @@ using Microsoft.Extensions.Logging;
 using Welbelio.Glow.API.Internal.Fiber.AppBus;
 using Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs;
 using RequestJob = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.RequestJob;
+using SubmitResult = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.SubmitResult;
 using Welbelio.Glow.Fiber.Kaleidoscope;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.Fiber;

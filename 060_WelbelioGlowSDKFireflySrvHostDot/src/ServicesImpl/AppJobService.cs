@@ -13,6 +13,10 @@ using Microsoft.Extensions.Logging;
 using Welbelio.Glow.API.Internal.Fiber.AppBus;
 using Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs;
 using DistributedJobs = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs;
+using Add = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.Add;
+using Manage = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.Manage;
+using ListJobs = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.ListJobs;
+using CountJobs = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.CountJobs;
 
 using Kaleidoscope = Welbelio.Glow.Fiber.Kaleidoscope;
 using static Welbelio.Glow.SDK.Hologram;

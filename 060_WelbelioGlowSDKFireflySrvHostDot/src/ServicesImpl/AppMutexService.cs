@@ -17,7 +17,7 @@ sealed class AppMutexService : IAppMutexService
     /// Random per process, sent as Sid with every lock request, so locks from this process can be
     /// told apart from those of other processes.
     /// </summary>
-    static readonly int privCode = Tools.GenerateRandomInt32();
+    static readonly int privCode = MathTools.GetRandomNumber();
 
 
     const int LockerCount = 512;

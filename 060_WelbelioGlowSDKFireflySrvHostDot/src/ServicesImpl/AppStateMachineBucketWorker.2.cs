@@ -510,7 +510,7 @@ internal sealed class AppStateMachineBucketWorker<T> : AppStateMachineBucketWork
                         IsCancelled = cancelled,
                         CompletedSuccessfully = !isFaulted && !rescheduled && !cancelled && fault == null,
                         ErrorMessage = faultMessage?.TrimOrNull() ?? fault?.Message,
-                        Exception = fault?.ToJSON(formatted: false),
+                        Exception = fault?.ToJSON(indent: false),
                         ExecutionTimeMilliseconds = (timestampB - timestampA).MillisecondsI,
                         ResultData = resultData,
                         RescheduleAt = reusableContext?.RescheduleRunAtTime?.ToUniversalTime()

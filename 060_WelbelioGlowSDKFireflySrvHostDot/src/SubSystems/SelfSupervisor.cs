@@ -130,7 +130,7 @@ internal sealed class SelfSupervisor
                 await Task.Delay(5000);
                 // The exit code is set before ShutDown so the process ends with the
                 // memory-specific code.
-                Program.ProcessExitCode = SrvHostExitCodes.ServiceOutOfMemory;
+                Program.ProcessExitCode = SrvHostExitCodes.TooMuchMemory;
                 await Program.ShutDown(true);
                 return;
             }
@@ -176,7 +176,7 @@ internal sealed class SelfSupervisor
                 catch {}
                 await Program.Report(IncidentTypes.SrvOutage, "High CPU usage", "Service has been using too much CPU. A service restart has been triggered!", null, IncidentCategory_cpu + ".Restart");
                 await Task.Delay(5000);
-                Program.ProcessExitCode = SrvHostExitCodes.ServiceExhaustedCPU;
+                Program.ProcessExitCode = SrvHostExitCodes.TooMuchCpu;
                 await Program.ShutDown(true);
                 return;
             }

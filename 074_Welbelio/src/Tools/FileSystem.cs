@@ -17,4 +17,8 @@ public static partial class FileSystem
 			await src.CopyToAsync(deflate, cancellationToken).ConfigureAwait(false);
 		return ms.ToArray();
 	}
+
+	/// <summary>The last segment of a directory path ("/a/b/c/" gives "c").</summary>
+	public static string GetDirectorySingleName(string path)
+		=> Path.GetFileName(Path.TrimEndingDirectorySeparator(path));
 }

@@ -82,9 +82,9 @@ namespace Welbelio.Glow.Prism.PushHub.SignalR
 
                 if ((stream = await fiber.CreateStream(
                     photonRsp.BodyStreamId,
-                    StreamingDirection.ToPrism,
+                    StreamingDirection.In,
                     cancellationToken,
-                    length: streamLength
+                    Length: streamLength
                 ).ConfigureAwait(false)) == null)
                 {
                     throw new Exception($"Could not setup firefly->prism stream channel");

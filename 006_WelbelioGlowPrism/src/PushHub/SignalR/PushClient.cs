@@ -1,8 +1,6 @@
 using Microsoft.AspNetCore.SignalR;
 using Welbelio.Glow.SDK.Client;
-using Welbelio.Glow.SDK.PushHub.Client.SignalR;
 using Welbelio.Glow.SDK;
-using Welbelio.Glow.SDK.PushHub.Client.SignalR.Serialization.Messages;
 using Welbelio.Glow.Prism;
 
 namespace Welbelio.Glow.Prism.PushHub.SignalR
@@ -59,7 +57,7 @@ namespace Welbelio.Glow.Prism.PushHub.SignalR
             }
             catch (Exception ex)
             {
-                if (QuantumSpace != null && QuantumSpace.LogLevel <= LogLevel.Detail)
+                if (QuantumSpace != null && QuantumSpace.LogLevel <= LogLevel.Debug)
                 {
                     DebugEx.Assert(ex, $"Exception while sending data to signalR client {this.ClientId}");
                 }

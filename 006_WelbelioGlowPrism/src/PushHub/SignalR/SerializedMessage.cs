@@ -1,6 +1,5 @@
 using MessagePack;
 using Microsoft.AspNetCore.Http.Features;
-using Welbelio.Glow.SDK.Fiber.Models;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 

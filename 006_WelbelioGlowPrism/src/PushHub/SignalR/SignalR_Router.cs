@@ -16,10 +16,10 @@ namespace Welbelio.Glow.Prism.PushHub.SignalR
                 // Requests with no hook are routed to SignalR, as are SignalR hub, post,
                 // negotiation and stream hooks.
                 if (requestAnalyzerData.Hook == null ||
-                    requestAnalyzerData.Hook.Method == GlowHook.Methods.SIGNALR_HUB ||
-                    requestAnalyzerData.Hook.Method == GlowHook.Methods.SIGNALR_POST ||
-                    requestAnalyzerData.Hook.Method == GlowHook.Methods.SIGNALR_NEGOTIATION ||
-                    requestAnalyzerData.Hook.Method == GlowHook.Methods.SIGNALR_STREAM
+                    requestAnalyzerData.Hook.Method == Welbelio.Glow.SDK.Methods.SIGNALR_HUB ||
+                    requestAnalyzerData.Hook.Method == Welbelio.Glow.SDK.Methods.SIGNALR_POST ||
+                    requestAnalyzerData.Hook.Method == Welbelio.Glow.SDK.Methods.SIGNALR_NEGOTIATION ||
+                    requestAnalyzerData.Hook.Method == Welbelio.Glow.SDK.Methods.SIGNALR_STREAM
                     )
                 {
                     // signalR_app must be assigned before any push-hub request reaches this point.

@@ -171,7 +171,7 @@ namespace Welbelio.Glow.Prism.REST.Middleware
                                         props,
                                         timestamp: timestampUTC,
                                         category: category,
-                                        loggingEmitted: requestAnalyzerDataLoggingEmitted,
+                                        isEnrichment: requestAnalyzerDataLoggingEmitted,
                                         entryInfo: new API.Internal.Fiber.LoggingBus.Messages.LogMsgBatch.LogMsg.EntryInfoDescriptor()
                                         {
                                             TimestampTicks = timestampUTC.Ticks,
@@ -182,13 +182,9 @@ namespace Welbelio.Glow.Prism.REST.Middleware
                                             RemoteIP = requestAnalyzerData.LoggingIP,
                                             ClientId = null
                                         },
-                                        traceInfo: new API.Internal.Photon.PhotonTraceInfo()
-                                        {
-                                            EnterTimestamp = timestampUTC.Ticks,
-                                        },
                                         moduleName: requestAnalyzerData?.ModuleInfo?.Name,
                                         actionName: requestAnalyzerData?.ActionInfo?.Name,
-                                        userId: userId, userEmail: userEmail, userName: userName, fullTraced: requestAnalyzerData.Inspecting
+                                        app_userid: userId, app_useremail: userEmail, app_username: userName, inspecting: requestAnalyzerData.Inspecting
                                         );
                                 }
                             }

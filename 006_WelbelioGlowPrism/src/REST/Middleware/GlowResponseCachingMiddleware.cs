@@ -31,8 +31,8 @@ namespace Welbelio.Glow.Prism.REST.Middleware
             var qSpace = requestAnalyzerData.qSpaceInfo;
             if (qSpace == null) return next.Invoke(context);
 
-            // Only GET hooks carrying the ResponseCachingAllow flag are eligible.
-            bool HasSingleCacheAction = requestAnalyzerData?.Hook?.Method == SDK.Methods.GET && requestAnalyzerData?.Hook != null && requestAnalyzerData.Hook.Flags.HasFlag(SDK.HologramDescriptors.Prism.RestRoute.ActionFlags.ResponseCachingAllow);
+            // Only GET hooks carrying the HasCacheControl flag are eligible.
+            bool HasSingleCacheAction = requestAnalyzerData?.Hook?.Method == SDK.Methods.GET && requestAnalyzerData?.Hook != null && requestAnalyzerData.Hook.Flags.HasFlag(SDK.HologramDescriptors.Prism.RestRoute.ActionFlags.HasCacheControl);
             bool RequestWantsCache = false;
             if (HasSingleCacheAction == true && requestAnalyzerData?.Hook != null)
             {

@@ -3,7 +3,6 @@ using Welbelio.Glow.SDK.HologramDescriptors.Prism;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.ResponseCompression;
 using Microsoft.Extensions.Options;
-using Welbelio.Glow.SDK.Fiber.V1.Ad;
 using Microsoft.Net.Http.Headers;
 using System.Collections.Generic;
 using System;

@@ -17,7 +17,7 @@ using Welbelio.Glow.Prism.SubSystems;
 using Welbelio.Glow.Prism.Types;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.HologramDescriptors.Prism;
-using Welbelio.Services.Lighthouse;
+using LogMsgBatch = Welbelio.Glow.API.Internal.Fiber.LoggingBus.Messages.LogMsgBatch;
 #pragma warning disable CA2000
 #pragma warning disable CA1303 // Do not pass literals as localized parameters
 namespace Welbelio.Glow.Prism.REST.Middleware;
@@ -531,7 +531,7 @@ internal static class IncomingRequestAnalyzerMiddleware
                     qSpaceInfo,
                     data,
                     hook?.ServiceName,
-                    photonId,
+                    ref photonId,
                     "Quantum Space is in maintenance mode! (request ignored)"
                 );
                 return Response.AsHtml(Helpers.GetDefaultHtmls().Maintenance, HttpStatusCode.ServiceUnavailable).AsTask();
@@ -549,7 +549,7 @@ internal static class IncomingRequestAnalyzerMiddleware
                 qSpaceInfo,
                 data,
                 hook?.ServiceName,
-                photonId,
+                ref photonId,
                 "Quantum Space is disabled! (request ignored)"
             );
             return Response.AsText(Helpers.GetDefaultHtmls().QuantumSpaceDisabled, HttpStatusCode.ServiceUnavailable).AsTask();
@@ -568,7 +568,7 @@ internal static class IncomingRequestAnalyzerMiddleware
                 qSpaceInfo,
                 data,
                 hook?.ServiceName,
-                photonId,
+                ref photonId,
                 "Service is disabled! (request ignored)"
             );
             return Response.AsHtml(Helpers.GetDefaultHtmls().ServiceUnavailable, HttpStatusCode.ServiceUnavailable).AsTask();
@@ -594,13 +594,13 @@ internal static class IncomingRequestAnalyzerMiddleware
                     qSpaceInfo,
                     data,
                     hook?.ServiceName,
-                    photonId,
+                    ref photonId,
                     "Request marked for inspection!",
-                    item5: hook?.ModuleName,
-                    item6: hook?.ActionName,
-                    loggingCategory: logCategory,
+                    moduleName: hook?.ModuleName,
+                    actionName: hook?.ActionName,
+                    category: logCategory,
 
-                    inspection: true);
+                    inspecting: true);
             }
         }
 
@@ -797,15 +797,15 @@ internal static class IncomingRequestAnalyzerMiddleware
 
                 if (ErrorCode == HttpStatusCode.InternalServerError)
                 {
-                    Helpers.logError(qSpaceInfo, data, null, photonId, ErrorMsg, onExit: extra);
+                    Helpers.logError(qSpaceInfo, data, null, ref photonId, ErrorMsg, exitInfo: extra);
                 }
                 else if (ErrorCode == HttpStatusCode.NotFound)
                 {
-                    Helpers.logDebug(qSpaceInfo, data, null, photonId, ErrorMsg, onExit: extra);
+                    Helpers.logDebug(qSpaceInfo, data, null, ref photonId, ErrorMsg, exitInfo: extra);
                 }
                 else
                 {
-                    Helpers.logWarning(qSpaceInfo, data, null, photonId, ErrorMsg, onExit: extra);
+                    Helpers.logWarning(qSpaceInfo, data, null, ref photonId, ErrorMsg, exitInfo: extra);
                 }
             }
 

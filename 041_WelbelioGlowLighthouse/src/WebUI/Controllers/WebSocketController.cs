@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 using Welbelio.Glow.Base;
 using Welbelio.Glow.Base.Entities;
-using Welbelio.SPChannel.Transport.WebSockets.ASPNetCore;
 using System.Net.WebSockets;
 using System.Security.Claims;
 

@@ -4,7 +4,6 @@ using EFCoreSecondLevelCacheInterceptor;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Caching.Memory;
 using Welbelio.Cryptography;
-using Welbelio.Glow.Base.Entities.Options;
 using Welbelio.Glow.Lighthouse.SPChannelServer;
 using static Welbelio.Glow.Lighthouse.WebUI.WebUITools;
 

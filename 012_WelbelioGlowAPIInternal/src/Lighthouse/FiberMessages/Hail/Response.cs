@@ -97,7 +97,9 @@ public sealed class Response : FiberMsg
             IsVirtual = 1 << 1,
             HasOverlappingServices = 1 << 2,
             NewHologramAvailable = 1 << 3,
-            IsEntitySuspended = 1 << 4
+            IsEntitySuspended = 1 << 4,
+            /// <summary>A changed deployment must be rebuilt from its hologram (Prism waits before reloading it).</summary>
+            ForceHologramRegeneration = 1 << 5
         }
 
         [Key(nameof(Flags))] public qFlags Flags { get; set; }

@@ -1,7 +1,6 @@
 using System.Collections.Concurrent;
 using System.Data;
 using Microsoft.EntityFrameworkCore;
-using Welbelio.EntityFrameworkCore;
 using Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedFSM.SetFsmState;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
 using Welbelio.Glow.SDK;

@@ -5,6 +5,7 @@ using Welbelio.Glow.API.Internal.Fiber.LoggingBus.Messages;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.Client.Logging;
 using System.Collections.Concurrent;
+using LogMsgBatch = Welbelio.Glow.API.Internal.Fiber.LoggingBus.Messages.LogMsgBatch;
 
 namespace Welbelio.Glow.Prism.REST.Middleware.GlowFunctions.ClientLogging
 {
@@ -155,14 +156,13 @@ namespace Welbelio.Glow.Prism.REST.Middleware.GlowFunctions.ClientLogging
 					{
 						if (rayInfo.MaxAllowed != -1 && rayInfo.Count >= rayInfo.MaxAllowed)
 						{
-							Glow.Prism.REST.Middleware.GlowFunctions.ClientLogging.Helpers.log(
+							Glow.Prism.Helpers.log(
 								level,
 								qSpaceInfo,
 								data,
 								null,
-								token_photonId,
-								$"!! Log message count limit exceeded !! (some logs for this Ray have been rejected, max:{rayInfo.MaxAllowed})",
-								isKernel: true
+								ref token_photonId,
+								$"!! Log message count limit exceeded !! (some logs for this Ray have been rejected, max:{rayInfo.MaxAllowed})"
 							);
 							break;
 						}
@@ -176,13 +176,14 @@ namespace Welbelio.Glow.Prism.REST.Middleware.GlowFunctions.ClientLogging
 						_ = els?.SubmitLog(
 							level,
 							qSpaceInfo?.Id ?? 0,
-							photonId: token_photonId,
-							category: category,
-							format: msg,
-							customProperties: props,
+							serviceName: null,
+							photon: token_photonId,
+							Category: category,
+							message: msg,
+							properties: props,
 							eventId: eventIdDescriptor,
 							isEnrichment: message.IsEnrichment,
-							scopeInfo: scopeDescriptor,
+							scope: scopeDescriptor,
 							timestamp: timestamp,
 							stateJson: stateJson,
 							stateType: stateType,

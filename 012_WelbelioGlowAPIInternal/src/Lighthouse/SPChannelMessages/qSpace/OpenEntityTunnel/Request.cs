@@ -18,11 +18,14 @@ public sealed class Request : SafeType
 
 
     /// <summary>
-    /// Only Unknown is defined, so every request currently carries the default value.
+    /// What the tunnel is for: Portal for an entity viewer, BlazeAssist for the admin's entity
+    /// manager.
     /// </summary>
     [global::System.ComponentModel.EditorBrowsable (global::System.ComponentModel.EditorBrowsableState.Never)]
     public enum TunnelTypes
     {
-        Unknown = 0
+        Unknown = 0,
+        Portal = 1,
+        BlazeAssist = 2
     }
 }

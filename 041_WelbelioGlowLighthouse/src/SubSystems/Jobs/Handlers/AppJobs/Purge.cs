@@ -2,7 +2,6 @@ using Microsoft.EntityFrameworkCore;
 using Welbelio.Glow.API.Internal.Lighthouse.Jobs.AppJobs;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
 using Welbelio.Glow.Lighthouse.LoggingDatabase;
-using Welbelio.Glow.Lighthouse.WebUI.API;
 using Welbelio.Glow.SDK;
 using Metadata = Welbelio.Glow.API.Internal.Lighthouse.Jobs.AppJobs.Purge.Metadata;
 

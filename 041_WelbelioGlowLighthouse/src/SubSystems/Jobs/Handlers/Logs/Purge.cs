@@ -2,10 +2,8 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
 using Welbelio.Glow.API.Internal.Lighthouse.Jobs.Logs;
 using Welbelio.Glow.Lighthouse.LoggingDatabase;
-using Welbelio.Glow.Lighthouse.Report;
-using Welbelio.Glow.Lighthouse.SubSystems.Jobs.Configuration;
 using Welbelio.Glow.SDK;
-using Welbelio.SPChannel.Channels.CommonRPCChannel;
+using static Welbelio.SPChannel.Channels.CommonRPCChannel;
 
 namespace Welbelio.Glow.Lighthouse.SubSystems.Jobs.Handlers.Logs
 {

@@ -17,7 +17,7 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.Jobs.Handlers.Metrics
 {
 	internal sealed class Purge : IJobHandler
 	{
-		public const string IncidentCategory = nameof( Lighthouse ) + "." + nameof( SystemJobs ) + "." + nameof( Metrics ) + "." + nameof( Purge );
+		public const string IncidentCategory = nameof( Lighthouse ) + ".SystemJobs." + nameof( Metrics ) + "." + nameof( Purge );
 
 		public async Task RunAsync( CancellationToken ct, Job job )
 		{

@@ -126,6 +126,18 @@ namespace Welbelio.VFSharp.Common.Types.Collections._Bases
 			}
 		}
 
+		/// <summary>Sets the value under the key; true when the key was new, false when an existing value was replaced.</summary>
+		public bool AddOrUpdate(TKey key, TValue value)
+		{
+			lock (locker)
+			{
+				var isNew = !InternalObject.ContainsKey(key);
+				InternalObject[key] = value;
+				_IncreaseRevision();
+				return isNew;
+			}
+		}
+
 		public void AddFromSource(IEnumerable<KeyValuePair<TKey, TValue>> source)
 		{
 			if (source is null) return;
@@ -301,5 +313,8 @@ namespace Welbelio
 
 		IEnumerable<TKey> IReadOnlyDictionary<TKey, TValue>.Keys => Keys;
 		IEnumerable<TValue> IReadOnlyDictionary<TKey, TValue>.Values => Values;
+
+		/// <summary>Read-only live view: later changes to this dictionary show through it.</summary>
+		public new IReadOnlyDictionary<TKey, TValue> AsReadOnly() => this;
 	}
 }

@@ -34,7 +34,11 @@ public sealed class Request : SafeType
 		/// <summary>
 		/// Asks for per-service data in EntityDescriptor.Services; without it that map may be null.
 		/// </summary>
-		GetServiceMetrics = 1
+		GetServiceMetrics = 1,
+		/// <summary>
+		/// With QuantumSpace set, only entities that serve that space are returned.
+		/// </summary>
+		ReturnEntitiesOperatingOnSpecifiedQuantumSpaceOnly = 1 << 1
 	}
 }
 
