@@ -24,7 +24,7 @@ namespace Welbelio.Glow.Prism
             Methods accessControlMethod,
             string? defaultService,
             ref StringSplitQueue.Reader args,
-            IHeaderDictionary headers,
+            Microsoft.AspNetCore.Http.IHeaderDictionary headers,
             out string ErrorMsg,
             out ReadOnlyMemory<byte> ErrorHtml,
             out HttpStatusCode? ErrorCode,

@@ -161,6 +161,8 @@ public partial class Database<TDatabase> : Database
 
 	#region ExecuteQueryAsync
 
+	// An async lambda fits both the Task and the ValueTask overload; the Task one is taken.
+	[System.Runtime.CompilerServices.OverloadResolutionPriority(1)]
 	public async ValueTask<T> ExecuteQueryAsync<T>(Func<TDatabase, Task<T>> exec)
 	{
 		TDatabase DB = GetDB();
@@ -185,6 +187,7 @@ public partial class Database<TDatabase> : Database
 		}
 	}
 
+	[System.Runtime.CompilerServices.OverloadResolutionPriority(1)]
 	public async ValueTask ExecuteQueryAsync (Func<TDatabase, Task> exec)
 	{
 		TDatabase DB = GetDB();

@@ -6,8 +6,5 @@ global using Microsoft.AspNetCore.Components.Web.Virtualization;
 global using Microsoft.Extensions.Logging;
 global using MudBlazor;
 global using Welbelio.Glow.Base.GUI;
-global using Welbelio.Glow.Base.GUI.Blazor;
 global using Welbelio.Glow.Base.Blaze.ViewModels;
-global using Welbelio.Glow.Base.Blaze.ViewModels.Pages.Account.Incidents.IncidentFilters;
-global using Welbelio.Glow.Blaze.Pages.Account.Incidents;
 global using Welbelio.Glow.SDK;

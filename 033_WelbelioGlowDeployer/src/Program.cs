@@ -26,6 +26,9 @@ using Welbelio.Glow.Hologram.Compiler;
 namespace Welbelio.Glow.Deployer
 {
     using Hologram = Welbelio.Glow.SDK.Hologram;
+    using Common = Welbelio.Cryptography.Asymmetric.Common;
+    using OpenChannel = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.OpenChannel;
+    using GetHologram = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.GetHologram;
 
     /// <summary>
     /// CLI tool for deploying Glow holograms to a target quantum space via a Lighthouse connection.
@@ -285,26 +288,26 @@ namespace Welbelio.Glow.Deployer
 
                     allowed_Builds = new HashSet<ServiceBuilds>();
                     if (_arch_list.Contains("anycpu"))
-                        allowed_Builds.Add(ServiceBuilds.ANYCpu);
+                        allowed_Builds.Add(ServiceBuilds.AnyCpu);
 
                     if (_arch_list.Contains("win") || _arch_list.Contains("windows"))
                     {
-                        allowed_Builds.Add(ServiceBuilds.x86);
-                        allowed_Builds.Add(ServiceBuilds.x64);
-                        allowed_Builds.Add(ServiceBuilds.ARM64);
+                        allowed_Builds.Add(ServiceBuilds.Win_AnyCpu);
+                        allowed_Builds.Add(ServiceBuilds.Win_x86);
+                        allowed_Builds.Add(ServiceBuilds.Win_x64);
                     }
 
                     if (_arch_list.Contains("linux"))
                     {
-                        allowed_Builds.Add(ServiceBuilds.LinuxX86);
-                        allowed_Builds.Add(ServiceBuilds.LinuxX64);
-                        allowed_Builds.Add(ServiceBuilds.LinuxARM64);
-                        allowed_Builds.Add(ServiceBuilds.LinuxARM);
+                        allowed_Builds.Add(ServiceBuilds.Linux_AnyCpu);
+                        allowed_Builds.Add(ServiceBuilds.Linux_x86);
+                        allowed_Builds.Add(ServiceBuilds.Linux_x64);
+                        allowed_Builds.Add(ServiceBuilds.Linux_Arm64);
                     }
                     if (_arch_list.Contains("browser"))
                     {
-                        allowed_Builds.Add(ServiceBuilds.Browser);
-                        allowed_Builds.Add(ServiceBuilds.BrowserSharedRuntime);
+                        allowed_Builds.Add(ServiceBuilds.Browser_Any);
+                        allowed_Builds.Add(ServiceBuilds.Browser_Wasm);
                     }
                     if (allowed_Builds.Count == 0)
                     {
@@ -360,7 +363,7 @@ namespace Welbelio.Glow.Deployer
 
                 var lh_host = hostAndPort.Value.Item1;
                 var lh_port = hostAndPort.Value.Item2;
-                var lh_authMode = SecurityModes.Pubkey;
+                var lh_authMode = SecurityModes.RSA_AES;
 
                 if (!quiet)
                 {
@@ -414,7 +417,7 @@ namespace Welbelio.Glow.Deployer
                 }
                 var lh_error = new AsyncRef<string>();
                 var lh_error_code = new AsyncRef<int>();
-                managementChannel = await lighthouseConnection.MainChannel.CreateNewChannelAsync<AsyncChannel>(lh_req, error: lh_error, errorCode: lh_error_code).ConfigureAwait(false);
+                managementChannel = await lighthouseConnection.MainChannel.CreateNewChannelAsync<AsyncChannel>(lh_req, ErrorMessage: lh_error, ErrorCode: lh_error_code).ConfigureAwait(false);
                 if (managementChannel == null)
                 {
                     System.Console.WriteLine($"Could not open qSpace channel for '{qSpaceName}' ({lh_error_code.Value}:{lh_error.Value})");
@@ -492,7 +495,7 @@ namespace Welbelio.Glow.Deployer
                     {
                         throw new Exception($"Downloaded file is missing");
                     }
-                    if (new FileInfo(inputFile).Length == 0)
+                    if (new System.IO.FileInfo(inputFile).Length == 0)
                     {
                         throw new Exception($"Downloaded file is empty");
                     }
@@ -684,7 +687,7 @@ namespace Welbelio.Glow.Deployer
 
             // Trimming also happens without the flag when the hologram currently deployed carries
             // TrimAppSettings, so the setting persists across deployments.
-            if (doTrimAppSettings || ((deployedHologram?.Flags ?? 0) & HologramFlags.TrimAppSettings) != 0)
+            if (doTrimAppSettings || ((deployedHologram?.Flags ?? 0) & HologramFlags.TrimmedAppSettings) != 0)
             {
                 HologramTools.TrimAppSettings(hologram, qSpaceName, deployedHologramEnv);
             }
@@ -800,10 +803,10 @@ namespace Welbelio.Glow.Deployer
                 relativeWorkingDir = root_dir;
             }
 
-            var deployMode = NewDeploymentModes.Default;
+            var deployMode = NewDeploymentModes.FullDeploy;
             if (pushOnly)
             {
-                deployMode = NewDeploymentModes.PushOnly;
+                deployMode = NewDeploymentModes.PushHologramOnly;
             }
 
             try
@@ -823,7 +826,7 @@ namespace Welbelio.Glow.Deployer
                     CancellationToken.None,
                     packedHeader,
                     embeddedFilesStream,
-                    relativeWorkingDir: relativeWorkingDir);
+                    RootDir: relativeWorkingDir);
             }
             catch (Exception ex)
             {

@@ -1326,6 +1326,9 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 		if (entityType == Welbelio.Glow.API.Internal.EntityNames.Prism)
 			entityType = Welbelio.Glow.API.Internal.EntityNames.Prism;
 		else
+		if (entityType == Welbelio.Glow.API.Internal.EntityNames.ReactorDebugger)
+			entityType = Welbelio.Glow.API.Internal.EntityNames.ReactorDebugger;
+		else
 			return false;
 
 		return true;

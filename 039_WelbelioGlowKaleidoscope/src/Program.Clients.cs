@@ -100,7 +100,10 @@ public static partial class Program
             KaleidoscopeId = Registry.KaleidoscopeId,
         }).ConfigureAwait(false);
 
-        await qSpace.AddConnectedClient(client).ConfigureAwait(false);
+        // the cluster is told of the client; a node that cannot be reached (a closed link not yet
+        // dropped from the mesh) must not refuse it
+        try { await qSpace.AddConnectedClient(client).ConfigureAwait(false); }
+        catch (Exception ex) { DebugEx.TraceWarning($"[Kaleidoscope] Could not tell the cluster of client {client.ClientId}: {ex.Message}"); }
     }
 
     /// <summary>

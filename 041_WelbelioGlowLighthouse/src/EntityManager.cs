@@ -11,6 +11,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using static Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Ping.Request.QuantumSpaceDescriptor.ServiceDescriptor;
 using static Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Ping.Request.QuantumSpaceDescriptor.ServiceDescriptor.ModuleDescriptor;
+using Constants = Welbelio.Glow.API.Internal.Lighthouse.Constants;
 using FiberMessages = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages;
 
 namespace Welbelio.Glow.Lighthouse;
@@ -352,7 +353,7 @@ internal sealed class EntityManager
 
         // Each ping sets the ephemeral flag anew, so the latest ping decides whether the entity
         // can be expired.
-        e.IsEphemeral = req.Flags.HasFlag(FiberMessages.Ping.Request.eFlags.Ephemeral);
+        e.IsEphemeral = req.Flags.HasFlag(FiberMessages.Ping.Request.eFlags.IsEphemeral);
         e.LastPingTimestamp = nt;
         e.LastPingTimestamp2 = now;
         e.HostMachine_TotalPhysicalMemory_MB = req.HostMachine_TotalPhysicalMemory_MB;

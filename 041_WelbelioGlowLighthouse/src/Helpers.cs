@@ -37,6 +37,7 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using static Welbelio.Cryptography.Asymmetric.ECDSA;
 using static Welbelio.Cryptography.Tools;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 
 namespace Welbelio.Glow.Lighthouse;
 
@@ -244,8 +245,8 @@ static class Helpers
 	{
 		// Despite the RSA_ property names, both pairs come from the ECDSA generator on curve
 		// P-384. One pair belongs to the space and the other to Lighthouse.
-		GenerateKeyPair(CurveType.P384, out var pubLH, out var prvLH);
-		GenerateKeyPair(CurveType.P384, out var pubQSpace, out var prvQSpace);
+		GenerateKeyPair(CurveType.NIST_P384, out byte[]? pubLH, out byte[]? prvLH);
+		GenerateKeyPair(CurveType.NIST_P384, out byte[]? pubQSpace, out byte[]? prvQSpace);
 
 		var e = new QuantumSpace
 		{
@@ -338,22 +339,22 @@ static class Helpers
 				NameNormalized = "Full_Access".ToUpperInvariant(),
 				Description = "Give full access to user",
 				CreatedAt = DateTime.UtcNow,
-				Entities = QuantumSpacePermissions.EntityPermissions.MaxValue,
-				General = QuantumSpacePermissions.GeneralPermissions.MaxValue,
-				Holograms = QuantumSpacePermissions.HologramPermissions.MaxValue,
-				Incidents = QuantumSpacePermissions.IncidentsPermissions.MaxValue,
-				Logs = QuantumSpacePermissions.LogsPermissions.MaxValue,
-				Management = QuantumSpacePermissions.ManagementPermissions.MaxValue,
-				Services = QuantumSpacePermissions.ServicePermissions.MaxValue,
-				Management_Jobs = QuantumSpacePermissions.ManagementJobPermissions.MaxValue,
-				Management_Alerts = QuantumSpacePermissions.ManagementAlertsPermissions.MaxValue,
-				Management_Users = QuantumSpacePermissions.ManagementUsersPermissions.MaxValue,
-				Management_Roles = QuantumSpacePermissions.ManagementRolesPermissions.MaxValue,
-				Management_IPFiltering = QuantumSpacePermissions.ManagementIPFilteringPermissions.MaxValue,
-				App_AppFeatureFlags = QuantumSpacePermissions.App_AppFeatureFlagsPermissions.MaxValue,
-				App_AppCaches = QuantumSpacePermissions.App_AppCachesPermissions.MaxValue,
-				App_AppJobs = QuantumSpacePermissions.App_AppJobPermissions.MaxValue,
-				App_AppStateMachines = QuantumSpacePermissions.App_AppStateMachinePermissions.MaxValue,
+				Entities = QuantumSpacePermissions.EntityPermissions.FULL,
+				General = QuantumSpacePermissions.GeneralPermissions.FULL,
+				Holograms = QuantumSpacePermissions.HologramPermissions.FULL,
+				Incidents = QuantumSpacePermissions.IncidentsPermissions.FULL,
+				Logs = QuantumSpacePermissions.LogsPermissions.FULL,
+				Management = QuantumSpacePermissions.ManagementPermissions.FULL,
+				Services = QuantumSpacePermissions.ServicePermissions.FULL,
+				Management_Jobs = QuantumSpacePermissions.ManagementJobPermissions.FULL,
+				Management_Alerts = QuantumSpacePermissions.ManagementAlertsPermissions.FULL,
+				Management_Users = QuantumSpacePermissions.ManagementUsersPermissions.FULL,
+				Management_Roles = QuantumSpacePermissions.ManagementRolesPermissions.FULL,
+				Management_IPFiltering = QuantumSpacePermissions.ManagementIPFilteringPermissions.FULL,
+				App_AppFeatureFlags = QuantumSpacePermissions.App_AppFeatureFlagsPermissions.FULL,
+				App_AppCaches = QuantumSpacePermissions.App_AppCachesPermissions.FULL,
+				App_AppJobs = QuantumSpacePermissions.App_AppJobPermissions.FULL,
+				App_AppStateMachines = QuantumSpacePermissions.App_AppStateMachinePermissions.FULL,
 			},
 			new QuantumSpaceRole()
 			{
@@ -419,7 +420,7 @@ static class Helpers
 			Name = "Log_Purge_Info",
 			NameNormalized = "Log_Purge_Info".ToUpperInvariant(),
 			Description = "Default information log cleanup job.",
-			Category = JobCategories.LogsPurge,
+			Category = JobCategories.Logs,
 			SubCategory = 1,
 			CronExpression = "@daily", // Daily at 00:00
 			IsEnabled = true,
@@ -440,7 +441,7 @@ static class Helpers
 			Name = "Log_Purge_Error",
 			NameNormalized = "Log_Purge_Error".ToUpperInvariant(),
 			Description = "Default error log cleanup job.",
-			Category = JobCategories.LogsPurge,
+			Category = JobCategories.Logs,
 			SubCategory = 1,
 			CronExpression = "@daily", // Daily at 00:00
 			IsEnabled = true,
@@ -461,7 +462,7 @@ static class Helpers
 			Name = "Archive_Purge",
 			NameNormalized = "Archive_Purge".ToUpperInvariant(),
 			Description = "Default archive cleanup job.",
-			Category = JobCategories.ArchivesPurge,
+			Category = JobCategories.Archives,
 			SubCategory = 1,
 			CronExpression = "@weekly", // Every Sunday at 00:00
 			IsEnabled = true,
@@ -480,7 +481,7 @@ static class Helpers
 			Name = "Metrics_Purge",
 			NameNormalized = "Metrics_Purge".ToUpperInvariant(),
 			Description = "Default metrics cleanup job.",
-			Category = JobCategories.MetricsPurge,
+			Category = JobCategories.Metrics,
 			SubCategory = 1,
 			CronExpression = "@weekly", // Every Sunday at 00:00
 			IsEnabled = true,
@@ -498,7 +499,7 @@ static class Helpers
 			Name = "AppJob_Purge",
 			NameNormalized = "AppJob_Purge".ToUpperInvariant(),
 			Description = "Default AppJob cleanup job.",
-			Category = JobCategories.AppJobsPurge,
+			Category = JobCategories.AppJobs,
 			SubCategory = 1,
 			CronExpression = "@weekly", // Every Sunday at 00:00
 			IsEnabled = true,
@@ -522,7 +523,7 @@ static class Helpers
 			Name = "AppStateMachines_Purge",
 			NameNormalized = "AppStateMachines_Purge".ToUpperInvariant(),
 			Description = "Default AppStateMachines cleanup job.",
-			Category = JobCategories.AppStateMachinePurge,
+			Category = JobCategories.AppStateMachines,
 			SubCategory = 1,
 			CronExpression = "@weekly", // Every Sunday at 00:00
 			IsEnabled = true,
@@ -714,14 +715,14 @@ static class Helpers
 				GlobalRateLimit = rulegroup.GlobalRateLimit,
 				ServerTimings = rulegroup.ServerTimings,
 
-				ResponseCompression = new HologramDescriptors.Prism.ResponseCompressionPolicy
+				ResponseCompression = new Welbelio.Glow.SDK.HologramDescriptors.Prism.ResponseCompressionPolicy
 				{
 					Enabled = rulegroup?.ResponseCompression ?? true,
 					EnableForHttps = rulegroup?.ResponseCompressionOverHttps ?? true,
 					SetMimeTypes = rulegroup?.ResponseCompression_MimeTypes,
 					SetExcludedMimeTypes = rulegroup?.ResponseCompression_ExcludeMimeTypes,
 				},
-				ResponseCaching = new HologramDescriptors.Prism.ResponseCachingPolicy
+				ResponseCaching = new Welbelio.Glow.SDK.HologramDescriptors.Prism.ResponseCachingPolicy
 				{
 					Enabled = rulegroup?.ResponseCaching ?? true,
 				},
@@ -766,11 +767,11 @@ static class Helpers
 			QuantumSpaceId = quantumSpaceId;
 			UserId = userId;
 			Message = message;
-			// Type and Action come from the message table. A message with no entry gets None for
+			// Type and Action come from the message table. A message with no entry gets Unknown for
 			// both.
 			var info = Welbelio.Glow.API.Internal.Lighthouse.Timeline.Constants.Messages.TryGetOrDefaultReadonly(message);
-			Type = info?.Type ?? TimelineEventType.None;
-			Action = info?.Action ?? TimelineEventAction.None;
+			Type = info?.Type ?? TimelineEventType.Unknown;
+			Action = info?.Action ?? TimelineEventAction.Unknown;
 
 			Values = new List<TimelineEventValue>();
 		}
@@ -792,7 +793,7 @@ static class Helpers
 		public TimeLineEntryBuilder WithValue_User(string key, User? user)
 		{
 			if (user != null)
-				WithValue(key, user.Username, new { Id = user.Id, EMail = user.Email }.ToJSON(isThreadSafe: true));
+				WithValue(key, user.Username, new { Id = user.Id, EMail = user.Email }.ToJSON());
 
 			return this;
 		}
@@ -800,14 +801,14 @@ static class Helpers
 		public TimeLineEntryBuilder WithValue_QuantumSpace(string key, QuantumSpaceInfo? qspace)
 		{
 			if (qspace is not null)
-				WithValue(key, qspace.Name, new { Id = qspace.Id, DeploymentId = qspace.DeploymentId }.ToJSON(isThreadSafe: true));
+				WithValue(key, qspace.Name, new { Id = qspace.Id, DeploymentId = qspace.DeploymentId }.ToJSON());
 
 			return this;
 		}
 
 		public TimeLineEntryBuilder WithActionContext(object? actionContext)
 		{
-			ActionContext = actionContext?.ToJSON(isThreadSafe: true);
+			ActionContext = actionContext?.ToJSON();
 			return this;
 		}
 
@@ -1153,7 +1154,7 @@ static class Helpers
 		if (Exception is not null)
 		{
 			msg.DataType = Exception.GetType().FullName;
-			msg.Data = Exception.ToJSON(useDefaultJsonSerializerOptions: true);
+			msg.Data = Exception.ToJSON();
 			msg.Flags |= IncidentFlags.HasException;
 		}
 
@@ -1189,7 +1190,7 @@ static class Helpers
 			Password = pwd,
 			AddedBy = "_system_",
 			ModifiedBy = "_devcert_",
-			CertificateType = CertificateTypes.Glow,
+			CertificateType = CertificateTypes.X509,
 			Comment = name + " qSpace auto-generated dev certificate",
 			Domains = domain + ", " + domain + ":16001",
 			IsLetsEncrypt = false,

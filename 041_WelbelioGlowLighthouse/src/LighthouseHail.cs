@@ -97,7 +97,7 @@ namespace Welbelio.Glow.Lighthouse
                 MachineName = Environment.MachineName,
                 UserName = Environment.UserName,
                 DataPath = Registry.Configs.DataPath,
-                Flags = Registry.Configs.IsEphemeral ? Request.RequestFlags.IsEphemeral : Request.RequestFlags.Default,
+                Flags = Registry.Configs.IsEphemeral ? Request.RequestFlags.IsEphemeral : Request.RequestFlags.None,
             };
 
             if (sendHardwareInfo == false)
@@ -123,7 +123,7 @@ namespace Welbelio.Glow.Lighthouse
                     MachineName = Environment.MachineName,
                     UserName = Environment.UserName,
                     DataPath = Registry.Configs.DataPath,
-                    Flags = Registry.Configs.IsEphemeral ? Request.RequestFlags.IsEphemeral : Request.RequestFlags.Default
+                    Flags = Registry.Configs.IsEphemeral ? Request.RequestFlags.IsEphemeral : Request.RequestFlags.None
                 };
 
                 if (sendHardwareInfo == false)

@@ -411,7 +411,7 @@ public static partial class Program
         {
             // When the connection has no main channel, a completed TaskEx.False is returned, so
             // callers never await null.
-            return connection.MainChannel?.SendMessageAsync(msg, SPChannel.MessagePriority.Normal).AsTask()
+            return connection.MainChannel?.SendMessageAsync(msg, SPChannel.MessagePriority.NormalPriority).AsTask()
                    ?? TaskEx.False;
         }
     }

@@ -43,6 +43,7 @@ using Welbelio.Glow.Lighthouse.LoggingDatabase;
 using Welbelio.Glow.Fiber.Kaleidoscope;
 using Welbelio.Glow.Kaleidoscope.Client;
 using Microsoft.Extensions.Hosting;
+using QueueTypes = Welbelio.Glow.SDK.Fiber.QueueTypes;
 
 #pragma warning disable IDE0059
 
@@ -285,7 +286,7 @@ namespace Welbelio.Glow.Lighthouse
                 var dataSource = connStrParts["data source"];
                 if (!string.IsNullOrWhiteSpace(dataSource))
                 {
-                    dataSource = dataSource.Replace("%DataPath%", configs.DataPath, false);
+                    dataSource = dataSource.Replace("%DataPath%", configs.DataPath, StringComparison.Ordinal);
                     dataSource = NamingHelpers.FixFilePath(dataSource, false);
                     connStrParts["data source"] = dataSource;
                 }
@@ -363,7 +364,7 @@ namespace Welbelio.Glow.Lighthouse
                         {
                             Name = "Administrator",
                             Description = "Administrator Role",
-                            Privileges = UserPrivileges.All,
+                            Privileges = UserPrivileges.ALL,
                             IsSystemRole = true,
                         };
                         SystemRoles.Administrator = await masterDatabase.ExecuteQueryAsync<long>(db => db.InsertAndReturnIdAsync(role, m => m.Id)).ConfigureAwait(false);
@@ -378,7 +379,7 @@ namespace Welbelio.Glow.Lighthouse
                         {
                             Name = "User",
                             Description = "User Role",
-                            Privileges = UserPrivileges.ReadOnly,
+                            Privileges = UserPrivileges.User,
                             IsSystemRole = true,
                         };
                         SystemRoles.User = await masterDatabase.ExecuteQueryAsync<long>(db => db.InsertAndReturnIdAsync(role, m => m.Id)).ConfigureAwait(false);
@@ -712,7 +713,7 @@ namespace Welbelio.Glow.Lighthouse
                 var dataSource = connStrParts["data source"];
                 if (!string.IsNullOrWhiteSpace(dataSource))
                 {
-                    dataSource = dataSource.Replace("%DataPath%", configs.DataPath, false);
+                    dataSource = dataSource.Replace("%DataPath%", configs.DataPath, StringComparison.Ordinal);
                     dataSource = NamingHelpers.FixFilePath(dataSource, false);
                     connStrParts["data source"] = dataSource;
                 }
@@ -782,7 +783,7 @@ namespace Welbelio.Glow.Lighthouse
                 var dataSource = connStrParts["data source"];
                 if (!string.IsNullOrWhiteSpace(dataSource))
                 {
-                    dataSource = dataSource.Replace("%DataPath%", configs.DataPath, false);
+                    dataSource = dataSource.Replace("%DataPath%", configs.DataPath, StringComparison.Ordinal);
                     dataSource = NamingHelpers.FixFilePath(dataSource, false);
                     connStrParts["data source"] = dataSource;
                 }
@@ -849,7 +850,7 @@ namespace Welbelio.Glow.Lighthouse
                 var dataSource = connStrParts["data source"];
                 if (!string.IsNullOrWhiteSpace(dataSource))
                 {
-                    dataSource = dataSource.Replace("%DataPath%", configs.DataPath, false);
+                    dataSource = dataSource.Replace("%DataPath%", configs.DataPath, StringComparison.Ordinal);
                     dataSource = NamingHelpers.FixFilePath(dataSource, false);
                     connStrParts["data source"] = dataSource;
                 }
@@ -962,7 +963,7 @@ namespace Welbelio.Glow.Lighthouse
                 if (!Welbelio.Cryptography.Asymmetric.Common.IsValidPrivateKey(configs.PrivateKey))
                 {
                     ConsoleEx.WriteLine("No private key for server found.. generating new one...");
-                    Welbelio.Cryptography.Asymmetric.ECDSA.GenerateKeyPair(Welbelio.Cryptography.Asymmetric.ECDSA.CurveType.P521, out var newPublicKey, out var newPrivateKey);
+                    Welbelio.Cryptography.Asymmetric.ECDSA.GenerateKeyPair(Welbelio.Cryptography.Asymmetric.ECDSA.CurveType.NIST_P521, out var newPublicKey, out var newPrivateKey);
                     configs.PrivateKey = newPrivateKey;
                     await Registry.WriteConfig("ServerKey", configs.PrivateKey).ConfigureAwait(false);
                 }

@@ -144,7 +144,7 @@ public static partial class Program
             // Build message
             var msg = new FPing.Request() {
                 Timestamp = DateTime.UtcNow,
-                Flags = Registry.Configs.IsEphemeral ? FPing.Request.eFlags.Ephemeral : FPing.Request.eFlags.None,
+                Flags = Registry.Configs.IsEphemeral ? FPing.Request.eFlags.IsEphemeral : FPing.Request.eFlags.NONE,
                 QuantumSpaces = spacesMsg,
                 Health = 0xFF,
                 Entity_CPU_Usage = (byte)((cpuLoad * 255f).Clamp(0f, 255f)),

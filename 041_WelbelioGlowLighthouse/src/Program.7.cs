@@ -265,7 +265,7 @@ namespace Welbelio.Glow.Lighthouse
 								$"[{serviceInfo.Name}] Unhealthy service detected!",
 								$"Service '{serviceInfo.Name}' has been unhealthy for {unhealthyCheckThreshold} consecutive checks (~{sampleWindowSeconds}sec).",
 								"Lighthouse.HealthChecks:UnhealthyService",
-								fingerprint_serviceName: serviceInfo.Name
+								TargetService: serviceInfo.Name
 							);
 
 
@@ -426,7 +426,7 @@ namespace Welbelio.Glow.Lighthouse
 							$"Available disk space is less than 5%",
 							$"Available disk space for Lighthouse data-path drive, is less than 5%",
 							 "Lighthouse.DiskSpace",
-							dataContent: new { availableMB = driveInfo.AvailableFreeSpace / (1024 * 1024), freeMB = driveInfo.TotalFreeSpace / (1024 * 1024), totalMB = driveInfo.TotalSize / (1024 * 1024), freePercentage = ((int)(freeSpacePercentage * 100)).ToStringInvariant() + "%" }.ToJSON(false, false, true, false)
+							DataType: "json", Data: new { availableMB = driveInfo.AvailableFreeSpace / (1024 * 1024), freeMB = driveInfo.TotalFreeSpace / (1024 * 1024), totalMB = driveInfo.TotalSize / (1024 * 1024), freePercentage = ((int)(freeSpacePercentage * 100)).ToStringInvariant() + "%" }.ToJSON(false, false, true, false)
 						);
 					}
 					else if (freeSpacePercentage > 0.1)

@@ -23,7 +23,7 @@ namespace Welbelio.Glow.Lighthouse
 
                 DebugEx.TraceLog($"------------------------------------------------------{Environment.NewLine}" +
                                  $"                     Shutting down                    {Environment.NewLine}" +
-                                 $"------------------------------------------------------", showOnConsole: false);
+                                 $"------------------------------------------------------");
 
                 // The web host stop is started but not awaited, so it runs alongside the remaining
                 // teardown.
@@ -173,8 +173,8 @@ namespace Welbelio.Glow.Lighthouse
                 {
                 }
 
-                // The distributed mutex is stopped only in Combined mode.
-                if (Registry.LighthouseMode == LighthouseMode.Combined)
+                // The distributed mutex is stopped only in Primary mode (the only mode that runs it).
+                if (Registry.LighthouseMode == LighthouseMode.Primary)
                 {
                     try
                     {

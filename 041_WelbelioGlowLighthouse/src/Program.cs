@@ -1,5 +1,6 @@
 using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.API.Internal.Lighthouse.Timeline;
+using Timeline = Welbelio.Glow.API.Internal.Lighthouse.Timeline;
 using static Welbelio.Glow.API.Internal.Lighthouse.LighthouseExitCodes;
 using Welbelio.Glow.API.Internal.Common.BlazeMessages;
 using Microsoft.EntityFrameworkCore;
@@ -326,7 +327,7 @@ namespace Welbelio.Glow.Lighthouse
 								"Certificate renew failed!",
 								"Certificate '" + cert.Name + "' renewal failed.",
 								"Lighthouse.Cert:Renewal",
-								ex: ex
+								Exception: ex
 							);
 
 							// A failed renewal leaves the row untouched, so it still matches the
@@ -552,7 +553,7 @@ namespace Welbelio.Glow.Lighthouse
 		}
 		private readonly static Welbelio.RequestQueueConsumer<string> blazeSystemLogConsumer = new (blazeLogConsumerHandler,
 			int.MaxValue,
-			RequestQueueConsumer.FloodingProtectionMethods.None,
+			RequestQueueConsumer.FloodingProtectionMethods.BlockConsumer,
 			false,
 			64,
 			false);

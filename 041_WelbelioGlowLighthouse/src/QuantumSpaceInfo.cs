@@ -248,7 +248,7 @@ internal sealed class QuantumSpaceInfo : IAsyncDisposable
         }
 
         //Update new services info
-        Interlocked.Exchange(ref ServicesLookup, newServices.ToDictionaryEx(kv => kv.Value.Id, kv => kv.Value, returnExisting: true));
+        Interlocked.Exchange(ref ServicesLookup, newServices.ToDictionaryEx(kv => kv.Value.Id, kv => kv.Value));
         Interlocked.Exchange(ref Services, newServices);
     }
 
@@ -285,7 +285,7 @@ internal sealed class QuantumSpaceInfo : IAsyncDisposable
     public QuantumSpaceInfo(long Id)
     {
         this.Id = Id;
-        Logger = new ServiceLogger(this);
+        Logger = new ServiceLogger(this, null);
     }
 
     async public Task CleanupFiles()
@@ -318,7 +318,7 @@ internal sealed class QuantumSpaceInfo : IAsyncDisposable
                     {
                         // A hologram file that throws or yields null is deleted. Its build files
                         // then count as unreferenced, so the loop further down deletes them too.
-                        Hologram? hologram = await HologramTools.DeserializeAsync(hologramFilePath, Registry.HologramPassword);
+                        Welbelio.Glow.SDK.Hologram? hologram = await HologramTools.DeserializeAsync(hologramFilePath, Registry.HologramPassword);
                         if (hologram == null)
                             throw new Exception($"Could not load hologram from '{hologramFilePath}'");
 

@@ -47,7 +47,7 @@ namespace Welbelio.Glow.Lighthouse
 		public static string? GlobalSeed;
 		public static string EntitySeed = null!;
 		public static string GlobalId;
-		public static string EntityId = NamingHelpers.GetProperEntityId(EntityType);
+		public static string EntityId = NamingHelpers.GetProperEntityId(EntityType, null, null);
 
 		public static Welbelio.Glow.API.Internal.Lighthouse.LighthouseMode LighthouseMode;
 		public readonly static RuntimeConfigs RuntimeConfigs = new();

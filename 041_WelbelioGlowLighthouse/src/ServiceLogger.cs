@@ -27,10 +27,10 @@ namespace Welbelio.Glow.Lighthouse
 			this.QuantumSpace = QuantumSpace;
 			this.ServiceName = ServiceName ?? "** SYSTEM **";
 
-			this.blazeLogConsumer = new RequestQueueConsumer<string>(blazeLogConsumerHandler, int.MaxValue, RequestQueueConsumer.FloodingProtectionMethods.None, false, 64, false);
+			this.blazeLogConsumer = new RequestQueueConsumer<string>(blazeLogConsumerHandler, int.MaxValue, RequestQueueConsumer.FloodingProtectionMethods.BlockConsumer, false, 64, false);
 			// With the Wait method and a bound of 8192, WriteLogAsync waits when the queue is full
 			// instead of dropping lines.
-			this.logWriterRQC = new RequestQueueConsumer<(LogLevel, string, string)>(logWriterRQCWorker, 8192, RequestQueueConsumer.FloodingProtectionMethods.Wait, false, false);
+			this.logWriterRQC = new RequestQueueConsumer<(LogLevel, string, string)>(logWriterRQCWorker, 8192, RequestQueueConsumer.FloodingProtectionMethods.BlockConsumer, false, false);
 
 			ReOpenLogFile();
 		}
@@ -82,7 +82,7 @@ namespace Welbelio.Glow.Lighthouse
 			};
 			// Closed or null connections are skipped, and a connection without a main channel
 			// counts as a failed send.
-			var tasks = lst.Where(t => t != null && t.IsOpen).Select(t => t.MainChannel?.SendMessageAsync(msg, SPChannel.MessagePriority.Low).AsTask() ?? TaskEx.False).ToArrayOrNull();
+			var tasks = lst.Where(t => t != null && t.IsOpen).Select(t => t.MainChannel?.SendMessageAsync(msg, SPChannel.MessagePriority.NormalPriority).AsTask() ?? TaskEx.False).ToArrayOrNull();
 			if (tasks != null) await Task.WhenAll(tasks).ConfigureAwait(false); // minimize asynchronous calls
 			// This delay runs inside the handler, which limits how often batches are sent to
 			// viewers.

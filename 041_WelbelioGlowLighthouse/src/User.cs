@@ -120,7 +120,7 @@ public class User
         {
             // A flag test, so any role whose privileges include the Admin bit counts as admin. A
             // null Role gives false.
-            return Role?.Privileges.HasFlag(UserPrivileges.Admin) ?? false;
+            return Role?.Privileges.HasFlag(UserPrivileges.Administator) ?? false;
         }
     }
 

@@ -102,10 +102,10 @@ namespace Welbelio.Glow.Reactor.Debugger
                     {
                         try
                         {
-                            ConsoleWindowPtr = WindowsNative.GetConsoleWindow();
-                            WindowsNative.ShowWindow(
+                            ConsoleWindowPtr = WindowsNativeConsole.GetConsoleWindow();
+                            WindowsNativeConsole.ShowWindow(
                                 (IntPtr)ConsoleWindowPtr,
-                                WindowsNative.SW_HIDE
+                                WindowsNativeConsole.SW_HIDE
                             );
 
                             // Set only after ShowWindow returns, so TryShowWindow only acts on a
@@ -132,9 +132,9 @@ namespace Welbelio.Glow.Reactor.Debugger
             {
                 try
                 {
-                    WindowsNative.ShowWindow(
+                    WindowsNativeConsole.ShowWindow(
                         (IntPtr)ConsoleWindowPtr,
-                        WindowsNative.SW_SHOW
+                        WindowsNativeConsole.SW_SHOW
                     );
 
                     windowHidden = false;

@@ -24,6 +24,14 @@ namespace Welbelio.Glow.Reactor.Debugger
     [EditorBrowsable(EditorBrowsableState.Never)]
     private static extern IntPtr SendMessage(IntPtr hWnd, int Msg, int wParam, IntPtr lParam);
 
+    // ShowWindow commands Helpers.TryHideWindow/TryShowWindow pass.
+    internal const int SW_HIDE = 0;
+    internal const int SW_SHOW = 5;
+
+    [DllImport("user32.dll")]
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    internal static extern bool ShowWindow(IntPtr hWnd, int nCmdShow);
+
 
     
     [EditorBrowsable(EditorBrowsableState.Never)]

@@ -109,6 +109,15 @@ public class AppMutexLockFailedException : Exception
 }
 
 /// <summary>
+/// Thrown by a job worker to end its job as faulted (not retried).
+/// </summary>
+public class AppJobFaultedException : Exception
+{
+    public AppJobFaultedException(string message) : base(message) { }
+    public AppJobFaultedException(string message, Exception? innerException) : base(message, innerException) { }
+}
+
+/// <summary>
 /// Thrown by a state machine worker to end its state machine as faulted.
 /// </summary>
 public class AppStateMachineFaultedException : Exception

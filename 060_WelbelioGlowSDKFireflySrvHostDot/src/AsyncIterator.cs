@@ -42,7 +42,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                 IPhotonActionRequest request = ctx.Request;
                 IPhotonActionResponse response = ctx.Response;
 
-                var acceptSet = FireflyAbstractionsExtensions.BuildAcceptSetFromRequest(request);
+                var acceptSet = global::Welbelio.Glow.SDK.FireflyAbstractionsExtensions.BuildAcceptSetFromRequest(request);
 
                 bool finished = false;
                 Task<bool>? awaiter = null;

@@ -546,7 +546,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
             // request's accept set.
             if (RET is IAsyncDisposable && RET.GetType().IsIAsyncEnumerable(out var ienmaretType))
             {
-                RET = Activator.CreateInstance(typeof(AsyncIteratorREST<>).MakeGenericType(ienmaretType), RET, request.Url, request.ContentType, FireflyAbstractionsExtensions.BuildAcceptSetFromRequest(request), actionContext.Services);
+                RET = Activator.CreateInstance(typeof(AsyncIteratorREST<>).MakeGenericType(ienmaretType), RET, request.Url, request.ContentType, global::Welbelio.Glow.SDK.FireflyAbstractionsExtensions.BuildAcceptSetFromRequest(request), actionContext.Services);
             }
             if (RET is IQueryable iqeryable)
             {
@@ -662,7 +662,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                     }
 
                     if (outputFormatter is not null)
-                        await outputFormatter!.WriteAsync(actionContext!, RES!, RET, request?.ContentType ?? string.Empty, request!.BuildAcceptSetFromRequest(), actionContext?.CancellationToken ?? CancellationToken.None);
+                        await outputFormatter!.WriteAsync(actionContext!, RES!, RET, request?.ContentType ?? string.Empty, global::Welbelio.Glow.SDK.FireflyAbstractionsExtensions.BuildAcceptSetFromRequest(request!), actionContext?.CancellationToken ?? CancellationToken.None);
                 }
             }
 

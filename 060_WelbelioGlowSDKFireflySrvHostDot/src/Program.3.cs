@@ -446,12 +446,12 @@ public static partial class Program
 
                     // The job service is stopped first, then the state machine, then the service
                     // hook. Each runs in its own try so one failure does not skip the rest.
-                    TaskEx.RunSafe2(async () =>
+                    TaskEx.RunSafe2((Func<Task>)(async () =>
                     {
                         try { await ((AppJobService)DepInj_ServiceProvider.GetRequiredService<IAppJobService>()).StopAsync(); } catch { }
                         try { await ((AppStateMachineService)DepInj_ServiceProvider.GetRequiredService<IAppStateMachineService>()).StopAsync(); } catch { }
                         try { await service.OnHoldingMode(); } catch { }
-                    }, true).IgnoreWarning();
+                    }), true).IgnoreWarning();
                 }
             }
         }

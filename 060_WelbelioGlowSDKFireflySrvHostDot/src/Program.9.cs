@@ -18,6 +18,7 @@ using Welbelio.Glow.SDK.AspAdapter;
 using Welbelio.Glow.SDK.Fiber;
 using Welbelio.Glow.SDK.Firefly;
 using Welbelio.Glow.SDK.Photons.Formatters;
+using LogMsgBatch = Welbelio.Glow.API.Internal.Fiber.LoggingBus.Messages.LogMsgBatch;
 
 namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
 {
@@ -722,7 +723,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                                             else
                                             {
                                                 // Do Fiber streaming
-                                                var tmp_stream = PersonalConsumer?.AcceptStream(null, StreamingDirection.Request /*we are accepting it from user*/, actionResponse.BodyStreamId!, (f, s, c) => AspAdapter_OnRequestStreamProcedure(actionCtx, readerTask, zeroPayloadBuf, f, s, c), null, expectedContentLength);
+                                                var tmp_stream = PersonalConsumer?.AcceptStream(null, StreamingDirection.In /*we are accepting it from user*/, actionResponse.BodyStreamId!, (f, s, c) => AspAdapter_OnRequestStreamProcedure(actionCtx, readerTask, zeroPayloadBuf, f, s, c), null, expectedContentLength);
                                                 actionResponse.BodyStreamId = tmp_stream;
 
                                                 keepAction = false; // Prevent response object from disposing im-transit streams before download
@@ -732,7 +733,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                                         {
                                             // Async iterators are always streamed, and the
                                             // response is flagged as containing a stream.
-                                            var tmp_stream = PersonalConsumer?.AcceptStream(null, StreamingDirection.Request /*we are accepting it from user*/, actionResponse.BodyStreamId!, (f, s, c) => OnResponseByteIteratorStreamRequest(actionCtx, f, s, c), null, null);
+                                            var tmp_stream = PersonalConsumer?.AcceptStream(null, StreamingDirection.In /*we are accepting it from user*/, actionResponse.BodyStreamId!, (f, s, c) => OnResponseByteIteratorStreamRequest(actionCtx, f, s, c), null, null);
                                             actionResponse.BodyStreamId = tmp_stream;
 
                                             actionResponse.ResponseFlags |= PhotonResponse.PhotonResponseFlags.ContainsStream;
@@ -838,14 +839,14 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                                         if (interopResponse.PayloadStreamId is Stream /* We have a stream? */)
                                         {
                                             // Do Fiber streaming
-                                            var payloadStream = PersonalConsumer?.AcceptStream(null, StreamingDirection.Request /*we are accepting it from user*/, interopResponse.PayloadStreamId!, (f, s, c) => Interop_OnRequestStreamProcedure(actionCtx, f, s, c), null, interopResponse.PayloadStreamLength);
+                                            var payloadStream = PersonalConsumer?.AcceptStream(null, StreamingDirection.In /*we are accepting it from user*/, interopResponse.PayloadStreamId!, (f, s, c) => Interop_OnRequestStreamProcedure(actionCtx, f, s, c), null, interopResponse.PayloadStreamLength);
                                             interopResponse.PayloadStreamId = payloadStream; // Patch in the fiber stream
 
                                             keepAction = false; // Prevent response object from disposing im-transit streams before download
                                         }
                                         else if (interopResponse.PayloadStreamId is AsyncIterator)
                                         {
-                                            var tmp_stream = PersonalConsumer?.AcceptStream(null, StreamingDirection.Request /*we are accepting it from user*/, interopResponse.PayloadStreamId!, (f, s, c) => OnResponseByteIteratorStreamRequest(actionCtx, f, s, c), null, null);
+                                            var tmp_stream = PersonalConsumer?.AcceptStream(null, StreamingDirection.In /*we are accepting it from user*/, interopResponse.PayloadStreamId!, (f, s, c) => OnResponseByteIteratorStreamRequest(actionCtx, f, s, c), null, null);
                                             interopResponse.PayloadStreamId = tmp_stream;
 
                                             interopResponse.ResponseFlags |= PhotonResponse.PhotonResponseFlags.ContainsStream;
@@ -1147,7 +1148,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
 
                                 LogLevel = LogLevel.Trace,
                                 TimestampTicks = __responseEndTimestampTicks,
-                                Flags = LogEntryFlags.ExitInfoPresent,
+                                Flags = LogEntryFlags.HasTraceData,
 
                                 ExitInfo = new LogMsgBatch.LogMsg.ExitInfoDescriptor
                                 {

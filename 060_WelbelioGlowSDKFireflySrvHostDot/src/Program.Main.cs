@@ -214,7 +214,7 @@ public static partial class Program
 
         var responseExchange = FireflyFiberConstants.InteropExchangeName;
         var requestExchange = responseExchange;
-        var apiRoutingKey = ActionInfo.DeclaringType.GetFireflyRoutingKeyForApiType();
+        var apiRoutingKey = Welbelio.Glow.API.Internal.Helpers.NamingHelpers.GetFireflyRoutingKeyForApiType(ActionInfo.DeclaringType);
 
         string? reqDestKey;
         if (hasOpId)
@@ -228,24 +228,24 @@ public static partial class Program
             reqDestKey = fiber
                         .BuildRoutingKey(DeploymentVersion,
                                          Constants.TopicEntityIdToken,
-                                         targetIdToUse, useFanout: true);
+                                         targetIdToUse);
         }
         else if (string.IsNullOrWhiteSpace(targetEntityId) == false)
         {
             reqDestKey = fiber.BuildRoutingKey(DeploymentVersion, Constants.TopicEntityIdToken,
-                                               targetEntityId, useFanout: true);
+                                               targetEntityId);
         }
         else if (IsBroadcast)
         {
             reqDestKey = fiber.BuildRoutingKey(DeploymentVersion, 
                                                Constants.TopicBroadcastToken,
-                                               apiRoutingKey, useFanout: true);
+                                               apiRoutingKey);
         }
         else
         {
             reqDestKey = fiber.BuildRoutingKey(DeploymentVersion, 
                                                Constants.TopicSharedToken,
-                                               apiRoutingKey, useFanout: true);
+                                               apiRoutingKey);
 
             if (serviceTags is not null && serviceTags.Count > 0)
             {
@@ -317,11 +317,10 @@ public static partial class Program
                 else
                 {
                     responses = await fiber
-                                     .BroadcastCallAsync(requestExchange, reqDestKey!, fiberReq,
+                                     .BroadcastCallAsync<FiberMsg>(requestExchange, reqDestKey!, fiberReq,
                                                          cancellationToken,
                                                          timeout,
-                                                         "Firefly",
-                                                         restartTimeoutWhenReceivedMessage: isColdStart).ConfigureAwait(false);
+                                                         "Firefly").ConfigureAwait(false);
 
                     if (responses is null)
                         throw PhotonException.BadGateway.WithMessage("Failed to Broadcast");

@@ -1,6 +1,10 @@
 using Microsoft.Extensions.DependencyInjection;
 using Welbelio.Glow.API.Internal.Fiber.Common;
 using Welbelio.Glow.API.Internal.Fiber.PushBus.Messages;
+using Welbelio.Glow.SDK.Serialization.Abstractions;
+using PushMessage = Welbelio.Glow.API.Internal.Fiber.PushBus.Messages.PushMessage;
+using ProbeClient = Welbelio.Glow.API.Internal.Fiber.PushBus.Messages.ProbeClient;
+using DisconnectClient = Welbelio.Glow.API.Internal.Fiber.PushBus.Messages.DisconnectClient;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.Firefly;
 using Welbelio.Glow.SDK.Firefly.SrvHost;
@@ -85,7 +89,7 @@ internal sealed class PushService : IPushServiceWithBroadcast
             ServiceName = Registry.ServiceName,
             ClientId = clientId!,
             Topic = topic,
-            Flags = (isRPC ? PushMessage.Request.eFlags.ReplyExpected : 0)
+            Flags = (isRPC ? PushMessage.Request.eFlags.IsRPC : 0)
         };
 
         // The broadcast fills Messages with one payload per format, while the single-client path
@@ -340,9 +344,9 @@ internal sealed class PushService : IPushServiceWithBroadcast
         if (resp is not ProbeClient.Response response)
             throw new Exception( "No response received" );
 
-        if (response.ResultCode == ProbeClient.Response.ResultCodes.SpecificError)
+        if (response.ResultCode == ProbeClient.Response.ResultCodes.ClientNotFound)
             return false;
-        else if (response.ResultCode != ProbeClient.Response.ResultCodes.Success)
+        else if (response.ResultCode != ProbeClient.Response.ResultCodes.IsSuccess)
             throw new Exception( response.Message ?? "Unknown error" );
 
         return response.IsClientConnected;
@@ -412,17 +416,17 @@ internal sealed class PushService : IPushServiceWithBroadcast
 
         var resp = respObj as DisconnectClient.Response;
 
-        // A missing or foreign reply is reported as InternalError rather than thrown.
+        // A missing or foreign reply is reported as RequestDeliveryFailed rather than thrown.
         if (resp is null)
-            return new DisconnectPushClientResult() { IsSuccess = false, ResultCode = DisconnectPushClientResult.ResultCodes.InternalError, Message = "No reply" };
+            return new DisconnectPushClientResult() { IsSuccess = false, ResultCode = DisconnectPushClientResult.ResultCodes.RequestDeliveryFailed, Message = "No reply" };
 
         return resp.IsSuccess
             ? new DisconnectPushClientResult() { IsSuccess = true, ResultCode = DisconnectPushClientResult.ResultCodes.Success, Message = resp.Message }
             : new DisconnectPushClientResult()
             {
                 IsSuccess = false,
-                ResultCode = resp.ResultCode == DisconnectClient.Response.ResultCodes.EntityNotFound
-            ? DisconnectPushClientResult.ResultCodes.NameNotFound : DisconnectPushClientResult.ResultCodes.SpecificError,
+                ResultCode = resp.ResultCode == DisconnectClient.Response.ResultCodes.ClientNotFound
+            ? DisconnectPushClientResult.ResultCodes.ClientNotFound : DisconnectPushClientResult.ResultCodes.UnknownError,
                 Message = resp.Message
             };
     }

@@ -58,7 +58,9 @@ public enum AppJobStates
 /// </summary>
 public enum AppJobTypes
 {
+    OneTime = 0,
     Cron = 1,
+    Recurring = 2,
 }
 
 /// <summary>

@@ -40,4 +40,12 @@ public static class ConvertEx
 			return false;
 		}
 	}
+
+	/// <summary>The text converted to T (as SingleValueConvert does); throws when it can't be.</summary>
+	public static T Convert<T>(string? value)
+	{
+		if (!SingleValueConvert(value, typeof(T), out var result))
+			throw new FormatException($"'{value}' is not a valid {typeof(T).Name}");
+		return (T)result!;
+	}
 }

@@ -10,6 +10,9 @@ namespace Welbelio;
 /// </summary>
 public static partial class Extensions
 {
+	/// <summary>Bitwise OR of every value, starting from <paramref name="seed"/> (the seed for an empty sequence).</summary>
+	public static long BitwiseOR(this IEnumerable<long> source, long seed) { foreach (var v in source) seed |= v; return seed; }
+
 	public static int SumEx<T>(this IEnumerable<T> source, Func<T, int> selector) { int s = 0; foreach (var i in source) s += selector(i); return s; }
 	public static uint SumEx<T>(this IEnumerable<T> source, Func<T, uint> selector) { uint s = 0; foreach (var i in source) s += selector(i); return s; }
 	public static long SumEx<T>(this IEnumerable<T> source, Func<T, long> selector) { long s = 0; foreach (var i in source) s += selector(i); return s; }

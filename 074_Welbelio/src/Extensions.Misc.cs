@@ -16,6 +16,9 @@ public static partial class Extensions
 	/// <summary>"Full.Type.Name, AssemblySimpleName": loads across assembly versions.</summary>
 	public static string AssemblyQualifiedName_Portable(this Type type)
 		=> type is null ? null! : $"{type.FullName}, {type.Assembly.GetName().Name}";
+
+	/// <summary>A new instance of type through its parameterless constructor, public or not (068 Helpers).</summary>
+	public static object? GetInstance(Type type) => Welbelio.Tools.InstanceFactory.GetInstance(type);
 	#endregion
 
 	#region hashing

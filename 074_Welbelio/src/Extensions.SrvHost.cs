@@ -138,4 +138,19 @@ public static partial class Extensions
 	/// The items of every inner sequence, in order.
 	/// </summary>
 	public static IEnumerable<T> Expand<T>(this IEnumerable<IEnumerable<T>> source) => source.SelectMany(i => i);
+
+	/// <summary>
+	/// Writes value as 4 little-endian bytes.
+	/// </summary>
+	public static void WriteInt32(this Stream stream, int value)
+	{
+		Span<byte> buffer = stackalloc byte[4];
+		System.Buffers.Binary.BinaryPrimitives.WriteInt32LittleEndian(buffer, value);
+		stream.Write(buffer);
+	}
+
+	/// <summary>
+	/// Writes obj in MessagePack (the same form as ToMsgPack) to stream.
+	/// </summary>
+	public static void ToMsgPack<T>(this T obj, Stream stream, bool lz4 = false) => MessagePack.MessagePackSerializer.Serialize(stream, obj, GeneratedResolvers.Options(lz4));
 }

@@ -29,6 +29,10 @@ public sealed class BrokerTests(BrokerFixture broker)
         Assert.True(info.DeliveredToQueuesCount >= 1, $"publish {i} reached no queue");
     }
 
+    /// <summary>
+    /// Two consumers on one queue: a broadcast queue gives each of them every message, the other
+    /// types give every message to exactly one of them.
+    /// </summary>
     [Theory]
     [InlineData(QueueTypes.OrderedQueue)]
     [InlineData(QueueTypes.OrderedBroadcastQueue)]
@@ -38,26 +42,38 @@ public sealed class BrokerTests(BrokerFixture broker)
     public async Task PublishAndConsume_EachQueueType(QueueTypes type)
     {
         const int count = 10;
+        bool broadcast = type is QueueTypes.OrderedBroadcastQueue or QueueTypes.AsyncBroadcastQueue;
         var id = Guid.NewGuid().ToString("N");
         string exchange = "ex." + id, queue = "q." + id, key = "key." + type;
 
-        using var consumerClient = await broker.ConnectAsync("consumer-" + id);
+        using var consumerClient1 = await broker.ConnectAsync("consumer1-" + id);
+        using var consumerClient2 = await broker.ConnectAsync("consumer2-" + id);
         using var producerClient = await broker.ConnectAsync("producer-" + id);
 
-        var received = new ConcurrentBag<int>();
+        var received = new[] { new ConcurrentBag<int>(), new ConcurrentBag<int>() };
+        int total = 0;
         var all = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
-        await using var consumer = await SubscribeAsync(consumerClient, exchange, queue, key, type, (_, msg, _, _, _) =>
+        BasicQueueConsumer.OnMessageReceivedDelegate handler(int n) => (_, msg, _, _, _) =>
         {
-            received.Add(FromPayload(msg.Payload));
-            if (received.Count >= count) all.TrySetResult();
+            received[n].Add(FromPayload(msg.Payload));
+            if (Interlocked.Increment(ref total) >= (broadcast ? 2 * count : count)) all.TrySetResult();
             return ValueTask.FromResult(RxHandlerResult.Drop);
-        });
+        };
+        await using var consumer1 = await SubscribeAsync(consumerClient1, exchange, queue, key, type, handler(0));
+        await using var consumer2 = await SubscribeAsync(consumerClient2, exchange, queue, key, type, handler(1));
 
         for (int i = 0; i < count; i++)
             await PublishAsync(producerClient, exchange, key, i);
 
         await all.Task.WaitAsync(Wait);
-        Assert.Equal(Enumerable.Range(0, count), received.OrderBy(x => x));
+        await Task.Delay(200); // nothing more may arrive
+        if (broadcast)
+        {
+            Assert.Equal(Enumerable.Range(0, count), received[0].OrderBy(x => x));
+            Assert.Equal(Enumerable.Range(0, count), received[1].OrderBy(x => x));
+        }
+        else
+            Assert.Equal(Enumerable.Range(0, count), received[0].Concat(received[1]).OrderBy(x => x));
     }
 
     [Fact]

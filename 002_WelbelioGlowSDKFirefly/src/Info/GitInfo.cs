@@ -26,6 +26,12 @@ namespace Welbelio.Glow.SDK.Firefly.Info {
       (this.CommitId)=(CommitId);
     }
 
+    /// <summary>
+    /// No source-control details: every value null (SwaggerGen Cli).
+    /// </summary>
+    public GitInfo() : this(null, null, null, null) {
+    }
+
     public readonly string RepositoryName;
     public readonly string Origin;
     public readonly string Branch;

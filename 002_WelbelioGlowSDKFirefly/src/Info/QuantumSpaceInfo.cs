@@ -30,6 +30,12 @@ namespace Welbelio.Glow.SDK.Firefly.Info {
       (this.DataSeed)=((((((DataSeed)==(null))?((byte[])(null)):(((IEnumerable<System.Byte>)(DataSeed))?.ToArray<byte>()))))??(((byte[])(new byte[4096]))));
     }
 
+    /// <summary>
+    /// Without a data seed, so a zeroed 4096-byte seed is used (SwaggerGen Cli).
+    /// </summary>
+    public QuantumSpaceInfo(string Name,long Id,Welbelio.Glow.SDK.QuantumSpaceTypes Type) : this(Name, Id, Type, null) {
+    }
+
     public readonly string Name;
     public readonly long Id;
     public readonly Welbelio.Glow.SDK.QuantumSpaceTypes Type;

@@ -199,7 +199,7 @@ namespace Welbelio.Glow.Prism.PushHub
 
             // The Disconnected notice runs in the background, so disposal does not wait for it. It
             // makes up to 1000 attempts, 3–6 s apart, which is roughly 50–100 minutes at worst.
-            _ = Task.Run(async () =>
+            Task.Run(async () =>
             {
                 for (int i = 0; i < 1000; i++)
                 {

@@ -112,7 +112,7 @@ namespace Welbelio.Glow.Prism.REST
 
 			var fiber = Helpers.GetFiberForQSpace(qSpaceInfo);
 			var timeout = TimespanEx.FromSeconds(hook.Timeout > 0 ? hook.Timeout : 60);
-			FiberMsg? fiberRsp = null;
+			SDK.Fiber.FiberMsg? fiberRsp = null;
 			try
 			{
 				fiberRsp = fiber is null ? null : await Helpers.go(fiber, null, photonRequest, 0, srvInfo.TopicSharedRoutingKey!, srvInfo.ExchangeName, timeout, hook.Retries, false, context.RequestAborted);

@@ -11,4 +11,5 @@ public enum ServiceDeploymentStatus
 	{
 	Deployed	= 0,
 	Deploying	= 1,
+	NotFound	= 2,
 	};

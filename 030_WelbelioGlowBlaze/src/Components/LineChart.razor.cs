@@ -600,7 +600,7 @@ public class LineChart : ComponentBase, ILineChart, IDisposable
 
 
 
-    public void AddRange(IEnumerable<(object xvalue, (float value, object attribute)[] values)> entries)
+    public void AddRange(IEnumerable<(object dataPoint, (float value, object dataPoint)[] Values)> entries)
     {
         if (entries is null)
             return;
@@ -629,7 +629,7 @@ public class LineChart : ComponentBase, ILineChart, IDisposable
         InvokeAsync(Refresh);
     }
 
-    public void Add(object xvalue, params (float value, object attribute)[] values)
+    public void Add(object xvalue, params (float value, object dataPoint)[] values)
     {
         if (values == null || values.Length == 0)
             return;

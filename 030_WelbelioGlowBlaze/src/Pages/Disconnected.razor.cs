@@ -6,7 +6,7 @@ using Microsoft.AspNetCore.Components.Web;
 
 namespace Welbelio.Glow.Blaze.Pages;
 
-[Layout(typeof(Shared.NoLayout))]
+[Layout(typeof(Welbelio.Glow.Base.GUI.Layouts.NoLayout))]
 [Route("/Disconnected")]
 public class Disconnected : ComponentBase
 {

@@ -5,7 +5,7 @@ using MudBlazor;
 
 namespace Welbelio.Glow.Blaze.Pages;
 
-[Layout(typeof(Welbelio.Glow.Blaze.Shared.NoLayout))]
+[Layout(typeof(Welbelio.Glow.Base.GUI.Layouts.NoLayout))]
 [Route("/RefreshHelper")]
 public class RefreshHelper : ComponentBase {
     [Inject] protected IJSRuntime JSRuntime { get; set; }

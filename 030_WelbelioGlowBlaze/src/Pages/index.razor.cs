@@ -10,7 +10,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Logging;
-using Welbelio.Glow.Base.GUI.Routes;
 using Welbelio.Glow.Blaze.Pages.Dashboard;
 using Welbelio.Glow.Blaze.Pages.QuantumSpaces;
 using Welbelio.Glow.Base.Blaze.ViewModels;

@@ -8,8 +8,6 @@ using Welbelio.Glow.Base.GUI;
 using Welbelio.Glow.Blaze.Services.Authorization;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
-using Welbelio.Utility;
-using Welbelio.Utility.Extensions;
 using System;
 using System.Threading;
 using System.Threading.Tasks;

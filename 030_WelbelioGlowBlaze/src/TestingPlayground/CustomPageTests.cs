@@ -7,7 +7,7 @@ using Welbelio.Glow.Blaze.Shared;
 namespace Welbelio.Glow.Blaze.TestingPlayground;
 
 [Route("/TestingPlayground/CustomPageTests")]
-[Layout(typeof(NoLayout))]
+[Layout(typeof(Welbelio.Glow.Base.GUI.Layouts.NoLayout))]
 public class CustomPageTests : ComponentBase
 {
     [Inject] protected IAlertService AlertService { get; set; }

@@ -10,7 +10,7 @@ using Welbelio.GUI.LineChart;
 namespace Welbelio.Glow.Blaze.TestingPlayground;
 
 [Route("/TestingPlayground/LineChartTests")]
-[Layout(typeof(NoLayout))]
+[Layout(typeof(Welbelio.Glow.Base.GUI.Layouts.NoLayout))]
 public class LineChartTests : ComponentBase
 {
     [Inject] protected IAlertService AlertService { get; set; }

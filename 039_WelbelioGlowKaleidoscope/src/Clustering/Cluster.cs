@@ -97,10 +97,15 @@ internal static class Cluster
 				((IConnection)_c).MaxMessageSize = Protocol.MaxMessageSize;
 				Mesh.AddNodeConnection(_c);
 				if (isNew)
+				{
 					((IConnection)_c).OnDispose+= _ =>
 					{
 						Mesh.RemoveNodeConnection(_c);
 					};
+					// A closed link leaves the mesh at once (the server keeps it for a reconnect,
+					// which joins it again); until then every request to the node would fail.
+					((IConnection)_c).OnConnectionClose += (_, _) => Mesh?.RemoveNodeConnection(_c);
+				}
 			};
 
 			if (await spServer.StartAsync().ConfigureAwait(false))
@@ -247,6 +252,7 @@ internal static class Cluster
 				{
 					Mesh.RemoveNodeConnection(client);
 				};
+				client.OnConnectionClose += (_, _) => Mesh?.RemoveNodeConnection(client);
 
 				DebugEx.TraceLog($"[Cluster] Creating cluster client for node {ip}:{port}");
 

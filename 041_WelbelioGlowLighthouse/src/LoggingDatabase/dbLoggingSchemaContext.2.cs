@@ -56,6 +56,7 @@ public abstract partial class dbLoggingSchemaContext : DbContext
     public virtual DbSet<StringsStateType> StringsStateType { get; set; }
     public virtual DbSet<StringsTag> StringsTag { get; set; }
     public virtual DbSet<LogEntryMetadata> LogEntryMetadata { get; set; }
+    public virtual DbSet<JobRunLog> JobRunLogs { get; set; }
 
     protected override void OnModelCreating(ModelBuilder modelBuilder)
     {
@@ -140,6 +141,9 @@ public abstract partial class dbLoggingSchemaContext : DbContext
         modelBuilder.Entity<LogEntry24>().ToTable("LogEntries24");
         modelBuilder.Entity<LogEntryProperty24>().ToTable("LogEntryProperty24");
     }
+
+    /// <summary>Removes strings no log row refers to any more (Helpers.CleanupLogStrings).</summary>
+    public static Task CleanupLogStrings() => Helpers.CleanupLogStrings();
 
     /// <summary>Rays of one logging slot; null for a slot out of range.</summary>
     public IQueryable<LogRay>? GetLogRays(int slot) =>

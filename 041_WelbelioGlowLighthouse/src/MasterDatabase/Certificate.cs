@@ -14,7 +14,7 @@ public class Certificate
     public long Id { get; set; }
     [MaxLength(256)]
     public string? AddedBy { get; set; }
-    public int CertificateType { get; set; }
+    public Welbelio.Glow.API.Internal.Lighthouse.CertificateTypes CertificateType { get; set; }
     [MaxLength(512)]
     public string? Comment { get; set; }
     public uint DeploymentVersion { get; set; }

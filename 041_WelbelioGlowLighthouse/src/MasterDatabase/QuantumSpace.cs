@@ -60,7 +60,7 @@ public class QuantumSpace
     public string? InspectUrlFilter { get; set; }
     public bool DisableDeployments { get; set; }
     public ulong DeploymentVersion { get; set; }
-    public long? SlotId { get; set; }
+    public int? SlotId { get; set; }
     public byte[]? Lighthouse_RSA_PublicKey { get; set; }
     public byte[]? Lighthouse_RSA_PrivateKey { get; set; }
     public byte[]? DataSeed { get; set; }

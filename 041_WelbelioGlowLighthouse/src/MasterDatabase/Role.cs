@@ -17,7 +17,7 @@ public class Role
     public bool IsSystemRole { get; set; }
     [MaxLength(256)]
     public string Name { get; set; } = null!;
-    public long Privileges { get; set; }
+    public Welbelio.Glow.API.Internal.Lighthouse.UserPrivileges Privileges { get; set; }
 
     public ICollection<User>? Users { get; set; }
 }

@@ -9,7 +9,7 @@ public class SlotReservation
 {
     [Key]
     public long Id { get; set; }
-    public long SlotId { get; set; }
+    public int SlotId { get; set; }
     public long? QuantumSpaceId { get; set; }
     public QuantumSpace? QuantumSpace { get; set; }
 }

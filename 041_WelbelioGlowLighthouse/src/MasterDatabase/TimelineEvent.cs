@@ -18,10 +18,10 @@ public class TimelineEvent
     public string? Context { get; set; }
     public long? DeploymentId { get; set; }
     public long? HologramId { get; set; }
-    public uint Message { get; set; }
+    public Welbelio.Glow.API.Internal.Lighthouse.Timeline.eMessages Message { get; set; }
     public long? QuantumSpaceId { get; set; }
     public System.DateTime Timestamp { get; set; }
-    public int Type { get; set; }
+    public Welbelio.Glow.API.Internal.Lighthouse.Timeline.TimelineEventType Type { get; set; }
     public long? UserId { get; set; }
     [MaxLength(4096)]
     public string? Values { get; set; }

@@ -16,6 +16,7 @@ using Welbelio.Cryptography.Asymmetric;
 using static Welbelio.Tools.Http;
 using Welbelio.Glow.API.Internal;
 using System.Net.WebSockets;
+using SPChannelMessages = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer
 {
@@ -435,7 +436,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer
                 await db.AddAsync(dev);
 
                 await Helpers
-                    .SubmitTimelineEntry(null, user.Id, API.Internal.Lighthouse.Timeline.eMessages.User_Device_NewLogin)
+                    .SubmitTimelineEntry(null, user.Id, API.Internal.Lighthouse.Timeline.eMessages.device_added_for_user)
                     .WithValue_User("user", user)
                     .WithValue("device", dev.Name, new { dev.Id, dev.DeviceId, dev.Name, dev.DevicePlatform, DeviceType = dev.DeviceType.ToString(), dev.LastKnownIP }.ToJSON())
                     .WithChangeSet(null, dev)

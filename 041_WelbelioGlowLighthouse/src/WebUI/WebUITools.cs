@@ -20,7 +20,7 @@ namespace Welbelio.Glow.Lighthouse.WebUI
                 Username = user.Username,
                 DeviceName = browserString + " " + userAgent.LeftOf("/")?.TrimOrNull()?.WrapWithParenthesis(),
                 DevicePlatform = userAgent,
-                DeviceType = isWebAPI ? API.Internal.DeviceTypes.RestAPI : API.Internal.DeviceTypes.WebUI
+                DeviceType = isWebAPI ? API.Internal.DeviceTypes.WebAPI : API.Internal.DeviceTypes.Browser
             };
         }
 

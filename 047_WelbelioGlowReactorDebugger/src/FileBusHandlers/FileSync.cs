@@ -34,13 +34,13 @@ namespace Welbelio.Glow.Reactor.Debugger.FileBusHandlers
         if (fileInfo.Length <= streamCutOff)
         {
           await using (var fs = fileInfo.CreateReadStream())
-            fileData = await fs.ReadToEndAsync();
+            fileData = await fs.ReadAllAsync();
         }
         else
         {
           // For large files FileData stays null, and the peer reads the content through
           // StreamInfo, which _SendStream fills.
-          streamInfo = ((Welbelio.Glow.Fiber.Kaleidoscope.Fiber)_fiber).AcceptStream(null, StreamingDirection.Outwards,
+          streamInfo = ((Welbelio.Glow.Fiber.Kaleidoscope.Fiber)_fiber).AcceptStream(null, StreamingDirection.Out,
           fileInfo, _SendStream, null, fileInfo.Length);
         }
 

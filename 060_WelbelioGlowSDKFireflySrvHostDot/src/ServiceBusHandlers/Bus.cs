@@ -3,6 +3,7 @@ using Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages;
 using Welbelio.Glow.API.Internal.Lighthouse.FiberMessages;
 using Welbelio.Glow.SDK.Fiber;
 using ConnectivityInfoMsg = Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.ConnectivityInfo;
+using ServiceRestart = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.ServiceRestart;
 using GetDeploymentInfoMsg = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.GetDeploymentInfo;
 using CollectThreadStackMsg = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.CollectThreadStack;
 

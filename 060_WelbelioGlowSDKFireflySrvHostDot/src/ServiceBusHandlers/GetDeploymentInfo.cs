@@ -41,8 +41,8 @@ public static class GetDeploymentInfo
           ServiceName = Program.ServiceName,
           DeploymentId = Program.DeploymentId,
           ExecutionStatus = ServiceExecutionStatus.Running,
-          DeploymentStatus = ServiceDeploymentStatus.Running,
-          DeploymentStep = ServiceDeploymentSteps.Unknown,
+          DeploymentStatus = ServiceDeploymentStatus.Deployed,
+          DeploymentStep = ServiceDeploymentSteps.Idle,
         },
       }
     };

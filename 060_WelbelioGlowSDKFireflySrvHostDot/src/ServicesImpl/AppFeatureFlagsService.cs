@@ -24,8 +24,8 @@ sealed class AppFeatureFlagsService : IAppFeatureFlagsService
 
   public AppFeatureFlagsService()
   {
-    // The poller runs updateCheckEntry with a 10 second interval and a 30 second minInterval.
-    this.updateCheck = new(this.updateCheckEntry, TimespanEx.FromSeconds(10), minInterval: TimespanEx.FromSeconds(30));
+    // The poller runs updateCheckEntry every 10 seconds, once started.
+    this.updateCheck = new(this.updateCheckEntry, TimespanEx.FromSeconds(10), syncstart: false);
   }
 
   private FrozenDictionary<Type, AppFeatureFlagInfo> featureFlags = FrozenDictionary<Type, AppFeatureFlagInfo>.Empty;
@@ -114,7 +114,7 @@ sealed class AppFeatureFlagsService : IAppFeatureFlagsService
   /// changes the hash, which is sent with each request.
   /// </summary>
   public int ComputeHashCode()
-    => this.featureFlags.Values.Select(f => new ServiceAppFeatureFlagsHelpers.HashComputeData { Key = f.Key, EditDate = f.EditDate }).ComputeChangeHashcode();
+    => ServiceAppFeatureFlagsHelpers.ComputeChangeHashcode(this.featureFlags.Values.Select(f => new ServiceAppFeatureFlagsHelpers.HashComputeData { Key = f.Key, EditDate = f.EditDate }));
 
   internal void SetValue(string key, string newValue, DateTime timestamp)
   {
@@ -166,9 +166,10 @@ sealed class AppFeatureFlagsService : IAppFeatureFlagsService
     // and DI work below. Its result is awaited only after the lookup tables exist, because
     // SetValue needs them.
     var valuesFetcher = fiber.CallAsync(
-      exchange: EntityBusConstants.ExchangeName,
-      routingKey: fiber.BuildRoutingKey(CommonConstants.TopicBroadcastToken, "Lighthouse"),
-      msg: new Request
+      ExchangeName: EntityBusConstants.ExchangeName,
+      RoutingKey: fiber.BuildRoutingKey(CommonConstants.TopicBroadcastToken, "Lighthouse"),
+      cancellationToken: CancellationToken.None,
+      Message: new Request
       {
         QuantumSpace = Program.QuantumSpaceId,
         HashCode = ServiceAppFeatureFlagsHelpers.ComputeChangeHashcode(ServiceDescriptor?.AppFeatureFlags?.Values)
@@ -408,9 +409,10 @@ sealed class AppFeatureFlagsService : IAppFeatureFlagsService
     {
       var fiber = Registry.SystemFiberMQ;
       var response = await fiber.CallAsync(
-                              exchange: EntityBusConstants.ExchangeName,
-                              routingKey: fiber.BuildRoutingKey(CommonConstants.TopicBroadcastToken, "Lighthouse"),
-                              msg: new Request
+                              ExchangeName: EntityBusConstants.ExchangeName,
+                              RoutingKey: fiber.BuildRoutingKey(CommonConstants.TopicBroadcastToken, "Lighthouse"),
+                              cancellationToken: cancellationToken,
+                              Message: new Request
                               {
                                 QuantumSpace = Program.QuantumSpaceId,
                                 HashCode = this.ComputeHashCode()
@@ -633,7 +635,7 @@ sealed class AppFeatureFlagsService : IAppFeatureFlagsService
       var old = this.Value;
       // There is no fallback for triggers. A value that cannot be parsed leaves whatever
       // ParseToDateTimeOffset returns for a null default.
-      var v = this.Value = value.ParseToDateTimeOffset(null);
+      var v = this.Value = value.ParseToDateTimeOffset(null) ?? default;
       if (old != v)
         await ((AppFeatureFlag<DateTimeOffset, DateTimeOffset>)this.AppFeature).OnValueChangedAsync(old, v);
     }

@@ -11,6 +11,7 @@ using Welbelio.Glow.API.Internal.Fiber.AppBus;
 using Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs;
 using RequestJob = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.RequestJob;
 using SubmitResult = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.SubmitResult;
+using SubmitStatus = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.SubmitStatus;
 using Welbelio.Glow.Fiber.Kaleidoscope;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.Fiber;
@@ -208,13 +209,13 @@ internal sealed class AppJobQueueWorker<T> : AppJobQueueWorker
                     T? requestData = default;
                     try
                     {
-                        if (job.Serializer == AppDataSerializer.json)
+                        if (job.Serializer == AppDataSerializer.Json)
                         {
-                            requestData = job.RequestData != null ? (T)serializer_json.Deserialize(job.RequestData.Value, typeof(T)) : default;
+                            requestData = job.RequestData != null ? (T)serializer_json.Deserialize(job.RequestData, typeof(T)) : default;
                         }
-                        else if (job.Serializer == AppDataSerializer.msgpack)
+                        else if (job.Serializer == AppDataSerializer.MsgPack)
                         {
-                            requestData = job.RequestData != null ? (T)serializer_msgPack.Deserialize(job.RequestData.Value, typeof(T)) : default;
+                            requestData = job.RequestData != null ? (T)serializer_msgPack.Deserialize(job.RequestData, typeof(T)) : default;
                         }
                         else
                         {
@@ -520,7 +521,7 @@ internal sealed class AppJobQueueWorker<T> : AppJobQueueWorker
             }
             try
             {
-                handler.SetupWiring(WorkerType, serviceProvider);
+                Welbelio.Glow.SDK.Firefly.Helpers.Wiring.SetupWiring(handler, WorkerType, serviceProvider);
                 await handler.Run(reusableContext, data, cancellationToken);
             }
             finally
@@ -549,11 +550,11 @@ internal sealed class AppJobQueueWorker<T> : AppJobQueueWorker
         {
             try
             {
-                if (job.Serializer == AppDataSerializer.json)
+                if (job.Serializer == AppDataSerializer.Json)
                 {
                     job.ResultData = serializer_json.Serialize(reusableContext.Result);
                 }
-                else if (job.Serializer == AppDataSerializer.msgpack)
+                else if (job.Serializer == AppDataSerializer.MsgPack)
                 {
                     job.ResultData = serializer_msgPack.Serialize(reusableContext.Result);
                 }

@@ -148,7 +148,7 @@ internal sealed class AppJobService : IAppJobService
 
 	}
 
-	static readonly DictionaryTS<Type, string> __cached_AssemblyQualifiedName = new(useMC: true);
+	static readonly DictionaryTS<Type, string> __cached_AssemblyQualifiedName = new();
 	[MethodImpl(MethodImplOptions.AggressiveInlining)]
 	public string GetQueueNameFromType(Type jobType)
 	{
@@ -254,33 +254,35 @@ internal sealed class AppJobService : IAppJobService
 				// value other than Json or MsgPack throws before anything is sent.
 				byte[] payload = serializer switch
 				{
-					AppDataSerializer.Json => (owner.serializer_json.SerializeToString(jobdata))?.Bin ?? [],
+					AppDataSerializer.Json => owner.serializer_json.SerializeToString(jobdata) is { } json ? System.Text.Encoding.UTF8.GetBytes(json) : [],
 					AppDataSerializer.MsgPack => owner.serializer_msgPack.Serialize(jobdata),
 					_ => throw new NotSupportedException("serializer " + serializer)
 				};
 
-				// The data type is taken from the runtime type of jobdata, not from the queue, so
-				// a job sent to an explicit queue still carries its own type name.
+				// The job travels as an AppJobDesc; the worker of the queue decodes the payload as
+				// its own job data type.
 				Add.Request request = new Add.Request
 				{
 					Queue = queue,
-					Serializer = serializer,
-					RequestDataPayload = payload,
-					RequestDataType = Welbelio.Extensions.AssemblyQualifiedName_Portable(jobdata.GetType()),
-					Description = Description,
-					SupressIncidents = suppressIncidents,
-					AutoDeleteOnCompletion = autoDelete,
-					MaxRetries = maxRetries,
 					Scope = scope,
-					CronExpression = cronExpression,
-					JobId = runAt == null ? jobId : null,
-					Tags = tags
+					Job = new AppJobDesc
+					{
+						Id = (runAt == null ? jobId : null) ?? Guid.Empty,
+						Flags = (suppressIncidents ? AppJobDesc.eFlags.SuppressIncidents : 0) | (autoDelete ? AppJobDesc.eFlags.AutoDelete : 0),
+						JobType = cronExpression != null ? AppJobTypes.Cron : AppJobTypes.OneTime,
+						Serializer = serializer,
+						RequestData = payload,
+						Description = Description,
+						MaxRetries = maxRetries,
+						CronExpression = cronExpression,
+						Tags = tags!,
+					}
 				};
 
-				// RunAt is sent as a UTC DateTime, so the caller's offset does not shift the
-				// schedule. For example, 10:00+02:00 is sent as 08:00 UTC.
+				// RunAt is sent in UTC, so the caller's offset does not shift the schedule. For
+				// example, 10:00+02:00 is sent as 08:00 UTC.
 				if (runAt != null)
-					request.RunAt = runAt.Value.ToUniversalTime().UtcDateTime;
+					request.RunAt = runAt.Value.ToUniversalTime();
 
 				Add.Response response = await fiberMQ.CallAsync(exchangeName, routingKey, request, cancellationToken) as Add.Response;
 
@@ -293,9 +295,9 @@ internal sealed class AppJobService : IAppJobService
 
 				return new IAppJobService.AppJobSubmitResult
 				{
-					jobId = response.JobId,
-					rayId = response.RayId,
-					deploymentId = response.DeploymentId
+					Queue = queue,
+					Scope = scope,
+					JobId = response.JobId,
 				};
 			}
 			catch (Exception ex)
@@ -590,7 +592,7 @@ internal sealed class AppJobService : IAppJobService
 			{
 				Queue = this.Queue,
 				Scope = this.Scope,
-				Action = Manage.Request.Actions.Resume,
+				Action = Manage.Request.Actions.Continue,
 			};
 
 			Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.Manage.Response response = await fiber.CallAsync(

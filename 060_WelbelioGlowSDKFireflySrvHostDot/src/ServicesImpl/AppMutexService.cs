@@ -83,15 +83,9 @@ sealed class AppMutexService : IAppMutexService
 
             var req = new Glow.API.Internal.Fiber.AppBus.Messages.DistributedMutex.Lock.Request
             {
-                Requests = new List<Glow.API.Internal.Fiber.AppBus.Messages.DistributedMutex.Lock.Request.LockRequest>
-                {
-                    new Glow.API.Internal.Fiber.AppBus.Messages.DistributedMutex.Lock.Request.LockRequest
-                    {
-                        Name = key.MutexName,
-                        Scope = key.Scope,
-                        Sid = privCode
-                    }
-                }
+                Name = key.MutexName,
+                Scope = key.Scope,
+                OwnerCode = privCode
             };
 
             // retry loop
@@ -117,14 +111,13 @@ sealed class AppMutexService : IAppMutexService
                 }
             }
 
-            // Exactly one non-null answer is expected, since exactly one LockRequest was sent.
-            if (rsp == null || (rsp.LockResponses == null || rsp.LockResponses.Count != 1) || (rsp.LockResponses[0] == null))
+            if (rsp == null || !rsp.IsSuccess)
             {
-                throw new AppMutexLockFailedException("Locking mutex failed" + ((rsp == null) ? " (no response)" : ""), last_ex);
+                throw new AppMutexLockFailedException("Locking mutex failed" + ((rsp == null) ? " (no response)" : (" (" + rsp.Message + ")")), last_ex);
             }
 
-            var mutexResponse = rsp.LockResponses[0];
-            int lockcode = mutexResponse.OwnerCode ?? throw new AppMutexLockFailedException("Locking mutex failed (no lockcode)"); // if locked, it will contain the lock code. if not locked, it will be null
+            // When the lock is acquired it is held under this process's owner code.
+            int lockcode = rsp.LockAcquired ? privCode : throw new AppMutexLockFailedException("Locking mutex failed (not acquired)");
 
             var handler = new MutexHandler(this, key, mutexInfo, lockcode);
             // Registered only after a lock code is in hand, so the refresh worker never sees a
@@ -233,7 +226,7 @@ sealed class AppMutexService : IAppMutexService
                 // refresh.
                 if (oldValid && !refreshResponse.IsValid)
                 {
-                    _ = Task.Run(mutexHandler.RaiseLockLostEvent).IgnoreWarning();
+                    Task.Run(mutexHandler.RaiseLockLostEvent).IgnoreWarning();
                 }
             }
         }

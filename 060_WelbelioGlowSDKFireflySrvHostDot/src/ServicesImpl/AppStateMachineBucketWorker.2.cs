@@ -368,7 +368,7 @@ internal sealed class AppStateMachineBucketWorker<T> : AppStateMachineBucketWork
                     // coordinator answered. The result submit then targets that same consumer
                     // through PreferredConsumer.Value.
                     var result = await fiberMQ.CallAsync(Exchange, RoutingKey, PollRequest, cancellationToken,
-                        callTimeout: TimespanEx.FromSeconds(60), preferredConsumerRef: PreferredConsumer);
+                        Timeout: TimespanEx.FromSeconds(60), PreferredConsumer: PreferredConsumer.Value, ResponseProducerId: PreferredConsumer);
 
                     // A zero FSM id or state id is treated as "no job available", the same as a
                     // failed call.
@@ -521,7 +521,7 @@ internal sealed class AppStateMachineBucketWorker<T> : AppStateMachineBucketWork
                         if (fiberMQ.IsDisposed)
                             throw new OperationCanceledException("Fiber closed");
 
-                        var _result = await fiberMQ.CallAsync(Exchange, RoutingKey, submitRequest, cancellationToken, preferredConsumer: PreferredConsumer.Value);
+                        var _result = await fiberMQ.CallAsync(Exchange, RoutingKey, submitRequest, cancellationToken, PreferredConsumer: PreferredConsumer.Value);
 
                         if (_result is not SubmitResult.Response _r || !_r.IsSuccess)
                             throw new Exception("err");
@@ -691,7 +691,7 @@ internal sealed class AppStateMachineBucketWorker<T> : AppStateMachineBucketWork
 
                 try
                 {
-                    fsmWorker.SetupWiring(WorkerType, serviceProvider);
+                    Welbelio.Glow.SDK.Firefly.Helpers.Wiring.SetupWiring(fsmWorker, WorkerType, serviceProvider);
 
                     // The handler tables are rebuilt only when the worker instance changes. A
                     // worker created through ActivatorUtilities is disposed after the job, so its

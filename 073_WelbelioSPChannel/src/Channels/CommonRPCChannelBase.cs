@@ -112,6 +112,11 @@ namespace Welbelio.SPChannel.Channels
                 Reason = Reason,
                 ReasonCode = ReasonCode
             };
+        /// <summary>
+        /// <see cref="DenyNewChannel(string, int)"/> with the generic user reason code 1.
+        /// </summary>
+        public ChannelOpenResponse DenyNewChannel(string Reason)
+            => DenyNewChannel(Reason, 1);
         public TChannel AcceptNewChannel<TChannel>(object Request, out ChannelOpenResponse Response, Func<TChannel> factory = null)
             where TChannel : Channel, new()
         {

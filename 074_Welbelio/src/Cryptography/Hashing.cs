@@ -60,7 +60,7 @@ namespace Welbelio.Cryptography
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
-		public static string ComputeSha512(string str, int ExtraTimesToHash = 0)
+		public static string ComputeSha512(this string str, int ExtraTimesToHash = 0)
 		{
 			return str is null ? null : ComputeSha512(Encoding.UTF8.GetBytes(str), ExtraTimesToHash: ExtraTimesToHash);
 		}

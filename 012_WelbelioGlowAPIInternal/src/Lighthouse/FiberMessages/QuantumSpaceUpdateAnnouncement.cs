@@ -123,18 +123,18 @@ public sealed class QuantumSpaceUpdateAnnouncement : FiberMsg
 public sealed class DomainInfo
 {
 	[MessagePack.Key("CertificateId")]
-	public required long CertificateId { get; set; }
+	public long CertificateId { get; set; }
 	/// <summary>
 	/// Stored as uint here, while NewDeploymentAnnouncement uses ulong for its version.
 	/// </summary>
 	[MessagePack.Key("CertificateDeploymentVersion")]
-	public required uint CertificateDeploymentVersion { get; set; }
+	public uint CertificateDeploymentVersion { get; set; }
 	[MessagePack.Key("CertificateType")]
-	public required CertificateTypes CertificateType { get; set; }
+	public CertificateTypes CertificateType { get; set; }
 	[MessagePack.Key("CertificatePassword")]
-	public required string CertificatePassword { get; set; }
+	public string CertificatePassword { get; set; }
 	[MessagePack.Key("CertificateFileData")]
-	public required byte[] CertificateFileData { get; set; }
+	public byte[] CertificateFileData { get; set; }
 	[MessagePack.Key("StrictTransportSecurity")]
 	public required bool StrictTransportSecurity { get; set; }
 	/// <summary>

@@ -4,8 +4,8 @@ using Microsoft.AspNetCore.Components;
 using Welbelio.Glow.Base.Blaze.ViewModels;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Analytics;
 using Welbelio.Glow.Base.Blaze.ViewModels.Components.Analytics;
-using Welbelio.Glow.Base.GUI.Components.Toolbar;
 using Welbelio.Glow.Blaze.Components.HistoricalData;
+using Welbelio.Glow.Base.GUI.Components.Toolbar;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Analytics.GetStatistics;
 
 namespace Welbelio.Glow.Blaze.Components.Analytics;

@@ -1,6 +1,6 @@
 namespace Welbelio.Glow.Blaze.Components.Analytics;
 
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Analytics.GetStatistics.Request;
+using static Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Analytics.GetStatistics.Request;
 using Welbelio.Glow.Base.Blaze.ViewModels.Components.Analytics;
 
 using Microsoft.AspNetCore.Components;

@@ -2,7 +2,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Logging;
 
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Analytics.GetStatistics;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Analytics.GetStatistics.Request;
+using static Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Analytics.GetStatistics.Request;
 using Welbelio.Glow.Base.Blaze.ViewModels.Components.Analytics;
 
 using static Welbelio.Glow.Blaze.Components.Analytics.StatisticsPanelViewer;

@@ -7,7 +7,6 @@ using Welbelio.Glow.Base.GUI.Components;
 
 using static Welbelio.Glow.Base.Blaze.ViewModels.Components.AppFeatures.AppFeatureFlagsViewerViewModel;
 using Welbelio.Glow.SDK;
-using Welbelio.Glow.Base.Blaze.ViewModels.Components.Local_IpAddr_Picker;
 using Microsoft.AspNetCore.Components.Web;
 
 namespace Welbelio.Glow.Blaze.Components.AppFeatures

@@ -6,7 +6,6 @@ namespace Welbelio.Glow.Blaze.Components.AppStateMachines
     using MudBlazor;
     using Welbelio.Glow.Base.Blaze.ViewModels;
     using Welbelio.Glow.Base.Blaze.ViewModels.Components.AppStateMachines;
-    using Welbelio.Glow.Base.Blaze.ViewModels.Components.Extensions;
     using Welbelio.Glow.Base.GUI;
     using Welbelio.Glow.Blaze.Pages.Dashboard.Logs;
     using Welbelio.Glow.SDK;

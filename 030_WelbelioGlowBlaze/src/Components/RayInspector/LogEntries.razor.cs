@@ -5,7 +5,6 @@ using Microsoft.JSInterop;
 using MudBlazor;
 using MudBlazor.Utilities;
 
-using Welbelio.Glow.Blaze.ViewModels;
 using Welbelio.Glow.Base.Blaze.ViewModels.Components;
 using Welbelio.Glow.Base.GUI;
 using Welbelio.Glow.Base.GUI.Components;

@@ -11,7 +11,6 @@ using Welbelio.Glow.Base.GUI.Components.Toolbar;
 using Welbelio.Glow.Blaze.Components;
 using Welbelio.Glow.Blaze.Components.Analytics;
 using Welbelio.Glow.Blaze.Components.HealthChecksInspector;
-using Welbelio.Glow.Blaze.Pages.Dashboard.Archives;
 using Welbelio.Glow.Blaze.Pages.Dashboard.Deploy;
 using Welbelio.Glow.Blaze.Pages.Dashboard.EntityViewers;
 using Welbelio.Glow.Blaze.Pages.Dashboard.Incidents;

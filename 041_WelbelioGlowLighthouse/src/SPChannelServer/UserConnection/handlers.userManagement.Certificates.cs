@@ -121,9 +121,9 @@ internal sealed partial class mainChannel : IDisposable {
 			}
 			if (cert.QuantumSpaceDomains != null && cert.QuantumSpaceDomains.Count > 0)
 				try { await cert.QuantumSpaceDomains.AsyncConsumption(16, (q) => Helpers.broadcastQspaceDomainUpdates(q.QuantumSpaceId), true); } catch { }
-			var msg = isEdit ? Welbelio.Glow.API.Internal.Lighthouse.Timeline.eMessages.SPChannel_EditCertificate : Welbelio.Glow.API.Internal.Lighthouse.Timeline.eMessages.SPChannel_AddCertificate;
+			var msg = isEdit ? Welbelio.Glow.API.Internal.Lighthouse.Timeline.eMessages.user_edited_certificate : Welbelio.Glow.API.Internal.Lighthouse.Timeline.eMessages.user_added_certificate;
 			if (isEdit && oldCert_Expired != cert.NotBefore)
-				msg = eMessages.SPChannel_RenewedCertificate;
+				msg = eMessages.certificate_renewed;
 			await Helpers.SubmitTimelineEntry(null, user.Id, msg)
 				.WithValue_User(nameof(user), user)
 				.WithValue("cert", req.Name, new { cert.IsLetsEncrypt, cert.Fingerprint, Expires = cert.NotAfter }.ToJSON(removeNulls: false, removeEmpty: true, indent: true, ignoreDefault: false))
@@ -155,7 +155,7 @@ internal sealed partial class mainChannel : IDisposable {
 			catch (Exception _e1) {
 				return new CertDelete.Response { IsSuccess = false, Message = "Could not delete certificate from db (" + _e1.Message + ")" };
 			}
-			await Helpers.SubmitTimelineEntry(null, user.Id, eMessages.SPChannel_RemoveCertificate)
+			await Helpers.SubmitTimelineEntry(null, user.Id, eMessages.user_deleted_certificate)
 				.WithValue_User(nameof(user), user)
 				.WithValue("cert", req.Name, new { cert.IsLetsEncrypt, cert.Fingerprint, Expires = cert.NotAfter }.ToJSON(removeNulls: false, removeEmpty: true, indent: true, ignoreDefault: false))
 				.SubmitAsync(Registry.DB_Master);

@@ -1,6 +1,5 @@
 using EFCoreSecondLevelCacheInterceptor;
 using Microsoft.EntityFrameworkCore;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.QuantumSpace.DataMC.Tags.Filters;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Timeline.GetEvents;
 using Welbelio.Glow.API.Internal.Lighthouse.Timeline;
 

@@ -1,35 +1,14 @@
-using CommandSystem;
 using EFCoreSecondLevelCacheInterceptor;
 using Microsoft.AspNetCore.Http.Connections.Internal;
 using Microsoft.EntityFrameworkCore;
-using Welbelio.Database;
-using Welbelio.DotnetExternalProcess;
+using static Welbelio.Database;
 using Welbelio.Glow.API.Internal.Kaleidoscope;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.ApiGate;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Monitoring.qSpaces;
-using Welbelio.Glow.Bmes.API;
-using Welbelio.Glow.Lighthouse.Database;
-using Welbelio.Glow.Lighthouse.Database.Base;
 using Welbelio.Glow.Lighthouse.LoggingDatabase;
 using Welbelio.Glow.Lighthouse.SPChannelServer;
 using Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
 using Welbelio.Glow.SDK;
-using Welbelio.Glow.SDK.Fiber.Channels.FiberStream;
-using Welbelio.Glow.SDK.Fiber.Channels.P2PChannel;
-using Welbelio.Glow.SDK.Fiber.Internal;
-using Welbelio.Glow.SDK.Hologram;
-using Welbelio.Glow.SDK.Metrics;
-using Welbelio.Glow.SDK.Photons.Common;
-using Welbelio.Glow.SDK.qSpaces;
-using Welbelio.Glow.SDK.Security;
-using Welbelio.Glow.SDK.Time;
-using Welbelio.Glow.YellowGate;
-using Welbelio.Procedural.Linq;
-using Welbelio.Services.Glow.Core.v1.Diagnostics.API;
-using Welbelio.Services.Glow.Core.v1.Diagnostics.API.SPChannelMessages.GetServiceLocks;
-using Welbelio.Services.Glow.Report.v1.API.Data;
+using static Welbelio.Glow.SDK.Hologram;
 using Welbelio.SPChannel.Channels;
-using SharedProtocol.SPChannelExtensions.SPProxy;
 using System.Buffers;
 using System.Collections.Frozen;
 using System.Collections.Immutable;
@@ -37,8 +16,6 @@ using System.Net.Security;
 using System.Net.Sockets;
 using System.Net.WebSockets;
 using white_hole = Welbelio.Glow.Lighthouse.EntityManager;
-using ZLinq;
-using Entity = Welbelio.Glow.Lighthouse.EntityManager.Entity;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {

@@ -2,61 +2,17 @@ using Certes;
 using EFCoreSecondLevelCacheInterceptor;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
-using Welbelio.Database;
+using static Welbelio.Database;
 using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.API.Internal.Lighthouse;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Configure.SMTPAccount;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.DNS.Update;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.FiberManager.Actions.File;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.FiberManager.Command;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.FiberManager.Delete;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.FiberManager.Get;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.FiberManager.GetFromWelbelio;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.FiberManager.Set;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.GlowVersion.GetList;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.GlowVersion.Update;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Hosting;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Hosting.Linux;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Incident.Add;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Incident.Get;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Incident.Update;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Patch;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.User.Update;
-using Welbelio.Glow.API.Lighthouse;
-using Welbelio.Glow.API.Lighthouse.SPChannelMessages;
 using Welbelio.Glow.Base;
 using Welbelio.Glow.Base.Entities;
 using Welbelio.Glow.Fiber.Kaleidoscope;
-using Welbelio.Glow.Fiber.Kaleidoscope.Logging;
-using Welbelio.Glow.Fiber.Kaleidoscope.Networking;
-using Welbelio.Glow.Lighthouse.Configs;
-using Welbelio.Glow.Lighthouse.Configs.tasks;
-using Welbelio.Glow.Lighthouse.DataBase;
-using Welbelio.Glow.Lighthouse.DataBase.TableEx;
-using Welbelio.Glow.Lighthouse.EntityManager;
-using Welbelio.Glow.Lighthouse.EntityManager.Helpers;
-using Welbelio.Glow.Lighthouse.Other;
-using Welbelio.Glow.Lighthouse.Security.LetsEncrypt;
-using Welbelio.Glow.Lighthouse.SPChannelServer.ProtocolDefinitions;
-using Welbelio.Glow.Lighthouse.Tasks;
-using Welbelio.Glow.Lighthouse.WebUI.API.Actions.Entities;
-using Welbelio.Glow.Lighthouse.WebUI.API.Actions.Tickets;
-using Welbelio.Glow.Lighthouse.WebUI.API.Actions.Users;
-using Welbelio.Glow.Lighthouse.WebUI.API.Searchables.Entities;
-using Welbelio.Glow.Lighthouse.WebUI.API.Searchables.Incidents;
-using Welbelio.Glow.Lighthouse.WebUI.API.Searchables.Users;
-using Welbelio.Glow.Lighthouse.WebUI.API.SPChannelOperations;
-using Welbelio.Glow.Lighthouse.WebUI.REST.v2;
-using Welbelio.Glow.Lighthouse.WebUI.REST.v2.Security;
-using Welbelio.Glow.Push.v1.PushData.Entities;
-using Welbelio.Glow.SDK.Abstractions;
-using Welbelio.Glow.SDK.Entities;
-using Welbelio.Glow.SDK.Hologram;
+using static Welbelio.Glow.Lighthouse.Configs;
+using static Welbelio.Glow.Lighthouse.EntityManager;
+using static Welbelio.Glow.SDK.Hologram;
 using Welbelio.Glow.SDK.Photons;
 using Welbelio.SPChannel;
-using Welbelio.VFSharp.Linux;
-using Welbelio.VFSharp.MsDos;
-using Welbelio.VFSharp.Windows;
 using System;
 using System.Data;
 using System.Linq;
@@ -116,7 +72,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             return res;
         }
 
-        public async Task<API.Internal.Lighthouse.SPChannelMessages.Configure.Security.Get.Response> handle_Configure_Security_Get(SPChannelRequestHandleParameters args, API.Internal.Lighthouse.SPChannelMessages.Configure.Security.Get.Request req)
+        public async Task<API.Internal.Lighthouse.SPChannelMessages.Configure.Security.Get.Response> handle_Configure_Security_Get(API.Internal.Lighthouse.SPChannelMessages.Configure.Security.Get.Request req, CancellationToken cancellationToken)
         {
             try
             {

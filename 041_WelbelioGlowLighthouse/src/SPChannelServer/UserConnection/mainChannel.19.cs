@@ -6,6 +6,7 @@ using Welbelio;
 using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Entities;
 using Welbelio.Glow.SDK;
+using GetEntities = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Entities.GetEntities;
 
 internal sealed partial class mainChannel : IDisposable
 {
@@ -14,7 +15,7 @@ internal sealed partial class mainChannel : IDisposable
     /// <summary>
     /// Retrieval of entities and convert them to a GetEntityResponse
     /// </summary>
-    private async Task<GetEntities.Response> handle_Entities_GetEntities(SPChannelMessage _msg, GetEntities.Request req, CancellationToken cancellationToken)
+    private async Task<GetEntities.Response> handle_Entities_GetEntities(GetEntities.Request req, CancellationToken cancellationToken)
     {
         try
         {

@@ -14,17 +14,11 @@ using Welbelio.SPChannel.Messages.ChannelManagement;
 using Welbelio.VFSharp.Common.Types.Collections;
 using LQuery = System.Linq.Queryable;
 using qSpaceManagement = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement;
-using LogEntryCommon = Welbelio.Glow.EntityTypes.LogEntryCommon;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
 
 internal sealed partial class mainChannel: IDisposable
 {
-    /// <summary>
-    /// Every handler reads this as the caller's identity: admin checks, access checks, the timeline
-    /// actor and impersonation all use it.
-    /// </summary>
-    public readonly User user = null;
 
     #region Lighthouse Services
 
@@ -259,7 +253,7 @@ internal sealed partial class mainChannel: IDisposable
         }
         catch (System.Exception oEx)
         {
-            Registry.Log(LogEntryCommon.eSeverity.Error, oEx, logScope, "Error");
+            DebugEx.Assert(oEx, logScope + ": Error");
             // Errors are logged and answered with an empty Entries array, not an exception.
             return new API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.List.Response { Entries = [] };
         }
@@ -306,7 +300,7 @@ internal sealed partial class mainChannel: IDisposable
         }
         catch (System.Exception oEx)
         {
-            Registry.Log(LogEntryCommon.eSeverity.Error, oEx, logScope, "Error");
+            DebugEx.Assert(oEx, logScope + ": Error");
             // On error, return default instead of failing completely
             return new qSpaceManagement.GetInfo.Response
             {
@@ -388,7 +382,7 @@ internal sealed partial class mainChannel: IDisposable
             await Helpers.SubmitTimelineEntry(
                 qspid: spaceInfo.Id,
                 actor: user.Id,
-                msg: eMessages.QSpace_SetDefault
+                msg: eMessages.user_set_default_quantum_space
             ).WithValue_User("user", user)
              .WithValue_QuantumSpace("qspace", spaceInfo)
              .ForDeploymentId(spaceInfo?.DeploymentId)

@@ -10,12 +10,14 @@ using Welbelio.Glow.API.Internal.Lighthouse.Timeline;
 
 using Helpers = Welbelio.Glow.Lighthouse.Helpers;
 using Others = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Others;
+using EntityGroups = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.EntityGroups;
+using LighthouseInfo = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.LighthouseInfo;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {
 	internal sealed partial class mainChannel : IDisposable
 	{ 
-		async Task<EntityGroups.Delete.Response> handle_EntityGroups_Delete(EntityGroups.Delete.Request req)
+		async Task<EntityGroups.Delete.Response> handle_EntityGroups_Delete(EntityGroups.Delete.Request req, CancellationToken cancellationToken)
 		{
 			try
 			{
@@ -74,7 +76,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 					await Helpers.SubmitTimelineEntry(
 										null,
 										user.Id,
-										eMessages.Entity_Group_Deleted)
+										eMessages.user_deleted_entitygroup)
 									.WithValue_User("user", user)
 									.WithValue("entityGroup", group.Name,
 															  (new { group.Id, group.Name, group.Description }).ToJSON())

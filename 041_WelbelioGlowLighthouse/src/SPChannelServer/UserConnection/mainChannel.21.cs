@@ -3,7 +3,6 @@ using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.G
 using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.API.Internal.Prism;
 using Welbelio.Glow.API.Internal;
-using Welbelio.Glow.Lighthouse.Procedures;
 using Welbelio.Glow.SDK.HologramDescriptors.Prism;
 using Welbelio.Glow.SDK.Photons;
 using Welbelio.Glow.SDK;

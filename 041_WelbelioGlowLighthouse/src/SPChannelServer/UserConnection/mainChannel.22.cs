@@ -4,15 +4,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.LoadBalancerGroups;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Services;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Setup;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Users;
-using Welbelio.Glow.Lighthouse.SQLExpressions;
 using Welbelio.SPChannel;
 using Microsoft.EntityFrameworkCore;
-using Welbelio.Glow.Lighthouse.SQLDatabase;
+using qSpaceManagement = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {

@@ -3,16 +3,11 @@ using Certes.Acme;
 using Certes.Acme.Resource;
 using Microsoft.EntityFrameworkCore;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.GlobalUpdates;
-using Welbelio.Glow.API.Internal.SPChannelMessages;
 using Welbelio.Glow.Base;
-using Welbelio.Glow.Base.ExpressionParser;
 using Welbelio.Glow.Fiber.Kaleidoscope;
 using Welbelio.Glow.Lighthouse.LoggingDatabase;
-using Welbelio.Glow.Lighthouse.MasterDatabase;
-using Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection.Components;
-using Welbelio.Glow.SDK.Abstractions;
 using Welbelio.SPChannel;
+using qSpaceManagement = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
 
@@ -85,7 +80,7 @@ internal sealed partial class mainChannel
                         // anything is removed.
                         await Helpers.SubmitTimelineEntry(spaceInfo.Id,
                                                           user.Id,
-                                                          Welbelio.Glow.API.Internal.Lighthouse.Timeline.eMessages.qspace_deleted)
+                                                          Welbelio.Glow.API.Internal.Lighthouse.Timeline.eMessages.user_deleted_quantum_space)
                                      .WithValue_User("user", user)
                                      .WithValue_QuantumSpace("qspace", spaceInfo)
                                      .ForDeploymentId(spaceInfo.DeploymentId)

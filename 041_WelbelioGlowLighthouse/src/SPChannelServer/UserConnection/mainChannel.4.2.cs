@@ -1,5 +1,5 @@
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Configure.WebUI.Get;
-using Welbelio.Glow.Lighthouse.Configs;
+using static Welbelio.Glow.Lighthouse.Configs;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
 

@@ -1,20 +1,15 @@
 using EFCoreSecondLevelCacheInterceptor;
 using Microsoft.EntityFrameworkCore;
 using Welbelio.Cryptography.Asymmetric;
-using Welbelio.Database;
-using Welbelio.DB_Extensions;
-using Welbelio.Extensions;
-using Welbelio.FileExtensions;
+using static Welbelio.Database;
+using static Welbelio.DB_Extensions;
+using static Welbelio.Extensions;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Lighthouse.SPChannel;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.AdminShort;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.AuthKey;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Device;
 using Welbelio.Glow.API.Internal.Lighthouse.Timeline;
 using Welbelio.Glow.Base.Entities;
-using Welbelio.Glow.Lighthouse.Helpers.ServerCert;
-using Welbelio.Glow.Lighthouse.IO;
 using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
@@ -22,6 +17,8 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
+using AuthKey = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.AuthKey;
+using Device = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Device;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
 internal sealed partial class mainChannel : IDisposable
@@ -86,7 +83,7 @@ internal sealed partial class mainChannel : IDisposable
 
             // The timeline is written only after the insert succeeded. If this call throws, the
             // outer catch reports failure even though the key is already stored.
-            await Helpers.SubmitTimelineEntry(null, user.Id, eMessages.UserManagement_AddAuthKey)
+            await Helpers.SubmitTimelineEntry(null, user.Id, eMessages.user_added_authkey_for_user)
                                                 .WithValue_User("user", user)
                                                 .WithValue_User("srcUser", user)
                                                 .WithValue("authKey", req.KeyName, new { Fingerprint = fingerprint }.ToJSON())
@@ -136,7 +133,7 @@ internal sealed partial class mainChannel : IDisposable
             }
 
             // The fingerprint comes from the stored row, not from the request.
-            await Helpers.SubmitTimelineEntry(null, user.Id, eMessages.UserManagement_DeleteAuthKey)
+            await Helpers.SubmitTimelineEntry(null, user.Id, eMessages.user_deleted_authkey_from_user)
                                             .WithValue_User("user", user)
                                             .WithValue_User("srcUser", user)
                                             .WithValue("authKey", req.KeyName, new { key.Fingerprint }.ToJSON())
@@ -247,7 +244,7 @@ internal sealed partial class mainChannel : IDisposable
 
                 // The timeline event is picked from the requested state, not from the previous
                 // one.
-                await Helpers.SubmitTimelineEntry(null, user.Id, req.Enable ? eMessages.UserManagement_EnableDevice : eMessages.UserManagement_DisableDevice)
+                await Helpers.SubmitTimelineEntry(null, user.Id, req.Enable ? eMessages.user_enabled_device : eMessages.user_disabled_device)
                                                 .WithValue_User("user", user)
                                                 .WithValue("device", dev.Name, new { dev.Id, dev.DeviceId, dev.Name, dev.DevicePlatform, DeviceType = dev.DeviceType.ToString(), dev.LastKnownIP }.ToJSON())
                                                 .SubmitAsync(Registry.DB_Master);
@@ -303,7 +300,7 @@ internal sealed partial class mainChannel : IDisposable
                     return new Device.Update.Response { IsSuccess = false, Message = "Could not update device (db) (" + ex1.Message + ")" };
                 }
 
-                await Helpers.SubmitTimelineEntry(null, user.Id, eMessages.UserManagement_EditDevice)
+                await Helpers.SubmitTimelineEntry(null, user.Id, eMessages.user_edited_device)
                                                 .WithValue_User("user", user)
                                                 .WithValue("device", dev.Name, new { dev.Id, dev.DeviceId, dev.Name, dev.DevicePlatform, DeviceType = dev.DeviceType.ToString(), dev.LastKnownIP }.ToJSON())
                                                 .WithChangeSet(changeset_Before, dev)
@@ -352,7 +349,7 @@ internal sealed partial class mainChannel : IDisposable
 
                 // As with keys, a throw here reaches the outer catch after the row is already
                 // gone.
-                await Helpers.SubmitTimelineEntry(null, user.Id, eMessages.UserManagement_DeleteDevice)
+                await Helpers.SubmitTimelineEntry(null, user.Id, eMessages.user_deleted_device)
                                                 .WithValue_User("user", user)
                                                 .WithValue("device", dev.Name, new { dev.Id, dev.DeviceId, dev.Name, dev.DevicePlatform, DeviceType = dev.DeviceType.ToString(), dev.LastKnownIP }.ToJSON())
                                                 .SubmitAsync(Registry.DB_Master);

@@ -1,4 +1,3 @@
-using Welbelio.Glow.API.Internal.Entities;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Configure.WebUI.Update;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;

@@ -8,7 +8,7 @@ using Welbelio.Glow.Base.Entities;
 using Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages;
 using Welbelio.Glow.API.Internal.Lighthouse.FiberMessages;
 using Welbelio.Glow.API.Internal.Lighthouse.Timeline;
-using Welbelio.Database;
+using static Welbelio.Database;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {
@@ -81,7 +81,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
 				// Submit entry to timeline
 				await Helpers
-					.SubmitTimelineEntry(null, user.Id, eMessages.EntityRestart)
+					.SubmitTimelineEntry(null, user.Id, eMessages.user_restarted_entity)
 					.WithValue_User("user", user)
 					.WithValue("entity", eId, new { eInfo.Name, eInfo.Type }.ToJSON())
 					.SubmitAsync(Registry.DB_Master);
@@ -268,7 +268,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
 					// Submit entry to timeline
 					await Helpers
-						.SubmitTimelineEntry(null, user.Id, eMessages.CreateEntityGroup)
+						.SubmitTimelineEntry(null, user.Id, eMessages.user_created_entitygroup)
 						.WithValue_User("user", user)
 						.WithValue("entityGroup", reqName, new { req.Name, req.Description }.ToJSON())
 						.WithChangeSet(null, group)
@@ -374,7 +374,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 					}
 
 					await Helpers
-						.SubmitTimelineEntry(null, user.Id, eMessages.EditEntityGroup)
+						.SubmitTimelineEntry(null, user.Id, eMessages.user_edited_entitygroup)
 						.WithValue_User("user", user)
 						.WithValue("entityGroup", group.Name, new { Id = group.Id, group.Name, group.Description }.ToJSON())
 						.WithActionContext(new

@@ -19,8 +19,6 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
         /// Each handler lets admins through and otherwise requires HasBasicAccessAsync for the
         /// requested space.
         /// </summary>
-        public readonly User user;
-
         /// <summary>
         /// Retrieves monitoring health data for one or more quantum spaces, including metrics history.
         /// Allows retrieval by date range or by specifying a limited number of recent data points.

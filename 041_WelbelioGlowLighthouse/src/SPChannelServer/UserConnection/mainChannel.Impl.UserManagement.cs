@@ -5,6 +5,12 @@ using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement;
+using ListRoles = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.ListRoles;
+using ResetPassword = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.ResetPassword;
+using Create = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Create;
+using Update = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Update;
+using Delete = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Delete;
+using EnableDisable = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.EnableDisable;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {
@@ -99,7 +105,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 				(
 				   null,
 				   user.Id,
-				   API.Internal.Lighthouse.Timeline.eMessages.user_create
+				   API.Internal.Lighthouse.Timeline.eMessages.user_added_user
 				)
 				.WithValue_User("user", user)
 				.WithValue_User("targetUser", newUser)
@@ -225,7 +231,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 					if (!isSelf)
 						_ = await Helpers.SubmitTimelineEntry(
 							null, user.Id,
-							API.Internal.Lighthouse.Timeline.eMessages.user_update
+							API.Internal.Lighthouse.Timeline.eMessages.user_edited_user
 						)
 						.WithValue_User("user", user)
 						.WithValue_User("targetUser", targetUser)
@@ -290,7 +296,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 					(
 						null,
 						user.Id,
-						req.NewState ? API.Internal.Lighthouse.Timeline.eMessages.user_update_enable : API.Internal.Lighthouse.Timeline.eMessages.user_update_disable
+						req.NewState ? API.Internal.Lighthouse.Timeline.eMessages.user_enabled_user : API.Internal.Lighthouse.Timeline.eMessages.user_disabled_user
 					)
 					.WithValue_User("user", user)
 					.WithValue_User("targetUser", targetUser)
@@ -364,7 +370,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 					(
 						null,
 						user.Id,
-						API.Internal.Lighthouse.Timeline.eMessages.user_update
+						API.Internal.Lighthouse.Timeline.eMessages.user_edited_user
 					)
 					.WithValue_User("user", user)
 					.WithValue_User("targetUser", targetUser)
@@ -436,7 +442,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 				(
 				   null,
 				   user.Id,
-				   API.Internal.Lighthouse.Timeline.eMessages.user_remove
+				   API.Internal.Lighthouse.Timeline.eMessages.user_deleted_user
 				)
 				.WithValue_User("user", user)
 				.WithValue_User("targetUser", targetUser)

@@ -9,9 +9,6 @@ using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Aud
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.AuthKey;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Certificates;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Device;
-using Welbelio.Glow.Lighthouse.Extensions.Common;
-using Welbelio.Glow.Lighthouse.Extensions.SSHR;
-using Welbelio.Glow.Lighthouse.Infra;
 using Welbelio.SPChannel.Channels;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;

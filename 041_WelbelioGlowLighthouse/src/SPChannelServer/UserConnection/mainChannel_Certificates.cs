@@ -1,7 +1,5 @@
 using Microsoft.EntityFrameworkCore;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Certificates.List;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Users.Login;
-using Welbelio.Glow.Lighthouse.Database.dbMaster;
 using Welbelio.VFSharp;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection

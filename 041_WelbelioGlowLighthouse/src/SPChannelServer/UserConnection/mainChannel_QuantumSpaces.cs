@@ -1,9 +1,5 @@
 using Microsoft.EntityFrameworkCore;
 using Welbelio.Glow.API.Internal;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Entities.QuantumSpaceInfo;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.QuantumSpace;
-using Welbelio.Glow.Lighthouse.Database.dbMaster;
-using Welbelio.SPChannel.Send;
 using Welbelio.VFSharp;
 
 

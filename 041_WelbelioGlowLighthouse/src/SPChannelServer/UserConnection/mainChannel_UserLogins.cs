@@ -1,6 +1,5 @@
 using Microsoft.EntityFrameworkCore;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Audit.UserLogins.Response;
-using Welbelio.Glow.Lighthouse.Database.dbMaster;
+using static Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Audit.UserLogins.Response;
 using Welbelio.VFSharp;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
 using Welbelio.SPChannel.Channels;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
 
@@ -15,7 +16,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 	{
 		try
 		{
-			await CheckPermission(Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.ManagementUsersPermissions.ManageUsers_Add);
+			await CheckPermission(Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.ManagementUsersPermissions.Add);
 			long _qSpaceId = qSpaceId;
 
 			await using var db = Registry.DB_Master.GetDB();
@@ -77,7 +78,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 	{
 		try
 		{
-			await CheckPermission(Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.ManagementUsersPermissions.ManageUsers_Edit);
+			await CheckPermission(Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.ManagementUsersPermissions.Edit);
 			long _qSpaceId = qSpaceId;
 
 			await using var db = Registry.DB_Master.GetDB();
@@ -139,7 +140,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 	{
 		try
 		{
-			await CheckPermission(Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.ManagementUsersPermissions.ManageUsers_Remove);
+			await CheckPermission(Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.ManagementUsersPermissions.Delete);
 			long _qSpaceId = qSpaceId;
 
 			await using var db = Registry.DB_Master.GetDB();
@@ -178,7 +179,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 	{
 		try
 		{
-			await CheckPermission(Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.Management_RestartService);
+			await CheckPermission(Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.Restart);
 			long _qSpaceId = qSpaceId;
 			var fiberMsgHandler = Registry.SystemFiberMQ;
 
@@ -295,7 +296,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 	{
 		try
 		{
-			await CheckPermission(Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.Management_EnableDisable);
+			await CheckPermission(Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.EnableDisable);
 			long _qSpaceId = qSpaceId;
 			var fiberMQ = Registry.SystemFiberMQ;
 			bool newState = req.IsEnabled;
@@ -351,7 +352,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 				}
 			}
 
-			await Helpers.SubmitTimelineEntry(_qSpaceId, User.Id, newState ? API.Internal.Lighthouse.Timeline.eMessages.QuantumSpace_EnabledQuantumSpace : API.Internal.Lighthouse.Timeline.eMessages.QuantumSpace_DisabledQuantumSpace)
+			await Helpers.SubmitTimelineEntry(_qSpaceId, User.Id, newState ? API.Internal.Lighthouse.Timeline.eMessages.user_enabled_quantum_space : API.Internal.Lighthouse.Timeline.eMessages.user_disabled_quantum_space)
 			.WithValue_User("user", User)
 			.WithValue_QuantumSpace("qspace", qSpace)
 			.ForDeploymentId(qSpace.DeploymentId)
@@ -383,7 +384,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 	{
 		try
 		{
-			await CheckPermission(Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.Management_Maintenance);
+			await CheckPermission(Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.SetMaintenanceMode);
 			long _qSpaceId = qSpaceId;
 			var fiberMQ = Registry.SystemFiberMQ;
 			bool newState = req.IsInMaintenance;
@@ -429,7 +430,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 
 			}
 
-			await Helpers.SubmitTimelineEntry(_qSpaceId, User.Id, newState ? API.Internal.Lighthouse.Timeline.eMessages.QuantumSpace_EnteredMaintenanceMode : API.Internal.Lighthouse.Timeline.eMessages.QuantumSpace_ExitedMaintenanceMode)
+			await Helpers.SubmitTimelineEntry(_qSpaceId, User.Id, newState ? API.Internal.Lighthouse.Timeline.eMessages.user_entered_maintenance_quantum_space : API.Internal.Lighthouse.Timeline.eMessages.user_exited_maintenance_quantum_space)
 			.WithValue_User("user", User)
 			.WithValue_QuantumSpace("qspace", qSpace)
 			.ForDeploymentId(qSpace.DeploymentId)
@@ -461,7 +462,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 	{
 		try
 		{
-			await CheckPermission(Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.Management_InspectMode);
+			await CheckPermission(Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.SetInspectMode);
 			long _qSpaceId = qSpaceId;
 			var fiberMQ = Registry.SystemFiberMQ;
 			bool newState = req.IsInInspect;
@@ -511,7 +512,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 
 			}
 
-			await Helpers.SubmitTimelineEntry(_qSpaceId, User.Id, newState ? API.Internal.Lighthouse.Timeline.eMessages.QuantumSpace_EnteredInspectionMode : API.Internal.Lighthouse.Timeline.eMessages.QuantumSpace_ExitedInspectionMode)
+			await Helpers.SubmitTimelineEntry(_qSpaceId, User.Id, newState ? API.Internal.Lighthouse.Timeline.eMessages.user_entered_inspect_quantum_space : API.Internal.Lighthouse.Timeline.eMessages.user_exited_inspect_quantum_space)
 			.WithValue_User("user", User)
 			.WithValue_QuantumSpace("qspace", qSpace)
 			.ForDeploymentId(qSpace.DeploymentId)

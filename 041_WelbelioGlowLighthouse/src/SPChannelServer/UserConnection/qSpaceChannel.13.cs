@@ -34,7 +34,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                     // The timeline entry is written only after the save succeeds, so a failed save
                     // leaves no entry. If this call throws, the change stays saved but the caller
                     // still gets a failure response.
-                    await Helpers.SubmitTimelineEntry(_qSpaceId, User.Id, newState ? Welbelio.Glow.API.Internal.Lighthouse.Timeline.eMessages.event_Owner_SetDeploymentsAllowed : Welbelio.Glow.API.Internal.Lighthouse.Timeline.eMessages.event_Owner_SetDeploymentsDisabled).WithValue_User("user", User).WithValue_QuantumSpace("qspace", qSpace).SubmitAsync(Registry.DB_Master);
+                    await Helpers.SubmitTimelineEntry(_qSpaceId, User.Id, newState ? Welbelio.Glow.API.Internal.Lighthouse.Timeline.eMessages.user_enabled_deployments_on_quantum_space : Welbelio.Glow.API.Internal.Lighthouse.Timeline.eMessages.user_disabled_deployments_on_quantum_space).WithValue_User("user", User).WithValue_QuantumSpace("qspace", qSpace).SubmitAsync(Registry.DB_Master);
                     Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.SetDeployments.Response response2 = new(){IsSuccess = true};
                     Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.SetDeployments.Response result2 = response2;
                     return result2;

@@ -7,6 +7,7 @@ using Welbelio.SPChannel.Channels;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Analytics;
 
 using Welbelio;
+using GetStatistics = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Analytics.GetStatistics;
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {
     internal sealed partial class qSpaceChannel : CustomAsyncChannel

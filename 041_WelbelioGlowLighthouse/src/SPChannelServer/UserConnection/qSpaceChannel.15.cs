@@ -5,11 +5,12 @@ using System.Collections.Concurrent;
 using System.Threading;
 using System.Threading.Tasks;
 using Base.Entities;
-using Base.Entities.Messages;
 using Microsoft.AspNetCore.Http;
 using Microsoft.EntityFrameworkCore;
 using API.Internal;
 using API.Internal.Lighthouse.SPChannelMessages.qSpace;
+using Manage = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 
 internal sealed partial class qSpaceChannel : Welbelio.SPChannel.Channels.CustomAsyncChannel
 {
@@ -23,7 +24,7 @@ internal sealed partial class qSpaceChannel : Welbelio.SPChannel.Channels.Custom
       {
          // The permission check runs before any database access. Even reading the secrets
          // configuration requires PrivateEdit.
-         await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.PrivateEdit);
+         await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.Edit);
          // The id is copied to a local so the query lambda captures a plain value rather than the
          // channel instance.
          long _qSpaceId = qSpaceId;
@@ -75,7 +76,7 @@ internal sealed partial class qSpaceChannel : Welbelio.SPChannel.Channels.Custom
    {
       try
       {
-         await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.PrivateEdit);
+         await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.Edit);
          long _qSpaceId = qSpaceId;
 
          await using var db = Registry.DB_Master.GetDB();
@@ -124,7 +125,7 @@ internal sealed partial class qSpaceChannel : Welbelio.SPChannel.Channels.Custom
    {
       try
       {
-         await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.PrivateEdit);
+         await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.Edit);
          long _qSpaceId = qSpaceId;
 
          await using var db = Registry.DB_Master.GetDB();
@@ -176,7 +177,7 @@ internal sealed partial class qSpaceChannel : Welbelio.SPChannel.Channels.Custom
    {
       try
       {
-         await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.PrivateEdit);
+         await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.Edit);
          long _qSpaceId = qSpaceId;
 
          await using var db = Registry.DB_Master.GetDB();

@@ -8,71 +8,14 @@ using System.Threading.Tasks;
 using static System.Text.Json.JsonSerializer;
 
 using Welbelio;
-using Welbelio.Components.IPC.CLR.Server;
-using Welbelio.Components.Network.URI;
 using Welbelio.Glow.API;
 using Welbelio.Glow.API.Internal.Lighthouse;
-using Welbelio.Glow.API.Internal.Lighthouse.Alerts;
-using Welbelio.Glow.API.Internal.Lighthouse.Entities;
-using Welbelio.Glow.API.Internal.Lighthouse.Hologram;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Alert;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Blueprints;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.bulletin;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Common;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Distrobutions.Management;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.enums;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Global;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Hologram;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Hologram.Editor;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Hologram.PackageManagement;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Hologram.Templates;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Incidents;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Incidents.incidents;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Incidents.incidents.details;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Incidents.logs;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Incidents.logs.templates;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Photons.v1;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Deploy;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Deploy.Connector;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Deploy.RAW;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.HNS;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.HNS.Certificates;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Monitoring;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.Certificates;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.ExecuteRemote;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.ExecuteRemote.Request;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.Info;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.Manage;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.Manage.Edit;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.ManageServices;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.Users;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.secrets;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Security;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Timeline;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Username;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.users;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.users.QuantumSpaces;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.users.QuantumSpaces.ApiKeys;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.users.QuantumSpaces.ApiKeys.Request;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.users.QuantumSpaces.Manage;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.users.QuantumSpaces.Profile;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.users.QuantumSpaces.Profile.Name;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.users.QuantumSpaces.Roles;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Users.General;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.wiki;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.wiki.Create.v1;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.wiki.Get.v1;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.wiki.List.v1;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.wiki.Move.v1;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.wiki.Remove.v1;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.wiki.Update.v1;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.wiki.Upload.v1;
 using Welbelio.Glow.API.Internal.Lighthouse.Timeline;
 using Welbelio.Glow.Fiber.Kaleidoscope;
-using Welbelio.Glow.Lighthouse.Extensions;
 using Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
-using Welbelio.Glow.SDK.Abstractions;
 using Welbelio.Services.Glow.Report.v1;
 using Welbelio.Services.Glow.Report.v1.API;
 using Welbelio.SPChannel;
@@ -81,12 +24,11 @@ using Welbelio.SPChannel.Messages;
 using Welbelio.SPChannel.Messages.ChannelManagement;
 using Welbelio.VFSharp;
 
-using EntityModel = Welbelio.Glow.API.Internal.Lighthouse.Entities.EntityModel<Welbelio.Glow.API.Internal.Lighthouse.Entities.JSON.QuantumSpaceEntityValues>;
-using QuantumSpaceEntity_QL = Welbelio.Glow.SDK.Abstractions.QuantumSpaceEntity<Welbelio.Glow.API.Internal.Lighthouse.Entities.JSON.QuantumSpaceEntityValues, Welbelio.Glow.API.Internal.Lighthouse.Entities.JSON.QuantumLoungeEntityValues>;
 using Request = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Deploy.ChannelOpenRequest;
 using Response = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Deploy.ChannelOpenResponse;
 using Edit = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Edit;
 using DomainInfo = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.Create.Request.DomainInfo;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {
@@ -102,7 +44,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             try {
                 // A missing permission throws PermissionDeniedException. The outer catch turns it
                 // into a response with IsPermissionDenied set and skips the assert.
-                await CheckPermission(QuantumSpacePermissions.ManagementPermissions.MANAGEMENT_SPACE_INFORMATION);
+                await CheckPermission(QuantumSpacePermissions.ManagementPermissions.Edit);
                 long _qSpaceId = qSpaceId;
                 // An omitted name stays null. It skips the character check below and clears the
                 // stored name.
@@ -274,7 +216,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                     }
 
                     // Time entry
-                    await Helpers.SubmitTimelineEntry(_qSpaceId, User.Id, Welbelio.Glow.API.Internal.Lighthouse.Timeline.eMessages.QSPACE__CONFIGURATION)
+                    await Helpers.SubmitTimelineEntry(_qSpaceId, User.Id, Welbelio.Glow.API.Internal.Lighthouse.Timeline.eMessages.user_edited_quantum_space)
                         .WithValue_User("user", User)
                         .WithValue_QuantumSpace("qspace", qSpace)
                         .ForDeploymentId(qSpace.DeploymentId)
@@ -298,16 +240,16 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
         }
 
         /// <summary>
-        /// Decides whether a deployment channel may open. Virtual deployments need
-        /// HOLOGRAM_DEPLOY_VIRTUAL; every other mode needs HOLOGRAM_DEPLOY. Every failure becomes a
+        /// Decides whether a deployment channel may open. Deploying needs the Deploy hologram
+        /// permission, for virtual spaces as for the others. Every failure becomes a
         /// channel denial carrying the exception message.
         /// </summary>
         private async Task<object> handle_qSpace_Deploy_ChannelOpenRequest(Request req, CancellationToken cancellationToken) {
             try {
-                if (req.DeploymentMode == NewDeploymentModes.VIRTUAL)
-                    await CheckPermission(QuantumSpacePermissions.HologramPermissions.HOLOGRAM_DEPLOY_VIRTUAL);
+                if (qSpace.IsVirtual)
+                    await CheckPermission(QuantumSpacePermissions.HologramPermissions.Deploy);
                 else
-                    await CheckPermission(QuantumSpacePermissions.HologramPermissions.HOLOGRAM_DEPLOY);
+                    await CheckPermission(QuantumSpacePermissions.HologramPermissions.Deploy);
 
                 // A missing space or a missing locker counts as locked, so the open is denied.
                 if (qSpace?.DeploymentLocker?.IsLocked() ?? true)

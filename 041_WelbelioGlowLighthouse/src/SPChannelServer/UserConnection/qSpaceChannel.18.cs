@@ -2,13 +2,10 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
 using EFCoreSecondLevelCacheInterceptor;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Lighthouse;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
 using Welbelio.Glow.Lighthouse.LoggingDatabase;
-using Welbelio.Glow.Lighthouse.Models;
 using Welbelio.Glow.SDK;
 using Welbelio.SPChannel.Channels;
-using Welbelio.SPChannel.Configuration;
 using Welbelio.VFSharp;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Logs.List;
 using System.Linq;
@@ -55,7 +52,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             // The timeline entry is written only after the queue is deleted. Its value is
             // "service:name" when a service name exists, or just the name otherwise; for example,
             // "billing" and "emails" give "billing:emails".
-            await Helpers.SubmitTimelineEntry(qSpaceId, User.Id, API.Internal.Lighthouse.Timeline.eMessages.Job_Queue_Deleted)
+            await Helpers.SubmitTimelineEntry(qSpaceId, User.Id, API.Internal.Lighthouse.Timeline.eMessages.user_deleted_appjob_queue)
                          .WithValue_User("user", User)
                          .WithValue_QuantumSpace("qspace", qSpace)
                          .WithValue("queue", $"{(queue!.ServiceName is null ? null : queue!.ServiceName + ":")}{queue.QueueName}")
@@ -106,7 +103,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
             // The bucket is recorded as "service:name", or just the name when the service name is
             // null.
-            await Helpers.SubmitTimelineEntry(qSpaceId, User.Id, API.Internal.Lighthouse.Timeline.eMessages.State_Bucket_Deleted)
+            await Helpers.SubmitTimelineEntry(qSpaceId, User.Id, API.Internal.Lighthouse.Timeline.eMessages.user_deleted_appfsm_bucket)
                          .WithValue_User("user", User)
                          .WithValue_QuantumSpace("qspace", qSpace)
                          .WithValue("bucket", $"{(queue!.ServiceName is null ? null : queue!.ServiceName + ":")}{queue.QueueName}")

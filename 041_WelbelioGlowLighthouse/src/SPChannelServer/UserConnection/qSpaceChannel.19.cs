@@ -1,6 +1,5 @@
 using Microsoft.EntityFrameworkCore;
-using Welbelio.Glow.API.Internal.Lighthouse.Enumerations;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Logs.List.Request;
+using static Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Logs.List.Request;
 using Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers;
 using Welbelio.Glow.Lighthouse.LoggingDatabase;
 using Welbelio.SPChannel.Channels;
@@ -19,7 +18,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
         /// here. Exact message and exact property matches do run lookup queries against the logging
         /// database first. When isCount is true, property filters are skipped entirely.
         /// </summary>
-        async Task<IQueryable<LogRay>> ApplyRayFilters(IQueryable<LogRay> rayQuery, string? sourceIP, long? clientId, string filter_ServiceName, string filter_ModuleName, string filter_ActionName, string filter_ErrorName, string filter_Exception, string filter_RayId, string filter_RayTag, Welbelio.Glow.SDK.Methods filter_EntryMethod, DateTime? filter_TimestampFrom, DateTime? filter_TimestampTo, string filter_Category, int? filter_OriginalEntryType, string filter_LogMessage, string filter_AppUserId, string filter_AppUserName, string filter_AppUserEmail, LogLevels filter_Minimum_LogLevel, LogLevels filter_Maximum_LogLevel, long? filter_DeploymentId, long? routeLookupId, List<LogFilterProperty>? filter_properties, bool isCount)
+        async Task<IQueryable<LogRay>> ApplyRayFilters(IQueryable<LogRay> rayQuery, string? sourceIP, long? clientId, string filter_ServiceName, string filter_ModuleName, string filter_ActionName, string filter_ErrorName, string filter_Exception, string filter_RayId, string filter_RayTag, Welbelio.Glow.SDK.Methods filter_EntryMethod, DateTime? filter_TimestampFrom, DateTime? filter_TimestampTo, string filter_Category, int? filter_OriginalEntryType, string filter_LogMessage, string filter_AppUserId, string filter_AppUserName, string filter_AppUserEmail, LogLevel filter_Minimum_LogLevel, LogLevel filter_Maximum_LogLevel, long? filter_DeploymentId, long? routeLookupId, List<LogFilterProperty>? filter_properties, bool isCount)
         {
             // Orphan rays are always excluded, whatever other filters are given.
             rayQuery = rayQuery.Where(r => !r.IsOrphan);
@@ -114,14 +113,14 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             #endregion
 
             #region Filter_LogLevel
-            // All and Critical are treated as the open ends of the range, so a bound is only added
+            // Trace and Critical are treated as the open ends of the range, so a bound is only added
             // when it is narrower. Both bounds are inclusive on the stored byte level.
-            if (filter_Minimum_LogLevel > LogLevels.All)
+            if (filter_Minimum_LogLevel > LogLevel.Trace)
             {
                 byte b = (byte)filter_Minimum_LogLevel;
                 rayQuery = rayQuery.Where(p => p.LogLevel >= b);
             }
-            if (filter_Maximum_LogLevel < LogLevels.Critical)
+            if (filter_Maximum_LogLevel < LogLevel.Critical)
             {
                 byte b = (byte)filter_Maximum_LogLevel;
                 rayQuery = rayQuery.Where(p => p.LogLevel <= b);

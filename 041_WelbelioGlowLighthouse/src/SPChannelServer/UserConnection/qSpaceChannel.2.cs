@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
     /// Answers operator console requests for the qSpace identified by qSpaceId, routing each
     /// request type to a single handler.
     /// </summary>
-    internal sealed class qSpaceChannel: CustomAsyncChannel
+    internal sealed partial class qSpaceChannel: CustomAsyncChannel
     {
         /// <summary>
         /// Dispatches one request by its runtime type. The checks run top to bottom and the first

@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
 using Welbelio;
 using Welbelio.Glow.API.Internal.Helpers;
-using Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers.LogDBWriter;
+using static Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers.LogDBWriter;
 using Welbelio.Glow.Lighthouse.LoggingDatabase;
 using Welbelio.Glow.SDK.HologramDescriptors;
 using Welbelio.Glow.SDK.HologramDescriptors.Firefly;
@@ -19,6 +19,7 @@ using GetDeploymentInfo = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Ge
 using EntityBusConstants = Welbelio.Glow.API.Internal.Fiber.EntityBus.Constants;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
+    using ServiceDescriptor = Welbelio.Glow.SDK.HologramDescriptors.Firefly.ServiceDescriptor;
 #region
 
 #nullable disable
@@ -127,7 +128,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 
                     var filepath = Path.Combine(filesDir!, fileName);
                     var streamChannel =
-                        fileSyncChannel.AcceptNewChannel<StreamInChannel>(Deployment.Request, out var acceptChannelRsp);
+                        fileSyncChannel.AcceptNewChannel<StreamInChannel>(fstreamStart, out var acceptChannelRsp);
 
                     lock (awaitingStreams)
                     {
@@ -208,7 +209,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
     private sealed class ArchiveRequestState
     {
         public long archiveId;
-        public ChannelRequestContext RequestContext;
+        public CommonRPCChannel.InProcessRequestInfo RequestContext;
     }
 
     private sealed class NewServiceFilter

@@ -2,6 +2,7 @@ using Microsoft.EntityFrameworkCore;
 using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.Lighthouse.LoggingDatabase;
 using Welbelio.SPChannel.Channels;
+using SPChannelMessages = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
 

@@ -2,21 +2,16 @@ using EFCoreSecondLevelCacheInterceptor;
 
 using Microsoft.EntityFrameworkCore;
 
-using Welbelio.Database;
+using static Welbelio.Database;
 using Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedCache;
 using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppCaches;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
-using Welbelio.Glow.Lighthouse.Data;
-using Welbelio.Glow.Lighthouse.Data.Internal;
 using Welbelio.Glow.Lighthouse.WebUI;
-using Welbelio.Glow.Lighthouse.WebUI.Users;
 using Welbelio.Glow.SDK;
-using Welbelio.Glow.SDK.Abstractions;
 using Welbelio.SPChannel.Channels;
 
-using WelbelioGlowLighthouseDatabase;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
 

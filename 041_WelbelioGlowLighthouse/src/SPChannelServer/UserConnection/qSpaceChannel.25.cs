@@ -1,22 +1,13 @@
 using Microsoft.AspNetCore.Http;
 using Microsoft.EntityFrameworkCore;
-using Welbelio.Database;
+using static Welbelio.Database;
 using Welbelio.Glow.API;
-using Welbelio.Glow.API.Client;
-using Welbelio.Glow.API.Client.Files;
 using Welbelio.Glow.API.Internal;
-using Welbelio.Glow.API.Internal.Entities;
 using Welbelio.Glow.API.Internal.Lighthouse;
-using Welbelio.Glow.API.Internal.Lighthouse.Reports;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App;
-using Welbelio.Glow.API.Internal.SPChannelMessages;
-using Welbelio.Glow.S3;
-using Welbelio.Glow.SDK.Hologram;
+using static Welbelio.Glow.SDK.Hologram;
 using Welbelio.Glow.SDK.Photons;
-using Welbelio.Glow.SDK.Photons.Arguments;
-using Welbelio.Glow.SDK.Photons.Process.Tags;
-using Welbelio.Glow.SDK.Photons.Transceiver;
 using Welbelio.Services.Glow.Report.v1;
 using Welbelio.SPChannel.Channels;
 using Welbelio.VFSharp;
@@ -28,6 +19,7 @@ using System.Security.Cryptography;
 using System.Text.Json.Serialization;
 using System.Threading;
 using System.Threading.Tasks;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {

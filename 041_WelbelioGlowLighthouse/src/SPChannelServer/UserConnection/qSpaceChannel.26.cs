@@ -12,6 +12,8 @@ using System;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using DeleteEntry = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppCaches.DeleteEntry;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {
@@ -26,8 +28,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
         // Clearing a whole cache asks for both DeleteEntry and Clear together, while removing one
         // entry asks only for DeleteEntry.
         await this.CheckPermission(req.EntryId.HasValue
-                                     ? QuantumSpacePermissions.App_AppCachesPermissions.DeleteEntry
-                                     : QuantumSpacePermissions.App_AppCachesPermissions.DeleteEntry | QuantumSpacePermissions.App_AppCachesPermissions.Clear);
+                                     ? QuantumSpacePermissions.App_AppCachesPermissions.Delete_Entry
+                                     : QuantumSpacePermissions.App_AppCachesPermissions.Delete_Entry | QuantumSpacePermissions.App_AppCachesPermissions.Clear);
         // Copied to a local so the query filters capture a plain value.
         long _qSpaceId = this.qSpaceId;
         await using dbAppDataSchemaContext dbAppDataSchemaContext = Registry.DB_AppData.GetDB();
@@ -66,7 +68,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
           // reports success with zero deleted.
           if (deleted > 0L)
           {
-            await Helpers.SubmitTimelineEntry(_qSpaceId, this.User.Id, eMessages.cache_delete)
+            await Helpers.SubmitTimelineEntry(_qSpaceId, this.User.Id, eMessages.user_cleared_appcache)
                          .WithValue_User("user", this.User)
                          .WithValue_QuantumSpace("qspace", this.qSpace)
                          .WithValue("cache", (cache.ServiceName == null ? null : cache.ServiceName + ":") + cache.CacheName, new bool?())

@@ -2,21 +2,21 @@ using Welbelio.SPChannel.Messages;
 using Welbelio.SPChannel.Channels;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppConfig;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppJobs;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
 using Microsoft.EntityFrameworkCore;
 using EFCoreSecondLevelCacheInterceptor;
-using Welbelio.Glow.Lighthouse.Base.Utils;
 using Welbelio.Glow.API.Internal.Lighthouse;
-using Welbelio.ExpressionParser.Expressions;
 using Welbelio.ExpressionParser;
 using System.Linq;
 using System.Data;
+using CancelJob = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppJobs.CancelJob;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {
+    using Timeline = Welbelio.Glow.API.Internal.Lighthouse.Timeline;
 	internal sealed partial class qSpaceChannel : CustomAsyncChannel
 	{
 		async Task<CancelJob.Response> handle_qSpace_App_AppJobs_CancelJob(CancelJob.Request req, CancellationToken cancellationToken)
@@ -25,7 +25,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 			{
 				// Checked inside the try so that a denial becomes a response with
 				// IsPermissionDenied set instead of an exception.
-				await CheckPermission(QuantumSpacePermissions.App_AppJobPermissions.App_AppJobs_Cancel);
+				await CheckPermission(QuantumSpacePermissions.App_AppJobPermissions.Edit);
 				var qSpaceId = this.qSpaceId;
 
 				dbAppDataSchemaContext? db_AppData = null;
@@ -68,7 +68,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
 					// Recorded only after a successful cancel. The queue label is "service:name",
 					// or just the name when ServiceName is null.
-					await Helpers.SubmitTimelineEntry(qSpaceId, User.Id, Timeline.eMessages.qSpace_AppJobs_CanceledJob)
+					await Helpers.SubmitTimelineEntry(qSpaceId, User.Id, Timeline.eMessages.user_canceled_appjob)
 					.WithValue_User()
 					.WithValue_QuantumSpace()
 					.WithValue("queue", $"{(queue.ServiceName is null ? null : queue.ServiceName + ":")}{queue.QueueName}")

@@ -73,7 +73,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
                     {
                         // The queue is shown as "service:queue", so "mail" and "send" give
                         // "mail:send"; a null service name leaves just "send".
-                        await Helpers.SubmitTimelineEntry(_qSpaceId, User.Id, eMessages.app_job_deleted)
+                        await Helpers.SubmitTimelineEntry(_qSpaceId, User.Id, eMessages.user_deleted_appjob)
                         .WithValue_User("user", User)
                         .WithValue_QuantumSpace("qspace", qSpace)
                         .WithValue("queue", $"{(info.ServiceName is null ? null : $"{info.ServiceName}:")}{info.QueueName}")
@@ -122,7 +122,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
         try
         {
             // Enabling and disabling a queue both require the Disable permission.
-            await CheckPermission(ok.App_AppJobPermissions.Disable);
+            await CheckPermission(ok.App_AppJobPermissions.Edit);
 
             long _qSpaceId = qSpaceId;
 
@@ -166,7 +166,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 
                     // The message follows the requested state from the request, not a read-back of
                     // the queue.
-                    await Helpers.SubmitTimelineEntry(_qSpaceId, User.Id, enable ? eMessages.app_job_enabled : eMessages.app_job_disabled)
+                    await Helpers.SubmitTimelineEntry(_qSpaceId, User.Id, enable ? eMessages.user_enabled_appjob_queue : eMessages.user_disabled_appjob_queue)
                     .WithValue_User("user", User)
                     .WithValue_QuantumSpace("qspace", qSpace)
                     .WithValue("queue", $"{(info.ServiceName is null ? null : $"{info.ServiceName}:")}{info.QueueName}")

@@ -9,8 +9,8 @@ using OpenKaleidoscopeTunnel = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMe
 using OpenEntityTunnel = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.OpenEntityTunnel;
 using Welbelio.Glow.API.Internal.Lighthouse.Timeline;
 using eMessages = Welbelio.Glow.API.Internal.Lighthouse.Timeline.eMessages;
-using Welbelio.Glow.Lighthouse.SubSystems.Jobs.Handlers.QuantumSpace;
 using Welbelio.Glow.Lighthouse.SubSystems.Jobs.Handlers.Archives;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {
@@ -29,7 +29,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
 				if (req.TunnelType == OpenKaleidoscopeTunnel.Request.TunnelTypes.ServicePrismDbg)
 				{
-					await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.KaleidoscopePrismDebug);
+					await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.AttachDebugger);
 				}
 
 				var fiber = Registry.SystemFiberMQ;
@@ -128,7 +128,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 		{
 			try
 			{
-				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.EntityPermissions.Connect);
+				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.EntityPermissions.OpenTunnel);
 
 				// Surrounding whitespace is trimmed, so an id made only of whitespace is rejected
 				// as invalid.
@@ -230,108 +230,6 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 			}
 		}
 
-		public async Task<GetHologram.Response> handle_qSpace_GetHologram(GetHologram.Request req, CancellationToken cancellationToken)
-		{
-			try
-			{
-				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.HologramPermissions.GetInfo);
-
-				var _qSpaceId = qSpaceId;
-				var _holoId = req.HologramId;
-				using var db = Registry.DB_Master.GetDB();
-
-				var holo = await Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.Include(db.Holograms, h => h.Deployment)
-					.Where(h => h.QuantumSpaceId == _qSpaceId && h.Id == _holoId)
-					.FirstOrDefaultAsync(CancellationToken.None);
-
-				return new GetHologram.Response
-				{
-					IsSuccess = true,
-					Uploaded = holo.UploadedAt,
-					Size = holo.Size,
-				};
-			}
-			catch (Exception ex)
-			{
-				if (ex is not PermissionDeniedException)
-					DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_GetHologram");
-
-				return new GetHologram.Response()
-				{
-					IsSuccess = false,
-					IsPermissionDenied = ex is PermissionDeniedException,
-					Message = ex.InnerException?.Message ?? ex.Message,
-				};
-			}
-		}
-
-		public async Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.GetHealthReport.Response> handle_qSpace_GetHealthReport(
-			API.Internal.Lighthouse.SPChannelMessages.qSpace.GetHealthReport.Request req,
-			CancellationToken cancellationToken)
-		{
-			try
-			{
-				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.GetHealthReport);
-
-				var _qSpaceId = qSpaceId;
-				using var db = Registry.DB_Master.GetDB();
-
-				using var fiber = Registry.SystemFiberMQ;
-				if (fiber == null)
-					throw new Exception("Could not get health report from entities");
-
-				var entities = Registry.EntityManager.GetValidServices(qSpace.Id).ToArray();
-				if (entities.Length == 0)
-					throw new Exception("No healthy entities found");
-
-				// Any valid entity can produce the report. Picking one at random means repeated
-				// requests land on different entities.
-				var rnd = new Random();
-				var entityIndex = rnd.Next(0, entities.Length);
-				var selectedEntity = entities[entityIndex];
-
-				var exchange = API.Internal.Fiber.EntityBus.Constants.ExchangeName;
-				var topic = fiber.BuildRoutingKey("system", selectedEntity);
-
-				var healthReportReq = new API.Internal.Fiber.EntityBus.Messages.Health.DetailedReport.Request
-				{
-					QuantumSpaceId = qSpace.Id,
-					Services = req.Services,
-					FromLastMinutes = req.FromLastMinutes,
-					DetailLevel = (API.Internal.Fiber.EntityBus.Messages.Health.DetailedReport.DetailLevelOptions)req.DetailLevel,
-				};
-
-				var healthReportRsp = await fiber.BlockingCallAsync<API.Internal.Fiber.EntityBus.Messages.Health.DetailedReport.Response>(
-					exchange,
-					topic,
-					healthReportReq);
-
-				if (healthReportRsp == null)
-					throw new Exception("Did not receive health report from entities");
-				if (healthReportRsp.HasError)
-					throw new Exception("Entity reported error while obtaining health report: " + healthReportRsp.ErrorMessage);
-
-				var rsp = new API.Internal.Lighthouse.SPChannelMessages.qSpace.GetHealthReport.Response
-				{
-					IsSuccess = true,
-					ServicesHealthInfo = healthReportRsp.Services,
-				};
-				return rsp;
-			}
-			catch (Exception ex)
-			{
-				if (ex is not PermissionDeniedException)
-					DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_GetHealthReport");
-
-				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.GetHealthReport.Response
-				{
-					IsSuccess = false,
-					IsPermissionDenied = ex is PermissionDeniedException,
-					Message = ex.InnerException?.Message ?? ex.Message,
-				};
-			}
-		}
-
 		public async Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.List.Response> handle_qSpace_Archives_List(API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.List.Request req, CancellationToken cancellationToken)
 		{
 			try
@@ -407,7 +305,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 				// A timeline entry is written only when no HologramId was given.
 				if (!_holoId.HasValue)
 				{
-					await Helpers.SubmitTimelineEntry(qSpaceId, this.User.Id, eMessages.UserPurgedArchives)
+					await Helpers.SubmitTimelineEntry(qSpaceId, this.User.Id, eMessages.user_purged_archives_for_qspace)
 						.WithValue_User("user", this.User)
 						.WithValue_QuantumSpace("qspace", this.qSpace)
 						.SubmitAsync(Registry.DB_Master);
@@ -436,7 +334,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 		{
 			try
 			{
-				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.HologramPermissions.DownloadArchive);
+				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.HologramPermissions.ViewArchive);
 
 				var _qSpaceId = qSpaceId;
 				var holoId = req.HologramId;
@@ -549,75 +447,6 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 			}
 		}
 
-		public async Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response> handle_qSpace_Service_List(
-			API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Request req,
-			CancellationToken cancellationToken)
-		{
-			try
-			{
-				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ServicePermissions.List);
-
-				using var fiber = Registry.SystemFiberMQ;
-				if (fiber == null)
-					return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response()
-					{
-						IsSuccess = false,
-						Message = "Could not get Fiber connection",
-					};
-				var exchange = API.Internal.Fiber.EntityBus.Constants.ExchangeName;
-
-				var results = await fiber.ExecuteServiceMethod(this.qSpace,
-					new API.Internal.Fiber.EntityBus.Services.Methods.Service.List.Request()
-					{
-						GetStatus = req.GetStatus,
-					},
-					API.Internal.Fiber.EntityBus.APIEntry.Methods.Services,
-					cancellationToken);
-				// A single error from any entity fails the whole list.
-				if (results.AnyErrors()) throw new Exception("Error while obtaining services list from entities");
-				var serviceStates = results.AnyResult.Un();
-
-				using var database = Registry.DB_Master.GetDB();
-				// Maps service name to database id. ToDictionaryAsync throws on duplicate keys, so
-				// two services with the same name in this space fail the call.
-				var services = await database.Services.AsNoTracking()
-					.Where(s => s.QuantumSpaceId == qSpaceId)
-					.Select(s => new { s.Id, s.Name })
-					.ToDictionaryAsync(x => x.Name, x => x.Id, cancellationToken: cancellationToken);
-
-				serviceStates.ForEach(x =>
-				{
-					// Services reported by entities but missing from the database get a null
-					// ServiceId.
-					var foundSvc = services.TryGetValue(x.Name, out var svcId);
-
-					x.ServiceId = foundSvc ? svcId : null;
-					// The entity-side Name moves to ServiceName and Name is cleared, so the client
-					// sees only ServiceName.
-					x.ServiceName = x.Name;
-					x.Name = null;
-				});
-
-				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response()
-				{
-					IsSuccess = true,
-					States = serviceStates
-				};
-			}
-			catch (Exception ex)
-			{
-				if (ex is not PermissionDeniedException)
-					DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_Service_List");
-
-				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response()
-				{
-					IsSuccess = false,
-					IsPermissionDenied = ex is PermissionDeniedException,
-					Message = ex.InnerException?.Message ?? ex.Message,
-				};
-			}
-		}
-
 		public async Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.Restart.Response> handle_qSpace_Service_Restart(API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.Restart.Request req, CancellationToken cancellationToken)
 		{
 			try
@@ -676,7 +505,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 		{
 			try
 			{
-				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ServicePermissions.DisableEnable);
+				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ServicePermissions.EnableDisable);
 
 				// Checked before the database query, so a blank name never reaches the query.
 				if (string.IsNullOrWhiteSpace(req.ServiceName))
@@ -717,8 +546,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 						var updateResult = await handler.ExecuteAsync(db);
 
 						var timelineMsg = req.Enable
-							? eMessages.UserEnabledServices
-							: eMessages.UserDisabledServices;
+							? eMessages.user_enabled_service
+							: eMessages.user_disabled_service;
 
 						await Helpers.SubmitTimelineEntry(qSpaceId, User.Id, timelineMsg)
 							.WithValue_User("user", User)
@@ -770,172 +599,5 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 			}
 		}
 
-		public async Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.ListEndpoints.Response> handle_qSpace_Service_ListEndpoints(
-			API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.ListEndpoints.Request req,
-			CancellationToken cancellationToken)
-		{
-			try
-			{
-				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ServicePermissions.ListEndpoints);
-
-				using var fiber = Registry.SystemFiberMQ;
-				if (fiber == null)
-					return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.ListEndpoints.Response()
-					{
-						IsSuccess = false,
-						Message = "Could not get Fiber connection",
-					};
-
-				var results = await fiber.ExecuteServiceMethod(this.qSpace,
-					new API.Internal.Fiber.EntityBus.Services.Methods.Service.ListEndpoints.Request()
-					{
-						ServiceName = req.ServiceName,
-					},
-					API.Internal.Fiber.EntityBus.APIEntry.Methods.Services,
-					cancellationToken, requireAll: true);
-				if (results.AnyNotFound()) throw new Exception("Could not list service endpoints: Service not found");
-				if (results.AnyForbidden()) throw new Exception("Could not list service endpoints: Access denied");
-				if (results.AnyErrors(all: false)) throw new Exception("Error while listing service endpoints from entities");
-
-				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.ListEndpoints.Response()
-				{
-					IsSuccess = true,
-					ServiceLocalName = results.Results.FirstOrDefault()?.Value?.ServiceLocalName,
-					DevelopmentServiceId = results.Results.FirstOrDefault()?.Value?.DevelopmentServiceId,
-					Endpoints = results.Results.FirstOrDefault()?.Value?.Endpoints,
-				};
-			}
-			catch (Exception ex)
-			{
-				if (ex is not PermissionDeniedException)
-					DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_Service_ListEndpoints");
-
-				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.ListEndpoints.Response()
-				{
-					IsSuccess = false,
-					IsPermissionDenied = ex is PermissionDeniedException,
-					Message = ex.InnerException?.Message ?? ex.Message,
-				};
-			}
-		}
-
-		public async Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEntities.Response> handle_qSpace_GetEntities(
-			API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEntities.Request req,
-			CancellationToken cancellationToken)
-		{
-			try
-			{
-				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.EntityPermissions.List);
-
-				using var fiber = Registry.SystemFiberMQ;
-				if (fiber == null)
-					return new API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEntities.Response()
-					{
-						IsSuccess = false,
-						Message = "Could not get Fiber connection",
-					};
-
-				// Outside dev mode no entities are queried. A single placeholder entity is
-				// returned that points at the space's vault directory.
-				if (!qSpace.DevMode)
-				{
-					return new API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEntities.Response()
-					{
-						IsSuccess = true,
-						Entities = new API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEntities.GetEntityResult[]
-						{
-						new API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEntities.GetEntityResult()
-						{
-							IsAvailable = true,
-							ProcessId = 0,
-							VaultPath = qSpace.VaultDirectory,
-							EntityName = "-",
-							Endpoint = null,
-							Type = API.Internal.Lighthouse.EntityTypes.Service,
-						}
-						}
-					};
-				}
-
-				var results = await LighthouseEx.GetQuantumSpaceStateAsync(qSpace, cancellationToken).ConfigureAwait(false);
-				// Any entity error fails the whole call, even when other entities answered.
-				if (results.AnyErrors(false)) throw new Exception("Error while getting entities status from entities");
-
-				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEntities.Response()
-				{
-					IsSuccess = true,
-					Entities = results.Results
-						.Where(i => i.Value != null)
-						.Select(i => new API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEntities.GetEntityResult()
-						{
-							IsAvailable = true,
-							ProcessId = i.Value.PID,
-							VaultPath = i.Value.VaultPath,
-							EntityName = i.Value.Name,
-							Info = i.Value.EntityInfo,
-							Type = i.Value.EntityType,
-						})
-						.ToArray()
-				};
-			}
-			catch (Exception ex)
-			{
-				if (ex is not PermissionDeniedException)
-					DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_GetEntities");
-
-				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEntities.Response()
-				{
-					IsSuccess = false,
-					IsPermissionDenied = ex is PermissionDeniedException,
-					Message = ex.InnerException?.Message ?? ex.Message,
-				};
-			}
-		}
-
-		public async Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.Deploy.GetDeploymentInfoResponse> handle_qSpace_Deploy_GetDeploymentInfo(
-			API.Internal.Lighthouse.SPChannelMessages.qSpace.Deploy.GetDeploymentInfoRequest req,
-			CancellationToken cancellationToken)
-		{
-			try
-			{
-				await CheckPermission(
-					API.Internal.Lighthouse.QuantumSpacePermissions.EntityPermissions.Hologram_GetDeploymentInfo);
-
-				var _qSpaceId = qSpaceId;
-				var _holoId = req.HologramId;
-
-				using var db = Registry.DB_Master.GetDB();
-
-				var holoInfo = await Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.Include(db.Holograms, h => h.Deployment)
-					.Where(h => h.QuantumSpaceId == _qSpaceId && h.Id == _holoId)
-					.FirstOrDefaultAsync(CancellationToken.None);
-				if (holoInfo == null)
-					throw new Exception("Hologram not found (in database)");
-
-				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Deploy.GetDeploymentInfoResponse()
-				{
-					IsSuccess = true,
-					Created = holoInfo.UploadedAt,
-					StartedAt = holoInfo.DeployedAt ?? DateTime.MinValue,
-					Id = holoInfo.DeploymentId,
-					Name = holoInfo.Deployment?.Name ?? "-",
-					Description = holoInfo.Deployment?.Description ?? "-",
-					Tag = holoInfo.Deployment?.Tag ?? "-",
-					HologramId = holoInfo.Id,
-				};
-			}
-			catch (Exception ex)
-			{
-				if (ex is not PermissionDeniedException)
-					DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_Deploy_Deploy");
-
-				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Deploy.GetDeploymentInfoResponse()
-				{
-					IsSuccess = false,
-					IsPermissionDenied = ex is PermissionDeniedException,
-					Message = ex.InnerException?.Message ?? ex.Message,
-				};
-			}
-		}
 	}
 }

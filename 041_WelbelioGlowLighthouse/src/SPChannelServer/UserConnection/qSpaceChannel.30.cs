@@ -7,8 +7,9 @@ using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppJobs
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppJobs.GetJobStates;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
 using Welbelio.Glow.SDK;
-using Welbelio.Glow.SDK.Hologram;
-using Welbelio.SPChannel.Abstractions;
+using static Welbelio.Glow.SDK.Hologram;
+using GetJob = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppJobs.GetJob;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
 #pragma warning disable SPChannel002

@@ -4,6 +4,8 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppJobs;
+using GetJobStates = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppJobs.GetJobStates;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {
@@ -16,7 +18,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 		{
 			try
 			{
-				await CheckPermission(Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.App_AppJobPermissions.AppJob_List);
+				await CheckPermission(Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.App_AppJobPermissions.List);
 
 				var _qSpaceId = qSpaceId;
 

@@ -4,7 +4,6 @@ using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
 using Welbelio.Glow.SDK;
-using Welbelio.Glow.SDK.Kaleidoscope;
 using Welbelio.SPChannel.Channels;
 using Welbelio.SPChannel.Exceptions;
 using Pomelo.EntityFrameworkCore.MySql.Infrastructure;
@@ -20,7 +19,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
     internal sealed partial class qSpaceChannel : CustomAsyncChannel
     
     {
-        private async Task<IGlowResponse> handle_qSpace_App_AppJobs_ListJobs(ListJobs.Request req)
+        private async Task<ListJobs.Response> handle_qSpace_App_AppJobs_ListJobs(ListJobs.Request req, CancellationToken cancellationToken)
         {
             try
             {
@@ -103,23 +102,23 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                     // drops that state or type. With all state flags false the list is empty,
                     // though the counts are still filled.
                     if (!req.Filter_Completed)
-                        jobs_entries = jobs_entries.Where(c => c.State != AppJob.States.Completed);
+                        jobs_entries = jobs_entries.Where(c => c.State != AppJobStates.Completed);
                     if (!req.Filter_Pending)
-                        jobs_entries = jobs_entries.Where(c => c.State != AppJob.States.Pending);
+                        jobs_entries = jobs_entries.Where(c => c.State != AppJobStates.Pending);
                     if (!req.Filter_Scheduled)
-                        jobs_entries = jobs_entries.Where(c => c.State != AppJob.States.Scheduled);
+                        jobs_entries = jobs_entries.Where(c => c.State != AppJobStates.Scheduled);
                     if (!req.Filter_Running)
-                        jobs_entries = jobs_entries.Where(c => c.State != AppJob.States.Running);
+                        jobs_entries = jobs_entries.Where(c => c.State != AppJobStates.Running);
                     if (!req.Filter_Failed)
-                        jobs_entries = jobs_entries.Where(c => c.State != AppJob.States.Failed);
+                        jobs_entries = jobs_entries.Where(c => c.State != AppJobStates.Failed);
                     if (!req.Filter_Faulted)
-                        jobs_entries = jobs_entries.Where(c => c.State != AppJob.States.Faulted);
+                        jobs_entries = jobs_entries.Where(c => c.State != AppJobStates.Faulted);
                     if (!req.Filter_Canceled)
-                        jobs_entries = jobs_entries.Where(c => c.State != AppJob.States.Canceled);
+                        jobs_entries = jobs_entries.Where(c => c.State != AppJobStates.Canceled);
                     if (!req.Filter_OneTime)
-                        jobs_entries = jobs_entries.Where(c => c.JobType != AppJob.JobTypes.OneTime);
+                        jobs_entries = jobs_entries.Where(c => c.JobType != AppJobTypes.OneTime);
                     if (!req.Filter_Recurring)
-                        jobs_entries = jobs_entries.Where(c => c.JobType != AppJob.JobTypes.Recurring);
+                        jobs_entries = jobs_entries.Where(c => c.JobType != AppJobTypes.Recurring);
 
 
                     if (req.SortingRule == ListJobs.Request.SortingRules.LastAddedFirst)
@@ -221,16 +220,16 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                     // All counts are started before any is awaited. Each passes only a state or
                     // type predicate, so the id, cursor, time and tag filters of the request never
                     // narrow them.
-                    Task<int> cnt_complete = CountAppJobsInQueueAsync(slotId, queueId, q => q.Where(j => j.State == AppJob.States.Completed));
-                    Task<int> cnt_pending = CountAppJobsInQueueAsync(slotId, queueId, q => q.Where(j => j.State == AppJob.States.Pending));
-                    Task<int> cnt_scheduled = CountAppJobsInQueueAsync(slotId, queueId, q => q.Where(j => j.State == AppJob.States.Scheduled));
-                    Task<int> cnt_running = CountAppJobsInQueueAsync(slotId, queueId, q => q.Where(j => j.State == AppJob.States.Running));
-                    Task<int> cnt_failed = CountAppJobsInQueueAsync(slotId, queueId, q => q.Where(j => j.State == AppJob.States.Failed));
-                    Task<int> cnt_faulted = CountAppJobsInQueueAsync(slotId, queueId, q => q.Where(j => j.State == AppJob.States.Faulted));
-                    Task<int> cnt_canceled = CountAppJobsInQueueAsync(slotId, queueId, q => q.Where(j => j.State == AppJob.States.Canceled));
+                    Task<int> cnt_complete = CountAppJobsInQueueAsync(slotId, queueId, q => q.Where(j => j.State == AppJobStates.Completed));
+                    Task<int> cnt_pending = CountAppJobsInQueueAsync(slotId, queueId, q => q.Where(j => j.State == AppJobStates.Pending));
+                    Task<int> cnt_scheduled = CountAppJobsInQueueAsync(slotId, queueId, q => q.Where(j => j.State == AppJobStates.Scheduled));
+                    Task<int> cnt_running = CountAppJobsInQueueAsync(slotId, queueId, q => q.Where(j => j.State == AppJobStates.Running));
+                    Task<int> cnt_failed = CountAppJobsInQueueAsync(slotId, queueId, q => q.Where(j => j.State == AppJobStates.Failed));
+                    Task<int> cnt_faulted = CountAppJobsInQueueAsync(slotId, queueId, q => q.Where(j => j.State == AppJobStates.Faulted));
+                    Task<int> cnt_canceled = CountAppJobsInQueueAsync(slotId, queueId, q => q.Where(j => j.State == AppJobStates.Canceled));
 
-                    Task<int> cnt_onetime = CountAppJobsInQueueAsync(slotId, queueId, q => q.Where(j => j.JobType == AppJob.JobTypes.OneTime));
-                    Task<int> cnt_recurring = CountAppJobsInQueueAsync(slotId, queueId, q => q.Where(j => j.JobType == AppJob.JobTypes.Recurring));
+                    Task<int> cnt_onetime = CountAppJobsInQueueAsync(slotId, queueId, q => q.Where(j => j.JobType == AppJobTypes.OneTime));
+                    Task<int> cnt_recurring = CountAppJobsInQueueAsync(slotId, queueId, q => q.Where(j => j.JobType == AppJobTypes.Recurring));
 
                     var rsp = new ListJobs.Response()
                     {

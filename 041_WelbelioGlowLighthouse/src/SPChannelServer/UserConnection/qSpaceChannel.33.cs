@@ -3,10 +3,11 @@ using Microsoft.EntityFrameworkCore;
 using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App;
 using Welbelio.Glow.API.Internal.Lighthouse.Timeline;
-using Welbelio.Glow.Base.Queue;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
 using Welbelio.Glow.SDK;
 using Welbelio.SPChannel.Channels;
+using AppJobs = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppJobs;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {
@@ -23,7 +24,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 		{
 			try
 			{
-				await CheckPermission(QuantumSpacePermissions.App_AppJobPermissions.pause__continue);
+				await CheckPermission(QuantumSpacePermissions.App_AppJobPermissions.Edit);
 
 				var qSpaceId = this.qSpaceId;
 
@@ -81,7 +82,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 				// Reached only after the job service reports success. The label is
 				// "service:queue", or the bare queue name when ServiceName is null, e.g.
 				// "mail:send" or "send".
-				await Helpers.SubmitTimelineEntry(qSpaceId, this.User.Id, cont ? eMessages._AppService_UnpausedJobs : eMessages._AppService_PausedJobs)
+				await Helpers.SubmitTimelineEntry(qSpaceId, this.User.Id, cont ? eMessages.user_resumed_appjob_queue : eMessages.user_paused_appjob_queue)
 								.WithValue_User("user", User)
 								.WithValue_QuantumSpace("qspace", qSpace)
 								.WithValue("queue", $"{(queue.ServiceName is null ? null : $"{queue.ServiceName}:")}{queue.QueueName}")
@@ -116,7 +117,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 		{
 			try
 			{
-				await CheckPermission(QuantumSpacePermissions.App_AppJobPermissions.purge);
+				await CheckPermission(QuantumSpacePermissions.App_AppJobPermissions.Purge);
 
 				var qSpaceId = this.qSpaceId;
 
@@ -162,7 +163,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 				deleted = await Registry.AppDistributedJobs.Purge(qSpaceId, queue.ServiceName, queue.QueueName, hard, cancellationToken);
 
 				// Written even when zero jobs were deleted; if Purge throws, no entry is written.
-				await Helpers.SubmitTimelineEntry(qSpaceId, this.User.Id, eMessages._AppService_PurgedJobs)
+				await Helpers.SubmitTimelineEntry(qSpaceId, this.User.Id, eMessages.user_purged_appjobs)
 								.WithValue_User("user", User)
 								.WithValue_QuantumSpace("qspace", qSpace)
 								.WithValue("queue", $"{(queue.ServiceName == null ? null : $"{queue.ServiceName}:")}{queue.QueueName}")
@@ -170,143 +171,6 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 								.SubmitAsync(Registry.DB_Master);
 
 				return new() { IsSuccess = true, Deleted = deleted };
-			}
-			catch(Exception ex)
-			{
-				if(ex is not PermissionDeniedException) Welbelio.DebugEx.Assert(ex);
-				return new()
-				{
-					IsSuccess = false,
-					IsPermissionDenied = (ex is PermissionDeniedException),
-					Message = ex.InnerException?.Message ?? ex.Message
-				};
-			}
-		}
-
-		/// <summary>
-		/// Lists the jobs of one queue. Search is matched against both pk and sk.
-		/// </summary>
-		async Task<AppJobs.ListJobs.Response> handle_qSpace_App_AppJobs_ListJobs(AppJobs.ListJobs.Request req, CancellationToken cancellationToken)
-		{
-			try
-			{
-				await CheckPermission(QuantumSpacePermissions.App_AppJobPermissions.read);
-
-				var qSpaceId = this.qSpaceId;
-
-				await using var DB_AppData = Registry.DB_AppData.GetDB();
-
-				string queueId = req.QueueId;
-
-				string search = req.Search;
-
-				int limit = req.Limit;
-				int offset = req.Offset;
-
-				if(!qSpace.SlotId.HasValue)
-				{
-					return new()
-					{
-						IsSuccess = false,
-						Message = "No slot id for qspace",
-					};
-				}
-
-				var queue = await DB_AppData.GetAppJobQueues(qSpace.SlotId.Value)
-											.Where(e => e.QuantumSpaceId == qSpaceId && e.Id == queueId)
-											.Select(e => new { e.ServiceName, QueueName = e.NameNormalized, e.Scope })
-											.Cacheable()
-											.FirstOrDefaultAsync(cancellationToken);
-
-				if(queue == null)
-				{
-					return new()
-					{
-						IsSuccess = false,
-						Message = $"Queue not found"
-					};
-				}
-
-				var query = new ResourcesQueryBuilder();
-
-				query.FilterSearch(new[] { "pk", "sk" }, search);
-
-				query.OrderByPk(Welbelio.Glow.Base.Queue.AppDistributedJobs.QueueUtilities.getPk(queue.ServiceName, queue.QueueName));
-				query.OrderByPk();
-
-				var q = await Registry.AppDistributedJobs.List(qSpaceId, queue.ServiceName, queue.QueueName, q => q.ApplyQuery(query), cancellationToken);
-
-				// Job fields come from a loose property bag. A missing key gives null, except
-				// Name, which gives "", and Status, which gives PENDING. Status is stored as a
-				// decimal and cast through long, so a present but non-decimal value becomes status
-				// 0. Progress is iteration/total clamped to 0..1, e.g. 30 of 120 gives 0.25. It is
-				// null when either value is missing or not a decimal, or when total is 0 or less.
-				List<AppJobs.ListJobs.ResultItem> items = (await q.Items
-								.Cacheable()
-								.ToListAsync(cancellationToken))
-						.Select(e => new AppJobs.ListJobs.ResultItem
-						{
-							Id = e.SortKey!,
-
-							InstancedServiceName = e.Properties.TryGetValue("_instancedServiceName", out var o)
-									? o as string
-									: null,
-
-							Name = e.Properties.TryGetValue("job_type", out var o2)
-									? o2 as string ?? ""
-									: "",
-
-							Status = e.Properties.TryGetValue("_status", out var o3)
-									? (Welbelio.Glow.Base.Queue.AppDistributedJobs.QueueJobEntry.eStatus)(long)(o3 as decimal? ?? 0M)
-									: Welbelio.Glow.Base.Queue.AppDistributedJobs.QueueJobEntry.eStatus.PENDING,
-
-							LastHeartbeat = e.Properties.TryGetValue("_lastHeartbeat", out var o4)
-									? o4 as DateTime?
-									: null,
-
-							StartTime = e.Properties.TryGetValue("start", out var o5)
-									? o5 as DateTime?
-									: null,
-
-							EndTime = e.Properties.TryGetValue("end", out var o6)
-									? o6 as DateTime?
-									: null,
-
-
-							Progress = (!e.Properties.TryGetValue("total", out var o7)
-											|| !e.Properties.TryGetValue("iteration", out var o8)
-											|| o7 is not decimal total
-											|| o8 is not decimal iteration
-											|| total <= 0)
-									? null
-									: (float?)Math.Clamp((double)(iteration / total), 0.0, 1.0),
-
-							ETA = e.Properties.TryGetValue("endTime", out var o9)
-									? o9 as DateTime?
-									: null,
-
-							EstimatedStart = e.Properties.TryGetValue("estimatedStart", out var o10)
-									? o10 as DateTime?
-									: null,
-
-							CurrentStage = e.Properties.TryGetValue("stage", out var o11)
-									? o11 as string
-									: null,
-
-							LastAlert = e.Properties.TryGetValue("lastAlert", out var o12)
-									? o12 as string
-									: null
-						})
-						.ToList();
-
-				// Offset is echoed from the request. Total comes from the store query.
-				return new()
-				{
-					IsSuccess = true,
-					Offset = offset,
-					Total = q.Total,
-					Items = items
-				};
 			}
 			catch(Exception ex)
 			{

@@ -1,228 +1,15 @@
-using global::Welbelio.Database;
+using static global::Welbelio.Database;
 using global::Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Apps.AppConfigs.RegisteredSolutions.Clusters.Queues;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Apps.Deployable.Deployments;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Apps.Deployable.Deployments.Downloadables;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Apps.Deployable.DeploymentSnapshots;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Apps.Deployable.FCMSimulations;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Apps.Deployable.Instances;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Apps.Deployable.Instances.InstanceLogHologram;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Apps.Deployable.Instances.Uplinks;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Apps.Deployable.Instances.Uplinks.ClusterQueues;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Apps.Deployable.Metrics;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.previews;
 using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppMicroflow;
 using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines;
 using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.CancelFSM;
 using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.DeleteFSM;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.IterationHistory;
 using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.ListFSMs;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.PublishFSM;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.SignalFSM;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.UpdateTimeoutFSM;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.ApplicationKeys;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.Deprecated;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.Deprecated.PresetConfigs;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.Deprecated.PresetConfigs.Apply;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.Deprecated.PresetScript;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.Deprecated.ScriptExperimental;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.Deprecated.TuningExperimental;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.RegisteredSolution;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.AppGroup;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Components;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Components.ApplicationServices;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.CET;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.CET.Domains;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.CET.Domains.Custom;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.CET.Domains.Rules;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.CET.Domains.Rules.CaptchaRule;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.CET.Domains.Rules.CaptchaRule.Components;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.CET.Domains.Rules.ImageRedirectRule;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.CET.Domains.Rules.ImageRedirectRule.Components;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.CET.Domains.Rules.PageRedirectRule;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.CET.Domains.Rules.PageRedirectRule.Components;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.CET.Domains.Rules.RateLimitRule;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.CET.Domains.Rules.RateLimitRule.Components;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.CET.Domains.Rules.ReplaceChildNodeValueRule;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.CET.Domains.Rules.ReplaceChildNodeValueRule.Components;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.CET.Domains.Rules.ReverseResponseProxyRule;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.CET.Domains.Rules.ReverseResponseProxyRule.Components;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.CET.Domains.Rules.TemplateMacrosRule;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.CET.Domains.Rules.TemplateMacrosRule.Components;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.CET.Domains.Rules.UserAgentCheckRule;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.CET.Domains.Rules.UserAgentCheckRule.Components;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.CET.InstanceLogHologram;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.CET.Rules;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.CET.Uplinks;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.EnvVault;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.ImageBuilds;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.KaleidoscopeConnectors;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.KaleidoscopeConnectors.EnvPortal;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.KaleidoscopeConnectors.FiaccoSecuritySuite;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.KaleidoscopeConnectors.VirtualFileSystem;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.KaleidoscopeConnectors.VirtualFileSystem.FileExplorer;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Monitoring.Infrastructure;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Monitoring.PublicAppInstances;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.NotificationServices.Jira;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.NotificationServices.Slack;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.NotificationServices.Trello;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.NotificationServices.Webhook;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.NotificationServices.Webhook.Services;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Services.Deployment.Instances.Imprints;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Services.Deployment.Instances.Snapshots;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Services.Deployment.Instances.Snapshots.RestoreSource;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Services.Deployment.Schedule;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Services.Deployment.Volumes;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Services.Domain;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Services.Health;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Services.Load;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Services.Secrets;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Services.SimpleNFS;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Services.UptimePool;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Services.UptimePool.MonitoringIntegration;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.SSL;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Timeline;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.QuantumSpace;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.User;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.User.Authentication;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.User.Credentials.AuthorizationSession;
-using global::Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.User.OrganizationCluster.Credentials;
 using global::Welbelio.Glow.API.Internal.Lighthouse.Timeline;
-using global::Welbelio.Glow.Authentication;
-using global::Welbelio.Glow.Base.Data;
-using global::Welbelio.Glow.Base.Data.Users.Accounts;
-using global::Welbelio.Glow.Blob;
-using global::Welbelio.Glow.CAManager;
-using global::Welbelio.Glow.CET;
-using global::Welbelio.Glow.CET.Core;
-using global::Welbelio.Glow.CET.Domain.Core;
-using global::Welbelio.Glow.CET.DomainInspector;
-using global::Welbelio.Glow.Credentials;
-using global::Welbelio.Glow.DeadPool;
-using global::Welbelio.Glow.DeadPool.Components.Server.Node.qSpace.DomainRules.ReverseResponseProxyRule.Templates.Settings;
-using global::Welbelio.Glow.DeadPool.Components.Server.Node.qSpace.DomainRules.TemplateMacrosRule;
-using global::Welbelio.Glow.DeadPool.Components.Server.Node.qSpace.DomainRules.TemplateMacrosRule.Components;
-using global::Welbelio.Glow.DeadPool.Components.Server.Node.qSpace.KaleidoscopeConnectors.FiaccoSecuritySuite.Messages.CreateRule;
-using global::Welbelio.Glow.DeadPool.Components.Server.Node.qSpace.KaleidoscopeConnectors.VirtualFileSystem.Actions.FileExplorer;
-using global::Welbelio.Glow.DeadPool.Messages.Node.qSpace.ReverseResponseProxyRule;
-using global::Welbelio.Glow.DeadPool.Messages.Node.qSpace.ReverseResponseProxyRule.TestUrlModification;
-using global::Welbelio.Glow.Docker.API.Local;
-using global::Welbelio.Glow.Docker.API.Local.Components.Containers.Commands;
-using global::Welbelio.Glow.Docker.API.Local.Components.Images.Commands;
-using global::Welbelio.Glow.ExceptionRecord;
-using global::Welbelio.Glow.ExceptionRecord.ExceptionRecordComponent;
 using global::Welbelio.Glow.Lighthouse.AppDataDatabase;
-using global::Welbelio.Glow.Lighthouse.Blob;
-using global::Welbelio.Glow.Lighthouse.CATestDatabase;
-using global::Welbelio.Glow.Lighthouse.CATestDatabase.ChallengeExecLogs;
-using global::Welbelio.Glow.Lighthouse.MasterDatabase;
-using global::Welbelio.Glow.Lighthouse.MasterDatabase.Models.AppDeploymentInstanceEvents;
-using global::Welbelio.Glow.Lighthouse.MasterDatabase.Models.AppDeploymentInstanceIterationLogReports;
-using global::Welbelio.Glow.Lighthouse.MasterDatabase.Models.AppDeployments;
-using global::Welbelio.Glow.Lighthouse.MasterDatabase.Models.AppDeployments.DockerContainerStats;
-using global::Welbelio.Glow.Lighthouse.MasterDatabase.Models.AppDeployments.DockerDaemon;
-using global::Welbelio.Glow.Lighthouse.MasterDatabase.Models.AppDeployments.DomainEntryExecLogs;
-using global::Welbelio.Glow.Lighthouse.MasterDatabase.Models.AppDeployments.Downloadables;
-using global::Welbelio.Glow.Lighthouse.MasterDatabase.Models.AppDeployments.Nodes;
-using global::Welbelio.Glow.Lighthouse.MasterDatabase.Models.AppDeployments.UpstreamExecLogsP;
-using global::Welbelio.Glow.Lighthouse.MasterDatabase.Models.RegisteredSolutions;
-using global::Welbelio.Glow.Lighthouse.MasterDatabase.Models.RegisteredSolutions.ApplicationMessages;
-using global::Welbelio.Glow.Lighthouse.MasterDatabase.Models.RegisteredSolutions.ApplicationSignature;
-using global::Welbelio.Glow.Lighthouse.MasterDatabase.Models.RegisteredSolutions.ExceptionSessions;
-using global::Welbelio.Glow.Lighthouse.MasterDatabase.Models.SecurityLog;
-using global::Welbelio.Glow.Lighthouse.MasterDatabase.Models.SecurityProxy;
-using global::Welbelio.Glow.Lighthouse.MasterDatabase.Models.SecurityProxy.Httpx;
-using global::Welbelio.Glow.Lighthouse.MasterDatabase.ScriptExecutionLog;
-using global::Welbelio.Glow.Lighthouse.MasterDatabase.Services.Secrets;
-using global::Welbelio.Glow.Lighthouse.ProcessControl.API;
-using global::Welbelio.Glow.Lighthouse.RegisteredSolutionsDatabase.Snapshot;
-using global::Welbelio.Glow.Lighthouse.Services.ApplicationSignature;
-using global::Welbelio.Glow.Lighthouse.Services.Authentication;
-using global::Welbelio.Glow.Lighthouse.Services.Authentication.Services.AuthorizeSession;
-using global::Welbelio.Glow.Lighthouse.Services.Authentication.Services.Totp;
-using global::Welbelio.Glow.Lighthouse.Services.Authorization;
-using global::Welbelio.Glow.Lighthouse.Services.Cache;
-using global::Welbelio.Glow.Lighthouse.Services.DeploymentMonitoring;
-using global::Welbelio.Glow.Lighthouse.Services.DeploymentMonitoring.Uplinks;
-using global::Welbelio.Glow.Lighthouse.Services.DistributedFSM;
-using global::Welbelio.Glow.Lighthouse.Services.DockerServices;
-using global::Welbelio.Glow.Lighthouse.Services.DomainEntryExecLog;
-using global::Welbelio.Glow.Lighthouse.Services.EnvPortal;
-using global::Welbelio.Glow.Lighthouse.Services.FCM;
-using global::Welbelio.Glow.Lighthouse.Services.Hologram;
-using global::Welbelio.Glow.Lighthouse.Services.Hologram.Exporters;
-using global::Welbelio.Glow.Lighthouse.Services.Hologram.Filters;
-using global::Welbelio.Glow.Lighthouse.Services.Instance;
-using global::Welbelio.Glow.Lighthouse.Services.InstanceLogHologram;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.Dynamic;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.Dynamic.Document;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.Dynamic.Media;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.Kreator;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.Kreator.Models;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.Queue;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.Queue.Config;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.Queue.Reverse;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.Queue.Surface;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.Vault;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.Access;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.Explorer;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.Impact;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.MountFS;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.MountFS.Instance;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.MountFS.Instance.Uplink;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.QSpaceCacheFS;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.Sources.CA.Notice;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.Sources.CA.Notice.ApplicationKey;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.Sources.CA.Notice.Detail;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.Sources.CA.Notice.Detail.Exception;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.Sources.CA.Session;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.Sources.Folders;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.Sources.Instance;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.Sources.Instance.MonitorVisualization;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.Sources.Instance.MonitorVisualization.Components;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.Sources.Instance.MonitorVisualization.Components.Chart;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.Sources.Instance.MonitorVisualization.Components.Chart.OtelExp;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.Sources.Instance.MonitorVisualization.Components.Heatmap;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.Sources.Instance.MonitorVisualization.Components.RadialBar;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.Sources.Instance.MonitorVisualization.Components.Text;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.Sources.Solutions;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.Storage;
-using global::Welbelio.Glow.Lighthouse.Services.KaleidoscopeConnectors.VirtualFileSystem.Storage.Patches;
-using global::Welbelio.Glow.Lighthouse.Services.KreatorPresetSubmissions;
-using global::Welbelio.Glow.Lighthouse.Services.LoadBalancers;
-using global::Welbelio.Glow.Lighthouse.Services.MetricsService;
-using global::Welbelio.Glow.Lighthouse.Services.MonitoringIntegration;
-using global::Welbelio.Glow.Lighthouse.Services.MonitoringIntegration.RemoteProbe.MetricPush;
-using global::Welbelio.Glow.Lighthouse.Services.NameService;
-using global::Welbelio.Glow.Lighthouse.Services.NearcastService;
-using global::Welbelio.Glow.Lighthouse.Services.Notification.Http;
-using global::Welbelio.Glow.Lighthouse.Services.Notification.Slack;
-using global::Welbelio.Glow.Lighthouse.Services.QSpaceMetrics;
-using global::Welbelio.Glow.Lighthouse.Services.QuantumSpaceComponents;
-using global::Welbelio.Glow.Lighthouse.Services.RegisteredSolutions;
-using global::Welbelio.Glow.Lighthouse.Services.RequestLogger;
-using global::Welbelio.Glow.Lighthouse.Services.RequestLogger.MasterDatabase.Models;
-using global::Welbelio.Glow.Lighthouse.Services.RequestLogger.QuestDB;
-using global::Welbelio.Glow.Lighthouse.Services.RequestLogger.QuestDB.Filters;
-using global::Welbelio.Glow.Lighthouse.Services.SecurityLog;
-using global::Welbelio.Glow.Lighthouse.Services.Slack;
-using global::Welbelio.Glow.Lighthouse.Services.Subscription;
-using global::Welbelio.Glow.Lighthouse.Services.SubscriptionPool;
-using global::Welbelio.Glow.Lighthouse.Services.Timeline;
-using global::Welbelio.Glow.Lighthouse.Services.Timeline.Database;
-using global::Welbelio.Glow.Lighthouse.Services.Timeline.Database.Models;
-using global::Welbelio.Glow.Lighthouse.Services.Timeline.Database.Models.Metadata;
-using global::Welbelio.Glow.Lighthouse.SPChannelServer.Channels;
-using global::Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection.qSpace.qSpaceChannel.StateMachines;
 using global::Welbelio.Glow.SDK;
-using global::Welbelio.Glow.SDK.Abstractions;
-using global::Welbelio.Glow.SDK.Fiber.Abstractions;
-using global::Welbelio.Glow.SDK.Hologram;
+using static global::Welbelio.Glow.SDK.Hologram;
 using global::Welbelio.Glow.SDK.Photons;
-using global::Welbelio.Glow.Tracking;
-using global::Welbelio.SPChannel.Channels.AbstractSPChannel;
 using global::Welbelio.SPChannel.Channels;
 using global::EFCoreSecondLevelCacheInterceptor;
 using global::Microsoft.EntityFrameworkCore;
@@ -254,7 +41,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 // This must stay the first step so that a user without the permission never
                 // reaches the database or the FSM service. The catch below turns a
                 // PermissionDeniedException into a reply with IsPermissionDenied set.
-                await CheckPermission(App_AppStateMachinePermissions.CancelFSM);
+                await CheckPermission(App_AppStateMachinePermissions.Edit_FSM);
                 // This copies the id into a local, so the query lambda captures a plain long
                 // instead of the channel instance. The same value is reused for the timeline
                 // entry.
@@ -319,7 +106,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 // entry goes to the master database, not the app-data context above. If this
                 // submission throws, the catch reports failure even though the cancel has already
                 // taken effect.
-                await Helpers.SubmitTimelineEntry(_qSpaceId, User.Id, eMessages.qSpace_App_StateMachines_CancelFSM)
+                await Helpers.SubmitTimelineEntry(_qSpaceId, User.Id, eMessages.user_canceled_appfsm)
                     .WithValue_User("user", User)
                     .WithValue_QuantumSpace("qspace", qSpace)
                     .WithValue("bucket", $"{(queue.ServiceName != null ? queue.ServiceName + ":" : null)}{queue.QueueName}")
@@ -367,7 +154,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             {
                 // This check comes before any lookup or removal, for the same reason as in the
                 // cancel handler.
-                await CheckPermission(App_AppStateMachinePermissions.DeleteFSM);
+                await CheckPermission(App_AppStateMachinePermissions.Delete_FSM);
                 // This local is captured by the query lambda and reused for the timeline entry.
                 long _qSpaceId = qSpaceId;
 
@@ -423,7 +210,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 // built the same way as in the cancel handler, "service:queue" or just the queue
                 // name when ServiceName is null. If this submission throws, the reply is a failure
                 // even though the removal has already happened.
-                await Helpers.SubmitTimelineEntry(_qSpaceId, User.Id, eMessages.qSpace_Services_Timeline_RemoveFSM)
+                await Helpers.SubmitTimelineEntry(_qSpaceId, User.Id, eMessages.user_deleted_appfsm)
                     .WithValue_User("user", User)
                     .WithValue_QuantumSpace("qspace", qSpace)
                     .WithValue("scheduleId", scheduleId.ToStringInvariant())

@@ -7,6 +7,7 @@ using System;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
 
@@ -14,114 +15,6 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
 
 internal sealed partial class qSpaceChannel : CustomAsyncChannel
 {
-    /// <summary>
-    /// Deletes one state machine, req.FSMId, from the queue req.BucketId in this channel's qSpace.
-    /// Failures are returned as a response and never thrown.
-    /// </summary>
-    public async Task<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.DeleteFSM.Response> handle_qSpace_App_AppStateMachines_DeleteFSM(
-        Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.DeleteFSM.Request req,
-        CancellationToken cancellationToken)
-    {
-        try
-        {
-            // This runs before any database work. A denial throws and is mapped below to
-            // IsPermissionDenied.
-            await this.CheckPermission(Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.App_AppStateMachinePermissions.Delete);
-            // Copied into a local so the query lambda captures a plain value, not the channel
-            // instance.
-            long _qSpaceId = this.qSpaceId;
-            await using var db = Registry.DB_AppData.GetDB();
-
-            // The slot id selects which app data set GetAppFSMBuckets reads, so nothing can be
-            // looked up without it.
-            if (!this.qSpace.SlotId.HasValue)
-            {
-                return new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.DeleteFSM.Response
-                {
-                    IsSuccess = false,
-                    Message = "No slot id for qspace",
-                };
-            }
-            Int32 SlotId = this.qSpace.SlotId.Value;
-            Int64 queueId = req.BucketId;
-
-            // The bucket must also belong to this qSpace, so an id from another qSpace in the same
-            // slot reads as "Queue not found". The result may be served from cache for up to 25
-            // ms.
-            QueueIdentity<string, string, Welbelio.Glow.SDK.GlowAppScope>? bucket = await db.GetAppFSMBuckets(SlotId)
-                .Where(e => e.QuantumSpaceId == _qSpaceId && e.Id == queueId)
-                .Select(e => new QueueIdentity<string, string, Welbelio.Glow.SDK.GlowAppScope>(e.ServiceName, e.Name, e.Scope))
-                .Cacheable(CacheExpirationMode.Absolute, TimeSpan.FromMilliseconds(25))
-                .FirstOrDefaultAsync(cancellationToken);
-
-            if (bucket is null)
-            {
-                return new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.DeleteFSM.Response
-                {
-                    IsSuccess = false,
-                    Message = "Queue not found"
-                };
-            }
-
-            var (ok, err, affected) = await Registry.AppDistributedFSM.DeleteFSM(
-                qSpaceId,
-                bucket.ServiceName,
-                bucket.QueueName,
-                req.FSMId,
-                cancellationToken);
-
-            if (!ok)
-            {
-                return new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.DeleteFSM.Response
-                {
-                    IsSuccess = false,
-                    Message = err
-                };
-            }
-
-            // timeline entry only if deleted
-            if (affected > 0)
-            {
-                    // This runs after the delete has happened, so an exception here returns
-                    // IsSuccess = false even though the state machine is gone. The bucket label is
-                    // "svc:jobs" for service "svc" and queue "jobs", or just "jobs" when
-                    // ServiceName is null.
-                    await Helpers.SubmitTimelineEntry(_qSpaceId,
-                        this.User.Id,
-                        eMessages.DeleteFSM)
-                    .WithValue_User("user", this.User)
-                    .WithValue_QuantumSpace("qspace", this.qSpace)
-                    .WithValue("bucket", $"{(bucket.ServiceName is null ? null : $"{bucket.ServiceName}:")}{bucket.QueueName}")
-                    .WithValue("fsmId", req.FSMId.ToStringInvariant())
-                    .ForDeploymentId(qSpace.DeploymentId)
-                    .SubmitAsync(Registry.DB_Master);
-            }
-
-            // A successful call that removed nothing still reports IsSuccess, with Deleted =
-            // false.
-            return new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.DeleteFSM.Response
-            {
-                IsSuccess = true,
-                Deleted = affected > 0
-            };
-        }
-        catch (Exception ex)
-        {
-            // A permission denial is an expected outcome, so it is not asserted.
-            if (ex is not PermissionDeniedException)
-            {
-                _ = DebugEx.Assert( ex, "Unhandled exception");
-            }
-            // The inner exception's message is preferred when there is one.
-            return new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.DeleteFSM.Response
-            {
-                IsSuccess = false,
-                IsPermissionDenied = ex is PermissionDeniedException,
-                Message = ex.InnerException?.Message ?? ex.Message
-            };
-        }
-    }
-
     /// <summary>
     /// Turns the whole queue identified by req.BucketId on or off. The checks and lookup are the
     /// same as in DeleteFSM.
@@ -132,7 +25,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
     {
         try
         {
-            await this.CheckPermission(Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.App_AppStateMachinePermissions.DisableEnable);
+            await this.CheckPermission(Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.App_AppStateMachinePermissions.Edit);
             long _qSpaceId = this.qSpaceId;
             await using var db = Registry.DB_AppData.GetDB();
 
@@ -179,7 +72,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
             // IsSuccess = false.
             await Helpers.SubmitTimelineEntry(
                     _qSpaceId,
-                    this.User.Id, enable ? eMessages.EnableFSM : eMessages.DisableFSM)
+                    this.User.Id, enable ? eMessages.user_enabled_appfsm_bucket : eMessages.user_disabled_appfsm_bucket)
                 .WithValue_User("user", this.User)
                 .WithValue_QuantumSpace("qspace", this.qSpace)
                 .WithValue("bucket", $"{(bucket.ServiceName is null ? null : $"{bucket.ServiceName}:")}{bucket.QueueName}")

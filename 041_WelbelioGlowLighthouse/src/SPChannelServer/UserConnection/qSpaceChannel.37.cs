@@ -1,12 +1,11 @@
 using EFCoreSecondLevelCacheInterceptor;
 using Microsoft.EntityFrameworkCore;
-using Welbelio.Glow.API.Internal.Lighthouse.ErrorCodes;
 using Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
-using Welbelio.Glow.Lighthouse.Services;
 using Welbelio.SPChannel.Channels;
+using GetFSM = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.GetFSM;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {
@@ -14,12 +13,12 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
     {
         //packet handling
         async Task<GetFSM.Response> 
-            handle_qSpace_App_AppStateMachines_GetFSM(Request_qSpace_App_AppStateMachine_GetFSM req, CancellationToken cancellationToken)
+            handle_qSpace_App_AppStateMachines_GetFSM(GetFSM.Request req, CancellationToken cancellationToken)
         {
             GetFSM.Response resp;
             try
             {
-                await CheckPermission(App_AppStateMachinePermissions.Read);
+                await CheckPermission(App_AppStateMachinePermissions.View);
                 var qSpaceId = this.qSpaceId;
 
                 var appData = Registry.DB_AppData.GetDB();

@@ -1,28 +1,10 @@
 using Microsoft.EntityFrameworkCore;
-using Welbelio.DBAccess;
-using Welbelio.Glow.API.HTTP;
-using Welbelio.Glow.API.Internal.Lighthouse.Messages;
 using Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.Deployment;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.Status;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.Worker;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.Worker.Jobs;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.Worker.Worker;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
-using Welbelio.Glow.Lighthouse.Base;
-using Welbelio.Glow.Lighthouse.Base.Database;
-using Welbelio.Glow.Lighthouse.DBAccess;
-using Welbelio.Glow.Lighthouse.GLOWSystem;
-using Welbelio.Glow.Lighthouse.Log;
-using Welbelio.Glow.Lighthouse.Permissions;
-using Welbelio.Glow.Lighthouse.SPChannelServer.API;
-using Welbelio.Glow.Lighthouse.SPChannelServer.HTTPConnection;
 using Welbelio.Services.Glow.Report.v1.API;
 using Welbelio.SPChannel.Channels;
-using Welbelio.SPChannel.Extensions;
 using Welbelio.VFSharp;
-using Welbelio.VFSharp.Ext;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -31,8 +13,8 @@ using System.Net.Security;
 using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.ControlPlane;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines;
+using AppStateMachines = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {

@@ -7,18 +7,12 @@ using EFCoreSecondLevelCacheInterceptor;
 using Microsoft.EntityFrameworkCore;
 using Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.ListFSMs;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.ListApps;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
-using Welbelio.Glow.Lighthouse.Localization;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.Photons;
-using Welbelio.Glow.SDK.qSpace.Enums;
-using Welbelio.Glow.SDK.Utilities.Validation;
-using Welbelio.Glow.SDK.Utilities.Validation.Rules;
 using Welbelio.SPChannel.Channels;
-using Welbelio.SPChannel.Communication;
-using Certificate_SvcCmds = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Certificates.SvcCmds;
 using PhLib = Welbelio.Glow.API.Internal.Lighthouse;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
 
@@ -103,16 +97,16 @@ sealed partial class qSpaceChannel : CustomAsyncChannel
 			// A cleared flag drops machines in that state. Setting all four flags keeps every
 			// state.
 			if (!req.Filter_Completed)
-				q = q.Where (c => c.State != PhLib.AppStateMachines.AppStateMachineStates.Completed);
+				q = q.Where (c => c.State != AppStateMachineStates.Completed);
 
 			if (!req.Filter_Running)
-				q = q.Where (c => c.State != PhLib.AppStateMachines.AppStateMachineStates.Running);
+				q = q.Where (c => c.State != AppStateMachineStates.Running);
 
 			if (!req.Filter_Faulted)
-				q = q.Where (c => c.State != PhLib.AppStateMachines.AppStateMachineStates.Faulted);
+				q = q.Where (c => c.State != AppStateMachineStates.Faulted);
 
 			if (!req.Filter_Canceled)
-				q = q.Where (c => c.State != PhLib.AppStateMachines.AppStateMachineStates.Canceled);
+				q = q.Where (c => c.State != AppStateMachineStates.Canceled);
 
 			if (req.SortingRule == PhLib.SPChannelMessages.qSpace.App.AppStateMachines.ListFSMs.Request.SortingRules.IdDescending)
 				q = q.OrderByDescending (f => f.AddedAtTicks);
@@ -196,13 +190,13 @@ sealed partial class qSpaceChannel : CustomAsyncChannel
 			// The counts cover the whole bucket and ignore every request filter. All four count
 			// tasks start before any is awaited, so they can overlap instead of running one after
 			// another.
-			var counts_completed_task = CountAppFSMMachinesInBucketAsync (slot_id, queueId, m => m.Where (j => j.State == PhLib.AppStateMachines.AppStateMachineStates.Completed));
+			var counts_completed_task = CountAppFSMMachinesInBucketAsync (slot_id, queueId, m => m.Where (j => j.State == AppStateMachineStates.Completed));
 
-			var counts_running_task = CountAppFSMMachinesInBucketAsync (slot_id, queueId, m => m.Where (j => j.State == PhLib.AppStateMachines.AppStateMachineStates.Running));
+			var counts_running_task = CountAppFSMMachinesInBucketAsync (slot_id, queueId, m => m.Where (j => j.State == AppStateMachineStates.Running));
 
-			var counts_faulted_task = CountAppFSMMachinesInBucketAsync (slot_id, queueId, m => m.Where (j => j.State == PhLib.AppStateMachines.AppStateMachineStates.Faulted));
+			var counts_faulted_task = CountAppFSMMachinesInBucketAsync (slot_id, queueId, m => m.Where (j => j.State == AppStateMachineStates.Faulted));
 
-			var counts_canceled_task = CountAppFSMMachinesInBucketAsync (slot_id, queueId, m => m.Where (j => j.State == PhLib.AppStateMachines.AppStateMachineStates.Canceled));
+			var counts_canceled_task = CountAppFSMMachinesInBucketAsync (slot_id, queueId, m => m.Where (j => j.State == AppStateMachineStates.Canceled));
 
 			return new PhLib.SPChannelMessages.qSpace.App.AppStateMachines.ListFSMs.Response () {
 				IsSuccess = true,

@@ -2,177 +2,16 @@ using Microsoft.EntityFrameworkCore;
 using Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Service;
 using Welbelio.Glow.API.Internal.Lighthouse.Timeline;
-using Welbelio.Glow.Lighthouse.WebUI.API;
 using Welbelio.SPChannel.Channels;
 using ServiceGroups = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.ServiceGroups;
+using GetEndpointMetrics = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.GetEndpointMetrics;
+using GetServiceHealth = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.GetServiceHealth;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {
     internal sealed partial class qSpaceChannel : CustomAsyncChannel
     {
         #region Service
-        public async Task<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.GetServiceHealth.Response> handle_qSpace_Service_GetServiceHealth(GetServiceHealth.Request req, CancellationToken cancellationToken)
-        {
-            try
-            {
-                var serviceName = req.EntityId;
-                var useFromToDate = req.StartDate != null && req.EndDate != null;
-
-                var to = TimespanEx.GetTimeStamp();
-
-                var service = req.Service?.TrimOrNull();
-                var module = req.Module?.TrimOrNull();
-                var endpoint = req.Endpoint?.TrimOrNull();
-
-                if (string.IsNullOrWhiteSpace(service)) { return new GetServiceHealth.Response() { IsSuccess = false, Message = "No service specified" }; }
-                if (string.IsNullOrWhiteSpace(module)) { return new GetServiceHealth.Response() { IsSuccess = false, Message = "No module specified" }; }
-
-
-                var rsp = new GetServiceHealth.Response() { IsSuccess = true, MetricsLog = [] };
-
-                if (qSpace.Services.TryGetValue(service, out var srv))
-                    if (!srv.Modules.TryGetValue(module, out var mdl))
-                        if (endpoint != null)
-                            if (!mdl.Actions.TryGetValue(endpoint, out var act))
-                                return new GetServiceHealth.Response() { IsSuccess = false, Message = "Module/Endpoint does not exists" };
-
-                if (useFromToDate)
-                {
-                    rsp.MetricsLog = [.. (await Registry.MetricsManager.GetEntitySamples(qSpace.Id, null, service, module, endpoint, req.StartDate!.Value, req.EndDate!.Value, req.MetricsLogCount, cancellationToken))
-                        .TakeLast(req.MetricsLogCount.Clamp(1, 500))
-                        .Select(m => new GetServiceHealth.MetricsDescriptor()
-                        {
-                            Timestamp = m.Timestamp,
-                            RequestCount = m.RequestCount,
-                            IncomingRequestCount = m.IncomingRequestCount,
-                            RequestDuration = m.RequestDuration,
-
-                            ResponseStatusCodes_000 = m.ResponseStatusCodes_000,
-                            ResponseStatusCodes_2xx = m.ResponseStatusCodes_2xx,
-                            ResponseStatusCodes_4xx = m.ResponseStatusCodes_4xx,
-                            ResponseStatusCodes_5xx = m.ResponseStatusCodes_5xx,
-
-                            DBQueryDuration = m.DBQueryDuration,
-                        })
-                    ];
-                }
-                else if (serviceName != null)
-                {
-                    var entity = Registry.EntityManager.Entities.TryGetOrDefault(serviceName, null);
-
-                    if (endpoint == null)
-                    {
-                        if (entity?.QuantumSpaces.TryGetValue(qSpaceId, out var qsde) == true)
-                            if (qsde.Services.TryGetValue(service, out var ste))
-                                if (ste.Modules.TryGetValue(module, out var mte))
-                                    rsp.MetricsLog =
-                                    [
-                                        .. mte.MetricsLog
-                                            .TakeLast(req.MetricsLogCount.Clamp(0, 1000))
-                                            .Select(m => new GetServiceHealth.MetricsDescriptor()
-                                            {
-                                                Timestamp = m.Timestamp,
-                                                RequestCount = (ulong)m.RequestCount,
-                                                IncomingRequestCount = (ulong)m.RequestCount,
-                                                RequestDuration = m.RequestDuration,
-
-                                                ResponseStatusCodes_000 = (ulong)m.ResponseStatusCodes_000,
-                                                ResponseStatusCodes_2xx = (ulong)m.ResponseStatusCodes_2xx,
-                                                ResponseStatusCodes_4xx = (ulong)m.ResponseStatusCodes_4xx,
-                                                ResponseStatusCodes_5xx = (ulong)m.ResponseStatusCodes_5xx,
-
-                                                DBQueryDuration = m.DBQueryDuration,
-                                            })
-                                    ];
-                    }
-                    else
-                    {
-                        if (entity?.QuantumSpaces.TryGetValue(qSpaceId, out var qsde) == true)
-                            if (qsde.Services.TryGetValue(service, out var ste))
-                                if (ste.Modules.TryGetValue(module, out var mte))
-                                    if (mte.Endpoints.TryGetValue(endpoint, out var de))
-                                        rsp.MetricsLog =
-                                        [
-                                            .. de.MetricsLog
-                                                .TakeLast(req.MetricsLogCount.Clamp(0, 1000))
-                                                .Select(m => new GetServiceHealth.MetricsDescriptor()
-                                                {
-                                                    Timestamp = m.Timestamp,
-                                                    RequestCount = (ulong)m.RequestCount,
-                                                    IncomingRequestCount = (ulong)m.RequestCount,
-                                                    RequestDuration = m.RequestDuration,
-
-                                                    ResponseStatusCodes_000 = (ulong)m.ResponseStatusCodes_000,
-                                                    ResponseStatusCodes_2xx = (ulong)m.ResponseStatusCodes_2xx,
-                                                    ResponseStatusCodes_4xx = (ulong)m.ResponseStatusCodes_4xx,
-                                                    ResponseStatusCodes_5xx = (ulong)m.ResponseStatusCodes_5xx,
-
-                                                    DBQueryDuration = m.DBQueryDuration,
-                                                })
-                                        ];
-                    }
-                }
-                else
-                {
-                    if (endpoint == null)
-                    {
-                        if (qSpace.ServiceMetricsLog.TryGetValue(service, out var srvml))
-                            if (srvml.Modules.TryGetValue(module, out var mdml))
-                                rsp.MetricsLog =
-                                [
-                                    .. mdml.MetricsLog
-                                        .TakeLast(req.MetricsLogCount.Clamp(0, 1000))
-                                        .Select(m => new GetServiceHealth.MetricsDescriptor()
-                                        {
-                                            Timestamp = m.Timestamp,
-                                            RequestCount = m.RequestCount,
-                                            IncomingRequestCount = m.IncomingRequestCount,
-                                            RequestDuration = m.RequestDuration,
-
-                                            ResponseStatusCodes_000 = m.ResponseStatusCodes_000,
-                                            ResponseStatusCodes_2xx = m.ResponseStatusCodes_2xx,
-                                            ResponseStatusCodes_4xx = m.ResponseStatusCodes_4xx,
-                                            ResponseStatusCodes_5xx = m.ResponseStatusCodes_5xx,
-
-                                            DBQueryDuration = m.DBQueryDuration,
-                                        })
-                                ];
-                    }
-                    else
-                    {
-                        if (qSpace.ServiceMetricsLog.TryGetValue(service, out var srvml))
-                            if (srvml.Modules.TryGetValue(module, out var mdml))
-                                if (mdml.Endpoints.TryGetValue(endpoint, out var epml))
-                                    rsp.MetricsLog =
-                                    [
-                                        .. epml.MetricsLog
-                                            .TakeLast(req.MetricsLogCount.Clamp(0, 1000))
-                                            .Select(m => new GetServiceHealth.MetricsDescriptor()
-                                            {
-                                                Timestamp = m.Timestamp,
-                                                RequestCount = m.RequestCount,
-                                                IncomingRequestCount = m.IncomingRequestCount,
-                                                RequestDuration = m.RequestDuration,
-
-                                                ResponseStatusCodes_000 = m.ResponseStatusCodes_000,
-                                                ResponseStatusCodes_2xx = m.ResponseStatusCodes_2xx,
-                                                ResponseStatusCodes_4xx = m.ResponseStatusCodes_4xx,
-                                                ResponseStatusCodes_5xx = m.ResponseStatusCodes_5xx,
-
-                                                DBQueryDuration = m.DBQueryDuration,
-                                            })
-                                    ];
-                    }
-                }
-
-                return rsp;
-            }
-            catch (Exception e)
-            {
-                if (e is not PermissionDeniedException) DebugEx.Assert(e);
-                return new GetServiceHealth.Response() { IsSuccess = false, IsPermissionDenied = e is PermissionDeniedException, Message = e.InnerException?.Message ?? e.Message };
-            }
-        }
         public async Task<GetEndpointMetrics.Response> handle_qSpace_Service_GetEndpointMetrics(GetEndpointMetrics.Request req, CancellationToken cancellationToken)
         {
             try
@@ -338,7 +177,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
         {
             try
             {
-                await CheckPermission(ServicePermissions.ViewServiceGroups);
+                await CheckPermission(ServicePermissions.List);
 
                 var _qSpaceId = qSpaceId;
 
@@ -366,75 +205,6 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             {
                 if (e is not PermissionDeniedException) DebugEx.Assert(e);
                 return new ServiceGroups.List.Response() { IsSuccess = false, IsPermissionDenied = e is PermissionDeniedException, Message = e.InnerException?.Message ?? e.Message };
-            }
-        }
-
-        public async Task<ServiceGroups.Get.Response> handle_qSpace_ServiceGroups_Get(ServiceGroups.Get.Request req, CancellationToken cancellationToken)
-        {
-            try
-            {
-                await CheckPermission(ServicePermissions.ViewServiceGroups);
-
-                var _qSpaceId = qSpaceId;
-
-                return await Registry.DB_Master.ExecuteQueryAsync(async db =>
-                {
-                    var qSpaceServiceGroups = (await db.ServiceGroups
-                        .Where(group => group.QuantumSpaceId == _qSpaceId && group.Id == req.ServiceGroupId)
-                        .Include(e => e.Entities)
-                        .ToListAsync())
-                        .FirstOrDefault();
-
-                    if (qSpaceServiceGroups == null)
-                        return new ServiceGroups.Get.Response() { IsSuccess = false, Message = "Could not get service group from db" };
-
-                    var qSpaceEntityIds = qSpaceServiceGroups.Entities.Select(e => e.Id).ToHashSet();
-
-                    return new ServiceGroups.Get.Response()
-                    {
-                        IsSuccess = true,
-                        Id = qSpaceServiceGroups.Id,
-                        Name = qSpaceServiceGroups.Name,
-                        Description = qSpaceServiceGroups.Description,
-
-                        Services = this.qSpace.Services.Values
-                            .Where(srv => qSpaceEntityIds.Contains(srv.Name))
-                            .Select(service => new ServiceInfoBasic()
-                            {
-                                Id = service.Id,
-                                Name = service.Name,
-                                DisplayName = service.ServiceName,
-                                Description = service.Description,
-
-                                MetricsUpdateInterval = service.MetricsUpdateInterval,
-
-                                Version = service.Version,
-
-                                QuantumSpaceId = service.QuantumSpaceId,
-                                LastAddressValue = service.LastAddressValue,
-
-                                FirstSeenAt = service.FirstSeenAt,
-                                LastSeenAt = service.LastSeenAt,
-                            }).ToList(),
-
-                        InheritedSecurityGroups = req.LoadInherited
-                            ? qSpaceServiceGroups.References.Select(qSpaceSecurityGroup => new SecurityGroup.Response.GroupDescriptor()
-                            {
-                                Id = qSpaceSecurityGroup.Id,
-                                Name = qSpaceSecurityGroup.Name,
-
-                                Entities = qSpaceSecurityGroup.Entities.ToList(),
-                                Accounts = qSpaceSecurityGroup.Accounts.Select(acc => acc.AccountId).ToList(),
-                                SecurityGroup = qSpaceSecurityGroup.SecurityRules
-                            }).ToList()
-                            : [],
-                    };
-                });
-            }
-            catch (Exception e)
-            {
-                if (e is not PermissionDeniedException) DebugEx.Assert(e);
-                return new ServiceGroups.Get.Response() { IsSuccess = false, IsPermissionDenied = e is PermissionDeniedException, Message = e.InnerException?.Message ?? e.Message };
             }
         }
 
@@ -474,7 +244,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
         {
             try
             {
-                await CheckPermission(ServicePermissions.EditServiceGroups_CreateServiceGroups);
+                await CheckPermission(ServicePermissions.ServiceGroup_Create);
 
                 var _qSpaceId = qSpaceId;
 
@@ -504,7 +274,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 }
                 var newId = groupModel.Id;
 
-                await Helpers.SubmitTimelineEntry(qSpaceId, User.Id, Welbelio.Glow.API.Internal.Lighthouse.Timeline.eMessages.qSpace_ServiceGroups_GroupCreated).WithValue_User("user", User).WithValue_QuantumSpace("qspace", qSpace).WithValue("srvGroup", reqName, new { description = req.Description }.ToJSON()).WithChangeSet(null, groupModel)
+                await Helpers.SubmitTimelineEntry(qSpaceId, User.Id, Welbelio.Glow.API.Internal.Lighthouse.Timeline.eMessages.user_created_servicegroup_for_qspace).WithValue_User("user", User).WithValue_QuantumSpace("qspace", qSpace).WithValue("srvGroup", reqName, new { description = req.Description }.ToJSON()).WithChangeSet(null, groupModel)
                     .SubmitAsync(Registry.DB_Master);
 
                 return new ServiceGroups.Create.Response() { IsSuccess = true, GroupId = newId };

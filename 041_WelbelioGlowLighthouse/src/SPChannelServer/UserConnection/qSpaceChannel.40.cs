@@ -4,35 +4,18 @@ using Microsoft.EntityFrameworkCore;
 using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.Apps;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.Hosts;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.HostSchedulers;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.Lifecycle;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Core;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Core.Status;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Deployment.Nodes;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Events;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Logs;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Network;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Scheduler;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Timeline;
-using Welbelio.Glow.API.Public.Metrics;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
-using Welbelio.Glow.Lighthouse.BaseDatabase;
-using Welbelio.Glow.Lighthouse.Common;
 using Welbelio.Glow.SDK;
 using Welbelio.SPChannel.Channels;
 using Welbelio.SPChannel.Exceptions;
-using ServiceApplication = Welbelio.Glow.Lighthouse.BaseDatabase.ServiceApplication;
-using ServiceApplicationHost = Welbelio.Glow.Lighthouse.BaseDatabase.ServiceApplicationHost;
-using ServiceApplicationType = Welbelio.Glow.Lighthouse.BaseDatabase.ServiceApplicationType;
-using ServiceApplicationVersion = Welbelio.Glow.Lighthouse.BaseDatabase.ServiceApplicationVersion;
-using ServiceApplicationVersionStatus = Welbelio.Glow.Lighthouse.BaseDatabase.ServiceApplicationVersionStatus;
-using ServiceDeployment = Welbelio.Glow.Lighthouse.BaseDatabase.ServiceDeployment;
-using ServiceDeploymentStatus = Welbelio.Glow.Lighthouse.BaseDatabase.ServiceDeploymentStatus;
+using ListFSMs = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.ListFSMs;
+using Purge = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.Purge;
+using PauseContinue = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.PauseContinue;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
+    using Timeline = Welbelio.Glow.API.Internal.Lighthouse.Timeline;
 
 #region App state machines
 
@@ -136,7 +119,7 @@ sealed internal partial class qSpaceChannel : CustomAsyncChannel
 	{
 		try
 		{
-			await CheckPermission(App_AppStateMachinePermissions.PauseContinue);
+			await CheckPermission(App_AppStateMachinePermissions.Edit);
 
 			var _qSpaceId = qSpaceId;
 
@@ -162,7 +145,7 @@ sealed internal partial class qSpaceChannel : CustomAsyncChannel
 			// Reached only after the registry accepted the change. The bucket value joins service
 			// and queue with a colon, e.g. "billing" and "jobs" give "billing:jobs"; a null
 			// service gives just "jobs".
-			await Helpers.SubmitTimelineEntry(_qSpaceId, User.Id, doContinue ? Timeline.eMessages.APP_FSM_CONTINUED : Timeline.eMessages.APP_FSM_PAUSED)
+			await Helpers.SubmitTimelineEntry(_qSpaceId, User.Id, doContinue ? Timeline.eMessages.user_resumed_appfsm_bucket : Timeline.eMessages.user_paused_appfsm_bucket)
 				.WithValue_User("user", User)
 				.WithValue_QuantumSpace("qspace", qSpace)
 				.WithValue("bucket", $"{item.ServiceName ?? null}{(item.ServiceName is null ? null : ":")}{item.QueueName}")
@@ -177,59 +160,6 @@ sealed internal partial class qSpaceChannel : CustomAsyncChannel
 			// error triggers it.
 			if (ex is not PermissionDeniedException)
 				Welbelio.DebugEx.Assert(ex);
-
-			return new()
-			{
-				IsSuccess = false,
-				IsPermissionDenied = ex is PermissionDeniedException,
-				Message = ex.InnerException?.Message ?? ex.Message
-			};
-		}
-	}
-
-	/// <summary>
-	/// Removes a queue's pending events and records how many went.
-	/// </summary>
-	public async Task<Purge.Response> handle_qSpace_App_AppStateMachines_Purge(Purge.Request req, CancellationToken cancellationToken)
-	{
-		try
-		{
-			await CheckPermission(App_AppStateMachinePermissions.Purge);
-
-			var _qSpaceId = qSpaceId;
-
-			await using var db = Registry.DB_AppData.GetDB();
-
-			var queueId = req.BucketId;
-			// Without a slot id, .Value throws InvalidOperationException, which the catch turns
-			// into a failure reply.
-			var item = await db.GetAppFSMBuckets(qSpace.SlotId!.Value)
-				.Where(e => e.QuantumSpaceId == _qSpaceId && e.Id == queueId)
-				.Select(e => new { ServiceName = e.ServiceName, QueueName = e.Name, Scope = e.Scope })
-				.Cacheable(CacheExpirationMode.Absolute, TimeSpan.FromMilliseconds(25), tags: [AppFSMBucket.CacheTag(qSpace.SlotId.Value)])
-				.FirstOrDefaultAsync(cancellationToken);
-			if (item is null) return new() { IsSuccess = false, Message = "Queue not found" };
-
-			// The registry's count is both recorded in the timeline and returned to the caller.
-			var count = await Registry.AppDistributedFSM.Purge(qSpaceId, item.ServiceName, item.QueueName);
-
-			await Helpers.SubmitTimelineEntry(qSpaceId, User.Id, Timeline.eMessages.APP_FSM_PURGED)
-				.WithValue_User("user", User)
-				.WithValue_QuantumSpace("qspace", qSpace)
-				.WithValue("bucket", $"{item.ServiceName ?? null}{(item.ServiceName is null ? null : ":")}{item.QueueName}")
-				.WithValue("amount", count)
-				.ForDeploymentId(qSpace.DeploymentId)
-				.SubmitAsync(Registry.DB_Master);
-
-			return new()
-			{
-				IsSuccess = true,
-				RemovedEvents = count
-			};
-		}
-		catch (Exception ex)
-		{
-			Welbelio.DebugEx.Assert(ex);
 
 			return new()
 			{

@@ -2,41 +2,29 @@
 using Microsoft.AspNetCore.Http;
 using Microsoft.EntityFrameworkCore;
 
-using Welbelio.Database;
-using Welbelio.Extensions;
-using Welbelio.Glow.API.Common.Streaming;
+using static Welbelio.Database;
+using static Welbelio.Extensions;
 using Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.Remove;
 using Welbelio.Glow.API.Internal.Lighthouse.Timeline;
-using Welbelio.Glow.Base.Entities.qSpace;
-using Welbelio.Glow.DB.Core.Common;
-using Welbelio.Glow.DB.Core.Entities.Media;
-using Welbelio.Glow.Lighthouse.DataSource;
-using Welbelio.Glow.Lighthouse.DataSource.Media;
-using Welbelio.Glow.Lighthouse.SubSystems.Media.MediaLibPathResolvers;
 using Welbelio.Glow.SDK;
-using Welbelio.Glow.SDK.Hologram;
-using Welbelio.Glow.SDK.Stream;
+using static Welbelio.Glow.SDK.Hologram;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
 using Welbelio.VFSharp;
-using Welbelio.VFSharp.DirectoryProviders;
-using Welbelio.VFSharp.FileInputStreamProviders;
-using Welbelio.VFSharp.FileOutputStreamProviders;
 using System.Threading;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {
     internal sealed partial class qSpaceChannel : CustomAsyncChannel
     {
-        [Event_Handling_Method]
         private async System.Threading.Tasks.Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.Purge.Response> handle_qSpace_App_AppStateMachines_Purge(API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.Purge.Request req, CancellationToken cancellationToken)
         {
             try
             {
                 // A denied check surfaces as PermissionDeniedException, which the catch below
                 // turns into a denied response.
-                await CheckPermission(QuantumSpacePermissions.App_AppStateMachinePermissions.App_AppStateMachine_Purge);
+                await CheckPermission(QuantumSpacePermissions.App_AppStateMachinePermissions.Purge);
                 var _qSpaceId = this.qSpaceId;
                 var dryRun = req.DryRun;
 
@@ -93,7 +81,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 // label is "service:queue", or just the queue name when there is no service name.
                 // For example, "orders" and "retry" give "orders:retry".
                 if (!req.DryRun && deleted > 0)
-                    await Helpers.SubmitTimelineEntry(qSpaceId: this.qSpaceId, userId: this.User.Id, eMessages.App_AppStateMachine_Purge)
+                    await Helpers.SubmitTimelineEntry(qSpaceId: this.qSpaceId, userId: this.User.Id, eMessages.user_purged_appfsm_bucket)
                         .WithValue_User("user", this.User)
                         .WithValue_QuantumSpace("qspace", this.qSpace)
                         .WithValue("bucket", $"{(q.ServiceName is null ? null : $"{q.ServiceName}:")}{q.QueueName}")
@@ -126,61 +114,5 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             }
         }
 
-        [Event_Handling_Method]
-        private async System.Threading.Tasks.Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.List.Response> handle_qSpace_Archives_List(API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.List.Request req, CancellationToken cancellationToken)
-        {
-            try
-            {
-                await CheckPermission(QuantumSpacePermissions.HologramPermissions.Hologram_Archive_View);
-                var _qSpaceId = this.qSpaceId;
-
-                await using var db = Registry.DB_Master.GetDB();
-
-                // The deployed archive id is read separately so it is still returned when that
-                // archive falls outside the 1000 listed.
-                var hologramId = await db.QuantumSpaces
-                    .Where(q => q.Id == _qSpaceId)
-                    .Select(q => q.Deployment.HologramId)
-                    .FirstOrDefaultAsync();
-
-                // Archives are listed newest first by id and capped at 1000. An archive with no
-                // deployment reports DeploymentId 0 and a default timestamp rather than failing
-                // the projection.
-                var archives = await db.Holograms
-                    .Where(x => x.QuantumSpaceId == _qSpaceId)
-                    .OrderByDescending(x => x.Id)
-                    .Select(x => new API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.List.Response.Archive
-                    {
-                        HologramId = x.Id,
-                        DeploymentId = (x.Deployment == null ? 0 : x.Deployment.Id),
-                        DeploymentVersion = x.DeploymentVersion,
-                        DeploymentTimestamp = (x.Deployment == null ? default(DateTime) : x.Deployment.Timestamp),
-                        Description = x.Description,
-                    })
-                    .Take(1000)
-                    .ToListAsync();
-
-                return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.List.Response()
-                {
-                    IsSuccess = true,
-                    DeployedHologramId = hologramId,
-                    Archives = archives
-                };
-            }
-            catch (Exception ex)
-            {
-                // Same split as the purge handler: only failures other than permission denials are
-                // asserted.
-                if (ex is not PermissionDeniedException)
-                    Welbelio.DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_Archives_List");
-
-                return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.List.Response()
-                {
-                    IsSuccess = false,
-                    IsPermissionDenied = ex is PermissionDeniedException,
-                    Message = ex.InnerException?.Message ?? ex.Message
-                };
-            }
-        }
     }
 }

@@ -8,37 +8,18 @@ using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Threading.Channels;
 using System.Threading.Tasks;
-using Certes.Crypto;
 using EFCoreSecondLevelCacheInterceptor;
 using Microsoft.EntityFrameworkCore;
-using Welbelio.Database;
-using Welbelio.Database.ModelDatabaseMapping;
-using Welbelio.DatabaseExtensions;
-using Welbelio.Diagnostics;
+using static Welbelio.Database;
 using Welbelio.ExpressionParser;
-using Welbelio.ExpressionParser.Evaluation;
-using Welbelio.ExpressionParser.Expressions;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Deploy;
 using Welbelio.Glow.Base;
 using Welbelio.Glow.Base.Entities;
-using Welbelio.Glow.Base.Globals;
-using Welbelio.Glow.Base.Models.Entities;
-using Welbelio.Glow.Base.Models.Entities.CL_MasterSchema;
-using Welbelio.Glow.Fiber.Kaleidoscope.PacketExchange;
-using Welbelio.Glow.IfElse;
 using Welbelio.Glow.Kaleidoscope.Client;
-using Welbelio.Glow.Lighthouse.Authentication;
-using Welbelio.Glow.Lighthouse.Database;
-using Welbelio.Glow.Lighthouse.ExpressionParser;
-using Welbelio.Glow.Lighthouse.Kaleidoscope;
-using Welbelio.Glow.Lighthouse.PhotonRegistry;
 using Welbelio.Glow.SDK.Photons;
 using Welbelio.Services.Glow.Report.v1.API;
 using Welbelio.SPChannel.Channels;
-using Welbelio.SPChannel.Packets;
-using Welbelio.TimedExecution;
-using Welbelio.TimeoutTimer;
 using Welbelio.VFSharp;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
@@ -46,7 +27,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
 internal sealed partial class qSpaceChannel : CustomAsyncChannel
 {
 	#region Deploy
-	private async Task<GetDeploymentInfoResponse> handle_qSpace_Deploy_GetDeploymentInfo()
+	private async Task<GetDeploymentInfoResponse> handle_qSpace_Deploy_GetDeploymentInfo(GetDeploymentInfoRequest req, CancellationToken cancellationToken)
 	{
 		try
 		{

@@ -1,17 +1,14 @@
 using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Report;
 using Welbelio.Glow.Base.Entities;
-using Welbelio.Glow.Lighthouse.Code;
-using Welbelio.Glow.Lighthouse.Code.Reports;
-using Welbelio.Database;
-using Welbelio.LamdaResultCache;
+using static Welbelio.Database;
+using static Welbelio.LamdaResultCache;
 using Welbelio.SPChannel.Channels;
 using System.Data;
 using Microsoft.EntityFrameworkCore;
 using Welbelio.Glow.Base;
-using static Welbelio.Glow.Lighthouse.Code.Bootstrap;
-using static EntityManager;
+using static Welbelio.Glow.Lighthouse.EntityManager;
+using GetEntities = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEntities;
 
 #nullable enable
 
@@ -19,7 +16,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {
     internal sealed partial class qSpaceChannel : CustomAsyncChannel
     {
-        protected async Task<GetEntities.Response> handle_qSpace_GetEntities(GetEntities.Request req)
+        protected async Task<GetEntities.Response> handle_qSpace_GetEntities(GetEntities.Request req, CancellationToken cancellationToken)
         {
             try
             {

@@ -14,24 +14,23 @@ using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace;
 
-using Welbelio.Glow.Lighthouse.EntityManagers;
 
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.Fiber;
-using Welbelio.Glow.SDK.Hologram;
-using Welbelio.Glow.Lighthouse.Globals;
-using Welbelio.Glow.Lighthouse.Scripting;
+using static Welbelio.Glow.SDK.Hologram;
+using GetHealthReport = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.GetHealthReport;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
 internal sealed partial class qSpaceChannel : Welbelio.SPChannel.Channels.CustomAsyncChannel
 {
-	public async Task<GetHealthReport.Response> handle_qSpace_GetHealthReport(GetHealthReport.Request req)
+	public async Task<GetHealthReport.Response> handle_qSpace_GetHealthReport(GetHealthReport.Request req, CancellationToken cancellationToken)
 	{
 		try
 		{
 			// Checked before any database access; a denial is caught below and reported through
 			// IsPermissionDenied.
-			await CheckPermission(QuantumSpacePermissions.ServicePermissions.Get);
+			await CheckPermission(QuantumSpacePermissions.ServicePermissions.List);
 
 			long qSpaceId = this.qSpaceId;
 			await using var db = Registry.DB_Master.GetDB();

@@ -5,7 +5,6 @@ using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 using Welbelio.Glow.Base;
 using Welbelio.Glow.Base.Entities;
-using Welbelio.Glow.Lighthouse.Database;
 using Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers;
 using Welbelio.Glow.Lighthouse.LoggingDatabase;
 using Welbelio.SPChannel.Channels;

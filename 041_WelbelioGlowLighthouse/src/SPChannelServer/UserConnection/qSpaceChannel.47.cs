@@ -31,7 +31,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
     {
         try
         {
-            await CheckPermission(LogsPermissions.QSpaceLogsList);
+            await CheckPermission(LogsPermissions.View);
 
             var qSpaceId = this.qSpaceId;
 

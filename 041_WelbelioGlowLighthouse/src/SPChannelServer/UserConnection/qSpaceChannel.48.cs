@@ -1,27 +1,20 @@
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Hosting;
 using Welbelio.Cryptography;
-using Welbelio.Database;
+using static Welbelio.Database;
 using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Users;
 using Welbelio.Glow.Base;
 using Welbelio.Glow.Base.Entities;
-using Welbelio.Glow.Base.Exceptions;
 using Welbelio.Glow.Lighthouse.LoggingDatabase;
-using Welbelio.Glow.Lighthouse.SPChannelServer.Users;
-using Welbelio.Glow.Lighthouse.Users;
-using Welbelio.Glow.Lighthouse.WebUI.API.Users;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
-using Welbelio.SPChannel.Packets;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data.Common;
-using System.ExpressionParser;
 using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Runtime.Versioning;
@@ -33,6 +26,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using qspacelog_ListRayEntries = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Logs.ListRayEntries;
 using qspaceip_AddEdit = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.IPFiltering.AddEdit;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 
 #pragma warning disable CS1998 // Async method lacks 'await' operators and will run synchronously
 
@@ -52,7 +46,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             try
             {
                 // check if user has permission
-                await CheckPermission(QuantumSpacePermissions.LogsPermissions.Common.READ);
+                await CheckPermission(QuantumSpacePermissions.LogsPermissions.View.READ);
 
                 await using dbLoggingSchemaContext loggingDB = Registry.DB_Logging.GetDB();
 
@@ -209,179 +203,5 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             return res;
         }
 
-        /// <summary>
-        /// A null Id adds a new filter, and any other Id edits an existing one. Each mode checks
-        /// its own permission, ADD or EDIT, before anything is written. A type or protocol outside
-        /// the known values throws and ends up as a failure response.
-        /// </summary>
-        private async Task<qspaceip_AddEdit.Response> handle_qSpace_Manage_IpFilter_AddEdit(qspaceip_AddEdit.Request req, CancellationToken cancellationToken)
-        {
-            try
-            {
-                await using dbMasterSchemaContext db = Registry.DB_Master.GetDB();
-
-                bool isNew = req.Id == null;
-
-                IPFilter? ipfilter;
-                if (isNew)
-                {
-                    await CheckPermission(QuantumSpacePermissions.SecurityPermissions.IPFilter.ADD);
-
-                    // add new
-
-                    // get type
-                    IPFilterType type;
-                    switch (req.Type)
-                    {
-                        case qspaceip_AddEdit.IPFilterType.ALLOW:
-                            type = IPFilterType.Allow;
-                            break;
-                        case qspaceip_AddEdit.IPFilterType.BLOCK:
-                            type = IPFilterType.Block;
-                            break;
-                        case qspaceip_AddEdit.IPFilterType.UNTRUSTWORTHY:
-                            type = IPFilterType.Untrustworthy;
-                            break;
-                        default:
-                            throw new Exception("Invalid ip filter type");
-                    }
-
-                    // get proto
-                    IPFilterProtocol? protocol;
-                    switch (req.Protocol)
-                    {
-                        case qspaceip_AddEdit.IPFilterProtocol.ANY:
-                            // A null protocol is how "any protocol" is stored.
-                            protocol = null;
-                            break;
-                        case qspaceip_AddEdit.IPFilterProtocol.TCP:
-                            protocol = IPFilterProtocol.TCP;
-                            break;
-                        case qspaceip_AddEdit.IPFilterProtocol.UDP:
-                            protocol = IPFilterProtocol.UDP;
-                            break;
-                        default:
-                            throw new Exception("Invalid ip filter protocol");
-                    }
-                    
-                    // create filter
-                    ipfilter = new IPFilter()
-                    {
-                        Scope = qSpace.Scope,
-                        Type =  type,
-                        Port =  req.Port,
-                        Protocol =  protocol,
-
-                        IPAddressCIDR =  req.IPAddress?.Trim(),
-                        IPAddressStart =  req.IPAddressStart?.Trim(),
-                        IPAddressEnd =    req.IPAddressEnd?.Trim(),
-
-                        CountryCode =     req.CountryCode?.Trim(),
-                    };
-
-                    var res = await db.IPFilter.AddAsync(ipfilter);
-                }
-                else
-                {
-                    await CheckPermission(QuantumSpacePermissions.SecurityPermissions.IPFilter.EDIT);
-
-                    // Filtering by Scope means an Id that belongs to another qSpace reports "not
-                    // found" instead of being edited.
-                    ipfilter = await db.IPFilter
-                        .Where(f => (f.Scope == qSpace.Scope) && (f.Id == req.Id))
-                        .FirstOrDefaultAsync();
-                    if(ipfilter == null)
-                    {
-                        return new qspaceip_AddEdit.Response()
-                        {
-                            IsSuccess   = false,
-                            Message     = "IP filter router not found",
-                            IsNew       = isNew,
-                            NewRecordId = null
-                        };
-                    }
-
-
-                    // get type
-                    IPFilterType type;
-                    switch (req.Type)
-                    {
-                        case qspaceip_AddEdit.IPFilterType.ALLOW:
-                            type = IPFilterType.Allow;
-                            break;
-                        case qspaceip_AddEdit.IPFilterType.BLOCK:
-                            type = IPFilterType.Block;
-                            break;
-                        case qspaceip_AddEdit.IPFilterType.UNTRUSTWORTHY:
-                            type = IPFilterType.Untrustworthy;
-                            break;
-                        default:
-                            throw new Exception("Invalid ip filter type");
-                    }
-
-                    // get proto
-                    IPFilterProtocol? protocol;
-                    switch (req.Protocol)
-                    {
-                        case qspaceip_AddEdit.IPFilterProtocol.ANY:
-                            protocol = null;
-                            break;
-                        case qspaceip_AddEdit.IPFilterProtocol.TCP:
-                            protocol = IPFilterProtocol.TCP;
-                            break;
-                        case qspaceip_AddEdit.IPFilterProtocol.UDP:
-                            protocol = IPFilterProtocol.UDP;
-                            break;
-                        default:
-                            throw new Exception("Invalid ip filter protocol");
-                    }
-
-                    // create filter
-                    ipfilter.Type       = type;
-                    ipfilter.Port       = req.Port;
-                    ipfilter.Protocol   = protocol;
-
-                    ipfilter.IPAddressCIDR  = req.IPAddress?.Trim();
-                    ipfilter.IPAddressStart = req.IPAddressStart?.Trim();
-                    ipfilter.IPAddressEnd   = req.IPAddressEnd?.Trim();
-
-                    ipfilter.CountryCode = req.CountryCode?.Trim();
-                }
-
-                // save database
-                int dbState = await db.SaveChangesAsync(cancellationToken);
-                // SaveChangesAsync returns the number of rows written. An edit that sends exactly
-                // the stored values changes no tracked property, so it writes 0 rows and is
-                // reported as a failure.
-                if (dbState <= 0)
-                {
-                    return new qspaceip_AddEdit.Response()
-                    {
-                        IsSuccess   = false,
-                        Message     = "Could not configure ip filter",
-                        IsNew       = isNew,
-                        NewRecordId = null
-                    };
-                }
-
-                return new qspaceip_AddEdit.Response()
-                {
-                    IsSuccess = true,
-                    IsNew = isNew,
-                    NewRecordId = isNew == true ? ipfilter.Id : null
-                };
-            }
-            catch (Exception e)
-            {
-                // Unlike the log handler, this one also asserts on permission denials.
-                Welbelio.DebugEx.Assert(e);
-                return new qspaceip_AddEdit.Response()
-                {
-                    IsSuccess = false,
-                    IsPermissionDenied = e is PermissionDeniedException,
-                    Message = $"{e.Message}{Utilities.GetForceExceptionTypeDisplay()}"
-                };
-            }
-        }
     }
 }

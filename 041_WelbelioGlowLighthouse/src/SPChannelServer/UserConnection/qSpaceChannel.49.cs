@@ -3,30 +3,24 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Welbelio.SPChannel.Channels;
-using log = Welbelio.SPChannel.LogHelper;
 using Welbelio.Glow.Base.Entities;
 using Microsoft.EntityFrameworkCore;
-using Welbelio.Glow.Lighthouse.Entities;
-using Welbelio.Database.Enums;
 using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.ExpressionParser;
 
-using Welbelio.Glow.Lighthouse.WebUI.API.v1.Exceptions.UserTask;
-using Welbelio.Glow.Lighthouse.Entities_master;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {
 	internal sealed partial class qSpaceChannel : CustomAsyncChannel
 	{
-		[CustomAsyncChannelHandler(_permission: QuantumSpacePermissions.ManagementIPFilteringPermissions.QuantumSpace_IPFiltering_SaveEntry)]
-		private async Task<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.IPFiltering.AddEdit.Response> handle_qSpace_Manage_IPFiltering_AddEdit(Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.IPFiltering.AddEdit.Request req)
+		private async Task<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.IPFiltering.AddEdit.Response> handle_qSpace_Manage_IPFiltering_AddEdit(Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.IPFiltering.AddEdit.Request req, CancellationToken cancellationToken)
 		{
 			try
 			{
-				// The attribute only demands the save permission. This also demands add or edit
-				// rights, depending on whether an Id was sent.
-				await CheckPermission(req.Id == null ? QuantumSpacePermissions.ManagementIPFilteringPermissions.QuantumSpace_IPFiltering_AddEntry : QuantumSpacePermissions.ManagementIPFilteringPermissions.QuantumSpace_IPFiltering_EditEntry);
+				// Demands add or edit rights, depending on whether an Id was sent.
+				await CheckPermission(req.Id == null ? QuantumSpacePermissions.ManagementIPFilteringPermissions.Add : QuantumSpacePermissions.ManagementIPFilteringPermissions.Edit);
 				var _qSpaceId = qSpaceId;
 				bool reqIsUpdate = req.Id != null;
 				string? reqKeyNameUpper;
@@ -154,115 +148,5 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 			}
 		}
 
-        [CustomAsyncChannelHandler(_permission: QuantumSpacePermissions.ManagementJobsPermissions.QuantumSpace_Jobs_SaveOrUpdateEntry)]
-        private async Task<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Jobs.AddEdit.Response> handle_qSpace_Manage_Jobs_AddEdit(Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Jobs.AddEdit.Request req)
-        {
-            try
-            {
-				await CheckPermission(req.Id == null ? QuantumSpacePermissions.ManagementJobsPermissions.QuantumSpace_Jobs_AddEntry : QuantumSpacePermissions.ManagementJobsPermissions.QuantumSpace_Jobs_EditEntry);
-				var _qSpaceId = qSpaceId;
-                bool reqIsUpdate = req.Id != null;
-                var db = Registry.DB_Master.GetDB();
-                try
-                {
-					// verify request data
-
-					if (string.IsNullOrWhiteSpace(req.Name))
-						throw new Exception("No name specified");
-					// The whitespace check above ensures the trimmed name is not null here. Length
-					// is measured after trimming.
-					req.Name = req.Name.TrimOrNull();
-					if (req.Name!.Length > maxNameLength)
-						throw new Exception($"Name too long (max:{maxNameLength})");
-					if (!req.Name!.IsCharacterSet(Extensions.AlphaNumeric_WithUnderscore))
-						throw new Exception("Name contains invalid characters (only alphanumeric and '_' are allowed)");
-					
-
-
-					// get or create the requested job
-					Job? entity = null;
-
-					if (!reqIsUpdate)
-					{
-						entity = new()
-						{
-							CreatedByUserId = User.Id,
-							CreatedDate = DateTime.UtcNow,
-						};
-					}
-					else
-					{
-						entity = await db.Jobs.FirstOrDefaultAsync(
-							x => x.QuantumSpaceId == _qSpaceId && x.Id == req.Id
-						);
-						if (entity == null)
-							throw new Exception("Not found");
-					}
-
-					// update entity
-
-					var reqKeyNameUpper = req.Name.ToUpper();
-					// The job's own name is skipped, as for IP filters, and names are compared
-					// upper-case.
-					if (!reqIsUpdate || (reqIsUpdate && reqKeyNameUpper != entity.NameNormalized))
-					{
-						var jobExists = await db.Jobs.CountAsync(x => x.QuantumSpaceId == _qSpaceId && x.NameNormalized == reqKeyNameUpper) > 0;
-						if (jobExists)
-							throw new Exception("Name already exists");
-					}
-
-					entity.Name = req.Name;
-					entity.NameNormalized = reqKeyNameUpper;
-					entity.QuantumSpaceId = _qSpaceId;
-					entity.IsEnabled = req.IsEnabled;
-					entity.Description = req.Description?.Clamp(1024, "...");
-
-
-					if (!reqIsUpdate)
-					{
-						await db.Jobs.AddAsync(entity);
-					}
-
-					await db.SaveChangesAsync();
-
-                    return new()
-					{
-                        IsSuccess = true,
-                        Id = entity.Id
-                    };
-
-
-                }
-                catch (Exception ex)
-                {
-                    // Validation and database failures return here without being logged. Only
-                    // failures before this try reach the outer handler.
-                    return new()
-                    {
-                        IsSuccess = false,
-                        Message = ex.InnerException?.Message ?? ex.Message
-                    };
-                }
-                finally
-                {
-                    if (db != null)
-                    {
-                        await db.DisposeAsync();
-                    }
-                }
-            }
-			catch (Exception ex)
-			{
-				if (ex is not PermissionDeniedException)
-					log.DomainError(ex);
-
-				return new()
-				{
-					IsSuccess = false,
-					IsPermissionDenied = ex is PermissionDeniedException,
-					Message = ex.InnerException?.Message ?? ex.Message
-				};
-			}
-		}
     }
 }

@@ -3,34 +3,24 @@ using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.API.Internal.Fiber.AnnouncementBus;
 using Welbelio.Glow.API.Internal.Fiber.Common;
 using Welbelio.Glow.API.Internal.Lighthouse;
-using Welbelio.Glow.API.Internal.Lighthouse.Abstractions;
 using Welbelio.Glow.API.Internal.Lighthouse.FiberMessages;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Features.Enabled;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Features.Features;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Issues.Issues;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Quotas.Quotas;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.ServiceGroups.Delete;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Utility;
 using Welbelio.Glow.API.Internal.Lighthouse.Timeline;
 using Welbelio.Glow.Base;
-using Welbelio.Glow.Base.Entities.Internal.v5;
 using Welbelio.Glow.Fiber;
 using Welbelio.Glow.Kaleidoscope.Client;
 using Welbelio.Glow.SDK;
-using Welbelio.Glow.SDK.Abstractions;
-using Welbelio.Glow.SDK.Entities.Abstractions;
-using Welbelio.Glow.SDK.Fiber.Abstractions;
 using Welbelio.Glow.SDK.HologramDescriptors;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
 using System.Data;
 using Qsp = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace;
-using UserGenericData = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserGenericData;
-using Workflows = Welbelio.Glow.Base.Entities.Internal.v5.Workflows;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {
+    using UserGenericData = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserGenericData;
 	internal sealed partial class qSpaceChannel : CustomAsyncChannel
 	{
 		/// <summary>
@@ -43,7 +33,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 		{
 			try
 			{
-				await CheckPermission(QuantumSpacePermissions.ServicePermissions.PERM_SERVICES_GROUPS_ADMIN);
+				await CheckPermission(QuantumSpacePermissions.ServicePermissions.ServiceGroup_Edit);
 
 				// The context is disposed on every exit, so an early return leaves the group
 				// unsaved, including the description set below.
@@ -153,7 +143,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 				// The entry is written only after a successful save. Its changeset compares the
 				// earlier snapshot with the updated group.
 				await Helpers.SubmitTimelineEntry(
-					qSpaceId, User.Id, eMessages.Service_Group_ChangedConfiguration
+					qSpaceId, User.Id, eMessages.user_edited_servicegroup_for_qspace
 				)
 					.WithValue_User("user", User)
 					.WithValue_QuantumSpace("qspace", qSpace)
@@ -211,7 +201,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 		{
 			try
 			{
-				await CheckPermission(QuantumSpacePermissions.IncidentsPermissions.INCIDENTS_VIEW_ALL_INCIDENTS);
+				await CheckPermission(QuantumSpacePermissions.IncidentsPermissions.View);
 
 				return await commonHelpers.Incidents_List(User, false, qSpaceId, req, cancellationToken);
 			}
@@ -266,7 +256,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 		{
 			try
 			{
-				await CheckPermission(QuantumSpacePermissions.IncidentsPermissions.INCIDENTS_DELETE_INCIDENTS);
+				await CheckPermission(QuantumSpacePermissions.IncidentsPermissions.Delete);
 
 				return await commonHelpers.Incidents_Delete(User, false, qSpaceId, req, cancellationToken);
 			}
@@ -288,7 +278,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 		{
 			try
 			{
-				await CheckPermission(QuantumSpacePermissions.IncidentsPermissions.INCIDENTS_MARK_AS_IN_REVIEW);
+				await CheckPermission(QuantumSpacePermissions.IncidentsPermissions.InReview);
 
 				return await commonHelpers.Incidents_InReview(User, false, qSpaceId, req, cancellationToken);
 			}
@@ -309,7 +299,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 		{
 			try
 			{
-				await CheckPermission(QuantumSpacePermissions.IncidentsPermissions.INCIDENTS_MARK_AS_RESOLVED);
+				await CheckPermission(QuantumSpacePermissions.IncidentsPermissions.Resolve);
 
 				return await commonHelpers.Incidents_Resolved(User, false, qSpaceId, req, cancellationToken);
 			}
@@ -330,7 +320,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 		{
 			try
 			{
-				await CheckPermission(QuantumSpacePermissions.IncidentsPermissions.INCIDENTS_ARCHIVE_INCIDENTS);
+				await CheckPermission(QuantumSpacePermissions.IncidentsPermissions.Archive);
 
 				return await commonHelpers.Incidents_Archive(User, false, qSpaceId, req, cancellationToken);
 			}
@@ -354,7 +344,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 		{
 			try
 			{
-				await CheckPermission(QuantumSpacePermissions.IncidentsPermissions.INCIDENTS_VIEW_ALL_INCIDENTS);
+				await CheckPermission(QuantumSpacePermissions.IncidentsPermissions.View);
 
 				return await commonHelpers.IncidentFilters_List(User, false, qSpaceId, req, cancellationToken);
 			}
@@ -375,7 +365,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 		{
 			try
 			{
-				await CheckPermission(QuantumSpacePermissions.IncidentsPermissions.INCIDENTS_VIEW_ALL_INCIDENTS);
+				await CheckPermission(QuantumSpacePermissions.IncidentsPermissions.View);
 
 				return await commonHelpers.IncidentFilters_View(User, false, qSpaceId, req, cancellationToken);
 			}
@@ -398,7 +388,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 			{
 				// The permission mask must stay the same as the one used by filter delete, so that
 				// whoever can create or edit a filter can also remove it.
-				await CheckPermission(QuantumSpacePermissions.IncidentsPermissions.INCIDENTS_VIEW_ALL_INCIDENTS | QuantumSpacePermissions.IncidentsPermissions.INCIDENTS_MARK_AS_IN_REVIEW | QuantumSpacePermissions.IncidentsPermissions.INCIDENTS_MARK_AS_RESOLVED | QuantumSpacePermissions.IncidentsPermissions.INCIDENTS_ARCHIVE_INCIDENTS | QuantumSpacePermissions.IncidentsPermissions.INCIDENTS_DELETE_INCIDENTS);
+				await CheckPermission(QuantumSpacePermissions.IncidentsPermissions.View | QuantumSpacePermissions.IncidentsPermissions.InReview | QuantumSpacePermissions.IncidentsPermissions.Resolve | QuantumSpacePermissions.IncidentsPermissions.Archive | QuantumSpacePermissions.IncidentsPermissions.Delete);
 
 				return await commonHelpers.IncidentFilters_AddEdit(User, false, qSpaceId, req, cancellationToken);
 			}
@@ -419,7 +409,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 		{
 			try
 			{
-				await CheckPermission(QuantumSpacePermissions.IncidentsPermissions.INCIDENTS_VIEW_ALL_INCIDENTS | QuantumSpacePermissions.IncidentsPermissions.INCIDENTS_MARK_AS_IN_REVIEW | QuantumSpacePermissions.IncidentsPermissions.INCIDENTS_MARK_AS_RESOLVED | QuantumSpacePermissions.IncidentsPermissions.INCIDENTS_ARCHIVE_INCIDENTS | QuantumSpacePermissions.IncidentsPermissions.INCIDENTS_DELETE_INCIDENTS);
+				await CheckPermission(QuantumSpacePermissions.IncidentsPermissions.View | QuantumSpacePermissions.IncidentsPermissions.InReview | QuantumSpacePermissions.IncidentsPermissions.Resolve | QuantumSpacePermissions.IncidentsPermissions.Archive | QuantumSpacePermissions.IncidentsPermissions.Delete);
 
 				return await commonHelpers.IncidentFilters_Delete(User, false, qSpaceId, req, cancellationToken);
 			}
@@ -442,7 +432,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 		{
 			try
 			{
-				await CheckPermission(QuantumSpacePermissions.ManagementAlertsPermissions.MANAGEMENT_ALERTS_VIEW_ALL_ALERTS);
+				await CheckPermission(QuantumSpacePermissions.ManagementAlertsPermissions.View);
 
 				return await commonHelpers.Alerts_List(User, false, qSpaceId, req, cancellationToken);
 			}
@@ -463,7 +453,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 		{
 			try
 			{
-				await CheckPermission(QuantumSpacePermissions.ManagementAlertsPermissions.MANAGEMENT_ALERTS_VIEW_ALL_ALERTS);
+				await CheckPermission(QuantumSpacePermissions.ManagementAlertsPermissions.View);
 
 				return await commonHelpers.Alerts_View(User, false, qSpaceId, req, cancellationToken);
 			}
@@ -486,7 +476,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 			{
 				// A non-null Id means an existing alert is edited and needs the edit permission. A
 				// null Id creates one and needs the create permission.
-				await CheckPermission(req.Id != null ? QuantumSpacePermissions.ManagementAlertsPermissions.MANAGEMENT_ALERTS_EDIT_ALERTS : QuantumSpacePermissions.ManagementAlertsPermissions.MANAGEMENT_ALERTS_CREATE_ALERTS);
+				await CheckPermission(req.Id != null ? QuantumSpacePermissions.ManagementAlertsPermissions.Edit : QuantumSpacePermissions.ManagementAlertsPermissions.Add);
 
 				return await commonHelpers.Alerts_AddEdit(User, false, qSpaceId, req, cancellationToken);
 			}
@@ -507,7 +497,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 		{
 			try
 			{
-				await CheckPermission(QuantumSpacePermissions.ManagementAlertsPermissions.MANAGEMENT_ALERTS_DELETE_ALERTS);
+				await CheckPermission(QuantumSpacePermissions.ManagementAlertsPermissions.Delete);
 
 				return await commonHelpers.Alerts_Delete(User, false, qSpaceId, req, cancellationToken);
 			}

@@ -1,65 +1,21 @@
 using Microsoft.EntityFrameworkCore;
-using Welbelio.Bach;
-using Welbelio.DB;
 using Welbelio.Glow.API;
-using Welbelio.Glow.API.Exceptions;
 using Welbelio.Glow.API.Internal;
-using Welbelio.Glow.API.Internal.DB;
 using Welbelio.Glow.API.Internal.Lighthouse;
-using Welbelio.Glow.API.Internal.Lighthouse.PermissionGroups;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Cache.AppCache;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Cache.KVCache;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Editor;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Entity.Container;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Hologram;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Jobs;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Logs;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Alerts;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.General;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.IncidentsResponder;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.IPFiltering;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Jobs;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Jobs.Execution;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Roles;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Secrets;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Services;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Services.ServiceDefinition;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.ServicesMonitor;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Settings;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.SPCConnections;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Users;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Users.UserGroups;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.QuickSearch;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.StateMachine;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Statistics;
-using Welbelio.Glow.API.Lighthouse;
 using Welbelio.Glow.Base;
-using Welbelio.Glow.Base.AppBase.Caching;
-using Welbelio.Glow.Base.AppBase.Export;
-using Welbelio.Glow.Base.AppBase.Queues;
-using Welbelio.Glow.Base.AppConfiguration.Info;
-using Welbelio.Glow.Base.CodeGeneration;
-using Welbelio.Glow.Base.DataTableAbstraction;
-using Welbelio.Glow.Base.Models;
-using Welbelio.Glow.Base.WebUI.Connections;
 using Welbelio.Glow.Fiber.Kaleidoscope;
-using Welbelio.Glow.Helpers.WelbelioServices.API_Helper.Services;
 using Welbelio.Glow.Kaleidoscope.Client;
-using Welbelio.Glow.Lighthouse.API.Authentication;
-using Welbelio.Glow.Lighthouse.API.Interop;
-using Welbelio.Glow.Lighthouse.SPChannelServer.HologramProcessing;
-using Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection.PermissionBased.Connection.Trigger;
-using Welbelio.Glow.Lighthouse.WebUI.Connection.WebSockets.Services.Configuration;
-using Welbelio.Glow.SDK.App.Photons.Queues;
-using Welbelio.Glow.SDK.App.Photons.QuantumSpaces;
-using Welbelio.Glow.SDK.App.Photons.StateMachines;
-using Welbelio.Glow.SDK.Hologram;
-using Welbelio.Glow.SDK.JobExecution;
+using static Welbelio.Glow.SDK.Hologram;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
 using Welbelio.SPChannel.Exceptions;
-using Welbelio.SPChannel.Primitives;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
@@ -73,7 +29,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {
     internal sealed partial class qSpaceChannel : CustomAsyncChannel
     {
-        private async Task<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Jobs.AddEdit.Response> handle_qSpace_Manage_Jobs_AddEdit(Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Jobs.AddEdit.Request req)
+        private async Task<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Jobs.AddEdit.Response> handle_qSpace_Manage_Jobs_AddEdit(Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Jobs.AddEdit.Request req, CancellationToken cancellationToken)
         {
             try
             {
@@ -208,7 +164,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
         /// Creates a new role in the current workspace. There is no edit path, so every name must
         /// be unused in the workspace.
         /// </summary>
-        private async Task<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Roles.Add.Response> handle_qSpace_Manage_Roles_Add(Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Roles.Add.Request req)
+        private async Task<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Roles.Add.Response> handle_qSpace_Manage_Roles_Add(Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Roles.Add.Request req, CancellationToken cancellationToken)
         {
             try
             {

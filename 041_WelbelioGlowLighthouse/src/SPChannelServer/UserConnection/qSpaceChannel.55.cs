@@ -13,11 +13,13 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {
 	internal sealed partial class qSpaceChannel : CustomAsyncChannel
 	{
-		[GSLAuthenticateHandled(GSLUserFlags.qSpace_Owner)]
 		public async Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response> handle_qSpace_Service_List(API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Request req, CancellationToken cancellationToken)
 		{
 			try
 			{
+				// Only the space owner (or an admin) may list the services.
+				if (!(User.IsAdmin || IsOwner))
+					throw new PermissionDeniedException("qSpace_Owner");
 				var _qSpaceId = qSpaceId;
 				// A null list means no name filter.
 				var srvFilter = req.Services?.ToHashSet();

@@ -6,6 +6,7 @@ using Welbelio.Glow.Lighthouse.SubSystems.Jobs.Handlers.Logs;
 using Welbelio.SPChannel.Channels;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
 
@@ -80,7 +81,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
     {
         try
         {
-            await CheckPermission(QuantumSpacePermissions.LogsPermissions.LogsDelete);
+            await CheckPermission(QuantumSpacePermissions.LogsPermissions.Delete);
             DebugEx.Assert(qSpaceId != null);
             var reqId = req.Id;
             await using (var logdb = Registry.DB_Logging.GetDB())
@@ -123,7 +124,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
     {
         try
         {
-            await CheckPermission(QuantumSpacePermissions.LogsPermissions.LogsDelete);
+            await CheckPermission(QuantumSpacePermissions.LogsPermissions.Delete);
             DebugEx.Assert(qSpaceId != null);
 
             var ids = req.Ids;
@@ -186,7 +187,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
     {
         try
         {
-            await CheckPermission(QuantumSpacePermissions.LogsPermissions.LogsDelete);
+            await CheckPermission(QuantumSpacePermissions.LogsPermissions.Delete);
             DebugEx.Assert(qSpaceId != null);
             await using (var logdb = Registry.DB_Logging.GetDB())
             {
@@ -335,7 +336,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
         {
             // A purge needs LogsDeleteAll, while single, batch and orphan deletes need only
             // LogsDelete.
-            await CheckPermission(QuantumSpacePermissions.LogsPermissions.LogsDeleteAll);
+            await CheckPermission(QuantumSpacePermissions.LogsPermissions.Purge);
             DebugEx.Assert(qSpaceId != null);
             var isDryRun = req.DryRun;
 
@@ -355,7 +356,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
             // purge that deleted logs is recorded, together with the filters used.
             if (!req.DryRun && logsDeleted > 0)
             {
-                await Helpers.SubmitTimelineEntry(qSpaceId, User!.Id, eMessages.api_Timeline_QuantumSpace_Logging_Logs_Purge_Confirmed)
+                await Helpers.SubmitTimelineEntry(qSpaceId, User!.Id, eMessages.user_purged_logs_for_qspace)
                 .WithValue_User("user", User!)
                 .WithValue_QuantumSpace("qspace", qSpace!)
                 .WithValue("deleted", logsDeleted.ToStringInvariant())
@@ -410,7 +411,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
     {
         try
         {
-            await CheckPermission(QuantumSpacePermissions.LogsPermissions.LogsView);
+            await CheckPermission(QuantumSpacePermissions.LogsPermissions.View);
             DebugEx.Assert(qSpaceId != null);
             if (!qSpace!.SlotId.HasValue)
                 return new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Logs.GetStatistics.Response()

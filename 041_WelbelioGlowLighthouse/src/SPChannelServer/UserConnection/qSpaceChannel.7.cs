@@ -4,46 +4,25 @@ using System.Text.Json;
 using System.Text.RegularExpressions;
 using Microsoft.EntityFrameworkCore;
 using Welbelio.Cryptography.Asymmetric;
-using Welbelio.Cryptography.Symmetric;
+using static Welbelio.Cryptography.Symmetric;
 using Welbelio.Glow.API.Internal.Lighthouse;
-using Welbelio.Glow.API.Internal.Lighthouse.MessageObjects;
 using Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace;
 using Welbelio.Glow.API.Internal.Prism;
 using Welbelio.Glow.Base;
 using Welbelio.Glow.Base.Entities;
-using Welbelio.Glow.Base.Entities.EventLogs.qSpace;
-using Welbelio.Glow.Base.Entities.Incidents.qSpace;
-using Welbelio.Glow.Base.Entities.qSpace;
-using Welbelio.Glow.Common;
 using Welbelio.Glow.Fiber.Kaleidoscope;
 using Welbelio.Glow.Kaleidoscope.Client;
-using Welbelio.Glow.Lighthouse.DbIncidents;
-using Welbelio.Glow.Lighthouse.DbIncidents.qSpaceIncidents;
-using Welbelio.Glow.Lighthouse.Entities.DevControl;
-using Welbelio.Glow.Lighthouse.Entities.qSpace.Config;
-using Welbelio.Glow.Lighthouse.IncidentManager;
-using Welbelio.Glow.Lighthouse.Integrations;
-using Welbelio.Glow.Lighthouse.Integrations.GitProviders;
 using Welbelio.Glow.Lighthouse.LoggingDatabase;
-using Welbelio.Glow.Lighthouse.Prism.Setup;
-using Welbelio.Glow.Lighthouse.SPChannelServer.Connections;
 using Welbelio.Glow.SDK;
-using Welbelio.Glow.SDK.Abstractions;
-using Welbelio.Glow.SDK.Additionals;
-using Welbelio.Glow.SDK.App;
-using Welbelio.Glow.SDK.Cache;
-using Welbelio.Glow.SDK.Cache.API;
-using Welbelio.Glow.SDK.DynamicObject;
-using Welbelio.Glow.SDK.FeatureFlags;
-using Welbelio.Glow.SDK.Fiber.Abstractions;
-using Welbelio.Glow.SDK.GitProvider;
-using Welbelio.Glow.SDK.HostedApp.Web;
-using Welbelio.Glow.SDK.Hologram;
-using Welbelio.Glow.SDK.Jobs;
-using Welbelio.Glow.SDK.Mutex;
+using static Welbelio.Glow.SDK.Hologram;
 using Welbelio.Glow.SDK.Photons;
 using Welbelio.SPChannel.Channels;
+using App = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App;
+using GetHologramServiceFile = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.GetHologramServiceFile;
+using Logs = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Logs;
+using Manage = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
 
@@ -53,7 +32,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
     {
         try
         {
-            await CheckPermission(QuantumSpacePermissions.LogsPermissions.OpenLogsView);
+            await CheckPermission(QuantumSpacePermissions.LogsPermissions.View);
 
             req.Query ??= "";
 
@@ -203,7 +182,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
     {
         try
         {
-            await CheckPermission(QuantumSpacePermissions.LogsPermissions.EditSavedLogs);
+            await CheckPermission(QuantumSpacePermissions.LogsPermissions.View);
 
             var _qSpaceId = qSpaceId;
             var userId    = User.Id;
@@ -268,7 +247,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
     {
         try
         {
-            await CheckPermission(HologramPermissions.ViewHologramExecutionState);
+            await CheckPermission(HologramPermissions.ViewCurrent);
 
             var baseDirectory = Registry.GetDirectory_DeploymentFiles(qSpace.Id);
             var filename      = req.FileHash?.FilterCharacterSet(Extensions.AlphaNumeric)?.TrimOrNull();
@@ -296,7 +275,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
     {
         try
         {
-            await CheckPermission(ServicePermissions.ViewServiceAuthKeys);
+            await CheckPermission(ServicePermissions.ServiceAuthKeys_View);
 
             var _qSpaceId = qSpaceId;
 
@@ -305,7 +284,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
             var viewKey = false;
             try
             {
-                await CheckPermission(ServicePermissions.ViewServiceAuthKeysWithKeys);
+                await CheckPermission(ServicePermissions.ServiceAuthKeys_ViewKey);
                 viewKey = true;
             }
             catch
@@ -346,7 +325,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
     {
         try
         {
-            await CheckPermission(ServicePermissions.AddServiceAuthKeys);
+            await CheckPermission(ServicePermissions.ServiceAuthKeys_Create);
             var key = new RSAQSpaceKey();
             await using var db = Registry.DB_Master.GetDB();
 
@@ -391,7 +370,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
     {
         try
         {
-            await CheckPermission(ServicePermissions.DeleteServiceAuthKey);
+            await CheckPermission(ServicePermissions.ServiceAuthKeys_Delete);
 
             var reqKeyId  = req.KeyId;
             var _qSpaceId = qSpaceId;
@@ -428,7 +407,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
     {
         try
         {
-            await CheckPermission(ManagementPermissions.DevAction_GenerateMaintenanceCookieToken);
+            await CheckPermission(ManagementPermissions.SetMaintenanceMode);
 
             var _qSpaceId = qSpaceId;
 

@@ -1,140 +1,44 @@
 using System.Collections.Concurrent;
 using System.Text.Json;
-using Welbelio.Database;
+using static Welbelio.Database;
 using Welbelio.Glow.API.Internal.Fiber.AnnouncementBus;
 using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.API.Internal.Lighthouse.FiberMessages;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.DynamicCounters.Metric;
-using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Apps;
-using Welbelio.Glow.Base.Data;
 using Welbelio.Glow.Base.Entities;
-using Welbelio.Glow.Base.Extensions;
-using Welbelio.Glow.Base.Utils;
-using Welbelio.Glow.Kubernetes;
-using Welbelio.Glow.Kubernetes.POCO.Core;
-using Welbelio.Glow.Kubernetes.POCO.Core.Data;
-using Welbelio.Glow.Kubernetes.POCO.Storage;
-using Welbelio.Glow.Lighthouse.DBModel_Master;
-using Welbelio.Glow.Lighthouse.DBModel_Master.Enums;
-using Welbelio.Glow.Lighthouse.K8S;
-using Welbelio.Glow.Lighthouse.K8S.CRDs.Apps.v1;
-using Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection.Entities;
-using Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection.K8S;
 using Welbelio.Glow.Lighthouse.SubSystems;
-using Welbelio.Glow.Lighthouse.SubSystems.CrashAnalysis;
-using Welbelio.Glow.Lighthouse.SubSystems.CrashAnalysis.SymbolFileProviders;
-using Welbelio.Glow.Lighthouse.SubSystems.FraudDetection;
-using Welbelio.Glow.Lighthouse.SubSystems.Transactions;
-using Welbelio.Glow.Lighthouse.SubSystems.Transactions._db;
 using Welbelio.Glow.SDK;
-using Welbelio.Glow.SDK.Abstractions.Lighthouse;
-using Welbelio.Glow.SDK.Abstractions.Lighthouse.Ext;
 using Welbelio.SPChannel.Channels;
-using Welbelio.SPChannel.PackableData;
-using Welbelio.SPChannel.PackableData.Factory;
-using Welbelio.SPChannel.Protocol;
+using static Welbelio.SPChannel.Protocol;
 using Certes;
 using Certes.Acme;
 using EFCoreSecondLevelCacheInterceptor;
 using Microsoft.AspNetCore.Connections;
 using Microsoft.EntityFrameworkCore;
-using Welbelio.Extensions;
-using Welbelio.Glow.API.Internal.Lighthouse.SPKernel;
-using Welbelio.Glow.API.Internal.Lighthouse.SPKernel.Notifications;
-using Welbelio.Glow.Api.Lighthouse;
+using static Welbelio.Extensions;
 using Welbelio.Glow.Base;
-using Welbelio.Glow.Base.Models.Response;
 using Welbelio.Glow.Fiber.Kaleidoscope;
-using Welbelio.Glow.Hologram;
 using Welbelio.Glow.Kaleidoscope.Client;
-using Welbelio.Glow.Kaleidoscope.Client.Model;
 using Welbelio.Glow.Lighthouse;
-using Welbelio.Glow.Lighthouse.Competition;
-using Welbelio.Glow.Lighthouse.Communication;
-using Welbelio.Glow.Lighthouse.INetwork;
-using Welbelio.Glow.Lighthouse.INetwork.Kaleidoscope;
-using Welbelio.Glow.Lighthouse.INetwork.Pod;
-using Welbelio.Glow.Lighthouse.INetwork.Watchtower;
-using Welbelio.Glow.Lighthouse.Local;
 using Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
-using Welbelio.Glow.Lighthouse.SubSystems.App.Faerie;
-using Welbelio.Glow.Lighthouse.SubSystems.App.Faerie.Abstractions;
-using Welbelio.Glow.Lighthouse.SubSystems.Authentication_2SA;
-using Welbelio.Glow.Lighthouse.SubSystems.QSpace.FlagDefinition;
-using Welbelio.Glow.Lighthouse.WebUI.API;
-using Welbelio.Glow.Photons;
-using Welbelio.Glow.SDK.Photons.Lighthouse;
-using Welbelio.Glow.SDK.Photons.Lighthouse.Ext;
-using Welbelio.Glow.ServiceDeployment;
-using Welbelio.Glow.ServiceDeployment.Build.Snapshotter.NewArch;
-using Welbelio.Glow.ServiceDeployment.Factory.K8S.FullNew;
-using Welbelio.Glow.ServiceDeployment.Model.Service;
-using Welbelio.Glow.ServiceDeployment.Model.Service.Deployment;
-using Welbelio.Glow.ServiceDeployment.Runner.Kubernetes;
-using Welbelio.Glow.ServiceDeployment.Runner.Kubernetes.Metrics;
 using Welbelio.Glow.SDK.Fiber;
-using Welbelio.Glow.SDK.Fiber.Abstractions;
-using Welbelio.Glow.SDK.Hologram.Abstractions;
-using Welbelio.Glow.Kaleidoscope.Client.Api;
-using TimeSpanUnit = Welbelio.Glow.ServiceDeployment.Model.Service.Deployment.MQ.TimeSpanUnit;
 using Welbelio.Services.Glow.Report.v1.API;
-using Welbelio.Services.Glow.Report.v1.API.Conversation;
-using Scriban;
 using Task = System.Threading.Tasks.Task;
-using Welbelio.Glow.Internal.Config;
-using DynamicCounterDescriptor = Welbelio.Glow.Lighthouse.DBModel_Master.DynamicCounterDescriptor;
-using Welbelio.Glow.Api.Lighthouse.CMS;
-using Welbelio.Glow.Fiber.Kaleidoscope.Model;
-using Welbelio.Glow.Lighthouse.SubSystems.CollectionStorage;
-using Welbelio.Glow.Lighthouse.SubSystems.EnvMon;
-using Welbelio.Glow.SDK.Abstractions;
-using Welbelio.Glow.Lighthouse.CrossApp;
-using Welbelio.Glow.Lighthouse.SubSystems.App.Workflow;
-using Welbelio.Glow.Lighthouse.SubSystems.App.Workflow.Exceptions;
-using Welbelio.Glow.Lighthouse.SubSystems.VFS;
-using Welbelio.Glow.Lighthouse.WebUI.Backend;
-using Winterdom.IO.FileMap;
-using ServiceNode = Welbelio.Glow.Lighthouse.INetwork.Kaleidoscope.KaleidoscopeNetworkManager.ServiceNode;
-using TimeUnit = Welbelio.Glow.API.Internal.Lighthouse.TimeUnit;
 using System.Linq.Expressions;
 using System.Text.Json.Nodes;
-using DnsClient;
 using Microsoft.EntityFrameworkCore.Storage;
-using Welbelio.Database.Abstractions;
-using Welbelio.ExpressionParser.Abstraction;
-using Welbelio.Glow.ClickHouse;
 using Welbelio.Glow.Fiber;
-using Welbelio.Glow.Fiber.Kaleidoscope.Model.Jobs;
-using Welbelio.Glow.Lighthouse.INetwork.Kaleidoscope.Watchtower;
-using Welbelio.Glow.Lighthouse.SubSystems.App.Factory.Pod.Kubernetes;
-using Welbelio.Glow.Redis.Shared;
-using Welbelio.SPChannel.Extensions;
-using Welbelio.Glow.Utils.WelbelioClient;
-using Welbelio.Glow.Utils.WelbelioClient.Exceptions;
-using Welbelio.Internal.Glow.K8SConfig;
-using Request = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Events.Diagnostics.Request;
-using Response = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Events.Diagnostics.Response;
 using Microsoft.AspNetCore.WebUtilities;
-using Welbelio.Glow.Lighthouse.AppDataDatabase.VFS;
-using Welbelio.Glow.Lighthouse.AppDataDatabase.VFS.PerfCounters;
 using Welbelio.Glow.Lighthouse.SubSystems.App.DistributedCache;
-using Welbelio.Glow.Lighthouse.SubSystems.App.DistributedCache.Exceptions;
-using Welbelio.Glow.Lighthouse.SubSystems.App.Features.Kinematics;
-using Welbelio.Glow.SDK.Lighthouse.Ext.Deployment;
-using Welbelio.Glow.SDK.Lighthouse.Ext.Storage;
-using Welbelio.RestClient;
-using AppDataUsagePerfCounters = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.DynamicCounters.AppDataUsagePerfCounters;
 using System.Text.RegularExpressions;
 using Microsoft.Extensions.Configuration;
 using Microsoft.IdentityModel.JsonWebTokens;
 using Welbelio.Glow.API.Internal;
-using Welbelio.Glow.Lighthouse.ExtApi.Ceres.DbModel;
-using Welbelio.Glow.Lighthouse.SubSystems.App.CrossApp;
-using Welbelio.Glow.Lighthouse.SubSystems.App.Features;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppFeatureFlags;
-using Welbelio.Glow.Lighthouse.SubSystems.App.Features.Counter;
+using SPChannelMessages = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
+    using Timeline = Welbelio.Glow.API.Internal.Lighthouse.Timeline;
 
 sealed partial class qSpaceChannel : CustomAsyncChannel
 {
@@ -143,7 +47,7 @@ sealed partial class qSpaceChannel : CustomAsyncChannel
         try
         {
             // throws PermissionDeniedException if not allowed:
-            await CheckPermission(QuantumSpacePermissions.App_AppFeatureFlagsPermissions.Read);
+            await CheckPermission(QuantumSpacePermissions.App_AppFeatureFlagsPermissions.List);
 
             var _qSpaceId = qSpaceId;
             await using var db = Registry.DB_Master.GetDB();
@@ -196,7 +100,7 @@ sealed partial class qSpaceChannel : CustomAsyncChannel
             bool hasEditAccess;
             try
             {
-                await CheckPermission(QuantumSpacePermissions.App_AppFeatureFlagsPermissions.Write);
+                await CheckPermission(QuantumSpacePermissions.App_AppFeatureFlagsPermissions.Edit);
                 hasEditAccess = true;
             }
             catch
@@ -233,7 +137,7 @@ sealed partial class qSpaceChannel : CustomAsyncChannel
         try
         {
             // throws PermissionDeniedException if not allowed:
-            await CheckPermission(QuantumSpacePermissions.App_AppFeatureFlagsPermissions.Write);
+            await CheckPermission(QuantumSpacePermissions.App_AppFeatureFlagsPermissions.Edit);
 
             var _qSpaceId = qSpaceId;
             
@@ -300,7 +204,7 @@ sealed partial class qSpaceChannel : CustomAsyncChannel
                 foreach (var timelineChange in timelineChanges)
                 {
                     // add timeline entries:
-                    await Helpers.SubmitTimelineEntry(_qSpaceId, User.Id, Timeline.eMessages.Settings_Timeline_AppFeatureFlags_Changed)
+                    await Helpers.SubmitTimelineEntry(_qSpaceId, User.Id, Timeline.eMessages.user_edited_appfeatureflag)
                         .WithValue_User("user", User)
                         .WithValue_QuantumSpace("qspace", qSpace)
                         .WithValue("feature", timelineChange.title, timelineChange.key)
@@ -376,7 +280,7 @@ sealed partial class qSpaceChannel : CustomAsyncChannel
         try
         {
             // throws PermissionDeniedException if not allowed:
-            await CheckPermission(QuantumSpacePermissions.App_AppCachesPermissions.Read);
+            await CheckPermission(QuantumSpacePermissions.App_AppCachesPermissions.View);
 
             var _qSpaceId = qSpaceId;
             await using var db = Registry.DB_AppData.GetDB();

@@ -5,18 +5,11 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
-using Welbelio.Glow.Lighthouse.DataDatabase;
-using Welbelio.Glow.Lighthouse.NetworkDatabase;
-using Welbelio.Glow.Lighthouse.SubSystems.App.DistributedJobs.Exceptions;
-using Welbelio.Glow.Lighthouse.SubSystems.Network.Controllers;
-using Welbelio.Glow.Lighthouse.SubSystems.QuantumSpaces.Controllers;
-using Welbelio.Glow.Lighthouse.SubSystems.Users.Controllers;
-using Welbelio.Glow.Lighthouse.SubSystems.Users.Managers;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.Fiber;
 using Welbelio.Glow.SDK.Photons;
 using Welbelio.SPChannel.Channels;
-using GlowNetwork = Welbelio.Glow.Lighthouse.NetworkDatabase.GlowNetwork;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection {
@@ -28,7 +21,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection {
         /// </summary>
         public async Task<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppCaches.ListKeys.Response> handle_qSpace_App_AppCaches_ListKeys(Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppCaches.ListKeys.Request req, CancellationToken cancellationToken) {
             try {
-                await CheckPermission(QuantumSpacePermissions.App_AppCachesPermissions.ListKeys);
+                await CheckPermission(QuantumSpacePermissions.App_AppCachesPermissions.List);
                 
                 var _qSpaceId = qSpaceId;
                 await using var db = Registry.DB_AppData.GetDB();
@@ -239,7 +232,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection {
         /// </summary>
         public async Task<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppJobs.Delete.Response> handle_qSpace_App_AppJobs_Delete(Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppJobs.Delete.Request req, CancellationToken cancellationToken) {
             try {
-                await CheckPermission(QuantumSpacePermissions.App_AppJobPermissions.ManageQueues);
+                await CheckPermission(QuantumSpacePermissions.App_AppJobPermissions.Edit);
 
                 await using var db = Registry.DB_AppData.GetDB();
 

@@ -3,17 +3,14 @@ using System.Threading;
 using System.Threading.Tasks;
 using Welbelio.Glow.SDK.Photons;
 using Welbelio.SPChannel.Channels;
-using Welbelio.Glow.SDK.Photons.HttpObjects;
-using Welbelio.Glow.SDK.Photons.qSpaceBeam;
-using Welbelio.Glow.SDK.Photons.UserBeam;
-using Welbelio.Glow.SDK.Hologram;
+using static Welbelio.Glow.SDK.Hologram;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {
   internal sealed partial class qSpaceChannel:CustomAsyncChannel
   {
     public QuantumSpaceInfo qSpace;
-    public Glow.Base.Database.Entities.User User;
+    public User User;
     /// <summary>
     /// Reads 0 while no space is set.
     /// </summary>
@@ -30,7 +27,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
     {
     }
 
-    public static async ValueTask<qSpaceChannel> CreateImpersonationChannel(QuantumSpaceInfo qspace,Glow.Base.Database.Entities.User user)
+    public static async ValueTask<qSpaceChannel> CreateImpersonationChannel(QuantumSpaceInfo qspace,User user)
     {
       // The access check runs before any channel exists, so a denied user gets only the exception.
       if(!await mainChannel.HasBasicAccessAsync(user,qspace.Id))
@@ -38,7 +35,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
       return new qSpaceChannel { qSpace = qspace, User = user, IsInperonationChannel=true };
     }
 
-    public static async ValueTask<object> RunImpesonated<Tin>(QuantumSpaceInfo qspace,Base.Database.Entities.User user,Tin req,CancellationToken cancellationToken)
+    public static async ValueTask<object> RunImpesonated<Tin>(QuantumSpaceInfo qspace,User user,Tin req,CancellationToken cancellationToken)
       where Tin:class
     {
       var ctx = new CommonRPCChannel.InProcessRequestInfo { CancellationToken = cancellationToken };

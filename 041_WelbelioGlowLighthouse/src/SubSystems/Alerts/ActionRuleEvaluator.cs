@@ -133,8 +133,8 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.Alerts
 				, title
 				, description
 				, $"Alert.{alert.Id}{(arbitrarySourceReference is not null ? "." + arbitrarySourceReference : null)}"
-				, deploymentId: qsTag!.DeploymentId
-				, alertId: alert.Id).IgnoreWarning();
+				, TargetDeploymentId: qsTag!.DeploymentId
+				, AlertId: alert.Id).IgnoreWarning();
 
 
 			return new ExpressionToken("incident.create");

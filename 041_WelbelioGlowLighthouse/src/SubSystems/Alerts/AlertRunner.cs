@@ -86,13 +86,13 @@ internal sealed class AlertRunner
 				// Evaluation continues in the same pass after an expired cooldown, so the alert
 				// can trigger again right away.
 				alert.CooldownEndAts = null;
-				alert.AlertState = AlertStates.None;
+				alert.AlertState = AlertStates.Idle;
 			}
 
 			/* ---------------------------
 			 * NORMAL → WARNING
 			 * --------------------------- */
-			if (alert.AlertState == AlertStates.None)
+			if (alert.AlertState == AlertStates.Idle)
 			{
 				var triggered = evaluator.Evaluate(context, alert.ActivationRule!, true).GetStringValue();
 				// Only "0", "false" and the empty string count as not triggered; any other value
@@ -104,7 +104,7 @@ internal sealed class AlertRunner
 				// 30 seconds have passed.
 				if (alert.WarmupTime > 0)
 				{
-					alert.AlertState = AlertStates.Warning;
+					alert.AlertState = AlertStates.Warmup;
 					alert.WarmupEndAts = DateTime.UtcNow.AddSeconds(alert.WarmupTime);
 				}
 				else
@@ -118,12 +118,12 @@ internal sealed class AlertRunner
 			/* ---------------------------
 			 * WARNING → FIRING
 			 * --------------------------- */
-			if (alert.AlertState == AlertStates.Warning)
+			if (alert.AlertState == AlertStates.Warmup)
 			{
 				var triggered = evaluator.Evaluate(context, alert.ActivationRule!, true).GetStringValue();
 				if (triggered == "0" || triggered == "false" || triggered == "")
 				{
-					alert.AlertState = AlertStates.None;
+					alert.AlertState = AlertStates.Idle;
 					return;
 				}
 
@@ -138,7 +138,7 @@ internal sealed class AlertRunner
 			/* ---------------------------
 			 * FIRING → SOLVED
 			 * --------------------------- */
-			if (alert.AlertState == AlertStates.Firing)
+			if (alert.AlertState == AlertStates.Active)
 			{
 				var hasDeactivationRule = !string.IsNullOrWhiteSpace(alert.DeactivationRule);
 
@@ -173,22 +173,22 @@ internal sealed class AlertRunner
 		{
 			alert.IsFaulted = true;
 			alert.FaultMessage = ex.Message;
-			alert.AlertState = AlertStates.Faulted;
-			// Any evaluation error pauses the alert for 15 minutes, then it restarts from None.
+			alert.AlertState = AlertStates.Cooldown;
+			// Any evaluation error pauses the alert (Cooldown) for 15 minutes, then it restarts from Idle.
 			alert.CooldownEndAts = DateTime.UtcNow.AddMinutes(15);
 		}
 	}
 
 	private async Task ActivateAlert(Alert alert)
 	{
-		alert.AlertState = AlertStates.Firing;
+		alert.AlertState = AlertStates.Active;
 		alert.WarmupEndAts = null;
 		alert.CooldownEndAts = null;
 
 		// let's activate
 
 		var actionSchema = alert.ActionJson?.FromJSON<ActionSchema>();
-		// The alert is already marked Firing even when no actions are configured.
+		// The alert is already marked Active even when no actions are configured.
 		if (actionSchema == null || actionSchema.Actions == null)
 			return;
 
@@ -206,13 +206,13 @@ internal sealed class AlertRunner
 
 		if (alert.Cooldowntime <= 0)
 		{
-			alert.AlertState = AlertStates.None;
+			alert.AlertState = AlertStates.Idle;
 			return;
 		}
 
-		// The post-resolution cooldown reuses the Faulted state; once CooldownEndAts passes, the
-		// check at the top of runAlert resets it to None.
-		alert.AlertState = AlertStates.Faulted;
+		// The post-resolution cooldown uses the Cooldown state; once CooldownEndAts passes, the
+		// check at the top of runAlert resets it to Idle.
+		alert.AlertState = AlertStates.Cooldown;
 		alert.CooldownEndAts = DateTime.UtcNow.AddSeconds(alert.Cooldowntime);
 	}
 }

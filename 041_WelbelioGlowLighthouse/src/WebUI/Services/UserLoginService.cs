@@ -53,7 +53,7 @@ namespace Welbelio.Glow.Lighthouse.WebUI.Services
 
             try
             {
-                await Server.IsUserAllowedToLogin(DB, user, clientIP.IsLoopback(), ip);
+                await Server.IsUserAllowedToLogin(DB, user, System.Net.IPAddress.IsLoopback(clientIP), ip);
             }
             catch (Exception ex)
             {
@@ -69,7 +69,7 @@ namespace Welbelio.Glow.Lighthouse.WebUI.Services
 
                     var now = DateTime.Now;
                     loggins.Add(now);
-                    loggins.RemoveWhere(i => (now - i) > TimeSpan.FromMinutes(10));
+                    loggins.RemoveAll(i => (now - i) > TimeSpan.FromMinutes(10));
 
                     failedLoggins[user.Id] = loggins;
 

@@ -25,7 +25,7 @@ public static class Helpers
     {
         List<Type> ret = new List<Type>();
 
-        var apis = moduleType.GetCustomAttributes(false)?.As<IAPIAttribute>()?.ToList();
+        var apis = moduleType.GetCustomAttributes(false)?.OfType<IAPIAttribute>()?.ToList();
         if (apis is not null)
         {
             foreach (var api in apis)

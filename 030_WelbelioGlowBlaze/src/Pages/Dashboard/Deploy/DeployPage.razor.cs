@@ -3,7 +3,6 @@ using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace;
 using Welbelio.Glow.Base;
 using Welbelio.Glow.Base.GUI;
-using Welbelio.Glow.SDK.Hologram;
 using Welbelio.Glow.SDK.HologramDescriptors;
 
 namespace Welbelio.Glow.Blaze.Pages.Dashboard.Deploy

@@ -2,12 +2,10 @@ using Microsoft.EntityFrameworkCore;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
-    [Microsoft.EntityFrameworkCore.Infrastructure.DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_Sqlite))]
-    [Microsoft.EntityFrameworkCore.Migrations.Migration("20240312115822_v0")]
     partial class DropAppDataSchema
     {
         /// <inheritdoc />
-        protected override void BuildTargetModel(Microsoft.EntityFrameworkCore.ModelBuilder modelBuilder)
+        private void BuildTargetModel_10_Designer(Microsoft.EntityFrameworkCore.ModelBuilder modelBuilder)
         {
 #pragma warning disable 612, 618
             modelBuilder

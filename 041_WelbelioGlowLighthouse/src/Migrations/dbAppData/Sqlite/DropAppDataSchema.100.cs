@@ -11,7 +11,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     /// <inheritdoc />
     public partial class DropAppDataSchema : Migration
     {
-        [Serializable]
         private sealed partial class ColumnDefinitions
         {
             /// <summary>

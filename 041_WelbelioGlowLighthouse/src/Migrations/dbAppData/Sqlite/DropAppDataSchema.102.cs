@@ -14,8 +14,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         /// Holds the column layout of one table for this migration, as a list of positions with no
         /// column names.
         /// </summary>
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// All thirty slots share the same type, so the compiler cannot catch two columns being
@@ -24,7 +23,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
             /// </summary>
             internal OperationBuilderTuple4<ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp,
                                             ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp,
-                                            ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp> BuildColumns(ColumnsBuilder table)
+                                            ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp> BuildColumns_102(ColumnsBuilder table)
             {
                 // Guids are stored as TEXT, while both int and long map to SQLite INTEGER. SQLite
                 // does not enforce these maxLength values: 16777216 is 16 × 1024 × 1024 bytes per

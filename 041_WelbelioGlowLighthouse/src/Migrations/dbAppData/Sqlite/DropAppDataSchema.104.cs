@@ -11,8 +11,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     public partial class DropAppDataSchema : Migration
     {
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal OperationBuilderTuple4<
                 ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation,
@@ -20,7 +19,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                 ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation,
                 ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation,
                 ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation,
-                ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation> BuildColumns(ColumnsBuilder table)
+                ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation> BuildColumns_104(ColumnsBuilder table)
             {
                 return new OperationBuilderTuple4<
                     ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation,

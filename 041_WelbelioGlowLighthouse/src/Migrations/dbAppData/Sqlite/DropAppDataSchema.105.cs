@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_105(MigrationBuilder migrationBuilder)
         {
             // SQLite applies these foreign keys and cascades only while foreign key enforcement is
             // on for the connection.

@@ -7,7 +7,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite;
 public partial class DropAppDataSchema : Migration
 {
     /// <inheritdoc />
-    protected override void Up(MigrationBuilder migrationBuilder)
+    private void Up_106(MigrationBuilder migrationBuilder)
     {
         // Each link table points only at the entry and tag tables with the same number suffix. The
         // four blocks differ in nothing else, so a change to one must be repeated in all of them.

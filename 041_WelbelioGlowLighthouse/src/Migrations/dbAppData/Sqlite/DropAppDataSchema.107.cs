@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_107(MigrationBuilder migrationBuilder)
         {
             // Each numbered link table joins only the entry and tag tables with the same suffix.
             // Those tables must already exist when this runs, or the foreign keys cannot be

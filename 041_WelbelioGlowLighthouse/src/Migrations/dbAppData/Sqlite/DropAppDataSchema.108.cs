@@ -13,7 +13,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         /// Helpers for the numbered link tables 16 to 19. Each set differs only in the suffix on
         /// its table and constraint names.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal void AddEntryTagKeys16(CreateTableBuilder<EntryTagColumns> table)
             {

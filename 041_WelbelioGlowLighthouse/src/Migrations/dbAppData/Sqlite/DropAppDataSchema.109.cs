@@ -12,7 +12,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_109(MigrationBuilder migrationBuilder)
         {
             // Links cache entries to cache tags for set 26. Both principal tables,
             // AppCacheEntries26 and AppCacheTags26, must already exist when this runs, because the

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     /// <inheritdoc />
     public partial class DropAppDataSchema : Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Both columns are non-null 64-bit integers because each is part of the primary key

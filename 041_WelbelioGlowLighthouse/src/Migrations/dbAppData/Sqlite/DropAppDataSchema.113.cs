@@ -6,12 +6,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_113(MigrationBuilder migrationBuilder)
         {
             // Only nullability changes here. The type and default match the old values, so inserts
             // that omit the column still get the same default, and a null appears only when one is

@@ -8,8 +8,6 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite;
 
 /// <inheritdoc />
-[DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-[Migration("20240312115822_v0")]
 public partial class DropAppDataSchema : Migration
 {
     #region Cache Tables

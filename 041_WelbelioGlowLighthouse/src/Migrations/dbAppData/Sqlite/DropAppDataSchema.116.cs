@@ -8,12 +8,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_116(MigrationBuilder migrationBuilder)
         {
             // Link table for partition 48: each row ties one row of AppCacheEntries48 to one row
             // of AppCacheTags48. Both foreign keys must name tables with the same suffix as this

@@ -10,7 +10,7 @@ public partial class DropAppDataSchema : Migration
   /// Builders for the job-to-tag link tables. The 13, 14 and 15 sets differ only in the table-name
   /// suffix, so any change must be repeated across all three.
   /// </summary>
-  private sealed class ColumnDefinitions
+  private sealed partial class ColumnDefinitions
   {
     internal void CreateJobTagTable13(CreateTableBuilder<OperationBuilderTriple<ColumnBuilder, ColumnBuilder, ColumnBuilder>> table)
     {

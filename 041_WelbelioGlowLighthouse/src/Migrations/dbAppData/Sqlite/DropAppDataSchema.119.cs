@@ -13,16 +13,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite;
 /// is the key EF Core records in its history table. Renaming the id makes a database that already
 /// applied it run these CREATE TABLE statements again, and that fails because the tables exist.
 /// </summary>
-[DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-[Migration("20240312115822_v0")]
-public class DropAppDataSchema : Migration
+public partial class DropAppDataSchema : Migration
 {
     /// <summary>
     /// Only the link tables, one tag table and their indexes are created here. Apps, AppJobs16,
     /// AppJobs17 and the other AppJobQueueTags tables are referenced by foreign keys but not
     /// created in this Up.
     /// </summary>
-    protected override void Up(MigrationBuilder migrationBuilder)
+    private void Up_119(MigrationBuilder migrationBuilder)
     {
         // SQLite does not enforce a maxLength, so the 16384 limit on Tag is recorded in the model
         // only. Guid columns are stored as TEXT, and Revision is a 64-bit INTEGER.

@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_12(MigrationBuilder migrationBuilder)
         {
             // SQLite has no separate boolean or 64-bit type, so the flags, ERROR_COUNT and
             // LAST_CHECK_UTC are all stored as INTEGER; only the check time and text columns may

@@ -7,12 +7,10 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     /// <inheritdoc />
-    [DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_121(MigrationBuilder migrationBuilder)
         {
             // SQLite has no GUID or JSON column type, so UUIDs and JSON both go in TEXT columns,
             // and INTEGER holds the 64-bit tag ids. SQLite does not enforce the 16384 maxLength.

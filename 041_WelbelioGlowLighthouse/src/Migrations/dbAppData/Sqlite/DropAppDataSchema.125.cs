@@ -16,8 +16,6 @@ using JobTagPrimaryKey = global::JobTagKey<
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
-    [DbContext(typeof(AppDataDatabase.dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
         private sealed partial class ColumnDefinitions

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite;
 /// <inheritdoc />
 public partial class DropAppDataSchema : Migration
 {
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
         /// <summary>
         /// Returns all 24 columns as positional builders. Each argument's place in the list is its
@@ -17,7 +17,7 @@ public partial class DropAppDataSchema : Migration
         /// The tuple's 24 type parameters must stay equal to the argument count. Of the 24 columns,
         /// 10 are nullable (positions 6, 8, 9, 10, 12, 13, 14, 18, 20 and 24) and 14 are required.
         /// </summary>
-        internal ColumnBuilderTuple2<ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder> BuildColumns(ColumnsBuilder table)
+        internal ColumnBuilderTuple2<ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder> BuildColumns_130(ColumnsBuilder table)
         {
             // SQLite has no native Guid, bool or DateTime type. Guid and DateTime go into TEXT
             // columns and bool into an INTEGER column, and int and long share INTEGER storage. The

@@ -6,8 +6,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite;
 
 partial class DropAppDataSchema
 {
-    [Serializable]
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
         /// <summary>
         /// Returns one builder per column, in the order the arguments are passed below. The row's

@@ -4,15 +4,13 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
-    [DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
         /// <summary>
         /// EF Core applies this once for the SQLite app-data context, and the migration id sets
         /// where it falls in the applied-migration history.
         /// </summary>
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_135(MigrationBuilder migrationBuilder)
         {
             // SQLite does not enforce the maxLength values, so longer strings are stored as given.
             // Guid and DateTime columns are kept as TEXT and bool columns as INTEGER 0 or 1.

@@ -11,7 +11,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_138(MigrationBuilder migrationBuilder)
         {
             // Each Id carries the Sqlite:Autoincrement annotation, so SQLite creates it as INTEGER
             // PRIMARY KEY AUTOINCREMENT. An id is never handed out again, even after the row
@@ -86,7 +86,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_138(MigrationBuilder migrationBuilder)
         {
             // None of the three tables declares a foreign key to another, so the drops may run in
             // any order. Dropping a table also deletes every row stored in it.

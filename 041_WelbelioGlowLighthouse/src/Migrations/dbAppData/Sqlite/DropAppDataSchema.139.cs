@@ -14,8 +14,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         /// The class holds no fields, so BuildColumns35 depends only on the ColumnsBuilder passed
         /// in and returns fresh builders on each call.
         /// </summary>
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Every slot has the same AddColumnBuilder type, so the compiler cannot catch two

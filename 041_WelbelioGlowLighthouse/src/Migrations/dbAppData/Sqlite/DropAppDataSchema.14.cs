@@ -12,7 +12,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         /// Both table builders take the same ColumnSet type, so the two bucket tables share one
         /// eleven-column shape, and any change to that tuple affects both.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal void BuildTable23(CreateTableBuilder<ColumnSet> table)
             {

@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_140(MigrationBuilder migrationBuilder)
         {
             // Guid and DateTimeOffset values are stored as TEXT, and bool and uint values as
             // INTEGER. Renaming a column or changing its type here changes the stored layout that

@@ -13,8 +13,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         /// <summary>
         /// Holds the column layout of one table for this migration on SQLite.
         /// </summary>
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Builds all 24 column operations from the given table builder, one per tuple position

@@ -8,12 +8,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
-    public class DropAppDataSchema : Migration
+    public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_142(MigrationBuilder migrationBuilder)
         {
             // SQLite has no Guid or boolean type, so NodeId is stored as TEXT and the flag columns
             // as INTEGER 0 or 1. SQLite does not enforce the declared maxLength values. The
@@ -47,7 +45,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_142(MigrationBuilder migrationBuilder)
         {
             // Reverses Up by dropping the whole table, so every stored setting, including the
             // certificate blobs and ports, is lost; nothing is copied out first.

@@ -5,7 +5,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     public partial class DropAppDataSchema : Migration
     {
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_143(MigrationBuilder migrationBuilder)
         {
             // SQLite does not enforce the 16384 limit on Name; only EF Core's model carries it.
             migrationBuilder.CreateTable(

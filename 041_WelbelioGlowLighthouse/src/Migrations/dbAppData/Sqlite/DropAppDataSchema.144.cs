@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_144(MigrationBuilder migrationBuilder)
         {
             // SQLite keeps only a storage affinity for each column, so the CLR types here rely on
             // EF Core's SQLite value mapping: Guid and DateTime values are stored as TEXT, and

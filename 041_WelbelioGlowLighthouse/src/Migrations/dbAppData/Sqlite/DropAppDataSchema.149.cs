@@ -8,15 +8,13 @@ using Microsoft.EntityFrameworkCore.Migrations;
 /// <summary>
 /// Initial AppData migration (SQLite)
 /// </summary>
-[Microsoft.EntityFrameworkCore.Infrastructure.DbContext( typeof( Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_Sqlite ) )]
-[Migration( "20240312115822_v0" )]
-public class DropAppDataSchema : Migration
+public partial class DropAppDataSchema : Migration
 {
 	/// <summary>
 	/// Up
 	/// </summary>
 	/// <param name="migrationBuilder"></param>
-	protected override void Up( MigrationBuilder migrationBuilder )
+	private void Up_149(MigrationBuilder migrationBuilder)
 	{
 		// The key is a Guid the caller supplies; SQLite does not generate it. It is stored as
 		// TEXT, so lookups compare its string form. aAppGroupID, aFileSystemID and aAppToolGroupID
@@ -242,7 +240,7 @@ public class DropAppDataSchema : Migration
 	/// Down
 	/// </summary>
 	/// <param name="migrationBuilder"></param>
-	protected override void Down( MigrationBuilder migrationBuilder )
+	private void Down_149(MigrationBuilder migrationBuilder)
 	{
 		// No table declares a foreign key, so these drops can run in any order. Each drop succeeds
 		// whatever rows the other tables still hold.

@@ -13,8 +13,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         /// <summary>
         /// Holds the column layout of one table for this migration's SQLite variant.
         /// </summary>
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Returns one builder per column for the table's column set. Each builder only records
@@ -28,7 +27,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                 AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder,
                 AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder,
                 AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder,
-                AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder> BuildColumns(ColumnsBuilder table)
+                AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder> BuildColumns_151(ColumnsBuilder table)
             {
                 // Slots are positional: the arguments fill the tuple's 24 type parameters in
                 // order, so adding, removing or reordering a column must change both lists

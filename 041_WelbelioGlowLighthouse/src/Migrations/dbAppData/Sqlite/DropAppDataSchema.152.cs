@@ -11,15 +11,13 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
         /// <summary>
         /// Applied once, when the migration id "20240312115822_v0" is not yet in the migrations
         /// history table; creates the whole schema from empty.
         /// </summary>
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_152(MigrationBuilder migrationBuilder)
         {
             // SQLite does not enforce the maxLength values on TEXT or BLOB columns, so these
             // limits hold only in the model. Guid values are stored as text and bool values as

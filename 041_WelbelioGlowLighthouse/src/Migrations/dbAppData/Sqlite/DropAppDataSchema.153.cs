@@ -9,14 +9,13 @@ using ColumnOp = Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.Op
 
 public partial class DropAppDataSchema : Migration
 {
-    [Serializable]
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
         /// <summary>
         /// The first column's Sqlite:Autoincrement annotation only takes effect if that column
         /// becomes the table's integer primary key.
         /// </summary>
-        internal MachineStateRow<ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp> BuildColumns(ColumnsBuilder table)
+        internal MachineStateRow<ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp> BuildColumns_153(ColumnsBuilder table)
         {
             // Arguments are positional, so their order fixes which MachineStateRow slot each
             // column fills; reordering swaps columns. SQLite ignores declared lengths, so 262144

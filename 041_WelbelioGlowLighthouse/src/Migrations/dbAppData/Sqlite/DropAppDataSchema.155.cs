@@ -12,7 +12,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         /// <summary>
         /// Has no fields, so one instance can build columns for any number of tables.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Each call makes new column operations from the given builder. SQLite has no native

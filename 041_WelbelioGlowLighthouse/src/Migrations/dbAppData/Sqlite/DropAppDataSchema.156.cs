@@ -7,12 +7,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
-    public class DropAppDataSchema : Migration
+    public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_156(MigrationBuilder migrationBuilder)
         {
             #region AppFSMMachines20
 
@@ -117,7 +115,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_156(MigrationBuilder migrationBuilder)
         {
             // Managers are dropped first because their MachineId references AppFSMMachines20. The
             // reverse order would break that link while rows still point at it.

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_157(MigrationBuilder migrationBuilder)
         {
             // This step depends on AppFSMMachines20 already existing. The maxLength values are not
             // enforced by SQLite, because the column type is plain TEXT or BLOB.

@@ -23,7 +23,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_16(MigrationBuilder migrationBuilder)
         {
             // Each callback gets its own ColumnDefinitions instance. The class holds no state, so
             // this works the same as sharing one instance.
@@ -33,7 +33,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                 constraints: new ColumnDefinitions().DefinePrimaryKey);
         }
 
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Column order matters. First comes the auto-numbered key, then four length-capped

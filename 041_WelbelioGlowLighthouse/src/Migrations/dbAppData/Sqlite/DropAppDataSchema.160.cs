@@ -7,12 +7,10 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     /// <inheritdoc />
-    [DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_160(MigrationBuilder migrationBuilder)
         {
             // Guid keys are stored as TEXT, so raw SQL that filters on id must match the stored
             // text form exactly. The maxLength values on TEXT columns are not enforced by SQLite
@@ -491,7 +489,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_160(MigrationBuilder migrationBuilder)
         {
             // Down removes every table Up creates, so reverting this migration deletes all
             // application data in them, not just the schema.

@@ -8,12 +8,10 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     /// <inheritdoc />
-    [DbContext(typeof(Lighthouse.AppDataDatabase.dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_162(MigrationBuilder migrationBuilder)
         {
             // EntryData defaults to an empty array so inserts that omit it still meet NOT NULL.
             // Guid keys are stored as TEXT.

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_163(MigrationBuilder migrationBuilder)
         {
             // SQLite has no native Guid, bool or DateTime types, so ids and listen_stamp are
             // stored as TEXT and flags as INTEGER 0/1. SQLite does not enforce the maxLength

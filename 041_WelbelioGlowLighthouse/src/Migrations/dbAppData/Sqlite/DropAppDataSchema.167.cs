@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_167(MigrationBuilder migrationBuilder)
         {
             // AppFSMMachines24 must already exist, since both tables here reference it.
             migrationBuilder.CreateTable(

@@ -11,7 +11,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_168(MigrationBuilder migrationBuilder)
         {
             // SQLite has no native GUID, bool or DateTime types, so GUIDs and DateTimes are stored
             // as TEXT and bools as INTEGER 0/1. SQLite also does not enforce the TEXT maxLength
@@ -55,7 +55,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_168(MigrationBuilder migrationBuilder)
         {
             // Dropping the table deletes every stored row, so reverting this migration loses all
             // data in it.

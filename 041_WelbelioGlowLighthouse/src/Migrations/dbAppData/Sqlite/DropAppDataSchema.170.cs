@@ -8,12 +8,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_170(MigrationBuilder migrationBuilder)
         {
             // SQLite stores these columns by type affinity and does not enforce maxLength, so the
             // 32, 1024, 262144 and 16777216 limits reach only the EF model and not the database.

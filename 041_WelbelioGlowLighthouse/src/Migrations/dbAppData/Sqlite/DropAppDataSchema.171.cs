@@ -11,7 +11,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_171(MigrationBuilder migrationBuilder)
         {
             // SQLite does not enforce the declared maxLength values; they are EF model metadata
             // only. GUIDs are stored as TEXT and bools as INTEGER 0/1. The Autoincrement

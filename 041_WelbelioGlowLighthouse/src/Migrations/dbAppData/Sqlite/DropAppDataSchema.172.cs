@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_172(MigrationBuilder migrationBuilder)
         {
             // Both tables point at AppFSMMachines28, and the tag links also point at
             // AppFSMBucketTags28, so those tables must exist before this runs.

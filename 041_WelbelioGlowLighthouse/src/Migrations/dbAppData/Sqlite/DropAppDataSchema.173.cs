@@ -14,8 +14,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 		/// Holds the column layout of one table in this schema step; the columns carry no names
 		/// here.
 		/// </summary>
-		[Serializable]
-		private sealed class ColumnDefinitions
+		private sealed partial class ColumnDefinitions
 		{
 			/// <summary>
 			/// Returns 24 builders in a fixed order. Every slot has the same type, so a swapped,

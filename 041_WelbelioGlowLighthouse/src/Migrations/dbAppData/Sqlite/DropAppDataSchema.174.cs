@@ -7,7 +7,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_174(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.CreateTable(
                 name: "AppFSMMachines29",

@@ -11,7 +11,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_175(MigrationBuilder migrationBuilder)
         {
             // The AUTOINCREMENT annotation makes SQLite hand out ids that always grow and are
             // never reused, even after the highest row is deleted. SQLite does not enforce
@@ -366,7 +366,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_175(MigrationBuilder migrationBuilder)
         {
             // cacheFiles and the two link tables declare no foreign keys, so they can be dropped
             // in any order.

@@ -3,19 +3,16 @@ using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
 using Microsoft.EntityFrameworkCore.Migrations.Operations;
 using Microsoft.EntityFrameworkCore.Migrations.Operations.Builders;
-using Welbelio.Database;
 
 #nullable disable
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     /// <inheritdoc />
-    [DbContext(typeof(AppDataDatabase.dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_177(MigrationBuilder migrationBuilder)
         {
             // Every column except CreatedBy is NOT NULL, so inserts must supply each string, even
             // if it is empty. Timestamps are stored as TEXT, so SQL ordering and comparison on

@@ -9,12 +9,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_178(MigrationBuilder migrationBuilder)
         {
             // SQLite does not enforce the maxLength values on TEXT or BLOB columns, so lengths are
             // checked only by the application. Guids are stored as TEXT and bools as INTEGER 0/1.
@@ -53,7 +51,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_178(MigrationBuilder migrationBuilder)
         {
             // All registry rows are lost here. Running Up again recreates an empty table.
             migrationBuilder.DropTable(

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_179(MigrationBuilder migrationBuilder)
         {
             // Machines are created first because both tables below hold foreign keys to this
             // table's Id.

@@ -11,12 +11,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     /// The migration ID orders this step in the migrations history, and the context attribute ties
     /// it to the SQLite app-data context.
     /// </summary>
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
-    public class DropAppDataSchema : Migration
+    public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_180(MigrationBuilder migrationBuilder)
         {
             // SQLite stores the Guid and DateTime columns as TEXT and the bool columns as INTEGER.
             // It does not enforce the maxLength values.
@@ -78,7 +76,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_180(MigrationBuilder migrationBuilder)
         {
             // Dropping the table also removes its indexes and foreign key.
             migrationBuilder.DropTable(

@@ -13,7 +13,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         /// AppFSMBucketTags30. This migration creates neither, so those tables must exist before
         /// rows here can satisfy the keys.
         /// </summary>
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_181(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.CreateTable(
                 name: "AppFSMMachineStates30",

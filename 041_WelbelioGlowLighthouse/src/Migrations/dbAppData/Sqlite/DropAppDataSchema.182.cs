@@ -14,16 +14,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     /// by, so changing it makes the migration count as new and can change where it runs in the
     /// sequence.
     /// </summary>
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
-    public class DropAppDataSchema : Migration
+    public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_182(MigrationBuilder migrationBuilder)
         {
         }
 
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Builders are passed by position, so their order must match MachineStateRow's type

@@ -8,12 +8,10 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_186(MigrationBuilder migrationBuilder)
         {
             // SQLite has only storage classes, so bool, int and long columns become INTEGER while
             // Guid and DateTime become TEXT. SQLite does not enforce the maxLength values, so
@@ -57,7 +55,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_186(MigrationBuilder migrationBuilder)
         {
             // Rolling back removes the whole table with its rows, and nothing is copied out first,
             // so all stored data is lost.

@@ -13,7 +13,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema  : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_188(MigrationBuilder migrationBuilder)
         {
             // Both tables reference AppFSMMachines35, and the tag links also reference
             // AppFSMBucketTags35, so those tables must already exist when this runs.

@@ -9,12 +9,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_189(MigrationBuilder migrationBuilder)
         {
             // SQLite has no Guid, bool or DateTime type, so these map to TEXT or INTEGER, with
             // bools stored as 0 or 1. Every whole number is stored as a 64-bit INTEGER whatever

@@ -21,8 +21,6 @@ using BucketColumns = global::OperationBuilderTuple2<
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
         private sealed partial class ColumnDefinitions

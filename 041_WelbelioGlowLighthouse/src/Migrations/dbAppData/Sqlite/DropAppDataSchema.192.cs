@@ -10,8 +10,6 @@ using Col = Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.Operati
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     /// <inheritdoc />
-    [DbContext(typeof(AppDataDatabase.dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
         private sealed partial class ColumnDefinitions

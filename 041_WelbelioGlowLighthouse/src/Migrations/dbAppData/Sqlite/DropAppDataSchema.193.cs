@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_193(MigrationBuilder migrationBuilder)
         {
             // SQLite has few storage types, so Guid and DateTime columns are stored as TEXT and
             // bool as INTEGER 0 or 1. SQLite does not enforce the declared maxLength values; they
@@ -53,7 +53,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_193(MigrationBuilder migrationBuilder)
         {
             // Reverting drops the table along with every recorded operation; no rows are kept.
             migrationBuilder.DropTable(

@@ -12,8 +12,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         /// Holds the key definitions so they can be applied to the table builder apart from the
         /// column list.
         /// </summary>
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Declares the keys of the machines table inside a CreateTable call. Its type argument

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_197(MigrationBuilder migrationBuilder)
         {
             // Each state row has its own Guid key, stored as TEXT, so one machine can own many
             // states. Data may be null and holds at most 16384 characters.

@@ -1,12 +1,10 @@
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     /// <inheritdoc />
-    [Microsoft.EntityFrameworkCore.Infrastructure.DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_Sqlite))]
-    [Microsoft.EntityFrameworkCore.Migrations.Migration("20240312115822_v0")]
-    public class DropAppDataSchema : Microsoft.EntityFrameworkCore.Migrations.Migration
+    public partial class DropAppDataSchema : Microsoft.EntityFrameworkCore.Migrations.Migration
     {
         /// <inheritdoc />
-        protected override void Up(Microsoft.EntityFrameworkCore.Migrations.MigrationBuilder migrationBuilder)
+        private void Up_198(Microsoft.EntityFrameworkCore.Migrations.MigrationBuilder migrationBuilder)
         {
             // SQLite has no native GUID, boolean or date type. Here Guid and DateTime columns are
             // stored as TEXT, and bool as INTEGER (0 or 1). SQLite does not enforce maxLength on

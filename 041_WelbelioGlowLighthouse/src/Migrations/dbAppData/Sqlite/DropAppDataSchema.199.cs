@@ -9,13 +9,10 @@ using Microsoft.EntityFrameworkCore.Migrations.Operations.Builders;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     /// <inheritdoc />
-    [DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
         #region Nested Types
 
-        [Serializable]
         private sealed partial class ColumnDefinitions
         {
             /// <summary>
@@ -35,7 +32,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                 OperationBuilder<AddColumnOperation>, OperationBuilder<AddColumnOperation>,
                 OperationBuilder<AddColumnOperation>, OperationBuilder<
                 AddColumnOperation
-            >> BuildColumns(
+            >> BuildColumns_199(
                 ColumnsBuilder table)
             {
                 // Column takes its arguments by position: type, unicode, maxLength, rowVersion,

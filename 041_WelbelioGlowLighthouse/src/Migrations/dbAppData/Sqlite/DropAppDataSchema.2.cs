@@ -9,12 +9,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
 
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_2(MigrationBuilder migrationBuilder)
         {
             // SQLite rejects adding a NOT NULL column without a default, so existing rows get an
             // empty Mime.
@@ -25,7 +23,7 @@ alter table `glow`.`StaticCacheRecord` add column `Mime` TEXT not null default '
         }
 
 
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_2(MigrationBuilder migrationBuilder)
         {
             // Removes the column Up added, discarding any stored Mime values.
             migrationBuilder.Sql(

@@ -11,12 +11,10 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     partial class DropAppDataSchema
     {
         /// <inheritdoc />
-        protected override void BuildTargetModel(ModelBuilder modelBuilder)
+        private void BuildTargetModel_20_Designer(ModelBuilder modelBuilder)
         {
 #pragma warning disable 612, 618
             modelBuilder
@@ -430,7 +428,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 
             modelBuilder.Entity("Welbelio.Glow.Lighthouse.AppDataDatabase.ExpressionParser.MinifiedTokenConditionalExpression", b =>
                         {
-                            b.HasOne("Welbelio.Glow.Lighthouse.AppDataDatabase.ExpressionParser.MinifiedHash", "HashId")
+                            b.HasOne("Welbelio.Glow.Lighthouse.AppDataDatabase.ExpressionParser.MinifiedHash", "Hash")
                                 .WithMany("MinifiedTokenConditionalExpressions")
                                 .HasForeignKey("HashId");
 
@@ -440,7 +438,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                                 .OnDelete(DeleteBehavior.Cascade)
                                 .IsRequired();
 
-                            b.Navigation("HashId");
+                            b.Navigation("Hash");
 
                             b.Navigation("Token");
                         });

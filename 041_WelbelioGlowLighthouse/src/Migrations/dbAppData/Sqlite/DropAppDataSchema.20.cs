@@ -24,7 +24,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         /// <summary>
         /// Holds the bucket table's column set and its two primary key variants.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Keys the same Id column as AddBucketsPrimaryKeyAlternate and differs only in

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_200(MigrationBuilder migrationBuilder)
         {
             // Both tables reference AppFSMMachines4, and the tag table also references
             // AppFSMBucketTags4. Neither of those tables is created in this method.

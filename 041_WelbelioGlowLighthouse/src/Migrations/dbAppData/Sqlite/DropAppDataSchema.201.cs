@@ -6,8 +6,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     public partial class DropAppDataSchema : Migration
     {
-        [System.Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Describes the 24 columns of one table and returns them as a single tuple: 23 are

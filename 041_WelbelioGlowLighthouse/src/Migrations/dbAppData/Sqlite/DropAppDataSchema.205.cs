@@ -8,12 +8,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
-    public class DropAppDataSchema : Migration
+    public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_205(MigrationBuilder migrationBuilder)
         {
             // SQLite has no native Guid, bool or DateTime type, so Guids and DateTimes are stored
             // as TEXT and bools as INTEGER 0/1. SQLite does not enforce maxLength on TEXT columns.
@@ -57,7 +55,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_205(MigrationBuilder migrationBuilder)
         {
             // Rolling back drops the table outright, so all stored settings, keys and state are
             // lost rather than kept.

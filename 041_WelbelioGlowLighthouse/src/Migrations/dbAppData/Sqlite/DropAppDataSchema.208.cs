@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_208(MigrationBuilder migrationBuilder)
         {
             // AppFSMMachines43 must already exist, because both tables created here point foreign
             // keys at it. SQLite does not enforce the 16384 length on the TEXT State column.

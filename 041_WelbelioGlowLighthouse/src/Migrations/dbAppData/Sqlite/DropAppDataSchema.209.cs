@@ -5,8 +5,7 @@ using ColumnBuilder = Microsoft.EntityFrameworkCore.Migrations.Operations.Builde
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite {
     public partial class DropAppDataSchema : Migration {
 
-        [Serializable]
-        private sealed class ColumnDefinitions {
+        private sealed partial class ColumnDefinitions {
             /// <summary>
             /// The declared lengths (32, 1024 and 262144 characters, and 16777216 bytes, which is
             /// 16 MiB) are kept in the migration model, but SQLite does not enforce them on TEXT or
@@ -14,7 +13,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite {
             /// </summary>
             internal MachineStateRow<ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
                                      ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
-                                     ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> BuildColumns(ColumnsBuilder table) {
+                                     ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> BuildColumns_209(ColumnsBuilder table) {
                 // Every type argument is the same builder type, so two swapped arguments still
                 // compile. Only their position links each column to its parameter. With the
                 // autoincrement annotation, SQLite never reuses a key freed by a deleted row.

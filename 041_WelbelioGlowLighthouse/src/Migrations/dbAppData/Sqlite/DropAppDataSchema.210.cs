@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_210(MigrationBuilder migrationBuilder)
         {
             // Name compares under NOCASE, so names differing only in letter case match.
             migrationBuilder.CreateTable(

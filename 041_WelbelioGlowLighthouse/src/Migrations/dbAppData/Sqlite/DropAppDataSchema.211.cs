@@ -12,16 +12,13 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite;
 
 /// <inheritdoc />
-[DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-[Migration("20240312115822_v0")]
 public partial class DropAppDataSchema : Migration
 {
     /// <summary>
     /// Holds the column layout for the app-data table. It only returns column builders and creates
     /// no table itself.
     /// </summary>
-    [Serializable]
-    private sealed class ColumnDefinitions {
+    private sealed partial class ColumnDefinitions {
         /// <summary>
         /// Each Column call adds to the table's column list, so the call order here is the column
         /// order. The tuple positions follow the same order, 24 in all.

@@ -13,8 +13,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         /// <summary>
         /// Holds no state; its one method only reads the builder passed to it.
         /// </summary>
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Declares the 24 columns of one table as add-column builders, in a fixed order. The
@@ -34,7 +33,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                 OperationBuilder<AddColumnOperation>, OperationBuilder<AddColumnOperation>,
                 OperationBuilder<AddColumnOperation>, OperationBuilder<AddColumnOperation>,
                 OperationBuilder<AddColumnOperation>, OperationBuilder<AddColumnOperation>>
-                BuildColumns(ColumnsBuilder table)
+                BuildColumns_213(ColumnsBuilder table)
             {
                 // SQLite has no separate boolean, GUID or date type, so bools are stored as
                 // INTEGER and GUIDs and DateTime as TEXT. The maxLength values are not enforced by

@@ -7,7 +7,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_214(MigrationBuilder migrationBuilder)
         {
             // Guids are stored as TEXT because SQLite has no Guid type. SQLite does not enforce
             // the 16384 length on TEXT, so that limit applies only on the EF Core side.

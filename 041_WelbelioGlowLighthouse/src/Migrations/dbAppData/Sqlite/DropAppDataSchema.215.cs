@@ -8,12 +8,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_215(MigrationBuilder migrationBuilder)
         {
             // Holds the server-wide settings, seeded below with a single row. SQLite has no native
             // bool or Guid types, so bools are stored as INTEGER 0 or 1 and Guids as TEXT.
@@ -175,7 +173,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_215(MigrationBuilder migrationBuilder)
         {
             // Drop order matters: oauth_client_pkcs8 goes before appData because its foreign key
             // references appData.id. The other three tables reference nothing and could be dropped

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_217(MigrationBuilder migrationBuilder)
         {
             // The four list columns are stored as TEXT and are not nullable, so a row must carry a
             // list, even an empty one. Null is rejected on insert.

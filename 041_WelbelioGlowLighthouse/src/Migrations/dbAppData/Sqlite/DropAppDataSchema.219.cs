@@ -10,8 +10,6 @@ using Column = Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.Oper
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
         private sealed partial class ColumnDefinitions

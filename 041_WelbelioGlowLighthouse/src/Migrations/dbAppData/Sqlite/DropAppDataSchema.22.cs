@@ -20,7 +20,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 
     public partial class DropAppDataSchema : Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal void SetPrimaryKey16(CreateTableBuilder<ColumnSet> table)
             {

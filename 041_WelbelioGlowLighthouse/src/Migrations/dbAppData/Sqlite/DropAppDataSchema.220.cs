@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 		/// <summary>
 		/// Holds the column set for one table of this migration.
 		/// </summary>
-		private sealed class ColumnDefinitions
+		private sealed partial class ColumnDefinitions
 		{
 			/// <summary>
 			/// Returns 24 column builders, one per column below; the tuple's type arguments must

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_225(MigrationBuilder migrationBuilder)
         {
             // This migration creates no principal tables. AppFSMMachines6, and for the tag table
             // AppFSMBucketTags6, must already hold the referenced Id before rows can be written

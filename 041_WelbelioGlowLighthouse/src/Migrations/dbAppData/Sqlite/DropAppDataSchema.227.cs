@@ -13,7 +13,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     /// <inheritdoc />
     public partial class DropAppDataSchema : Migration
     {
-        private static class ColumnDefinitions
+        private partial class ColumnDefinitions
         {
             /// <summary>
             /// Returns the 24 column builders in a fixed order with no names attached, so whatever

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_228(MigrationBuilder migrationBuilder)
         {
             // No table here declares a foreign key or any index beyond its primary key, so the
             // order of creation carries no dependency between tables.

@@ -11,12 +11,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     /// EF Core applies migrations in the order of the identifier below, whose leading digits form a
     /// sortable timestamp.
     /// </summary>
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
-    public class DropAppDataSchema : Migration
+    public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_229(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.CreateTable(
                 name: "AppFSMMachineStates9",

@@ -20,12 +20,9 @@ using JobColumns = ColumnBuilderTuple<
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite;
 
 /// <inheritdoc />
-[DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-[Migration("20240312115822_v0")]
 public partial class DropAppDataSchema : Migration
 {
-	[System.Serializable]
-	sealed class ColumnDefinitions
+	sealed partial class ColumnDefinitions
 	{
 		/// <summary>
 		/// Builds the ten job-queue columns. Only id, integer and the two flags are non-nullable.

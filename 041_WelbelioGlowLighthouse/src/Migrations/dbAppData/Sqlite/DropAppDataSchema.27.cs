@@ -2,7 +2,7 @@ using JobQueueColumns = global::ColumnBuilderTuple<Microsoft.EntityFrameworkCore
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite {
     public partial class DropAppDataSchema : Microsoft.EntityFrameworkCore.Migrations.Migration {
-        private sealed class ColumnDefinitions {
+        private sealed partial class ColumnDefinitions {
             internal void ConfigureJobQueues27(Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.CreateTableBuilder<JobQueueColumns> table) {
                 table.PrimaryKey("PK_AppJobQueues27", x => x.Id);
             }

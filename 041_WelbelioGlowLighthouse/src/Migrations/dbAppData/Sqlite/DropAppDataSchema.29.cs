@@ -18,8 +18,6 @@ using JobQueueColumns = ColumnBuilderTuple<
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
-  [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-  [Migration("20240312115822_v0")]
   /// <inheritdoc />
   public partial class DropAppDataSchema : Migration
   {
@@ -27,7 +25,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     /// Shared column and key setup for the two job-queue tables, which have the same ten-column
     /// shape.
     /// </summary>
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
       internal void BuildJobQueues40Table(CreateTableBuilder<JobQueueColumns> table)
       {

@@ -21,7 +21,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         /// Holds the column lists and primary keys of the numbered cache tables, each table split
         /// into a columns method and a constraints method.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal void ConfigureAppCache15Constraints(CreateTableBuilder<AppCacheColumns> table)
             {

@@ -7,10 +7,7 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration {
-        [Serializable]
         private sealed partial class ColumnDefinitions {
             /// <summary>
             /// Builds the ten column definitions of the job queue table. EF Core takes each

@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 
     public partial class DropAppDataSchema : Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal QueueColumns BuildQueueColumns3(ColumnsBuilder table)
             {

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_38(MigrationBuilder migrationBuilder)
         {
             // SQLite does not enforce declared lengths, so the maxLength values (16384 = 16 KiB
             // for Value, 16777216 = 16 MiB for the gzip and byte columns) are model metadata only;

@@ -38,7 +38,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                     table.Column<DateTime>(type: "TEXT", nullable: false));
             }
 
-            internal void ConfigureEntriesTable(CreateTableBuilder<CacheEntryColumns> table)
+            internal void ConfigureEntriesTable_4_Designer(CreateTableBuilder<CacheEntryColumns> table)
             {
                 table.PrimaryKey("PK_AppCacheEntries22", x => x.Id);
                 table.ForeignKey(

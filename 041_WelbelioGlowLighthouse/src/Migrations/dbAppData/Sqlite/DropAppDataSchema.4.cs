@@ -13,7 +13,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite;
 public partial class DropAppDataSchema : Microsoft.EntityFrameworkCore.Migrations.Migration
 {
     [System.Serializable]
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
         internal void ConfigureAppCache2Key(CreateTableBuilder<CacheColumns> table)
         {

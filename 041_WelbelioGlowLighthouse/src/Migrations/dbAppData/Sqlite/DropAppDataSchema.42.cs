@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_42(MigrationBuilder migrationBuilder)
         {
             // SQLite does not enforce these maxLength values; they only carry the model's limits.
             // DateTime values are stored as TEXT.

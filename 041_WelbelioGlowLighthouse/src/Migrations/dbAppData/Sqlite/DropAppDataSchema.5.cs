@@ -9,12 +9,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 #endregion
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_5(MigrationBuilder migrationBuilder)
         {
             // All three tables share this column layout. The length limits are kept in the model
             // only, since SQLite does not enforce a length on TEXT columns. The required "now"
@@ -81,7 +79,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         /// Dropping the tables discards every cached row, and nothing copies the data elsewhere
         /// first. With no foreign keys, the drop order does not matter.
         /// </summary>
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_5(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.DropTable(
                 name: "AppCaches24");

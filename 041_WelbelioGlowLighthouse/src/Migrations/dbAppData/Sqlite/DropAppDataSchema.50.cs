@@ -7,11 +7,9 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_50(MigrationBuilder migrationBuilder)
         {
             // SQLite does not enforce the declared maxLength on TEXT or BLOB columns, so the 16384
             // and 16777216 limits bind only through the EF model.

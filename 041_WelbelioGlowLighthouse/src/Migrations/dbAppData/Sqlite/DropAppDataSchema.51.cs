@@ -34,7 +34,7 @@ public partial class DropAppDataSchema : Migration
             table.ForeignKey("FK_AppCacheTags5_AppCaches5_CacheId", x => x.CacheId, "AppCaches5", "Id", null, ReferentialAction.NoAction, ReferentialAction.Cascade);
         }
 
-        internal OperationBuilderTuple3<ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation> BuildAppCacheColumns(ColumnsBuilder table)
+        internal OperationBuilderTuple3<ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation> BuildAppCacheColumns_51(ColumnsBuilder table)
         {
             // Declared sizes are 16777216 (2^24) characters for text and bytes for the blob.
             // SQLite itself does not enforce declared lengths. Both DateTime columns are required

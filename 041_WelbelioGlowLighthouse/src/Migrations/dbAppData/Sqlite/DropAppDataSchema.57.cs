@@ -11,7 +11,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_57(MigrationBuilder migrationBuilder)
         {
             // Creates the task template table. SQLite does not enforce the maxLength values given
             // here, so they only describe the expected sizes, and longer text or blobs are stored
@@ -192,7 +192,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_57(MigrationBuilder migrationBuilder)
         {
             // Removes the schema that Up creates, and with it all stored templates and nodes; the
             // rows cannot be recovered after this. No foreign key links the two tables, so the

@@ -14,7 +14,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 
     public partial class DropAppDataSchema : Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal void AddPrimaryKeyAppCaches29(CreateTableBuilder<AppCacheColumns> table)
             {

@@ -10,12 +10,9 @@ using ColumnBuilder = Microsoft.EntityFrameworkCore.Migrations.Operations.Builde
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Returns the thirty column definitions of one table, in a fixed order, for the table
@@ -27,7 +24,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                 ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
                 ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
                 ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
-                ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> BuildColumns(ColumnsBuilder table)
+                ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> BuildColumns_60(ColumnsBuilder table)
             {
                 // Each ColumnBuilder slot is identified only by its position in this list. Moving,
                 // adding or removing an entry shifts every later column into a different slot. The

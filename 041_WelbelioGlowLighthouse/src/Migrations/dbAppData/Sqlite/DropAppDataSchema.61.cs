@@ -7,12 +7,10 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     /// <inheritdoc />
-    [DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_61(MigrationBuilder migrationBuilder)
         {
             // SQLite accepts a foreign key to a table that does not exist yet and checks it only
             // when rows are written. So the order of these CreateTable calls does not depend on
@@ -403,7 +401,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_61(MigrationBuilder migrationBuilder)
         {
             // None of these eight tables refers to another of them, so their drop order does not
             // matter. SQLite drops each table's indexes with it. The tables they refer to are left

@@ -9,12 +9,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_62(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.CreateTable(
                 name: "AdminAccessCodes",
@@ -1596,7 +1594,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_62(MigrationBuilder migrationBuilder)
         {
             // Down drops the same 60 tables Up creates, and every row in them is lost. No table
             // has a foreign key, so the drop order does not matter. Each table added to Up needs a

@@ -10,11 +10,9 @@ using AddColumnBuilder = Microsoft.EntityFrameworkCore.Migrations.Operations.Bui
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite;
 
 /// <inheritdoc />
-[DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-[Migration("20240312115822_v0")]
 public partial class DropAppDataSchema : Migration {
   /// <inheritdoc />
-  protected override void Up( MigrationBuilder migrationBuilder )
+  private void Up_63(MigrationBuilder migrationBuilder)
   { }
 
   /// <summary>

@@ -13,7 +13,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 	/// </summary>
 	public partial class DropAppDataSchema : Migration
 	{
-		private sealed class ColumnDefinitions
+		private sealed partial class ColumnDefinitions
 		{
 			internal void ConfigureAppJobsKeys(CreateTableBuilder<OperationBuilderTuple4<
 				ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,

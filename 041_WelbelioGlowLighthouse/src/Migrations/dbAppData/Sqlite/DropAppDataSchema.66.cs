@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     {
         private sealed partial class ColumnDefinitions
         {
-            internal void ConfigureAppJobsTable(CreateTableBuilder<OperationBuilderTuple4<ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder>> table)
+            internal void ConfigureAppJobsTable_66(CreateTableBuilder<OperationBuilderTuple4<ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder>> table)
             {
                 table.PrimaryKey("PK_AppJobs2", x => x.Id);
                 // Deleting a queue row in AppJobQueues2 also deletes all of its jobs.
@@ -22,14 +22,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                     onDelete: ReferentialAction.Cascade);
             }
 
-            internal OperationBuilderQuad2<ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> DefineAppJobQueueTagsColumns(ColumnsBuilder table)
+            internal OperationBuilderQuad2<ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> DefineAppJobQueueTagsColumns_66(ColumnsBuilder table)
             {
                 // With Autoincrement, SQLite hands out ids above any ever used, so ids of deleted
                 // tags are not reused.
                 ColumnBuilder id = table.Column<long>(type: "INTEGER", nullable: false)
                     .Annotation("Sqlite:Autoincrement", true);
                 // Required, so every tag must name a queue; the foreign key on this column is set
-                // in ConfigureAppJobQueueTagsTable.
+                // in ConfigureAppJobQueueTagsTable_66.
                 ColumnBuilder queueId = table.Column<long>(type: "INTEGER", nullable: false);
                 // SQLite does not enforce the declared 16384 length on TEXT columns; both text
                 // fields may also be null.
@@ -38,7 +38,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                 return new OperationBuilderQuad2<ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder>(id, queueId, firstText, secondText);
             }
 
-            internal void ConfigureAppJobQueueTagsTable(CreateTableBuilder<OperationBuilderQuad2<ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder>> table)
+            internal void ConfigureAppJobQueueTagsTable_66(CreateTableBuilder<OperationBuilderQuad2<ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder>> table)
             {
                 table.PrimaryKey("PK_AppJobQueueTags20", x => x.Id);
                 // Deleting a queue row in AppJobQueues20 also deletes its tag rows.

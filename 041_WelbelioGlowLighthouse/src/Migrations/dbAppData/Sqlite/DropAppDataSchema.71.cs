@@ -11,11 +11,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite;
 /// Binds this migration to the SQLite context. EF orders migrations by the ID's leading timestamp,
 /// so later migrations for this context need a later ID to run after this one.
 /// </summary>
-[DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-[Migration("20240312115822_v0")]
-public class DropAppDataSchema : Migration
+public partial class DropAppDataSchema : Migration
 {
-    protected override void Up(MigrationBuilder migrationBuilder)
+    private void Up_71(MigrationBuilder migrationBuilder)
     {
         // SQLite does not enforce the maxLength values declared here. They shape the EF model, but
         // the columns accept longer values unless the application checks them.
@@ -62,7 +60,7 @@ public class DropAppDataSchema : Migration
             });
     }
 
-    protected override void Down(MigrationBuilder migrationBuilder)
+    private void Down_71(MigrationBuilder migrationBuilder)
     {
         // Dropping the table discards every stored backup row, so reverting past this migration
         // cannot keep data.

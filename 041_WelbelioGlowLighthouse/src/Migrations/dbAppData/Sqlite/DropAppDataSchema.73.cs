@@ -8,12 +8,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
-    public class DropAppDataSchema : Migration
+    public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_73(MigrationBuilder migrationBuilder)
         {
             // SQLite keeps the Guid id as TEXT and does not enforce the maxLength limits below;
             // they only record the model's sizes, e.g. 16777216 = 16 × 1024 × 1024 (16 MiB) for

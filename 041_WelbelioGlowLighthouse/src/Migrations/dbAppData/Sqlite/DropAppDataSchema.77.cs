@@ -19,7 +19,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite {
                 AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder,
                 AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder,
                 AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder,
-                AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder> BuildColumns(ColumnsBuilder table)
+                AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder> BuildColumns_77(ColumnsBuilder table)
             {
                 // SQLite does not enforce a length on TEXT or BLOB, so each maxLength lives only
                 // in the model and is not checked by the store. For example, 16777216 bytes is 16

@@ -14,10 +14,10 @@ public partial class DropAppDataSchema : Migration
     /// <summary>
     /// Holds the column layout of one table as thirty ordered column builders, one per column.
     /// </summary>
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
         /// <summary>
-        /// The thirty type arguments must match the thirty arguments in Build one for one. Adding
+        /// The thirty type arguments must match the thirty arguments in Build_78 one for one. Adding
         /// or removing a column means changing both lists by the same count.
         /// </summary>
         internal global::OperationBuilderTuple4<
@@ -26,7 +26,7 @@ public partial class DropAppDataSchema : Migration
             ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
             ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
             ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
-            ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> Build(ColumnsBuilder table)
+            ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> Build_78(ColumnsBuilder table)
         {
             // Arguments are positional, so reordering them changes which builder lands in which
             // slot. The Guid key is stored as TEXT, the counters and timestamps as INTEGER, and

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : global::Microsoft.EntityFrameworkCore.Migrations.Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_79(MigrationBuilder migrationBuilder)
         {
             // SQLite does not enforce the maxLength values in this migration, because each column
             // is declared as plain TEXT or BLOB with no size. The limits of 4096, 262144, 1024,
@@ -415,7 +415,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_79(MigrationBuilder migrationBuilder)
         {
             // Down drops all nine tables together with every row they hold, and nothing is copied
             // out first, so rolling back discards all logged data. No foreign keys join the

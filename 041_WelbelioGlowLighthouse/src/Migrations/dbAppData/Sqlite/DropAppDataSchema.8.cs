@@ -11,11 +11,9 @@ using CacheColumns = global::OperationBuilderTuple<
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
-    [global::Microsoft.EntityFrameworkCore.Infrastructure.DbContext(typeof(global::Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_Sqlite))]
-    [global::Microsoft.EntityFrameworkCore.Migrations.Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : global::Microsoft.EntityFrameworkCore.Migrations.Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Each table gets its own key name, from the number in the method name.

@@ -13,7 +13,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         /// Groups the key, foreign-key and column steps used when the app-data tables are created;
         /// it holds no state.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal void BuildAppJobsTable10(CreateTableBuilder<OperationBuilderTuple4<
                 ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,

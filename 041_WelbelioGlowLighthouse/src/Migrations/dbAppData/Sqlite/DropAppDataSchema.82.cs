@@ -11,12 +11,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_82(MigrationBuilder migrationBuilder)
         {
             // SQLite has one integer storage class, so the int and long columns all become 64-bit
             // INTEGER; the switch flags are stored as integers too. The Guid is kept as TEXT.
@@ -65,7 +63,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_82(MigrationBuilder migrationBuilder)
         {
             // Up creates only this table, so dropping it undoes the migration completely, but
             // every stored setting, certificate key and signature is lost with it.
@@ -74,7 +72,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         }
 
         /// <inheritdoc />
-        protected override void BuildTargetModel(ModelBuilder modelBuilder)
+        private void BuildTargetModel_82(ModelBuilder modelBuilder)
         {
 #pragma warning disable 612, 618
             // This annotation only records the EF Core version that produced the migration and

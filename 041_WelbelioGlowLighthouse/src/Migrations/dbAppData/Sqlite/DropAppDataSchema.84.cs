@@ -15,13 +15,11 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     /// and applies migrations in id order. Changing the id makes an existing database treat this
     /// step as not yet applied, so Up runs again on a table that already exists.
     /// </summary>
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     /// <inheritdoc />
-    public class DropAppDataSchema : Migration
+    public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_84(MigrationBuilder migrationBuilder)
         {
             // SQLite does not enforce the maxLength values, so a length such as 16777216 (16 ×
             // 1024 × 1024, 16 MiB) only holds on the model side. The constraints block is empty,
@@ -68,7 +66,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_84(MigrationBuilder migrationBuilder)
         {
             // Rolling back removes the table together with every row it holds.
             migrationBuilder.DropTable(

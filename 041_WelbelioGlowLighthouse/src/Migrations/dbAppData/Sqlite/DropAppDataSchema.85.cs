@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_85(MigrationBuilder migrationBuilder)
         {
             // SQLite does not enforce the maxLength values below, so a longer string or blob is
             // stored as given; the limits are model metadata only. For scale, 16777216 is 2^24 and

@@ -8,12 +8,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
-    public class DropAppDataSchema : Migration
+    public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_87(MigrationBuilder migrationBuilder)
         {
             // SQLite ignores the declared lengths, so the maxLength values (e.g. 16777216 bytes
             // for Data) are enforced only by the model. Guid IDs are stored as TEXT and the
@@ -64,7 +62,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_87(MigrationBuilder migrationBuilder)
         {
             // Rolling back deletes every stored hologram row along with the table, and re-applying
             // the migration recreates the table empty.

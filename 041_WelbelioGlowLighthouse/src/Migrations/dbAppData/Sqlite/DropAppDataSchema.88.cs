@@ -15,8 +15,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         /// <summary>
         /// Holds no state; its one method only describes the thirty columns of a single table.
         /// </summary>
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// The thirty type arguments must match the thirty arguments passed below, one for one,
@@ -28,7 +27,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                 ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation,
                 ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation,
                 ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation,
-                ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation> BuildColumns(ColumnsBuilder table)
+                ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation> BuildColumns_88(ColumnsBuilder table)
             {
                 // Position is the only thing tying each column to its slot, so reordering these
                 // calls moves a definition into another slot. SQLite does not enforce the declared

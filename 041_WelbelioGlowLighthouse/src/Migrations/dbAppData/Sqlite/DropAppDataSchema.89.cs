@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_89(MigrationBuilder migrationBuilder)
         {
             // All tables are created first and the indexes after them, because an index can only
             // be built on a table that already exists. SQLite's INTEGER storage holds up to 64

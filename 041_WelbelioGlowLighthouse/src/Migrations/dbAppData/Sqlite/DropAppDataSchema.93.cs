@@ -22,7 +22,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                 ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation,
                 ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation,
                 ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation,
-                ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation> BuildColumns(ColumnsBuilder table)
+                ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation> BuildColumns_93(ColumnsBuilder table)
             {
                 // The first column stores a Guid as TEXT. Both int and long map to SQLite INTEGER,
                 // so they differ only in the CLR range read back. SQLite does not enforce

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_95(MigrationBuilder migrationBuilder)
         {
             // SQLite does not enforce the declared maxLength values, so the limits hold only where
             // the app checks them. Only AutoUpdateChannel and SessionId among the numeric columns
@@ -74,7 +74,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_95(MigrationBuilder migrationBuilder)
         {
             // Dropping the table also removes its index and every row in it;
             // AppDataUpdatingChannels is left in place.

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
     public partial class DropAppDataSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_97(MigrationBuilder migrationBuilder)
         {
             // SQLite has no separate schemas. The provider ignores the "Glow" schema here and in
             // the table and index calls below.

@@ -7,7 +7,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite;
 /// <inheritdoc />
 public partial class DropAppDataSchema : Migration
 {
-	private sealed class ColumnDefinitions
+	private sealed partial class ColumnDefinitions
 	{
 		internal void BuildAppJobsTable20(CreateTableBuilder<OperationBuilderTuple4<
 			ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,

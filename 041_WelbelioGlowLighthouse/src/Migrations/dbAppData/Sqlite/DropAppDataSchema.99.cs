@@ -8,8 +8,6 @@ using System;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
         /// <summary>
@@ -17,7 +15,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         /// attribute in its history table, so renaming it makes EF Core treat this migration as not
         /// yet applied.
         /// </summary>
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_99(MigrationBuilder migrationBuilder)
         {
             // SQLite does not enforce maxLength on TEXT or BLOB columns. The limits here are kept
             // in the EF Core model, and a longer value is still stored.
@@ -240,7 +238,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                 });
         }
 
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_99(MigrationBuilder migrationBuilder)
         {
             // No table references another, so the drop order does not matter. Down deletes every
             // row in all eight tables, and running Up again recreates them empty.

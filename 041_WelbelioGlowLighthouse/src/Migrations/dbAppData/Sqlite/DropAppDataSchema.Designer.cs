@@ -21,11 +21,9 @@ using AppFSMBucketColumns = OperationBuilderTuple2<
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    [Migration("20240312115822_v0")]
     public partial class DropAppDataSchema : Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal void ConfigureBucketsKey(CreateTableBuilder<AppFSMBucketColumns> table)
             {

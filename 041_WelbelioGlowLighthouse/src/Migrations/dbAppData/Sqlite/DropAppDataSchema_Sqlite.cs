@@ -15,7 +15,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
         /// CreateTable emits a plain CREATE TABLE, so applying this to a database that already has
         /// an Applications table fails.
         /// </summary>
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_DropAppDataSchema_Sqlite(MigrationBuilder migrationBuilder)
         {
             // SQLite does not enforce these maxLength values; they exist only in the EF model. A
             // 16777216-byte (16 MiB) cap on the compressed BLOB columns is therefore not kept by

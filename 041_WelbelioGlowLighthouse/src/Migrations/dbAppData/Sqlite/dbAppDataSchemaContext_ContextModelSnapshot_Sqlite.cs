@@ -11,7 +11,7 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
-    partial class dbAppDataSchemaContext_ContextModelSnapshot : ModelSnapshot
+    partial class dbAppDataSchemaContext_SqliteModelSnapshot : ModelSnapshot
     {
         /// <summary>
         /// EF Core compares the current model against this snapshot to work out the next migration.

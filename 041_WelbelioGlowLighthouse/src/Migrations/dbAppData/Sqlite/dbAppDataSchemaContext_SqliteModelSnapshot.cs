@@ -6,7 +6,6 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
-    [DbContext(typeof(dbAppDataSchemaContext_Sqlite))]
     partial class dbAppDataSchemaContext_SqliteModelSnapshot : ModelSnapshot
     {
     }

@@ -12,5 +12,11 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
     [DbContext(typeof(dbLoggingSchemaContext_Sqlite))]
     partial class dbLoggingSchemaContext_SqliteModelSnapshot : ModelSnapshot
     {
+        protected override void BuildModel(ModelBuilder modelBuilder)
+        {
+#pragma warning disable 612, 618
+            modelBuilder.HasAnnotation("ProductVersion", "9.0.0");
+#pragma warning restore 612, 618
+        }
     }
 }

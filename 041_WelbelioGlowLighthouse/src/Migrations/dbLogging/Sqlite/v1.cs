@@ -5,8 +5,6 @@ using Welbelio.Glow.Lighthouse.LoggingDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
 {
-    [DbContext(typeof(dbLoggingSchemaContext_Sqlite))]
-    [Migration("20250407082921_v1")]
     public partial class v1 : Migration
     {
         /// <inheritdoc />

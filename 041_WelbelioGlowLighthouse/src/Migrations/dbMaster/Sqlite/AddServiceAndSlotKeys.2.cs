@@ -9,7 +9,7 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbMaster.Sqlite
 {
     /// <inheritdoc />
-    [DbContext(typeof(Schemas.dbMasterSchemaContext_Sqlite))]
+    [DbContext(typeof(dbMasterSchemaContext_Sqlite))]
     [Migration("20240312121240_v60")]
     public partial class AddServiceAndSlotKeys : Migration
     {

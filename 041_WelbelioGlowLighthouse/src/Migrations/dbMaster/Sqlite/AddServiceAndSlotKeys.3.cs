@@ -1,6 +1,5 @@
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
-using Welbelio.Glow.Lighthouse.Database.dbMaster;
 
 #nullable disable
 

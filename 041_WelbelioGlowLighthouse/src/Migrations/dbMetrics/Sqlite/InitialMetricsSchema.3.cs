@@ -7,8 +7,6 @@ using Welbelio.Glow.Lighthouse.MetricsDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.Sqlite
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbMetricsSchemaContext_Sqlite))]
-    [Migration("20250105231350_v0")]
     public partial class InitialMetricsSchema : Migration
     {
     }

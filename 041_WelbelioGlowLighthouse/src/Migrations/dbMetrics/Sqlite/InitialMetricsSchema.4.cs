@@ -7,12 +7,10 @@ using Welbelio.Glow.Lighthouse.MetricsDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.Sqlite
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbMetricsSchemaContext_Sqlite))]
-    [Migration("20250105231350_v0")]
     public partial class InitialMetricsSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_4(MigrationBuilder migrationBuilder)
         {
             // The column stays TEXT; only the 512-character limit recorded for the model is
             // dropped. SQLite never enforced that length, so existing rows carry over unchanged.
@@ -28,7 +26,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.Sqlite
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_4(MigrationBuilder migrationBuilder)
         {
             // Restoring the limit does not shorten stored values, so metric names longer than 512
             // characters remain.

@@ -8,12 +8,10 @@ using Welbelio.Glow.Lighthouse.MetricsDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.Sqlite
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbMetricsSchemaContext_Sqlite))]
-    [Migration("20250105231350_v0")]
     public partial class InitialMetricsSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_5(MigrationBuilder migrationBuilder)
         {
             // Every metric column is nullable, so a sample may carry any subset of figures. A
             // figure that was not collected is stored as NULL rather than zero, and readers must

@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.Sqlite
     public partial class InitialMetricsSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_Main(MigrationBuilder migrationBuilder)
         {
             // Reverses the initial schema by dropping every table, so all recorded metric rows are
             // lost and running Up again recreates the tables empty.

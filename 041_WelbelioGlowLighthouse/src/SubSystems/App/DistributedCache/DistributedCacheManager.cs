@@ -114,9 +114,9 @@ internal sealed partial class DistributedCacheManager
         }
 
 
-        rqc_Increment = new(rqcworker_Increment, 500000, RequestQueueConsumer.FloodingProtectionMethods.Block, false, 512, false);
-        rqc_Touch = new(rqcworker_Touch, 500000, RequestQueueConsumer.FloodingProtectionMethods.Block, false, 512, false);
-        rqc_Invalidate = new(rqcworker_Invalidate, 500000, RequestQueueConsumer.FloodingProtectionMethods.Block, false, 512, false);
+        rqc_Increment = new(rqcworker_Increment, 500000, RequestQueueConsumer.FloodingProtectionMethods.BlockConsumer, false, 512, false);
+        rqc_Touch = new(rqcworker_Touch, 500000, RequestQueueConsumer.FloodingProtectionMethods.BlockConsumer, false, 512, false);
+        rqc_Invalidate = new(rqcworker_Invalidate, 500000, RequestQueueConsumer.FloodingProtectionMethods.BlockConsumer, false, 512, false);
         periodicWorker_DBCleanup = new (periodicWorker_CleanupDB_Handler, TimespanEx.FromMinutes(5));
         periodicWorker_Metrics = new(periodicWorker_Metrics_Handler, TimespanEx.FromSeconds(20));
     }
@@ -1063,7 +1063,7 @@ internal sealed partial class DistributedCacheManager
             var newEntry = new CacheEntry()
             {
                 Key = key,
-                Flags = CacheEntry.eFlags.IsNumber,
+                Flags = CacheEntry.eFlags.ValueType_Number_Integer,
                 Scope = serviceName == null ? SDK.GlowAppScope.QuantumSpace : SDK.GlowAppScope.Service,
                 Value_Number = 0,
             };
@@ -1096,7 +1096,7 @@ internal sealed partial class DistributedCacheManager
             throw new InvalidOperationException("Cache value is not a number");
         }
 
-        if (!cacheEntry.Flags.HasFlag(CacheEntry.eFlags.IsNumber))
+        if (!cacheEntry.Flags.HasFlag(CacheEntry.eFlags.ValueType_Number_Integer))
         {
             throw new InvalidOperationException("Cache value is not an integer number");
         }

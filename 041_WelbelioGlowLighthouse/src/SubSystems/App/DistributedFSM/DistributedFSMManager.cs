@@ -709,18 +709,15 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.App.DistributedFSM
                         TaskEx.RunSafe2(() =>
                         {
                             return Helpers.ReportIncident(
-                            type: SDK.IncidentTypes.AppStateMachineFailure,
-                            qSpace: bucket.qSpace,
-                            summary: $"AppStateMachine failed",
-                            description: $"AppStateMachine #{dbFsm.Id} in bucket '{bucketName}' marked as Faulted! ({dbFsm.Failures} retries failed)",
-                            source: $"Lighthouse.AppStateMachine.FaultedJob",
-                            attributes: null,
-                            channels: null,
-                            customData1: null,
-                            photonId: PhotonId.Generate(RayId.TryParseOrDefault(dbFsm.FSM.RayId)),
+                            IncidentType: SDK.IncidentTypes.AppStateMachineFailure,
+                            TargetQuantumSpace: bucket.qSpace,
+                            Title: $"AppStateMachine failed",
+                            Description: $"AppStateMachine #{dbFsm.Id} in bucket '{bucketName}' marked as Faulted! ({dbFsm.Failures} retries failed)",
+                            Category: $"Lighthouse.AppStateMachine.FaultedJob",
+                            TargetPhotonId: PhotonId.Generate(RayId.TryParseOrDefault(dbFsm.FSM.RayId)),
 
-                            bucketId: bucket.Id,
-                            appFSMId: dbFsm.FSM.Id);
+                            AppFSMBucketId: bucket.Id,
+                            AppFSMMachineId: dbFsm.FSM.Id);
                         }, true).IgnoreWarning();
                     }
                 }

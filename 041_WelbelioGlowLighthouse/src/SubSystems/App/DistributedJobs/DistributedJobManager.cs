@@ -91,7 +91,7 @@ internal sealed class DistributedJobManager
         public readonly int SlotId = slotId;
         public readonly AsyncLocker Locker = new();
         public readonly AsyncLocker TagLocker = new();
-        public readonly DictionaryTS<string, long> Tags = new( StringComparer.OrdinalIgnoreCase, useWeakReference: true );
+        public readonly DictionaryTS<string, long> Tags = new( StringComparer.OrdinalIgnoreCase );
 
         public bool IsPaused { get; set; }
         public bool IsEnabled { get; set; }
@@ -349,7 +349,7 @@ internal sealed class DistributedJobManager
             dbJob.RunCount++;
             // The row is removed at once. Returning here also skips cron re-arming, so a repeating
             // job with this flag runs only once.
-            if(dbJob.Flags.HasFlag( AppJobDesc.eFlags.DeleteAfterCompletion ))
+            if(dbJob.Flags.HasFlag( AppJobDesc.eFlags.AutoDelete ))
             {
                 db.Remove( dbJob );
                 try { await db.SaveChangesAsync(); }
@@ -364,12 +364,12 @@ internal sealed class DistributedJobManager
             dbJob.FailureMessage = req.ErrorMessage;
             dbJob.FailureException = req.Exception;
             dbJob.ExecutionTimeMS = req.ExecutionTimeMilliseconds;
-            if(!dbJob.Flags.HasFlag( AppJobDesc.eFlags.IgnoreFaults ))
+            if(!dbJob.Flags.HasFlag( AppJobDesc.eFlags.SuppressIncidents ))
                 _ = TaskEx.RunSafe2( () => Helpers.ReportIncident( IncidentTypes.L200_Exception, queue.qSpace,
                         "AppJob failed", $"AppJob #{dbJob.Id} in queue '{queueName}' marked as Faulted! ({dbJob.Failures} retries failed)",
                         "Lighthouse.AppJobs.FaultedJob",
-                        photonId: PhotonId.Generate( RayId.TryParseOrDefault( dbJob.RayId ) ),
-                        relatedQSpaceId: queue.Id, relatedAppJobId: dbJob.Id ), true );
+                        TargetPhotonId: PhotonId.Generate( RayId.TryParseOrDefault( dbJob.RayId ) ),
+                        AppJobQueueId: queue.Id, AppJobId: dbJob.Id ), true );
         }
         else
         {

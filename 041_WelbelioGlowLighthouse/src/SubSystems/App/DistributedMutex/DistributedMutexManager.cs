@@ -25,7 +25,7 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.App.DistributedMutex
 			for (int i = 0; i < Lockers.Length; i++)
 				Lockers[i] = new object();
 
-			rqc_FlushUpdatesToDatabase = new RequestQueueConsumer<MutexInfo>(rqcworker_FlushUpdatesToDatabase, 500000, RequestQueueConsumer.FloodingProtectionMethods.DiscardOldestFlood);
+			rqc_FlushUpdatesToDatabase = new RequestQueueConsumer<MutexInfo>(rqcworker_FlushUpdatesToDatabase, 500000, RequestQueueConsumer.FloodingProtectionMethods.DropOlder);
 			periodicWorker_DBCleanup = new PeriodicWorker(periodicWorker_CleanupDB_Handler, TimespanEx.FromMinutes(5));
 		}
 

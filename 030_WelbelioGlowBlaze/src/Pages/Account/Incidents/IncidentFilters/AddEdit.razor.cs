@@ -2,6 +2,7 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using MudBlazor;
+using Welbelio.Glow.Base.Blaze.ViewModels.Pages.Account.Incidents.IncidentFilters;
 using Welbelio.Glow.Blaze.Components;
 
 namespace Welbelio.Glow.Blaze.Pages.Account.Incidents.IncidentFilters;

@@ -18,20 +18,16 @@ using Microsoft.JSInterop;
 using MudBlazor;
 
 using Welbelio.ExpressionParser;
-using Welbelio.GUI.Abstractions.Extensions;
 using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.API.Internal.Project;
 using Welbelio.Glow.Base.Blaze.ViewModels;
 using Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.App.AppStateMachines;
-using Welbelio.Glow.Base.GUI.Blazor;
 using Welbelio.Glow.Base.GUI;
 using Welbelio.Glow.Base.GUI.Components.Wizard;
 using Welbelio.Glow.Base.Deploy;
 using Welbelio.Glow.Base.Rollout;
-using Welbelio.Glow.SDK.Abstractions;
 using Welbelio.Glow.Blaze.Components;
 using Welbelio.Glow.SDK.Photons;
-using Welbelio.Glow.SDK.Photons.APIClient.Extensions;
 
 using System;
 using System.Collections.Generic;

@@ -7,8 +7,6 @@ using Welbelio.Glow.Base;
 using Welbelio.Glow.Base.Blaze.ViewModels;
 using Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Incidents.IncidentFilters;
 using Welbelio.Glow.Base.GUI;
-using Welbelio.Glow.Base.GUI.DialogModels;
-using Welbelio.Glow.Base.Models;
 using Welbelio.SPChannel;
 
 namespace Welbelio.Glow.Blaze.Pages.Dashboard.Incidents.IncidentFilters

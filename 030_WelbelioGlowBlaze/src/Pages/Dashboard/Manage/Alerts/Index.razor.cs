@@ -9,7 +9,6 @@ using Welbelio.Glow.API.Internal.Project;
 using Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Manage.Alerts;
 using Welbelio.Glow.Base.GUI;
 using System;
-using static Welbelio.Glow.API.Internal.Project.ApiDescription;
 
 namespace Welbelio.Glow.Blaze.Pages.Dashboard.Manage.Alerts
 {

@@ -2,12 +2,10 @@ using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEntities
 using Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Services.Service;
 using Welbelio.Glow.Blaze.Components;
 using Welbelio.Glow.Blaze.Pages.Dashboard.App.AppCaches;
-using Welbelio.Glow.Blaze.Pages.Dashboard.App.AppFeatureFlags;
 using Welbelio.Glow.Blaze.Pages.Dashboard.App.AppJobs;
 using Welbelio.Glow.Blaze.Pages.Dashboard.App.AppStateMachines;
 using Welbelio.Glow.Blaze.Pages.Dashboard.EntityViewers;
 using Welbelio.Glow.Blaze.Pages.Dashboard.Services.Service.Endpoints;
-using Welbelio.Glow.Blaze.Pages.Dashboard.Services.Service.Manage;
 using Welbelio.Glow.Blaze.Pages.Dashboard.Services.Service;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
@@ -15,16 +13,12 @@ using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Logging;
 using MudBlazor;
-using Welbelio.Glow.Base.Blaze.Api;
 using Welbelio.Glow.Base.GUI;
-using Welbelio.Glow.Hologram;
 using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.Blaze.Pages.Dashboard.Logs;
 using static Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response.ServiceDescriptor;
 using Welbelio.Glow.SDK;
-using Welbelio.Glow.Hologram.Extensions;
 using Welbelio.Glow.Base.Blaze.ViewModels;
-using Welbelio.Glow.Blaze.Pages.Dashboard.Services.Service.Components;
 
 namespace Welbelio.Glow.Blaze.Pages.Dashboard.Services.Service
 {

@@ -92,23 +92,19 @@ internal sealed class Purge : IJobHandler
 					DebugEx.Assert(ex, $"Purge failed for qspace with id {qspace}");
 					log.ResultCode = 1;
 					log.ResultMessage = $"Purge failed, {ex.Message}".Clamp(2048);
-					log.ResultException = ex.ToJSON(
-						includeFields: false,
-						includeStacktrace: true,
-						includeStackframes: false,
-						includeProperties: false);
+					log.ResultException = ex.ToJSON();
 					// An oversized exception JSON is dropped rather than cut, keeping the column
 					// within 16384 characters.
 					if (log.ResultException.Length > (16384))
 						log.ResultException = null;
 
 					await Helpers.ReportIncident(
-						type: IncidentTypes.ERROR,
-						qSpace: qspaceInfo,
-						envMessage: $"System-Job '{job.Name}' (Logs.Purge) failed",
-						message: ex.Message,
-						key: IncidentCategory,
-						exception: ex);
+						IncidentType: IncidentTypes.ERROR,
+						TargetQuantumSpace: qspaceInfo,
+						Title: $"System-Job '{job.Name}' (Logs.Purge) failed",
+						Description: ex.Message,
+						Category: IncidentCategory,
+						Exception: ex);
 				}
 				finally
 				{
@@ -261,16 +257,16 @@ internal sealed class Purge : IJobHandler
 		bool Filter_Recurring)
 	{
 		// Each false flag excludes that state; a true flag adds no condition.
-		if (!Filter_Completed) query = query.Where(c => c.State != JobStates.COMPLETED);
-		if (!Filter_Pending) query = query.Where(c => c.State != JobStates.PENDING);
-		if (!Filter_Scheduled) query = query.Where(c => c.State != JobStates.SCHEDULED);
-		if (!Filter_Running) query = query.Where(c => c.State != JobStates.RUNNING);
-		if (!Filter_Failed) query = query.Where(c => c.State != JobStates.FAILED);
-		if (!Filter_Faulted) query = query.Where(c => c.State != JobStates.FAULTED);
-		if (!Filter_Canceled) query = query.Where(c => c.State != JobStates.CANCELED);
+		if (!Filter_Completed) query = query.Where(c => c.State != AppJobStates.Completed);
+		if (!Filter_Pending) query = query.Where(c => c.State != AppJobStates.Pending);
+		if (!Filter_Scheduled) query = query.Where(c => c.State != AppJobStates.Scheduled);
+		if (!Filter_Running) query = query.Where(c => c.State != AppJobStates.Running);
+		if (!Filter_Failed) query = query.Where(c => c.State != AppJobStates.Failed);
+		if (!Filter_Faulted) query = query.Where(c => c.State != AppJobStates.Faulted);
+		if (!Filter_Canceled) query = query.Where(c => c.State != AppJobStates.Canceled);
 
-		if (!Filter_OneTime) query = query.Where(c => c.JobType != JobTypes.ONETIME);
-		if (!Filter_Recurring) query = query.Where(c => c.JobType != JobTypes.SCHEDULED_RECURRING);
+		if (!Filter_OneTime) query = query.Where(c => c.JobType != AppJobTypes.OneTime);
+		if (!Filter_Recurring) query = query.Where(c => c.JobType != AppJobTypes.Recurring);
 
 		if (filter_Timestamp_NewerThan.HasValue)
 		{

@@ -81,7 +81,7 @@ internal sealed class Purge : IJobHandler
                             $"System-Job '{job.Name}' (Logs.Purge) failed",
                             e.Message,
                             IncidentCategory,
-                            exception: e);
+                            Exception: e);
                 }
 
 

@@ -1,3 +1,5 @@
+using Microsoft.EntityFrameworkCore;
+using Welbelio.Glow.SDK;
 using Welbelio.Glow.Lighthouse.LoggingDatabase;
 
 namespace Welbelio.Glow.Lighthouse.SubSystems.Jobs.Handlers.Archives;

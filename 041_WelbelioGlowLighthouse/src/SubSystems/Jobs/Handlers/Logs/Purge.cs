@@ -73,7 +73,7 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.Jobs.Handlers.Logs
                         if (logEntry.ResultException?.Length > 16384)
                             logEntry.ResultException = null;
 
-                        await Helpers.ReportIncident(IncidentTypes.CoreSystem_Error, qSpace, $"System-Job '{job.Name}' (Logs.Purge) failed", otherEx.Message, category: IncidentCategory, exception: otherEx);
+                        await Helpers.ReportIncident(IncidentTypes.CoreSystem_Error, qSpace, $"System-Job '{job.Name}' (Logs.Purge) failed", otherEx.Message, Category: IncidentCategory, Exception: otherEx);
                     }
                     finally 
                     { 

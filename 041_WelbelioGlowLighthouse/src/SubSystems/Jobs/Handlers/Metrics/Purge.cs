@@ -72,7 +72,7 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.Jobs.Handlers.Metrics
 						//Report incident
 						await Helpers.ReportIncident( SDK.IncidentTypes.MajorIssue, qSpace,
 							$"System-Job '{ job.Name }' ({ nameof( Metrics ) }.{ nameof( Purge ) }) failed",
-							ex.Message, IncidentCategory, exception: ex );
+							ex.Message, IncidentCategory, Exception: ex );
 					}
 
 					totalDeleted += deleted;

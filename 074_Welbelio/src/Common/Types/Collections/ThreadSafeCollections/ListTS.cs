@@ -161,4 +161,15 @@ public class ListTS<T> : IList<T>, IReadOnlyList<T>
 			ArrayPool<T>.Shared.Return(buffer);
 		}
 	}
+
+	/// <summary>Returns the items and empties the list, in one step under the lock.</summary>
+	public List<T> CopyAndClear()
+	{
+		lock (items)
+		{
+			var copy = new List<T>(items);
+			items.Clear();
+			return copy;
+		}
+	}
 }

@@ -42,6 +42,10 @@ namespace Welbelio.Glow.SDK.HologramDescriptors.Firefly
         /// searched.
         /// </summary>
         Silver = 110,
+        /// <summary>
+        /// A local development build read straight from its folder (SwaggerGen Cli's partial hologram).
+        /// </summary>
+        DEVEL = 111,
     }
 
     public enum ServiceHosts
@@ -50,6 +54,10 @@ namespace Welbelio.Glow.SDK.HologramDescriptors.Firefly
         Self_Contained = 1,
         Self_Hosted = 2,
         Standalone = 3,
+        /// <summary>
+        /// Not hosted: the assembly is only read (SwaggerGen Cli's partial hologram).
+        /// </summary>
+        NONE = -1,
         /// <summary>
         /// Shares 0 with DotNet_Portable, so parsing or printing 0 may show either name.
         /// </summary>

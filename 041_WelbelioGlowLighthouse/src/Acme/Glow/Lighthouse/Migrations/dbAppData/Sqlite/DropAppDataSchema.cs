@@ -4,7 +4,7 @@ using Microsoft.EntityFrameworkCore.Migrations.Operations.Builders;
 
 #nullable disable
 
-namespace Acme.Glow.Lighthouse.Migrations.dbAppData.Sqlite
+namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
 {
     using ColumnSet = global::OperationBuilderTuple2<
         OperationBuilder<AddColumnOperation>,

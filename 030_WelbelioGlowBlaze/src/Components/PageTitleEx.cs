@@ -1,0 +1,42 @@
+// The page heading the Blaze pages put at their top: an icon, a title and, when asked, a refresh
+// button. Written from its callers (Icon, Title, HasRefresh, OnRefreshClick).
+using Microsoft.AspNetCore.Components.Web;
+
+namespace Welbelio.Glow.Blaze.Components;
+
+public class PageTitleEx : ComponentBase
+{
+    [Parameter] public string Icon { get; set; }
+    [Parameter] public string Title { get; set; }
+    [Parameter] public bool HasRefresh { get; set; }
+    [Parameter] public EventCallback<MouseEventArgs> OnRefreshClick { get; set; }
+
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    {
+        builder.OpenComponent<PageTitle>(0);
+        builder.AddAttribute(1, "ChildContent", (RenderFragment)(b => b.AddContent(0, Title)));
+        builder.CloseComponent();
+
+        builder.OpenElement(2, "div");
+        builder.AddAttribute(3, "class", "page_title");
+        builder.AddAttribute(4, "style", "display:flex; align-items:center; gap:10px;");
+        if (!string.IsNullOrEmpty(Icon))
+        {
+            builder.OpenElement(5, "img");
+            builder.AddAttribute(6, "src", Icon);
+            builder.AddAttribute(7, "style", "height:32px;");
+            builder.CloseElement();
+        }
+        builder.OpenElement(8, "h2");
+        builder.AddContent(9, Title);
+        builder.CloseElement();
+        if (HasRefresh)
+        {
+            builder.OpenComponent<MudIconButton>(10);
+            builder.AddComponentParameter(11, "Icon", Icons.Material.Filled.Refresh);
+            builder.AddComponentParameter(12, "OnClick", OnRefreshClick);
+            builder.CloseComponent();
+        }
+        builder.CloseElement();
+    }
+}

@@ -1,0 +1,354 @@
+// Loading the service: its assembly, service class, configuration, services (app services, model
+// binders, formatters, validator), pipelines and modules, then the fiber consumers, workers and
+// timers that keep it running. Also the parent-process and stdin monitors Main starts.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Loader;
+using System.Threading;
+using System.Threading.Tasks;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.DependencyInjection.Extensions;
+using Microsoft.Extensions.Diagnostics.HealthChecks;
+using Microsoft.Extensions.Hosting;
+using Microsoft.Extensions.Logging;
+using Welbelio.Glow.SDK.Fiber;
+using Welbelio.Glow.SDK.Firefly;
+using Welbelio.Glow.SDK.Firefly.SrvHost;
+using Welbelio.Glow.SDK.Firefly.SrvHost.DotNet.ModelBinders;
+using Welbelio.Glow.SDK.Firefly.SrvHost.DotNet.ServicesImpl;
+using FireflyFiberConstants = Welbelio.Glow.API.Internal.Fiber.Firefly.Constants;
+using CommonConstants = Welbelio.Glow.API.Internal.Fiber.Common.Constants;
+
+namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet;
+
+public static partial class Program
+{
+    private sealed partial class LoadServiceClosure
+    {
+        /// <summary>
+        /// The root pipelines the service's Configure and ConfigureInterop build.
+        /// </summary>
+        public GlowApplication glowRootApp = new();
+        public GlowApplication glowRootAppInterop = new();
+    }
+
+    /// <summary>
+    /// Loads and starts the service named on the command line. False when it cannot be loaded
+    /// (the reason is logged); in file-sync-only mode it returns once the service files are
+    /// loadable, without starting anything.
+    /// </summary>
+    private static async Task<bool> LoadService()
+    {
+        var closure = new LoadServiceClosure();
+        var callbacks = new StaticCallbacks();
+
+        // Assembly
+        if (string.IsNullOrWhiteSpace(ServiceAssemblyFilePath) || !System.IO.File.Exists(ServiceAssemblyFilePath))
+        {
+            sysLogger.LogError("Service assembly not found: {path}", ServiceAssemblyFilePath);
+            return false;
+        }
+
+        var serviceDir = System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(ServiceAssemblyFilePath))!;
+        AssemblyLoadContext.Default.Resolving += (ctx, name) =>
+        {
+            var candidate = System.IO.Path.Combine(serviceDir, name.Name + ".dll");
+            return System.IO.File.Exists(candidate) ? ctx.LoadFromAssemblyPath(candidate) : null;
+        };
+        closure.asm = AssemblyLoadContext.Default.LoadFromAssemblyPath(System.IO.Path.GetFullPath(ServiceAssemblyFilePath));
+        serviceInfo.Assembly = closure.asm;
+        serviceInfo.Assemblies.Add(closure.asm);
+        serviceInfo.ServiceSchemaDescriptor = ServiceDescriptor!;
+        serviceInfo.IsProduction = Hologram?.QuantumSpaceType != QuantumSpaceTypes.Development;
+
+        var serviceMainType = closure.asm.GetTypes().FirstOrDefault(t => t.IsClass && !t.IsAbstract && typeof(FireflyService).IsAssignableFrom(t));
+        if (serviceMainType is null)
+        {
+            sysLogger.LogError("No FireflyService class found in {assembly}", closure.asm.FullName);
+            return false;
+        }
+
+        if (arg_only_filesync)
+            return true;
+
+        serviceInfo.ServiceMainType = serviceMainType;
+        var serviceMain = (FireflyService)Activator.CreateInstance(serviceMainType, nonPublic: true)!;
+        serviceInfo.ServiceMain = serviceMain;
+        serviceMain._State = FireflyServiceStates.Starting;
+        serviceMain.DeploymentDirectoryPath = ServiceAssemblyDirectory!;
+        serviceMain.DataPath = ServiceDatabaseDir!;
+        serviceMain.__Initialize();
+
+        // Fibers and logging
+        var fiberStart = new FiberStartClosure();
+        await fiberStart.StartSystemFiberAsync();
+        await fiberStart.StartServiceFiberAsync();
+        Registry.EntityLoggingService ??= new Welbelio.Glow.Base.Logging.EntityLoggingService(Registry.SystemFiberMQ, false);
+        FireflyLoggerContext._StartActivity = callbacks.StartTraceActivity;
+        ActivitySource.AddActivityListener(new ActivityListener
+        {
+            ShouldListenTo = _ => true,
+            Sample = (ref ActivityCreationOptions<ActivityContext> _) => ActivitySamplingResult.AllData,
+            ActivityStopped = callbacks.OnActivityStopped,
+        });
+
+        // Configuration
+        var configBuilder = new ConfigurationBuilder();
+        configBuilder.Add(new HologramConfigurationSource(ServiceDescriptor!));
+        serviceMain.__ConfigurationBuilder(configBuilder);
+        var configuration = configBuilder.Build();
+        serviceInfo.Configurations = configuration;
+        serviceMain.Configuration = configuration;
+        flattenConfiguration(null!, configuration, serviceInfo.ConfigurationLookup, 0);
+
+        dbOperations = new Welbelio.Tools.FolderBasedObjectStorage(System.IO.Path.Combine(ServiceDatabaseDir ?? serviceDir, "operations"));
+
+        // Services
+        var services = new ServiceCollection();
+        services.AddSingleton<IConfiguration>(configuration);
+        services.AddLogging(lb =>
+        {
+            lb.ClearProviders();
+            lb.AddProvider(new FireflyLoggerProvider());
+            serviceMain.__ConfigureLogging(lb);
+        });
+        services.AddSingleton<IHostApplicationLifetime>(serviceLifetime);
+        services.AddSingleton<FireflyService>(serviceMain);
+        services.AddSingleton(serviceMainType, serviceMain);
+        services.AddSingleton<IJsonSerializer, Welbelio.Glow.SDK.Serialization.Json.JsonSerializer>();
+        services.AddSingleton<IMsgPackSerializer, Welbelio.Glow.SDK.Serialization.MsgPack.MsgPackSerializer>();
+        services.AddSingleton<IModelValidator, ModelValidator>();
+        services.AddSingleton<AppCacheService>();
+        services.AddSingleton<IAppCacheService>(sp => sp.GetRequiredService<AppCacheService>());
+        services.AddSingleton<AppFeatureFlagsService>();
+        services.AddSingleton<IAppFeatureFlagsService>(sp => sp.GetRequiredService<AppFeatureFlagsService>());
+        services.AddSingleton<AppMutexService>();
+        services.AddSingleton<IAppMutexService>(sp => sp.GetRequiredService<AppMutexService>());
+        services.AddSingleton<AppJobService>();
+        services.AddSingleton<IAppJobService>(sp => sp.GetRequiredService<AppJobService>());
+        services.AddSingleton<AppStateMachineService>();
+        services.AddSingleton<IAppStateMachineService>(sp => sp.GetRequiredService<AppStateMachineService>());
+        services.AddSingleton<IPushService, PushService>();
+        services.AddSingleton<IServiceTagManager, ServiceTagManager>();
+        services.AddSingleton<IIncidentReportService>(new IncidentReportService(Report));
+        services.AddSingleton<IStickyOperationService>(new OperationService(Operations, StartOperationCB!));
+        services.AddSingleton<IInteropService>(new InteropService(interop_CallAsync, interop_SendMessage));
+        addModelBinders(services);
+        services.AddHealthChecks();
+        await serviceMain.__ConfigureServices(services);
+
+        var provider = serviceMain.__BuildServiceProvider(services);
+        DepInj_ServiceProvider = provider;
+        serviceMain.Services = provider;
+        serviceInfo.HealthCheckService = provider.GetService<HealthCheckService>()!;
+        AppCacheService = provider.GetRequiredService<AppCacheService>();
+        AppFeatureFlagService = provider.GetRequiredService<AppFeatureFlagsService>();
+        serviceMain.AppFeatureFlags = AppFeatureFlagService;
+        serviceMain.ServiceTags = provider.GetRequiredService<IServiceTagManager>();
+        AppFeatureFlagService.initFromServiceMain(serviceMainType, ServiceDescriptor, provider);
+        sysLogger = provider.GetRequiredService<ILoggerFactory>().CreateLogger("Welbelio.Glow.Firefly.SrvHost");
+
+        // Pipelines
+        serviceMain.__Configure(closure.glowRootApp);
+        serviceMain.__ConfigureInterop(closure.glowRootAppInterop);
+        closure.allApps = collectApps(closure.glowRootApp);
+        closure.allInteropApps = collectApps(closure.glowRootAppInterop);
+        closure.serviceGroupedAttributes = serviceMainType.GetCustomAttributes(true).As<Attribute>()
+            .Concat(closure.asm.GetCustomAttributes())
+            .GroupBy(a => a.GetType()).ToDictionary(g => g.Key, g => g.ToList());
+        serviceInfo.GlobalMiddleware = (buildModuleMiddlewares(closure.allApps, closure.serviceGroupedAttributes) ?? new()).ToFrozenEx();
+        serviceInfo.GlobalInteropMiddleware = (buildModuleMiddlewares(closure.allInteropApps, closure.serviceGroupedAttributes) ?? new()).ToFrozenEx();
+        serviceInfo.RootAppChain = serviceInfo.GlobalMiddleware.TryGetOrDefault(closure.glowRootApp);
+        serviceInfo.RootAppInteropChain = serviceInfo.GlobalInteropMiddleware.TryGetOrDefault(closure.glowRootAppInterop);
+
+        // Modules: every module class of the service assembly and the modules they include
+        var moduleTypes = new HashSet<Type>(closure.asm.GetTypes().Where(callbacks.IsModuleType));
+        foreach (var t in moduleTypes.ToList())
+            foreach (var a in t.GetCustomAttributes(true).As<Attribute>().Select(callbacks.GetAttributeType).Where(callbacks.IsIncludeModuleType))
+                moduleTypes.Add(callbacks.GetIncludedModuleType(a));
+        foreach (var moduleType in moduleTypes)
+            closure.LoadService(moduleType);
+        serviceInfo.Modules.Freeze();
+
+        // Fiber consumers
+        var fiber = Registry.FiberMQ!;
+        var serviceExchange = Welbelio.Glow.API.Internal.Fiber.Firefly.NameConstructor.ExchangeName(ServiceName!);
+        PersonalConsumer = fiber.RegisterConsumer(
+            serviceExchange,
+            Welbelio.Glow.API.Internal.Fiber.Firefly.NameConstructor.QueueName(serviceExchange, DeploymentVersion),
+            [fiber.BuildRoutingKey(DeploymentVersion, CommonConstants.TopicSharedToken),
+             fiber.BuildRoutingKey(DeploymentVersion, CommonConstants.TopicEntityIdToken, Registry.EntityID_ServiceHost_RoutingKey)],
+            true, QueueTypes.AsyncQueue, rxRequest);
+
+        var interopKeys = new List<string> { fiber.BuildRoutingKey(DeploymentVersion, CommonConstants.TopicEntityIdToken, Registry.EntityID_ServiceHost_RoutingKey) };
+        foreach (var apiKey in InteropLookup.Keys)
+        {
+            var key = apiKey.StartsWith("api:", StringComparison.Ordinal) ? apiKey.Substring(4) : apiKey;
+            interopKeys.Add(fiber.BuildRoutingKey(DeploymentVersion, CommonConstants.TopicSharedToken, key));
+            interopKeys.Add(fiber.BuildRoutingKey(DeploymentVersion, CommonConstants.TopicBroadcastToken, key));
+        }
+        if (fiber.RegisterConsumer(FireflyFiberConstants.InteropExchangeName,
+                Welbelio.Glow.API.Internal.Fiber.Firefly.NameConstructor.QueueName(FireflyFiberConstants.InteropExchangeName + "-" + ServiceName, DeploymentVersion),
+                interopKeys.ToArray(), true, QueueTypes.AsyncQueue, rxRequest) is { } interopConsumer)
+            s_ExternalConsumers.Add(interopConsumer);
+
+        var systemFiber = Registry.SystemFiberMQ!;
+        string[] entityKeys = [systemFiber.BuildRoutingKey(CommonConstants.TopicBroadcastToken, true),
+                               systemFiber.BuildRoutingKey(CommonConstants.TopicBroadcastToken, Registry.EntityType, true),
+                               systemFiber.BuildRoutingKey(CommonConstants.TopicEntityIdToken, Registry.EntityId, true),
+                               systemFiber.BuildRoutingKey(CommonConstants.TopicEntityIdToken, Registry.EntityID_ServiceHost_RoutingKey, true)];
+        if (systemFiber.RegisterConsumer(Welbelio.Glow.API.Internal.Fiber.EntityBus.Constants.ExchangeName,
+                $"{Welbelio.Glow.API.Internal.Fiber.EntityBus.Constants.ExchangeName} => {Registry.EntityID_ServiceHost}", entityKeys,
+                false, QueueTypes.OrderedBroadcastQueue, ServiceBusHandlers.Bus.OnRx!) is { } entityConsumer)
+            s_ExternalConsumers.Add(entityConsumer);
+        if (systemFiber.RegisterConsumer(Welbelio.Glow.API.Internal.Fiber.AnnouncementBus.Constants.ExchangeName,
+                $"{Welbelio.Glow.API.Internal.Fiber.AnnouncementBus.Constants.ExchangeName} => {Registry.EntityID_ServiceHost}", entityKeys,
+                false, QueueTypes.AsyncQueue, AnnouncementBusHandlers.Bus.OnRx!) is { } announcementConsumer)
+            s_ExternalConsumers.Add(announcementConsumer);
+
+        // Start
+        await _restoreOperations();
+        await provider.GetRequiredService<AppJobService>().StartAsync();
+        await serviceMain.__OnStartingAsync(serviceLifetime.ApplicationStopping);
+        foreach (var hosted in provider.GetServices<IHostedService>())
+        {
+            serviceInfo.HostedServices.Add(hosted);
+            await hosted.StartAsync(serviceLifetime.ApplicationStopping);
+        }
+        foreach (var worker in provider.GetServices<FireflyBackgroundWorker>())
+        {
+            serviceInfo.WorkerServices.Add(worker);
+            await callbacks.InitializeWorker(worker);
+            await callbacks.OnWorkerStarting(worker);
+            await callbacks.StartWorker(worker);
+        }
+        await serviceMain.__OnStartAsync(serviceLifetime.ApplicationStopping);
+        serviceMain._State = FireflyServiceStates.Running;
+        try { serviceLifetime._ApplicationStarted.Cancel(); } catch { }
+        await serviceMain.__OnStartedAsync(serviceLifetime.ApplicationStopping);
+
+        operationTimeoutMonitor = new PeriodicWorker(operationTimeoutPeriodicWork, TimespanEx.FromSeconds(10));
+        pingTimer = new Timer(static s => _ = __HandlePingTimer(s!), new object(), TimeSpan.Zero, (TimeSpan)Welbelio.Glow.API.Internal.Lighthouse.Constants.PingInterval);
+
+        ConsoleWriteLine($"Service {ServiceName} started ({serviceInfo.Modules.Count} modules)");
+        return true;
+    }
+
+    /// <summary>
+    /// The queue consumers' callback for requests to this service.
+    /// </summary>
+    private static Task<FiberMsg> rxRequest(IFiber fiber, FiberMsg msg, CancellationToken cancellationToken, IHandlerContext ctx)
+        => OnRx(fiber, msg, cancellationToken, ctx);
+
+    /// <summary>
+    /// The application and every branch its Map middleware built, depth first.
+    /// </summary>
+    private static List<GlowApplication> collectApps(GlowApplication root)
+    {
+        var apps = new List<GlowApplication>();
+        var pending = new Stack<GlowApplication>();
+        pending.Push(root);
+        while (pending.Count > 0)
+        {
+            var app = pending.Pop();
+            if (apps.Contains(app)) continue;
+            apps.Add(app);
+            foreach (var mw in app._Middleware)
+                if (mw.Options is Welbelio.Glow.SDK.Firefly.Middleware.MapOptions { Branch: GlowApplication branch })
+                    pending.Push(branch);
+        }
+        return apps;
+    }
+
+    /// <summary>
+    /// The model binders, registered for the parameter shapes GenericBinder and the action loader
+    /// ask for.
+    /// </summary>
+    private static void addModelBinders(IServiceCollection services)
+    {
+        services.TryAddSingleton<IInputFormatterJsonSerializer, JsonInputFormatterSerializer>();
+        services.TryAddSingleton(typeof(IModelBinder<>), typeof(GenericBinder<>));
+        services.TryAddSingleton(typeof(IJsonBinder<>), typeof(JsonBinder<>));
+        services.TryAddSingleton(typeof(IModelBinderArray<>), typeof(ArrayBinder<>));
+        services.TryAddSingleton(typeof(IModelBinderList<>), typeof(ListBinder<>));
+        services.TryAddSingleton(typeof(IModelBinderSet<>), typeof(SetBinder<>));
+        services.TryAddSingleton(typeof(IModelBinderCollection<>), typeof(CollectionBinder<>));
+        services.TryAddSingleton(typeof(IModelBinderDictionary<>), typeof(DictionaryBinder<>));
+        services.TryAddSingleton(typeof(IModelBinderEnum<>), typeof(EnumBinder<>));
+        services.TryAddSingleton(typeof(IModelBinderNullable<>), typeof(NullableBinder<>));
+        services.TryAddSingleton(typeof(IModelBinderFromServices<>), typeof(FromServicesBinder<>));
+        services.TryAddSingleton(typeof(IModelBinderFromAppFeatureFlags<>), typeof(FromAppFeatureFlagsBinder<>));
+        foreach (var binderType in typeof(ModelBinderBase<>).Assembly.GetTypes().Where(t => !t.IsAbstract && !t.IsGenericTypeDefinition && t.BaseType is { IsGenericType: true } b && b.GetGenericTypeDefinition() == typeof(ModelBinderBase<>)))
+            services.AddSingleton(typeof(IModelBinder<>).MakeGenericType(binderType.BaseType!.GenericTypeArguments[0]), binderType);
+    }
+
+    /// <summary>
+    /// Watches the parent (Firefly) process: when it exits, the service shuts down with
+    /// Parent_Exited.
+    /// </summary>
+    private static async Task ParentProcessMonitor()
+    {
+        while (!IsShuttingDown)
+        {
+            try
+            {
+                if (ParentProcess is null || ParentProcess.HasExited)
+                {
+                    ConsoleWriteLine("Parent process exited, shutting down");
+                    ProcessExitCode = SrvHostExitCodes.Parent_Exited;
+                    appHost?.StopAsync();
+                    return;
+                }
+            }
+            catch { }
+            await Task.Delay(1000);
+        }
+    }
+
+    /// <summary>
+    /// Reads stdin lines (-stdin): "exit", "quit" or "stop" shut the service down; the end of the
+    /// input does too.
+    /// </summary>
+    private static void StdInMonitor()
+    {
+        try
+        {
+            string? line;
+            while ((line = Console.In.ReadLine()) != null)
+            {
+                var cmd = line.Trim().ToLowerInvariant();
+                if (cmd is "exit" or "quit" or "stop")
+                    break;
+            }
+        }
+        catch { }
+        appHost?.StopAsync();
+    }
+}
+
+/// <summary>
+/// The JSON reader of the JSON model binder, over the service's IJsonSerializer.
+/// </summary>
+internal sealed class JsonInputFormatterSerializer(IJsonSerializer serializer) : IInputFormatterJsonSerializer
+{
+    public T? Deserialize<T>(string json) => serializer.Deserialize<T>(json, null!);
+}
+
+/// <summary>
+/// Inspect mode: while a quantum space is being inspected, its services log at Debug level.
+/// </summary>
+internal sealed class InspectionConfigurationSource
+{
+    public static readonly InspectionConfigurationSource Provider = new();
+
+    /// <summary>
+    /// The forced minimum level, or null for the configured one.
+    /// </summary>
+    public LogLevel? Level { get; private set; }
+
+    public void SetLevel(LogLevel? level) => Level = level;
+}
