@@ -396,6 +396,8 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                             case var _ when actionReq is not null:
                                 {
                                     actionCtx.PhotonResponse = PhotonActionResponse.OK;
+                                    // An upgrade (WebSocket) uses the request body stream as the connection.
+                                    ((PhotonActionResponse)actionCtx.PhotonResponse).Socket = new PhotonSocket(actionReq);
 
                                     var photon = actionCtx.PhotonResponse as PhotonResponse;
                                     // The response gets a new PhotonId on the same ray as the

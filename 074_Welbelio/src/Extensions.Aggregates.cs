@@ -20,6 +20,15 @@ public static partial class Extensions
 	public static float SumEx<T>(this IEnumerable<T> source, Func<T, float> selector) { float s = 0; foreach (var i in source) s += selector(i); return s; }
 	public static double SumEx<T>(this IEnumerable<T> source, Func<T, double> selector) { double s = 0; foreach (var i in source) s += selector(i); return s; }
 
+	/// <summary>Sum; with <paramref name="saturate"/> it stops at MaxValue instead of wrapping around.</summary>
+	public static uint SumEx<T>(this IEnumerable<T> source, Func<T, uint> selector, bool saturate) { ulong s = 0; foreach (var i in source) s += selector(i); return saturate && s > uint.MaxValue ? uint.MaxValue : (uint)s; }
+	/// <summary>Sum; with <paramref name="saturate"/> it stops at MaxValue instead of wrapping around.</summary>
+	public static ulong SumEx<T>(this IEnumerable<T> source, Func<T, ulong> selector, bool saturate) { ulong s = 0; foreach (var i in source) { var v = selector(i); s = saturate && ulong.MaxValue - s < v ? ulong.MaxValue : s + v; } return s; }
+	/// <summary>Sum; with <paramref name="saturate"/> it stops at MaxValue instead of wrapping around.</summary>
+	public static int SumEx<T>(this IEnumerable<T> source, Func<T, int> selector, bool saturate) { long s = 0; foreach (var i in source) s += selector(i); return saturate ? (int)Math.Clamp(s, int.MinValue, int.MaxValue) : (int)s; }
+	/// <summary>Sum; with <paramref name="saturate"/> it stops at MaxValue instead of wrapping around.</summary>
+	public static long SumEx<T>(this IEnumerable<T> source, Func<T, long> selector, bool saturate) { if (!saturate) return SumEx(source, selector); decimal s = 0; foreach (var i in source) s += selector(i); return (long)Math.Clamp(s, long.MinValue, long.MaxValue); }
+
 	public static float AverageEx<T>(this IEnumerable<T> source, Func<T, float> selector, float emptyValue) { double s = 0; int n = 0; foreach (var i in source) { s += selector(i); n++; } return n == 0 ? emptyValue : (float)(s / n); }
 	public static double AverageEx<T>(this IEnumerable<T> source, Func<T, double> selector, double emptyValue) { double s = 0; int n = 0; foreach (var i in source) { s += selector(i); n++; } return n == 0 ? emptyValue : s / n; }
 	public static int AverageEx<T>(this IEnumerable<T> source, Func<T, int> selector, int emptyValue) { long s = 0; int n = 0; foreach (var i in source) { s += selector(i); n++; } return n == 0 ? emptyValue : (int)(s / n); }

@@ -120,3 +120,12 @@ public static partial class Program
         public static Task<FiberMsg> InteropCall_Discard(PhotonInteropRequest req) => InteropCall_Return(req, null);
     }
 }
+
+/// <summary>
+/// The connection of an action request: upgrading it gives the request's body stream, which the
+/// caller keeps open as the incoming side of the upgraded connection.
+/// </summary>
+internal sealed class PhotonSocket(PhotonActionRequest request) : IPhotonSocket
+{
+    public async Task<System.IO.Stream?> UpgradeSocket() => await request.GetBodyStreamAsync();
+}

@@ -138,6 +138,7 @@ public static partial class Program
         services.AddSingleton<IStickyOperationService>(new OperationService(Operations, StartOperationCB!));
         services.AddSingleton<IInteropService>(new InteropService(interop_CallAsync, interop_SendMessage));
         addModelBinders(services);
+        FireflyExtensions.WebSocketConnectionFactory = (ctx, upgradeSocket, options) => new WebSocketConnection(ctx, async () => (await upgradeSocket())!, options);
         services.AddHealthChecks();
         await serviceMain.__ConfigureServices(services);
 

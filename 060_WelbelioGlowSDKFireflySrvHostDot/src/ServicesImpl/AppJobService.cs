@@ -645,14 +645,14 @@ internal sealed class AppJobService : IAppJobService
 			})
 			.ToList();
 				
-			DistributedJobs.ListJobs.Request.SortingRules sorting = new DistributedJobs.ListJobs.Request.SortingRules();
+			DistributedJobs.ListJobs.Request.SortingRules sorting = default;
 
 			DistributedJobs.ListJobs.Request request = new ListJobs.Request
 			{
 				Queue = Queue,
 				Scope = Scope,
-				Filter_SinceUntilTimestamp = datefrom?.UtcDateTime,
-				Filter_BeforeTimestamp = dateto?.UtcDateTime,
+				Filter_TimestampFrom = datefrom?.UtcDateTime,
+				Filter_TimestampTo = dateto?.UtcDateTime,
 
 				Filter_Completed = options.Filter_Completed,
 				Filter_Pending = options.Filter_Pending,
@@ -668,9 +668,7 @@ internal sealed class AppJobService : IAppJobService
 
 				Filter_Tags = tagFilter,
 
-				SortRules = sorting,
-
-				Offset = offset
+				SortingRule = sorting,
 			};
 			DistributedJobs.ListJobs.Response response = null;
 			Exception last_ex = null;
@@ -719,37 +717,35 @@ internal sealed class AppJobService : IAppJobService
 				if (response.IsSuccess == false)
 					throw new AppJobListException("Failed to completing job listing.", last_ex);
 
-				long this_offset = offset;
-
-				foreach (var j in response.Result)
+				foreach (var j in response.Entries ?? [])
 				{
 					AppJobInfo job = new AppJobInfo
 					{
-						Id = j.Id,
+						Id = j.Job.Id,
 
-						JobType = j.JobType,
-						Serializer = j.Serializer,
+						JobType = j.Job.JobType,
+						Serializer = j.Job.Serializer,
 
-						DeploymentId = j.DeploymentId,
-						RayId = j.RayId,
-						ParentRayId = j.ParentRayId,
+						DeploymentId = j.Job.DeploymentId,
+						RayId = j.Job.RayId,
+						ParentRayId = j.Job.ParentRayId,
 
-						MaxRetries = j.MaxRetries,
-						RunCount = j.RunCount,
+						MaxRetries = j.Job.MaxRetries,
+						RunCount = j.Job.RunCount,
 						
-						CronExpression = j.CronExpression,
+						CronExpression = j.Job.CronExpression,
 
-						Description = j.Description,
+						Description = j.Job.Description,
 
 
-						RequestData = j.RequestData,
-						ResultData = j.ResultData,
+						RequestData = j.Job.RequestData,
+						ResultData = j.Job.ResultData,
 						
-						Tags = j.Tags,
+						Tags = j.Job.Tags,
 						
 						State = j.State,
 						
-						ExecutionTime = j.ExecutionTime,
+						ExecutionTime = TimeSpan.FromMilliseconds(j.ExecutionTimeMs),
 						StatusPercentage = j.StatusPercentage,
 						StatusMessage = j.StatusMessage,
 
@@ -758,23 +754,15 @@ internal sealed class AppJobService : IAppJobService
 						FailureException = j.FailureException,
 
 						AssignedToEntity = j.AssignedToEntity,
-						AssignmentTimeoutAt = (j.AssignmentTimeoutAt.HasValue == false) ? null : (DateTimeOffset)j.AssignmentTimeoutAt,
+						AssignmentTimeoutAt = (j.AssignmentTimeoutAtTicks.HasValue == false) ? null : new DateTimeOffset(j.AssignmentTimeoutAtTicks.Value, TimeSpan.Zero),
 
-						AddedAt = (DateTimeOffset)j.AddedAt,
-						EditAt = (DateTimeOffset)j.EditAt,
+						AddedAt = new DateTimeOffset(j.AddedAtTicks, TimeSpan.Zero),
+						EditAt = new DateTimeOffset(j.EditAtTicks, TimeSpan.Zero),
 					};
-
-
-
-
-					// The hint is the 1-based position in the fetched page. For example, the third
-					// result gets 3. It is assigned before the Running filter, so skipped jobs
-					// still use up a number.
-					job._Internal.Priv.OffsetHint = ++this_offset;
 
 					// Running jobs are dropped client-side unless the Running filter is set, even
 					// if the server returned them.
-					if (!options.Filter_Running && job.State == JobState.Running)//don't return running jobs, to prevent similar-states-race-condition:
+					if (!options.Filter_Running && job.State == AppJobStates.Running)//don't return running jobs, to prevent similar-states-race-condition:
 						continue;
 
 					yield return job;

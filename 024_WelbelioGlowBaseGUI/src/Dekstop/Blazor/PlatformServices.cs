@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
 using Welbelio.GUI;
 using Welbelio.GUI.Desktop.Services;
-using NotificationTypes = Welbelio.GUI.NotificationType;
+using NotificationTypes = Welbelio.Glow.Base.GUI.NotificationType;
 using NotificationTypesEx = Welbelio.DesktopNotifications.NotificationType;
 using Welbelio.DesktopNotifications;
 using System.IO;
@@ -170,7 +170,7 @@ namespace Welbelio.Glow.Base.GUI.Dekstop.Blazor
         {
             this.window = window;
         }
-        public void CreateNotification(Welbelio.GUI.NotificationType type, 
+        public void CreateNotification(Welbelio.Glow.Base.GUI.NotificationType type, 
                                        LogLevel level, 
                                        string title, 
                                        string message, 

@@ -2,7 +2,6 @@ using Welbelio.Glow.API.Internal.Common;
 using Welbelio.Glow.Fiber.Kaleidoscope;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Transport.TunnelChannel;
-using Welbelio.VFSharp.Common.Utils;
 
 using Arg = Welbelio.Glow.API.Internal.Fiber.EntityBus;
 

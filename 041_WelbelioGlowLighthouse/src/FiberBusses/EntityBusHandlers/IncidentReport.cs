@@ -6,7 +6,6 @@ using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.SystemEvents;
 using Welbelio.Glow.Base.Entities;
-using Welbelio.Glow.Lighthouse.Utils;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.Client.REST;
 using SendGrid;

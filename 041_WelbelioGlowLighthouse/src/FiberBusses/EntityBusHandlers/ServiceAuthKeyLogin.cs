@@ -1,10 +1,7 @@
 using Microsoft.EntityFrameworkCore;
 using Welbelio;
-using Welbelio.DatabaseSec;
 using Welbelio.Glow.API.Internal.Lighthouse.FiberMessages;
 using Welbelio.Glow.SDK.Fiber;
-using Welbelio.Glow.SDK.Hologram;
-using Welbelio.Logging;
 
 namespace Welbelio.Glow.Lighthouse.FiberBusses.EntityBusHandlers;
 

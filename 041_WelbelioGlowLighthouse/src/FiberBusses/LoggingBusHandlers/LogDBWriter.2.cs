@@ -1,23 +1,17 @@
 using Welbelio.Glow.API.Internal.Lighthouse;
-using Welbelio.Glow.Lighthouse.Hubs;
 
 namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers;
 
 using API.Internal.Fiber.LoggingBus;
-using API.Internal.Fiber.LoggingBus.Messages;
-using API.Internal.Fiber.ResourceBus;
+using LogMsgBatch = Welbelio.Glow.API.Internal.Fiber.LoggingBus.Messages.LogMsgBatch;
 using LoggingDatabase;
-using LoggingDatabaseFiber;
 using Microsoft.EntityFrameworkCore;
 using Welbelio;
-using Welbelio.Glow.Lighthouse.Utilities;
 using SDK;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
-using SDK.Fiber.Abstractions;
 
-using ResetState = Welbelio.Glow.API.Internal.Fiber.ResourceBus.Requests.ResetState.ClientRequest;
 
 
 /// <summary>

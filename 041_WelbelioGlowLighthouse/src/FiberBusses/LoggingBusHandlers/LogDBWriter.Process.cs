@@ -13,11 +13,9 @@ using EFCore.BulkExtensions;
 using EFCoreSecondLevelCacheInterceptor;
 
 using Welbelio.Glow.Lighthouse.LoggingDatabase;
-using Welbelio.Glow.Lighthouse.Registries;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.API.Internal.Fiber.LoggingBus;
-using Welbelio.Glow.API.Internal.Fiber.LoggingBus.Messages;
-using Welbelio.Glow.SDK.Fiber.Abstractions.Messages;
+using LogMsgBatch = Welbelio.Glow.API.Internal.Fiber.LoggingBus.Messages.LogMsgBatch;
 using Welbelio;
 
 namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers

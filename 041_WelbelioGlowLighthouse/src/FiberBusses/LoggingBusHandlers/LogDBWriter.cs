@@ -14,7 +14,7 @@ using Microsoft.EntityFrameworkCore;
 using Welbelio.Glow.Lighthouse.LoggingDatabase;
 
 using Request = Welbelio.Glow.API.Internal.Fiber.LoggingBus.Messages.LogMsgBatch.Request;
-using LogMsg = Welbelio.Glow.API.Internal.Fiber.LoggingBus.Messages.LogMsgBatch.LogMsg;
+using LogMsgBatch = Welbelio.Glow.API.Internal.Fiber.LoggingBus.Messages.LogMsgBatch;
 using EFCore.BulkExtensions;
 using Welbelio.ObjectRecycler.SimpleStrongObjectRecyclerCaches;
 namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
@@ -44,7 +44,7 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
     /// overruns queues.
     /// </summary>
     private const int LogProcessorBucketMask = LogProcessorBucketCount - 1; // 3 (0b11)
-    private readonly RequestQueueConsumer<(string EntityId, string EntityType, string ServiceName, LogMsg Request)>[] rqc_LogProcessor;
+    private readonly RequestQueueConsumer<(string EntityId, string EntityType, string ServiceName, LogMsgBatch.LogMsg Request)>[] rqc_LogProcessor;
 
     // BULK: Shared bulk configuration (reused for all inserts)
     private static readonly BulkConfig bulkConfig_WithIdentity = new BulkConfig
@@ -225,12 +225,12 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
       );
 
       //Logs Processor
-      rqc_LogProcessor = new RequestQueueConsumer<(string, string, string, LogMsg)>[4];
+      rqc_LogProcessor = new RequestQueueConsumer<(string, string, string, LogMsgBatch.LogMsg)>[4];
       // The loop bound must equal LogProcessorBucketCount, because computeBucket returns indices
       // up to the mask.
       for (int i = 0; i < 4; i++)
       {
-        rqc_LogProcessor[i] = new RequestQueueConsumer<(string EntityId, string EntityType, string ServiceName, LogMsg Request)>(
+        rqc_LogProcessor[i] = new RequestQueueConsumer<(string EntityId, string EntityType, string ServiceName, LogMsgBatch.LogMsg Request)>(
           BatchRequestHandler: worker_LogProcessor,
           MaxItemsCount: 65536,
           FloodingProtectionMethod: RequestQueueConsumer.FloodingProtectionMethods.Disabled,
@@ -515,7 +515,7 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
     #region record factory
     private LogEntry createLogEntry(long rayId, 
                                     int metadataId,
-                                    LogMsg e)
+                                    LogMsgBatch.LogMsg e)
     {    
       // LogEntryFactory must produce a LogEntry. Any other object makes the cast null, and the
       // next line throws.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.Metrics;
 using System.Linq;
 using Microsoft.EntityFrameworkCore;
-using Welbelio.DBHelpers;
 using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.Lighthouse.LoggingDatabase;
 using Welbelio.Glow.SDK;

@@ -15,10 +15,10 @@ partial class mainChannel
             var mainConfigs = Registry.Configs;
 
             if (user.IsAdmin == false)
-                return new Response { IsSuccess = false, Message = SPC_StandardError.Access_Denied };
+                return new Response { Email_SMTP_Host = default, Email_SMTP_Password = default, Email_SMTP_Port = default, Email_SMTP_Username = default, IsPermissionDenied = true, Sender_Email = default, Sendgrid_ApiKey = default, IsSuccess = false, Message = SPC_StandardError.Access_Denied };
 
             return new()
-            {
+            { IsPermissionDenied = false, Message = default,
                 IsSuccess = true,
 
                 Sender_Email = await Registry.ReadConfig("Email"),
@@ -32,7 +32,7 @@ partial class mainChannel
         catch (Exception ex)
         {
             DebugEx.Assert(ex, "Unhandled exception");
-            return new Response { IsSuccess = false, Message = ex.Message };
+            return new Response { Email_SMTP_Host = default, Email_SMTP_Password = default, Email_SMTP_Port = default, Email_SMTP_Username = default, IsPermissionDenied = false, Sender_Email = default, Sendgrid_ApiKey = default, IsSuccess = false, Message = ex.Message };
         }
     }
 }

@@ -14,7 +14,7 @@ partial class mainChannel
             var mainConfigs = Registry.Configs;
 
             if (user.IsAdmin == false)
-                return new Response { IsSuccess = false, Message = SPC_StandardError.Access_Denied };
+                return new Response { IsPermissionDenied = true, IsSuccess = false, Message = SPC_StandardError.Access_Denied };
 
             await Registry.WriteConfig("Email", req.Sender_Email?.TrimOrNull());
             await Registry.WriteConfig("SG_AK", req.Sendgrid_ApiKey?.TrimOrNull());
@@ -24,12 +24,12 @@ partial class mainChannel
             await Registry.WriteConfig("SMTP_U", req.Email_SMTP_Username?.TrimOrNull());
             await Registry.WriteConfig("SMTP_P", req.Email_SMTP_Password?.TrimOrNull());
 
-            return new Response { IsSuccess = true };
+            return new Response { IsPermissionDenied = false, Message = default, IsSuccess = true };
         }
         catch (Exception ex)
         {
             DebugEx.Assert(ex, "Unhandled exception");
-            return new Response { IsSuccess = false, Message = ex.Message };
+            return new Response { IsPermissionDenied = false, IsSuccess = false, Message = ex.Message };
         }
     }
 }

@@ -16,10 +16,10 @@ partial class mainChannel
             await using var db = Registry.DB_Master.GetDB();
 
             if (!user.IsAdmin)
-                return new Response { IsSuccess = false, Message = SPC_StandardError.Access_Denied };
+                return new Response { BlockedKeys = default, IsPermissionDenied = true, IsSuccess = false, Message = SPC_StandardError.Access_Denied };
 
             return new Response
-            {
+            { IsPermissionDenied = false, Message = default,
                 IsSuccess = true,
 
                 BlockedKeys = await db.BlockedEntityAuthKeys.Select(e => new BlockAuthKeyInfo
@@ -32,7 +32,7 @@ partial class mainChannel
         catch (Exception ex)
         {
             DebugEx.Assert(ex, "Unhandled exception");
-            return new Response { IsSuccess = false, Message = ex.Message };
+            return new Response { BlockedKeys = default, IsPermissionDenied = false, IsSuccess = false, Message = ex.Message };
         }
     }
 }

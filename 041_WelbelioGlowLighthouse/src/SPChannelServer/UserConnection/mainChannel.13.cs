@@ -14,7 +14,7 @@ partial class mainChannel
             await using var db = Registry.DB_Master.GetDB();
 
             if (!user.IsAdmin)
-                return new Response { IsSuccess = false, Message = SPC_StandardError.Access_Denied };
+                return new Response { IsPermissionDenied = true, IsSuccess = false, Message = SPC_StandardError.Access_Denied };
 
             // ExecuteDeleteAsync removes every row in the database at once, outside change
             // tracking. After it, an empty request list leaves no blocked keys.
@@ -33,12 +33,12 @@ partial class mainChannel
             // The new rows are inserted only at this point.
             await db.SaveChangesAsync();
 
-            return new Response { IsSuccess = true };
+            return new Response { IsPermissionDenied = false, Message = default, IsSuccess = true };
         }
         catch (Exception ex)
         {
             DebugEx.Assert(ex, "Unhandled exception");
-            return new Response { IsSuccess = false, Message = ex.Message };
+            return new Response { IsPermissionDenied = false, IsSuccess = false, Message = ex.Message };
         }
     }
 }

@@ -15,10 +15,10 @@ partial class mainChannel
             var mainConfigs = Registry.Configs;
 
             if (user.IsAdmin == false)
-                return new Response { IsSuccess = false, Message = SPC_StandardError.Access_Denied };
+                return new Response { AppData_DBEngine = default, IsPermissionDenied = true, LighthouseDescription = default, LighthouseName = default, Logging_DBEngine = default, Main_DBEngine = default, Metrics_DBEngine = default, IsSuccess = false, Message = SPC_StandardError.Access_Denied };
 
             return new()
-            {
+            { IsPermissionDenied = false, Message = default,
                 IsSuccess = true,
 
                 LighthouseName = await Registry.ReadConfig("Name"),
@@ -33,7 +33,7 @@ partial class mainChannel
         catch (Exception ex)
         {
             DebugEx.Assert(ex, "Unhandled exception");
-            return new Response { IsSuccess = false, Message = ex.Message };
+            return new Response { AppData_DBEngine = default, IsPermissionDenied = false, LighthouseDescription = default, LighthouseName = default, Logging_DBEngine = default, Main_DBEngine = default, Metrics_DBEngine = default, IsSuccess = false, Message = ex.Message };
         }
     }
 }

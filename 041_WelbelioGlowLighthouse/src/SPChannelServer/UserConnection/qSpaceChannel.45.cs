@@ -19,6 +19,7 @@ using Logs = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Logs
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {
+    using Hologram = Welbelio.Glow.SDK.Hologram;
     internal sealed partial class qSpaceChannel : CustomAsyncChannel
     {
         async Task<GetHologram.Response> handle_qSpace_GetHologram(GetHologram.Request req, CancellationToken cancellationToken)
@@ -123,5 +124,103 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
 
         
+        async Task<Logs.AutoCompleteSuggestions.Response>
+            handle_qSpace_Logs_AutoCompleteSuggestions(
+                Logs.AutoCompleteSuggestions.Request req, CancellationToken cancellationToken)
+        {
+            try
+            {
+                using dbMasterSchemaContext db = Registry.DB_Master.GetDB();
+                long _qSpaceId = this.qSpaceId;
+
+                // 1. Build the Service/Module/Action dictionary from the hologram.
+                //    Service and module keys are case-insensitive (OrdinalIgnoreCase);
+                //    action sets are case-sensitive (Ordinal).
+                var serviceModules =
+                    new Dictionary<string, Dictionary<string, HashSet<string>>>(
+                        StringComparer.OrdinalIgnoreCase);
+
+                Hologram? hologram = this.qSpace.Hologram;
+                if (hologram?.PrismSchema?.Services != null)
+                {
+                    foreach (ServiceDescriptor svc in hologram.PrismSchema.Services)
+                    {
+                        if (!serviceModules.TryGetValue(svc.Name, out var modsCS))
+                        {
+                            modsCS = new Dictionary<string, HashSet<string>>(StringComparer.OrdinalIgnoreCase);
+                            serviceModules[svc.Name] = modsCS;
+                        }
+
+                        if (svc.Modules != null)
+                        {
+                            foreach (ModuleDescriptor mod in svc.Modules)
+                            {
+                                if (!modsCS.TryGetValue(mod.Name, out var actions))
+                                {
+                                    actions = new HashSet<string>(StringComparer.Ordinal);
+                                    modsCS[mod.Name] = actions;
+                                }
+
+                                if (mod.RestRoutes != null)
+                                {
+                                    foreach (var route in mod.RestRoutes)
+                                        actions.Add(route.ActionName);
+                                }
+                            }
+                        }
+                    }
+                }
+
+
+                // 2. Deployment IDs: the latest 100.
+                var deploymentIds =
+                    await db.Deployments.AsNoTracking()
+                        .Where(d => d.QuantumSpaceId == _qSpaceId)
+                        .OrderByDescending(d => d.Id)
+                        .Select(d => d.Id)
+                        .Take(100)
+                        .ToListAsync();
+
+                string[]? clientIds = this.qSpace.RayLogDBWriter?.LatestSet_ClientId?.GetItems();
+                string[]? sourceIps = this.qSpace.RayLogDBWriter?.LatestSet_SourceIP?.GetItems();
+                string[]? categories = this.qSpace.RayLogDBWriter?.LatestSet_Category?.GetItems();
+                string[]? rayTag = this.qSpace.RayLogDBWriter?.LatestSet_RayTag?.GetItems();
+                string[]? appUserIds = this.qSpace.RayLogDBWriter?.LatestSet_AppUserId?.GetItems();
+                string[]? appUserNames = this.qSpace.RayLogDBWriter?.LatestSet_AppUserName?.GetItems();
+                string[]? appUserEmails = this.qSpace.RayLogDBWriter?.LatestSet_AppUserEmail?.GetItems();
+
+
+                Logs.AutoCompleteSuggestions.Response response = new Logs.AutoCompleteSuggestions.Response()
+                {
+                    IsSuccess = true,
+                    CurrentDeploymentId = this.qSpace.DeploymentId ?? 0,
+                    CurrentDeploymentVersion = hologram?.DeploymentVersion ?? 0,
+
+                    ServiceModuleAction = serviceModules,
+                    DeploymentIds = deploymentIds,
+
+                    SourceIPs = sourceIps,
+                    ClientIds = clientIds,
+                    RayTags = rayTag,
+                    Categories = categories,
+                    AppUserIds = appUserIds,
+                    AppUserNames = appUserNames,
+                    AppUserEmails = appUserEmails
+                };
+
+                return response;
+            }
+            catch (Exception ex)
+            {
+                if (!(ex is PermissionDeniedException))
+                    DebugEx.Assert(ex, "Unhandled exception");
+
+                Logs.AutoCompleteSuggestions.Response response = new Logs.AutoCompleteSuggestions.Response();
+                response.IsSuccess = false;
+                response.IsPermissionDenied = ex is PermissionDeniedException;
+                response.Message = ex.InnerException?.Message ?? ex.Message;
+                return response;
+            }
+        }
     }
 }

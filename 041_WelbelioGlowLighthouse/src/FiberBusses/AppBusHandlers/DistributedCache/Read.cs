@@ -27,7 +27,7 @@ public static class Read
 
         try
         {
-            (bool isSuccess, string? message, CacheEntry? entry) = await Registry.AppDistributedCache.Read(quantumSpaceFence, serviceName, req.CacheName, req.Key, req.Flags.HasFlag(Request.eFlags.IncludeValue), cancellationToken);
+            (bool isSuccess, string? message, CacheEntry? entry) = await Registry.AppDistributedCache.Read(quantumSpaceFence, serviceName, req.CacheName, req.Key, req.Flags.HasFlag(Request.eFlags.Touch), cancellationToken);
             return new() { IsSuccess = isSuccess, Message = message, Entry = entry };
         }
         catch (Exception ex)

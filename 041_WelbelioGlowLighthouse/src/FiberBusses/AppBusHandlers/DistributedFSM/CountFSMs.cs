@@ -1,10 +1,8 @@
 using EFCoreSecondLevelCacheInterceptor;
 using Microsoft.EntityFrameworkCore;
 
-using Welbelio.API;
 using Welbelio.Glow.API.Internal.Fiber;
 using Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedFSM;
-using Welbelio.Glow.Base.Shard;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
 using Welbelio.Glow.Lighthouse.SubSystems.App.DistributedFSM;
 using Welbelio.Glow.SDK;

@@ -1,6 +1,5 @@
 using Welbelio.Glow.API.Internal.Fiber;
 using Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedFSM;
-using Welbelio.Glow.Base.Shard;
 using Welbelio.Glow.Lighthouse.SubSystems.App.DistributedFSM;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.Fiber;

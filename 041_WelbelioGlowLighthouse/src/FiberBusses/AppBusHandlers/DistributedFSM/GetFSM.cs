@@ -4,7 +4,6 @@ using Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedFSM;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.Fiber;
-using Welbelio.Glow.SDK.Hologram;
 using System;
 using System.Collections.Generic;
 using System.Linq;

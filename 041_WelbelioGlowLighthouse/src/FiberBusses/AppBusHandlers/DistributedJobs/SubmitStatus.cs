@@ -1,7 +1,5 @@
-using Welbelio.API;
 using Welbelio.Glow.API.Internal.Fiber;
 using Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs;
-using Welbelio.Glow.Base.Shard;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
 using Welbelio.Glow.Lighthouse.SubSystems.App.DistributedJobs;
 using Welbelio.Glow.SDK;

@@ -2,6 +2,7 @@ using EFCoreSecondLevelCacheInterceptor;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Caching.Memory;
 using Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedCache;
+using InvalidationEvent = Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedCache.InvalidationEvent;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
 using System.Collections.Concurrent;
 

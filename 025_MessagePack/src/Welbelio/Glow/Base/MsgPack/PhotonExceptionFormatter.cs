@@ -1,4 +1,6 @@
 extern alias WelbelioGlowSDK;
+extern alias HologramDescriptors;
+extern alias FireflySrvHost;
 
 using System.Collections.Concurrent;
 using System.ComponentModel;
@@ -65,6 +67,9 @@ namespace Welbelio.Glow.Base.MsgPack
             // form files, ids).
             Extensions.GeneratedResolvers.RegisterResolver(global::MessagePack.GeneratedMessagePackResolver.Instance);
             Extensions.GeneratedResolvers.RegisterResolver(WelbelioGlowSDK::MessagePack.GeneratedMessagePackResolver.Instance);
+            // Those of the hologram descriptors and of the Firefly service host's configs.
+            Extensions.GeneratedResolvers.RegisterResolver(HologramDescriptors::MessagePack.GeneratedMessagePackResolver.Instance);
+            Extensions.GeneratedResolvers.RegisterResolver(FireflySrvHost::MessagePack.GeneratedMessagePackResolver.Instance);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]

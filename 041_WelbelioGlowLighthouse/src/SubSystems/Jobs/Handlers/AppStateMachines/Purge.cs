@@ -166,13 +166,13 @@ internal sealed class Purge : IJobHandler
         // A state flag set to false keeps records in that state; with every flag true, state does
         // not limit the delete.
         if (!Filter_Completed)
-            query = query.Where(c => c.State != AppFSMMachine.States.Completed);
+            query = query.Where(c => c.State != AppStateMachineStates.Completed);
         if (!Filter_Running)
-            query = query.Where(c => c.State != AppFSMMachine.States.Running);
+            query = query.Where(c => c.State != AppStateMachineStates.Running);
         if (!Filter_Faulted)
-            query = query.Where(c => c.State != AppFSMMachine.States.Faulted);
+            query = query.Where(c => c.State != AppStateMachineStates.Faulted);
         if (!Filter_Canceled)
-            query = query.Where(c => c.State != AppFSMMachine.States.Canceled);
+            query = query.Where(c => c.State != AppStateMachineStates.Canceled);
 
         if (filter_Timestamp_NewerThan is not null)
         {

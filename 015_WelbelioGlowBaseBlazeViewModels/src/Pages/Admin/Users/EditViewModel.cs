@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Threading.Tasks;
+using ListRoles = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.ListRoles;
+using UserManagement_List = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.List;
+using Update = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Update;
+using UnlinkCloudAccount = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.UnlinkCloudAccount;
+
+namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Users;
+
+/// <summary>
+/// An administrator editing one user: the user's fields and role, an optional new password and
+/// unlinking the user's cloud account.
+/// </summary>
+[EditorBrowsable(EditorBrowsableState.Never)]
+public sealed class EditViewModel : ViewModelBase
+{
+    /// <summary>The Lighthouse keeps the stored password when it receives this value.</summary>
+    public const string PreservePasswordHash = "----preserve-password----";
+
+    public sealed class RoleMV
+    {
+        public required ListRoles.Response.RoleInfo Model { get; set; }
+        public long? Id => Model?.Id ?? 0;
+        public string? Name => Model?.Name;
+        public override string? ToString() => Model?.Name;
+    }
+
+    public readonly long UserId;
+
+    public List<RoleMV> AvailableRoles { get; set; } = [];
+    public RoleMV? Role { get; set; }
+    /// <summary>Same test as on the add page: the role with id 2 is the plain user role.</summary>
+    public bool IsUserRole => Role is RoleMV v && v.Id == 2;
+
+    public string? UserName { get; set; }
+    public string? Name { get; set; }
+    public string? Email { get; set; }
+    public string? Description { get; set; }
+    public string? AllowedIP { get; set; }
+    public bool PushNotifications { get; set; }
+    public bool EmailNotifications { get; set; }
+    public bool AllowCreatingNewQuantumSpaces { get; set; }
+    public bool AllowLighthouseWebAPI { get; set; }
+    public bool CloudAccountLinked { get; set; }
+    public string? CloudAccountUsername { get; set; }
+    byte[]? avatar;
+
+    public bool RequestedPasswordReset { get; set; }
+    public string? Password1 { get; set; }
+    public string? Password2 { get; set; }
+
+    public EditViewModel(IBusyPage BusyPage, IChannel Channel, long UserId) : base(BusyPage, Channel)
+    {
+        this.UserId = UserId;
+    }
+
+    public async Task Load()
+    {
+        var rolesRsp = await Channel.SendSystemRequestAsync<ListRoles.Response>(new ListRoles.Request());
+        if (rolesRsp?.IsSuccess != true || rolesRsp.Roles is null)
+            throw new Exception("Could not get available roles" + Environment.NewLine + rolesRsp?.Message?.WrapWithParenthesis());
+        AvailableRoles = rolesRsp.Roles.Values.Select(r => new RoleMV() { Model = r }).ToList();
+
+        var rsp = await Channel.SendSystemRequestAsync<UserManagement_List.Response>(new UserManagement_List.Request());
+        if (rsp is null || rsp.IsSuccess == false)
+            throw new Exception("Could not get Users" + Environment.NewLine + rsp?.Message?.WrapWithParenthesis());
+        var user = rsp.Users?.FirstOrDefault(u => u.Id == UserId) ?? throw new Exception("User not found!");
+
+        UserName = user.Username;
+        Name = user.Name;
+        Email = user.Email;
+        Description = user.Description;
+        AllowedIP = user.AllowedIp;
+        PushNotifications = user.PushNotifications;
+        EmailNotifications = user.EmailNotifications;
+        AllowCreatingNewQuantumSpaces = user.AllowCreatingNewQuantumSpaces;
+        AllowLighthouseWebAPI = user.AllowLighthouseWebAPI;
+        CloudAccountLinked = user.CloudAccountLinked;
+        CloudAccountUsername = user.CloudAccountUsername;
+        avatar = user.Avatar;
+        Role = AvailableRoles.FirstOrDefault(r => r.Model.Id == user.RoleId);
+    }
+
+    /// <summary>
+    /// Sends the changes; the password is replaced only when a reset was requested. True when the
+    /// server confirms, otherwise the error is shown and false returned.
+    /// </summary>
+    public async Task<bool> btn_Save_Click()
+    {
+        try
+        {
+            await StartOperation("SAVING USER");
+
+            string passwordHash = PreservePasswordHash;
+            if (RequestedPasswordReset)
+            {
+                string? password1 = Password1?.TrimOrNull();
+                string? password2 = Password2?.TrimOrNull();
+                if (string.IsNullOrEmpty(password1))
+                    throw new Exception("No password specified");
+                if (password1 != password2)
+                    throw new Exception("Passwords do not match");
+                if (!API.Internal.Lighthouse.Helpers.CheckPasswordStrength(password1, out string? passwordCheckResult))
+                    throw new Exception(passwordCheckResult);
+                passwordHash = API.Internal.Lighthouse.Helpers.PasswordHash(password1);
+            }
+
+            var rsp = await Channel.SendSystemRequestAsync<Update.Response>(new Update.Request()
+            {
+                Id = UserId,
+                Username = UserName,
+                Name = Name,
+                Email = Email,
+                Description = Description,
+                AllowedIp = AllowedIP,
+                PushNotifications = PushNotifications,
+                EmailNotifications = EmailNotifications,
+                RoleId = Role?.Model?.Id ?? 0,
+                Avatar = avatar,
+                NewPasswordHash = passwordHash,
+                AllowCreatingNewQuantumSpaces = AllowCreatingNewQuantumSpaces,
+                AllowLighthouseWebAPI = AllowLighthouseWebAPI,
+            });
+            if (rsp is null || !rsp.IsSuccess)
+                throw new Exception("Could not save user" + Environment.NewLine + rsp?.Message?.WrapWithParenthesis());
+
+            await ShowOperationSuccess("User has been saved successfully!");
+            return true;
+        }
+        catch (Exception ex)
+        {
+            await ShowOperationError(ex.Message);
+            return false;
+        }
+        finally
+        {
+            await EndOperation();
+        }
+    }
+
+    public async Task btn_Unlink_Click()
+    {
+        try
+        {
+            await StartOperation("UNLINKING CLOUD ACCOUNT");
+            var rsp = await Channel.SendSystemRequestAsync<UnlinkCloudAccount.Response>(new UnlinkCloudAccount.Request() { UserId = UserId });
+            if (rsp is null || !rsp.IsSuccess)
+                throw new Exception("Could not unlink cloud account" + Environment.NewLine + rsp?.Message?.WrapWithParenthesis());
+            CloudAccountLinked = false;
+            CloudAccountUsername = null;
+        }
+        catch (Exception ex)
+        {
+            await ShowOperationError(ex.Message);
+        }
+        finally
+        {
+            await EndOperation();
+        }
+    }
+}

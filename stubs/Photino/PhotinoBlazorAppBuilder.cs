@@ -1,0 +1,71 @@
+// Stand-in for Photino.Blazor's PhotinoBlazorAppBuilder (see Photino.csproj: no Photino window can
+// open here). Services is the service collection of an ASP.NET Core host that runs the root
+// components with Blazor Server; the root components are registered for JavaScript and added by
+// the host page into the elements their selectors name. The file provider given to CreateDefault
+// serves the app's own static files, next to the static web assets of the referenced packages
+// (_content/MudBlazor/...).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.FileProviders;
+
+namespace Photino.Blazor;
+
+public class RootComponentList
+{
+    private readonly List<(Type ComponentType, string Selector)> components = new();
+
+    public void Add<TComponent>(string selector) where TComponent : IComponent
+        => components.Add((typeof(TComponent), selector));
+
+    internal IReadOnlyList<(Type ComponentType, string Selector)> Components => components;
+}
+
+public class PhotinoBlazorAppBuilder
+{
+    private readonly WebApplicationBuilder hostBuilder;
+    private readonly IFileProvider? fileProvider;
+
+    private PhotinoBlazorAppBuilder(IFileProvider? fileProvider)
+    {
+        this.fileProvider = fileProvider;
+        hostBuilder = WebApplication.CreateBuilder(new WebApplicationOptions
+        {
+            ApplicationName = Assembly.GetEntryAssembly()?.GetName().Name,
+            ContentRootPath = AppContext.BaseDirectory,
+        });
+        // Static web assets (_content/<package>/...) are read from the build output's manifest in
+        // every environment, not only in Development.
+        hostBuilder.WebHost.UseStaticWebAssets();
+        hostBuilder.WebHost.UseUrls(Environment.GetEnvironmentVariable("PHOTINO_URLS") ?? "http://127.0.0.1:0");
+        hostBuilder.Services.AddServerSideBlazor(options =>
+        {
+            foreach (var component in RootComponents.Components)
+                options.RootComponents.RegisterForJavaScript(component.ComponentType, component.Selector);
+        });
+    }
+
+    /// <summary>The command-line arguments stay with the app; the host reads none of them.</summary>
+    public static PhotinoBlazorAppBuilder CreateDefault(string[]? args = null)
+        => new PhotinoBlazorAppBuilder(null);
+
+    public static PhotinoBlazorAppBuilder CreateDefault(IFileProvider fileProvider, string[]? args = null)
+        => new PhotinoBlazorAppBuilder(fileProvider);
+
+    public RootComponentList RootComponents { get; } = new();
+
+    public IServiceCollection Services => hostBuilder.Services;
+
+    public PhotinoBlazorApp Build(Action<IServiceProvider>? serviceProviderOptions = null)
+    {
+        var host = hostBuilder.Build();
+        serviceProviderOptions?.Invoke(host.Services);
+        return new PhotinoBlazorApp(host, RootComponents, fileProvider);
+    }
+}
