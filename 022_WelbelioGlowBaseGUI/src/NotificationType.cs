@@ -6,7 +6,11 @@ namespace Welbelio.Glow.Base.GUI;
 public enum NotificationType
 {
     /// <summary>
-    /// Only category currently passed to CreateNotification.
+    /// An incident raised by the Lighthouse.
     /// </summary>
     Incident,
+    /// <summary>
+    /// A short in-app message (snackbar) for low-level notices.
+    /// </summary>
+    Snackbar,
 }

@@ -11,6 +11,10 @@ using Welbelio.Glow.SDK;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
 using System.Threading.Tasks;
+using GetUserInfo = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.GetUserInfo;
+using LighthouseInfo = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.LighthouseInfo;
+using OpenChannel = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.OpenChannel;
+using GetSpaceInfo = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.GetSpaceInfo;
 
 namespace Welbelio.Glow.Blaze
 {
@@ -334,21 +338,21 @@ namespace Welbelio.Glow.Blaze
                     {
                         case IncidentTypes.LOW:
                         case IncidentTypes.INFO:
-                            PlatformServices.CreateNotification(NotificationType.Snackbar, LogLevel.Information, m.Title, m.Description);
+                            PlatformServices.CreateNotification(NotificationType.Snackbar, LogLevel.Information, m.Title, m.Description, null);
                             break;
 
                         case IncidentTypes.MINOR:
                         case IncidentTypes.MEDIUM:
                         case IncidentTypes.MAJOR:
                         case IncidentTypes.CRITICAL:
-                            PlatformServices.CreateNotification(NotificationType.Snackbar, LogLevel.Warning, m.Title, m.Description);
+                            PlatformServices.CreateNotification(NotificationType.Snackbar, LogLevel.Warning, m.Title, m.Description, null);
                             break;
 
                         case IncidentTypes.HIGH:
                         case IncidentTypes.SEVERE:
                         case IncidentTypes.FATAL:
                         default:
-                            PlatformServices.CreateNotification(NotificationType.Snackbar, LogLevel.Error, m.Title, m.Description);
+                            PlatformServices.CreateNotification(NotificationType.Snackbar, LogLevel.Error, m.Title, m.Description, null);
                             break;
                     }
                     break;

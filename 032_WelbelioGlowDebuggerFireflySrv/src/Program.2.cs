@@ -15,9 +15,8 @@ using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
 using Welbelio.SPChannel.Transport.Sockets;
 using Welbelio.SPChannel.Transport.TunnelChannel;
-using Welbelio.VFSharp.Operations;
 using Spectre.Console;
-using static EnvironmentEx;
+using static Welbelio.EnvironmentEx;
 
 namespace Welbelio.Glow.Debugger.FireflySrv;
 

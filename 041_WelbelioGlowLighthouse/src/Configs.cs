@@ -61,8 +61,9 @@ namespace Welbelio.Glow.Lighthouse
             /// <summary>Sqlite, MySql, MSSQL or PostgreSQL (case-insensitive).</summary>
             public string Provider { get; set; }
             public string ConnectionString { get; set; }
-            /// <summary>Sqlite only: the file is deleted above this size. Null keeps it.</summary>
-            public double? AutoDeleteFileSizeThresholdGB { get; set; }
+            /// <summary>Sqlite only: the file is deleted above this size; 0 takes the default size
+            /// for that database, a negative value turns the check off.</summary>
+            public int AutoDeleteFileSizeThresholdGB { get; set; }
             public bool DisableBulkOperations { get; set; }
         }
 

@@ -14,6 +14,7 @@ using Welbelio.Glow.Fiber;
 using Welbelio.Glow.Kaleidoscope.Client;
 
 using Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Hail;
+using Hail = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Hail;
 using static Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Hail.Response;
 
 using Welbelio.Glow.Base.Entities;

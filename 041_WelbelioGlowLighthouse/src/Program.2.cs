@@ -135,7 +135,7 @@ namespace Welbelio.Glow.Lighthouse
                 // lock block.
                 if (isFreshDatabase)
                 {
-                    await Helpers.SubmitTimelineEntry(null, null, eMessages.Database_Auto_Deleted)
+                    await Helpers.SubmitTimelineEntry(null, null, eMessages.database_reset)
                         .WithValue("database", dbName)
                         .WithValue("dbSizeLimit", autoDeleteFileSizeThresholdGB.ToString())
                         .WithActionContext(new

@@ -441,7 +441,7 @@ public static partial class Program
         /// <summary>
         /// The handler is invoked with no connection and no cancellation.
         /// </summary>
-        internal Task<FiberMsg> RunPingBusHandler() => PingBusHandlers.Bus.OnRx(null, msg, CancellationToken.None, null);
+        internal Task<FiberMsg> RunPingBusHandler() => FiberBusses.PingBusHandlers.Bus.OnRx(null, msg, CancellationToken.None, null);
     }
 
     private struct BlazeRequestStateMachine : IAsyncStateMachine

@@ -449,7 +449,7 @@ namespace Welbelio.Glow.Lighthouse
                     if (defaultUser != null && !string.IsNullOrWhiteSpace(defaultUser.Username))
                     {
                         ConsoleEx.WriteLine("Creating Default user...");
-                        var createUserRequest = new Create.Request
+                        var createUserRequest = new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Create.Request
                         {
                             UserName = defaultUser.Username?.TrimOrNull(),
                             PasswordHash = Welbelio.Glow.API.Internal.Lighthouse.Helpers.PasswordHash(defaultUser.Password?.TrimOrNull()),
@@ -963,7 +963,7 @@ namespace Welbelio.Glow.Lighthouse
                 if (!Welbelio.Cryptography.Asymmetric.Common.IsValidPrivateKey(configs.PrivateKey))
                 {
                     ConsoleEx.WriteLine("No private key for server found.. generating new one...");
-                    Welbelio.Cryptography.Asymmetric.ECDSA.GenerateKeyPair(Welbelio.Cryptography.Asymmetric.ECDSA.CurveType.NIST_P521, out var newPublicKey, out var newPrivateKey);
+                    Welbelio.Cryptography.Asymmetric.ECDSA.GenerateKeyPair(Welbelio.Cryptography.Asymmetric.ECDSA.CurveType.NIST_P521, out string? newPublicKey, out string? newPrivateKey);
                     configs.PrivateKey = newPrivateKey;
                     await Registry.WriteConfig("ServerKey", configs.PrivateKey).ConfigureAwait(false);
                 }

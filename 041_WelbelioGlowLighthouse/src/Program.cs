@@ -266,7 +266,7 @@ namespace Welbelio.Glow.Lighthouse
 
 					await Helpers.SubmitTimelineEntry(
 						null, null,
-						Timeline.eMessages.CertificateRenewalStarted
+						Timeline.eMessages.certificate_renew_started
 					).WithValue("cert", cert.Name,
 						new
 						{
@@ -308,7 +308,7 @@ namespace Welbelio.Glow.Lighthouse
 
 							await Helpers.SubmitTimelineEntry(
 								null, null,
-								Timeline.eMessages.CertificateRenewalFailed
+								Timeline.eMessages.certificate_renewal_failed
 							).WithValue("cert", cert.Name, new
 							{
 								cert.Domains,
@@ -352,7 +352,7 @@ namespace Welbelio.Glow.Lighthouse
 
 							await Helpers.SubmitTimelineEntry(
 								null, null,
-								Timeline.eMessages.CertificateRenewed
+								Timeline.eMessages.certificate_renewed
 							).WithValue("cert", cert.Name,
 								new
 								{
@@ -371,7 +371,7 @@ namespace Welbelio.Glow.Lighthouse
 
 							await Helpers.SubmitTimelineEntry(
 								null, null,
-								Timeline.eMessages.CertificateRenewalFailed
+								Timeline.eMessages.certificate_renewal_failed
 							).WithValue("cert", cert.Name, new
 							{
 								cert.Domains,
@@ -424,7 +424,7 @@ namespace Welbelio.Glow.Lighthouse
 		}
 		#endregion
 		#region qSpaceMetricsSnapshotTimer
-		private static readonly Timer qSpaceMetricsSnapshotTimer = new (qSpaceMetricsSnapshotHandler);
+		private static readonly Timer qSpaceMetricsSnapshotTimer = new (_ => qSpaceMetricsSnapshotHandler());
 		private static bool qSpaceMetricsSnapshotHandlerBusy = false;
         private static object qSpaceMetricsSnapshotHandlerLocker = new ();
 		private static QuantumSpaceInfo.TempMetricsSample[] nonSample = new QuantumSpaceInfo.TempMetricsSample[1];
@@ -460,7 +460,7 @@ namespace Welbelio.Glow.Lighthouse
 		}
         #endregion
         #region pingTimer
-        private static readonly Timer pingTimer = new (pingTimerHandler);
+        private static readonly Timer pingTimer = new (_ => _pingTimerHandler());
 		private static int __pingErrorsCounter = 0;
 		private static bool __pingTimerHandlerRunning = false;
 		private static bool __raised_DiskIncident = false;

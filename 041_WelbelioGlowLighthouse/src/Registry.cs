@@ -252,5 +252,11 @@ namespace Welbelio.Glow.Lighthouse
 		/// </summary>
 		public static async Task<int> ReadXOREDConfigInt(string key, int Default = 0) => (await ReadConfig(key, Default)) ^ xorI;
 		public static async Task<long> ReadXOREDConfigLong(string key, long Default = 0) => (await ReadConfig(key, Default)) ^ xorL;
+
+		/// <summary>
+		/// Hands a message sent to this Lighthouse itself straight to the ping bus handler, in
+		/// process, instead of over Fiber (the primary Lighthouse reports its own ping this way).
+		/// </summary>
+		public static Task<Welbelio.Glow.SDK.Fiber.FiberMsg?> ReceiveMessage(Welbelio.Glow.SDK.Fiber.FiberMsg msg) => FiberBusses.PingBusHandlers.Bus.OnRx(null!, msg, CancellationToken.None, null!);
 	}
 }

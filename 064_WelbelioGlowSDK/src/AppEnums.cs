@@ -134,8 +134,18 @@ public enum AppStateMachineExecutionStates
 }
 
 /// <summary>
-/// Kind of value an app feature flag holds (serialized as Int32).
+/// Kind of value an app feature flag holds (serialized as Int32). Numbered in the order of the
+/// SDK's AppFeatureFlag classes; the console's flag editor names them.
 /// </summary>
 public enum AppFeatureFlagKinds
 {
+    Int = 0,
+    Bool = 1,
+    Float = 2,
+    String = 3,
+    IpAddrList = 4,
+    JsonObject = 5,
+    Percent = 6,
+    Trigger = 7,
+    Version = 8,
 }

@@ -38,4 +38,7 @@ public static partial class Extensions
 
 	/// <summary>JSON bytes read back as T.</summary>
 	public static T? FromJSONUnsafe<T>(this byte[] json) => FromJSON<T>(json);
+
+	/// <summary>JSON text read back as T.</summary>
+	public static T? FromJSONUnsafe<T>(this string json) => FromJSON<T>(json);
 }

@@ -19,7 +19,7 @@ public static partial class Extensions
 	/// True when <paramref name="type"/> implements IEnumerable&lt;T&gt;; <paramref name="elementType"/>
 	/// is then T (else object, for a plain IEnumerable, or null).
 	/// </summary>
-	public static bool IsIEnumerable(Type type, out Type elementType)
+	public static bool IsIEnumerable(this Type type, out Type elementType)
 	{
 		if (type.IsArray)
 		{
@@ -36,5 +36,15 @@ public static partial class Extensions
 		}
 		elementType = typeof(System.Collections.IEnumerable).IsAssignableFrom(type) ? typeof(object) : null!;
 		return elementType != null;
+	}
+}
+
+public static partial class Extensions
+{
+	/// <summary>Each string trimmed (null stays null).</summary>
+	public static IEnumerable<string?> Trim(this IEnumerable<string?> source)
+	{
+		foreach (var s in source)
+			yield return s?.Trim();
 	}
 }

@@ -92,6 +92,19 @@ public static partial class Extensions
 	public static object? FromJSON(this string json)
 		=> string.IsNullOrWhiteSpace(json) ? null : JsonSerializer.Deserialize<JsonElement>(json, readOptions);
 
+	/// <summary>Untyped parse; with throwOnError false, text that is not valid JSON gives null.</summary>
+	public static object? FromJSON(this string json, bool throwOnError)
+	{
+		try
+		{
+			return FromJSON(json);
+		}
+		catch (JsonException) when (!throwOnError)
+		{
+			return null;
+		}
+	}
+
 	public static object? FromJSON(this string json, Type type)
 		=> string.IsNullOrWhiteSpace(json) ? null : JsonSerializer.Deserialize(json, type, readOptions);
 

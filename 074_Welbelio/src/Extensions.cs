@@ -79,6 +79,9 @@ public static partial class Extensions
 	/// <summary>value limited to [0, 1].</summary>
 	public static float Saturate(this float value) => value < 0 ? 0 : value > 1 ? 1 : value;
 
+	/// <summary>value rounded to the nearest 1/steps (QuantizeRound(0.1234f, 100f) gives 0.12).</summary>
+	public static float QuantizeRound(this float value, float steps) => MathF.Round(value * steps) / steps;
+
 	public static int ParseToInt32(this string? s, int Default = 0)
 		=> int.TryParse(s?.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out var v) ? v : Default;
 
@@ -100,6 +103,14 @@ public static partial class Extensions
 
 	#region strings
 	/// <summary>Trimmed s, or null when that leaves nothing.</summary>
+	/// <summary>prefix + s, or null when s is null or blank.</summary>
+	public static string? PrefixIfNotNull(this string? s, string prefix)
+		=> string.IsNullOrWhiteSpace(s) ? null : prefix + s;
+
+	/// <summary>s followed by a line break, or empty when s is null or empty.</summary>
+	public static string AppendBreakLineIfNotEmpty(this string? s)
+		=> string.IsNullOrEmpty(s) ? string.Empty : s + Environment.NewLine;
+
 	public static string? TrimOrNull(this string? s)
 	{
 		if (s is null) return null;
@@ -113,6 +124,13 @@ public static partial class Extensions
 		if (s is null || s.Length <= maxLength) return s!;
 		if (string.IsNullOrEmpty(ellipsis) || ellipsis.Length >= maxLength) return s.Substring(0, Math.Max(0, maxLength));
 		return s.Substring(0, maxLength - ellipsis.Length) + ellipsis;
+	}
+
+	/// <summary>s cut at its start to at most maxLength characters (its last maxLength characters are kept).</summary>
+	public static string ClampStart(this string s, int maxLength)
+	{
+		if (s is null || s.Length <= maxLength) return s!;
+		return s.Substring(s.Length - Math.Max(0, maxLength));
 	}
 
 	public static bool StartsWithInvariant(this string s, string value) => s is not null && s.StartsWith(value, StringComparison.InvariantCulture);

@@ -33,6 +33,9 @@ namespace Welbelio
             return this.Cache.TryGetValue(key, out cachedValue);
         }
 
+        /// <summary>The cached value of key, or default when it is not cached.</summary>
+        public TValue GetOrDefault(TKey key) => TryGetValue(key, out var cachedValue) ? cachedValue : default!;
+
         public void Set(TKey key, TValue value)
         {
             if (key == null) return;

@@ -2,7 +2,8 @@
 // here). Run() starts the Blazor Server host on 127.0.0.1 (PHOTINO_URLS, else a free port), prints
 // the address for a browser, raises the window-created handlers and blocks until MainWindow.Close()
 // or Ctrl+C, as Photino's Run() blocks until the window closes. Every path gets the host page,
-// which loads MudBlazor's css/js and blazor.server.js and adds the root components.
+// which loads MudBlazor's css/js and blazor.server.js (embedded here from the SDK's
+// Microsoft.AspNetCore.App.Internal.Assets, see Photino.csproj) and adds the root components.
 using System;
 using System.Linq;
 using System.Net;
@@ -36,6 +37,12 @@ public class PhotinoBlazorApp
             host.UseStaticFiles(new StaticFileOptions { FileProvider = fileProvider });
         host.UseStaticFiles();
         host.MapBlazorHub();
+        host.MapGet("/_framework/blazor.server.js", async context =>
+        {
+            context.Response.ContentType = "text/javascript";
+            await using var script = typeof(PhotinoBlazorApp).Assembly.GetManifestResourceStream("Photino.blazor.server.js")!;
+            await script.CopyToAsync(context.Response.Body);
+        });
         host.MapFallback(context =>
         {
             context.Response.ContentType = "text/html; charset=utf-8";

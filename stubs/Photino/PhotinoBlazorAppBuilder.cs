@@ -14,6 +14,7 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.FileProviders;
+using Microsoft.Extensions.Logging;
 
 namespace Photino.Blazor;
 
@@ -43,6 +44,8 @@ public class PhotinoBlazorAppBuilder
         // Static web assets (_content/<package>/...) are read from the build output's manifest in
         // every environment, not only in Development.
         hostBuilder.WebHost.UseStaticWebAssets();
+        // Photino logs no web requests: the host's own request logging stays at warnings.
+        hostBuilder.Logging.AddFilter("Microsoft.AspNetCore", Microsoft.Extensions.Logging.LogLevel.Warning);
         hostBuilder.WebHost.UseUrls(Environment.GetEnvironmentVariable("PHOTINO_URLS") ?? "http://127.0.0.1:0");
         hostBuilder.Services.AddServerSideBlazor(options =>
         {

@@ -21,7 +21,7 @@ namespace Welbelio.Glow.Hologram.Viewer.Desktop.Pages
         private ILogger<Index>? logger { get; set; }
         protected override async Task OnInitializedAsync()
         {
-            await StartOperation(OperationMsg: "Loading...");
+            await StartOperation(null, Message: "Loading...");
             try
             {
                 if (Program.s_args != null && Program.s_args.Length > 0 && !string.IsNullOrWhiteSpace(Program.s_args[0]))
@@ -178,7 +178,7 @@ namespace Welbelio.Glow.Hologram.Viewer.Desktop.Pages
 
                 // select destination path
                 BusyStatusMsg = "Waiting for user input";
-                BusyOperationIcon = OperationIcons.WAITING;
+                BusyOperationIcon = OperationIcons.Paused;
                 string? destPath = await PlatformServices.FolderPickerAsync(new()
                 {
                     Title = "Export service files...",
@@ -189,7 +189,7 @@ namespace Welbelio.Glow.Hologram.Viewer.Desktop.Pages
                     return;
                 }
 
-                BusyOperationIcon = OperationIcons.PROCESSING;
+                BusyOperationIcon = OperationIcons.Loading;
                 BusyStatusMsg = "Extracting files...";
 
                 await using FileStream fsSrc = new(Filepath!, FileMode.Open, FileAccess.Read, FileShare.Read);

@@ -44,6 +44,11 @@ public enum UserPrivileges : long
 	qSpace_Mgmt_ALL				=	0b1111_1111_1100_0000_0000,
 
 	/// <summary>
+	/// Users whose role holds it receive incidents pushed for every quantum space (outside ALL).
+	/// </summary>
+	ManageAlerts				=	1L << 20,
+
+	/// <summary>
 	/// The twenty low bits, equal to User_Mgmt_ALL | qSpace_Mgmt_ALL.
 	/// </summary>
 	ALL							=	0b1111_1111_1111_1111_1111,

@@ -80,7 +80,7 @@ public class ExceptionViewer : ComponentBase
 
     public static ExceptionMV GetExceptionMV(string json)
     {
-        var exception = json.FromJSON<_exceptionModel>(serializeOptions: false);
+        var exception = json.FromJSON<_exceptionModel>(false);
         if (exception == null) { return null; }
 
 

@@ -136,7 +136,7 @@ public class Index : PageBase<QSpaceSelectorViewModel>
 
     async Task ctx_New_Click()
     {
-        this.NavigationManager.NavigateTo(CreateEditPage.BuildURI());
+        this.NavigationManager.NavigateTo(CreateEditPage.BuildURI(null, false));
     }
 
     async Task ctx_Edit_Click(BlazorContextMenu.ItemClickEventArgs? e)
@@ -223,7 +223,7 @@ public class Index : PageBase<QSpaceSelectorViewModel>
             {
                 var msg = $"You are about to delete a PRODUCTION quantum space!{Environment.NewLine}Please enter the QuantumSpace name '{qname}' for verification.";
                 // Choosing Cancel leaves without deleting and without any message.
-                if (!await ShowOperationOkCancel(msg, type: OperationIcons.Delete, "Cancel", "Delete!"))
+                if (!await ShowOperationOkCancel(msg, operationIcon: OperationIcons.Delete, "Cancel", "Delete!"))
                     return;
             }
 

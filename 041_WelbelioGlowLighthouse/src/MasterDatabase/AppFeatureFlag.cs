@@ -11,4 +11,12 @@ public class AppFeatureFlag
     public long Id { get; set; }
     public long QuantumSpaceId { get; set; }
     public QuantumSpace? QuantumSpace { get; set; }
+    public string? Key { get; set; }
+    public string? Title { get; set; }
+    public string? CurrentValue { get; set; }
+    public int Order { get; set; }
+    public Welbelio.Glow.SDK.GlowAppScope Scope { get; set; }
+    public string? Service { get; set; }
+    public long? EditedByUserId { get; set; }
+    public DateTime EditDate { get; set; }
 }

@@ -23,4 +23,5 @@ public class Deployment
 
     public Hologram? Hologram { get; set; }
     public QuantumSpace? QuantumSpace { get; set; }
+    public ulong DeploymentVersion { get; set; }
 }

@@ -30,4 +30,6 @@ public class Entity
     public ICollection<EntityGroup>? EntityGroups { get; set; }
     public ICollection<ServiceGroup>? ServiceGroups { get; set; }
     public Welbelio.Glow.SDK.EntityTypes SdkType { get; set; }
+    public string? HadwareInfoJson { get; set; }
+    public string? Settings { get; set; }
 }

@@ -32,4 +32,11 @@ public class Hologram
     public ICollection<TimelineEvent>? TimelineEntries { get; set; }
     public DateTime AddedAt { get; set; }
     public Deployment? Deployment { get; set; }
+    public long? DeploymentId { get; set; }
+    public DateTime DeploymentTimestamp { get; set; }
+    public ulong DeploymentVersion { get; set; }
+    public string? EnvironmentName { get; set; }
+    public string? Git_RepoName { get; set; }
+    public string? QuantumSpaceName { get; set; }
+    public Welbelio.Glow.SDK.QuantumSpaceTypes QuantumSpaceType { get; set; }
 }

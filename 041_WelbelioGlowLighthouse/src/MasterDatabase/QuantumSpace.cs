@@ -93,4 +93,11 @@ public class QuantumSpace
     public ICollection<Alert>? Alerts { get; set; }
     public ICollection<IPFilter>? IPFilters { get; set; }
     public ICollection<Service>? Services { get; set; }
+    public Welbelio.Glow.API.Internal.SecretsProviders SecretsProvider { get; set; }
+    public string? SecretsProvider_Region { get; set; }
+    public string? SecretsProvider_KeyVault { get; set; }
+    public string? SecretsProvider_Prefix { get; set; }
+    public bool SecretsProvider_AutoPrefix { get; set; }
+    public string? SecretsProvider_SecretNamesJson { get; set; }
+    public Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Configs.SecretsProvider.DiscoveryMethods SecretsProvider_DiscoveryMethod { get; set; }
 }

@@ -29,4 +29,7 @@ public class Service
     public DateTime Modified { get; set; }
     public QuantumSpace? QuantumSpace { get; set; }
     public ICollection<ServiceGroup>? ServiceGroups { get; set; }
+    public long? DeploymentId { get; set; }
+    public ulong DeploymentVersion { get; set; }
+    public bool IsDefault { get; set; }
 }

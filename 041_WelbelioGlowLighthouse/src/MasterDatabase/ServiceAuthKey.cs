@@ -13,4 +13,9 @@ public class ServiceAuthKey
     public string? NameNormalized { get; set; }
     public string? KeyNonce { get; set; }
     public QuantumSpace? QuantumSpace { get; set; }
+    public string? Name { get; set; }
+    public string? ServiceName { get; set; }
+    public string? Comment { get; set; }
+    public string? SerializedKey { get; set; }
+    public DateTime CreatedAt { get; set; }
 }

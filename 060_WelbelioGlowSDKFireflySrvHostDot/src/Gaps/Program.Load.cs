@@ -121,7 +121,9 @@ public static partial class Program
         services.AddSingleton(serviceMainType, serviceMain);
         services.AddSingleton<IJsonSerializer, Welbelio.Glow.SDK.Serialization.Json.JsonSerializer>();
         services.AddSingleton<IMsgPackSerializer, Welbelio.Glow.SDK.Serialization.MsgPack.MsgPackSerializer>();
-        services.AddSingleton<IModelValidator, ModelValidator>();
+        services.AddSingleton<IActionContextAccessor, ActionContextAccessor>();
+        services.AddScoped<IActionContext>(_ => ActionContext.CurrentActionContext.Value!);
+        services.AddScoped<IModelValidator, ModelValidator>();
         services.AddSingleton<AppCacheService>();
         services.AddSingleton<IAppCacheService>(sp => sp.GetRequiredService<AppCacheService>());
         services.AddSingleton<AppFeatureFlagsService>();
@@ -266,12 +268,14 @@ public static partial class Program
     }
 
     /// <summary>
-    /// The model binders, registered for the parameter shapes GenericBinder and the action loader
-    /// ask for.
+    /// The model binders and body formatters, registered for the parameter shapes GenericBinder
+    /// and the action loader ask for.
     /// </summary>
     private static void addModelBinders(IServiceCollection services)
     {
         services.TryAddSingleton<IInputFormatterJsonSerializer, JsonInputFormatterSerializer>();
+        services.TryAddSingleton(typeof(IInputFormatter<>), typeof(InputFormatter<>));
+        services.TryAddSingleton(typeof(IOutputFormatter<>), typeof(OutputFormatter<>));
         services.TryAddSingleton(typeof(IModelBinder<>), typeof(GenericBinder<>));
         services.TryAddSingleton(typeof(IJsonBinder<>), typeof(JsonBinder<>));
         services.TryAddSingleton(typeof(IModelBinderArray<>), typeof(ArrayBinder<>));
@@ -336,7 +340,7 @@ public static partial class Program
 /// </summary>
 internal sealed class JsonInputFormatterSerializer(IJsonSerializer serializer) : IInputFormatterJsonSerializer
 {
-    public T? Deserialize<T>(string json) => serializer.Deserialize<T>(json, null!);
+    public T? Deserialize<T>(string json) => serializer.Deserialize<T>(json);
 }
 
 /// <summary>

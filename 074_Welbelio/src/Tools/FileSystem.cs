@@ -21,4 +21,18 @@ public static partial class FileSystem
 	/// <summary>The last segment of a directory path ("/a/b/c/" gives "c").</summary>
 	public static string GetDirectorySingleName(string path)
 		=> Path.GetFileName(Path.TrimEndingDirectorySeparator(path));
+
+	/// <summary>A byte count for people: "512 B", "1.5 KB", "3.2 MB" (powers of 1024).</summary>
+	public static string GetHumanReadableSize(long bytes)
+	{
+		string[] units = { "B", "KB", "MB", "GB", "TB", "PB" };
+		double size = bytes;
+		int unit = 0;
+		while (Math.Abs(size) >= 1024 && unit < units.Length - 1)
+		{
+			size /= 1024;
+			unit++;
+		}
+		return unit == 0 ? $"{bytes} B" : size.ToString("0.#", System.Globalization.CultureInfo.InvariantCulture) + " " + units[unit];
+	}
 }

@@ -228,25 +228,25 @@ public class StatisticsPanelTable : ComponentBase
 
         // A Mode value not listed here adds no metric columns. RenderRow then adds no metric cells
         // either, so the two stay aligned.
-        if (Mode == StatisticsPanelViewer.Modes.RequestCount)
+        if (Mode == StatisticsPanelViewer.Modes.RequestCounts)
         {
-            RenderMetricHeader(builder, StatisticsMetrics.requests_count, "Total Requests");
-            RenderMetricHeader(builder, StatisticsMetrics.incoming_requests_count, "External Requests");
+            RenderMetricHeader(builder, StatisticsMetrics.RequestCount, "Total Requests");
+            RenderMetricHeader(builder, StatisticsMetrics.IncomingRequestCount, "External Requests");
         }
         else if (Mode == StatisticsPanelViewer.Modes.RequestDurations)
         {
-            RenderMetricHeader(builder, StatisticsMetrics.duration_p0, "p0 (Min)");
-            RenderMetricHeader(builder, StatisticsMetrics.duration_p50, "p50");
-            RenderMetricHeader(builder, StatisticsMetrics.duration_p75, "p75");
-            RenderMetricHeader(builder, StatisticsMetrics.duration_p95, "p95");
-            RenderMetricHeader(builder, StatisticsMetrics.duration_p100, "p100 (Max)");
+            RenderMetricHeader(builder, StatisticsMetrics.RequestDuration_P0, "p0 (Min)");
+            RenderMetricHeader(builder, StatisticsMetrics.RequestDuration_P50, "p50");
+            RenderMetricHeader(builder, StatisticsMetrics.RequestDuration_P75, "p75");
+            RenderMetricHeader(builder, StatisticsMetrics.RequestDuration_P95, "p95");
+            RenderMetricHeader(builder, StatisticsMetrics.RequestDuration_P100, "p100 (Max)");
         }
         else if (Mode == StatisticsPanelViewer.Modes.ResponseStatusCodes)
         {
-            RenderMetricHeader(builder, StatisticsMetrics.status_codes_000, "Other");
-            RenderMetricHeader(builder, StatisticsMetrics.status_codes_2xx, "2xx");
-            RenderMetricHeader(builder, StatisticsMetrics.status_codes_4xx, "4xx");
-            RenderMetricHeader(builder, StatisticsMetrics.status_codes_5xx, "5xx");
+            RenderMetricHeader(builder, StatisticsMetrics.ResponseStatusCodes_000, "Other");
+            RenderMetricHeader(builder, StatisticsMetrics.ResponseStatusCodes_2xx, "2xx");
+            RenderMetricHeader(builder, StatisticsMetrics.ResponseStatusCodes_4xx, "4xx");
+            RenderMetricHeader(builder, StatisticsMetrics.ResponseStatusCodes_5xx, "5xx");
         }
     }
 
@@ -305,7 +305,7 @@ public class StatisticsPanelTable : ComponentBase
             }
         }
 
-        if (Mode == StatisticsPanelViewer.Modes.RequestCount)
+        if (Mode == StatisticsPanelViewer.Modes.RequestCounts)
         {
             RenderCell(builder, "Total Requests", context.RequestCount);
             RenderCell(builder, "External Requests", context.IncomingRequestCount);

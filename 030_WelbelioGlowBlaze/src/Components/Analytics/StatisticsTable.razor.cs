@@ -207,13 +207,13 @@ public partial class StatisticsPanelViewer
         switch (Mode)
         {
             case Modes.RequestCounts:
-                _SelectedMetric = StatisticsMetrics.Requests;
+                _SelectedMetric = StatisticsMetrics.RequestCount;
                 break;
             case Modes.RequestDurations:
-                _SelectedMetric = StatisticsMetrics.RequestsMinDuration;
+                _SelectedMetric = StatisticsMetrics.RequestDuration_P0;
                 break;
             case Modes.ResponseStatusCodes:
-                _SelectedMetric = StatisticsMetrics.HTTP_Responses_2xx;
+                _SelectedMetric = StatisticsMetrics.ResponseStatusCodes_2xx;
                 break;
         }
 

@@ -24,7 +24,7 @@ public partial class AppCacheEntryInspector
     [Parameter] public bool IsEditing { get; set; }
     private bool IsBusy { get; set; }
 
-    public bool IsPersisted => ViewModel.Flags.HasFlag(CacheEntry.eFlags.Persisted);
+    public bool IsPersisted => ViewModel.Flags.HasFlag(CacheEntry.eFlags.Persist);
 
     public string ValueType
     {
@@ -32,17 +32,17 @@ public partial class AppCacheEntryInspector
         {
             // The checks run in order, so when several flags are set the first match wins. NULL
             // outranks every other type, and Serialized Object outranks String.
-            if (ViewModel.Flags.HasFlag(CacheEntry.eFlags.Value_Is_NULL))
+            if (ViewModel.Flags.HasFlag(CacheEntry.eFlags.ValueType_Null))
                 return "NULL object";
-            if (ViewModel.Flags.HasFlag(CacheEntry.eFlags.Value_Is_Serialized_Object))
+            if (ViewModel.Flags.HasFlag(CacheEntry.eFlags.ValueType_Object))
                 return "Serialized Object, Serializer : " + ViewModel.Serializer.ToString();
-            if (ViewModel.Flags.HasFlag(CacheEntry.eFlags.Value_Is_String))
+            if (ViewModel.Flags.HasFlag(CacheEntry.eFlags.ValueType_String))
                 return "String";
-            if (ViewModel.Flags.HasFlag(CacheEntry.eFlags.Value_Is_Byte_Array))
+            if (ViewModel.Flags.HasFlag(CacheEntry.eFlags.ValueType_Buffer))
                 return "Byte array";
-            if (ViewModel.Flags.HasFlag(CacheEntry.eFlags.Value_Is_Number_Integer))
+            if (ViewModel.Flags.HasFlag(CacheEntry.eFlags.ValueType_Number_Integer))
                 return "Integer Number";
-            if (ViewModel.Flags.HasFlag(CacheEntry.eFlags.Value_Is_Number_Decimal))
+            if (ViewModel.Flags.HasFlag(CacheEntry.eFlags.ValueType_Number_Decimal))
                 return "Decimal Number";
 
             return "Unknown";

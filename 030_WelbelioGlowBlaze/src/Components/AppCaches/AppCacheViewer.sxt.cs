@@ -107,7 +107,7 @@ namespace Welbelio.Glow.Blaze.Components.AppCaches
 
         private async Task reApplyFilters()
         {
-            await BusyPage.StartOperation(message: "Updating list");
+            await BusyPage.StartOperation("Updating list");
             // Exposing the source lets the busy page cancel the load; it is disposed when the
             // method returns.
             using var CTS = BusyPage.BusyCancellationTokenSource = new CancellationTokenSource();
@@ -182,7 +182,7 @@ namespace Welbelio.Glow.Blaze.Components.AppCaches
         }
         private async Task btn_SaveEdit_Click()
         {
-            await BusyPage.StartOperation(message: "Saving...");
+            await BusyPage.StartOperation("Saving...");
             try
             {
                 await (inspector.SaveChanges() ?? Task.CompletedTask);
@@ -204,7 +204,7 @@ namespace Welbelio.Glow.Blaze.Components.AppCaches
 
         public async Task Reload()
         {
-            await BusyPage.StartOperation(message: "Refreshing...");
+            await BusyPage.StartOperation("Refreshing...");
             try
             {
                 await (ViewModel?.Load() ?? Task.CompletedTask);

@@ -244,7 +244,7 @@ namespace Welbelio.Glow.Blaze.Components.AppStateMachines
                 // copied as is.
                 if (!PlatformServices.IsBrowser)
                 {
-                    permaLink = permaLink.EncodeBlazeUrlForClipboard();
+                    permaLink = BlazeHelpers.EncodeBlazeUrlForClipboard(permaLink);
                 }
                 // Relies on a CopyToClipboard JavaScript function being present on the page.
                 await JSRuntime.InvokeVoidAsync("CopyToClipboard", permaLink);

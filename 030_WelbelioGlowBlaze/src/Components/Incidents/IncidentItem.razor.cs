@@ -61,7 +61,7 @@ public partial class IncidentItem
             case IncidentStates.InReview:
                 // For InReview the next step depends on the source: Proctor incidents are
                 // resolved, others are archived, matching the branch in btn_Action_Click.
-                ActionIcon = IncidentSource == Base.Blaze.ViewModels.Components.IncidentViewerViewModel.eIncidentSource.Proctor
+                ActionIcon = IncidentSource == Base.Blaze.ViewModels.Components.IncidentViewerViewModel.eIncidentSource.System
                     ? "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M9 16.17L4.83 12l-1.42 1.41L9 19 21 7l-1.41-1.41z\"/>"
                     : "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M20.54 5.23l-1.39-1.68C18.88 3.21 18.47 3 18 3H6c-.47 0-.88.21-1.16.55L3.46 5.23C3.17 5.57 3 6.02 3 6.5V19c0 1.1.9 2 2 2h14c1.1 0 2-.9 2-2V6.5c0-.48-.17-.93-.46-1.27zM12 17.5L6.5 12H10v-2h4v2h3.5L12 17.5zM5.12 5l.81-1h12l.94 1H5.12z\"/>";
                 break;
@@ -82,7 +82,7 @@ public partial class IncidentItem
                 ActionTooltip = "Mark incident as under-review";
                 break;
             case IncidentStates.InReview:
-                ActionTooltip = IncidentSource == Base.Blaze.ViewModels.Components.IncidentViewerViewModel.eIncidentSource.Proctor ? "Mark incident as Resolved in next deployment" : "Archive incident";
+                ActionTooltip = IncidentSource == Base.Blaze.ViewModels.Components.IncidentViewerViewModel.eIncidentSource.System ? "Mark incident as Resolved in next deployment" : "Archive incident";
                 break;
             case IncidentStates.Resolved:
                 ActionTooltip = "Archive incident";
@@ -131,7 +131,7 @@ public partial class IncidentItem
             await ViewModel.btn_MarkInReview_Click(incident);
         else if (incident.IsInReview)
         {
-            if (IncidentSource == Base.Blaze.ViewModels.Components.IncidentViewerViewModel.eIncidentSource.Proctor)
+            if (IncidentSource == Base.Blaze.ViewModels.Components.IncidentViewerViewModel.eIncidentSource.System)
                 await ViewModel.btn_MarkResolved_Click(incident);
             else
                 await ViewModel.btn_Archive_Click(incident);

@@ -107,7 +107,7 @@ namespace Welbelio.Glow.Blaze.Components.Incidents
 
                     if (incident != null)
                     {
-                        var isSiteIncident = IncidentSource == IncidentViewerViewModel.eIncidentSource.Site;
+                        var isSiteIncident = IncidentSource == IncidentViewerViewModel.eIncidentSource.QuantumSpace;
                         // Archived maps to 3 only for the Site source, because the Resolved tab is
                         // rendered only there. Without it, Archived is the third tab (index 2).
                         // These indexes must follow the tab order in RenderTabs.
@@ -155,7 +155,7 @@ namespace Welbelio.Glow.Blaze.Components.Incidents
                 bool isChanged = false;
                 // isChanged starts false and only this call can set it, so only a change of the
                 // service-name query value leads to a reload here.
-                ViewModel.Filter_ServiceName = ViewModel.Filter_ServiceName.UpdateParameter(Filter_ServiceName, ref isChanged);
+                ViewModel.Filter_ServiceName = BlazorHelpers.UpdateParameter(ViewModel.Filter_ServiceName, Filter_ServiceName, ref isChanged);
 
                 if (isChanged)
                 {
@@ -313,7 +313,7 @@ namespace Welbelio.Glow.Blaze.Components.Incidents
                     header.CloseComponent();
                     // Bulk-resolving active incidents is offered only for the Site source.
                     // Under-review incidents can always be bulk-resolved.
-                    if (IncidentSource == IncidentViewerViewModel.eIncidentSource.Site)
+                    if (IncidentSource == IncidentViewerViewModel.eIncidentSource.QuantumSpace)
                         RenderMarkAllButton(header, 2, "Mark all incidents as resolved", "Mark all as resolved", () => btn_MarkAllAsResolved_Click(IncidentStates.Active));
                 }));
                 content.CloseComponent();
@@ -348,7 +348,7 @@ namespace Welbelio.Glow.Blaze.Components.Incidents
             builder.CloseComponent();
 
             // Resolved
-            if (IncidentSource == IncidentViewerViewModel.eIncidentSource.Site)
+            if (IncidentSource == IncidentViewerViewModel.eIncidentSource.QuantumSpace)
             {
                 // Only the Site source shows resolved incidents as a tab. Its presence shifts the
                 // Archived tab's index (see the mapping in OnInitializedAsync).

@@ -104,7 +104,7 @@ namespace Welbelio.Glow.Blaze.Components.OrphanRayInspector
                     builder.AddAttribute(21, "style", (singleEntry.HasStateData ? "margin-right: 10px;" : null) + (singleEntry.HasExceptionData ? "margin-top:6px;" : null));
                     // Console output entries are shown as colored raw text only; the level,
                     // category, time and entity id are not shown for them.
-                    if (singleEntry.Model.Flags.HasFlag(LogEntryFlags.ConsoleOutput))
+                    if (singleEntry.Model.Flags.HasFlag(LogEntryFlags.IsConsoleLog))
                     {
                         builder.OpenElement(23, "span");
                         // The event id doubles as a ConsoleColor value for console output entries.

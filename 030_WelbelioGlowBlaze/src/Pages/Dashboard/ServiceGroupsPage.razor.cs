@@ -128,7 +128,7 @@ public partial class ServiceGroupsPage : PageBase<ServiceGroupsViewModel>
             using (SetupOperationCustomControl(content))
             {
                 // Cancel returns here. The finally block still ends the operation.
-                if (!await ShowOperationOkCancel()) return;
+                if (!await ShowOperationOkCancel(null, OperationIcons.None)) return;
             }
 
             // The description may end up null. Only the name is required.

@@ -116,7 +116,7 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.EntityBusHandlers
 					};
 
 					// The wait returns after at most 350 ms, whether or not Connect has finished.
-					Task.Run(c.Connect).Wait(350); // await won't work, because otherwise, we would be blocked until the connection is closed which might actually never happen!
+					Task.Run(() => c.Connect()).Wait(350); // await won't work, because otherwise, we would be blocked until the connection is closed which might actually never happen!
 
 					return TaskEx.True;
 

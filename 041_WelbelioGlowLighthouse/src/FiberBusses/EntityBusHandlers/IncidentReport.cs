@@ -216,7 +216,7 @@ try{
             var ndevices = await db.UserDevices
                 .Where(d => targets.Contains(d.UserId)
                             && d.IsEnabled
-                            && d.NotificationsEnabled.HasFlag(Welbelio.Glow.API.Internal.DeviceNotificationTypes.Alerts)
+                            && d.NotificationsEnabled.HasFlag(Welbelio.Glow.API.Internal.DeviceNotificationTypes.Incidents)
                             && (int)incidentType >= (int)d.NotificationFilter_Incidents_MinLevel)
                 .Where(d => d.User.CloudUserId.HasValue || !string.IsNullOrWhiteSpace(d.FirebaseRegistrationToken))
                 .Select(d => new
@@ -245,7 +245,7 @@ try{
                         UserId = u.Key,
                     };
                     if (targetDevice.EmailNotifications)
-                        usr.Flags |= NotificationRequest.UserTargetDescriptor.eFlags.EmailNotifications;
+                        usr.Flags |= NotificationRequest.UserTargetDescriptor.eFlags.EmailNotificationsEnabled;
                     if (targetDevice.PushNotifications)
                     {
                         // Push notifications need to be specified per device.
@@ -301,7 +301,7 @@ try{
                     Data = notificationData,
                 };
 
-                notificationTask = TaskEx.RunSafe2(async () =>
+                notificationTask = TaskEx.RunSafe2(async Task () =>
                 {
                     // A null result and a non-success code are only logged. The incident is not
                     // retried.
@@ -381,7 +381,7 @@ try{
                     // SMTP takes precedence when both SMTP and SendGrid are configured.
                     if(SMTP_HN is not null && SMTP_Username is not null && SMTP_Password is not null)
                     {
-                        emailTask = TaskEx.RunSafe2(async () =>
+                        emailTask = TaskEx.RunSafe2(async Task () =>
                         {
                             MimeKit.BodyBuilder bodyBuilder = new MimeKit.BodyBuilder();
                             bodyBuilder.HtmlBody = htmlContent;
@@ -445,7 +445,7 @@ try{
                         {
                             var msg = MailHelper.CreateSingleEmailToMultipleRecipients(from, tos, subject, plainTextContent, htmlContent);
 
-                            emailTask = TaskEx.RunSafe2(async () =>
+                            emailTask = TaskEx.RunSafe2(async Task () =>
                             {
                                 var response = await client.SendEmailAsync(msg);
                                 if (!response.IsSuccessStatusCode)

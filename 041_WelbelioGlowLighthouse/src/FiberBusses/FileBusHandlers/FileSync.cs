@@ -40,7 +40,7 @@ public static class FileSync
 	{
 		try
 		{
-			if (Registry.LighthouseMode != LighthouseMode.PRIMARY)
+			if (Registry.LighthouseMode != LighthouseMode.Primary)
 			{
 				DebugEx.Assert("Only Lighthouse PRIMARY can process this request");
 				return new GetFileResponse { StatusCode = 400 };
@@ -195,10 +195,10 @@ public static class FileSync
 				// is disposed when the copy ends or fails. The file is opened again here with
 				// FileShare.Read, so concurrent readers do not block each other.
 				streamInfo = (fiber as Fiber.Kaleidoscope.Fiber)!.AcceptStream(
-					origin: null,
-					direction: StreamingDirection.OutputStream,
-					context: fPath,
-					handler: (_ctx_fPath, _stream, _ct) =>
+					Response: null,
+					Direction: StreamingDirection.Out,
+					Context: fPath,
+					NewStreamHandler: (_ctx_fPath, _stream, _ct) =>
 					{
 						Task.Run(async () =>
 						{

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Microsoft.Extensions.Caching.Memory;
 using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.API.Internal.Fiber.FileBus.Messages.FileSync;
 using Welbelio.Glow.API.Internal.Lighthouse;
@@ -27,7 +28,7 @@ public static class FileSyncSimple
 	{
 		try
 		{
-			if (Registry.LighthouseMode != LighthouseMode.PRIMARY)
+			if (Registry.LighthouseMode != LighthouseMode.Primary)
 			{
 				DebugEx.Assert("Only Lighthouse PRIMARY can process this request");
 				return new GetFileResponse { StatusCode = 400 };
@@ -110,10 +111,10 @@ public static class FileSyncSimple
 			else
 			{
 				streamInfo = fiber!.AcceptStream(
-					origin: null,
-					direction: StreamingDirection.OutputStream,
-					context: fPath,
-					handler: (_ctx_fPath, _stream, _ct) =>
+					Response: null,
+					Direction: StreamingDirection.Out,
+					Context: fPath,
+					NewStreamHandler: (_ctx_fPath, _stream, _ct) =>
 					{
 						Task.Run(async () =>
 						{

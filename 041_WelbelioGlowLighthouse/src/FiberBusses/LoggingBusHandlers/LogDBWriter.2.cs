@@ -330,12 +330,11 @@ internal sealed partial class LogDBWriter
             {
                 await OptimizeDBContextForWrite(dbCtx);
 
-                var existingMetadata = await _efcompiled_getMetadataId(dbCtx, metadata.ServiceName, metadata.ModuleName, metadata.ActionName, metadata.EntityType, metadata.EntityId, null);
-                metadataId = existingMetadata?.Id;
+                metadataId = await _efcompiled_GetMetadataId(dbCtx, false, metadata.ServiceName, metadata.ModuleName, metadata.ActionName, metadata.EntityType, metadata.EntityId);
 
                 if (metadataId == null)
                 {
-                    var newMetadata = new LogMetadata
+                    var newMetadata = new LogEntryMetadata
                     {
                         ServiceName = metadata.ServiceName!,
                         ModuleName  = metadata.ModuleName!,
@@ -347,7 +346,7 @@ internal sealed partial class LogDBWriter
                     var duplicateSuccessfulAttempts = 0;
                     do
                     {
-                        dbCtx.LogMetadata.Add(newMetadata);
+                        dbCtx.LogEntryMetadata.Add(newMetadata);
                         try
                         {
                             var tmp = await dbCtx.SaveChangesAsync();
@@ -364,7 +363,7 @@ internal sealed partial class LogDBWriter
                                 // A failed save may mean another writer inserted the same metadata
                                 // first. If the row is now found, its id is used and the failure
                                 // is dropped.
-                                var lookupMetadataId = await _efcompiled_getMetadataId(dbCtx, metadata.ServiceName, metadata.ModuleName, metadata.ActionName, metadata.EntityType, metadata.EntityId, null);
+                                var lookupMetadataId = await _efcompiled_GetMetadataId(dbCtx, false, metadata.ServiceName, metadata.ModuleName, metadata.ActionName, metadata.EntityType, metadata.EntityId);
 
                                 if (lookupMetadataId == null)
                                 {
@@ -382,7 +381,7 @@ internal sealed partial class LogDBWriter
                                 }
 
                                 duplicateSuccessfulAttempts = 0;
-                                metadataId = lookupMetadataId.Id;
+                                metadataId = lookupMetadataId;
                                 break;
                             }
                             catch
@@ -426,9 +425,9 @@ internal sealed partial class LogDBWriter
         if (stringId == null) // new entry
         {
             Debug.Assert(key.StringValue != null);
-            // The hashes cover the full text but Content is cut to maxLength chars. Texts that
-            // differ only past the cut get separate rows with identical Content.
-            var dbString = new T { HashCode1 = keyCodes.HashCode1, HashCode2 = keyCodes.HashCode2, Content = key.StringValue.AsSpan()[..Math.Min(key.StringValue.Length, maxLength)].ToString() };
+            // The hashes cover the full text but String is cut to maxLength chars. Texts that
+            // differ only past the cut get separate rows with identical String.
+            var dbString = new T { Hashcode1 = keyCodes.HashCode1, Hashcode2 = keyCodes.HashCode2, String = key.StringValue.AsSpan()[..Math.Min(key.StringValue.Length, maxLength)].ToString() };
 
             var duplicateSuccessfulAttempts = 0;
             do
@@ -502,7 +501,7 @@ internal sealed partial class LogDBWriter
         if (stringId == null) // new entry
         {
             Debug.Assert(key.StringValue != null);
-            var dbString = new T { HashCode1 = keyCodes.HashCode1, HashCode2 = keyCodes.HashCode2, Content = key.StringValue.AsSpan()[..Math.Min(key.StringValue.Length, maxLength)].ToString() };
+            var dbString = new T { Hashcode1 = keyCodes.HashCode1, Hashcode2 = keyCodes.HashCode2, String = key.StringValue.AsSpan()[..Math.Min(key.StringValue.Length, maxLength)].ToString() };
 
             var duplicateSuccessfulAttempts = 0;
             do
@@ -785,7 +784,7 @@ internal sealed partial class LogDBWriter
 
         // Only changed results are interned; unchanged text returns the input instance itself.
         if (newValue != input)
-            newValue = newValue.WeakInternSafe();
+            newValue = Helpers.WeakInternSafe(newValue);
 
         // TryAdd leaves an entry from a concurrent call in place; this call still returns its own
         // result.

@@ -740,7 +740,7 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
                             if (counters.needsCleanup)
                             {
                                 // Must cleanup the logs list, since some items containing invalid references will cause the database to issue an exception
-                                counters.logs.RemoveWhere(item => item.RayId == null);
+                                counters.logs.RemoveAll(item => item.RayId == null);
                             }
 
                             // Entries are enqueued only after pseudo ids are resolved and

@@ -60,72 +60,72 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
     static readonly Func<dbLoggingSchemaContext, bool, string, string, string, string, string, Task<int?>>
         _efcompiled_GetMetadataId =
         EF.CompileAsyncQuery(
-            (dbLoggingSchemaContext db, bool isInformational, string appData, string protocol, string resource, string method, string scope)
-                => db.LogMetadata
-                    .Where(f => f.IsInformational == isInformational)
-                    .Where(f => f.AppData == appData)
-                    .Where(f => f.EntryProtocol == protocol)
-                    .Where(f => f.EntryResource == resource)
-                    .Where(f => f.EntryMethod == method)
-                    .Where(f => f.Scope == scope)
+            (dbLoggingSchemaContext db, bool isOrphan, string serviceName, string moduleName, string actionName, string entityType, string entityId)
+                => db.LogEntryMetadata
+                    .Where(f => f.IsOrphan == isOrphan)
+                    .Where(f => f.ServiceName == serviceName)
+                    .Where(f => f.ModuleName == moduleName)
+                    .Where(f => f.ActionName == actionName)
+                    .Where(f => f.EntityType == entityType)
+                    .Where(f => f.EntityId == entityId)
                     .Select(f => (int?)f.Id)
                     .SingleOrDefault());
 
     /// <summary>
-    /// SingleOrDefault returns null when no row matches the (Xnonce, Nonce) pair and throws when
+    /// SingleOrDefault returns null when no row matches the (Hashcode1, Hashcode2) pair and throws when
     /// more than one row matches. The int?/long? result type follows each table's Id type.
     /// </summary>
     static readonly Func<dbLoggingSchemaContext, long, long, Task<int?>> _efcompiled_getStringId_StringsCategory =
     EF.CompileAsyncQuery((dbLoggingSchemaContext db, long xnonce, long nonce) =>
-        db.StringsCategory.Where(x => x.Xnonce == xnonce && x.Nonce == nonce).Select(x => (int?)x.Id).SingleOrDefault());
+        db.StringsCategory.Where(x => x.Hashcode1 == xnonce && x.Hashcode2 == nonce).Select(x => (int?)x.Id).SingleOrDefault());
 
     static readonly Func<dbLoggingSchemaContext, long, long, Task<long?>> _efcompiled_getStringId_StringsState =
         EF.CompileAsyncQuery((dbLoggingSchemaContext db, long xnonce, long nonce) =>
-            db.StringsState.Where(x => x.Xnonce == xnonce && x.Nonce == nonce).Select(x => (long?)x.Id).SingleOrDefault());
+            db.StringsState.Where(x => x.Hashcode1 == xnonce && x.Hashcode2 == nonce).Select(x => (long?)x.Id).SingleOrDefault());
 
     static readonly Func<dbLoggingSchemaContext, long, long, Task<int?>> _efcompiled_getStringId_StringsStateType =
         EF.CompileAsyncQuery((dbLoggingSchemaContext db, long xnonce, long nonce) =>
-            db.StringsStateType.Where(x => x.Xnonce == xnonce && x.Nonce == nonce).Select(x => (int?)x.Id).SingleOrDefault());
+            db.StringsStateType.Where(x => x.Hashcode1 == xnonce && x.Hashcode2 == nonce).Select(x => (int?)x.Id).SingleOrDefault());
 
     static readonly Func<dbLoggingSchemaContext, long, long, Task<long?>> _efcompiled_getStringId_StringsException =
         EF.CompileAsyncQuery((dbLoggingSchemaContext db, long xnonce, long nonce) =>
-            db.LogException.Where(x => x.Xnonce == xnonce && x.Nonce == nonce).Select(x => (long?)x.Id).SingleOrDefault());
+            db.StringsException.Where(x => x.Hashcode1 == xnonce && x.Hashcode2 == nonce).Select(x => (long?)x.Id).SingleOrDefault());
 
     static readonly Func<dbLoggingSchemaContext, long, long, Task<long?>> _efcompiled_getStringId_StringsMessage =
         EF.CompileAsyncQuery((dbLoggingSchemaContext db, long xnonce, long nonce) =>
-            db.StringsMessage.Where(x => x.Xnonce == xnonce && x.Nonce == nonce).Select(x => (long?)x.Id).SingleOrDefault());
+            db.StringsMessage.Where(x => x.Hashcode1 == xnonce && x.Hashcode2 == nonce).Select(x => (long?)x.Id).SingleOrDefault());
 
     static readonly Func<dbLoggingSchemaContext, long, long, Task<int?>> _efcompiled_getStringId_StringsEntryProtocol =
         EF.CompileAsyncQuery((dbLoggingSchemaContext db, long xnonce, long nonce) =>
-            db.StringsEntryProtocol.Where(x => x.Xnonce == xnonce && x.Nonce == nonce).Select(x => (int?)x.Id).SingleOrDefault());
+            db.StringsEntryProtocol.Where(x => x.Hashcode1 == xnonce && x.Hashcode2 == nonce).Select(x => (int?)x.Id).SingleOrDefault());
 
     static readonly Func<dbLoggingSchemaContext, long, long, Task<int?>> _efcompiled_getStringId_StringsEntryResource =
         EF.CompileAsyncQuery((dbLoggingSchemaContext db, long xnonce, long nonce) =>
-            db.StringsEntryResource.Where(x => x.Xnonce == xnonce && x.Nonce == nonce).Select(x => (int?)x.Id).SingleOrDefault());
+            db.StringsEntryResource.Where(x => x.Hashcode1 == xnonce && x.Hashcode2 == nonce).Select(x => (int?)x.Id).SingleOrDefault());
 
     static readonly Func<dbLoggingSchemaContext, long, long, Task<int?>> _efcompiled_getStringId_StringsExitResult =
         EF.CompileAsyncQuery((dbLoggingSchemaContext db, long xnonce, long nonce) =>
-            db.StringsExitResult.Where(x => x.Xnonce == xnonce && x.Nonce == nonce).Select(x => (int?)x.Id).SingleOrDefault());
+            db.StringsExitResult.Where(x => x.Hashcode1 == xnonce && x.Hashcode2 == nonce).Select(x => (int?)x.Id).SingleOrDefault());
 
     static readonly Func<dbLoggingSchemaContext, long, long, Task<int?>> _efcompiled_getStringId_StringsTag =
         EF.CompileAsyncQuery((dbLoggingSchemaContext db, long xnonce, long nonce) =>
-            db.Tags.Where(x => x.Xnonce == xnonce && x.Nonce == nonce).Select(x => (int?)x.Id).SingleOrDefault());
+            db.StringsTag.Where(x => x.Hashcode1 == xnonce && x.Hashcode2 == nonce).Select(x => (int?)x.Id).SingleOrDefault());
 
     static readonly Func<dbLoggingSchemaContext, long, long, Task<int?>> _efcompiled_getStringId_StringsRouteLookup =
         EF.CompileAsyncQuery((dbLoggingSchemaContext db, long xnonce, long nonce) =>
-            db.StringsRouteLookup.Where(x => x.Xnonce == xnonce && x.Nonce == nonce).Select(x => (int?)x.Id).SingleOrDefault());
+            db.StringsRouteLookup.Where(x => x.Hashcode1 == xnonce && x.Hashcode2 == nonce).Select(x => (int?)x.Id).SingleOrDefault());
 
     static readonly Func<dbLoggingSchemaContext, long, long, Task<int?>> _efcompiled_getStringId_StringsAppData =
         EF.CompileAsyncQuery((dbLoggingSchemaContext db, long xnonce, long nonce) =>
-            db.StringsAppData.Where(x => x.Xnonce == xnonce && x.Nonce == nonce).Select(x => (int?)x.Id).SingleOrDefault());
+            db.StringsAppData.Where(x => x.Hashcode1 == xnonce && x.Hashcode2 == nonce).Select(x => (int?)x.Id).SingleOrDefault());
 
     static readonly Func<dbLoggingSchemaContext, long, long, Task<int?>> _efcompiled_getStringId_StringsPropertyKey =
         EF.CompileAsyncQuery((dbLoggingSchemaContext db, long xnonce, long nonce) =>
-            db.StringsPropertyKey.Where(x => x.Xnonce == xnonce && x.Nonce == nonce).Select(x => (int?)x.Id).SingleOrDefault());
+            db.StringsPropertyKey.Where(x => x.Hashcode1 == xnonce && x.Hashcode2 == nonce).Select(x => (int?)x.Id).SingleOrDefault());
 
     static readonly Func<dbLoggingSchemaContext, long, long, Task<long?>> _efcompiled_getStringId_StringsPropertyValue =
         EF.CompileAsyncQuery((dbLoggingSchemaContext db, long xnonce, long nonce) =>
-            db.StringsPropertyValue.Where(x => x.Xnonce == xnonce && x.Nonce == nonce).Select(x => (long?)x.Id).SingleOrDefault());
+            db.StringsPropertyValue.Where(x => x.Hashcode1 == xnonce && x.Hashcode2 == nonce).Select(x => (long?)x.Id).SingleOrDefault());
 
     /// <summary>
     /// Each instance keeps its own ray cache of 4096 entries. The string-id caches below are static

@@ -34,7 +34,7 @@ internal sealed partial class LogDBWriter : IDisposable
 		{
 			var metadata = new Metadata
 			{
-				IsOrphan    = log.Flags.HasFlag(LogEntryFlags.Orphan),
+				IsOrphan    = log.Flags.HasFlag(LogEntryFlags.IsOrphan),
 				EntityId    = item.Item1,
 				EntityType  = item.Item2,
 				ServiceName = item.Item3,
@@ -249,18 +249,18 @@ internal sealed partial class LogDBWriter : IDisposable
 
 				// Set RayLogFlags
 				if (item.Item2 == "Firefly")
-					rayIdData.flags |= RayLogFlags.SourceFirefly;
+					rayIdData.flags |= RayLogFlags.HasLogsFromFirefly;
 				else if (item.Item2 == "Prism")
-					rayIdData.flags |= RayLogFlags.SourcePrism;
+					rayIdData.flags |= RayLogFlags.HasLogsFromPrism;
 				else if (item.Item2 == "Kaleidoscope")
-					rayIdData.flags |= RayLogFlags.SourceKaleidoscope;
+					rayIdData.flags |= RayLogFlags.HasLogsFromKaleidoscope;
 				else if (item.Item2 == "Lighthouse")
-					rayIdData.flags |= RayLogFlags.SourceLighthouse;
+					rayIdData.flags |= RayLogFlags.HasLogsFromLighthouse;
 				else if (log.Flags.HasFlag(LogEntryFlags.Internal))
 					rayIdData.flags |= RayLogFlags.Internal;
 				// Orphan is set independently of the source flag chosen above.
-				if (log.Flags.HasFlag(LogEntryFlags.Orphan))
-					rayIdData.flags |= RayLogFlags.Orphan;
+				if (log.Flags.HasFlag(LogEntryFlags.IsOrphan))
+					rayIdData.flags |= RayLogFlags.IsOrphan;
 
 				// RouteLookup
 				if (item.Item3 != null)
@@ -356,11 +356,11 @@ internal sealed partial class LogDBWriter : IDisposable
 				logs.Add(lgEntry);
 
 			// Configure Properties
-			lgEntry.Flags			= lgEntry.Flags & ~LogEntryFlags.HasAdditionalProperties; // Remove HasAdditionalProperties flag, in case log entry is reused - will be set later
+			lgEntry.Flags			= lgEntry.Flags & ~LogEntryFlags.HasProperties; // Remove HasAdditionalProperties flag, in case log entry is reused - will be set later
 			if (log.Properties   != null
 			&&	log.Properties.Length > 0)
 			{
-				lgEntry.Flags			= lgEntry.Flags | LogEntryFlags.HasAdditionalProperties; // Set HasAdditionalProperties flag
+				lgEntry.Flags			= lgEntry.Flags | LogEntryFlags.HasProperties; // Set HasAdditionalProperties flag
 
 				var properties = new List<LogEntryProperty>(log.Properties.Length);
 				foreach(var pair in log.Properties)
@@ -416,7 +416,7 @@ internal sealed partial class LogDBWriter : IDisposable
 			if (log.App_UserEmail  != null) Writer.LatestSet_AppUserEmail.Add(log.App_UserEmail);
 
 			// Update statistics
-			if (log.LogLevel <= LogLevel.Info)
+			if (log.LogLevel <= LogLevel.Information)
 					System.Threading.Interlocked.Increment(ref stat_info);
 				else if (log.LogLevel < LogLevel.Error)
 					System.Threading.Interlocked.Increment(ref stat_warnings);

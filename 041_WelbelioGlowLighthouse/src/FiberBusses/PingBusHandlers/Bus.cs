@@ -38,23 +38,24 @@ public static class Bus
 			var currentServiceName = _service_ping_req.GetServiceName();
 
 			// Only Firefly entities may report services. Another entity type, a zero qspace fence
-			// or a blank service name is refused as Unauthorized, and no entity state is updated.
+			// or a blank service name is refused (InvalidSource, InvalidQuantumSpace,
+			// InvalidServiceName), and no entity state is updated.
 			if (entityType != "Firefly") return new API.Internal.Lighthouse.FiberMessages.ServicePing.Response()
 			{
 				IsSuccess = false,
-				ErrorCode = API.Internal.Lighthouse.FiberMessages.ServicePing.Response.ErrorCodes.Unauthorized,
+				ErrorCode = API.Internal.Lighthouse.FiberMessages.ServicePing.Response.ErrorCodes.InvalidSource,
 			};
 
 			if (qSpaceFence == 0) return new API.Internal.Lighthouse.FiberMessages.ServicePing.Response()
 			{
 				IsSuccess = false,
-				ErrorCode = API.Internal.Lighthouse.FiberMessages.ServicePing.Response.ErrorCodes.Unauthorized,
+				ErrorCode = API.Internal.Lighthouse.FiberMessages.ServicePing.Response.ErrorCodes.InvalidQuantumSpace,
 			};
 
 			if (string.IsNullOrWhiteSpace(currentServiceName)) return new API.Internal.Lighthouse.FiberMessages.ServicePing.Response()
 			{
 				IsSuccess = false,
-				ErrorCode = API.Internal.Lighthouse.FiberMessages.ServicePing.Response.ErrorCodes.Unauthorized,
+				ErrorCode = API.Internal.Lighthouse.FiberMessages.ServicePing.Response.ErrorCodes.InvalidServiceName,
 			};
 
 			currentServiceName = Helpers.WeakInternSafe(currentServiceName);

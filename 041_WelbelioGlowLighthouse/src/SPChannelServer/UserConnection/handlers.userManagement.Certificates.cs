@@ -58,7 +58,7 @@ internal sealed partial class mainChannel : IDisposable {
 				cert.IsLetsEncrypt = true;
 				cert.LetsEncrypt_RegisteredEmail = req.LE_Email;
 				cert.LetsEncrypt_KeyAlgorithm = KeyAlgorithm.ES256;
-				cert.CertificateType = Welbelio.Glow.API.Internal.Lighthouse.CertificateTypes.pfx;
+				cert.CertificateType = Welbelio.Glow.API.Internal.Lighthouse.CertificateTypes.X509;
 				if (req.FileData != null) {
 					cert.FileData = req.FileData;
 					cert.Password = req.Password;
@@ -74,8 +74,8 @@ internal sealed partial class mainChannel : IDisposable {
 				}
 			}
 
-			if (req.CertificateType == Welbelio.Glow.API.Internal.Lighthouse.CertificateTypes.pfx) {
-				cert.CertificateType = Welbelio.Glow.API.Internal.Lighthouse.CertificateTypes.pfx;
+			if (req.CertificateType == Welbelio.Glow.API.Internal.Lighthouse.CertificateTypes.X509) {
+				cert.CertificateType = Welbelio.Glow.API.Internal.Lighthouse.CertificateTypes.X509;
 				if (!isEdit && (req.FileData == null || req.FileData.Length == 0))
 					return new CertAddEdit.Response { IsSuccess = false, Message = "Invalid certificate file data." };
 				var fileData = (isEdit && req.FileData == null) ? cert.FileData : req.FileData;
@@ -92,7 +92,7 @@ internal sealed partial class mainChannel : IDisposable {
 					using (certificate) {
 						if (!certificate.HasPrivateKey)
 							return new CertAddEdit.Response { IsSuccess = false, Message = "Certificate has no private key." };
-						cert.CertificateType = Welbelio.Glow.API.Internal.Lighthouse.CertificateTypes.pfx;
+						cert.CertificateType = Welbelio.Glow.API.Internal.Lighthouse.CertificateTypes.X509;
 						cert.FileData = fileData;
 						cert.Password = fileDataPass;
 						cert.Fingerprint = certificate.Thumbprint;

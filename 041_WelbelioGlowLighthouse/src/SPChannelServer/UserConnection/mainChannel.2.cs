@@ -23,24 +23,6 @@ internal sealed partial class mainChannel: IDisposable
     #region Lighthouse Services
 
     #region LighthouseInfo
-    async Task<API.Internal.Lighthouse.SPChannelMessages.LighthouseInfo.Response> handle_LighthouseInfo(
-        API.Internal.Lighthouse.SPChannelMessages.LighthouseInfo.Request req,
-        CancellationToken cancellationToken)
-    {
-        var ID_TAG = $"{nameof(handle_LighthouseInfo)}";
-        try
-        {
-            return new API.Internal.Lighthouse.SPChannelMessages.LighthouseInfo.Response
-            {
-                LighthouseName = Registry.SPChannelServer.SPChannel_Server_Options.ServerName,
-                RegDefaultqSpaceId = Registry.DefaultqSpace?.Id
-            };
-        }
-        catch (System.Exception oEx)
-        {
-            return null;
-        }
-    }
     #endregion
 
     #region qSpace

@@ -102,7 +102,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 			}
 		}
 
-		async Task<LighthouseInfo.Response> handle_LighthouseInfo(LighthouseInfo.Request req)
+		async Task<LighthouseInfo.Response> handle_LighthouseInfo(LighthouseInfo.Request req, CancellationToken cancellationToken)
 		{
 			try
 			{
@@ -131,7 +131,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 			}
 		}
 
-		static async Task<Others.GetCertificateDetails.Response> handle_Others_GetCertificateDetails(Others.GetCertificateDetails.Request req)
+		static async Task<Others.GetCertificateDetails.Response> handle_Others_GetCertificateDetails(Others.GetCertificateDetails.Request req, CancellationToken cancellationToken)
 		{
 			try
 			{

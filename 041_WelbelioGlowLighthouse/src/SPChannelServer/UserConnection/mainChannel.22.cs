@@ -11,6 +11,7 @@ using qSpaceManagement = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {
+    using IncidentStates = Welbelio.Glow.API.Internal.IncidentStates;
    internal sealed partial class mainChannel : IDisposable
    {
        public async Task<qSpaceManagement.List.Response> Handle(qSpaceManagement.List.Request message)

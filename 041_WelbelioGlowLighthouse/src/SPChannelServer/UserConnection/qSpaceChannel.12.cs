@@ -339,7 +339,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 						Welbelio.Glow.API.Internal.Fiber.AnnouncementBus.Constants.ExchangeName,
 						key,
 						msg,
-						priority: Welbelio.SPChannel.MessagePriority.High
+						priority: Welbelio.SPChannel.MessagePriority.HighPriority
 						);
 
 					//Give entities some time to update the SPriorityEndpoint
@@ -422,7 +422,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 					Welbelio.Glow.API.Internal.Fiber.AnnouncementBus.Constants.ExchangeName,
 					key,
 					msg,
-					priority: Welbelio.SPChannel.MessagePriority.High
+					priority: Welbelio.SPChannel.MessagePriority.HighPriority
 					);
 
 				//Give entities some time to update the SPriorityEndpoint
@@ -504,7 +504,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 					Welbelio.Glow.API.Internal.Fiber.AnnouncementBus.Constants.ExchangeName,
 					key,
 					msg,
-					priority: Welbelio.SPChannel.MessagePriority.High
+					priority: Welbelio.SPChannel.MessagePriority.HighPriority
 					);
 
 				//Give entities some time to update the SPriorityEndpoint

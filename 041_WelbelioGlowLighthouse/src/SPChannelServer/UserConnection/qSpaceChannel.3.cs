@@ -27,7 +27,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 			try
 			{
 
-				if (req.TunnelType == OpenKaleidoscopeTunnel.Request.TunnelTypes.ServicePrismDbg)
+				if (req.TunnelType == OpenKaleidoscopeTunnel.Request.TunnelTypes.Debugging)
 				{
 					await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.AttachDebugger);
 				}
@@ -39,10 +39,10 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
 				// Debug tunnels must name a service and carry a prism schema. These checks run
 				// before any broker tunnel is opened.
-				if (req.TunnelType == OpenKaleidoscopeTunnel.Request.TunnelTypes.ServicePrismDbg && string.IsNullOrWhiteSpace(req.AttachingToService))
+				if (req.TunnelType == OpenKaleidoscopeTunnel.Request.TunnelTypes.Debugging && string.IsNullOrWhiteSpace(req.AttachingToService))
 					return DenyNewChannel("Invalid service name", 0);
 
-				if (req.TunnelType == OpenKaleidoscopeTunnel.Request.TunnelTypes.ServicePrismDbg && req.Debugger_PrismSchema is null)
+				if (req.TunnelType == OpenKaleidoscopeTunnel.Request.TunnelTypes.Debugging && req.Debugger_PrismSchema is null)
 					return DenyNewChannel("Invalid prism schema", 0);
 
 				var brokerTunnel = await fiber.OpenBrokerTunnel(qSpaceId).ConfigureAwait(false);
@@ -56,7 +56,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 				if (!TunnelChannel.LinkChannels(userTunnel, brokerTunnel))
 					return DenyNewChannel("Could not link channels", 0);
 
-				if (req.TunnelType == OpenKaleidoscopeTunnel.Request.TunnelTypes.ServicePrismDbg)
+				if (req.TunnelType == OpenKaleidoscopeTunnel.Request.TunnelTypes.Debugging)
 				{
 					userTunnel.Tag = req.AttachingToService;
 
@@ -222,65 +222,6 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 					DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_GetHologram");
 
 				return new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.GetServices.Response()
-				{
-					IsSuccess = false,
-					IsPermissionDenied = ex is PermissionDeniedException,
-					Message = ex.InnerException?.Message ?? ex.Message,
-				};
-			}
-		}
-
-		public async Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.List.Response> handle_qSpace_Archives_List(API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.List.Request req, CancellationToken cancellationToken)
-		{
-			try
-			{
-				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.EntityPermissions.List);
-				using var fiber = Registry.SystemFiberMQ;
-				if (fiber == null)
-					throw new Exception("Could not get fiber");
-
-				// Takes the first vault entity or null. After Take(1), SingleOrDefault cannot
-				// throw on duplicates.
-				var selectedEntity = Registry.EntityManager.GetVaultEntities(qSpace.Id, null).Take(1).SingleOrDefault()
-					?.Name;
-				if (string.IsNullOrWhiteSpace(selectedEntity))
-					throw new Exception("No healthy entities found");
-
-				string exchange = API.Internal.Fiber.EntityBus.Constants.ExchangeName;
-				var topic = fiber.BuildRoutingKey("system", selectedEntity);
-
-				var reqMsg = new DataTransfer.Messages.Archives.List.Request()
-				{
-					QuantumSpaceId = qSpaceId,
-					HologramId = req.HologramId
-				};
-
-				// Archives are listed by a single vault entity, not gathered from all entities.
-				await fiber.BlockingCallAsync(exchange, topic, reqMsg, out DataTransfer.Messages.Archives.List.Response rsp);
-				if (rsp == null)
-					throw new Exception("Did not receive archives list");
-
-				if (!string.IsNullOrWhiteSpace(rsp.ErrorMessage))
-					throw new Exception("Entity reported error while obtaining archives list: " + rsp.ErrorMessage);
-
-				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.List.Response()
-				{
-					IsSuccess = true,
-					Files = rsp.Archives.Select(x => new API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.List.File
-					{
-						Hash = x.Hash,
-						Name = x.Filename,
-						Size = x.Length,
-						HologramId = x.HologramId,
-					}).ToArray()
-				};
-			}
-			catch (Exception ex)
-			{
-				if (ex is not PermissionDeniedException)
-					DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_GetListOfArchives");
-
-				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.List.Response()
 				{
 					IsSuccess = false,
 					IsPermissionDenied = ex is PermissionDeniedException,

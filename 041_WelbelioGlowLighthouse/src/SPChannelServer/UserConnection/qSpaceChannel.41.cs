@@ -114,5 +114,61 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             }
         }
 
+
+        private async System.Threading.Tasks.Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.List.Response> handle_qSpace_Archives_List(API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.List.Request req, CancellationToken cancellationToken)
+        {
+            try
+            {
+                await CheckPermission(QuantumSpacePermissions.HologramPermissions.Hologram_Archive_View);
+                var _qSpaceId = this.qSpaceId;
+
+                await using var db = Registry.DB_Master.GetDB();
+
+                // The deployed archive id is read separately so it is still returned when that
+                // archive falls outside the 1000 listed.
+                var hologramId = await db.QuantumSpaces
+                    .Where(q => q.Id == _qSpaceId)
+                    .Select(q => q.Deployment.HologramId)
+                    .FirstOrDefaultAsync();
+
+                // Archives are listed newest first by id and capped at 1000. An archive with no
+                // deployment reports DeploymentId 0 and a default timestamp rather than failing
+                // the projection.
+                var archives = await db.Holograms
+                    .Where(x => x.QuantumSpaceId == _qSpaceId)
+                    .OrderByDescending(x => x.Id)
+                    .Select(x => new API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.List.Response.Archive
+                    {
+                        HologramId = x.Id,
+                        DeploymentId = (x.Deployment == null ? 0 : x.Deployment.Id),
+                        DeploymentVersion = x.DeploymentVersion,
+                        DeploymentTimestamp = (x.Deployment == null ? default(DateTime) : x.Deployment.Timestamp),
+                        Description = x.Description,
+                    })
+                    .Take(1000)
+                    .ToListAsync();
+
+                return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.List.Response()
+                {
+                    IsSuccess = true,
+                    DeployedHologramId = hologramId,
+                    Archives = archives
+                };
+            }
+            catch (Exception ex)
+            {
+                // Same split as the purge handler: only failures other than permission denials are
+                // asserted.
+                if (ex is not PermissionDeniedException)
+                    Welbelio.DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_Archives_List");
+
+                return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Archives.List.Response()
+                {
+                    IsSuccess = false,
+                    IsPermissionDenied = ex is PermissionDeniedException,
+                    Message = ex.InnerException?.Message ?? ex.Message
+                };
+            }
+        }
     }
 }

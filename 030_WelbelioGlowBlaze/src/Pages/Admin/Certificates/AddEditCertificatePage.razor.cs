@@ -111,7 +111,7 @@ public partial class AddEditCertificatePage : PageBase<AddEditCertificateViewMod
                 X509Certificate2? certificate = null;
                 string? certPass = null;
 
-                BusyOperationIcon = OperationIcons.Upload;
+                BusyOperationIcon = OperationIcons.Loading;
 
                 // Files over 10 * 1024 * 1024 = 10,485,760 bytes make the read throw, which the
                 // outer catch reports.
@@ -147,7 +147,7 @@ public partial class AddEditCertificatePage : PageBase<AddEditCertificateViewMod
                 }
 
                 // certPass stays null when the file opened without a password.
-                await (ViewModel?.SelectPfxFile(e.File?.Name ?? "", certificate, remoteCertificate, certPass: certPass) ?? Task.CompletedTask);
+                await (ViewModel?.SelectPfxFile(e.File?.Name ?? "", certificate, remoteCertificate, password: certPass) ?? Task.CompletedTask);
             }
             catch (Exception ex)
             {

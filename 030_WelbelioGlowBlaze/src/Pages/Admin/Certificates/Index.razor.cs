@@ -76,7 +76,7 @@ public partial class Index : PageBase<MainViewModel>
 			var rsp = await ViewModel!.DownloadCertificate(cert);
 			// A response without content leaves the export with nothing written. The finally block
 			// still ends the operation.
-			if (rsp.Content == null) return;
+			if (rsp.Cert == null) return;
 
 			BusyOperationIcon = OperationIcons.Question;
 			BusyStatusMsg = "Select save location";
@@ -106,7 +106,7 @@ public partial class Index : PageBase<MainViewModel>
 			// Any existing file is removed first. The picker has already asked the user to confirm
 			// the overwrite.
 			if (File.Exists(file)) File.Delete(file);
-			await File.WriteAllBytesAsync(file, rsp.Content);
+			await File.WriteAllBytesAsync(file, rsp.Cert);
 			// The password line is added only when the response carries a non-blank password.
 			await ShowOperationSuccess("Certificate downloaded successfully."+(string.IsNullOrWhiteSpace(rsp.Password) ? "" : Environment.NewLine+ $"Password is {rsp.Password}"));
 		}

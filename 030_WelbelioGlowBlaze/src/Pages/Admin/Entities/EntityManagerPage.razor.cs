@@ -51,7 +51,7 @@ namespace Welbelio.Glow.Blaze.Pages.Admin.Entities {
             await StartOperation();
             try {
                 PushBreadcrumb(EntityId);
-                await (this.ViewModel?.LoadAsync() ?? Task.CompletedTask);
+                await (this.ViewModel?.LoadAsync(CancellationToken.None) ?? Task.CompletedTask);
 
                 // The page is marked initialized only after LoadAsync succeeds.
                 MarkInitialized();

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Welbelio.Glow.SDK;
 
 namespace Welbelio.Glow.Blaze.Pages.Dashboard.Deploy
@@ -35,6 +36,10 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard.Deploy
             public bool Trim_AppSettings { get; set; }
         }
 
+        /// <summary>Links to the routes on this page; they must stay in step with its Route attributes.</summary>
+        public static string BuildURI_Full(long QuantumSpace) => BlazorHelpers.BuildUri(new object[] { "QuantumSpace", QuantumSpace, "Dashboard", "Deploy", "Full" });
+        public static string BuildURI_Configs(long QuantumSpace) => BlazorHelpers.BuildUri(new object[] { "QuantumSpace", QuantumSpace, "Dashboard", "Deploy", "Configs" });
+
         [Parameter] public long QuantumSpace { get; set; }
         [Parameter] public long? ArchiveId { get; set; }
 
@@ -55,5 +60,43 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard.Deploy
         bool allowed_build_Linux;
         bool allowed_build_Browser;
         bool trim_appsettings;
+
+        /// <summary>The project's own %NAME% macros and the values the user gave them.</summary>
+        Dictionary<string, string> Macros = new();
+
+        /// <summary>True once the page shows its configuration step.</summary>
+        bool ShowSetupConfig;
+
+        /// <summary>Macros the hologram compiler fills in itself (see its applyMacros).</summary>
+        static readonly HashSet<string> builtinMacros = new(StringComparer.OrdinalIgnoreCase) { "BUILD", "OUTPUTDIR" };
+
+        /// <summary>
+        /// Collects the %NAME% macros the project file at <paramref name="projectFilePath"/> uses,
+        /// keeping the values already entered for names seen before. No project (or one that is
+        /// not a local file) leaves no macros.
+        /// </summary>
+        async Task UpdateMacrosForProject(string projectFilePath)
+        {
+            var found = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            if (!string.IsNullOrWhiteSpace(projectFilePath) && File.Exists(projectFilePath))
+            {
+                var text = await File.ReadAllTextAsync(projectFilePath);
+                foreach (Match m in Regex.Matches(text, @"%([A-Za-z_][A-Za-z0-9_]*)%"))
+                {
+                    var name = m.Groups[1].Value;
+                    if (builtinMacros.Contains(name) || found.ContainsKey(name))
+                        continue;
+                    found[name] = Macros.TryGetValue(name, out var v) ? v : string.Empty;
+                }
+            }
+            Macros = found;
+        }
+
+        /// <summary>Moves the page to its configuration step.</summary>
+        Task btn_SetupTab_SetupConfig_Click()
+        {
+            ShowSetupConfig = true;
+            return InvokeAsync(StateHasChanged);
+        }
     }
 }

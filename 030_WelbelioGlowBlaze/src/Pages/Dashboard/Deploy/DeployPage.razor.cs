@@ -3,6 +3,7 @@ using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace;
 using Welbelio.Glow.Base;
 using Welbelio.Glow.Base.GUI;
+using GetHologram = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.GetHologram;
 using Welbelio.Glow.SDK.HologramDescriptors;
 
 namespace Welbelio.Glow.Blaze.Pages.Dashboard.Deploy
@@ -23,7 +24,7 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard.Deploy
         /// </summary>
         protected override async Task OnParametersSetAsync()
         {
-            await StartOperation(loadingMessage: "Loading...");
+            await StartOperation("Loading...");
             try
             {
                 // The mode comes from the last path segment, since the same page serves four
@@ -65,7 +66,7 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard.Deploy
                     Title = $"Deploy to [{Registry.qSpaceName}]";
 
 
-                BusyOperationIcon = OperationIcons.DownloadProgress;
+                BusyOperationIcon = OperationIcons.Loading;
                 BusyStatusMsg = "Fetching deployed hologram ...";
 
                 // ArchiveId is null on every route but the archive one, so the same request
@@ -137,7 +138,7 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard.Deploy
                         allowed_build_Browser = info!.Allowed_build_Browser;
                         // Appsettings trimming stays on when the deployed hologram was built with
                         // minimal appsettings, even if the saved settings turn it off.
-                        trim_appsettings = info!.Trim_AppSettings || (DeployedHologram != null && DeployedHologram.Flags.HasFlag(HologramFlags.MinimalAppSettings));
+                        trim_appsettings = info!.Trim_AppSettings || (DeployedHologram != null && DeployedHologram.Flags.HasFlag(HologramFlags.TrimmedAppSettings));
 
                         // A saved path that is neither a URL nor an existing local file is
                         // dropped, so the page starts with no project chosen.

@@ -258,7 +258,7 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard.EntityViewers
                         return;
                     }
 
-                    BusyOperationIcon = OperationIcons.Download;
+                    BusyOperationIcon = OperationIcons.Loading;
                     BusyStatusMsg = "Select save location";
 
                     string filePath = await PlatformServices.SaveFilePickerAsync(new FilePickerSaveOptions

@@ -143,9 +143,9 @@ public class LogPurgePage : Glow.Base.GUI.PageBase<LogPurgeViewModel>
 				{
 					var message = $"Are you sure you want to purge ~{ViewModel.Estimation} logs?";
 
-					var ok = await ShowOperationOkCancel(message, OperationIcons.DeleteForever,
+					var ok = await ShowOperationOkCancel(message, OperationIcons.Delete,
 								"No", "Delete!",
-								deafaultNo : false);
+								focusOk : true);
 					// Cancelling keeps the wizard on the Confirm step; EndOperation still runs in
 					// the finally block.
 					if (!ok) return false;	

@@ -18,7 +18,7 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.AppBusHandlers.DistributedFSM
             CancellationToken cancellationToken)
         {
             string app_entityId = req.GetEntityId();
-            GlowAppEntityType app_entityType = req.GetEntityType();
+            string app_entityType = req.GetEntityType();
             long app_appId = req.GetQuantumSpaceFence();
             string app_serviceName = req.GetServiceName();
 
@@ -64,19 +64,19 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.AppBusHandlers.DistributedFSM
                 // keeps that state.
                 if (req.Filter_Completed == false)
                 {
-                    q = q.Where(c => c.State != FSMStateEnum.Completed);
+                    q = q.Where(c => c.State != AppStateMachineStates.Completed);
                 }
                 if (req.Filter_Running == false)
                 {
-                    q = q.Where(c => c.State != FSMStateEnum.Running);
+                    q = q.Where(c => c.State != AppStateMachineStates.Running);
                 }
                 if (req.Filter_Faulted == false)
                 {
-                    q = q.Where(c => c.State != FSMStateEnum.Faulted);
+                    q = q.Where(c => c.State != AppStateMachineStates.Faulted);
                 }
                 if (req.Filter_Canceled == false)
                 {
-                    q = q.Where(c => c.State != FSMStateEnum.Canceled);
+                    q = q.Where(c => c.State != AppStateMachineStates.Canceled);
                 }
                 // Both bounds are inclusive and compare DateTime ticks against AddedAtTicks.
                 if (req.Filter_TimestampFrom != null)

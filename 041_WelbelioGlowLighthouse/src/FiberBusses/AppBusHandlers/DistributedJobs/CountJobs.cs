@@ -71,40 +71,40 @@ public static class CountJobs
 			// A null flag leaves the state included; only an explicit false excludes it.
 			if (req.Filter_Completed is false)
 			{
-				query = query.Where(c => c.State != (AppJob.States)AppJobDesc.States.COMPLETED);
+				query = query.Where(c => c.State != AppJobStates.Completed);
 			}
 			if (req.Filter_Pending is false)
 			{
-				query = query.Where(c => c.State != (AppJob.States)AppJobDesc.States.PENDING);
+				query = query.Where(c => c.State != AppJobStates.Pending);
 			}
 			if (req.Filter_Scheduled is false)
 			{
-				query = query.Where(c => c.State != (AppJob.States)AppJobDesc.States.SCHEDULED);
+				query = query.Where(c => c.State != AppJobStates.Scheduled);
 			}
 			if (req.Filter_Running is false)
 			{
-				query = query.Where(c => c.State != (AppJob.States)AppJobDesc.States.RUNNING);
+				query = query.Where(c => c.State != AppJobStates.Running);
 			}
 			if (req.Filter_Failed is false)
 			{
-				query = query.Where(c => c.State != (AppJob.States)AppJobDesc.States.FAILED);
+				query = query.Where(c => c.State != AppJobStates.Failed);
 			}
 			if (req.Filter_Faulted is false)
 			{
-				query = query.Where(c => c.State != (AppJob.States)AppJobDesc.States.FAULTED);
+				query = query.Where(c => c.State != AppJobStates.Faulted);
 			}
 			if (req.Filter_Canceled is false)
 			{
-				query = query.Where(c => c.State != (AppJob.States)AppJobDesc.States.CANCELED);
+				query = query.Where(c => c.State != AppJobStates.Canceled);
 			}
 
 			if (req.Filter_OneTime is false)
 			{
-				query = query.Where(c => c.JobType != (AppJob.JobTypes)AppJobDesc.JobTypes.ONETIME);
+				query = query.Where(c => c.JobType != AppJobTypes.OneTime);
 			}
 			if (req.Filter_Recurring is false)
 			{
-				query = query.Where(c => c.JobType != (AppJob.JobTypes)AppJobDesc.JobTypes.RECURRING);
+				query = query.Where(c => c.JobType != AppJobTypes.Recurring);
 			}
 
 			// Both bounds are inclusive and compare raw ticks, so the DateTimeKind of the request

@@ -51,9 +51,9 @@ public static class ListJobs
             // page the way Newest_First does.
             if (req.StartId != null)
             {
-                if (req.SortingRule == Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.ListJobs.Request.SortingRules.Newest_First)
+                if (req.SortingRule == Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.ListJobs.Request.SortingRules.Added_New2Old)
                     q = q.Where(c => c.AddedAtTicks < req.StartId.Value);
-                else if (req.SortingRule == Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.ListJobs.Request.SortingRules.Oldest_First)
+                else if (req.SortingRule == Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.ListJobs.Request.SortingRules.Added_Old2New)
                     q = q.Where(c => c.AddedAtTicks > req.StartId.Value);
                 else
                     q = q.Where(c => c.AddedAtTicks < req.StartId.Value);
@@ -62,35 +62,35 @@ public static class ListJobs
             // Each state flag that is false removes that state. With every flag false, the page is
             // empty.
             if (!req.Filter_Completed)
-                q = q.Where(c => c.State != Welbelio.Glow.SDK.AppJobState.Completed);
+                q = q.Where(c => c.State != Welbelio.Glow.SDK.AppJobStates.Completed);
 
             if (!req.Filter_Pending)
-                q = q.Where(c => c.State != Welbelio.Glow.SDK.AppJobState.Pending);
+                q = q.Where(c => c.State != Welbelio.Glow.SDK.AppJobStates.Pending);
 
             if (!req.Filter_Scheduled)
-                q = q.Where(c => c.State != Welbelio.Glow.SDK.AppJobState.Scheduled);
+                q = q.Where(c => c.State != Welbelio.Glow.SDK.AppJobStates.Scheduled);
 
             if (!req.Filter_Running)
-                q = q.Where(c => c.State != Welbelio.Glow.SDK.AppJobState.Running);
+                q = q.Where(c => c.State != Welbelio.Glow.SDK.AppJobStates.Running);
 
             if (!req.Filter_Failed)
-                q = q.Where(c => c.State != Welbelio.Glow.SDK.AppJobState.Failed);
+                q = q.Where(c => c.State != Welbelio.Glow.SDK.AppJobStates.Failed);
 
             if (!req.Filter_Faulted)
-                q = q.Where(c => c.State != Welbelio.Glow.SDK.AppJobState.Faulted);
+                q = q.Where(c => c.State != Welbelio.Glow.SDK.AppJobStates.Faulted);
 
             if (!req.Filter_Canceled)
-                q = q.Where(c => c.State != Welbelio.Glow.SDK.AppJobState.Canceled);
+                q = q.Where(c => c.State != Welbelio.Glow.SDK.AppJobStates.Canceled);
 
             if (!req.Filter_OneTime)
-                q = q.Where(c => c.JobType != Welbelio.Glow.SDK.JobType.OneTime);
+                q = q.Where(c => c.JobType != Welbelio.Glow.SDK.AppJobTypes.OneTime);
 
             if (!req.Filter_Recurring)
-                q = q.Where(c => c.JobType != Welbelio.Glow.SDK.JobType.Recurring);
+                q = q.Where(c => c.JobType != Welbelio.Glow.SDK.AppJobTypes.Recurring);
 
-            if (req.SortingRule == Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.ListJobs.Request.SortingRules.Newest_First)
+            if (req.SortingRule == Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.ListJobs.Request.SortingRules.Added_New2Old)
                 q = q.OrderByDescending(f => f.AddedAtTicks);
-            else if (req.SortingRule == Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.ListJobs.Request.SortingRules.Oldest_First)
+            else if (req.SortingRule == Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.ListJobs.Request.SortingRules.Added_Old2New)
                 q = q.OrderBy(f => f.AddedAtTicks);
 
 
@@ -207,9 +207,9 @@ public static class ListJobs
             nextId = 0;
             if (l.Count > 0)
             {
-                if (req.SortingRule == Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.ListJobs.Request.SortingRules.Newest_First)
+                if (req.SortingRule == Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.ListJobs.Request.SortingRules.Added_New2Old)
                     nextId = l.Min(x => x.AddedAtTicks);
-                else if (req.SortingRule == Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.ListJobs.Request.SortingRules.Newest_First)
+                else if (req.SortingRule == Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.ListJobs.Request.SortingRules.Added_New2Old)
                     nextId = l.Max(x => x.AddedAtTicks);
                 else
                     nextId = l.Last()?.AddedAtTicks ?? 0;

@@ -46,7 +46,7 @@ public static class ManageJob
                     Message = r.message,
                 };
             }
-            else if (action == Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.ManageJob.Request.Actions.Run)
+            else if (action == Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.ManageJob.Request.Actions.ReRun)
             {
                 var r = await Registry.AppDistributedJobs.RunJob(quantumSpaceFence, unitName, req.Queue, req.JobId, cancellationToken: cancellationToken);
                 return new Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.ManageJob.Response()

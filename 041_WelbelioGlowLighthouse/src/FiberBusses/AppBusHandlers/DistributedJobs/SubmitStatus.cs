@@ -15,7 +15,7 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.AppBusHandlers.DistributedJobs
             CancellationToken cancellationToken)
         {
             string app_entityId = req.GetEntityId();
-            GlowAppEntityType app_entityType = req.GetEntityType();
+            string app_entityType = req.GetEntityType();
             long app_appId = req.GetQuantumSpaceFence();
             string app_serviceName = req.GetServiceName();
 

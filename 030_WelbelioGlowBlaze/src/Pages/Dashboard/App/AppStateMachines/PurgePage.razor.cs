@@ -225,7 +225,7 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard.App.AppStateMachines
 						// The count is prefixed with "~" because ViewModel.Estimation is an
 						// estimate and may differ from the number actually deleted.
 						var confirmMsg = $"Are you sure you want to purge ~{ViewModel.Estimation} State-Machines?";
-						if (await ShowOperationOkCancel(confirmMsg, OperationIcons.HelpIcon, "No", "Delete!") == false)
+						if (await ShowOperationOkCancel(confirmMsg, OperationIcons.Question, "No", "Delete!") == false)
 							return false;
 					}
 					catch (Exception ex)

@@ -215,16 +215,16 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard.Manage.ConfigComponents
 
             // Region is shown only for AWS Secrets Manager and KeyVault only for Azure Key Vault.
             // Other providers get neither field.
-            if (ViewModel.SecretsProvider == SecretsProviders.AwsSecretsManager)
+            if (ViewModel.SecretsProvider == SecretsProviders.AWS)
                 BuildTextField(builder, 30, "Region", ViewModel.Region, value => ViewModel.Region = value);
-            if (ViewModel.SecretsProvider == SecretsProviders.AzureKeyVault)
+            if (ViewModel.SecretsProvider == SecretsProviders.Azure)
                 BuildTextField(builder, 40, "KeyVault", ViewModel.KeyVault, value => ViewModel.KeyVault = value);
             builder.AddMarkupContent(50, "<br>\r\n<br>");
 
             //discovery
             BuildEnumSelect(builder, 51, "Secrets discovery method", ViewModel.DiscoveryMethod, value => ViewModel.DiscoveryMethod = value);
             // Any other discovery value shows a prompt instead of a section.
-            if (ViewModel.DiscoveryMethod == DiscoveryMethods.Listing)
+            if (ViewModel.DiscoveryMethod == DiscoveryMethods.ListKeys)
                 BuildListingDiscovery(builder);
             else if (ViewModel.DiscoveryMethod == DiscoveryMethods.Manual)
                 BuildManualDiscovery(builder);

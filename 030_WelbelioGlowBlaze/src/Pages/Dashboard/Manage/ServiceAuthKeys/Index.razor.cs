@@ -86,7 +86,7 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard.Manage.ServiceAuthKeys
 				await JSRuntime.InvokeVoidAsync("CopyToClipboard", akmv.Key);
 				AlertService.Alert(new Alert()
 				{
-					Type = AlertType.success,
+					Type = AlertType.Success,
 					Message = "Service AuthKey copied to clipboard",
 					AutoClose = true,
 				});
@@ -95,7 +95,7 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard.Manage.ServiceAuthKeys
 			{
 				AlertService.Alert(new Alert()
 				{
-					Type = AlertType.error,
+					Type = AlertType.Error,
 					Message = "Failed to copy to clipboard",
 					AutoClose = true,
 				});

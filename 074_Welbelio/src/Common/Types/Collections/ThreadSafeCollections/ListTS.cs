@@ -162,14 +162,18 @@ public class ListTS<T> : IList<T>, IReadOnlyList<T>
 		}
 	}
 
-	/// <summary>Returns the items and empties the list, in one step under the lock.</summary>
-	public List<T> CopyAndClear()
+	/// <summary>
+	/// Copies the items into <paramref name="array"/> from <paramref name="arrayIndex"/> and empties
+	/// the list, in one step under the lock; returns how many were copied.
+	/// </summary>
+	public int CopyAndClear(T[] array, int arrayIndex)
 	{
 		lock (items)
 		{
-			var copy = new List<T>(items);
+			var n = items.Count;
+			items.CopyTo(array, arrayIndex);
 			items.Clear();
-			return copy;
+			return n;
 		}
 	}
 }
