@@ -218,6 +218,10 @@ namespace Welbelio.Glow.Base.GUI
         public Task<bool> ShowOperationOkCancel(string message, OperationIcons operationIcon, string CancelButton = "Cancel", string OKButton = "OK", bool focusOk = true)
             => BusyPanel.ShowOperationOkCancel(message, operationIcon, CancelButton, OKButton, focusOk);
 
+        /// <summary>A Yes/No question: the title above the message; true when the user answers Yes.</summary>
+        public Task<bool> ShowMessageYesNo(string Title, string Message)
+            => BusyPanel.ShowOperationOkCancel(Title + Environment.NewLine + Message, OperationIcons.Question, "No", "Yes");
+
         public BusyPanelService.OperationContext SetupOperationCustomControl(RenderFragment control) => BusyPanel.SetupOperationCustomControl(control);
 
         public Task StartOperation(string Title, string Message, OperationIcons Icon) => BusyPanel.StartOperation(Title, Message, Icon);

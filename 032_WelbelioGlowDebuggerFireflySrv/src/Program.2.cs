@@ -15,6 +15,7 @@ using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
 using Welbelio.SPChannel.Transport.Sockets;
 using Welbelio.SPChannel.Transport.TunnelChannel;
+using OpenChannel = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.OpenChannel;
 using Spectre.Console;
 using static Welbelio.EnvironmentEx;
 
@@ -192,6 +193,17 @@ public partial class Program
             connectionList = null;
         }
 
+        // The profiles are the ones saved by Blaze; without any there is nothing to pick.
+        if(ConnectionList.Count == 0){
+
+            ConsoleWriter.WriteLine("**** ERROR : No saved connection profiles found (add one in Blaze first)");
+            ConsoleWriter.WriteLine("Exiting...");
+
+            await Task.Delay(8000);
+
+            return -1;
+        }
+
 
         // The prompt blocks until a profile is picked.
         ConnectionDescriptor = 
@@ -223,11 +235,11 @@ public partial class Program
                 {
                     new Welbelio.Glow.API.Internal.Project.ServiceDescriptor{
                         IsEnabled = true,
-                        ServiceHost = Welbelio.Glow.SDK.HologramDescriptors.Firefly.ServiceHosts.DotNetProcess,
+                        ServiceHost = Welbelio.Glow.SDK.HologramDescriptors.Firefly.ServiceHosts.DotNet_Portable,
                         Builds = new()
                         {
                             new Welbelio.Glow.API.Internal.Project.ServiceBuildDescriptor{
-                                Build = Welbelio.Glow.SDK.HologramDescriptors.Firefly.ServiceBuilds.Default,
+                                Build = Welbelio.Glow.SDK.HologramDescriptors.Firefly.ServiceBuilds.AnyCpu,
                                 AssemblyFilePath = AssemblyFilePath,
                             },
                         },
@@ -274,7 +286,7 @@ public partial class Program
 
             // Marks the service schema so the remote side sees a debugger attaching; this must
             // happen before hologram.PrismSchema is sent in the tunnel request.
-            prismServiceSchema.Flags |= Welbelio.Glow.SDK.HologramDescriptors.Prism.ServiceDescriptor.eFlags.DebuggerAttachement;
+            prismServiceSchema.Flags |= Welbelio.Glow.SDK.HologramDescriptors.Prism.ServiceDescriptor.eFlags.IsRemoteDebugger;
 
             // Looks the service up by the name of the first entry. If Services is null, this
             // descriptor is null and so is ServiceName.
@@ -296,8 +308,8 @@ public partial class Program
         try{ System.Console.Title = $"{ServiceName} [Connecting...]"; } catch {}
         ConsoleWriter.WriteLine($"Connecting to lighthouse {connectionDescriptor.Hostname}:{connectionDescriptor.Port} ...");      
             
-        // With SSL on, a client certificate is used if one is available.
-        SecurityModes sslMode = connectionDescriptor.UseSSL ? SecurityModes.ClientSideCertificateSslIfAvailable : SecurityModes.NoSSL;
+        // With SSL on, the connection is made over SSL.
+        SecurityModes sslMode = connectionDescriptor.UseSSL ? SecurityModes.SSL : SecurityModes.None;
         AsyncRef<string?> failureMessage = new();
         client = await Welbelio.Glow.Base.LighthouseConnectionHelper.StartLighthouseConnection(
             connectionDescriptor.Hostname,
@@ -447,11 +459,11 @@ public partial class Program
         TunnelChannel? tunnel =
             await qSpaceChannel.CreateNewChannelAsync<TunnelChannel>(
                 new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.OpenKaleidoscopeTunnel.Request{
-                    TunnelType = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.OpenKaleidoscopeTunnel.Request.TunnelTypes.DebugFirefly,
+                    TunnelType = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.OpenKaleidoscopeTunnel.Request.TunnelTypes.Debugging,
                     AttachingToService = ServiceNameLower,
                     Debugger_PrismSchema = hologram.PrismSchema,
                 },
-                serializer: Welbelio.SPChannel.Serializers.MsgPack.Serializer
+                Welbelio.SPChannel.Serializers.MsgPack.Serializer
             )
         ;
 

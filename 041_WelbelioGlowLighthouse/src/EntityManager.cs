@@ -320,6 +320,67 @@ internal sealed class EntityManager
 
 
 
+    /// <summary>
+    /// A ping of one Firefly-hosted service (ServicePing): records it as a service sample under the
+    /// entity and quantum space that sent it, as UpdateEntity does for the services of an entity
+    /// ping. An entity that never sent its own ping is unknown here, so its service ping is dropped.
+    /// </summary>
+    public void UpdateFireflyService(string entityId, long qSpaceFence, string serviceName, FiberMessages.ServicePing.Request req)
+    {
+        if (entityId is null || serviceName is null || req is null)
+            return;
+        var e = Entities.TryGetOrDefault(entityId);
+        if (e is null)
+            return;
+        var i = getOrCreateEntityQuantumSpaceInfo(e, qSpaceFence);
+        if (i is null)
+            return;
+        var j = getOrCreateEntityServiceInfo(i, serviceName);
+        if (j is null)
+            return;
+
+        var nt = TimespanEx.GetTimeStamp();
+        var now = DateTime.UtcNow;
+        i.DeploymentId = req.DeploymentId;
+        j.LastPingTimestamp = nt;
+        i.LastPingTimestamp2 = now;
+
+        j.AccumulatedPeriodSamples.Add(new MetricsSample
+        {
+            Timestamp = now,
+
+            Health = unwrapNorm(req.Health),
+            RequestCount = req.RequestCount,
+            RequestDuration = req.RequestDuration,
+            ResponseStatusCodes_000 = req.ResponseStatusCodes_000,
+            ResponseStatusCodes_2xx = req.ResponseStatusCodes_2xx,
+            ResponseStatusCodes_4xx = req.ResponseStatusCodes_4xx,
+            ResponseStatusCodes_5xx = req.ResponseStatusCodes_5xx,
+            NetworkTx = req.NetworkTx,
+            NetworkRx = req.NetworkRx
+        });
+
+        Registry.MetricsManager.AddServiceSample(qSpaceFence, e.Type, e.Id, serviceName,
+            new()
+            {
+                Health = Extensions.Saturate(unwrapNorm(req.Health)),
+
+                RequestCount = req.RequestCount,
+                RequestDuration = req.RequestDuration,
+
+                ResponseStatusCodes_000 = req.ResponseStatusCodes_000,
+                ResponseStatusCodes_2xx = req.ResponseStatusCodes_2xx,
+                ResponseStatusCodes_4xx = req.ResponseStatusCodes_4xx,
+                ResponseStatusCodes_5xx = req.ResponseStatusCodes_5xx,
+
+                NetworkTx = req.NetworkTx,
+                NetworkRx = req.NetworkRx,
+
+                EntityType = EntityNames.ToSdk(e.TypeStr),
+                EntityId = entityId
+            });
+    }
+
     public void UpdateEntity(Entity entity, FiberMessages.Ping.Request req) => UpdateEntity(entity?.Id, entity?.Type, req);
 
     public void UpdateEntity(string entityId, string type, FiberMessages.Ping.Request req)

@@ -112,7 +112,7 @@ namespace Welbelio.Glow.Lighthouse
 
             // The primary handles its own hail in-process through the bus handler, bounded by a 20
             // s timeout.
-            await Task.Run(() => FiberBusses.EntityBusHandlers.Hail.Handle(hailReq, CancellationToken.None)).TimeoutAfter(TimespanEx.Seconds_20);
+            await Task.Run(() => FiberBusses.EntityBusHandlers.Hail.Handle(Registry.SystemFiberMQ, hailReq, CancellationToken.None)).TimeoutAfter(TimespanEx.Seconds_20);
         }
 
         private static async ValueTask _doHailLighhouse_Secondary(bool isPeriodic)
@@ -160,7 +160,7 @@ namespace Welbelio.Glow.Lighthouse
 
                         var rk = mq.BuildRoutingKey(LighthousePrimary, true);
 
-                        var _rsp = await mq.CallAsync(ep, rk, hailReq).ConfigureAwait(false);
+                        var _rsp = await mq.CallAsync(ep, rk, hailReq, CancellationToken.None).ConfigureAwait(false);
 
 
                         if (_rsp is not Response rsp)

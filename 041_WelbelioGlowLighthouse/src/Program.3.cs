@@ -70,27 +70,27 @@ public static partial class Program
         /// </summary>
         internal bool IsEntityType30(QuantumSpaceInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Prism;
 
-        internal MetricsPercentiles<uint> GetRequestDuration2(QuantumSpaceInfo.TempMetricsSample s) => s.RequestDuration;
+        internal MetricsPercentiles1<uint> GetRequestDuration2(QuantumSpaceInfo.TempMetricsSample s) => s.RequestDuration;
 
         internal bool IsEntityType40(QuantumSpaceInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Firefly;
 
-        internal MetricsPercentiles<uint> GetDbQueryDuration2(QuantumSpaceInfo.TempMetricsSample s) => s.DBQueryDuration;
+        internal MetricsPercentiles1<uint> GetDbQueryDuration2(QuantumSpaceInfo.TempMetricsSample s) => s.DBQueryDuration;
 
         internal bool IsActionEntity30(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Prism;
 
-        internal MetricsPercentiles<uint> GetActionRequestDuration(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.RequestDuration;
+        internal MetricsPercentiles1<uint> GetActionRequestDuration(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.RequestDuration;
 
         internal bool IsActionEntity30Requests(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Prism;
 
-        internal MetricsPercentiles<uint> GetActionRequestDurationSeries(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.RequestDuration;
+        internal MetricsPercentiles1<uint> GetActionRequestDurationSeries(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.RequestDuration;
 
         internal bool IsActionEntity40(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Firefly;
 
-        internal MetricsPercentiles<uint> GetActionDbQueryDuration(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.DBQueryDuration;
+        internal MetricsPercentiles1<uint> GetActionDbQueryDuration(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.DBQueryDuration;
 
         internal bool IsActionEntity40Db(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Firefly;
 
-        internal MetricsPercentiles<uint> GetActionDbQueryDurationSeries(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.DBQueryDuration;
+        internal MetricsPercentiles1<uint> GetActionDbQueryDurationSeries(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.DBQueryDuration;
 
         /// <summary>
         /// Zero counts are filtered out.
@@ -149,7 +149,7 @@ public static partial class Program
 
         internal bool IsEntityType30ForDuration(QuantumSpaceInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Prism;
 
-        internal MetricsPercentiles<uint> GetRequestDurationForGroup(QuantumSpaceInfo.TempMetricsSample s) => s.RequestDuration;
+        internal MetricsPercentiles1<uint> GetRequestDurationForGroup(QuantumSpaceInfo.TempMetricsSample s) => s.RequestDuration;
 
         /// <summary>
         /// Same Prism-only rule as the action-level status counters.
@@ -168,7 +168,7 @@ public static partial class Program
 
         internal bool IsEntityType40ForNetwork(QuantumSpaceInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Firefly;
 
-        internal MetricsPercentiles<uint> GetDbQueryDurationForNetwork(QuantumSpaceInfo.TempMetricsSample s) => s.DBQueryDuration;
+        internal MetricsPercentiles1<uint> GetDbQueryDurationForNetwork(QuantumSpaceInfo.TempMetricsSample s) => s.DBQueryDuration;
 
         internal ulong GetNetworkTx2(QuantumSpaceInfo.TempMetricsSample s) => s.NetworkTx;
 

@@ -1031,7 +1031,7 @@ namespace Welbelio.Glow.Lighthouse
                 try
                 {
                     var existingDirectories = Directory.GetDirectories(qSpacesDirectory, "*", SearchOption.TopDirectoryOnly)
-                                                       .ToDictionaryEx(k => Path.GetFileName(k), false, null, null);
+                                                       .ToDictionaryEx(k => Path.GetFileName(k));
                     foreach (var space in quantumSpaces)
                         existingDirectories.Remove(space.Id.ToString());
                     foreach (var (_, directory) in existingDirectories)

@@ -219,8 +219,8 @@ namespace Welbelio.Glow.Lighthouse
 							DBQueryDuration = dbQueryDurationPercentiles,
 							NetworkTx = tmpInstance.SumEx(a => a.NetworkTx),
 							NetworkRx = tmpInstance.SumEx(a => a.NetworkRx),
-							ConnectedClients = tmpInstance.GroupBy(a => a.Entity_ID).SumEx(g => g.Max(a => a.ConnectedClients), 0u),
-							ConnectedPushHubClients = tmpInstance.GroupBy(a => a.Entity_ID).SumEx(g => g.Max(a => a.ConnectedPushHubClients), 0u),
+							ConnectedClients = tmpInstance.GroupBy(a => a.EntityId).SumEx(g => g.Max(a => a.ConnectedClients), 0u),
+							ConnectedPushHubClients = tmpInstance.GroupBy(a => a.EntityId).SumEx(g => g.Max(a => a.ConnectedPushHubClients), 0u),
 							EntityTypes = entityTypes
 						};
 
@@ -345,8 +345,8 @@ namespace Welbelio.Glow.Lighthouse
 						requestCountTotal += msg.SumEx(a => a.RequestCount);
 						// Request count sums every space-level sample. Incoming, blocked and
 						// client counts take each encrypted entity's maximum instead.
-						incomingRequestCountTotal += msg.Where(a => a.EntityType.HasFlag(EntityTypes.IsEncrypted)).GroupBy(a => a.Entity_ID).SumEx(g => g.Max(a => a.IncomingRequestCount));
-						blockedRequestCountTotal += msg.Where(a => a.EntityType.HasFlag(EntityTypes.IsEncrypted)).GroupBy(a => a.Entity_ID).SumEx(g => g.Max(a => a.BlockedRequestCount));
+						incomingRequestCountTotal += msg.Where(a => a.EntityType.HasFlag(EntityTypes.IsEncrypted)).GroupBy(a => a.EntityId).SumEx(g => g.Max(a => a.IncomingRequestCount));
+						blockedRequestCountTotal += msg.Where(a => a.EntityType.HasFlag(EntityTypes.IsEncrypted)).GroupBy(a => a.EntityId).SumEx(g => g.Max(a => a.BlockedRequestCount));
 						serviceRequestDurationTotalCalculator.AddSamples(msg.Where(a => a.EntityType.HasFlag(EntityTypes.IsEncrypted)).Select(a => a.RequestDuration));
 						responseCodes000Total += msg.SumEx(a => a.ResponseStatusCodes_000);
 						responseCodes2xxTotal += msg.SumEx(a => a.ResponseStatusCodes_2xx);
@@ -355,8 +355,8 @@ namespace Welbelio.Glow.Lighthouse
 						serviceDbDurationCalculator.AddSamples(msg.Where(a => a.EntityType.HasFlag(EntityTypes.Endpoint)).Select(a => a.DBQueryDuration));
 						networkTxTotal += msg.SumEx(a => a.NetworkTx);
 						networkRxTotal += msg.SumEx(a => a.NetworkRx);
-						connectedClientsTotal += msg.Where(a => a.EntityType.HasFlag(EntityTypes.IsEncrypted)).GroupBy(a => a.Entity_ID).SumEx(g => g.Max(a => a.ConnectedClients), 0u);
-						connectedPushHubClientsTotal += msg.Where(a => a.EntityType.HasFlag(EntityTypes.IsEncrypted)).GroupBy(a => a.Entity_ID).SumEx(g => g.Max(a => a.ConnectedPushHubClients), 0u);
+						connectedClientsTotal += msg.Where(a => a.EntityType.HasFlag(EntityTypes.IsEncrypted)).GroupBy(a => a.EntityId).SumEx(g => g.Max(a => a.ConnectedClients), 0u);
+						connectedPushHubClientsTotal += msg.Where(a => a.EntityType.HasFlag(EntityTypes.IsEncrypted)).GroupBy(a => a.EntityId).SumEx(g => g.Max(a => a.ConnectedPushHubClients), 0u);
 					}
 
 

@@ -551,6 +551,16 @@ namespace Welbelio.Glow.Lighthouse
 
 			return default;
 		}
+		/// <summary>
+		/// The Blaze log tunnels only carry log messages out; like a message, any request coming in
+		/// on them is unknown and gets no answer (null).
+		/// </summary>
+		internal static ValueTask<object?> BlazeTunnel_OnRequestReceived(SPChannel.IConnection Connection, CommonRPCChannel Channel, object Request, CancellationToken cancellationToken)
+		{
+			DebugEx.Assert("Unknown request received", true);
+
+			return default;
+		}
 		private readonly static Welbelio.RequestQueueConsumer<string> blazeSystemLogConsumer = new (blazeLogConsumerHandler,
 			int.MaxValue,
 			RequestQueueConsumer.FloodingProtectionMethods.BlockConsumer,

@@ -306,7 +306,7 @@ internal sealed class QuantumSpaceInfo : IAsyncDisposable
                 return;
 
             //pre-load deployed holograms
-            var holorgrams = new List<Hologram>();
+            var holorgrams = new List<Welbelio.Glow.SDK.Hologram>();
             foreach (var holoGramId in holoGramIds)
             {
                 var hologramFilePath = Registry.GetDirectory_HologramFile(Id, holoGramId);
@@ -441,12 +441,12 @@ internal sealed class QuantumSpaceInfo : IAsyncDisposable
         public float Disk_Usage { get; set; }
         public ulong RequestCount { get; set; }
         public ulong BlockedRequestCount { get; set; }
-        public MetricsPercentiles1<uint>? RequestDuration { get; set; }
+        public MetricsPercentiles1<uint> RequestDuration { get; set; }
         public uint ResponseStatusCodes_000 { get; set; } //0 = error
         public uint ResponseStatusCodes_2xx { get; set; } //200=OK, 201=Created, 204=No Content
         public uint ResponseStatusCodes_4xx { get; set; } //400=Bad Request, 401=Unauthorized, 403=Forbidden, 404=Not Found
         public uint ResponseStatusCodes_5xx { get; set; } //500=Internal Server Error, 502=Bad Gateway, 503=Service Unavailable
-        public MetricsPercentiles1<uint>? DBQueryDuration { get; set; }
+        public MetricsPercentiles1<uint> DBQueryDuration { get; set; }
         public ulong NetworkTx { get; set; } //Data sent in bytes.
         public ulong NetworkRx { get; set; } //Data received in bytes.
         public uint ConnectedClients { get; set; } //Connected SP Clients
@@ -458,21 +458,21 @@ internal sealed class QuantumSpaceInfo : IAsyncDisposable
     public struct MetricsSample
     {
         public DateTime Timestamp { get; set; }
-        public MetricsPercentiles1<float>? Health { get; set; }
-        public MetricsPercentiles1<float>? CPU_Usage { get; set; } //CPU usage in the range 0..1 (0 = no use, 1 = all cores 100%)
-        public MetricsPercentiles1<float>? Memory_Usage { get; set; }
-        public MetricsPercentiles1<uint>? Memory_Used_MB { get; set; }
-        public MetricsPercentiles1<float>? Disk_Free { get; set; }
-        public MetricsPercentiles1<float>? Disk_Usage { get; set; }
+        public MetricsPercentiles1<float> Health { get; set; }
+        public MetricsPercentiles1<float> CPU_Usage { get; set; } //CPU usage in the range 0..1 (0 = no use, 1 = all cores 100%)
+        public MetricsPercentiles1<float> Memory_Usage { get; set; }
+        public MetricsPercentiles1<uint> Memory_Used_MB { get; set; }
+        public MetricsPercentiles1<float> Disk_Free { get; set; }
+        public MetricsPercentiles1<float> Disk_Usage { get; set; }
         public ulong RequestCount { get; set; }
         public ulong BlockedRequestCount { get; set; } //Number of incoming network requests blocked by the firewall.
         public ulong IncomingRequestCount { get; set; } //Number of incoming requests. This also counts requests that were blocked by the firewall.
-        public MetricsPercentiles1<uint>? RequestDuration { get; set; } //Duration of the entities response
+        public MetricsPercentiles1<uint> RequestDuration { get; set; } //Duration of the entities response
         public ulong ResponseStatusCodes_000 { get; set; } //0 = error
         public ulong ResponseStatusCodes_2xx { get; set; } //200=OK, 201=Created, 204=No Content
         public ulong ResponseStatusCodes_4xx { get; set; } //400=Bad Request, 401=Unauthorized, 403=Forbidden, 404=Not Found
         public ulong ResponseStatusCodes_5xx { get; set; } //500=Internal Server Error, 502=Bad Gateway, 503=Service Unavailable
-        public MetricsPercentiles1<uint>? DBQueryDuration { get; set; } //How much time DB queries are taking.
+        public MetricsPercentiles1<uint> DBQueryDuration { get; set; } //How much time DB queries are taking.
         public ulong NetworkTx { get; set; } //Data sent in bytes.
         public ulong NetworkRx { get; set; } //Data received in bytes.
         public ulong ConnectedClients { get; set; } //Connected SP Clients
@@ -513,12 +513,12 @@ internal sealed class QuantumSpaceInfo : IAsyncDisposable
         public struct TempMetricsSample
         {
             public ulong RequestCount { get; set; }
-            public MetricsPercentiles1<uint>? RequestDuration { get; set; }
+            public MetricsPercentiles1<uint> RequestDuration { get; set; }
             public uint ResponseStatusCodes_000 { get; set; } //0 = error
             public uint ResponseStatusCodes_2xx { get; set; } //200=OK, 201=Created, 204=No Content
             public uint ResponseStatusCodes_4xx { get; set; } //400=Bad Request, 401=Unauthorized, 403=Forbidden, 404=Not Found
             public uint ResponseStatusCodes_5xx { get; set; } //500=Internal Server Error, 502=Bad Gateway, 503=Service Unavailable
-            public MetricsPercentiles1<uint>? DBQueryDuration { get; set; }
+            public MetricsPercentiles1<uint> DBQueryDuration { get; set; }
             public EntityTypes EntityType { get; set; } //Will determine whether this is an endpoint or an interop.
         }
     }

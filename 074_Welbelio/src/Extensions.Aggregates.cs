@@ -34,6 +34,9 @@ public static partial class Extensions
 	/// <summary>Sum starting from <paramref name="initial"/>; with <paramref name="saturate"/> it stops at MaxValue.</summary>
 	public static ulong SumEx<T>(this IEnumerable<T> source, Func<T, ulong> selector, ulong initial, bool saturate) { ulong s = initial; foreach (var i in source) { var v = selector(i); s = saturate && ulong.MaxValue - s < v ? ulong.MaxValue : s + v; } return s; }
 
+	/// <summary>Sum starting from <paramref name="initial"/>.</summary>
+	public static uint SumEx<T>(this IEnumerable<T> source, Func<T, uint> selector, uint initial) { uint s = initial; foreach (var i in source) s += selector(i); return s; }
+
 	public static float AverageEx<T>(this IEnumerable<T> source, Func<T, float> selector, float emptyValue) { double s = 0; int n = 0; foreach (var i in source) { s += selector(i); n++; } return n == 0 ? emptyValue : (float)(s / n); }
 	public static double AverageEx<T>(this IEnumerable<T> source, Func<T, double> selector, double emptyValue) { double s = 0; int n = 0; foreach (var i in source) { s += selector(i); n++; } return n == 0 ? emptyValue : s / n; }
 	public static int AverageEx<T>(this IEnumerable<T> source, Func<T, int> selector, int emptyValue) { long s = 0; int n = 0; foreach (var i in source) { s += selector(i); n++; } return n == 0 ? emptyValue : (int)(s / n); }

@@ -96,6 +96,14 @@ public static partial class Extensions
 	public static ulong ParseToUInt64(this string? s, ulong Default = 0)
 		=> ulong.TryParse(s?.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out var v) ? v : Default;
 
+	/// <summary>s parsed as a float (invariant culture), or null when it is blank or no number.</summary>
+	public static float? TryParseToNullableFloatOrDefault(this string? s)
+		=> float.TryParse(s?.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : null;
+
+	/// <summary>Each string trimmed; null and blank entries are left out.</summary>
+	public static IEnumerable<string> TrimOrIgnore(this IEnumerable<string?>? source)
+		=> source?.Select(e => e?.Trim()).Where(e => !string.IsNullOrEmpty(e)).Select(e => e!) ?? Enumerable.Empty<string>();
+
 	/// <summary>Interned copy of s held weakly (Microsoft.NET.StringTools).</summary>
 	public static string WeakIntern(this string s) => s is null ? null! : Strings.WeakIntern(s);
 

@@ -23,11 +23,12 @@ public static class DbContextBulkExtensions
     /// Inserts <paramref name="entities"/>; <paramref name="type"/> names the entity's CLR type when
     /// it differs from T. <paramref name="progress"/> gets the fraction done (0..1) after each batch.
     /// </summary>
-    public static async Task BulkInsertAsync<T>(this DbContext context, IList<T> entities, BulkConfig? bulkConfig = null, Action<decimal>? progress = null, Type? type = null, CancellationToken cancellationToken = default) where T : class
+    public static async Task BulkInsertAsync<T>(this DbContext context, IEnumerable<T> entities, BulkConfig? bulkConfig = null, Action<decimal>? progress = null, Type? type = null, CancellationToken cancellationToken = default) where T : class
     {
-        if (entities == null || entities.Count == 0)
+        var list = entities as IList<T> ?? entities?.ToList();
+        if (list == null || list.Count == 0)
             return;
-        var batchSize = bulkConfig?.BatchSize > 0 ? bulkConfig.BatchSize : entities.Count;
+        var batchSize = bulkConfig?.BatchSize > 0 ? bulkConfig.BatchSize : list.Count;
         var oldTimeout = context.Database.GetCommandTimeout();
         if (bulkConfig?.BulkCopyTimeout != null)
             context.Database.SetCommandTimeout(bulkConfig.BulkCopyTimeout);
@@ -35,16 +36,16 @@ public static class DbContextBulkExtensions
         context.ChangeTracker.AutoDetectChangesEnabled = false;
         try
         {
-            for (int i = 0; i < entities.Count; i += batchSize)
+            for (int i = 0; i < list.Count; i += batchSize)
             {
-                var batch = entities.Skip(i).Take(batchSize).ToList();
+                var batch = list.Skip(i).Take(batchSize).ToList();
                 // AddRange(object) finds the entity type from each object's runtime type, which
                 // also covers a derived or shared type given through 'type'.
                 context.AddRange(batch.Cast<object>());
                 await context.SaveChangesAsync(cancellationToken);
                 foreach (var e in batch)
                     context.Entry(e).State = EntityState.Detached;
-                progress?.Invoke(Math.Min(1m, (decimal)(i + batch.Count) / entities.Count));
+                progress?.Invoke(Math.Min(1m, (decimal)(i + batch.Count) / list.Count));
             }
         }
         finally

@@ -23,4 +23,5 @@ public enum LogEntryFlags : Int16
 	/// </summary>
 	IsOrphan		= 1 << 5,
 	IsConsoleLog	= 1 << 6,
+	Internal		= 1 << 7,
 	}

@@ -24,4 +24,16 @@ public enum RayLogFlags
 	/// RayLogs that were not previously announsed
 	/// </summary>
 	IsOrphan 						= 1 << 7,
+	/// <summary>
+	/// Set on every ray row the log writer creates itself from incoming entries.
+	/// </summary>
+	IsRaw 							= 1 << 8,
+	/// <summary>
+	/// The ray's TimestampTicks in this update is meant to be applied.
+	/// </summary>
+	HasTimestampTicks 				= 1 << 9,
+	/// <summary>
+	/// Rays from an unknown source whose entries are flagged Internal.
+	/// </summary>
+	Internal 						= 1 << 10,
 	}

@@ -238,4 +238,97 @@ public abstract partial class dbLoggingSchemaContext : DbContext
             24 => this.Set<LogEntryProperty24>(),
             _ => null
         };
+    /// <summary>The CLR type of the LogRay set of one logging slot; null for a slot out of range.</summary>
+    public static Type? GetLogRayType(int slot) =>
+        slot switch
+        {
+            0 => typeof(LogRay0),
+            1 => typeof(LogRay1),
+            2 => typeof(LogRay2),
+            3 => typeof(LogRay3),
+            4 => typeof(LogRay4),
+            5 => typeof(LogRay5),
+            6 => typeof(LogRay6),
+            7 => typeof(LogRay7),
+            8 => typeof(LogRay8),
+            9 => typeof(LogRay9),
+            10 => typeof(LogRay10),
+            11 => typeof(LogRay11),
+            12 => typeof(LogRay12),
+            13 => typeof(LogRay13),
+            14 => typeof(LogRay14),
+            15 => typeof(LogRay15),
+            16 => typeof(LogRay16),
+            17 => typeof(LogRay17),
+            18 => typeof(LogRay18),
+            19 => typeof(LogRay19),
+            20 => typeof(LogRay20),
+            21 => typeof(LogRay21),
+            22 => typeof(LogRay22),
+            23 => typeof(LogRay23),
+            24 => typeof(LogRay24),
+            _ => null
+        };
+    /// <summary>The CLR type of the LogEntry set of one logging slot; null for a slot out of range.</summary>
+    public static Type? GetLogEntryType(int slot) =>
+        slot switch
+        {
+            0 => typeof(LogEntry0),
+            1 => typeof(LogEntry1),
+            2 => typeof(LogEntry2),
+            3 => typeof(LogEntry3),
+            4 => typeof(LogEntry4),
+            5 => typeof(LogEntry5),
+            6 => typeof(LogEntry6),
+            7 => typeof(LogEntry7),
+            8 => typeof(LogEntry8),
+            9 => typeof(LogEntry9),
+            10 => typeof(LogEntry10),
+            11 => typeof(LogEntry11),
+            12 => typeof(LogEntry12),
+            13 => typeof(LogEntry13),
+            14 => typeof(LogEntry14),
+            15 => typeof(LogEntry15),
+            16 => typeof(LogEntry16),
+            17 => typeof(LogEntry17),
+            18 => typeof(LogEntry18),
+            19 => typeof(LogEntry19),
+            20 => typeof(LogEntry20),
+            21 => typeof(LogEntry21),
+            22 => typeof(LogEntry22),
+            23 => typeof(LogEntry23),
+            24 => typeof(LogEntry24),
+            _ => null
+        };
+    /// <summary>The CLR type of the LogEntryProperty set of one logging slot; null for a slot out of range.</summary>
+    public static Type? GetLogEntryPropertyType(int slot) =>
+        slot switch
+        {
+            0 => typeof(LogEntryProperty0),
+            1 => typeof(LogEntryProperty1),
+            2 => typeof(LogEntryProperty2),
+            3 => typeof(LogEntryProperty3),
+            4 => typeof(LogEntryProperty4),
+            5 => typeof(LogEntryProperty5),
+            6 => typeof(LogEntryProperty6),
+            7 => typeof(LogEntryProperty7),
+            8 => typeof(LogEntryProperty8),
+            9 => typeof(LogEntryProperty9),
+            10 => typeof(LogEntryProperty10),
+            11 => typeof(LogEntryProperty11),
+            12 => typeof(LogEntryProperty12),
+            13 => typeof(LogEntryProperty13),
+            14 => typeof(LogEntryProperty14),
+            15 => typeof(LogEntryProperty15),
+            16 => typeof(LogEntryProperty16),
+            17 => typeof(LogEntryProperty17),
+            18 => typeof(LogEntryProperty18),
+            19 => typeof(LogEntryProperty19),
+            20 => typeof(LogEntryProperty20),
+            21 => typeof(LogEntryProperty21),
+            22 => typeof(LogEntryProperty22),
+            23 => typeof(LogEntryProperty23),
+            24 => typeof(LogEntryProperty24),
+            _ => null
+        };
 }

@@ -100,4 +100,6 @@ public class QuantumSpace
     public bool SecretsProvider_AutoPrefix { get; set; }
     public string? SecretsProvider_SecretNamesJson { get; set; }
     public Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Configs.SecretsProvider.DiscoveryMethods SecretsProvider_DiscoveryMethod { get; set; }
+    /// <summary>The users given a role in this space (QuantumSpaceUserRoles rows).</summary>
+    public ICollection<QuantumSpaceUserRole>? Users { get; set; }
 }

@@ -108,7 +108,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer
             try
             {
                 var _protocol = new SPChannel.Protocol(Welbelio.Glow.API.Internal.Lighthouse.Protocol.Name, Welbelio.Glow.API.Internal.Lighthouse.Protocol.Version, Welbelio.Glow.API.Internal.Lighthouse.Protocol.Types);
-                var server = this.SPServer = new SPChannel.Transport.Sockets.Server(Port, _protocol, SPChannel.Transport.Sockets.SecurityModes.TLS1NoClientCert, null, null, PrivateKey);
+                var server = this.SPServer = new SPChannel.Transport.Sockets.Server(Port, _protocol, SPChannel.Transport.Sockets.SecurityModes.RSA_AES, null, null, PrivateKey);
                 server.AllowOnlyPrivateConnections = AllowOnlyPrivateConnections;
                 server.AllowOnlyLocalConnections = AllowOnlyLocalConnections;
                 server.Negotiator = Negotiator;
@@ -309,7 +309,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer
                         {
                             // We have the public key, validate signature
                             var data = user.CloudUserId.Value.ToString() + ":" + challenge;
-                            if (Common.VerifyData(publicKey, Encoding.UTF8.GetBytes(data), ccReply.Signature, SHA.SHA512) == false)
+                            if (Cryptography.Asymmetric.Common.VerifyData(publicKey, Encoding.UTF8.GetBytes(data), ccReply.Signature, SHA.SHA_512) == false)
                             {
                                 var _reason = "Challenge signature is invalid.";
                                 await Channel.SendResponseAsync(ccReply, new SPChannelMessages.Login.Response() { IsSuccess = false, Message = _reason }).ConfigureAwait(false); await Task.Delay(250); throw new NegotiationFailedException(_reason);
@@ -344,7 +344,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer
 
                         // Stage 2 of users authentication: verify the signed challenge
                         Cryptography.Asymmetric.Algorithm algo = Cryptography.Tools.GetAsymmetricAlgorithm(validAuthKey.PublicKey);
-                        if (Common.VerifyData(validAuthKey.PublicKey, Encoding.UTF8.GetBytes(challenge), ccReply.Signature, (algo == Cryptography.Asymmetric.Algorithm.Ed25519) ? SHA.SHA256 : SHA.SHA512) == false)
+                        if (Cryptography.Asymmetric.Common.VerifyData(validAuthKey.PublicKey, Encoding.UTF8.GetBytes(challenge), ccReply.Signature, (algo == Cryptography.Asymmetric.Algorithm.ECDSA) ? SHA.SHA_256 : SHA.SHA_512) == false)
                         {
                             await Channel.SendResponseAsync(ccReply, new SPChannelMessages.Login.Response() { IsSuccess = false, Message = "Challenge signature is invalid." }).ConfigureAwait(false); await Task.Delay(250); throw new NegotiationFailedException("Challenge signature is invalid.");
                         }
@@ -445,7 +445,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer
                 await Helpers
                     .ReportIncident
                     (
-                        API.Internal.Lighthouse.Incidents.eTypes.User_Device_NewLogin,
+                        SDK.IncidentTypes.SecurityAlert,
                         null,
                         "Login from New/Unrecognized Device",
                         "A login to your account was made by a new/unrecognized device!",
@@ -481,10 +481,10 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer
             {
                 UserId = user.Id,
                 IP = clientIP,
-                AuthMethod = isPasswordAuth ? AuthMethods.Password : AuthMethods.UserKey,
+                AuthMethod = (int)(isPasswordAuth ? AuthMethods.Password : AuthMethods.AuthKey),
 
-                DeviceInfo = loginRequest.DeviceName + " ( " + loginRequest.DevicePlatform + " )",
-                DeviceType = loginRequest.DeviceType,
+                DeviceDescription = loginRequest.DeviceName + " ( " + loginRequest.DevicePlatform + " )",
+                DeviceType = (int)loginRequest.DeviceType,
                 Timestamp = DateTime.UtcNow
             };
 
@@ -499,7 +499,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer
                 try { this.UserOnlineRefreshTimer?.Dispose(); } catch { }
                 this.UserOnlineRefreshTimer = null;
 
-                await this.SPServer.StopAsync(closeAllConnections: true);
+                await this.SPServer.StopAsync(CloseAllChannels: true);
             }
             catch { }
         }
@@ -514,7 +514,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer
                 var now = DateTime.Now;
                 ups.Add(now);
 
-                ups.RemoveWhere(i => now - i > TimeSpan.FromMinutes(10));
+                ups.RemoveAll(i => now - i > TimeSpan.FromMinutes(10));
                 failedLoggins[user.Id] = ups;
 
                 if (ups.Count > 5)

@@ -105,7 +105,9 @@ public static partial class Program
         serviceMain.Configuration = configuration;
         flattenConfiguration(null!, configuration, serviceInfo.ConfigurationLookup, 0);
 
-        dbOperations = new Welbelio.Tools.FolderBasedObjectStorage(System.IO.Path.Combine(ServiceDatabaseDir ?? serviceDir, "operations"));
+        var operationsDir = System.IO.Path.Combine(ServiceDatabaseDir ?? serviceDir, "operations");
+        System.IO.Directory.CreateDirectory(operationsDir);
+        dbOperations = new Welbelio.Tools.FolderBasedObjectStorage(operationsDir);
 
         // Services
         var services = new ServiceCollection();

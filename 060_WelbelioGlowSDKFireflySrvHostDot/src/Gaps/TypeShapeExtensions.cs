@@ -13,10 +13,10 @@ internal static class TypeShapeExtensions
     public static bool IsNullable(this Type type) => Nullable.GetUnderlyingType(type) != null;
 
     /// <summary>
-    /// The T of Nullable&lt;T&gt;; for any other type the type itself when returnSelfIfNotNullable,
-    /// else null.
+    /// The T of Nullable&lt;T&gt;; for any other type the type itself (as the action loader reads it:
+    /// IsPrimitive/IsEnum on the result), unless returnSelfIfNotNullable is false, then null.
     /// </summary>
-    public static Type? TryGetUnderlyingTypeNullableType(this Type type, bool returnSelfIfNotNullable = false)
+    public static Type? TryGetUnderlyingTypeNullableType(this Type type, bool returnSelfIfNotNullable = true)
         => Nullable.GetUnderlyingType(type) ?? (returnSelfIfNotNullable ? type : null);
 
     private static Type? findGenericInterface(Type type, Type genericDefinition)

@@ -18,6 +18,21 @@ public static partial class FileSystem
 		return ms.ToArray();
 	}
 
+	/// <summary>
+	/// toFile as a path relative to the folder of fromFile; toFile unchanged when fromFile is blank,
+	/// and null when both name the same file.
+	/// </summary>
+	public static string? GetRelativeFilePath(string? fromFile, string toFile)
+	{
+		if (string.IsNullOrWhiteSpace(fromFile))
+			return toFile;
+		var from = Path.GetFullPath(fromFile);
+		var to = Path.GetFullPath(toFile);
+		if (string.Equals(from, to, StringComparison.Ordinal))
+			return null;
+		return Path.GetRelativePath(Path.GetDirectoryName(from)!, to);
+	}
+
 	/// <summary>The last segment of a directory path ("/a/b/c/" gives "c").</summary>
 	public static string GetDirectorySingleName(string path)
 		=> Path.GetFileName(Path.TrimEndingDirectorySeparator(path));

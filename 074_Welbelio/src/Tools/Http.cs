@@ -45,4 +45,22 @@ public static class Http
 		await using var target = File.Create(destinationPath);
 		await source.CopyToAsync(target, cancellationToken).ConfigureAwait(false);
 	}
+
+	/// <summary>Status code and body text of a finished request.</summary>
+	public sealed class RequestResult
+	{
+		public System.Net.HttpStatusCode StatusCode;
+		public string? ResponseBodyText;
+	}
+
+	/// <summary>Sends a GET to url and waits for the whole answer (status and body text).</summary>
+	public static RequestResult RequestGET(string url)
+	{
+		using var response = client.GetAsync(url).GetAwaiter().GetResult();
+		return new RequestResult()
+		{
+			StatusCode = response.StatusCode,
+			ResponseBodyText = response.Content.ReadAsStringAsync().GetAwaiter().GetResult(),
+		};
+	}
 }

@@ -40,7 +40,16 @@ public static class ConsoleWriter
             Ansi = AnsiSupport.Detect,
             ColorSystem = ColorSystemSupport.Detect,
         });
+
+        AppDomain.CurrentDomain.ProcessExit += flushOnExit;
     }
+
+    /// <summary>
+    /// Writes what is still queued before the process ends, so lines written just before Main
+    /// returns are not lost.
+    /// </summary>
+    private static void flushOnExit(object? sender, EventArgs e)
+        => rqc.FlushAndDisposeAsync().Wait();
 
     [EditorBrowsable(EditorBrowsableState.Never)]
     public static void SetOut(TextWriter textWriter)
@@ -140,6 +149,13 @@ public static class ConsoleWriter
             }).Wait();
         }
     }
+
+    /// <summary>
+    /// Style is given as Spectre markup style text, e.g. "cyan" or "bold yellow".
+    /// </summary>
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    public static void WriteLine(string text, string Style)
+        => WriteLine(text, Spectre.Console.Style.Parse(Style));
 
     [EditorBrowsable(EditorBrowsableState.Never)]
     public static void Write(string text)

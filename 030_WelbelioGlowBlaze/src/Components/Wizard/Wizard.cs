@@ -58,10 +58,18 @@ public class Wizard : ComponentBase
         return true;
     }
 
-    public Task<bool> GoForward()
+    /// <summary>
+    /// Moves to the next step. On the last step there is none; its OnExit handler (the finishing
+    /// action, e.g. a "Save" button) is run with a null next step.
+    /// </summary>
+    public async Task<bool> GoForward()
     {
         int i = steps.IndexOf(ActiveStep);
-        return i >= 0 && i + 1 < steps.Count ? SetActive(steps[i + 1]) : Task.FromResult(false);
+        if (i >= 0 && i + 1 < steps.Count)
+            return await SetActive(steps[i + 1]);
+        if (ActiveStep?.OnExit != null)
+            return await ActiveStep.OnExit(ActiveStep, null, true);
+        return false;
     }
 
     public Task<bool> GoBack()
@@ -105,7 +113,7 @@ public class Wizard : ComponentBase
         {
             int i = steps.IndexOf(ActiveStep);
             bool hasBack = ActiveStep.HasGoBack ?? i > 0;
-            bool hasForward = ActiveStep.HasGoForward ?? i + 1 < steps.Count;
+            bool hasForward = ActiveStep.HasGoForward ?? (i + 1 < steps.Count || ActiveStep.OnExit != null);
             builder.OpenElement(14, "div");
             builder.AddAttribute(15, "class", "wizard_buttons");
             builder.AddAttribute(16, "style", $"display:flex; justify-content:space-between; margin-top:{SeparatorSize}px;");

@@ -10,7 +10,8 @@ public class WizardStep : ComponentBase, IDisposable
 {
     /// <summary>
     /// Asked before the wizard leaves this step: <paramref name="prev"/> is the step being left,
-    /// <paramref name="cur"/> the one to show; returning false keeps the wizard on this step.
+    /// <paramref name="cur"/> the one to show (null when the last step finishes); returning false
+    /// keeps the wizard on this step.
     /// </summary>
     public delegate Task<bool> OnExitDelegete(WizardStep prev, WizardStep cur, bool forward);
 

@@ -217,11 +217,9 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
 
       //Queue & worker for turning requests to logMsg requests
       rqc_BatchUnwrap = new(worker_BatchUnwrap,
-        ParallelProcessingCount: (Environment.ProcessorCount * 2).Clamp(1, 4),
-        MaxItemsCount: 1024,
-        FloodingProtectionMethod: RequestQueueConsumer.FloodingProtectionMethods.Disabled,
-        forceReinvocationOnReEntrancy: false, 
-        singleThreaded: false
+        Consumers: (Environment.ProcessorCount * 2).Clamp(1, 4),
+        MaxQueuedRequests: 1024,
+        floodingProtection: RequestQueueConsumer.FloodingProtectionMethods.BlockConsumer
       );
 
       //Logs Processor
@@ -232,11 +230,9 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
       {
         rqc_LogProcessor[i] = new RequestQueueConsumer<(string EntityId, string EntityType, string ServiceName, LogMsgBatch.LogMsg Request)>(
           BatchRequestHandler: worker_LogProcessor,
-          MaxItemsCount: 65536,
-          FloodingProtectionMethod: RequestQueueConsumer.FloodingProtectionMethods.Disabled,
-          forceReinvocationOnReEntrancy: false,
-          batchMaxItemsCount: 4096,
-          singleThreaded: false
+          MaxQueuedRequests: 65536,
+          floodingProtection: RequestQueueConsumer.FloodingProtectionMethods.BlockConsumer,
+          BatchMaxItemCount: 4096
         );
       }
 
@@ -244,11 +240,10 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
       rqc_LogEntryDBWriter = new ParallelRequestQueueConsumer<LogEntry>(
         logEntryWriterWorker,
         (Environment.ProcessorCount * 2).Clamp(1, 8),
-        MaxItemsCount: 131072,
-        RequestQueueConsumer.FloodingProtectionMethods.Disabled,
+        MaxQueuedRequests: 131072,
+        RequestQueueConsumer.FloodingProtectionMethods.BlockConsumer,
         false,
-        batchMaxItemsCount: 8192,
-        singleThreaded: false
+        BatchMaxItemCount: 8192
       );
 
       //Ray updaters
@@ -259,11 +254,9 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
       {
         rqc_RayUpdateRequest[i] = new RequestQueueConsumer<(long Nonce, rayIdReqInfo Info)>(
         RayUpdateRequestWorker,
-        MaxItemsCount: 65536,
-        FloodingProtectionMethod: RequestQueueConsumer.FloodingProtectionMethods.Disabled,
-        forceReinvocationOnReEntrancy: false,
-        batchMaxItemsCount: 4096,
-        singleThreaded: false
+        MaxQueuedRequests: 65536,
+        floodingProtection: RequestQueueConsumer.FloodingProtectionMethods.BlockConsumer,
+        BatchMaxItemCount: 4096
         );
       }
     }
@@ -550,7 +543,7 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
       log.ClientId = info.clientId;
       // IsRaw is always set, on top of whatever flags the request carried.
       log.Flags = RayLogFlags.IsRaw | info.flags;
-      log.IsOrphan = info.flags.HasFlag(RayLogFlags.IsLost);
+      log.IsOrphan = info.flags.HasFlag(RayLogFlags.IsOrphan);
       log.RayId = rayId;
       log.TimestampTicks = info.timestampTicks;
       log.LogLevel = info.logLevel;
@@ -572,7 +565,7 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
       {
         log.Entry_ProtocolId = info.entry_ProtocolId;
         log.Entry_ResourceId = info.entry_ResourceId;
-        log.Entry_Method = ToMethods2(info.entry_Method);
+        log.Entry_Method = info.entry_Method.ToMethods2();
       }
 
       if (info.hasExitInfo)

@@ -7,11 +7,11 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
 internal sealed class NamedServiceGroups<TName, TGroups>
 {
     public readonly TName Name;
-    public readonly TGroups Groups;
+    public readonly TGroups ServiceGroups;
 
     public NamedServiceGroups(TName name, TGroups groups)
     {
         Name = name;
-        Groups = groups;
+        ServiceGroups = groups;
     }
 }

@@ -1,3 +1,4 @@
+using Microsoft.EntityFrameworkCore;
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection {
 	internal static partial class commonHelpers {
 		/// <summary>

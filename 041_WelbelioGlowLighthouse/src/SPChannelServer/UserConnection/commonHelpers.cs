@@ -1,3 +1,5 @@
+using EFCoreSecondLevelCacheInterceptor;
+using Microsoft.EntityFrameworkCore;
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection {
 	internal static partial class commonHelpers {
 		/// <summary>

@@ -1,4 +1,5 @@
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Configure.BlockedEntityAuthKeys.Update;
+using Microsoft.EntityFrameworkCore;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
 

@@ -126,7 +126,7 @@ internal sealed partial class mainChannel: IDisposable
             // CancellationToken.None keeps the broker tunnel setup going even if the request token
             // is cancelled.
             var tunnelChannel = await lighthouseFiber.CreateTunnel(
-                Constants.ExchangeName, lighthouseFiber.BuildRoutingKey(req.EntityType, entityId),
+                API.Internal.Fiber.EntityBus.Constants.ExchangeName, lighthouseFiber.BuildRoutingKey(req.EntityType, entityId),
                 new API.Internal.Fiber.EntityBus.Messages.OpenBlazeTunnel.Request()
                 {
                     QuantumSpaceId = 0

@@ -1,4 +1,5 @@
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Configure.WebUI.Get;
+using Microsoft.EntityFrameworkCore;
 using static Welbelio.Glow.Lighthouse.Configs;
 
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;

@@ -101,7 +101,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 				}
 
 				// This runs only after a successful insert, because insert failures return early.
-				_ = await Helpers.SubmitTimelineEntry
+				await Helpers.SubmitTimelineEntry
 				(
 				   null,
 				   user.Id,
@@ -229,7 +229,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
 					// Editing your own account writes no timeline entry.
 					if (!isSelf)
-						_ = await Helpers.SubmitTimelineEntry(
+						await Helpers.SubmitTimelineEntry(
 							null, user.Id,
 							API.Internal.Lighthouse.Timeline.eMessages.user_edited_user
 						)
@@ -292,7 +292,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 					await db.UpdateAsync(targetUser);
 					await db.SaveChangesAsync();
 
-					_ = await Helpers.SubmitTimelineEntry
+					await Helpers.SubmitTimelineEntry
 					(
 						null,
 						user.Id,
@@ -366,7 +366,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 					// from this same context.
 					await db.SaveChangesAsync();
 
-					_ = await Helpers.SubmitTimelineEntry
+					await Helpers.SubmitTimelineEntry
 					(
 						null,
 						user.Id,
@@ -438,7 +438,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
 				// targetUser is the row read before deletion, so the entry still names the removed
 				// account.
-				_ = await Helpers.SubmitTimelineEntry
+				await Helpers.SubmitTimelineEntry
 				(
 				   null,
 				   user.Id,

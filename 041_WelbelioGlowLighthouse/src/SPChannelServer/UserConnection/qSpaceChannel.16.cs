@@ -23,6 +23,7 @@ using Welbelio.SPChannel.Channels;
 using Welbelio.SPChannel.Messages;
 using Welbelio.SPChannel.Messages.ChannelManagement;
 using Welbelio.VFSharp;
+using Microsoft.EntityFrameworkCore;
 
 using Request = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Deploy.ChannelOpenRequest;
 using Response = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Deploy.ChannelOpenResponse;

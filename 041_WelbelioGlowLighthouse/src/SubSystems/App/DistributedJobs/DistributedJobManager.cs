@@ -424,7 +424,7 @@ internal sealed class DistributedJobManager
         return true;
     }
 
-    public async ValueTask<(bool, string?)> Cancel ( long qSpaceId, string serviceName, string queueName, Guid jobId, CancellationToken cancellationToken )
+    public async ValueTask<(bool success, string? message)> Cancel ( long qSpaceId, string serviceName, string queueName, Guid jobId, CancellationToken cancellationToken )
     {
         await using var db = Registry.DB_AppData.GetDB();
         var now = DateTime.UtcNow;
@@ -457,7 +457,7 @@ internal sealed class DistributedJobManager
         return (true, null);
     }
 
-    public async ValueTask<(bool, string?)> DisableEnable ( long qSpaceId, string serviceName, string queueName, bool enable, CancellationToken cancellationToken )
+    public async ValueTask<(bool success, string? message)> DisableEnable ( long qSpaceId, string serviceName, string queueName, bool enable, CancellationToken cancellationToken )
     {
         await using var db = Registry.DB_AppData.GetDB();
         var now = DateTime.UtcNow;
@@ -517,7 +517,7 @@ internal sealed class DistributedJobManager
         finally { metadataLoaderLocker.ReleaseLock(); }
     }
 
-    public async ValueTask<(bool, string?, long)> DeleteJob ( long qSpaceId, string serviceName, string queueName, Guid jobId, CancellationToken cancellationToken )
+    public async ValueTask<(bool success, string? message, long result)> DeleteJob ( long qSpaceId, string serviceName, string queueName, Guid jobId, CancellationToken cancellationToken )
     {
         await using var db = Registry.DB_AppData.GetDB();
         var queue = await getOrCreateQueueId( qSpaceId, serviceName, queueName, cancellationToken, createIfNotFound: true );
@@ -533,7 +533,7 @@ internal sealed class DistributedJobManager
         catch(Exception ex) { return (false, ex.Message, 0); }
     }
 
-    public async ValueTask<(bool, string?)> PauseContinue ( long qSpaceId, string serviceName, string queueName, bool doContinue, CancellationToken cancellationToken )
+    public async ValueTask<(bool success, string? message)> PauseContinue ( long qSpaceId, string serviceName, string queueName, bool doContinue, CancellationToken cancellationToken )
     {
         await using var db = Registry.DB_AppData.GetDB();
         var now = DateTime.UtcNow;
@@ -553,7 +553,7 @@ internal sealed class DistributedJobManager
         return (true, null);
     }
 
-    public async ValueTask<(bool, string?)> RunJob ( long qSpaceId, string serviceName, string queueName, Guid jobId, CancellationToken cancellationToken )
+    public async ValueTask<(bool success, string? message)> RunJob ( long qSpaceId, string serviceName, string queueName, Guid jobId, CancellationToken cancellationToken )
     {
         await using var db = Registry.DB_AppData.GetDB();
         var now = DateTime.UtcNow;

@@ -13,6 +13,8 @@ namespace Welbelio.Glow.SDK.HologramDescriptors.Firefly
 
     public enum ServiceBuilds
     {
+        /// <summary>No build chosen yet (the project editor's first choice).</summary>
+        Unknown = -1,
         AnyCpu = 0,
         Win_AnyCpu = 1,
         Win_x86 = 2,

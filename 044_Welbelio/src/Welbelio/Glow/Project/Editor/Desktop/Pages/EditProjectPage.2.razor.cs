@@ -8,8 +8,10 @@ namespace Welbelio.Glow.Project.Editor.Desktop.Pages
     using System.Linq;
     using System.Threading.Tasks;
     using Welbelio.Glow.API.Internal.Project;
+    using ServiceShutdownPolicy = Welbelio.Glow.SDK.HologramDescriptors.Firefly.ServiceShutdownPolicy;
+    using ServiceUpgradePolicy = Welbelio.Glow.SDK.HologramDescriptors.Firefly.ServiceUpgradePolicy;
+    using ServiceFailurePolicy = Welbelio.Glow.SDK.HologramDescriptors.Firefly.ServiceFailurePolicy;
     using Welbelio.Glow.Base.GUI;
-    using Welbelio.Glow.Project.Editor.UI;
     using Welbelio.Tools;
 
     public partial class EditProjectPage : PageBase
@@ -194,7 +196,7 @@ namespace Welbelio.Glow.Project.Editor.Desktop.Pages
             await StartOperation();
             try
             {
-                SetOperationIcon(OperationIcons.FolderOpen);
+                SetOperationIcon(OperationIcons.Loading);
                 var filepaths = await PlatformServices.OpenFilePickerAsync(new FilePickerOpenOptions
                 {
                     Title = "Select File ...",
@@ -231,7 +233,7 @@ namespace Welbelio.Glow.Project.Editor.Desktop.Pages
                     await ShowOperationError("File not found", $"File not found at {filepath}");
                     return;
                 }
-                SetOperationIcon(OperationIcons.Checkmark);
+                SetOperationIcon(OperationIcons.Success);
 
                 // The stored path is relative to this project's file. A blank result is taken to
                 // mean the file is the project itself, and it is rejected.
@@ -263,7 +265,7 @@ namespace Welbelio.Glow.Project.Editor.Desktop.Pages
             await StartOperation();
             try
             {
-                SetOperationIcon(OperationIcons.FolderOpen);
+                SetOperationIcon(OperationIcons.Loading);
 
                 var filepaths = await PlatformServices.OpenFilePickerAsync(new FilePickerOpenOptions
                 {
@@ -301,7 +303,7 @@ namespace Welbelio.Glow.Project.Editor.Desktop.Pages
                     await ShowOperationError("File not found", $"File not found at {filepath}");
                     return;
                 }
-                SetOperationIcon(OperationIcons.Checkmark);
+                SetOperationIcon(OperationIcons.Success);
 
                 // The existing reference is updated in place with a path relative to this
                 // project's file.
@@ -330,7 +332,7 @@ namespace Welbelio.Glow.Project.Editor.Desktop.Pages
                 {
                     var result = await ShowOperationOkCancel(
                                 $"You have unsaved changes that will be lost if exit this page.{Environment.NewLine}Are you sure you want to exit?",
-                                OperationIcons.QuestionMark,
+                                OperationIcons.Question,
                                 "Cancel",
                                 "Exit without saving!");
                     // Only an explicit true leaves the page. False or null, such as a dismissed
@@ -367,7 +369,7 @@ namespace Welbelio.Glow.Project.Editor.Desktop.Pages
             {
                 var result = await ShowOperationOkCancel(
                                 $"You have unsaved changes that will be lost if you exit the application.{Environment.NewLine}Are you sure you want to exit?",
-                                OperationIcons.QuestionMark,
+                                OperationIcons.Question,
                                 "Cancel",
                                 "Exit without saving!");
                 // Anything but true cancels, and the window stays open.
@@ -396,10 +398,10 @@ namespace Welbelio.Glow.Project.Editor.Desktop.Pages
         {
             return hosting switch
             {
-                SDK.HologramDescriptors.Firefly.ServiceHosts.DENIS => "Load assemblies into the Firefly.SrvHost installed on the system/container. Smaller size, but must make sure service assemblies and Firefly.SrvHost are compatible (Glow/SDK version. dotnet version etc).",
-                SDK.HologramDescriptors.Firefly.ServiceHosts.DONUTS => "Firefly entity will run the service executable that is build for a specified runtime (eg. win-x64, linux-x64 etc). The Firefly.SrvHost must be build/embedded into the service using the \"Welbelio.Glow.SDK.Firefly.SrvHost.DotNet.AppHost\" Nuget package.",
-                SDK.HologramDescriptors.Firefly.ServiceHosts.WINDMILL => "The service will not be managed/supervised by a Firefly entity. You are responsible for deploying/managing/version the service. You also need to generate Service AuthKeys (from Blaze GUI) to be able to connect on service-bus (Kaleidoscope) and integrate with the rest of the system.",
-                SDK.HologramDescriptors.Firefly.ServiceHosts.LAUNCHER => "Run an executable. Firefly entity will simple launch the executable provided and only perform basic supervision (eg. restart on crash). This service will not integrate with the rest on the system in any way.",
+                SDK.HologramDescriptors.Firefly.ServiceHosts.DotNet_Portable => "Load assemblies into the Firefly.SrvHost installed on the system/container. Smaller size, but must make sure service assemblies and Firefly.SrvHost are compatible (Glow/SDK version. dotnet version etc).",
+                SDK.HologramDescriptors.Firefly.ServiceHosts.Self_Contained => "Firefly entity will run the service executable that is build for a specified runtime (eg. win-x64, linux-x64 etc). The Firefly.SrvHost must be build/embedded into the service using the \"Welbelio.Glow.SDK.Firefly.SrvHost.DotNet.AppHost\" Nuget package.",
+                SDK.HologramDescriptors.Firefly.ServiceHosts.Self_Hosted => "The service will not be managed/supervised by a Firefly entity. You are responsible for deploying/managing/version the service. You also need to generate Service AuthKeys (from Blaze GUI) to be able to connect on service-bus (Kaleidoscope) and integrate with the rest of the system.",
+                SDK.HologramDescriptors.Firefly.ServiceHosts.Standalone => "Run an executable. Firefly entity will simple launch the executable provided and only perform basic supervision (eg. restart on crash). This service will not integrate with the rest on the system in any way.",
                 _ => string.Empty
             };
         }

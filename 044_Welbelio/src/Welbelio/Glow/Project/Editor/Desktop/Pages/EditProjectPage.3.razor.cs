@@ -15,7 +15,6 @@ using Welbelio.Glow.SDK.HologramDescriptors.Firefly;
 
 namespace Welbelio.Glow.Project.Editor.Desktop.Pages;
 
-[Route("/Edit")]
 public partial class EditProjectPage : PageBase
 {
     /// <summary>
@@ -86,7 +85,7 @@ public partial class EditProjectPage : PageBase
         public int ServiceShutdownTimeout { get; set; } = 600;
         public int ServiceShutdownHostedServiceTimeout { get; set; } = 300;
         public int ServiceShutdownActionDispatcherTimeout { get; set; } = 300;
-        public ServiceHosts ServiceHost { get; set; } = ServiceHosts.GlowDaemon;
+        public ServiceHosts ServiceHost { get; set; } = ServiceHosts.DotNet_Portable;
 
         /// <summary>
         /// Built once per type and shared by every service, so option lists don't re-enumerate the
@@ -150,7 +149,7 @@ public partial class EditProjectPage : PageBase
             get
             {
                 // Manual upgrades yield null. Any other value X gives "[ X upgrade ]".
-                if (ServiceUpgradeMethod != ServiceUpgradeMethods.Manual)
+                if (ServiceUpgradeMethod != ServiceUpgradeMethods.Basic)
                 {
                     return $"[ {ServiceUpgradeMethod} upgrade ]";
                 }
@@ -158,7 +157,7 @@ public partial class EditProjectPage : PageBase
             }
         }
 
-        public bool IsSelfHosted => ServiceHost == ServiceHosts.SelfHosted;
+        public bool IsSelfHosted => ServiceHost == ServiceHosts.Self_Hosted;
 
         /// <summary>
         /// Same ownership as Builds: edited in place, never replaced from outside.
@@ -194,5 +193,8 @@ public partial class EditProjectPage : PageBase
     {
         public string From { get; set; }
         public string To { get; set; }
+        public bool IgnoreCase { get; set; }
+        public bool Enabled { get; set; }
+        public string RuleName => $"{From} -> {To}";
     }
 }

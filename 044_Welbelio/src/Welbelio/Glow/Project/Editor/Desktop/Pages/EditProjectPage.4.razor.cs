@@ -1,9 +1,6 @@
 #pragma warning disable BL0007
 using Welbelio.Glow.API.Internal.Project;
 using Welbelio.Glow.Base.GUI;
-using Welbelio.Glow.Base.GUI.Dialogs;
-using Welbelio.Glow.Project.Editor.Desktop.Components;
-using Welbelio.Glow.Project.Editor.Desktop.Components.Dialogs;
 using BlazorContextMenu;
 using Welbelio.Glow.SDK.HologramDescriptors.Firefly;
 using Welbelio.Tools;
@@ -34,7 +31,7 @@ namespace Welbelio.Glow.Project.Editor.Desktop.Pages
             await StartOperation("ADD SERVICE");
             try
             {
-                SetOperationIcon(OperationIcons.OpenFile);
+                SetOperationIcon(OperationIcons.Loading);
 
                 // The picker opens in the edited project's directory when Filepath is set; a
                 // cancelled pick yields null and nothing is added.
@@ -74,7 +71,7 @@ namespace Welbelio.Glow.Project.Editor.Desktop.Pages
                         await ShowOperationError("File not found", $"File not found at {filepath}");
                     else
                     {
-                        SetOperationIcon(OperationIcons.SaveFile);
+                        SetOperationIcon(OperationIcons.Save);
 
 
                         var ext = System.IO.Path.GetExtension(filepath)?.ToLowerInvariant();
@@ -87,12 +84,12 @@ namespace Welbelio.Glow.Project.Editor.Desktop.Pages
                             var srv = new Model_Service()
                             {
                                 IsEnabled = true,
-                                ServiceHost = ext == ".exe" ? ServiceHosts.Executable : ServiceHosts.DotNet
+                                ServiceHost = ext == ".exe" ? ServiceHosts.Standalone : ServiceHosts.DotNet
                             };
                             srv.Builds.Add(new Model_ServiceBuild()
                             {
                                 Parent = srv,
-                                Build = ServiceBuilds.Production,
+                                Build = ServiceBuilds.Release,
                                 AssemblyFilePath = Welbelio.Tools.FileSystem.GetRelativeFilePath(Filepath, filepath)
                             });
                             Services.Add(srv);
@@ -138,7 +135,7 @@ namespace Welbelio.Glow.Project.Editor.Desktop.Pages
                                 targetNetV = csproj?.RightOf("<TargetFramework>", 1)?.LeftOf("</TargetFramework>", 1)?.TrimOrNull();
                             }
 
-                            var sType = (isFireflyService ? ServiceHosts.Overlord : ServiceHosts.DotNet);
+                            var sType = (isFireflyService ? ServiceHosts.Self_Contained : ServiceHosts.DotNet);
 
                             var srv = new Model_Service()
                             {
@@ -149,9 +146,9 @@ namespace Welbelio.Glow.Project.Editor.Desktop.Pages
                                 ServiceFailureMaxRestarts = -1,
                                 ServiceFailureMaxMemoryUsage = 90,
                                 ServiceFailureMaxMemoryUsageSize = null,
-                                ServiceFailureMaxMemoryDuration = 1.5f * 1000,
+                                ServiceFailureMaxMemoryDuration = (int)(1.5f * 1000),
                                 ServiceFailureMaxCpuUsage = 95,
-                                ServiceFailureMaxCpuDuration = 1.5f * 1000
+                                ServiceFailureMaxCpuDuration = (int)(1.5f * 1000)
                             };
                             // The csproj path is passed, not the relative one, together with the
                             // framework and WASM settings read above.

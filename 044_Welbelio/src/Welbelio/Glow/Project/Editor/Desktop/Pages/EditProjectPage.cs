@@ -1,15 +1,10 @@
 using BlazorContextMenu;
-using CodeBeam.MudBlazor.Extensions.Components.Panel;
 using Microsoft.AspNetCore.Components;
 using MudBlazor;
 using Welbelio.Glow.Base.GUI;
-using Welbelio.Glow.Base.GUI.Base;
-using Welbelio.Glow.Project.Editor.Components;
 using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.API.Internal.Project;
-using Welbelio.Glow.SDK.Hologram;
 using Welbelio.Glow.SDK.HologramDescriptors;
-using Welbelio.Glow.SDK.UI.DataObjects;
 using System;
 using System.IO;
 using System.Linq;

@@ -2,15 +2,11 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Logging;
 using Welbelio.Glow.API.Internal.Project;
 using Welbelio.Glow.Base.GUI;
-using Welbelio.Glow.Project.Editor.Desktop.Components;
-using Welbelio.Glow.SDK.Hologram;
 using Welbelio.Glow.SDK.HologramDescriptors.Firefly;
 using System.Text.Json.Nodes;
-using Types = Welbelio.Glow.API.Internal.Project.Types;
 
 namespace Welbelio.Glow.Project.Editor.Desktop.Pages;
 
-[Route("/Edit")]
 public partial class EditProjectPage : PageBase
 {
 	[Inject]
@@ -37,48 +33,6 @@ public partial class EditProjectPage : PageBase
 
 	public string? DefaultService { get; set; }
 	public string? ReverseProxyJson { get; set; }
-
-	protected async override Task OnInitializedAsync()
-	{
-		this.logger.LogInformation("{Filepath}", Filepath);
-
-		if (!this.IsNewProject)
-		{
-			// Edit mode needs Filepath; without it initialization throws.
-			var json = await File.ReadAllTextAsync(Filepath ?? throw new ArgumentNullException(nameof(Filepath)));
-			this.savedProject = json;
-			this.project = json.GetFromJsonUnsafe<Welbelio.Glow.API.Internal.Project.Project>()!;
-		}
-		else
-		{
-			this.project = new Welbelio.Glow.API.Internal.Project.Project();
-			this.savedProject = "";
-		}
-		this.DefaultService = this.project.DefaultService;
-		{
-			var str = this.project.ReverseProxyJson;
-			if (string.IsNullOrWhiteSpace(str))
-			{
-				// The default has one cluster and one destination, with a catch-all route pointing
-				// at it.
-				this.ReverseProxyJson = "{\r\n  \"Clusters\": {\r\n    \"default\": {\r\n      \"Destinations\": {\r\n        \"default\": {\r\n          \"Address\": \"https://localhost:5000\"\r\n        }\r\n      }\r\n    }\r\n  },\r\n  \"Routes\": {\r\n    \"route1\": {\r\n      \"ClusterId\": \"default\",\r\n      \"Match\": {\r\n        \"Path\": \"{**catch-all}\"\r\n      }\r\n    }\r\n  }\r\n}";
-			}
-			else
-			{
-				// If reformatting fails, the raw text is kept so the user can correct it; it is
-				// validated on save.
-				try
-				{
-					// Attempt to format json
-					var node = JsonNode.Parse(str);
-					str = node?.ToString();
-				}
-				catch { }
-
-				this.ReverseProxyJson = str;
-			}
-		}
-	}
 
 	public bool NeedsSave()
 	{
@@ -122,39 +76,12 @@ public partial class EditProjectPage : PageBase
 	#endregion Different
 
 	#region Services
-	private async Task btn_AddNewService_Click()
-	{
-		await StartOperation();
-
-		try
-		{
-			var browser = new Welbelio.Glow.Project.Editor.Desktop.Pages.DynamicComponenents.ServiceBrowserPage();
-			await ShowModal(browser, new ComponentContentInfo());
-			if (browser.HasUserHitSelect)
-			{
-				var select = browser.SelectedKnownService!;
-				// Actions is copied into a new list for the model.
-				this.Services.Add(new Model_Service { Identifier = select.UniqueServiceIdentifier, CommandLine = select.CommandLine!, Actions = select.Actions.ToList(), Title = select.Title, StdFiles = select.StdFiles, Description = select.Description });
-				this.Service_VisualEdit_Add(select.UniqueServiceIdentifier);
-			}
-		}
-		finally
-		{
-		}
-	}
-
-	private async Task btn_DeleteService_Click(Model_Service ctx)
-	{
-		if (await base.ShowMessageYesNo("Remove Service", $"Are you sure you want to remove the service '{ctx.Title ?? ctx.Identifier}'?"))
-			this.Services.Remove(ctx);
-	}
-
 	private async Task btn_Service_SelectCSProject_Click(Model_Service ctx)
 	{
 		await StartOperation();
 		try
 		{
-			SetOperationIcon(OperationIcons.Running);
+			SetOperationIcon(OperationIcons.Loading);
 
 			// The picker opens in the project file's folder when a path is known.
 			var path = await PlatformServices.OpenFilePickerAsync(new FilePickerOpenOptions
@@ -180,7 +107,7 @@ public partial class EditProjectPage : PageBase
 			SetOperationIcon(OperationIcons.Success);
 
 			var json = await File.ReadAllTextAsync(f);
-			var manifest = json.GetFromJsonUnsafe<ModelManifest>();
+			var manifest = json.FromJSONUnsafe<ModelManifest>();
 
 			string? assemblyName = manifest!.AssemblyName;
 			string? targetFramework = manifest?.TargetFramework;
@@ -212,7 +139,7 @@ public partial class EditProjectPage : PageBase
 			m = new Model_ServiceBuild
 			{
 				Parent = ctx,
-				Build = ServiceBuilds.BrowserWasm,
+				Build = ServiceBuilds.Browser_Wasm,
 				AssemblyFilePath = Welbelio.Tools.FileSystem.GetRelativeFilePath(Filepath, EnvironmentEx.PathCombineSafe(Path.GetDirectoryName(csProjectFilePath), "bin", "%BUILD%", "publish", targetFramework, "browser-wasm", assemblyName + ext))
 			};
 			// The command order matters. The old output folder is cleared first, then published,
@@ -229,7 +156,7 @@ public partial class EditProjectPage : PageBase
 			m = new Model_ServiceBuild
 			{
 				Parent = ctx,
-				Build = ServiceBuilds.Windows_x64,
+				Build = ServiceBuilds.Win_x64,
 				AssemblyFilePath = Welbelio.Tools.FileSystem.GetRelativeFilePath(Filepath, EnvironmentEx.PathCombineSafe(Path.GetDirectoryName(csProjectFilePath), "bin", "%BUILD%", "publish", targetFramework, "win-x64", assemblyName + ext))
 			};
 			m.BuildCommands.Add(new Model_ServiceBuildCommand { Parent = m, Value = $"glow_delete_dir \"bin\\%BUILD%\\publish\\{(hasFramework ? targetFramework + "\\" : null)}win-x64\"" });
@@ -249,45 +176,9 @@ public partial class EditProjectPage : PageBase
 		}
 	}
 
-	private async Task btn_Service_AddNewBuild_Click(Model_Service ctx)
-	{
-		ctx.Builds.Add(new Model_ServiceBuild
-		{
-			Parent = ctx
-		});
-	}
-
-	private async Task btn_Service_EnvironmentVariable_Click(Model_Service ctx)
-	{
-		ctx.EnvironmentVariables.Add(new Model_EnvironmentVariable { Parent = ctx });
-	}
 	#endregion Services
 
 	#region Build Commands
-	private async Task btn_Service_AddNewBuildCommand_Click(Model_ServiceBuild ctx)
-	{
-		ctx.BuildCommands.Add(new Model_ServiceBuildCommand
-		{
-			Parent = ctx
-		});
-	}
-
-	private async Task btn_Service_DeleteBuild_Click(Model_ServiceBuild ctx)
-	{
-		// Removal goes through Parent, which is why every build, command and variable is created
-		// with Parent set.
-		ctx.Parent.Builds.Remove(ctx);
-	}
-
-	private async Task btn_Service_EnvironmentVariable_Click(Model_Service srv_ctx, Model_EnvironmentVariable ctx)
-	{
-	}
-
-	private async Task btn_Service_DeleteBuildCommand_Click(Model_ServiceBuildCommand ctx)
-	{
-		ctx.Parent.BuildCommands.Remove(ctx);
-	}
-
 	private async Task btn_Service_MoveBuildCommandUp_Click(Model_ServiceBuildCommand ctx)
 	{
 		try
@@ -354,7 +245,7 @@ public partial class EditProjectPage : PageBase
 
 		try
 		{
-			SetOperationIcon(OperationIcons.Running);
+			SetOperationIcon(OperationIcons.Loading);
 
 			var path = await PlatformServices.OpenFilePickerAsync(new FilePickerOpenOptions
 				{

@@ -1,0 +1,185 @@
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using Microsoft.Data.Sqlite;
+using Microsoft.Extensions.DependencyInjection;
+using Welbelio;
+using Welbelio.Glow.Firefly;
+using Welbelio.Glow.SDK.HologramDescriptors;
+using Xunit;
+using KProgram = Welbelio.Glow.Kaleidoscope.Program;
+using KConfigs = Welbelio.Glow.Kaleidoscope.Configs;
+using SrvHostConfigs = Welbelio.Glow.SDK.Firefly.SrvHost.Configs;
+
+namespace Firefly.Tests;
+
+/// <summary>
+/// One Kaleidoscope started in-process (as in Kaleidoscope.Tests) on a free loopback port with a
+/// temporary data folder, and the example service's hologram compiled once with the Hologram
+/// compiler (038). Tests start SrvHost processes against it the way Firefly does (036's
+/// ProcessDotnetHost, which runs the Welbelio.Glow.Firefly.SrvHost shipped beside Firefly).
+/// </summary>
+public sealed class ServiceFixture : IAsyncLifetime
+{
+    public const string QuantumSpaceName = "tests";
+    public const long QuantumSpaceId = 4242;
+    public const string ServiceName = "ExampleService";
+
+    public readonly string TempPath = Path.Combine(Path.GetTempPath(), "firefly-tests-" + Guid.NewGuid().ToString("N"));
+    public int Port { get; private set; }
+    public string ConnectionString => $"host=127.0.0.1;port={Port}";
+    public string HologramPath => Path.Combine(TempPath, "ExampleService.pghologram");
+    public byte[] HologramBytes { get; private set; } = null!;
+    public Welbelio.Glow.SDK.Hologram Hologram { get; private set; } = null!;
+    public string ServiceFilesDir { get; private set; } = null!;
+
+    public async Task InitializeAsync()
+    {
+        Directory.CreateDirectory(TempPath);
+        Welbelio.Glow.Base.MsgPack.Resolvers.RegisterResolvers();
+
+        // hologram (builds the example into its bin/Release/glow through the .pgproject's build command)
+        var exampleDir = FindExampleDir();
+        var compilerDll = Path.Combine(AppContext.BaseDirectory, "Welbelio.Glow.Hologram.Compiler.dll");
+        var (code, output) = await RunAsync("dotnet", [compilerDll, Path.Combine(exampleDir, "ExampleService.pgproject"), HologramPath, "Release"], exampleDir, TimeSpan.FromMinutes(4));
+        Assert.True(code == 0 && File.Exists(HologramPath), $"Hologram compiler failed ({code}):\n{output}");
+        HologramBytes = await File.ReadAllBytesAsync(HologramPath);
+        Hologram = (await HologramTools.DeserializeAsync(HologramBytes, null, null, true))!;
+        ServiceFilesDir = Path.Combine(exampleDir, "bin", "Release", "glow");
+        Assert.True(File.Exists(Path.Combine(ServiceFilesDir, "ExampleService.dll")), "example service was not built into " + ServiceFilesDir);
+
+        // kaleidoscope
+        Port = GetFreePortPair();
+        var configs = new KConfigs()
+        {
+            DataPath = Path.Combine(TempPath, "kaleidoscope"),
+            ListenAddress = "127.0.0.1",
+            AllowUnauthenticatedClient = true,
+            UseAutoDiscoveryServices = false,
+            Telemetry = false,
+            ProcessPriority = ProcessPriorityClass.Normal,
+            ClusterNodes = [],
+        };
+        KProgram.ConfigureServices(new ServiceCollection(), null!);
+        var started = await KProgram.StartAsync(false, Port.ToString(), configs, null, false, false).WaitAsync(TimeSpan.FromSeconds(30));
+        Assert.True(started, "Kaleidoscope did not start");
+    }
+
+    public async Task DisposeAsync()
+    {
+        try { await KProgram.StopAsync(Welbelio.Glow.Kaleidoscope.ExitCodes.Ok).WaitAsync(TimeSpan.FromSeconds(15)); } catch { }
+        SqliteConnection.ClearAllPools();
+        try { Directory.Delete(TempPath, true); } catch { }
+    }
+
+    /// <summary>The SrvHost configs Firefly's ServiceSupervisor hands a service process (createHost), without auth keys.</summary>
+    public SrvHostConfigs NewSrvHostConfigs(string entityId)
+    {
+        var dataDir = Path.Combine(TempPath, "data-" + entityId);
+        Directory.CreateDirectory(dataDir);
+        return new SrvHostConfigs
+        {
+            ParentPID = Environment.ProcessId,
+            EntityId = entityId,
+            KaleidoscopeConnectionString = ConnectionString,
+            ServiceAssemblyDirectory = ServiceFilesDir,
+            ServicePersistentDataDir = dataDir,
+            IsP2PEnabled = false,
+            SyncFiles = true,
+            Hologram = HologramBytes,
+        };
+    }
+
+    /// <summary>Firefly's ProcessDotnetHost (internal to 036) for the example service.</summary>
+    public IServiceProcessHost NewProcessHost(string entityId)
+    {
+        var type = typeof(IServiceProcessHost).Assembly.GetType("Welbelio.Glow.Firefly.ServiceProcessHosts.ProcessDotnetHost", true)!;
+        var args = new List<string> { QuantumSpaceName, QuantumSpaceId.ToString(), ServiceName, Hologram.DeploymentId.ToString(), "-stdin" };
+        return (IServiceProcessHost)Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
+            [NewSrvHostConfigs(entityId), Hologram.DeploymentId, args, ServiceFilesDir, null, ProcessPriorityClass.Normal], null)!;
+    }
+
+    /// <summary>Collects the host's output in the background (Firefly's ServiceSupervisor does the same with its log).</summary>
+    public static StringBuilder Pump(IServiceProcessHost host, CancellationToken ct)
+    {
+        var sb = new StringBuilder();
+        _ = Task.Run(async () =>
+        {
+            while (!ct.IsCancellationRequested && !host.IsDisposed)
+            {
+                var line = await host.ReadLineAsync(TimespanEx.FromSeconds(1));
+                if (line is not null) lock (sb) sb.AppendLine(line);
+            }
+        });
+        _ = Task.Run(async () =>
+        {
+            while (!ct.IsCancellationRequested && !host.IsDisposed)
+            {
+                var line = await host.ReadLineErrorAsync(TimespanEx.FromSeconds(1));
+                if (line is not null) lock (sb) sb.AppendLine("ERR: " + line);
+            }
+        });
+        return sb;
+    }
+
+    static string FindExampleDir()
+    {
+        for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+        {
+            var candidate = Path.Combine(dir.FullName, "examples", "ExampleService");
+            if (File.Exists(Path.Combine(candidate, "ExampleService.pgproject"))) return candidate;
+        }
+        // artifacts output (WB_SLOT) lives outside the tree
+        var fromSource = Path.GetFullPath(Path.Combine(SourceDir(), "..", "..", "examples", "ExampleService"));
+        Assert.True(Directory.Exists(fromSource), "examples/ExampleService not found");
+        return fromSource;
+    }
+
+    static string SourceDir([System.Runtime.CompilerServices.CallerFilePath] string path = "") => Path.GetDirectoryName(path)!;
+
+    public static async Task<(int code, string output)> RunAsync(string file, string[] args, string workDir, TimeSpan timeout)
+    {
+        var psi = new ProcessStartInfo(file) { WorkingDirectory = workDir, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
+        foreach (var a in args) psi.ArgumentList.Add(a);
+        using var p = Process.Start(psi)!;
+        var sb = new StringBuilder();
+        p.OutputDataReceived += (_, e) => { if (e.Data != null) lock (sb) sb.AppendLine(e.Data); };
+        p.ErrorDataReceived += (_, e) => { if (e.Data != null) lock (sb) sb.AppendLine(e.Data); };
+        p.BeginOutputReadLine();
+        p.BeginErrorReadLine();
+        using var cts = new CancellationTokenSource(timeout);
+        try { await p.WaitForExitAsync(cts.Token); }
+        catch (OperationCanceledException) { try { p.Kill(true); } catch { } return (-999, "timeout\n" + sb); }
+        return (p.ExitCode, sb.ToString());
+    }
+
+    /// <summary>A port whose next port (the cluster listener) is free as well.</summary>
+    static int GetFreePortPair()
+    {
+        for (int i = 0; i < 50; i++)
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            if (port >= 65535) continue;
+            try
+            {
+                var l2 = new TcpListener(IPAddress.Loopback, port + 1);
+                l2.Start();
+                l2.Stop();
+                return port;
+            }
+            catch (SocketException) { }
+        }
+        throw new InvalidOperationException("no free port pair");
+    }
+}
+
+[CollectionDefinition(Name)]
+public sealed class ServiceCollectionDef : ICollectionFixture<ServiceFixture>
+{
+    public const string Name = "Firefly example service";
+}
