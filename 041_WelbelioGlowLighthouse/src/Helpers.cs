@@ -1357,7 +1357,7 @@ static class Helpers
 	/// Groups are looked up per space, so the same name in another space is a different group. It
 	/// returns null and retries exactly like GetOrCreateEntityGroup.
 	/// </summary>
-	public static async Task<ServiceGroup?> GetOrCreateServiceGroup(dbMasterSchemaContext db, long qSpaceId, string? name, CancellationToken cancellationToken)
+	public static async Task<ServiceGroup?> GetOrCreateServiceGroup(dbMasterSchemaContext db, long qSpaceId, string? name, CancellationToken cancellationToken = default)
 	{
 		if (name is null)
 			return null;

@@ -1294,7 +1294,7 @@ namespace Welbelio.Glow.Lighthouse
                                            fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.LighthouseSecondary, true),
                                        },
                                        true,
-                                       QueueTypes.Transient,
+                                       QueueTypes.AsyncQueue,
                                        FiberBusses.FileBusHandlers.Bus.OnRx) == null)
                 DebugEx.TraceLog("[Fiber.MQ] Could not register filebus shared consumer");
 
@@ -1307,7 +1307,7 @@ namespace Welbelio.Glow.Lighthouse
                                                fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.LighthousePrimary, true),
                                            },
                                            false,
-                                           QueueTypes.Transient,
+                                           QueueTypes.AsyncQueue,
                                            FiberBusses.FileBusHandlers.Bus.OnRx) == null)
                     DebugEx.TraceLog("[Fiber.MQ] Could not register filebus primary (personal) consumer");
             }
@@ -1320,7 +1320,7 @@ namespace Welbelio.Glow.Lighthouse
                                            fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.LighthouseSecondary, true),
                                        },
                                        true,
-                                       QueueTypes.Transient,
+                                       QueueTypes.AsyncQueue,
                                        FiberBusses.EntityBusHandlers.Bus.OnRx) == null)
                 DebugEx.TraceLog("[Fiber.MQ] Could not register entitybus/lighthouse shared consumer");
 
@@ -1335,7 +1335,7 @@ namespace Welbelio.Glow.Lighthouse
                                            Registry.LighthouseMode != LighthouseMode.Primary ? null : fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.LighthousePrimary, true),
                                        },
                                        false,
-                                       QueueTypes.Transient,
+                                       QueueTypes.AsyncQueue,
                                        FiberBusses.EntityBusHandlers.Bus.OnRx) == null)
                 DebugEx.TraceLog("[Fiber.MQ] Could not register personal consumer");
 
@@ -1347,7 +1347,7 @@ namespace Welbelio.Glow.Lighthouse
                                            fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.LighthouseSecondary, true),
                                        },
                                        true,
-                                       QueueTypes.Default,
+                                       QueueTypes.OrderedQueue,
                                        Registry.LighthouseMode != LighthouseMode.Primary
                                             ? FiberBusses.AnnouncementBusHandlers.Secondary.Bus.OnRx
                                             : FiberBusses.AnnouncementBusHandlers.Primary.Bus.OnRx) == null)
@@ -1364,7 +1364,7 @@ namespace Welbelio.Glow.Lighthouse
                                            Registry.LighthouseMode != LighthouseMode.Primary ? null : fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.LighthousePrimary, true),
                                        },
                                        false,
-                                       QueueTypes.Default,
+                                       QueueTypes.OrderedQueue,
                                        Registry.LighthouseMode != LighthouseMode.Primary
                                             ? FiberBusses.AnnouncementBusHandlers.Secondary.Bus.OnRx
                                             : FiberBusses.AnnouncementBusHandlers.Primary.Bus.OnRx) == null)
@@ -1379,7 +1379,7 @@ namespace Welbelio.Glow.Lighthouse
                                                fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.LighthousePrimary, true),
                                            },
                                            false,
-                                           QueueTypes.Transient,
+                                           QueueTypes.AsyncQueue,
                                            FiberBusses.PingBusHandlers.Bus.OnRx) == null)
                     DebugEx.TraceLog("[Fiber.MQ] Could not register PingBus consumer");
             }
@@ -1392,7 +1392,7 @@ namespace Welbelio.Glow.Lighthouse
                                            fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.LighthouseSecondary, true),
                                        },
                                        true,
-                                       QueueTypes.Transient,
+                                       QueueTypes.AsyncQueue,
                                        FiberBusses.LoggingBusHandlers.Bus.OnRx) == null)
                 DebugEx.TraceLog("[Fiber.MQ] Could not register LoggingBus/lighthouse shared consumer");
 
@@ -1404,7 +1404,7 @@ namespace Welbelio.Glow.Lighthouse
                                            fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.LighthouseSecondary, true),
                                        },
                                        true,
-                                       QueueTypes.Transient,
+                                       QueueTypes.AsyncQueue,
                                        FiberBusses.AppBusHandlers.Bus.OnRx) == null)
                 DebugEx.TraceLog("[Fiber.MQ] Could not register AppBus shared consumer");
 
@@ -1419,7 +1419,7 @@ namespace Welbelio.Glow.Lighthouse
                                            Registry.LighthouseMode != LighthouseMode.Primary ? null : fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.LighthousePrimary, true),
                                        },
                                        false,
-                                       QueueTypes.Transient,
+                                       QueueTypes.AsyncQueue,
                                        FiberBusses.AppBusHandlers.Bus.OnRx) == null)
                 DebugEx.TraceLog("[Fiber.MQ] Could not register AppBus personal consumer");
 

@@ -591,7 +591,7 @@ namespace Welbelio.Glow.Lighthouse
 
 			// Null or closed tunnels are skipped; ToArrayOrNull gives null when none remain.
 			var Tasks = bt.Where(static t => t?.IsOpen == true)
-				.Select(t => t.SendAsync(Registry.Services, "blaze", msg)).ToArrayOrNull();
+				.Select(t => t.MainChannel?.SendMessageAsync(msg, SPChannel.MessagePriority.NormalPriority).AsTask() ?? TaskEx.False).ToArrayOrNull();
 
 			if (Tasks is not null)
 			{

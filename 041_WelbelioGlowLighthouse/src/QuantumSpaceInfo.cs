@@ -441,6 +441,7 @@ internal sealed class QuantumSpaceInfo : IAsyncDisposable
         public float Disk_Usage { get; set; }
         public ulong RequestCount { get; set; }
         public ulong BlockedRequestCount { get; set; }
+        public ulong IncomingRequestCount { get; set; }
         public MetricsPercentiles1<uint> RequestDuration { get; set; }
         public uint ResponseStatusCodes_000 { get; set; } //0 = error
         public uint ResponseStatusCodes_2xx { get; set; } //200=OK, 201=Created, 204=No Content
@@ -513,6 +514,7 @@ internal sealed class QuantumSpaceInfo : IAsyncDisposable
         public struct TempMetricsSample
         {
             public ulong RequestCount { get; set; }
+            public ulong IncomingRequestCount { get; set; }
             public MetricsPercentiles1<uint> RequestDuration { get; set; }
             public uint ResponseStatusCodes_000 { get; set; } //0 = error
             public uint ResponseStatusCodes_2xx { get; set; } //200=OK, 201=Created, 204=No Content

@@ -12,6 +12,18 @@ public static partial class Extensions
 	/// <summary>|a - b| &lt;= epsilon.</summary>
 	public static bool AlmostEqual(this int a, int b, int epsilon) => Math.Abs((long)a - b) <= Math.Abs((long)epsilon);
 
+	/// <summary>The integers from <paramref name="from"/> to <paramref name="to"/>, both included, counting up or down.</summary>
+	public static IEnumerable<int> EnumerateToValue(this int from, int to)
+	{
+		var step = from <= to ? 1 : -1;
+		for (var i = from; ; i += step)
+		{
+			yield return i;
+			if (i == to)
+				yield break;
+		}
+	}
+
 	/// <summary>|a - b| &lt;= epsilon.</summary>
 	public static bool AlmostEqual(this uint a, uint b, uint epsilon) => (a > b ? a - b : b - a) <= epsilon;
 

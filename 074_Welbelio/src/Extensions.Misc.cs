@@ -96,6 +96,9 @@ public static partial class Extensions
 	public static ulong ParseToUInt64(this string? s, ulong Default = 0)
 		=> ulong.TryParse(s?.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out var v) ? v : Default;
 
+	public static Guid ParseToGuid(this string? s, Guid Default = default)
+		=> Guid.TryParse(s?.Trim(), out var v) ? v : Default;
+
 	/// <summary>s parsed as a float (invariant culture), or null when it is blank or no number.</summary>
 	public static float? TryParseToNullableFloatOrDefault(this string? s)
 		=> float.TryParse(s?.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : null;

@@ -53,6 +53,16 @@ public static partial class Extensions
 			if (set.Contains(c)) sb.Append(c);
 		return sb.ToString();
 	}
+
+	/// <summary>s with every run of c collapsed to one c ("a//b" gives "a/b").</summary>
+	public static string RemoveDuplicateChar(this string s, char c)
+	{
+		if (s is null) return s!;
+		var sb = new StringBuilder(s.Length);
+		foreach (var ch in s)
+			if (ch != c || sb.Length == 0 || sb[^1] != c) sb.Append(ch);
+		return sb.ToString();
+	}
 	#endregion
 
 	#region numbers

@@ -16,79 +16,21 @@ namespace Firefly.Tests;
 /// shared topic of its deployment version, over the in-process Kaleidoscope.
 /// </summary>
 [Collection(ServiceCollectionDef.Name)]
-public sealed class ActionCallTests(ServiceFixture fx, ITestOutputHelper output) : IAsyncLifetime
+public sealed class ActionCallTests(ServiceFixture fx, ITestOutputHelper output)
 {
-    IServiceProcessHost host = null!;
-    KFiber fiber = null!;
-    readonly CancellationTokenSource cts = new();
-    System.Text.StringBuilder log = null!;
+    Task<ServiceFixture.ActionHost> HostAsync() => fx.GetActionHostAsync();
 
-    public async Task InitializeAsync()
+    async Task<PhotonActionResponse> CallAsync(Methods method, string action, string? jsonBody = null, Dictionary<string, Microsoft.Extensions.Primitives.StringValues>? query = null)
     {
-        host = fx.NewProcessHost("firefly-tests-actions");
-        await host.StartAsync();
-        log = ServiceFixture.Pump(host, cts.Token);
-
-        fiber = new KFiber(ServiceFixture.QuantumSpaceName, ServiceFixture.QuantumSpaceId, Welbelio.Glow.API.Internal.Fiber.FiberProtocol.Types,
-            "prism-tests", "Prism", fx.ConnectionString, null!, null!, null!, null!, IsP2PEnabled: false);
-        await fiber.StartAsync().WaitAsync(TimeSpan.FromSeconds(15));
-
-        // ready once Status answers
-        var until = DateTime.UtcNow.AddSeconds(90);
-        PhotonActionResponse? rsp = null;
-        while (DateTime.UtcNow < until && host.IsStarted)
+        var h = await HostAsync();
+        var rsp = await h.CallAsync(method, action, jsonBody, query, 20);
+        if (rsp is not PhotonActionResponse photon)
         {
-            rsp = await CallAsync(Methods.GET, "Status", timeoutSeconds: 3);
-            if (rsp is not null) break;
-            await Task.Delay(500);
+            output.WriteLine(h.Log());
+            Assert.Fail($"{action}: no action response ({rsp?.GetType().Name ?? "null"}: {(rsp as Welbelio.Glow.SDK.Fiber.FiberErrorMsg)?.Message})");
+            return null!;
         }
-        if (rsp is null)
-            Assert.Fail("service did not answer (exited: " + !host.IsStarted + ")\n" + Log());
-    }
-
-    public async Task DisposeAsync()
-    {
-        try { fiber?.Dispose(); } catch { }
-        try { await host.StopAsync(TimespanEx.FromSeconds(10)).WaitAsync(TimeSpan.FromSeconds(20)); } catch { }
-        try { await host.DisposeAsync(); } catch { }
-        cts.Cancel();
-        output.WriteLine(Log());
-    }
-
-    string Log() { lock (log) return log.ToString(); }
-
-    async Task<PhotonActionResponse?> CallAsync(Methods method, string action, string? jsonBody = null, Dictionary<string, Microsoft.Extensions.Primitives.StringValues>? query = null, int timeoutSeconds = 15)
-    {
-        // as Prism's Server.RESTHandler builds it
-        var req = new PhotonActionRequest
-        {
-            RoutingKey = fiber.BuildRoutingKey(fx.Hologram.DeploymentVersion, Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicSharedToken, false),
-            ServiceName = ServiceFixture.ServiceName,
-            ModuleName = "Greeting",
-            ActionName = action,
-            Method = method,
-            FullUrl = "http://localhost/" + ServiceFixture.ServiceName.ToLowerInvariant() + "/greeting/" + action.ToLowerInvariant(),
-            Protocol = "HTTP/1.1",
-            ContentType = jsonBody is null ? null : "application/json",
-            ContentLength = jsonBody is null ? null : Encoding.UTF8.GetByteCount(jsonBody),
-            Path = "/greeting/" + action.ToLowerInvariant(),
-            Query = query,
-        };
-        if (jsonBody is not null)
-            req.BodyZeroPayload = new ArraySegment<byte>(Encoding.UTF8.GetBytes(jsonBody));
-        try
-        {
-            var rsp = await fiber.CallAsync(
-                Welbelio.Glow.API.Internal.Fiber.Firefly.NameConstructor.ExchangeName(ServiceFixture.ServiceName),
-                req.RoutingKey, req, CancellationToken.None, Timeout: TimespanEx.FromSeconds(timeoutSeconds))
-                .AsTask().WaitAsync(TimeSpan.FromSeconds(timeoutSeconds + 5));
-            return rsp as PhotonActionResponse;
-        }
-        catch (Exception ex)
-        {
-            output.WriteLine($"call {action}: {ex.GetType().Name}: {ex.Message}");
-            return null;
-        }
+        return photon;
     }
 
     static string Body(PhotonActionResponse rsp) => rsp.BodyPayload is null ? "" : Encoding.UTF8.GetString(rsp.BodyPayload);
@@ -97,8 +39,7 @@ public sealed class ActionCallTests(ServiceFixture fx, ITestOutputHelper output)
     public async Task Hello_with_valid_body_returns_its_greeting()
     {
         var rsp = await CallAsync(Methods.POST, "Hello", "{\"Name\":\"Ana\",\"Language\":\"de\"}");
-        Assert.NotNull(rsp);
-        Assert.True(rsp!.StatusCode == HttpStatusCode.OK, $"{rsp.StatusCode}: {Body(rsp)}\n{Log()}");
+                Assert.True(rsp.StatusCode == HttpStatusCode.OK, $"{rsp.StatusCode}: {Body(rsp)}");
         using var doc = JsonDocument.Parse(Body(rsp));
         var text = doc.RootElement.EnumerateObject().First(p => p.Name.Equals("Text", StringComparison.OrdinalIgnoreCase)).Value.GetString();
         Assert.Equal("Hallo, Ana", text);
@@ -109,20 +50,17 @@ public sealed class ActionCallTests(ServiceFixture fx, ITestOutputHelper output)
     {
         // Name is [Required]
         var rsp = await CallAsync(Methods.POST, "Hello", "{\"Language\":\"en\"}");
-        Assert.NotNull(rsp);
-        Assert.True(rsp!.StatusCode == HttpStatusCode.BadRequest, $"{rsp.StatusCode}: {Body(rsp)}\n{Log()}");
+                Assert.True(rsp.StatusCode == HttpStatusCode.BadRequest, $"{rsp.StatusCode}: {Body(rsp)}");
     }
 
     [Fact]
     public async Task Find_known_and_unknown_name()
     {
         var ok = await CallAsync(Methods.GET, "Find", query: new(StringComparer.OrdinalIgnoreCase) { ["name"] = "world" });
-        Assert.NotNull(ok);
-        Assert.True(ok!.StatusCode == HttpStatusCode.OK, $"{ok.StatusCode}: {Body(ok)}\n{Log()}");
+                Assert.True(ok.StatusCode == HttpStatusCode.OK, $"{ok.StatusCode}: {Body(ok)}");
         Assert.Contains("Hello, world", Body(ok));
 
         var missing = await CallAsync(Methods.GET, "Find", query: new(StringComparer.OrdinalIgnoreCase) { ["name"] = "nobody" });
-        Assert.NotNull(missing);
-        Assert.True(missing!.StatusCode == HttpStatusCode.NotFound, $"{missing.StatusCode}: {Body(missing)}\n{Log()}");
+                Assert.True(missing.StatusCode == HttpStatusCode.NotFound, $"{missing.StatusCode}: {Body(missing)}");
     }
 }

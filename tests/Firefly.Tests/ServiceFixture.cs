@@ -69,6 +69,7 @@ public sealed class ServiceFixture : IAsyncLifetime
 
     public async Task DisposeAsync()
     {
+        if (actionHost is { IsCompletedSuccessfully: true }) await actionHost.Result.DisposeAsync();
         try { await KProgram.StopAsync(Welbelio.Glow.Kaleidoscope.ExitCodes.Ok).WaitAsync(TimeSpan.FromSeconds(15)); } catch { }
         SqliteConnection.ClearAllPools();
         try { Directory.Delete(TempPath, true); } catch { }
@@ -122,6 +123,97 @@ public sealed class ServiceFixture : IAsyncLifetime
             }
         });
         return sb;
+    }
+
+    Task<ActionHost>? actionHost;
+    readonly object actionHostLock = new();
+
+    /// <summary>One SrvHost running the example service and one Prism-like client fiber, shared by the action tests.</summary>
+    public Task<ActionHost> GetActionHostAsync()
+    {
+        lock (actionHostLock) return actionHost ??= ActionHost.StartAsync(this);
+    }
+
+    public sealed class ActionHost : IAsyncDisposable
+    {
+        public IServiceProcessHost Host = null!;
+        public Welbelio.Glow.Fiber.Kaleidoscope.Fiber Fiber = null!;
+        ServiceFixture fx = null!;
+        readonly CancellationTokenSource cts = new();
+        StringBuilder log = null!;
+
+        public string Log() { lock (log) return log.ToString(); }
+
+        public static async Task<ActionHost> StartAsync(ServiceFixture fx)
+        {
+            var h = new ActionHost { fx = fx };
+            h.Host = fx.NewProcessHost("firefly-tests-actions");
+            await h.Host.StartAsync();
+            h.log = Pump(h.Host, h.cts.Token);
+
+            h.Fiber = new Welbelio.Glow.Fiber.Kaleidoscope.Fiber(QuantumSpaceName, QuantumSpaceId, Welbelio.Glow.API.Internal.Fiber.FiberProtocol.Types,
+                "prism-tests", "Prism", fx.ConnectionString, null!, null!, null!, null!, IsP2PEnabled: false);
+            await h.Fiber.StartAsync().WaitAsync(TimeSpan.FromSeconds(15));
+
+            // ready once the service answers anything
+            var until = DateTime.UtcNow.AddSeconds(60);
+            Welbelio.Glow.SDK.Fiber.FiberMsg? rsp = null;
+            while (DateTime.UtcNow < until && h.Host.IsStarted)
+            {
+                rsp = await h.CallAsync(Welbelio.Glow.SDK.Methods.GET, "Status", null, null, 3);
+                if (rsp is not null) break;
+                await Task.Delay(500);
+            }
+            if (rsp is null)
+            {
+                var log = h.Log();
+                await h.DisposeAsync();
+                Assert.Fail("service did not answer (exited: " + !h.Host.IsStarted + ")\n" + log);
+            }
+            return h;
+        }
+
+        /// <summary>The request Prism's Server.RESTHandler sends for a REST call (Helpers.go: fiber.CallAsync to the service's exchange).</summary>
+        public async Task<Welbelio.Glow.SDK.Fiber.FiberMsg?> CallAsync(Welbelio.Glow.SDK.Methods method, string action, string? jsonBody, Dictionary<string, Microsoft.Extensions.Primitives.StringValues>? query, int timeoutSeconds)
+        {
+            var path = "/greeting/" + action.ToLowerInvariant();
+            var req = new Welbelio.Glow.SDK.PhotonActionRequest
+            {
+                RoutingKey = Fiber.BuildRoutingKey(fx.Hologram.DeploymentVersion, Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicSharedToken, false),
+                ServiceName = ServiceName,
+                ModuleName = "Greeting",
+                ActionName = action,
+                Method = method,
+                FullUrl = "http://localhost/" + ServiceName.ToLowerInvariant() + path,
+                Protocol = "HTTP/1.1",
+                ContentType = jsonBody is null ? null : "application/json",
+                ContentLength = jsonBody is null ? null : Encoding.UTF8.GetByteCount(jsonBody),
+                Path = path,
+                Query = query,
+            };
+            if (jsonBody is not null)
+                req.BodyZeroPayload = new ArraySegment<byte>(Encoding.UTF8.GetBytes(jsonBody));
+            try
+            {
+                return await Fiber.CallAsync(
+                    Welbelio.Glow.API.Internal.Fiber.Firefly.NameConstructor.ExchangeName(ServiceName),
+                    req.RoutingKey, req, CancellationToken.None, Timeout: TimespanEx.FromSeconds(timeoutSeconds))
+                    .AsTask().WaitAsync(TimeSpan.FromSeconds(timeoutSeconds + 5));
+            }
+            catch (Exception ex)
+            {
+                lock (log) log.AppendLine($"call {action}: {ex.GetType().Name}: {ex.Message}");
+                return null;
+            }
+        }
+
+        public async ValueTask DisposeAsync()
+        {
+            try { Fiber?.Dispose(); } catch { }
+            try { await Host.StopAsync(TimespanEx.FromSeconds(10)).WaitAsync(TimeSpan.FromSeconds(20)); } catch { }
+            try { await Host.DisposeAsync(); } catch { }
+            cts.Cancel();
+        }
     }
 
     static string FindExampleDir()

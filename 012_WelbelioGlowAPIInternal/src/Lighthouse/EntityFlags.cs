@@ -15,4 +15,5 @@ public enum EntityFlags
 	None					= 0,
 	IsPrimaryMode			= 1 << 0,
 	IsSecondaryMode			= 1 << 1,
+	WebUI_RunMigrations		= 1 << 2,
     };

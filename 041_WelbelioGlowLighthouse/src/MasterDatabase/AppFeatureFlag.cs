@@ -19,4 +19,13 @@ public class AppFeatureFlag
     public string? Service { get; set; }
     public long? EditedByUserId { get; set; }
     public DateTime EditDate { get; set; }
+    public Welbelio.Glow.SDK.AppFeatureFlagKinds Kind { get; set; }
+    public string? Description { get; set; }
+    public string? DefaultValue { get; set; }
+    public string? Category { get; set; }
+    public string? Group { get; set; }
+    public string? MinValue { get; set; }
+    public string? MaxValue { get; set; }
+    public int Lines { get; set; }
+    public string? ExtraData { get; set; }
 }

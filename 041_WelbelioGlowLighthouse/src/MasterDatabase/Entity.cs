@@ -32,4 +32,5 @@ public class Entity
     public Welbelio.Glow.SDK.EntityTypes SdkType { get; set; }
     public string? HadwareInfoJson { get; set; }
     public string? Settings { get; set; }
+    public Welbelio.Glow.API.Internal.Lighthouse.EntityFlags EntityFlags { get; set; }
 }

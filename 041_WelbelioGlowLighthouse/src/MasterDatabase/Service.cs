@@ -32,4 +32,5 @@ public class Service
     public long? DeploymentId { get; set; }
     public ulong DeploymentVersion { get; set; }
     public bool IsDefault { get; set; }
+    public byte[]? DataSeed { get; set; }
 }

@@ -41,7 +41,7 @@ public static partial class Program
     /// (the reason is logged); in file-sync-only mode it returns once the service files are
     /// loadable, without starting anything.
     /// </summary>
-    private static async Task<bool> LoadService()
+    internal static async Task<bool> LoadService()
     {
         var closure = new LoadServiceClosure();
         var callbacks = new StaticCallbacks();

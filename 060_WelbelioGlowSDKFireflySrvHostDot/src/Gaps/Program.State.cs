@@ -126,7 +126,7 @@ public static partial class Program
     /// <summary>
     /// Writes a line to the console (and so to the service log, through the console capture).
     /// </summary>
-    internal static void ConsoleWriteLine(string line) => Console.WriteLine(line);
+    internal static Action<string> ConsoleWriteLine = Console.WriteLine;
 
     /// <summary>
     /// Development quantum spaces get the stricter service provider checks.

@@ -119,8 +119,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
 					// Admin incidents belong to no quantum space and no user. Non-admins get 0 and
 					// no query is run.
-					res.AdminIncidents = user.IsAdmin ? await DB.Incidents.Where(i => i.QuantumSpaceId == null && i.UserId == null && i.State == Incident.eState.New).CountAsync() : 0;
-					res.UserIncidents = await DB.Incidents.Where(i => i.QuantumSpaceId == null && i.UserId == userId && i.State == Incident.eState.New).CountAsync();
+					res.AdminIncidents = user.IsAdmin ? await DB.Incidents.Where(i => i.QuantumSpaceId == null && i.UserId == null && i.State == Welbelio.Glow.API.Internal.IncidentStates.Active).CountAsync() : 0;
+					res.UserIncidents = await DB.Incidents.Where(i => i.QuantumSpaceId == null && i.UserId == userId && i.State == Welbelio.Glow.API.Internal.IncidentStates.Active).CountAsync();
 
 					return res;
 				}

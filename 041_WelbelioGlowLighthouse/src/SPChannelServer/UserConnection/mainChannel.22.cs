@@ -32,8 +32,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             var DefaultQuantumSpace = await Registry.DefaultQuantumSpace.ConfigureAwait(false);
             // Non-admins never query administrator incidents; the count is a finished task
             // yielding 0.
-            var AdminIncidents = !user.IsAdmin ? Task.FromResult(0) : ctx2.Incidents.Where(i => i.QuantumSpaceId == null && i.UserId == null && (int)i.State == (int)IncidentStates.Unresolved).CountAsync();
-            var UserIncidents = ctx3.Incidents.Where(i => i.QuantumSpaceId == null && i.UserId == userMinimal.userId && (int)i.State == (int)IncidentStates.Unresolved).CountAsync();
+            var AdminIncidents = !user.IsAdmin ? Task.FromResult(0) : ctx2.Incidents.Where(i => i.QuantumSpaceId == null && i.UserId == null && (int)i.State == (int)IncidentStates.Active).CountAsync();
+            var UserIncidents = ctx3.Incidents.Where(i => i.QuantumSpaceId == null && i.UserId == userMinimal.userId && (int)i.State == (int)IncidentStates.Active).CountAsync();
             // Ordered by Id so the list order is stable between calls.
             data = await ctx.QuantumSpaces.OrderBy(k => k.Id).Select(r => new qSpaceManagement.GetInfo.qSpaceInfo
             {
@@ -67,7 +67,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                LoggingFlags_Kaleidoscope = r.LoggingFlags_Kaleidoscope,
                LoggingFlags_Firefly = r.LoggingFlags_Firefly,
                LoggingFlags_Lighthouse = r.LoggingFlags_Lighthouse,
-               IncidentType = r.Incidents.Where(i => (int)i.State == (int)IncidentStates.Unresolved).Max(i => (Welbelio.Glow.SDK.IncidentTypes?)i.IncidentType),
+               IncidentType = r.Incidents.Where(i => (int)i.State == (int)IncidentStates.Active).Max(i => (Welbelio.Glow.SDK.IncidentTypes?)i.IncidentType),
                Domains = r.QuantumSpaceDomains.Select(q => new qSpaceManagement.GetInfo.qSpaceInfo.DomainInfo()
                {
                   Domain = q.Domain,

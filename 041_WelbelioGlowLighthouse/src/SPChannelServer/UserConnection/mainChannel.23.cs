@@ -116,13 +116,13 @@ internal sealed partial class mainChannel : IDisposable
                 // These entries are written after the save. If one throws, the move stays saved
                 // but the catch reports failure. Both entries record the full requested list, not
                 // only the moved domains.
-                await Helpers.SubmitTimelineEntry(fromqSpaceId, user.Id, Welbelio.Glow.API.Internal.Lighthouse.Timeline.eMessages.SET_VALUE)
+                await Helpers.SubmitTimelineEntry(fromqSpaceId, user.Id, Welbelio.Glow.API.Internal.Lighthouse.Timeline.eMessages.user_transfered_domain_fromto_quantum_space)
                     .WithValue_User("user", user)
                     .WithValue_QuantumSpace("src_qspace", srcqSpaceInfo)
                     .WithValue_QuantumSpace("dst_qspace", dstqSpaceInfo)
                     .WithValue("domain", String.Join(",", reqBindings), reqBindings?.ToJSON())
                     .SubmitAsync(Registry.DB_Master);
-                await Helpers.SubmitTimelineEntry(toqSpaceId, user.Id, Welbelio.Glow.API.Internal.Lighthouse.Timeline.eMessages.SET_VALUE)
+                await Helpers.SubmitTimelineEntry(toqSpaceId, user.Id, Welbelio.Glow.API.Internal.Lighthouse.Timeline.eMessages.user_transfered_domain_fromto_quantum_space)
                     .WithValue_User("user", user)
                     .WithValue_QuantumSpace("src_qspace", srcqSpaceInfo)
                     .WithValue_QuantumSpace("dst_qspace", dstqSpaceInfo)
@@ -140,8 +140,7 @@ internal sealed partial class mainChannel : IDisposable
                     };
                     
                     var routingKey = fiber.BuildRoutingKey(
-                                        Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicBroadcastToken,
-                                        announce: true
+                                        Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicBroadcastToken
                                     );
                     await fiber.SendMessage(
                             Welbelio.Glow.API.Internal.Fiber.AnnouncementBus.Constants.ExchangeName,

@@ -235,7 +235,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 if (qs.ServiceMetricsLog.Count > 0)
                 {
                     // The total across all services is narrowed to uint.
-                    memoryUsedTotal = (uint)qs.ServiceMetricsLog.Sum(v => v.Value.Memory_Used_MB);
+                    memoryUsedTotal = (uint)qs.ServiceMetricsLog.Sum(v => (long)v.Value.MetricsLog.FrontOrDefault().Memory_Used_MB.P100);
                 }
 
                 // Populate metrics data from latest sample
@@ -270,19 +270,18 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 // Query database for unsolved incidents affecting this quantum space
                 rsp.IncidentsCount = await Registry.DB_Master.ExecuteQueryAsync(async (dbSchema) =>
                 {
-                    // Solved is compared as text. Only rows whose value is exactly "0" count as
-                    // unsolved.
-                    var incidents = await (dbSchema.MonitorIncidents
+                    // Only active incidents count as unsolved.
+                    var incidents = await (dbSchema.Incidents
                         .AsNoTracking()
-                        .Where(a => a.QSpaceId == targetQSpace && a.Solved == "0")
+                        .Where(a => a.QuantumSpaceId == targetQSpace && a.State == IncidentStates.Active)
                         .CountAsync());
                     return incidents;
                 });
 
                 // Aggregate log counts across all HUD samples (information, warnings, errors)
-                rsp.Logs_Information = hudms.SumEx<QuantumSpaceInfo.HUDSampleInfo>(static (HUDSampleInfo) => HUDSampleInfo.Logs_Information, true);
-                rsp.Logs_Warnings = hudms.SumEx<QuantumSpaceInfo.HUDSampleInfo>(static (HUDSampleInfo) => HUDSampleInfo.Logs_Warnings, true);
-                rsp.Logs_Errors = hudms.SumEx<QuantumSpaceInfo.HUDSampleInfo>(static (HUDSampleInfo) => HUDSampleInfo.Logs_Errors, true);
+                rsp.Logs_Information = hudms.SumEx<QuantumSpaceInfo.HUDSampleInfo>(static (HUDSampleInfo) => HUDSampleInfo.Log_Info, true);
+                rsp.Logs_Warnings = hudms.SumEx<QuantumSpaceInfo.HUDSampleInfo>(static (HUDSampleInfo) => HUDSampleInfo.Log_Warnings, true);
+                rsp.Logs_Errors = hudms.SumEx<QuantumSpaceInfo.HUDSampleInfo>(static (HUDSampleInfo) => HUDSampleInfo.Log_Errors, true);
 
                 // Query Master database for entities and count the fireflies and prisms running on this quantum space
                 var entities = await Registry.DB_Master.ExecuteQueryAsync(async (dbSchema) =>

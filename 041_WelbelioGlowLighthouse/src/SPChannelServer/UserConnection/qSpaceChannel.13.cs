@@ -74,7 +74,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             try
             {
                 await CheckPermission((Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.ServicePermissions)8L);
-                _ = qSpaceId;
+                _ = this.qSpaceId;
                 Welbelio.Glow.Fiber.Kaleidoscope.Fiber fb = Registry.SystemFiberMQ;
                 long? quantumSpace = req.QuantumSpace;
                 long qSpaceId = this.qSpaceId;

@@ -36,31 +36,31 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 if (!dateSelected)
                 {
                     // The defaults are written back into the request, so the later .Value reads
-                    // always find both dates set. The end is 30 minutes past now. For PerMinute
+                    // always find both dates set. The end is 30 minutes past now. For min30
                     // the window runs from now-30min to now+30min, one hour wide.
                     req.EndDate = DateTime.UtcNow.AddMinutes(30);
                     switch (req.AggregationPeriod)
                     {
-                        case GetStatistics.AggregationPeriod.PerMinute:
+                        case GetStatistics.AggregationPeriod.min30:
                             req.StartDate = DateTime.UtcNow.AddMinutes(-30);
                             break;
-                        case GetStatistics.AggregationPeriod.PerHour:
+                        case GetStatistics.AggregationPeriod.hour1:
                             req.StartDate = DateTime.UtcNow.AddHours(-1);
                             break;
-                        case GetStatistics.AggregationPeriod.Per15Minutes:
+                        case GetStatistics.AggregationPeriod.hour6:
                             req.StartDate = DateTime.UtcNow.AddHours(-15);
                             break;
-                        case GetStatistics.AggregationPeriod.Per20Minutes:
+                        case GetStatistics.AggregationPeriod.hour12:
                             req.StartDate = DateTime.UtcNow.AddHours(-20);
                             break;
-                        case GetStatistics.AggregationPeriod.Per30Minutes:
+                        case GetStatistics.AggregationPeriod.hour24:
                             req.StartDate = DateTime.UtcNow.AddHours(-30);
                             break;
-                        case GetStatistics.AggregationPeriod.Per60Minutes:
+                        case GetStatistics.AggregationPeriod.hour48:
                             req.StartDate = DateTime.UtcNow.AddHours(-60);
                             break;
                         // Any period not listed falls back to the same 30-minute start as
-                        // PerMinute.
+                        // min30.
                         default:
                             req.StartDate = DateTime.UtcNow.AddMinutes(-30);
                             break;

@@ -50,7 +50,7 @@ internal sealed partial class qSpaceChannel : Welbelio.SPChannel.Channels.Custom
          // off, so malformed stored text does not fail the whole read.
          r.SecretNames = c.SecretsProvider_SecretNamesJson != null ?
             c.SecretsProvider_SecretNamesJson.FromJSON<System.Collections.Generic.List<Manage.Configs.SecretsProvider.SecretNameEntry>>(
-               throwErrorOnInvalidSyntax: false) :
+               throwOnError: false) :
             null;
          return r;
       }
@@ -84,7 +84,7 @@ internal sealed partial class qSpaceChannel : Welbelio.SPChannel.Channels.Custom
          // The KeyVault check runs before the row is loaded, so a bad request costs no query.
          // Whitespace-only names count as missing. The thrown exception reaches the catch below
          // and comes back as its message, without IsPermissionDenied.
-         if (req.SecretsProvider == SecretsProviders.AzureKeyVault && string.IsNullOrWhiteSpace(req.KeyVault))
+         if (req.SecretsProvider == SecretsProviders.Azure && string.IsNullOrWhiteSpace(req.KeyVault))
             throw new Exception("No KeyVault name specified for Azure KeyVault provider");
          
          var c = await db.QuantumSpaces.FirstOrDefaultAsync(q => q.Id == _qSpaceId);
@@ -205,7 +205,7 @@ internal sealed partial class qSpaceChannel : Welbelio.SPChannel.Channels.Custom
          // about values that are already stored.
          try
          {
-            await Helpers.BroadcastQspaceUpdate(qSpaceId);
+            await global::Welbelio.Glow.Lighthouse.Helpers.BroadcastQspaceUpdate(qSpaceId);
          }
          catch (Exception ex)
          {

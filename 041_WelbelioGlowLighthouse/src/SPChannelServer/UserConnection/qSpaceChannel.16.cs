@@ -83,7 +83,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                     }
                     // The snapshot must be taken before any assignment. The timeline entry
                     // compares it with the saved model to record what changed.
-                    string? changeset_Before = qSpaceModel?.ToJSON(pretty: false);
+                    string? changeset_Before = qSpaceModel?.ToJSON(indent: false);
                     // Only Type and EnvironmentName changes are reported back as needing a
                     // deployment. For example, changing Type from A to B adds "Type : A -> B".
                     // Other settings take effect without being listed.
@@ -100,7 +100,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                         qSpaceModel.Description = req.Description?.Clamp(4096, "...");
                         // Duplicate origins are dropped and the list is stored as JSON text. A
                         // null list stores null.
-                        qSpaceModel.ExtraCORS = req.ExtraCORS?.GetUnique()?.ToJSON(pretty: false)!;
+                        qSpaceModel.ExtraCORS = req.ExtraCORS?.GetUnique()?.ToJSON(indent: false)!;
 
                         qSpaceModel.LoggingHandlingMode_IP = req.LoggingHandlingMode_IP;
                         qSpaceModel.LoggingHandlingMode_Email = req.LoggingHandlingMode_Email;
@@ -268,7 +268,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                         return DenyNewChannel("Could not find qspace!");
 
                     // HasSecrets is true for any secrets provider except SECRETSPROVIDER_DISABLED.
-                    Response userData = new() { LighthouseVersion = Registry.Version, HasSecrets = qSpaceModel.SecretsProvider != SecretsProviders.eSecretsProvider.SECRETSPROVIDER_DISABLED };
+                    Response userData = new() { LighthouseVersion = Registry.Version, HasSecrets = qSpaceModel.SecretsProvider != Welbelio.Glow.API.Internal.SecretsProviders.None };
                     // The channel is accepted as a SequentialChannel served by
                     // DeployRequestHandler. The deploy-specific payload travels in UserData.
                     Welbelio.SPChannel.Messages.ChannelManagement.ChannelOpenResponse response = AcceptNewChannel<SequentialChannel>(req, DeployRequestHandler, null);

@@ -174,21 +174,24 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
                                                                        ,string? filter_AppUserEmail
                                                                        ,long? routeLookupId
                                                                        ,List<LogFilterProperty>? filter_properties
+                                                                       ,IQueryable<LogEntry> entries
+                                                                       ,IQueryable<LogEntryProperty> entryProperties
                                                                         )
     {   
 
                 if (filter_EntryMethod != default)
                 {
                     var _filter_EntryMethod = (byte)filter_EntryMethod;
-                    rayQuery = rayQuery.Where(r => r.EntryMethod == _filter_EntryMethod);
+                    rayQuery = rayQuery.Where(r => r.Entry_Method == (Methods2)_filter_EntryMethod);
                 }
 
 
                 if (!string.IsNullOrWhiteSpace(sourceIP))
                 {
-                    if (PhotonFX.IPEx.TryParse(sourceIP, out var _sourceIP))
+                    if (System.Net.IPAddress.TryParse(sourceIP, out var _sourceIP))
                     {
-                        rayQuery = rayQuery.Where(r => r.SourceIP == _sourceIP.PackedIPAddress);
+                        var _sourceIPString = _sourceIP.ToString();
+                        rayQuery = rayQuery.Where(r => r.SourceIP == _sourceIPString);
                     }
                     else
                     {
@@ -236,35 +239,41 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 
                 if (!string.IsNullOrWhiteSpace(filter_ServiceName))
                 {
-                    rayQuery = rayQuery.Where(r => EF.Functions.Like(r.ServiceName, filter_ServiceName.ToSQLiteLikePattern()));
+                    // The ray's route lookups read "service/module/action".
+                    var _like = filter_ServiceName.ToSQLiteLikePattern() + "/%";
+                    rayQuery = rayQuery.Where(r => EF.Functions.Like(r.RouteLookup1!.String, _like) || EF.Functions.Like(r.RouteLookup2!.String, _like) || EF.Functions.Like(r.RouteLookup3!.String, _like));
                 }
 
                 if (!string.IsNullOrWhiteSpace(filter_ModuleName))
                 {
-                    rayQuery = rayQuery.Where(r => EF.Functions.Like(r.ModuleName, filter_ModuleName.ToSQLiteLikePattern()));
+                    var _like = "%/" + filter_ModuleName.ToSQLiteLikePattern() + "/%";
+                    rayQuery = rayQuery.Where(r => EF.Functions.Like(r.RouteLookup1!.String, _like) || EF.Functions.Like(r.RouteLookup2!.String, _like) || EF.Functions.Like(r.RouteLookup3!.String, _like));
                 }
 
                 if (!string.IsNullOrWhiteSpace(filter_ActionName))
                 {
-                    rayQuery = rayQuery.Where(r => EF.Functions.Like(r.ActionName, filter_ActionName.ToSQLiteLikePattern()));
+                    var _like = "%/" + filter_ActionName.ToSQLiteLikePattern();
+                    rayQuery = rayQuery.Where(r => EF.Functions.Like(r.RouteLookup1!.String, _like) || EF.Functions.Like(r.RouteLookup2!.String, _like) || EF.Functions.Like(r.RouteLookup3!.String, _like));
                 }
 
                 if (!string.IsNullOrWhiteSpace(filter_Category))
                 {
-                    rayQuery = rayQuery.Where(r => EF.Functions.Like(r.Category, filter_Category.ToSQLiteLikePattern()));
+                    // A ray matches if any one of its log entries has the category.
+                    rayQuery = rayQuery.Where(r => entries.Any(e => e.RayId == r.Id && EF.Functions.Like(e.Category!.String, filter_Category.ToSQLiteLikePattern())));
                 }
 
                 // A ray matches if any one of its log entries matches the message pattern.
                 if (!string.IsNullOrWhiteSpace(filter_LogMessage))
                 {
-                    rayQuery = rayQuery.Where(r => r.Logs.Any(e => EF.Functions.Like(e.Message, filter_LogMessage.ToSQLiteLikePattern())));
+                    rayQuery = rayQuery.Where(r => entries.Any(e => e.RayId == r.Id && EF.Functions.Like(e.Message!.String, filter_LogMessage.ToSQLiteLikePattern())));
                 }
 
                 // Unlike the text filters, this applies to an empty string too. Guid.Parse throws
                 // FormatException for an empty or malformed id.
                 if (filter_RayId is not null)
                 {
-                    var dbg_filter_RayId = Guid.Parse(filter_RayId);
+                    // Ray ids are stored as the 32 lower-case hex digits of the Guid.
+                    var dbg_filter_RayId = Guid.Parse(filter_RayId).ToString("N");
 
                     rayQuery = rayQuery.Where(r => r.RayId == dbg_filter_RayId);
                 }
@@ -275,134 +284,56 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
                 {
                     var dbg_filter_RayTag = filter_RayTag;
 
-                    rayQuery = rayQuery.Where(r => r.RayTag == dbg_filter_RayTag);
+                    rayQuery = rayQuery.Where(r => r.Tag!.String == dbg_filter_RayTag);
                 }
 
-                // Rays without a session, or without this session field, never match the user
-                // filters.
+                // Rays without this app user field never match the user filters.
                 if (!string.IsNullOrWhiteSpace(filter_AppUserId))
                 {
-                    rayQuery = rayQuery.Where(r => r.Session != null && r.Session.Value.UserId != null
-                                               && EF.Functions.Like(r.Session.Value.UserId, filter_AppUserId.ToSQLiteLikePattern()));
+                    rayQuery = rayQuery.Where(r => r.App_UserId != null
+                                               && EF.Functions.Like(r.App_UserId.String, filter_AppUserId.ToSQLiteLikePattern()));
                 }
 
                 if (!string.IsNullOrWhiteSpace(filter_AppUserName))
                 {
-                    rayQuery = rayQuery.Where(r => r.Session != null && r.Session.Value.UserName != null
-                                               && EF.Functions.Like(r.Session.Value.UserName, filter_AppUserName.ToSQLiteLikePattern()));
+                    rayQuery = rayQuery.Where(r => r.App_UserName != null
+                                               && EF.Functions.Like(r.App_UserName.String, filter_AppUserName.ToSQLiteLikePattern()));
                 }
 
                 if (!string.IsNullOrWhiteSpace(filter_AppUserEmail))
                 {
-                    rayQuery = rayQuery.Where(r => r.Session != null && r.Session.Value.UserEmail != null
-                                               && EF.Functions.Like(r.Session.Value.UserEmail, filter_AppUserEmail.ToSQLiteLikePattern()));
+                    rayQuery = rayQuery.Where(r => r.App_UserEmail != null
+                                               && EF.Functions.Like(r.App_UserEmail.String, filter_AppUserEmail.ToSQLiteLikePattern()));
                 }
 
                 if (routeLookupId.HasValue)
                 {
-                    rayQuery = rayQuery.Where(r => r.RouteLookupId == routeLookupId.Value);
+                    var _routeLookupId = (int)routeLookupId.Value;
+                    rayQuery = rayQuery.Where(r => r.RouteLookup1Id == _routeLookupId || r.RouteLookup2Id == _routeLookupId || r.RouteLookup3Id == _routeLookupId);
                 }
 
                 // Compile the property log expression tree
                 Expression<Func<LogRay, bool>>? filterPropertiesExpression = null;
 
-                // Property filters are applied in ascending Group order. OrderBy is stable, so
-                // entries that share a Group keep their input order.
+                // Every property filter must match (AND). A comma-separated key becomes several
+                // alternatives that are OR-ed together; an empty key still yields one alternative
+                // with an empty pattern. Key and value are LIKE matches against the entry
+                // properties of the ray (the value as given, without ToSQLiteLikePattern).
                 if (filter_properties != null && filter_properties.Count > 0)
                 {
-                    // Each entry joins the accumulated expression by its own GroupLinkOperator,
-                    // strictly left to right with no precedence. A, then B with Or, then C with
-                    // And gives (A || B) && C. The first entry's operator has no effect.
-                    foreach (var prop in filter_properties.OrderBy(p => p.Group))
+                    foreach (var prop in filter_properties)
                     {
-                        // A comma-separated key becomes several alternatives that are OR-ed
-                        // together. An empty key still yields one alternative with an empty
-                        // pattern.
-                        var propKeys = prop.Key.Split(',');
+                        var propKeys = (prop.Key ?? string.Empty).Split(',');
 
                         Expression<Func<LogRay, bool>>? propKeyExpression = null;
 
                         foreach (var propKey in propKeys)
                         {
-                            Expression<Func<LogRay, bool>> subExpr;
-
-                            if (prop.KeyType == (byte)LogFilterProperty.KeyTypes.String)
-                            {
-                                var strPropKeyLike = propKey.ToSQLiteLikePattern();
-                                // The value is used as given, without ToSQLiteLikePattern. A
-                                // non-string Value becomes null here.
-                                var strValue = (prop.Value as string)!;
-                                switch ((LogFilterProperty.ValueCompares)prop.Compare)
-                                {
-                                    case LogFilterProperty.ValueCompares.Equals:
-                                        // Equals on strings is a LIKE match, so the stored value
-                                        // is compared as a pattern match rather than by plain
-                                        // equality.
-                                        subExpr = r => r.Logs.Any(e => e.Properties != null && e.Properties.Any(ep => EF.Functions.Like(ep.Key, strPropKeyLike) && EF.Functions.Like(ep.Value as string, strValue)));
-                                        break;
-                                    case LogFilterProperty.ValueCompares.NotEquals:
-                                        // NotEquals matches when any entry has a matching key
-                                        // whose value does not match. Other entries may still hold
-                                        // the value.
-                                        subExpr = r => r.Logs.Any(e => e.Properties != null && e.Properties.Any(ep => EF.Functions.Like(ep.Key, strPropKeyLike) && !EF.Functions.Like(ep.Value as string, strValue)));
-                                        break;
-                                    case LogFilterProperty.ValueCompares.GreaterThan:
-                                        // The ordering compares apply only to properties stored as
-                                        // strings, through string.Compare.
-                                        subExpr = r => r.Logs.Any(e => e.Properties != null && e.Properties.Any(ep => EF.Functions.Like(ep.Key, strPropKeyLike) && ep.Value is string && string.Compare((string)ep.Value, strValue) > 0));
-                                        break;
-                                    case LogFilterProperty.ValueCompares.GreaterThanOrEqual:
-                                        subExpr = r => r.Logs.Any(e => e.Properties != null && e.Properties.Any(ep => EF.Functions.Like(ep.Key, strPropKeyLike) && ep.Value is string && string.Compare((string)ep.Value, strValue) >= 0));
-                                        break;
-                                    case LogFilterProperty.ValueCompares.LessThan:
-                                        subExpr = r => r.Logs.Any(e => e.Properties != null && e.Properties.Any(ep => EF.Functions.Like(ep.Key, strPropKeyLike) && ep.Value is string && string.Compare((string)ep.Value, strValue) < 0));
-                                        break;
-                                    case LogFilterProperty.ValueCompares.LessThanOrEqual:
-                                        subExpr = r => r.Logs.Any(e => e.Properties != null && e.Properties.Any(ep => EF.Functions.Like(ep.Key, strPropKeyLike) && ep.Value is string && string.Compare((string)ep.Value, strValue) <= 0));
-                                        break;
-
-                                    // An unsupported operator throws while the filter is being
-                                    // built, before any query runs.
-                                    default: throw new NotSupportedException($"Compare operator {prop.Compare} not supported for string key types.");
-                                }
-                            }
-                            else if (prop.KeyType == (byte)LogFilterProperty.KeyTypes.Double)
-                            {
-                                var strPropKeyLike = propKey.ToSQLiteLikePattern();
-
-                                switch ((LogFilterProperty.ValueCompares)prop.Compare)
-                                {
-                                    case LogFilterProperty.ValueCompares.Equals:
-                                        // prop.Value must be a boxed double, because unboxing any
-                                        // other boxed type throws InvalidCastException. Only
-                                        // properties stored as double can match.
-                                        subExpr = r => r.Logs.Any(e => e.Properties != null && e.Properties.Any(ep => EF.Functions.Like(ep.Key, strPropKeyLike) && ep.Value is double && (double)ep.Value == (double)prop.Value!));
-                                        break;
-                                    case LogFilterProperty.ValueCompares.NotEquals:
-                                        subExpr = r => r.Logs.Any(e => e.Properties != null && e.Properties.Any(ep => EF.Functions.Like(ep.Key, strPropKeyLike) && ep.Value is double && (double)ep.Value != (double)prop.Value!));
-                                        break;
-                                    case LogFilterProperty.ValueCompares.GreaterThan:
-                                        subExpr = r => r.Logs.Any(e => e.Properties != null && e.Properties.Any(ep => EF.Functions.Like(ep.Key, strPropKeyLike) && ep.Value is double && (double)ep.Value > (double)prop.Value!));
-                                        break;
-                                    case LogFilterProperty.ValueCompares.GreaterThanOrEqual:
-                                        subExpr = r => r.Logs.Any(e => e.Properties != null && e.Properties.Any(ep => EF.Functions.Like(ep.Key, strPropKeyLike) && ep.Value is double && (double)ep.Value >= (double)prop.Value!));
-                                        break;
-                                    case LogFilterProperty.ValueCompares.LessThan:
-                                        subExpr = r => r.Logs.Any(e => e.Properties != null && e.Properties.Any(ep => EF.Functions.Like(ep.Key, strPropKeyLike) && ep.Value is double && (double)ep.Value < (double)prop.Value!));
-                                        break;
-                                    case LogFilterProperty.ValueCompares.LessThanOrEqual:
-                                        subExpr = r => r.Logs.Any(e => e.Properties != null && e.Properties.Any(ep => EF.Functions.Like(ep.Key, strPropKeyLike) && ep.Value is double && (double)ep.Value <= (double)prop.Value!));
-                                        break;
-
-                                    default: throw new NotSupportedException($"Compare operator {prop.Compare} not supported for double key types.");
-                                }
-                            }
-                            else
-                            {
-                                // Key types other than String and Double are rejected while the
-                                // filter is being built.
-                                throw new NotSupportedException($"Key type {prop.KeyType} is not supported for filtering.");
-                            }
+                            var strPropKeyLike = propKey.ToSQLiteLikePattern();
+                            var strValue = prop.Value;
+                            Expression<Func<LogRay, bool>> subExpr = strValue is null
+                                ? r => entryProperties.Any(ep => ep.LogRayId == r.Id && EF.Functions.Like(ep.Key.String, strPropKeyLike))
+                                : r => entryProperties.Any(ep => ep.LogRayId == r.Id && EF.Functions.Like(ep.Key.String, strPropKeyLike) && EF.Functions.Like(ep.Value!.String, strValue));
 
                             // Any of the keys may match
                             if (propKeyExpression == null)
@@ -413,24 +344,10 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
                             }
                         }
 
-                        // Link the groups
-                        if (prop.GroupLinkOperator == LogFilterProperty.LogicalExpressions.Or)
+                        if (propKeyExpression != null)
                         {
-                            // propKeyExpression is never null at this point, because the key loop
-                            // always runs at least once.
-                            if (propKeyExpression != null)
-                            {
-                                var preceding = filterPropertiesExpression;
-                                filterPropertiesExpression = preceding == null ? propKeyExpression : CombineFilters(preceding, propKeyExpression, useOr: true);
-                            }
-                        }
-                        else
-                        {
-                            if (propKeyExpression != null)
-                            {
-                                var preceding = filterPropertiesExpression;
-                                filterPropertiesExpression = preceding == null ? propKeyExpression : CombineFilters(preceding, propKeyExpression, useOr: false);
-                            }
+                            var preceding = filterPropertiesExpression;
+                            filterPropertiesExpression = preceding == null ? propKeyExpression : CombineFilters(preceding, propKeyExpression, useOr: false);
                         }
                     }
                 }
@@ -458,13 +375,13 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
         // Any rule not listed returns the query without ordering.
         switch (rule)
         {
-            case SortingRules.Timestamp_last_first:
+            case SortingRules.Timestamp_Old2New:
                 return dbRays.OrderBy(e => e.TimestampTicks);
-            case SortingRules.Timestamp_first_last:
+            case SortingRules.Timestamp_New2Old:
                 return dbRays.OrderByDescending(e => e.TimestampTicks);
-            case SortingRules.LogCount_high_low:
+            case SortingRules.LogEntries_High2Low:
                 return dbRays.OrderByDescending(e => e.LogEntriesCount);
-            case SortingRules.LogCount_low_high:
+            case SortingRules.LogEntries_Low2High:
                 return dbRays.OrderBy(e => e.LogEntriesCount);
             default:
                 break;
@@ -625,7 +542,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
         // cancellation the earlier batches stay deleted, and the same empty response is returned.
         while (!cancellationToken.IsCancellationRequested)
         {
-            var job = await db.GetAppJobs(qSpace.SlotId)
+            var job = await db.GetAppJobs(qSpace.SlotId!.Value)
                               .Where(e => e.QueueId == queueId)
                               .OrderBy(j => j.AddedAtTicks)
                               .Take(QueryLimit)
@@ -636,7 +553,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
                 break;
             }
 
-            db.AppJobs.RemoveRange(job);
+            db.RemoveRange(job);
             // Each batch is saved before the next read, so the next query returns only the rows
             // that remain and the loop stops once the queue is empty.
             await db.SaveChangesAsync();
@@ -661,3 +578,12 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
     }
 }
 #pragma warning restore
+
+/// <summary>
+/// LIKE patterns for the log filters: '*' is the user's wildcard and becomes '%'; text without
+/// '*' matches as a whole (LIKE without wildcards, case-insensitive in SQLite).
+/// </summary>
+file static class LogFilterLikePattern
+{
+    public static string ToSQLiteLikePattern(this string s) => s.Replace('*', '%');
+}

@@ -28,9 +28,9 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
             internal async Task<Dictionary<long, Dictionary<string, string>>?> LoadPropertiesAsync()
             {
-                // Only entries flagged with FlagPropertiesRequestResponse have properties. With
+                // Only entries flagged with HasProperties have properties. With
                 // none flagged, the query is skipped and null is returned, not an empty map.
-                var propertyRequests = logs.Where(e => e.Flags.HasFlag(LogEntryFlags.FlagPropertiesRequestResponse)).Select(e => e.Id).ToList();
+                var propertyRequests = logs.Where(e => e.Flags.HasFlag(LogEntryFlags.HasProperties)).Select(e => e.Id).ToList();
                 if (propertyRequests.Count == 0)
                     return null;
 

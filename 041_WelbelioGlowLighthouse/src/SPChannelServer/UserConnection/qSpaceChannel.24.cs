@@ -46,7 +46,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
     {
         try
         {
-            await this.CheckPermission(App_AppCachesPermissions.AddEditEntry);
+            await this.CheckPermission(App_AppCachesPermissions.Edit_Entry);
 
             // Copied to a local so the query expression captures a plain value rather than the
             // instance member.
@@ -111,8 +111,8 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 
             return new()
             {
-                IsSuccess = result.IsSuccess,
-                Message = result.Message
+                IsSuccess = result.Item1,
+                Message = result.Item3
             };
         }
         catch (Exception ex)
@@ -180,12 +180,12 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
             }
 
             var result = await Registry.AppDistributedCache
-                                            .Remove(qSpaceId, queryResult.ServiceName, queryResult.CacheName, cancellationToken);
+                                            .Delete(qSpaceId, queryResult.ServiceName, queryResult.CacheName, cancellationToken);
 
             return new()
             {
-                IsSuccess = result.IsSuccess,
-                Message = result.Message
+                IsSuccess = result.Item1,
+                Message = result.Item2
             };
         }
         catch (Exception ex)

@@ -25,7 +25,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             try
             {
                 // Checked before any database access, so a denied caller runs no query.
-                await CheckPermission(QuantumSpacePermissions.App_AppCachesPermissions.AccessMask);
+                await CheckPermission(QuantumSpacePermissions.App_AppCachesPermissions.View);
 
                 var qSpaceId = this.qSpaceId;
                 var entryId = req.CacheEntryId;
@@ -101,7 +101,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
         {
             try
             {
-                await CheckPermission(QuantumSpacePermissions.App_AppJobPermissions.AccessMask);
+                await CheckPermission(QuantumSpacePermissions.App_AppJobPermissions.Edit_Job);
 
                 var qSpaceId = this.qSpaceId;
                 var queueId = req.QueueId;
@@ -134,9 +134,9 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
                 return new SPChannelMessages.qSpace.App.AppJobs.AddEditJob.Response
                 {
-                    IsSuccess = sres.IsSuccess,
-                    Message = sres.Message,
-                    JobId = sres.JobId
+                    IsSuccess = sres.Item1,
+                    Message = sres.Item2,
+                    JobId = sres.Item3
                 };
             }
             catch (Exception ex)

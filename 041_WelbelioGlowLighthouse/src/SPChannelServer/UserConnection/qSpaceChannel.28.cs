@@ -48,7 +48,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 					var queue = await db_AppData.GetAppJobQueues(slotId)
 								.Where(e => e.QuantumSpaceId == qSpaceId && e.Id == queueId)
 								.Select(e => new { ServiceName = e.ServiceName, QueueName = e.Name, Scope = e.Scope })
-								.Cacheable(default,25.ms())
+								.Cacheable(default, TimeSpan.FromMilliseconds(25))
 								.FirstOrDefaultAsync(cancellationToken);
 					if (queue is null)
 						return new CancelJob.Response()
@@ -69,8 +69,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 					// Recorded only after a successful cancel. The queue label is "service:name",
 					// or just the name when ServiceName is null.
 					await Helpers.SubmitTimelineEntry(qSpaceId, User.Id, Timeline.eMessages.user_canceled_appjob)
-					.WithValue_User()
-					.WithValue_QuantumSpace()
+					.WithValue_User("user", User)
+					.WithValue_QuantumSpace("qspace", qSpace)
 					.WithValue("queue", $"{(queue.ServiceName is null ? null : queue.ServiceName + ":")}{queue.QueueName}")
 					.WithValue("appJob", req.JobId.ToStringInvariant())
 					.ForDeploymentId(qSpace.DeploymentId)

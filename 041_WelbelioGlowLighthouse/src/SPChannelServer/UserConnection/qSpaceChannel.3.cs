@@ -121,7 +121,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 			await fiber.BroadcastCallAsync<API.Internal.Fiber.GenericResponse>(
 				API.Internal.Fiber.EntityBus.Constants.ExchangeName,
 				topic,
-				debuggerAttachDettachReq, CancellationToken.None).TimeoutAfter(250);
+				debuggerAttachDettachReq, CancellationToken.None).AsTask().TimeoutAfter(250);
 		}
 
 		private async Task<ChannelOpenResponse> handle_qSpace_OpenEntityTunnel(OpenEntityTunnel.Request req, CancellationToken cancellationToken)
@@ -184,7 +184,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 				List<GetServices.ServiceDescriptor> result;
 				// Peer mode lists live services only by name. There is no database row, so Id is
 				// default, IsEnabled is always true and DeploymentId is 0.
-				if (req.Flags.HasFlag(API.Internal.Lighthouse.SPChannelMessages.qSpace.GetServices.Request.eFlags.getFromSPChannelPeers))
+				if (req.Flags.HasFlag(API.Internal.Lighthouse.SPChannelMessages.qSpace.GetServices.Request.eFlags.ListRuntimeService))
 				{
 					result = Registry.EntityManager.GetActiveServices(qSpaceId).Select(i => new GetServices.ServiceDescriptor()
 					{
@@ -327,7 +327,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 					var stream = new CallBackOnDisposeStreamWrapper<FileStream>(
 						new FileStream(tmpFile, FileMode.Open, FileAccess.Read, FileShare.Read), null, _ =>
 						{
-							_ = Task.Run(async () =>
+							Task.Run(async () =>
 							{
 								int retries = 0;
 								// Up to 10 attempts, 1 second apart, covering a file still held
@@ -354,7 +354,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 				{
 					// On failure the temp file is removed the same way, and the original exception
 					// is rethrown.
-					_ = Task.Run(async () =>
+					Task.Run(async () =>
 					{
 						int retries = 0;
 						while (retries < 10)
@@ -493,7 +493,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 						await Helpers.SubmitTimelineEntry(qSpaceId, User.Id, timelineMsg)
 							.WithValue_User("user", User)
 							.WithValue_QuantumSpace("qspace", qSpace)
-							.WithValue_String("service", req.ServiceName)
+							.WithValue("service", req.ServiceName)
 							.SubmitAsync(db);
 					}
 				}

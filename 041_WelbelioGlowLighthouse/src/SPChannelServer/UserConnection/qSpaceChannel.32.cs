@@ -28,7 +28,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 // Copied into a local so the queries capture a plain value.
                 long _qSpaceId = qSpaceId;
 
-                await using (AppDataDB? ctx = Registry.DB_AppData.GetDB())
+                await using (dbAppDataSchemaContext? ctx = Registry.DB_AppData.GetDB())
                 {
                     long queueId = req.QueueId;
                     string? filterById = req.FilterBy_Id?.TrimOrNull();
@@ -67,13 +67,13 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                     // A valid last added index was given, use this as the starting point
                     if (req.FromLastAddedTick != null)
                     {
-                        // The cursor continues from the last page. With LastAddedFirst it keeps
+                        // The cursor continues from the last page. With Added_New2Old it keeps
                         // older entries and with the reversed rule it keeps newer ones. Any other
-                        // rule pages backwards like LastAddedFirst, but the ordering step below
+                        // rule pages backwards like Added_New2Old, but the ordering step below
                         // sorts nothing for it.
-                        if (req.SortingRule == ListJobs.Request.SortingRules.LastAddedFirst)
+                        if (req.SortingRule == ListJobs.Request.SortingRules.Added_New2Old)
                             jobs_entries = jobs_entries.Where(c => c.AddedAtTicks < req.FromLastAddedTick!.Value);
-                        else if (req.SortingRule == ListJobs.Request.SortingRules.LastAddedFirstReversed)
+                        else if (req.SortingRule == ListJobs.Request.SortingRules.Added_Old2New)
                             jobs_entries = jobs_entries.Where(c => c.AddedAtTicks > req.FromLastAddedTick!.Value);
                         else
                             jobs_entries = jobs_entries.Where(c => c.AddedAtTicks < req.FromLastAddedTick!.Value);
@@ -121,9 +121,9 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                         jobs_entries = jobs_entries.Where(c => c.JobType != AppJobTypes.Recurring);
 
 
-                    if (req.SortingRule == ListJobs.Request.SortingRules.LastAddedFirst)
+                    if (req.SortingRule == ListJobs.Request.SortingRules.Added_New2Old)
                         jobs_entries = jobs_entries.OrderByDescending(f => f.AddedAtTicks);
-                    else if (req.SortingRule == ListJobs.Request.SortingRules.LastAddedFirstReversed)
+                    else if (req.SortingRule == ListJobs.Request.SortingRules.Added_Old2New)
                         jobs_entries = jobs_entries.OrderBy(f => f.AddedAtTicks);
 
 

@@ -30,7 +30,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
 				await using var DB_AppData = Registry.DB_AppData.GetDB();
 
-				string queueId = req.QueueId;
+				long queueId = req.QueueId;
 				bool cont	   = req.Continue;
 
 				#region Get Queue

@@ -71,9 +71,9 @@ sealed partial class qSpaceChannel : CustomAsyncChannel
 			// Keyset paging on AddedAtTicks: descending pages continue below the last tick seen,
 			// ascending pages above it. Any other sorting rule pages downward like descending.
 			if (req.FromLastAddedTick != null) {
-				if (req.SortingRule == PhLib.SPChannelMessages.qSpace.App.AppStateMachines.ListFSMs.Request.SortingRules.IdDescending) {
+				if (req.SortingRule == PhLib.SPChannelMessages.qSpace.App.AppStateMachines.ListFSMs.Request.SortingRules.Added_New2Old) {
 					q = q.Where (c => c.AddedAtTicks < req.FromLastAddedTick.Value);
-				} else if (req.SortingRule == PhLib.SPChannelMessages.qSpace.App.AppStateMachines.ListFSMs.Request.SortingRules.IdAscending)
+				} else if (req.SortingRule == PhLib.SPChannelMessages.qSpace.App.AppStateMachines.ListFSMs.Request.SortingRules.Added_Old2New)
 					q = q.Where (c => c.AddedAtTicks > req.FromLastAddedTick.Value);
 				else {
 					q = q.Where (c => c.AddedAtTicks < req.FromLastAddedTick.Value);
@@ -108,9 +108,9 @@ sealed partial class qSpaceChannel : CustomAsyncChannel
 			if (!req.Filter_Canceled)
 				q = q.Where (c => c.State != AppStateMachineStates.Canceled);
 
-			if (req.SortingRule == PhLib.SPChannelMessages.qSpace.App.AppStateMachines.ListFSMs.Request.SortingRules.IdDescending)
+			if (req.SortingRule == PhLib.SPChannelMessages.qSpace.App.AppStateMachines.ListFSMs.Request.SortingRules.Added_New2Old)
 				q = q.OrderByDescending (f => f.AddedAtTicks);
-			else if (req.SortingRule == PhLib.SPChannelMessages.qSpace.App.AppStateMachines.ListFSMs.Request.SortingRules.IdAscending)
+			else if (req.SortingRule == PhLib.SPChannelMessages.qSpace.App.AppStateMachines.ListFSMs.Request.SortingRules.Added_Old2New)
 				q = q.OrderBy (f => f.AddedAtTicks);
 
 

@@ -125,14 +125,14 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                                             Timestamp = m.Timestamp,
                                             RequestCount = m.RequestCount,
                                             IncomingRequestCount = m.IncomingRequestCount,
-                                            RequestDuration = m.RequestDuration,
+                                            RequestDuration = m.RequestDuration ?? default,
 
                                             ResponseStatusCodes_000 = m.ResponseStatusCodes_000,
                                             ResponseStatusCodes_2xx = m.ResponseStatusCodes_2xx,
                                             ResponseStatusCodes_4xx = m.ResponseStatusCodes_4xx,
                                             ResponseStatusCodes_5xx = m.ResponseStatusCodes_5xx,
 
-                                            DBQueryDuration = m.DBQueryDuration,
+                                            DBQueryDuration = m.DBQueryDuration ?? default,
                                         })
                                 ];
                     }
@@ -150,14 +150,14 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                                                 Timestamp = m.Timestamp,
                                                 RequestCount = m.RequestCount,
                                                 IncomingRequestCount = m.IncomingRequestCount,
-                                                RequestDuration = m.RequestDuration,
+                                                RequestDuration = m.RequestDuration ?? default,
 
                                                 ResponseStatusCodes_000 = m.ResponseStatusCodes_000,
                                                 ResponseStatusCodes_2xx = m.ResponseStatusCodes_2xx,
                                                 ResponseStatusCodes_4xx = m.ResponseStatusCodes_4xx,
                                                 ResponseStatusCodes_5xx = m.ResponseStatusCodes_5xx,
 
-                                                DBQueryDuration = m.DBQueryDuration,
+                                                DBQueryDuration = m.DBQueryDuration ?? default,
                                             })
                                     ];
                     }
@@ -185,18 +185,20 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 {
                     var qSpaceServiceGroups = await db.ServiceGroups
                         .Where(group => group.QuantumSpaceId == _qSpaceId)
+                        .Include(group => group.Entities).Include(group => group.Services)
                         .ToListAsync();
 
                     return new ServiceGroups.List.Response()
                     {
                         IsSuccess = true,
-                        ServiceGroups = qSpaceServiceGroups.Select(qSpaceServiceGroup => new ServiceGroups.List.Response.ServiceGroupDescriptor()
+                        ServiceGroups = qSpaceServiceGroups.Select(qSpaceServiceGroup => new ServiceGroups.List.ServiceGroupDescriptor()
                         {
                             Id = qSpaceServiceGroup.Id,
                             Name = qSpaceServiceGroup.Name,
                             Description = qSpaceServiceGroup.Description,
 
-                            EntityCount = qSpaceServiceGroup.Entities.Count,
+                            Entities = qSpaceServiceGroup.Entities.Select(e => e.Id).ToList(),
+                            Services = qSpaceServiceGroup.Services.Select(s => s.Name).ToList(),
                         }).ToList(),
                     };
                 });

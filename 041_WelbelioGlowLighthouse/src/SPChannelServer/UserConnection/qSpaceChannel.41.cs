@@ -1,4 +1,5 @@
 #pragma warning disable IDE1006
+using EFCoreSecondLevelCacheInterceptor;
 using Microsoft.AspNetCore.Http;
 using Microsoft.EntityFrameworkCore;
 
@@ -81,7 +82,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 // label is "service:queue", or just the queue name when there is no service name.
                 // For example, "orders" and "retry" give "orders:retry".
                 if (!req.DryRun && deleted > 0)
-                    await Helpers.SubmitTimelineEntry(qSpaceId: this.qSpaceId, userId: this.User.Id, eMessages.user_purged_appfsm_bucket)
+                    await Helpers.SubmitTimelineEntry(quantumSpaceId: this.qSpaceId, userId: this.User.Id, eMessages.user_purged_appfsm_bucket)
                         .WithValue_User("user", this.User)
                         .WithValue_QuantumSpace("qspace", this.qSpace)
                         .WithValue("bucket", $"{(q.ServiceName is null ? null : $"{q.ServiceName}:")}{q.QueueName}")
@@ -119,7 +120,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
         {
             try
             {
-                await CheckPermission(QuantumSpacePermissions.HologramPermissions.Hologram_Archive_View);
+                await CheckPermission(QuantumSpacePermissions.HologramPermissions.ViewArchive);
                 var _qSpaceId = this.qSpaceId;
 
                 await using var db = Registry.DB_Master.GetDB();

@@ -23,8 +23,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 var filterTypes = req.EntityTypes?.ToHashSetOrNull();
                 var filterIds = req.EntityIds?.ToHashSetOrNull();
 
-                bool onlyEphemeral = req.Flags.HasFlag(GetEntities.Request.eFlags.IsEphemeral);
-                bool filterEphemeral = req.Flags.HasFlag(GetEntities.Request.eFlags.NotEphemeral);
+                bool onlyEphemeral = req.Flags.HasFlag(GetEntities.Request.eFlags.Ephemeral);
+                bool filterEphemeral = req.Flags.HasFlag(GetEntities.Request.eFlags.NonEphemeral);
                 var filterForService = req.FilterForService?.TrimOrNull()?.ToLowerInvariant();
 
                 await using var db = Registry.DB_Master.GetDB();
@@ -33,7 +33,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 // The in-memory path fills only Id, Type and SdkType, so names fall back to
                 // "unnamed" and the stored ephemeral state is not read. QSpaceOnly is also not
                 // applied on this path.
-                if (req.Flags.HasFlag(GetEntities.Request.eFlags.FetchRuntimeFromMemory))
+                if (req.Flags.HasFlag(GetEntities.Request.eFlags.GetRuntimeEntities))
                 {
                     IEnumerable<EntityRuntimeInfo> rtEntities = Registry.EntityManager.Entities.Values;
                     if (filterTypes != null || filterIds != null)
@@ -56,11 +56,11 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 {
                     var dbq = db.Entities.AsQueryable();
 
-                    if (req.Flags.HasFlag(GetEntities.Request.eFlags.QSpaceOnly))
+                    if (req.Flags.HasFlag(GetEntities.Request.eFlags.FilterUsingEntityGroups))
                     {
                         // Only SdkType 40 must belong through a group to this space. Every other
                         // type passes regardless of membership.
-                        dbq = dbq.Where(e => e.SdkType != 40 || e.EntityGroups.Any(g => g.QuantumSpaces.Any(q => q.Id == qSpaceId)));
+                        dbq = dbq.Where(e => (int)e.SdkType != 40 || e.EntityGroups.Any(g => g.QuantumSpaces.Any(q => q.Id == qSpaceId)));
                     }
 
                     if (filterTypes == null && filterIds == null)
@@ -88,7 +88,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                     IsQSpaceDisabled = !qSpace.IsEnabled
             };
 
-                if (req.Flags.HasFlag(GetEntities.Request.eFlags.FetchDisabledServicesFromDB))
+                if (req.Flags.HasFlag(GetEntities.Request.eFlags.GetDisabledServices))
                 {
                     response.DisabledServices = await db.Services.Where(s => s.QuantumSpaceId == qSpaceId && !s.IsEnabled).Select(s => s.NameNORMALIZED).ToListAsync();
                 }
@@ -125,14 +125,14 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                     });
                 }
 
-                if (req.Flags.HasFlag(GetEntities.Request.eFlags.FetchEntityGroups))
+                if (req.Flags.HasFlag(GetEntities.Request.eFlags.GetServiceGroups))
                     await ParallelEx.AsyncConsumption(response.Entities, 16, async (e) =>
                     {
                         var eid = e.Id;
                         // Results are cached per entity id for 10 seconds, so repeated requests
                         // within that window reuse the group list.
                         e.ServiceGroups = await Registry.DB_Master.ExecuteQueryCachedAsync<string, List<string>>(eid, TimespanEx.FromSeconds(10), (db) =>
-                            db.EntityGroupsM2M.Where(m2m => m2m.EntityId == eid).Select(m2m => m2m.EntityGroupNameNORMALIZED).ToListAsync(), null);
+                            db.ServiceGroups.Where(g => g.Entities.Any(en => en.Id == eid)).Select(g => g.NameLower).ToListAsync(), null);
                         // An empty group list is reported as null, the same as "not fetched".
                         if (e.ServiceGroups?.Count == 0)
                             e.ServiceGroups = null;

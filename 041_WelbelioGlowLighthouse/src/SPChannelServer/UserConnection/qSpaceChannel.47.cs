@@ -50,7 +50,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 
             var entries = context.GetLogEntries(slotId);
 
-            var metadataE = context.Metadata;
+            var metadataE = context.LogEntryMetadata.AsQueryable();
             if (req.ServiceName is not null)
                 metadataE = metadataE.Where(g => g.ServiceName == req.ServiceName);
 
@@ -110,7 +110,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 
             // Sorting before Take keeps the newest entries when the cap applies. The cap is
             // clamped to 1..50000, so 0 asks for 1 entry and 80000 asks for 50000.
-            var logs = await e_logs.OrderByDescending(e => e.TimestampTicks).AsNoTracking().Take(req.MaxLogCount.Clamp(1, 50000)).ToListAsync(cancellationToken);
+            var logs = await e_logs.Include(e => e.Category).Include(e => e.Message).Include(e => e.State).Include(e => e.StateType).Include(e => e.Exception).OrderByDescending(e => e.TimestampTicks).AsNoTracking().Take(req.MaxLogCount.Clamp(1, 50000)).ToListAsync(cancellationToken);
             if (logs == null)
             {
                 return new ListOrphanRayEntries.Response
@@ -126,24 +126,9 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
             }
 
 
-            // Optional ids are resolved only where the entry has a value, as the HasValue checks
-            // below show.
-            var stringCategoryLookupTask = Task.Run(async () => await context.GetStringForIdLookup_Category(logs.Select(l => l.CategoryId)));
-            var stringStateLookupTask = Task.Run(async () => await context.GetStringForIdLookup_StateValue(logs.Select(l => l.StateValueId)));
-            var stringStateTypeLookupTask = Task.Run(async () => await context.GetStringForIdLookup_StateValue_Type(logs.Select(l => l.StateTypeId)));
-            var stringExceptionLookupTask = Task.Run(async () => await context.GetStringForIdLookup_Exception(logs.Select(l => l.ExceptionId)));
-            var stringMessageLookupTask = Task.Run(async () => await context.GetStringForIdLookup_Message(logs.Select(l => l.MessageId)));
-            var propertiesLookupTask = Task.Run(async () => await context.GetPropertiesForIdLookup(logs.Select(l => l.PropertiesId)));
-
-
-
-            var stringCategoryLookup = await stringCategoryLookupTask;
-            var stringStateLookup = await stringStateLookupTask;
-            var stringStateTypeLookup = await stringStateTypeLookupTask;
-            var stringExceptionLookup = await stringExceptionLookupTask;
-            var stringMessageLookup = await stringMessageLookupTask;
-            var propertiesLookup = await propertiesLookupTask;
-
+            // The entries' string columns come with them (Include above); their properties are
+            // read from the slot's property table in one query.
+            var propertiesLookup = await loadLogEntryProperties(context, slotId, logs.Select(l => l.Id).ToList(), cancellationToken);
 
             return new ListOrphanRayEntries.Response
             {
@@ -151,29 +136,22 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
                 Categories = req.GetCategories ? qSpace.RayLogDBWriter?.LatestSet_Category?.ToList() : null,
                 Entries = logs.Select(e => new ListOrphanRayEntries.Response.LogEntryDescriptor
                 {
-                    CategoryId = e.CategoryId,
-                    Category = stringCategoryLookup[e.CategoryId],
-                    EntityId = metadata[e.MetadataId].EntityId,
-                    EntityType = metadata[e.MetadataId].EntityType,
-                    ExceptionId = e.ExceptionId,
-                    ExceptionString = e.ExceptionId.HasValue ? stringExceptionLookup[e.ExceptionId.Value] : null,
-                    FunctionName = metadata[e.MetadataId].Function,
-                    IsFirstExceptionEntry = e.IsFirstExceptionEntry,
-                    IsOrphan = metadata[e.MetadataId].IsOrphan,
-                    MessageId = e.MessageId,
-                    MessageString = e.MessageId.HasValue ? stringMessageLookup[e.MessageId.Value] : null,
-                    Properties = e.PropertiesId.HasValue ? propertiesLookup[e.PropertiesId.Value] : null,
-                    ServiceName = metadata[e.MetadataId].ServiceName,
-                    SeverityLevel = e.SeverityLevel,
-                    StartingLogId = (int)e.TimestampTicks,
-                    StackMetadataId = e.StackMetadataId,
-                    StateSinceTimeTicks = e.StateSinceTick,
-                    StateTimeoutTimeTicks = e.StateTimeout,
-                    StateTypeId = e.StateTypeId,
-                    StateType = stringStateTypeLookup[e.StateTypeId],
-                    StateValueId = e.StateValueId,
-                    StateValueString = stringStateLookup[e.StateValueId],
+                    Id = e.Id,
                     TimestampTicks = e.TimestampTicks,
+                    LogLevel = e.LogLevel,
+                    Flags = e.Flags,
+                    MetadataId = e.MetadataId,
+                    OperationId = e.OperationId,
+                    PhotonId_Nonce = e.PhotonId_Nonce,
+                    Scope = new() { Id = e.Scope_Id, ParentId = e.Scope_ParentId, Value = e.Scope_Value },
+                    EventId = new() { Id = e.Event_Id, Name = e.Event_Name },
+                    Category = logString(e.Category),
+                    Message = logString(e.Message),
+                    Properties = propertiesLookup.GetValueOrDefault(e.Id),
+                    State = logString(e.State),
+                    StateType = logString(e.StateType),
+                    Exception = logString(e.Exception),
+                    EntityId = metadata[e.MetadataId].EntityId,
                 }).ToList(),
             };
         }
@@ -191,5 +169,32 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
                 Message = exc.InnerException?.Message ?? exc.Message,
             };
         }
+    }
+
+    /// <summary>
+    /// The text of a strings-table row: its compressed form when the writer stored one, else the
+    /// plain string.
+    /// </summary>
+    private static string? logString(IStringsEntry? s) =>
+        s is ICompressedStringsEntry { CompressedString: { Length: > 0 } compressed } ? compressed.DecompressString() : s?.String;
+
+    /// <summary>
+    /// Properties of the given entries of one slot, by entry id: key text to value text (or the
+    /// numeric value when the property has no text value).
+    /// </summary>
+    private static async Task<Dictionary<long, Dictionary<string, string>>> loadLogEntryProperties(dbLoggingSchemaContext context, int slotId, List<long> entryIds, CancellationToken cancellationToken)
+    {
+        var properties = context.GetLogEntriesProperties(slotId);
+        if (properties == null || entryIds.Count == 0)
+            return new();
+        var rows = await properties.Where(p => entryIds.Contains(p.LogEntryId)).Include(p => p.Key).Include(p => p.Value).AsNoTracking().ToListAsync(cancellationToken);
+        var result = new Dictionary<long, Dictionary<string, string>>();
+        foreach (var p in rows)
+        {
+            if (!result.TryGetValue(p.LogEntryId, out var map))
+                result[p.LogEntryId] = map = new Dictionary<string, string>();
+            map[p.Key?.String ?? string.Empty] = p.Value != null ? logString(p.Value)! : p.NumValue?.ToString(System.Globalization.CultureInfo.InvariantCulture)!;
+        }
+        return result;
     }
 }

@@ -46,7 +46,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             try
             {
                 // check if user has permission
-                await CheckPermission(QuantumSpacePermissions.LogsPermissions.View.READ);
+                await CheckPermission(QuantumSpacePermissions.LogsPermissions.View);
 
                 await using dbLoggingSchemaContext loggingDB = Registry.DB_Logging.GetDB();
 
@@ -98,18 +98,18 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                         Message = "Ray not found"
                     };
                 }
-                // Reading a ray clears its Ended flag and saves that change at once, before any
+                // Reading a ray clears its IsNew flag and saves that change at once, before any
                 // entries are read. A later failure in this method does not undo it.
-                if (ray.Flags.HasFlag(RayLogFlags.Ended))
+                if (ray.Flags.HasFlag(RayLogFlags.IsNew))
                 {
-                    ray.Flags &= ~RayLogFlags.Ended;
+                    ray.Flags &= ~RayLogFlags.IsNew;
                     await loggingDB.SaveChangesAsync();
                 }
 
                 // At most 10000 entries are returned, and TotalRecordCount reports this capped
                 // count. The query has no ordering, so when a ray has more entries, which 10000
                 // come back is not fixed here.
-                List<LogEntry>? logs = await logsQueryable.Where(g => g.RayId == rayId).AsNoTracking().Take(10000).ToListAsync(cancellationToken);
+                List<LogEntry>? logs = await logsQueryable.Where(g => g.RayId == rayId).Include(e => e.Category).Include(e => e.Message).Include(e => e.State).Include(e => e.StateType).Include(e => e.Exception).AsNoTracking().Take(10000).ToListAsync(cancellationToken);
                 if (logs == null)
                 {
                     return new qspacelog_ListRayEntries.Response()
@@ -121,7 +121,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 // The set removes duplicate ids, so the Contains query lists each metadata id
                 // once. For example, 500 entries sharing 3 metadata rows query 3 ids.
                 var metadataIds = logs.Select(e => e.MetadataId).ToHashSet();
-                List<LogEntryMetadata>? metadatas = await loggingDB.Metadata.Where(g => (metadataIds.Contains(g.Id))).AsNoTracking().ToListAsync(cancellationToken);
+                List<LogEntryMetadata>? metadatas = await loggingDB.LogEntryMetadata.Where(g => (metadataIds.Contains(g.Id))).AsNoTracking().ToListAsync(cancellationToken);
                 if (metadatas == null)
                 {
                     return new qspacelog_ListRayEntries.Response()
@@ -132,21 +132,9 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 }
 
 
-                // All six maps are started before any await, so they are built side by side, not
-                // one after another.
-                var stringCategoryLookupTask = Task.Run(loggingDB.BuildLogEntryMetadataMap_StringCategory);
-                var stringStateLookupTask = Task.Run(loggingDB.BuildLogEntryMetadataMap_StringState);
-                var stringStateTypeLookupTask = Task.Run(loggingDB.BuildLogEntryMetadataMap_StringState_Type);
-                var stringExceptionLookupTask = Task.Run(loggingDB.BuildLogEntryMetadataMap_StringException);
-                var stringMessageLookupTask = Task.Run(loggingDB.BuildLogEntryMetadataMap_StringMessage);
-                var propertiesLookupTask = Task.Run(loggingDB.BuildLogEntryMetadataMap_Properties);
-
-                var stringCategoryLookup = await stringCategoryLookupTask;
-                var stringStateLookup = await stringStateLookupTask;
-                var stringStateTypeLookup = await stringStateTypeLookupTask;
-                var stringExceptionLookup = await stringExceptionLookupTask;
-                var stringMessageLookup = await stringMessageLookupTask;
-                var propertiesLookup = await propertiesLookupTask;
+                // The entries' string columns come with them (Include above); their properties
+                // are read from the slot's property table in one query.
+                var propertiesLookup = await loadLogEntryProperties(loggingDB, slotId, logs.Select(e => e.Id).ToList(), cancellationToken);
 
                 // Project data into response object
 
@@ -157,31 +145,32 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
                     Metadata = metadatas.ToDictionaryEx(m => (long)m.Id, m => new qspacelog_ListRayEntries.Response.LogMetadataDescriptor()
                     {
-                        AssemblyName = m.AssemblyName,
-                        AssemblyVersion = m.AssemblyVersion,
-                        Category = stringCategoryLookup.TryGetValue(m.CategoryId, out string? category) ? category : null,
-                        Code = m.Code,
-                        Exception = stringExceptionLookup.TryGetValue(m.ExceptionId, out string? exception) ? exception : null,
-                        Message = stringMessageLookup.TryGetValue(m.MessageId, out string? message) ? message : null,
-                        Severity = m.Severity,
-                        State_Id = m.StateId,
-                        State = stringStateLookup.TryGetValue(m.StateId, out string? state) ? state : null,
-                        State_Type = stringStateTypeLookup.TryGetValue(m.StateTypeId, out string? stateType) ? stateType : null,
-                        Properties  = propertiesLookup.GetValueOrDefault(m.Id),
+                        Id = m.Id,
+                        IsOrphan = m.IsOrphan,
+                        ServiceName = m.ServiceName,
+                        ModuleName = m.ModuleName,
+                        ActionName = m.ActionName,
+                        EntityType = m.EntityType,
+                        EntityId = m.EntityId,
                     }),
 
                     Entries = logs.Select(e => new qspacelog_ListRayEntries.Response.LogEntryDescriptor()
                     {
                         Id = e.Id,
-                        Alias = e.Alias,
-                        Scope = e.Scope,
-                        Timestamp = e.Timestamp,
-                        MetadataId = e.MetadataId,
-                        RayId = e.RayId,
+                        TimestampTicks = e.TimestampTicks,
+                        LogLevel = e.LogLevel,
                         Flags = e.Flags,
-                        PropertyValues = e.PropertyValues?.Split(SdkConstants.LOG_PROPERTY_VALUE_SPLITTER),
-                        ExceptionStacktrace = e.ExceptionStacktrace ?? e.ExceptionStacktrace_Legacy,
-                        LineNumber = e.LineNumber,
+                        MetadataId = e.MetadataId,
+                        OperationId = e.OperationId,
+                        PhotonId_Nonce = e.PhotonId_Nonce,
+                        Scope = new() { Id = e.Scope_Id, ParentId = e.Scope_ParentId, Value = e.Scope_Value },
+                        EventId = new() { Id = e.Event_Id, Name = e.Event_Name },
+                        Category = logString(e.Category),
+                        Message = logString(e.Message),
+                        Properties = propertiesLookup.GetValueOrDefault(e.Id),
+                        State = logString(e.State),
+                        StateType = logString(e.StateType),
+                        Exception = logString(e.Exception),
                     }).ToList()
                 };
             }

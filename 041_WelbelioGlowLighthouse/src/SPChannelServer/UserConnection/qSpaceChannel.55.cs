@@ -31,7 +31,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 					IsSuccess = true,
 				};
 
-				if (req.Flags.HasFlag(API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Request.eFlags.ActiveOnly))
+				if (req.Flags.HasFlag(API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Request.eFlags.GetRuntimeServices))
 				{
 					// This path fills only Name, so Id, Flags and deployment fields keep their
 					// defaults.
@@ -46,8 +46,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 				else
 				{
 					// Stored rows fall back to the space's deployment id and version, and the id
-					// to 0. IsEnabled needs both the space and the service enabled; Paused is set
-					// for every service while the space is disabled.
+					// to 0. IsEnabled needs both the space and the service enabled; IsQSpaceDisabled is
+					// set for every service while the space is disabled.
 					ret.Services = await db.Services.Where(e => e.QuantumSpaceId == qSpaceId)
 											 .Where(e => srvFilter == null || srvFilter.Contains(e.Name))
 											 .OrderBy(k => k.Id)
@@ -56,11 +56,11 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 												 Id = e.Id,
 												 Name = e.Name,
 												 Flags = (qSpace.IsEnabled && e.IsEnabled ? API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response.ServiceDescriptor.eFlags.IsEnabled : 0)
-													 | (!qSpace.IsEnabled ? API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response.ServiceDescriptor.eFlags.Paused : 0)
+													 | (!qSpace.IsEnabled ? API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response.ServiceDescriptor.eFlags.IsQSpaceDisabled : 0)
 													 | (e.IsDefault ? API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response.ServiceDescriptor.eFlags.IsDefault : 0),
 
 												 DeploymentId = e.DeploymentId ?? e.QuantumSpace.DeploymentId ?? 0,
-												 DeploymentVersion = e.DeploymentVersion ?? e.QuantumSpace.DeploymentVersion,
+												 DeploymentVersion = e.DeploymentId != null ? e.DeploymentVersion : e.QuantumSpace.DeploymentVersion,
 											 }).ToListAsync();
 
 					// Services with an active deployment report that deployment's id and version
@@ -77,7 +77,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 					}
 				}
 
-				if (req.Flags.HasFlag(API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Request.eFlags.WithMetrics))
+				if (req.Flags.HasFlag(API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Request.eFlags.GetServiceMetrics))
 				{
 					if (ret.Services != null)
 					{
@@ -95,21 +95,21 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 								// MetricsCount samples, clamped to 1..500, are kept, newest last.
 								srv.MetricsLog = (await Registry.MetricsManager.GetEntitySamples(qSpace.Id, null, srv.Name, null, null, req.StartDate!.Value, req.EndDate!.Value, req.MetricsCount, cancellationToken: cancellationToken))
 																 .TakeLast(req.MetricsCount.Clamp(1, 500))
-																 .Select(e => new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response.ServiceDescriptor.ServiceMetricsSample(e))
+																 .Select(e => ToServiceMetricsSample(e))
 																 .ToList();
 							}
 							else
 							{
 								srv.MetricsLog = metricsLog.MetricsLog
 															 .TakeLast(req.MetricsCount.Clamp(1, 500))
-															 .Select(e => new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response.ServiceDescriptor.ServiceMetricsSample(e))
+															 .Select(e => ToServiceMetricsSample(e))
 															 .ToList();
 							}
 						}
 					}
 				}
 
-				if (req.Flags.HasFlag(API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Request.eFlags.WithServiceGroups))
+				if (req.Flags.HasFlag(API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Request.eFlags.GetServiceGroups))
 				{
 					if (ret.Services != null)
 					{
@@ -128,7 +128,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 							var sg = sgroups?.FirstOrDefault(e => e.Name == srv.Name);
 
 							// Cannot apply names as EFCoreSecondLevelCacheInterceptor needs the ToList at IQueryable level
-							srv.ServiceGroups = sg?.ServiceGroups?.Select(sg => new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response.ServiceDescriptor.ServiceGroupDescriptor(sg))
+							srv.ServiceGroups = sg?.ServiceGroups?.Select(sg => new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response.ServiceDescriptor.ServiceGroupDescriptor { Id = sg.Id, Name = sg.Name, Description = sg.Description })
 																	.ToList();
 						}
 					}
@@ -150,5 +150,21 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 				};
 			}
 		}
+
+		static API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response.ServiceDescriptor.ServiceMetricsSample ToServiceMetricsSample(QuantumSpaceInfo.MetricsSample e) => new()
+		{
+			EntityTypes = e.EntityTypes, Timestamp = e.Timestamp, Health = e.Health, CPU_Usage = e.CPU_Usage, Memory_Usage = e.Memory_Usage, MemoryUsed_MB = e.Memory_Used_MB,
+			Disk_Free = e.Disk_Free, Disk_Usage = e.Disk_Usage, RequestCount = e.RequestCount, IncomingRequestCount = e.IncomingRequestCount, RequestDuration = e.RequestDuration,
+			ResponseStatusCodes_000 = e.ResponseStatusCodes_000, ResponseStatusCodes_2xx = e.ResponseStatusCodes_2xx, ResponseStatusCodes_4xx = e.ResponseStatusCodes_4xx, ResponseStatusCodes_5xx = e.ResponseStatusCodes_5xx,
+			DBQueryDuration = e.DBQueryDuration, NetworkTx = e.NetworkTx, NetworkRx = e.NetworkRx, ConnectedClients = e.ConnectedClients, ConnectedPushHubClients = e.ConnectedPushHubClients,
+		};
+
+		static API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response.ServiceDescriptor.ServiceMetricsSample ToServiceMetricsSample(MetricsManager.ComputedMetricsSample e) => new()
+		{
+			Timestamp = e.Timestamp, Health = e.Health, CPU_Usage = e.CPU_Usage, Memory_Usage = e.Memory_Usage, MemoryUsed_MB = e.Memory_Used_MB,
+			Disk_Free = e.Disk_Free, Disk_Usage = e.Disk_Usage, RequestCount = e.RequestCount, IncomingRequestCount = e.IncomingRequestCount, RequestDuration = e.RequestDuration,
+			ResponseStatusCodes_000 = e.ResponseStatusCodes_000, ResponseStatusCodes_2xx = e.ResponseStatusCodes_2xx, ResponseStatusCodes_4xx = e.ResponseStatusCodes_4xx, ResponseStatusCodes_5xx = e.ResponseStatusCodes_5xx,
+			DBQueryDuration = e.DBQueryDuration, NetworkTx = e.NetworkTx, NetworkRx = e.NetworkRx, ConnectedClients = e.ConnectedClients, ConnectedPushHubClients = e.ConnectedPushHubClients,
+		};
 	}
 }

@@ -49,8 +49,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 var moduleName = req.Module?.ToLowerInvariant().TrimOrNull();
                 // If neither flag is set, nothing passes the filter, and the call still succeeds
                 // with an empty list.
-                var showLocalEndpoints = req.Flags.HasFlag(Service.ListEndpoints.Request.eFlags.ShowLocal);
-                var showInteropEndpoints = req.Flags.HasFlag(Service.ListEndpoints.Request.eFlags.ShowInterop);
+                var showLocalEndpoints = req.Flags.HasFlag(Service.ListEndpoints.Request.eFlags.IncludeActionEndpoints);
+                var showInteropEndpoints = req.Flags.HasFlag(Service.ListEndpoints.Request.eFlags.IncludeInteropEndpoints);
 
                 if (String.IsNullOrEmpty(serviceName))
                     return new() { IsSuccess = false, Message = "Invalid service name" };
@@ -82,7 +82,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                             {
                                 ModuleName = module.Name,
                                 EndpointName = endpointName,
-                                Flags = (endpointInfo.IsInterop ? API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.ListEndpoints.Response.EndpointDescriptor.eFlags.Interop : API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.ListEndpoints.Response.EndpointDescriptor.eFlags.Local)
+                                Flags = (endpointInfo.IsInterop ? API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.ListEndpoints.Response.EndpointDescriptor.eFlags.IsInterop : API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.ListEndpoints.Response.EndpointDescriptor.eFlags.IsAction)
                             });
                         }
 

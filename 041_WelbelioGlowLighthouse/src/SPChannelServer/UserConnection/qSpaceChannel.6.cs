@@ -205,7 +205,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
                 int slotId = qSpace.SlotId.Value;
                 var entries = logdb.GetLogEntries(slotId);
 
-                IQueryable<LogEntryMetadata> metaQuery = logdb.Metadata;
+                IQueryable<LogEntryMetadata> metaQuery = logdb.LogEntryMetadata;
 
                 if (!string.IsNullOrEmpty(req.ServiceName))
                     metaQuery = metaQuery.Where(g => g.ServiceName == req.ServiceName);

@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace Welbelio.Glow.Blaze.Pages.Dashboard.EntityViewers
 {
-    public abstract class EntityViewerPageBase<TVM> : PageBase<TVM>
+    public abstract partial class EntityViewerPageBase<TVM> : PageBase<TVM>
         where TVM : EntityViewerViewModelBase
     {
         #region Properties

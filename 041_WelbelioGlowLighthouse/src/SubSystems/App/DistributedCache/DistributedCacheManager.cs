@@ -304,10 +304,10 @@ internal sealed partial class DistributedCacheManager
                 locker.ReleaseLock();
             }
 
-            // WriteAndForget sends the invalidation through the batching queue; other writes
-            // broadcast directly. Either way the task is not awaited, so the result returns before
-            // other nodes hear of the change.
-            bool immediate = entry.Flags.HasFlag(CacheEntry.eFlags.WriteAndForget);
+            // Writes without WaitForFullPropagation send the invalidation through the batching
+            // queue; WaitForFullPropagation writes broadcast directly. Either way the task is not
+            // awaited, so the result returns before other nodes hear of the change.
+            bool immediate = !entry.Flags.HasFlag(CacheEntry.eFlags.WaitForFullPropagation);
             _ = broadcastEntryInvalidationEvent(!immediate, qSpaceId, serviceName, cacheName, entry.Key, entry.Timestamp, qSpace, cancellationToken);
 
             var metadata = Metadata.TryGetOrDefault(localCacheKey);
@@ -1265,6 +1265,63 @@ internal sealed partial class DistributedCacheManager
     private async ValueTask rqcworker_Increment(ArraySegment<(int, long, long)> items)
     {
         await ParallelEx.AsyncConsumption(items.GroupBy(i => i.Item1), ProcessIncrementGroupAsync, true);
+    }
+
+    /// <summary>
+    /// Moves the sliding deadline of each entry of one slot to now plus its sliding expiration
+    /// (milliseconds since TimestampSerializationEpoch, as the cleanup worker compares).
+    /// </summary>
+    private async Task ProcessTouchGroupAsync((int slotId, List<itemsToTouch> items) group)
+    {
+        if (group.items.Count == 0)
+            return;
+
+        try
+        {
+            await using var db = Registry.DB_AppData.GetDB();
+            var now = (long)(DateTime.UtcNow - TimespanEx.TimestampSerializationEpoch).TotalMilliseconds;
+
+            foreach (var byExp in group.items.GroupBy(i => i.slidingexp))
+            {
+                var ids = byExp.Select(i => i.id).ToList();
+                var newDeadline = now + byExp.Key * 1000L;
+
+                await db.GetAppCacheEntries(group.slotId)!
+                    .Where(e => ids.Contains(e.Id))
+                    .ExecuteUpdateAsync(setters => setters.SetProperty(e => e.SlidingExpirationAt, newDeadline));
+            }
+        }
+        catch (Exception ex)
+        {
+            DebugEx.Assert(ex, "failed to touch distributed cache entries");
+        }
+    }
+
+    /// <summary>
+    /// Adds the queued deltas of one slot to the stored numbers, one update per entry.
+    /// </summary>
+    private async Task ProcessIncrementGroupAsync(IGrouping<int, (int, long, long)> group)
+    {
+        try
+        {
+            await using var db = Registry.DB_AppData.GetDB();
+
+            foreach (var byId in group.GroupBy(i => i.Item2))
+            {
+                var id = byId.Key;
+                var delta = byId.Sum(i => i.Item3);
+
+                await db.GetAppCacheEntries(group.Key)!
+                    .Where(e => e.Id == id)
+                    .ExecuteUpdateAsync(setters => setters
+                        .SetProperty(e => e.Value_Number, e => e.Value_Number + delta)
+                        .SetProperty(e => e.EditAt, DateTime.UtcNow));
+            }
+        }
+        catch (Exception ex)
+        {
+            DebugEx.Assert(ex, "failed to increment distributed cache entries");
+        }
     }
 
     /// <summary>

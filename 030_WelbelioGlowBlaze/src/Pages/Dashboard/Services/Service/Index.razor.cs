@@ -165,19 +165,19 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard.Services.Service
         }
         async Task btn_AppFeatureFlags_Click()
         {
-            NavigationManager.NavigateTo( AppFeatureFlags.Index.BuildURI( QuantumSpace , ServiceName ) );
+            NavigationManager.NavigateTo( App.AppFeatureFlags.Index.BuildURI( QuantumSpace , ServiceName ) );
         }
         async Task btn_AppCaches_Click()
         {
-            NavigationManager.NavigateTo( AppCaches.Index.BuildURI( QuantumSpace , ServiceName ) );
+            NavigationManager.NavigateTo( App.AppCaches.Index.BuildURI( QuantumSpace , ServiceName ) );
         }
         async Task btn_AppJobs_Click()
         {
-            NavigationManager.NavigateTo( AppJobs.Index.BuildURI( QuantumSpace , ServiceName ) );
+            NavigationManager.NavigateTo( App.AppJobs.Index.BuildURI( QuantumSpace , ServiceName ) );
         }
         async Task btn_AppStateMachines_Click()
         {
-            NavigationManager.NavigateTo( AppStateMachines.Index.BuildURI( QuantumSpace , ServiceName ) );
+            NavigationManager.NavigateTo( App.AppStateMachines.Index.BuildURI( QuantumSpace , ServiceName ) );
         }
         async Task btn_Manage_Click()
         {

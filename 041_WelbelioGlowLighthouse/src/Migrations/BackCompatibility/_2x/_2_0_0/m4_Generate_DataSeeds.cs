@@ -18,12 +18,12 @@ namespace Welbelio.Glow.Lighthouse.Migrations.BackCompatibility._2x._2_0_0
 			{
 				// 16 * 4096 = 65536 random bytes per seed. Any seed already stored on a qspace or
 				// service is replaced.
-				qspace.DataSeed = Tools.GenerateRandomBuffer(16 * 4096);
+				qspace.DataSeed = Welbelio.Cryptography.Tools.GenerateRandomBuffer(16 * 4096);
 			}
 
 			foreach(var service in services)
 			{
-				service.DataSeed = Tools.GenerateRandomBuffer(16 * 4096);
+				service.DataSeed = Welbelio.Cryptography.Tools.GenerateRandomBuffer(16 * 4096);
 			}
 
 			await db.SaveChangesAsync();

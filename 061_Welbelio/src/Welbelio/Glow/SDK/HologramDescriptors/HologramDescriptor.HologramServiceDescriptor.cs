@@ -13,6 +13,8 @@ public sealed class HologramServiceDescriptor {
 		IsPrivateService = 1 << 2,
 		IsStandaloneService = 1 << 3,
 		IsSingletonService = 1 << 4,
+		HasMaintenanceSchedule = 1 << 5,
+		HasEncryptedMetrics = 1 << 6,
 	}
 
 	/// <summary>

@@ -70,7 +70,7 @@ public sealed class ServiceData : SafeType
 	[Key(7)]
 	public uint RequestCount { get; set; }
 	[Key(8)]
-	public MetricsPercentiles<uint> RequestDuration { get; set; }
+	public MetricsPercentiles1<uint> RequestDuration { get; set; }
 	[Key(9)]
 	public uint ResponseStatusCodes_000 { get; set; }
 	[Key(10)]
@@ -80,7 +80,7 @@ public sealed class ServiceData : SafeType
 	[Key(12)]
 	public uint ResponseStatusCodes_5xx { get; set; }
 	[Key(13)]
-	public MetricsPercentiles<uint> DBQueryDuration { get; set; }
+	public MetricsPercentiles1<uint> DBQueryDuration { get; set; }
 	[Key(14)]
 	public uint NetworkTx { get; set; }
 	[Key(15)]
@@ -134,7 +134,7 @@ public sealed class EntityDescriptor : SafeType
 	[Key("RequestCount")]
 	public uint RequestCount { get; set; }
 	[Key("RequestDuration")]
-	public MetricsPercentiles<uint> RequestDuration { get; set; }
+	public MetricsPercentiles1<uint> RequestDuration { get; set; }
 	[Key("ResponseStatusCodes_000")]
 	public uint ResponseStatusCodes_000 { get; set; }
 	[Key("ResponseStatusCodes_2xx")]
@@ -144,7 +144,7 @@ public sealed class EntityDescriptor : SafeType
 	[Key("ResponseStatusCodes_5xx")]
 	public uint ResponseStatusCodes_5xx { get; set; }
 	[Key("DBQueryDuration")]
-	public MetricsPercentiles<uint> DBQueryDuration { get; set; }
+	public MetricsPercentiles1<uint> DBQueryDuration { get; set; }
 	[Key("NetworkTx")]
 	public uint NetworkTx { get; set; }
 	[Key("NetworkRx")]

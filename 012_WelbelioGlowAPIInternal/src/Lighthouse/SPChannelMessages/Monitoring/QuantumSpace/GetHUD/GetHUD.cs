@@ -45,22 +45,22 @@ public sealed class Response : SafeType
 	/// the type parameter changes the wire shape.
 	/// </summary>
 	[Key("Health")]
-	public MetricsPercentiles<float> Health { get; set; }
+	public MetricsPercentiles1<float> Health { get; set; }
 	[Key("CPU_Usage")]
-	public MetricsPercentiles<float> CPU_Usage { get; set; }
+	public MetricsPercentiles1<float> CPU_Usage { get; set; }
 	[Key("Memory_Usage")]
-	public MetricsPercentiles<float> Memory_Usage { get; set; }
+	public MetricsPercentiles1<float> Memory_Usage { get; set; }
 	[Key("MemoryUsed_MB")]
-	public MetricsPercentiles<uint> MemoryUsed_MB { get; set; }
+	public MetricsPercentiles1<uint> MemoryUsed_MB { get; set; }
 	/// <summary>
 	/// Single total, unlike MemoryUsed_MB, which is a percentile set.
 	/// </summary>
 	[Key("MemoryUsedTotal_MB")]
 	public uint MemoryUsedTotal_MB { get; set; }
 	[Key("Disk_Free")]
-	public MetricsPercentiles<float> Disk_Free { get; set; }
+	public MetricsPercentiles1<float> Disk_Free { get; set; }
 	[Key("Disk_Usage")]
-	public MetricsPercentiles<float> Disk_Usage { get; set; }
+	public MetricsPercentiles1<float> Disk_Usage { get; set; }
 	[Key("RequestCount")]
 	public ulong RequestCount { get; set; }
 	[Key("IncomingRequestCount")]
@@ -70,7 +70,7 @@ public sealed class Response : SafeType
 	[Key("ConnectedPushHubClients")]
 	public ulong ConnectedPushHubClients { get; set; }
 	[Key("RequestDuration")]
-	public MetricsPercentiles<uint> RequestDuration { get; set; }
+	public MetricsPercentiles1<uint> RequestDuration { get; set; }
 	/// <summary>
 	/// The 000 bucket is counted apart from 2xx, 4xx and 5xx; no 3xx bucket exists, so the four
 	/// need not sum to RequestCount.
@@ -84,7 +84,7 @@ public sealed class Response : SafeType
 	[Key("ResponseStatusCodes_5xx")]
 	public ulong ResponseStatusCodes_5xx { get; set; }
 	[Key("DBQueryDuration")]
-	public MetricsPercentiles<uint> DBQueryDuration { get; set; }
+	public MetricsPercentiles1<uint> DBQueryDuration { get; set; }
 	[Key("NetworkTx")]
 	public ulong NetworkTx { get; set; }
 	[Key("NetworkRx")]

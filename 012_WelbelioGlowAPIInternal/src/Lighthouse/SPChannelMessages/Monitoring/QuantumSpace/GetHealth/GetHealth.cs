@@ -50,17 +50,17 @@ public sealed class QSpaceMetricsData : SafeType
 	[Key(1)]
 	public DateTime Timestamp { get; set; }
 	[Key(2)]
-	public MetricsPercentiles<float> Health { get; set; }
+	public MetricsPercentiles1<float> Health { get; set; }
 	[Key(3)]
-	public MetricsPercentiles<float> CPU_Usage { get; set; }
+	public MetricsPercentiles1<float> CPU_Usage { get; set; }
 	[Key(4)]
-	public MetricsPercentiles<float> Memory_Usage { get; set; }
+	public MetricsPercentiles1<float> Memory_Usage { get; set; }
 	[Key(5)]
-	public MetricsPercentiles<uint> MemoryUsed_MB { get; set; }
+	public MetricsPercentiles1<uint> MemoryUsed_MB { get; set; }
 	[Key(6)]
-	public MetricsPercentiles<float> Disk_Free { get; set; }
+	public MetricsPercentiles1<float> Disk_Free { get; set; }
 	[Key(7)]
-	public MetricsPercentiles<float> Disk_Usage { get; set; }
+	public MetricsPercentiles1<float> Disk_Usage { get; set; }
 	[Key(8)]
 	public ulong RequestCount { get; set; }
 	/// <summary>
@@ -71,7 +71,7 @@ public sealed class QSpaceMetricsData : SafeType
 	[Key(10)]
 	public ulong IncomingRequestCount { get; set; }
 	[Key(11)]
-	public MetricsPercentiles<uint> RequestDuration { get; set; }
+	public MetricsPercentiles1<uint> RequestDuration { get; set; }
 	[Key(12)]
 	public ulong ResponseStatusCodes_000 { get; set; }
 	[Key(13)]
@@ -81,7 +81,7 @@ public sealed class QSpaceMetricsData : SafeType
 	[Key(15)]
 	public ulong ResponseStatusCodes_5xx { get; set; }
 	[Key(16)]
-	public MetricsPercentiles<uint> DBQueryDuration { get; set; }
+	public MetricsPercentiles1<uint> DBQueryDuration { get; set; }
 	[Key(17)]
 	public ulong NetworkTx { get; set; }
 	[Key(18)]

@@ -118,30 +118,30 @@ public sealed class Response : SafeType
 			/// serialized types.
 			/// </summary>
 			[global::MessagePack.Key(2)]
-			public Welbelio.MetricsPercentiles<float> Health { get; set; }
+			public Welbelio.MetricsPercentiles1<float> Health { get; set; }
 
 
 			[global::MessagePack.Key(3)]
-			public Welbelio.MetricsPercentiles<float> CPU_Usage { get; set; }
+			public Welbelio.MetricsPercentiles1<float> CPU_Usage { get; set; }
 
 
 			[global::MessagePack.Key(4)]
-			public Welbelio.MetricsPercentiles<float> Memory_Usage { get; set; }
+			public Welbelio.MetricsPercentiles1<float> Memory_Usage { get; set; }
 
 
 			/// <summary>
 			/// Held in megabytes as uint, unlike the float percentage fields.
 			/// </summary>
 			[global::MessagePack.Key(5)]
-			public Welbelio.MetricsPercentiles<uint> MemoryUsed_MB { get; set; }
+			public Welbelio.MetricsPercentiles1<uint> MemoryUsed_MB { get; set; }
 
 
 			[global::MessagePack.Key(6)]
-			public Welbelio.MetricsPercentiles<float> Disk_Free { get; set; }
+			public Welbelio.MetricsPercentiles1<float> Disk_Free { get; set; }
 
 
 			[global::MessagePack.Key(7)]
-			public Welbelio.MetricsPercentiles<float> Disk_Usage { get; set; }
+			public Welbelio.MetricsPercentiles1<float> Disk_Usage { get; set; }
 
 
 			[global::MessagePack.Key(8)]
@@ -153,7 +153,7 @@ public sealed class Response : SafeType
 
 
 			[global::MessagePack.Key(10)]
-			public Welbelio.MetricsPercentiles<uint> RequestDuration { get; set; }
+			public Welbelio.MetricsPercentiles1<uint> RequestDuration { get; set; }
 
 
 			/// <summary>
@@ -177,7 +177,7 @@ public sealed class Response : SafeType
 
 
 			[global::MessagePack.Key(15)]
-			public Welbelio.MetricsPercentiles<uint> DBQueryDuration { get; set; }
+			public Welbelio.MetricsPercentiles1<uint> DBQueryDuration { get; set; }
 
 
 			/// <summary>

@@ -1,0 +1,81 @@
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.Extensions.Logging;
+using Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.App.AppStateMachines;
+using Welbelio.Glow.Base.GUI;
+using Welbelio.Glow.Blaze.Components;
+
+namespace Welbelio.Glow.Blaze.Pages.Dashboard.App.AppStateMachines;
+
+[Authorize]
+[Route("/QuantumSpace/{QuantumSpace:long}/Dashboard/App/AppStateMachines")]
+public class Index : PageBase<MainViewModel>
+{
+    public static string BuildURI(long QuantumSpace)
+        => BlazorHelpers.BuildUri(new object[] { "QuantumSpace", QuantumSpace, "Dashboard", "App", "AppStateMachines" });
+
+    /// <summary>
+    /// Same page limited to one service; the name travels as the ServiceName query value.
+    /// </summary>
+    public static string BuildURI(long QuantumSpace, string ServiceName)
+        => BlazorHelpers.BuildUri(new object[] { "QuantumSpace", QuantumSpace, "Dashboard", "App", "AppStateMachines" }, ("ServiceName", ServiceName));
+
+    [Inject] private ILogger<Index> logger { get; set; } = null!;
+
+    [Parameter] public long QuantumSpace { get; set; }
+    [Parameter, SupplyParameterFromQuery] public string? ServiceName { get; set; }
+
+    protected override MainViewModel ConstructViewModel() => new MainViewModel(this, ConnectionManager);
+
+    protected override async Task OnInitializedAsync()
+    {
+        await StartOperation();
+        try
+        {
+            BusyStatusMsg = "Setting up Quantum Space...";
+            await EnsureQuantumSpace(QuantumSpace);
+            PushBreadcrumb("State Machines", "/img/AppFSM.png");
+
+            ViewModel.ServiceName = ServiceName;
+            await ViewModel.LoadAsync();
+
+            MarkInitialized();
+        }
+        catch (Exception ex)
+        {
+            await ShowOperationError(ex);
+            await GoBack();
+        }
+        finally
+        {
+            await EndOperation();
+        }
+    }
+
+    private async Task btn_Refresh_Click()
+        => await ViewModel.LoadAsync();
+
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    {
+        builder.OpenComponent<PageTitleEx>(0);
+        builder.AddComponentParameter(1, "Icon", "/img/AppFSM.png");
+        builder.AddComponentParameter(2, "Title", ServiceName == null ? "State Machines" : "State Machines [" + ServiceName + "]");
+        builder.AddComponentParameter(3, "HasRefresh", true);
+        builder.AddComponentParameter(4, "OnRefreshClick", EventCallback.Factory.Create<MouseEventArgs>(this, btn_Refresh_Click));
+        builder.CloseComponent();
+        builder.OpenElement(5, "ul");
+        foreach (var c in ViewModel.Buckets_Filtered)
+        {
+            builder.OpenElement(6, "li");
+            builder.SetKey(c);
+            builder.OpenElement(7, "a");
+            builder.AddAttribute(8, "href", ViewPage.BuildURI(QuantumSpace, c.Id, c.DisplayName));
+            builder.AddContent(9, c.DisplayName ?? c.Name);
+            builder.CloseElement();
+            builder.CloseElement();
+        }
+        builder.CloseElement();
+    }
+}
