@@ -572,3 +572,16 @@ internal sealed class QuantumSpaceInfo : IAsyncDisposable
         public readonly DictionaryTS<string, ServiceModuleMetricsInfo> Modules = new DictionaryTS<string, ServiceModuleMetricsInfo>(StringComparer.OrdinalIgnoreCase);
     }
 }
+
+/// <summary>
+/// Look-ups of the in-memory quantum spaces (Registry.QuantumSpaces) by id or by name (case
+/// insensitive); null when not loaded.
+/// </summary>
+internal static class QuantumSpacesLookupExtensions
+{
+    public static QuantumSpaceInfo? GetQuantumSpace(this DictionaryTS<long, QuantumSpaceInfo> spaces, long qSpaceId)
+        => spaces.TryGetOrDefault(qSpaceId);
+
+    public static QuantumSpaceInfo? GetQuantumSpace(this DictionaryTS<long, QuantumSpaceInfo> spaces, string? qSpaceName)
+        => qSpaceName == null ? null : spaces.Values.FirstOrDefault(q => string.Equals(q.Name, qSpaceName, StringComparison.OrdinalIgnoreCase));
+}

@@ -81,6 +81,15 @@ public static partial class Program
         serviceMain._State = FireflyServiceStates.Starting;
         serviceMain.DeploymentDirectoryPath = ServiceAssemblyDirectory!;
         serviceMain.DataPath = ServiceDatabaseDir!;
+        // What the service and its modules read of where they run (ServiceName, EnvironmentName, ...).
+        var hostingEnv = new Microsoft.Extensions.Hosting.Internal.HostingEnvironment { EnvironmentName = getEnvironmentNameFromHologram(Hologram) ?? Environments.Production, ApplicationName = ServiceName!, ContentRootPath = serviceDir, ContentRootFileProvider = new Microsoft.Extensions.FileProviders.PhysicalFileProvider(serviceDir) };
+        serviceMain.Info = new Firefly.Info.InfoContainer(
+            new Firefly.Info.FireflyInfo(Registry.EntityId, Registry.VersionStr, IsDebugging),
+            new Firefly.Info.QuantumSpaceInfo(QuantumSpace!, QuantumSpaceId, Hologram?.QuantumSpaceType ?? default, Hologram?.QuantumSpaceDataSeed),
+            new Firefly.Info.HologramInfo(Hologram?.CompilerVersion!, Hologram?.CompileTimestamp ?? default),
+            new Firefly.Info.ServiceInfo(ServiceName!, hostingEnv, null!, new Firefly.Info.GitInfo()),
+            new Firefly.Info.GitInfo(),
+            new Firefly.Info.DeploymentInfo(DeploymentId, DeploymentVersion, Hologram?.DeploymentTimestamp ?? default));
         serviceMain.__Initialize();
 
         // Fibers and logging
@@ -124,7 +133,7 @@ public static partial class Program
         services.AddSingleton<IJsonSerializer, Welbelio.Glow.SDK.Serialization.Json.JsonSerializer>();
         services.AddSingleton<IMsgPackSerializer, Welbelio.Glow.SDK.Serialization.MsgPack.MsgPackSerializer>();
         services.AddSingleton<IActionContextAccessor, ActionContextAccessor>();
-        services.AddScoped<IActionContext>(_ => ActionContext.CurrentActionContext.Value!);
+        services.AddScoped<IActionContext, ActionContext>();
         services.AddScoped<IModelValidator, ModelValidator>();
         services.AddSingleton<AppCacheService>();
         services.AddSingleton<IAppCacheService>(sp => sp.GetRequiredService<AppCacheService>());
@@ -276,6 +285,7 @@ public static partial class Program
     private static void addModelBinders(IServiceCollection services)
     {
         services.TryAddSingleton<IInputFormatterJsonSerializer, JsonInputFormatterSerializer>();
+        services.TryAddSingleton<IOutputFormatterJsonSerializer, OutputFormatterJsonSerializer>();
         services.TryAddSingleton(typeof(IInputFormatter<>), typeof(InputFormatter<>));
         services.TryAddSingleton(typeof(IOutputFormatter<>), typeof(OutputFormatter<>));
         services.TryAddSingleton(typeof(IModelBinder<>), typeof(GenericBinder<>));
@@ -343,6 +353,23 @@ public static partial class Program
 internal sealed class JsonInputFormatterSerializer(IJsonSerializer serializer) : IInputFormatterJsonSerializer
 {
     public T? Deserialize<T>(string json) => serializer.Deserialize<T>(json);
+}
+
+/// <summary>
+/// The JSON writer of action results (AsJsonAsync), over the service's IJsonSerializer.
+/// </summary>
+internal sealed class OutputFormatterJsonSerializer(IJsonSerializer serializer) : IOutputFormatterJsonSerializer
+{
+    public bool CanSerialize(object obj) => serializer.CanSerialize(obj);
+    public byte[]? Serialize(object obj) => serializer.Serialize(obj);
+    public Task SerializeAsync(System.IO.Stream output, object obj, bool leaveStreamOpen = false, CancellationToken cancellationToken = default) => serializer.SerializeAsync(output, obj, leaveStreamOpen, cancellationToken);
+    public object? Deserialize(ReadOnlyMemory<byte> input, Type type) => serializer.Deserialize(input, type);
+    public T? Deserialize<T>(ReadOnlyMemory<byte> input) => serializer.Deserialize<T>(input);
+    public ValueTask<T?> DeserializeAsync<T>(System.IO.Stream input, CancellationToken cancellationToken = default) => serializer.DeserializeAsync<T>(input, cancellationToken);
+    public string SerializeToString(object obj) => serializer.SerializeToString(obj);
+    public T Deserialize<T>(string input) => serializer.Deserialize<T>(input);
+    public string SerializeToString(object obj, object settings) => serializer.SerializeToString(obj, settings);
+    public T Deserialize<T>(string input, object settings) => serializer.Deserialize<T>(input, settings);
 }
 
 /// <summary>

@@ -43,7 +43,7 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.EntityBusHandlers
             var entity = await db.Entities.Include(e => e.EntityGroups).FirstOrDefaultAsync(e => e.Id == entityId, cancellationToken).ConfigureAwait(false);
             if (entity == null)
             {
-                entity = new Entity() { Id = entityId, Type = entityType, Name = req.MachineName, EntityGroups = new List<EntityGroup>() };
+                entity = new Entity() { Id = entityId, Type = entityType, EntityGroups = new List<EntityGroup>() };
                 db.Entities.Add(entity);
             }
             entity.Type = entityType;

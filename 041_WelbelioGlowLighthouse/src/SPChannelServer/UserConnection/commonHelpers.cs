@@ -109,8 +109,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection {
 					var alert = await db.Alerts.Where(x => x.Id == entry.AlertId).Select(x => new { x.Name, x.AlertState }).FirstOrDefaultAsync().ConfigureAwait(false);
 					if (alert != null) {
 						entry.AlertName = alert.Name;
-						// Only InAlarm counts as active; every other alert state reports false.
-						entry.IsAlertActive = alert.AlertState == API.Internal.AlertStates.InAlarm;
+						// Only Active counts as active; every other alert state reports false.
+						entry.IsAlertActive = alert.AlertState == API.Internal.AlertStates.Active;
 					}
 				}
 			}
@@ -120,9 +120,9 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection {
 
 		/// <summary>
 		/// Moves the listed incidents to Archived with a single bulk UPDATE limited to the caller's
-		/// scope. Ids outside the scope are skipped without error, so UpdateCount can be smaller
-		/// than the list. Example: Ids [5, 9, 12] where 12 belongs to another user gives
-		/// UpdateCount 2.
+		/// scope. Ids outside the scope are skipped without error, so Changed can be smaller
+		/// than the list. Example: IncidentIds [5, 9, 12] where 12 belongs to another user gives
+		/// Changed 2.
 		/// </summary>
 		public static async Task<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Incidents.Archive.Response> Incidents_Archive(User user, bool systemIncidents, long? qSpaceId, Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Incidents.Archive.Request req, CancellationToken cancellationToken) {
 			try {
@@ -149,12 +149,12 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection {
 						}
 						// ExecuteUpdateAsync sends and applies the UPDATE itself, bypassing the
 						// change tracker, and returns the number of matched rows.
-						var updated = await selectQuery.Where(x => req.Ids.Contains(x.Id)).ExecuteUpdateAsync(x => x.SetProperty(u => u.State, Welbelio.Glow.API.Internal.IncidentStates.Archived)).ConfigureAwait(false);
+						var updated = await selectQuery.Where(x => req.IncidentIds!.Contains(x.Id)).ExecuteUpdateAsync(x => x.SetProperty(u => u.State, Welbelio.Glow.API.Internal.IncidentStates.Archived)).ConfigureAwait(false);
 						await db.SaveChangesAsync().ConfigureAwait(false);
 
 						return new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Incidents.Archive.Response() {
 							IsSuccess = true,
-							UpdateCount = updated
+							Changed = updated
 						};
 					}
 
@@ -314,14 +314,14 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection {
 						else {
 							selectQuery = selectQuery.Where(g => g.QuantumSpaceId == null && g.UserId == userId);
 						}
-						// Sent and applied directly by ExecuteUpdateAsync; UpdateCount is the
+						// Sent and applied directly by ExecuteUpdateAsync; Changed is the
 						// number of rows that matched.
-						var updated = await selectQuery.Where(x => req.Ids.Contains(x.Id)).ExecuteUpdateAsync(x => x.SetProperty(u => u.State, Welbelio.Glow.API.Internal.IncidentStates.InReview)).ConfigureAwait(false);
+						var updated = await selectQuery.Where(x => req.IncidentIds!.Contains(x.Id)).ExecuteUpdateAsync(x => x.SetProperty(u => u.State, Welbelio.Glow.API.Internal.IncidentStates.InReview)).ConfigureAwait(false);
 						await db.SaveChangesAsync().ConfigureAwait(false);
 
 						return new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Incidents.InReview.Response() {
 							IsSuccess = true,
-							UpdateCount = updated
+							Changed = updated
 						};
 					}
 
@@ -365,14 +365,14 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection {
 						else {
 							selectQuery = selectQuery.Where(g => g.QuantumSpaceId == null && g.UserId == userId);
 						}
-						// Sent and applied directly by ExecuteUpdateAsync; UpdateCount is the
+						// Sent and applied directly by ExecuteUpdateAsync; Changed is the
 						// number of rows that matched.
-						var updated = await selectQuery.Where(x => req.Ids.Contains(x.Id)).ExecuteUpdateAsync(x => x.SetProperty(u => u.State, Welbelio.Glow.API.Internal.IncidentStates.Resolved)).ConfigureAwait(false);
+						var updated = await selectQuery.Where(x => req.IncidentIds!.Contains(x.Id)).ExecuteUpdateAsync(x => x.SetProperty(u => u.State, Welbelio.Glow.API.Internal.IncidentStates.Resolved)).ConfigureAwait(false);
 						await db.SaveChangesAsync().ConfigureAwait(false);
 
 						return new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Incidents.Resolved.Response() {
 							IsSuccess = true,
-							UpdateCount = updated
+							Changed = updated
 						};
 					}
 

@@ -174,11 +174,11 @@ internal sealed partial class mainChannel : IDisposable {
 				IsSuccess = true,
 				Certificates = await db_master.ExecuteQueryAsync(static async db => {
 					var cert_list = await db.Certificates.Select(cert => new CertList.Response.CertificateInfo {
-						Id = (ulong)cert.Id,
+						Id = cert.Id,
 						Fingerprint = cert.Fingerprint,
-						Expires = cert.NotAfter,
+						NotAfter = cert.NotAfter,
 						Name = cert.Name,
-						QSpaces = cert.QuantumSpaceDomains.Select(d => d.QuantumSpace.Name).ToList()
+						Domains = cert.Domains
 					}).ToListAsync();
 					return cert_list;
 				})
@@ -215,7 +215,7 @@ internal sealed partial class mainChannel : IDisposable {
 			if (req.UserId.HasValue && !this.user.IsAdmin)
 				return new AuditUserLogins.Response { IsSuccess = false, Message = "Access denied." };
 			var userId = req.UserId ?? this.user.Id;
-			var logins = await db_master.ExecuteQueryAsync(db => db.UserLogins.Where(l => l.UserId == userId).Select(k => new { k.LoginDate, k.UserAuthKey!.PublicKey, k.DeviceInfo, k.DeviceType, k.AuthMethod }).ToListAsync());
+			var logins = await db_master.ExecuteQueryAsync(db => db.Audit_UserLogins.Where(l => l.UserId == userId).Select(k => new { k.Timestamp, k.IP, DeviceInfo = k.DeviceDescription, k.DeviceType, k.AuthMethod }).ToListAsync());
 			var metadata_deviceInfo = new List<string>() { null };
 			var deviceInfo_lookup = new Dictionary<string, int>();
 			foreach (var item in logins) {
@@ -228,11 +228,11 @@ internal sealed partial class mainChannel : IDisposable {
 				IsSuccess = true,
 				Metadata_DeviceInfo = metadata_deviceInfo,
 				Logins = logins.Select(l => new AuditUserLogins.Response.LoginInfo() {
-					LoginDate = l.LoginDate,
-					PublicKey = l.PublicKey,
-					DeviceInfo = l.DeviceInfo != null ? deviceInfo_lookup[l.DeviceInfo] : 0,
-					DeviceType = l.DeviceType,
-					AuthMethod = l.AuthMethod,
+					Timestamp = l.Timestamp,
+					IP = l.IP,
+					DeviceInfoMetadataId = l.DeviceInfo != null ? deviceInfo_lookup[l.DeviceInfo] : 0,
+					DeviceType = (DeviceTypes)l.DeviceType,
+					AuthMethod = (AuthMethods)l.AuthMethod,
 				}).ToList()
 			};
 		}

@@ -55,7 +55,7 @@ partial class mainChannel
                     Timestamp = e.Timestamp,
                     Message = e.Message,
                     ActionContext = e.ActionContext,
-                    Values = e.Values.FromJSON<List<TimelineEventValue>>(forgiving: false),
+                    Values = e.Values.FromJSON<List<TimelineEventValue>>(throwOnError: true),
 
                     ChangeSet = (isGuest) ? null : e.ChangeSet,
 

@@ -97,22 +97,33 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             if (qSpaceNameLower == "own")
                 return false;
 
-            var qSpace = Glow.Lighthouse.Registry.QuantumSpaces.GetQuantumSpace(qSpaceNameLower);
+            var qSpace = Glow.Lighthouse.Registry.QuantumSpaces2.TryGetOrDefault(qSpaceNameLower);
 
-            Id?.Set(qSpace?.Id ?? 0);
+            Id?.SetValue(qSpace?.Id ?? 0);
             if (qSpace == null)
                 return false;
 
-            return ___HasAccess(user, qSpace!.OwnerId, qSpace.UserIdMirror);
+            return ___HasAccess(user, qSpace!.OwnerId, await qSpaceUserIdsAsync(qSpace.Id));
         }
 
         public static async ValueTask<bool> HasBasicAccessAsync(User user, long qSpaceId)
         {
-            var qSpace = Glow.Lighthouse.Registry.QuantumSpaces.GetQuantumSpace(qSpaceId);
+            var qSpace = Glow.Lighthouse.Registry.QuantumSpaces.TryGetOrDefault(qSpaceId);
             if (qSpace == null)
                 return false;
-            return HasBasicAccessAsync(user, qSpace, qSpace.UserIdMirror);
+            return ___HasAccess(user, qSpace.OwnerId, await qSpaceUserIdsAsync(qSpace.Id));
         }
+
+        /// <summary>
+        /// Ids of the users given a role on the space (QuantumSpace.Users), read from the master
+        /// database; the in-memory QuantumSpaceInfo keeps no copy of them.
+        /// </summary>
+        static async Task<System.Collections.Generic.ICollection<long>> qSpaceUserIdsAsync(long qSpaceId)
+            => await Registry.DB_Master.ExecuteQueryAsync(db => db.QuantumSpaces
+                .Where(q => q.Id == qSpaceId)
+                .SelectMany(q => q.Users!)
+                .Select(u => u.UserId)
+                .ToListAsync());
 
         public static bool HasBasicAccessAsync(User user, QuantumSpace qSpace, System.Collections.Generic.ICollection<long> allowed_users)
         {

@@ -66,6 +66,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 									new EntityGroupUpdateAnnouncement()
 									{
 										RemovedQuantumSpaces = removedQsId,
+										QuantumSpacesAdded = false,
 										AffectedEntities = affectedEntitiesId
 									}
 							 );

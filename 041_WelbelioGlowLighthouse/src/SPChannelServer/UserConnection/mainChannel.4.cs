@@ -57,7 +57,7 @@ internal sealed partial class mainChannel : IDisposable
 
             // A null fingerprint means the key text could not be parsed, and nothing is stored.
             // The fingerprint is written with colons as separators.
-            string? fingerprint = Common.GetFingerprint(req.PublicKey, sep: ":");
+            string? fingerprint = Welbelio.Cryptography.Asymmetric.Common.GetFingerprint(req.PublicKey, separator: ":");
             if (fingerprint is null)
                 return new AuthKey.Add.Response { IsSuccess = false, Message = "Could not parse key." };
 
@@ -281,7 +281,7 @@ internal sealed partial class mainChannel : IDisposable
                 // The snapshot is taken before any field is changed, so the timeline change set
                 // can show the old values next to the new ones. Default and null values are left
                 // out of it.
-                string? changeset_Before = dev?.ToJSON(includeDefaultValues: false, includeNullValues: false, ignoreIfHasAttribute: false);
+                string? changeset_Before = dev?.ToJSON(removeNulls: true, ignoreDefault: true);
 
                 try
                 {

@@ -162,7 +162,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
 					if (rt.Type == Welbelio.Glow.SDK.EntityTypes.Service && hasQspace && rt_qspace == null)
 					{
-						flags |= GetEntitiesHealth.EntityDescriptor.eFlags.IsServiceIdle;
+						flags |= GetEntitiesHealth.EntityDescriptor.eFlags.DoesNotServeSpecifiedQuantumSpace;
 					}
 
 					// LastPingBefore is in whole seconds. The client counts are cast unchecked, so
@@ -208,7 +208,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
 					// Services is filled only when the flag is set and a space is given. Without a
 					// space there are no per-space service logs to read.
-					if (req.Flags.HasFlag(GetEntitiesHealth.Request.eFlags.IncludeServices) && hasQspace)
+					if (req.Flags.HasFlag(GetEntitiesHealth.Request.eFlags.GetServiceMetrics) && hasQspace)
 					{
 						// Each service reports only its most recent metrics sample.
 						item.Services = rt_qspace!.Services.ToDictionaryEx(kv => kv.Key,
@@ -288,7 +288,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 					entitites.Add(new GetConnectivityInfo.EntityConnectivityInfo
 					{
 						Id		= rsp.GetEntityId(),
-						Type	= rsp.GetEntityType().ToSdk(),
+						Type	= Welbelio.Glow.API.Internal.EntityNames.ToSdk(rsp.GetEntityType()),
 						Fibers	= rsp.Fibers
 					});
 				}
@@ -314,7 +314,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 								Id			= id,
 								IsService	= true,
 								ServiceName	= serviceName,
-								Type		= rsp.GetEntityType().ToSdk(),
+								Type		= Welbelio.Glow.API.Internal.EntityNames.ToSdk(rsp.GetEntityType()),
 								Fibers		= rsp.Fibers
 							});
 						}

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
 using Welbelio.Glow.Base.Entities;
 using Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages;
+using EntityRestart = Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.EntityRestart;
 using Welbelio.Glow.API.Internal.Lighthouse.FiberMessages;
 using Welbelio.Glow.API.Internal.Lighthouse.Timeline;
 using static Welbelio.Database;
@@ -40,7 +41,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
 				var event_msg = new EntityRestart.Request();
 
-				var rk = fiberMQ.BuildRoutingKey(API.Internal.Fiber.Common.Constants.TopicEntityIdToken, eId, additionalWildcardTokens: true);
+				var rk = fiberMQ.BuildRoutingKey(API.Internal.Fiber.Common.Constants.TopicEntityIdToken, eId);
 
 				// Restarting the node that runs this handler cannot wait for the reply, because
 				// the reply would come from a process that is going down; the handler reports
@@ -305,7 +306,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
 					// This snapshot must be taken before any field or collection below is changed,
 					// or the timeline changeset would show no difference.
-					var changeset_Before = group?.ToJSON(indented: false, camelCase: false, ignoreNulls: true)!;
+					var changeset_Before = group?.ToJSON(removeNulls: true)!;
 
 					group.Description = req.Description;
 

@@ -4,6 +4,7 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
+using Welbelio.Cryptography;
 using Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement;
 using ListRoles = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.ListRoles;
 using ResetPassword = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.ResetPassword;
@@ -74,7 +75,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 					};
 					// A key is attached only in public-key mode with a non-blank key. Otherwise
 					// the user starts with no auth keys.
-					if (req.AuthenticationMode == Create.Request.AuthenticationModes.PublicKey && !string.IsNullOrWhiteSpace(req.SSHKey))
+					if (req.AuthenticationMode == Create.Request.AuthenticationModes.SSHKey && !string.IsNullOrWhiteSpace(req.SSHKey))
 					{
 						var k = new System.Collections.Generic.List<UserAuthKey>()
 						{

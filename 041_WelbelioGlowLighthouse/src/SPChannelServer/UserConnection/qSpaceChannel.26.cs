@@ -71,8 +71,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             await Helpers.SubmitTimelineEntry(_qSpaceId, this.User.Id, eMessages.user_cleared_appcache)
                          .WithValue_User("user", this.User)
                          .WithValue_QuantumSpace("qspace", this.qSpace)
-                         .WithValue("cache", (cache.ServiceName == null ? null : cache.ServiceName + ":") + cache.CacheName, new bool?())
-                         .WithValue("deleted", deleted.ToStringInvariant(), new bool?())
+                         .WithValue("cache", (cache.ServiceName == null ? null : cache.ServiceName + ":") + cache.CacheName)
+                         .WithValue("deleted", deleted.ToStringInvariant())
                          .ForDeploymentId(this.qSpace.DeploymentId)
                          .SubmitAsync(Registry.DB_Master);
           }

@@ -59,11 +59,11 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
 					var result = await Registry.AppDistributedJobs.Cancel(qSpaceId, queue.ServiceName, queue.QueueName, req.JobId, cancellationToken);
 
-					if (!result.ok)
+					if (!result.success)
 						return new CancelJob.Response()
 						{
 							IsSuccess = false,
-							Message = result.msg ?? "Failed to cancel job"
+							Message = result.message ?? "Failed to cancel job"
 						};
 
 					// Recorded only after a successful cancel. The queue label is "service:name",

@@ -494,7 +494,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 							.WithValue_User("user", User)
 							.WithValue_QuantumSpace("qspace", qSpace)
 							.WithValue("service", req.ServiceName)
-							.SubmitAsync(db);
+							.SubmitAsync(Registry.DB_Master);
 					}
 				}
 

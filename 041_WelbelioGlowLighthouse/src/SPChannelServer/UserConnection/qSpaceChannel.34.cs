@@ -19,7 +19,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 	{
 		try
 		{
-			await CheckPermission(QuantumSpacePermissions.App_AppJobPermissions.CanPurge);
+			await CheckPermission(QuantumSpacePermissions.App_AppJobPermissions.Purge);
 
 			// The query lambda captures this local copy, so the query sees the id as read here.
 			var __qSpaceId = qSpaceId;
@@ -86,9 +86,9 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 			{
 				await Helpers
 							.SubmitTimelineEntry(
-								qSpaceId: qSpaceId,
-								actorUserId: User.Id,
-								eventMessage: Timeline.eMessages.QSpace_App_AppJobs_Purged
+								quantumSpaceId: qSpaceId,
+								userId: User.Id,
+								message: Timeline.eMessages.user_purged_appjobs
 							)
 							.WithValue_User("user", User)
 							.WithValue_QuantumSpace("qspace", qSpace)
@@ -190,27 +190,27 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 			var runResult = await Registry.AppDistributedJobs.RunJob(qSpaceId, queueInfo.ServiceName, queueInfo.QueueName, req.JobId, cancellationToken);
 
 			// A failed run returns the job system's error and records no audit entry.
-			if (!runResult.IsSuccess)
+			if (!runResult.success)
 			{
 				return new()
 				{
 					IsSuccess = false,
-					Message = runResult.ErrMsg
+					Message = runResult.message
 				};
 			}
 
 			// Unlike the purge entry, this one is also tied to the space's deployment.
 			await Helpers
 						.SubmitTimelineEntry(
-							qSpaceId: __qSpaceId,
-							actorUserId: User.Id,
+							quantumSpaceId: __qSpaceId,
+							userId: User.Id,
 
-							eventMessage: Timeline.eMessages.user_rerun_appjob
+							message: Timeline.eMessages.user_rerun_appjob
 						)
 						.WithValue_User("user", User)
 						.WithValue_QuantumSpace("qspace", qSpace)
 						.WithValue("queue", $"{(queueInfo.ServiceName is not null ? $"{queueInfo.ServiceName}:" : null)}{queueInfo.QueueName}")
-						.WithValue("appJob", ((object)req.JobId).ToStringInvariant())
+						.WithValue("appJob", req.JobId.ToString())
 						.ForDeploymentId(qSpace.DeploymentId)
 						.SubmitAsync(Registry.DB_Master);
 

@@ -193,7 +193,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
                 // The service takes the bucket by service name plus queue name. On success,
                 // scheduleId is kept for the timeline entry.
-                var (status, msg, scheduleId) = await Registry.AppDistributedFSM.RemoveFSM(
+                var (status, msg, scheduleId) = await Registry.AppDistributedFSM.DeleteFSM(
                     qSpace.Id,
                     queue.ServiceName,
                     queue.QueueName,

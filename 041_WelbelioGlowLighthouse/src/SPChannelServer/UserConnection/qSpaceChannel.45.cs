@@ -49,7 +49,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                     
 
                     Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.GetPartialHologram.Request request = new Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.GetPartialHologram.Request() { ServiceName = req.ReactorDebuggerPartialServiceHologram };
-                    ValueTask<FiberMsg> fmsg = _fiber.CallAsync(exchName, routingKey, request);
+                    ValueTask<FiberMsg> fmsg = _fiber.CallAsync(exchName, routingKey, request, cancellationToken);
                     FiberMsg res = await fmsg.ConfigureAwait(false);
 
                     Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.GetPartialHologram.Response? response = res as Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.GetPartialHologram.Response;
@@ -103,7 +103,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 h.EnvironmentName = deployment?.EnvironmentName;
                 h.QuantumSpaceId = this.qSpaceId;
                 h.QuantumSpaceName = this.qSpaceName;
-                h.QuantumSpaceType = deployment?.QuantumSpaceType ?? 0;
+                h.QuantumSpaceType = (Welbelio.Glow.SDK.QuantumSpaceTypes)(deployment?.QuantumSpaceType ?? 0);
 
 
                 return new GetHologram.Response() { IsSuccess = true, Hologram = HologramTools.Serialize(h), EnvironmentName = env };
@@ -143,7 +143,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 Hologram? hologram = this.qSpace.Hologram;
                 if (hologram?.PrismSchema?.Services != null)
                 {
-                    foreach (ServiceDescriptor svc in hologram.PrismSchema.Services)
+                    foreach (Welbelio.Glow.SDK.HologramDescriptors.Prism.ServiceDescriptor svc in hologram.PrismSchema.Services)
                     {
                         if (!serviceModules.TryGetValue(svc.Name, out var modsCS))
                         {

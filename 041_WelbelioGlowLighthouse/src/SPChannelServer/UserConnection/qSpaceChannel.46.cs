@@ -24,8 +24,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             {
                 await CheckPermission(LogsPermissions.View);
 
-                int userId = User.Id;
-                int qSpaceId = this.qSpaceId;
+                long userId = User.Id;
+                long qSpaceId = this.qSpaceId;
                 // Each query that can run at the same time gets its own context, because a
                 // DbContext allows only one operation in flight. The page query and the counter
                 // below overlap.
@@ -100,8 +100,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                     sourceStringRouteLookupId = await loggingCtx_Info.StringsRouteLookup.AsNoTracking().Where(p => p.Hashcode1 == skey.HashCode1 && p.Hashcode2 == skey.HashCode2).Select(p => p.Id).FirstOrDefaultAsync();
                 }
 
-                var fullList_Info = await FilterLogRaysAsync(false, LogRays_Info, rayId, rayTag, entryMethod, sourceIP, clientId, deploymentId, timestampFrom, timestampTo, minimumLogLevel, maximumLogLevel, serviceName, moduleName, actionName, category, logMessage, appUserId, appUserName, appUserEmail, sourceStringRouteLookupId, properties);
-                var fullListQuery_Warnings = await FilterLogRaysAsync(true, LogRays_Warnings, rayId, rayTag, entryMethod, sourceIP, clientId, deploymentId, timestampFrom, timestampTo, minimumLogLevel, maximumLogLevel, serviceName, moduleName, actionName, category, logMessage, appUserId, appUserName, appUserEmail, sourceStringRouteLookupId, properties);
+                var fullList_Info = await FilterLogRaysAsync(false, LogRays_Info, rayId, rayTag, entryMethod, sourceIP, clientId, deploymentId, timestampFrom, timestampTo, minimumLogLevel, maximumLogLevel, serviceName, moduleName, actionName, category, logMessage, appUserId, appUserName, appUserEmail, sourceStringRouteLookupId, properties, loggingCtx_Info.GetLogEntries(slotId)!, loggingCtx_Info.GetLogEntriesProperties(slotId)!);
+                var fullListQuery_Warnings = await FilterLogRaysAsync(true, LogRays_Warnings, rayId, rayTag, entryMethod, sourceIP, clientId, deploymentId, timestampFrom, timestampTo, minimumLogLevel, maximumLogLevel, serviceName, moduleName, actionName, category, logMessage, appUserId, appUserName, appUserEmail, sourceStringRouteLookupId, properties, loggingCtx_Warnings.GetLogEntries(slotId)!, loggingCtx_Warnings.GetLogEntriesProperties(slotId)!);
 
                 var logRaysSorted = SortLogRays(fullList_Info, sortingRule);
                 var logRaysPagination = logRaysSorted.Skip(page).Take(pageSize);
@@ -147,7 +147,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                     {
                         IsSuccess = true,
                         TotalFilteredRecordCount = counter,
-                        LogRays = results.Select(AssembleLogRayDescriptor).ToList()
+                        LogRays = results.Select(new LogListContext { _qSpaceId = qSpaceId, _userId = userId, savedLogs = savedLogs }.MapToLogRay).ToList()
                     };
                 }
 

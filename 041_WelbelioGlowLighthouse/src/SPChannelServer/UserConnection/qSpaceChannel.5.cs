@@ -103,7 +103,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 				if (req.AssignedEntities != null && req.AssignedEntities.Count > 0)
 				{
 					group.Entities.AddFromSource(
-						await db.Entities.Where(e => e.SdkType == SdkType.fiber && req.AssignedEntities.Contains(e.Id))
+						await db.Entities.Where(e => e.SdkType == Welbelio.Glow.SDK.EntityTypes.KaleidoscopeFiber && req.AssignedEntities.Contains(e.Id))
 							.ToListAsync());
 				}
 

@@ -25,6 +25,7 @@ using System.Runtime.ExceptionServices;
 using System.Security.Cryptography;
 using System.Text.Json;
 using System.Threading.Tasks;
+using QuantumSpacePermissions = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions;
 namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {
     internal sealed partial class qSpaceChannel : CustomAsyncChannel

@@ -224,11 +224,11 @@ sealed partial class qSpaceChannel : CustomAsyncChannel
                         QuantumSpaceId = _qSpaceId,
                         Changes = announceChanges,
                     };
-                    var routingKeyBroadcast = fiber.BuildRoutingKey(API.Internal.Fiber.Common.Constants.TopicBroadcastToken, isPublish: true);
+                    var routingKeyBroadcast = fiber.BuildRoutingKey(API.Internal.Fiber.Common.Constants.TopicBroadcastToken, cacheIt: true);
 
                     // Both sends start before either is awaited, so they run concurrently. WhenAll
                     // waits for both and then rethrows a failure.
-                    var t = fiber.SendMessage(API.Internal.Fiber.AnnouncementBus.Constants.ExchangeName, routingKeyBroadcast, fiberMessageObject: msgBroadcast).AsTask();
+                    var t = fiber.SendMessage(API.Internal.Fiber.AnnouncementBus.Constants.ExchangeName, routingKeyBroadcast, Message: msgBroadcast).AsTask();
                     
                     var msgQspace = new AppFeatureFlagsValueChangedAnnouncement
                     {
@@ -236,9 +236,9 @@ sealed partial class qSpaceChannel : CustomAsyncChannel
                         Changes = announceChanges,
                     };
                     // The per-space topic is keyed by the space id. The broadcast topic has no id.
-                    var routingKeyQspace = fiber.BuildRoutingKey(API.Internal.Fiber.Common.Constants.TopicQuantumSpaceToken, qSpaceId.ToStringInvariant(), isPublish: true);
+                    var routingKeyQspace = fiber.BuildRoutingKey(API.Internal.Fiber.Common.Constants.TopicQuantumSpaceToken, qSpaceId.ToStringInvariant(), cacheIt: true);
 
-                    var u = fiber.SendMessage(API.Internal.Fiber.AnnouncementBus.Constants.ExchangeName, routingKeyQspace, fiberMessageObject: msgQspace).AsTask();
+                    var u = fiber.SendMessage(API.Internal.Fiber.AnnouncementBus.Constants.ExchangeName, routingKeyQspace, Message: msgQspace).AsTask();
                     
                     await Task.WhenAll(t, u);
 

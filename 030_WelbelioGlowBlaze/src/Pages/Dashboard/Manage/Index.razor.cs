@@ -54,7 +54,7 @@ public class Index : PageBase<MainViewModel>
     /// </summary>
     private (string Text, Func<string> Uri)[] Links => new (string, Func<string>)[]
     {
-        ("Users", () => Users.MainPage.BuildURI(QuantumSpace)),
+        ("Users", () => Users.Index.BuildURI(QuantumSpace)),
         ("Roles", () => Roles.Index.BuildURI(QuantumSpace)),
         ("Alerts", () => Alerts.Index.BuildURI(QuantumSpace)),
         ("IP Filtering", () => IPFiltering.Index.BuildURI(QuantumSpace)),

@@ -10,21 +10,21 @@ using Welbelio.Glow.Blaze.Components.AppJobs;
 namespace Welbelio.Glow.Blaze.Pages.Dashboard.App.AppJobs;
 
 [Authorize]
-[Route("/QuantumSpace/{QuantumSpace:long}/Dashboard/App/AppJobs/{QueueId:long}/Job/{JobId:long}")]
+[Route("/QuantumSpace/{QuantumSpace:long}/Dashboard/App/AppJobs/{QueueId:long}/Job/{JobId:guid}")]
 public class ViewPage : PageBase<ViewViewModel>
 {
     /// <summary>
     /// Segments must stay in step with the route template above; the queue name travels as the
     /// QueueName query value.
     /// </summary>
-    public static string BuildURI(long QuantumSpace, long QueueId, long JobId, string? QueueName)
+    public static string BuildURI(long QuantumSpace, long QueueId, Guid JobId, string? QueueName)
         => BlazorHelpers.BuildUri(new object[] { "QuantumSpace", QuantumSpace, "Dashboard", "App", "AppJobs", QueueId, "Job", JobId }, ("QueueName", QueueName));
 
     [Inject] private ILogger<ViewPage> logger { get; set; } = null!;
 
     [Parameter] public long QuantumSpace { get; set; }
     [Parameter] public long QueueId { get; set; }
-    [Parameter] public long JobId { get; set; }
+    [Parameter] public Guid JobId { get; set; }
     [Parameter, SupplyParameterFromQuery] public string? QueueName { get; set; }
 
     protected override ViewViewModel ConstructViewModel() => new ViewViewModel(this, ConnectionManager, QueueId);
