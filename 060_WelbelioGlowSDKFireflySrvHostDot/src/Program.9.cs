@@ -1193,7 +1193,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                 {
                     // This is the last-resort handler for failures outside the action, such as
                     // routing, scope setup or response post-processing.
-                    sysLogger.LogError(ex.ToString() + "Unhandled exception caught in Firefly.SrvHost OnRx(..) (" + ex.Message + ")");
+                    sysLogger.LogError("Unhandled exception caught in Firefly.SrvHost OnRx(..) (" + ex.Message + ")");
                     return new FiberErrorMsg { Message = ("Unhandled exception caught in Firefly.SrvHost OnRx(..) (" + ex.Message + ")") };
                 }
             }

@@ -4,6 +4,7 @@ using System.Text.Json;
 using Welbelio;
 using Welbelio.Glow.Firefly;
 using Welbelio.Glow.SDK;
+using Welbelio.Glow.API.Internal.Photon;
 using Xunit;
 using Xunit.Abstractions;
 using KFiber = Welbelio.Glow.Fiber.Kaleidoscope.Fiber;
@@ -33,6 +34,23 @@ public sealed class ActionCallTests(ServiceFixture fx, ITestOutputHelper output)
         return photon;
     }
 
+    /// <summary>
+    /// An action that fails answers with a PhotonExceptionPacked (060 Program.OnRx's catch), not with a
+    /// PhotonActionResponse.
+    /// </summary>
+    async Task<PhotonExceptionPacked> CallErrorAsync(Methods method, string action, string? jsonBody = null, Dictionary<string, Microsoft.Extensions.Primitives.StringValues>? query = null)
+    {
+        var h = await HostAsync();
+        var rsp = await h.CallAsync(method, action, jsonBody, query, 20);
+        if (rsp is not PhotonExceptionPacked err)
+        {
+            output.WriteLine(h.Log());
+            Assert.Fail($"{action}: no error response ({rsp?.GetType().Name ?? "null"}{(rsp is PhotonActionResponse a ? " " + a.StatusCode + ": " + Body(a) : "")})");
+            return null!;
+        }
+        return err;
+    }
+
     static string Body(PhotonActionResponse rsp) => rsp.BodyPayload is null ? "" : Encoding.UTF8.GetString(rsp.BodyPayload);
 
     [Fact]
@@ -49,18 +67,24 @@ public sealed class ActionCallTests(ServiceFixture fx, ITestOutputHelper output)
     public async Task Hello_with_invalid_model_is_a_bad_request()
     {
         // Name is [Required]
-        var rsp = await CallAsync(Methods.POST, "Hello", "{\"Language\":\"en\"}");
-                Assert.True(rsp.StatusCode == HttpStatusCode.BadRequest, $"{rsp.StatusCode}: {Body(rsp)}");
+        var err = await CallErrorAsync(Methods.POST, "Hello", "{\"Language\":\"en\"}");
+        Assert.True(err.StatusCode == 400, $"{err.StatusCode}: {err.ErrorMessage}");
+        Assert.True(err.Flags.HasFlag(PhotonExceptionPacked.eFlags.IsModelValidationException), $"flags {err.Flags}: {err.ErrorMessage}");
     }
 
     [Fact]
-    public async Task Find_known_and_unknown_name()
+    public async Task Find_known_name_returns_it()
     {
         var ok = await CallAsync(Methods.GET, "Find", query: new(StringComparer.OrdinalIgnoreCase) { ["name"] = "world" });
-                Assert.True(ok.StatusCode == HttpStatusCode.OK, $"{ok.StatusCode}: {Body(ok)}");
+        Assert.True(ok.StatusCode == HttpStatusCode.OK, $"{ok.StatusCode}: {Body(ok)}");
         Assert.Contains("Hello, world", Body(ok));
+    }
 
-        var missing = await CallAsync(Methods.GET, "Find", query: new(StringComparer.OrdinalIgnoreCase) { ["name"] = "nobody" });
-                Assert.True(missing.StatusCode == HttpStatusCode.NotFound, $"{missing.StatusCode}: {Body(missing)}");
+    [Fact]
+    public async Task Find_unknown_name_is_not_found()
+    {
+        var err = await CallErrorAsync(Methods.GET, "Find", query: new(StringComparer.OrdinalIgnoreCase) { ["name"] = "nobody" });
+        Assert.True(err.StatusCode == 404, $"{err.StatusCode}: {err.ErrorMessage}");
+        Assert.Contains("nobody", err.ErrorMessage);
     }
 }

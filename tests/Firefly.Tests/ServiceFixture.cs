@@ -131,7 +131,7 @@ public sealed class ServiceFixture : IAsyncLifetime
     /// <summary>One SrvHost running the example service and one Prism-like client fiber, shared by the action tests.</summary>
     public Task<ActionHost> GetActionHostAsync()
     {
-        lock (actionHostLock) return actionHost ??= ActionHost.StartAsync(this);
+        lock (actionHostLock) return actionHost ??= ActionHost.StartAsync(this, "firefly-tests-actions");
     }
 
     public sealed class ActionHost : IAsyncDisposable
@@ -144,19 +144,28 @@ public sealed class ServiceFixture : IAsyncLifetime
 
         public string Log() { lock (log) return log.ToString(); }
 
-        public static async Task<ActionHost> StartAsync(ServiceFixture fx)
+        /// <summary>Set: calls go to this SrvHost only (the entity topic it listens on), not to the shared topic.</summary>
+        public string? EntityId;
+
+        public static async Task<ActionHost> StartAsync(ServiceFixture fx, string entityId, bool addressed = false)
         {
-            var h = new ActionHost { fx = fx };
-            h.Host = fx.NewProcessHost("firefly-tests-actions");
+            var h = new ActionHost { fx = fx, EntityId = addressed ? entityId : null };
+            h.Host = fx.NewProcessHost(entityId);
             await h.Host.StartAsync();
             h.log = Pump(h.Host, h.cts.Token);
 
             h.Fiber = new Welbelio.Glow.Fiber.Kaleidoscope.Fiber(QuantumSpaceName, QuantumSpaceId, Welbelio.Glow.API.Internal.Fiber.FiberProtocol.Types,
                 "prism-tests", "Prism", fx.ConnectionString, null!, null!, null!, null!, IsP2PEnabled: false);
             await h.Fiber.StartAsync().WaitAsync(TimeSpan.FromSeconds(15));
+            await h.WaitReadyAsync(TimeSpan.FromSeconds(60));
+            return h;
+        }
 
-            // ready once the service answers anything
-            var until = DateTime.UtcNow.AddSeconds(60);
+        /// <summary>Waits until the service answers anything; fails the test (with the host's log) if it does not.</summary>
+        public async Task WaitReadyAsync(TimeSpan timeout)
+        {
+            var h = this;
+            var until = DateTime.UtcNow + timeout;
             Welbelio.Glow.SDK.Fiber.FiberMsg? rsp = null;
             while (DateTime.UtcNow < until && h.Host.IsStarted)
             {
@@ -170,7 +179,24 @@ public sealed class ServiceFixture : IAsyncLifetime
                 await h.DisposeAsync();
                 Assert.Fail("service did not answer (exited: " + !h.Host.IsStarted + ")\n" + log);
             }
-            return h;
+        }
+
+        /// <summary>Replaces the SrvHost process (the fiber client stays), as Firefly does on a restart.</summary>
+        public async Task ReplaceHostAsync(IServiceProcessHost host)
+        {
+            Host = host;
+            await host.StartAsync();
+            var more = Pump(host, cts.Token);
+            _ = Task.Run(async () =>
+            {
+                while (!cts.IsCancellationRequested)
+                {
+                    await Task.Delay(250);
+                    string text;
+                    lock (more) { text = more.ToString(); more.Clear(); }
+                    if (text.Length > 0) lock (log) log.Append(text);
+                }
+            });
         }
 
         /// <summary>The request Prism's Server.RESTHandler sends for a REST call (Helpers.go: fiber.CallAsync to the service's exchange).</summary>
@@ -179,7 +205,9 @@ public sealed class ServiceFixture : IAsyncLifetime
             var path = "/greeting/" + action.ToLowerInvariant();
             var req = new Welbelio.Glow.SDK.PhotonActionRequest
             {
-                RoutingKey = Fiber.BuildRoutingKey(fx.Hologram.DeploymentVersion, Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicSharedToken, false),
+                RoutingKey = EntityId is null
+                    ? Fiber.BuildRoutingKey(fx.Hologram.DeploymentVersion, Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicSharedToken, false)
+                    : Fiber.BuildRoutingKey(fx.Hologram.DeploymentVersion, Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicEntityIdToken, EntityId + "::" + ServiceName, false),
                 ServiceName = ServiceName,
                 ModuleName = "Greeting",
                 ActionName = action,

@@ -6,6 +6,7 @@ namespace Welbelio.Glow.Blaze.Pages
 	using Glow.Blaze.Shared;
 	using Glow.Blaze.Components;
 	using GUI = Glow.Base.GUI;
+	using Glow.Base.GUI.Layouts;
 
 	[Route("/MaLiChat")]
 	[Layout(typeof(NoLayout))]

@@ -10,7 +10,6 @@ using Welbelio.Glow.Base.GUI;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Messages;
 using Welbelio.SPChannel.Transport.Sockets;
-using Welbelio.Glow.Base.GUI.Blazor;
 using SecurityModes = Welbelio.SPChannel.Transport.Sockets.SecurityModes;
 
 namespace Welbelio.Glow.Blaze.Transports;

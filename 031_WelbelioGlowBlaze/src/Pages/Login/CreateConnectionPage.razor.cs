@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Components;
+using Welbelio.Glow.Base.GUI.Layouts;
 using Microsoft.Extensions.Logging;
 using Welbelio.Glow.Base.Blaze.ViewModels.Pages.Login;
 using Welbelio.Glow.Blaze.Shared;

@@ -1,6 +1,7 @@
 using BlazorBarcodeScanner.ZXing.JS;
 
 using Microsoft.AspNetCore.Components;
+using Welbelio.Glow.Base.GUI.Layouts;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.Logging;
 

@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Components;
+using Welbelio.Glow.Base.GUI.Layouts;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.Logging;

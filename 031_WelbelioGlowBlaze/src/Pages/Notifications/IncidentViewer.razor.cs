@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
+using Welbelio.Glow.Base.GUI.Layouts;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Logging;
@@ -15,12 +16,12 @@ namespace Welbelio.Glow.Blaze.Pages.Notifications
 {
     [Layout(typeof(NoLayout))]
     [Route("/Notifications/Incident/{NotificationId:int}")]
-    public class IncidentViewer : GUI.PageBase<IncidentViewerViewModel>
+    public class IncidentViewer : Base.GUI.PageBase<IncidentViewerViewModel>
     {
 	    /// <summary>
 	    /// Builds the address that matches the route template, with the id as its last segment.
 	    /// </summary>
-	    public static string BuildURI(int id) => GUI.BlazorHelpers.BuildUri("Notifications", "Incident", id.ToString());
+	    public static string BuildURI(int id) => Base.GUI.BlazorHelpers.BuildUri("Notifications", "Incident", id.ToString());
 
         [Inject]
         ILogger<IncidentViewer> logger { get; set; } = default!;
@@ -109,7 +110,7 @@ namespace Welbelio.Glow.Blaze.Pages.Notifications
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             builder.OpenComponent<PageTitleEx>(0);
-            builder.AddComponentParameter(1, "Icon", GUI.BlazorHelpers.getIncidentSirenIcon(incident?.Type));
+            builder.AddComponentParameter(1, "Icon", Base.GUI.BlazorHelpers.getIncidentSirenIcon(incident?.Type));
             builder.AddComponentParameter(2, "Title", "Incident");
             builder.CloseComponent();
 

@@ -25,7 +25,7 @@ internal sealed partial class mainChannel : IDisposable
             var filterIds = req.EntityIds?.ToHashSetOrNull();
             // The hardware JSON column is projected only on request; otherwise the field comes
             // back null.
-            var reqGetHardwareInfo = req.Flags.HasFlag(GetEntities.Request.eFlags.WithHardwareInfo);
+            var reqGetHardwareInfo = req.Flags.HasFlag(GetEntities.Request.eFlags.GetHardwareInfo);
             // Both ends are required. A lone StartDate or EndDate falls back to the in-memory log.
             bool hasDates = req.StartDate != null && req.EndDate != null;
             var qSpaceId = req.QuantumSpace.GetValueOrDefault();
@@ -117,16 +117,16 @@ internal sealed partial class mainChannel : IDisposable
                     eflags |= GetEntities.EntityDescriptor.eFlags.IsOnline;
                 }
 
-                // HasMigrationFlag is set for WebUI entities whose WebUI_RunMigrations flag is not
-                // set.
+                // IsSecondaryMode is set for WebUI entities whose WebUI_RunMigrations flag is not
+                // set (only the primary WebUI runs the migrations).
                 if (e != null && e.SdkType == EntityTypes.LighthouseWebUI && !e.EntityFlags.HasFlag(EntityFlags.WebUI_RunMigrations))
                 {
-                    eflags |= GetEntities.EntityDescriptor.eFlags.HasMigrationFlag;
+                    eflags |= GetEntities.EntityDescriptor.eFlags.IsSecondaryMode;
                 }
 
                 if (entityInfo.Type == EntityTypes.QuantumSpace && hasQSpace && qsInfo == null)
                 {
-                    eflags |= GetEntities.EntityDescriptor.eFlags.NotConfiguredQuantumSpaceOnEntity;
+                    eflags |= GetEntities.EntityDescriptor.eFlags.DoesNotServeSpecifiedQuantumSpace;
                 }
 
                 // Without a selected space, DeploymentId is -1. Missing runtime memory reports 0
@@ -143,7 +143,7 @@ internal sealed partial class mainChannel : IDisposable
                     HadwareInfoJson = e.HadwareInfoJson,
                 };
 
-                if (req.Flags.HasFlag(GetEntities.Request.eFlags.WithLatestMetrics))
+                if (req.Flags.HasFlag(GetEntities.Request.eFlags.GetEntityMetrics))
                 {
                     // The date-range path reads stored samples. It leaves the HostMachine_* metric
                     // fields at their defaults, unlike the live-log path.
@@ -226,48 +226,79 @@ internal sealed partial class mainChannel : IDisposable
 
                 // Per-service data is held on the space info, so services are only reported when a
                 // space is selected.
-                if (hasQSpace && req.Flags.HasFlag(GetEntities.Request.eFlags.WithServices))
+                if (hasQSpace && req.Flags.HasFlag(GetEntities.Request.eFlags.GetServiceMetrics))
                 {
                     if (hasDates)
                     {
+                        // Stored samples of each service, mapped as the entity's date-range
+                        // metrics above.
                         GetEntities.EntityDescriptor tag = eid;
 
-                        tag.Services = await qsInfo.Services.ToDictionaryAsync(kv => kv.Key, kv => getServiceMetricsHistory(_msg, req, qSpaceId, entityInfo, kv.Key, req.StartDate.Value, req.EndDate.Value));
+                        tag.Services = new Dictionary<string?, List<GetEntities.ServiceMetricsData>?>();
+                        foreach (var serviceName in qsInfo.Services.Keys.ToList())
+                        {
+                            var serviceSamples = await Registry.MetricsManager.GetEntitySamples(qSpaceId, e.Id, serviceName, null, null, req.StartDate.Value, req.EndDate.Value, req.MetricsLogCount, cancellationToken);
+                            tag.Services[serviceName] = serviceSamples?
+                                .TakeLast(req.MetricsLogCount.Clamp(0, 1000))
+                                .Select(m => new GetEntities.ServiceMetricsData()
+                                {
+                                    IsValid = m.IsValid,
+                                    Timestamp = m.Timestamp,
+                                    Health = m.Health.P0,
+                                    CPU_Usage = m.CPU_Usage.P100,
+                                    Memory_Usage = m.Memory_Usage.P100,
+                                    MemoryUsed_MB = m.Memory_Used_MB.P100,
+                                    Disk_Free = m.Disk_Free.P0,
+                                    Disk_Usage = m.Disk_Usage.P100,
+                                    RequestCount = m.RequestCount,
+                                    RequestDuration = m.RequestDuration,
+                                    ResponseStatusCodes_000 = m.ResponseStatusCodes_000,
+                                    ResponseStatusCodes_2xx = m.ResponseStatusCodes_2xx,
+                                    ResponseStatusCodes_4xx = m.ResponseStatusCodes_4xx,
+                                    ResponseStatusCodes_5xx = m.ResponseStatusCodes_5xx,
+                                    DBQueryDuration = m.DBQueryDuration,
+                                    NetworkTx = m.NetworkTx,
+                                    NetworkRx = m.NetworkRx,
+                                    ConnectedClients = m.ConnectedClients,
+                                    ConnectedPushHubClients = m.ConnectedPushHubClients,
+                                })
+                                .ToList();
+                        }
                     }
                     else
                     {
                         // Without dates, each service gets a one-element list holding its latest
                         // snapshot, always marked valid.
-                        eid.Services = qsInfo.Services.ToDictionaryEx(kv => kv.Key, kv => new List<GetEntities.ServiceMetricsData>()
+                        eid.Services = qsInfo.Services.ToDictionaryEx(kv => kv.Key, kv =>
+                        {
+                            var m = kv.Value.MetricsLog.FrontOrDefault();
+                            return new List<GetEntities.ServiceMetricsData>()
                             {
                                 new GetEntities.ServiceMetricsData()
                                 {
                                     IsValid = true,
-                                    Name = kv.Key,
-                                    Metrics = new()
-                                    {
-                                        Timestamp = kv.Value.LastSampleTimestamp,
-                                        Health = kv.Value.Metrics_Health,
-                                        CPU_Usage = kv.Value.Metrics_Cpu,
-                                        Memory_Usage = kv.Value.Metrics_Memory,
-                                        Disk_Usage = kv.Value.Metrics_Disk,
-                                        Disk_Free = kv.Value.Metrics_DiskFree,
+                                    Timestamp = m.Timestamp,
+                                    Health = m.Health,
+                                    CPU_Usage = m.CPU_Usage,
+                                    Memory_Usage = m.Memory_Usage,
+                                    MemoryUsed_MB = m.Memory_Used_MB,
+                                    Disk_Usage = m.Disk_Usage,
+                                    Disk_Free = m.Disk_Free,
 
-                                        NetworkRx = kv.Value.Metrics_NetworkRx,
-                                        NetworkTx = kv.Value.Metrics_NetworkTx,
-                                        RequestCount = kv.Value.Metrics_RequestsCount,
-                                        RequestDuration = kv.Value.Metrics_RequestDuration,
-                                        DBQueryDuration = kv.Value.Metrics_DBQueryDuration,
-                                        ConnectedClients = kv.Value.Metrics_ConnectedClients,
-                                        ConnectedPushHubClients = kv.Value.Metrics_ConnectedPushHubClients,
-                                        ResponseStatusCodes_2xx = kv.Value.Metrics_ResponseStatusCodes_2xx,
-                                        ResponseStatusCodes_4xx = kv.Value.Metrics_ResponseStatusCodes_4xx,
-                                        ResponseStatusCodes_5xx = kv.Value.Metrics_ResponseStatusCodes_5xx,
-                                        ResponseStatusCodes_000 = kv.Value.Metrics_ResponseStatusCodes_000,
-                                    },
-                                }
-                            }
-                        );
+                                    NetworkRx = m.NetworkRx,
+                                    NetworkTx = m.NetworkTx,
+                                    RequestCount = m.RequestCount,
+                                    RequestDuration = m.RequestDuration,
+                                    DBQueryDuration = m.DBQueryDuration,
+                                    ConnectedClients = m.ConnectedClients,
+                                    ConnectedPushHubClients = m.ConnectedPushHubClients,
+                                    ResponseStatusCodes_2xx = m.ResponseStatusCodes_2xx,
+                                    ResponseStatusCodes_4xx = m.ResponseStatusCodes_4xx,
+                                    ResponseStatusCodes_5xx = m.ResponseStatusCodes_5xx,
+                                    ResponseStatusCodes_000 = m.ResponseStatusCodes_000,
+                                },
+                            };
+                        });
                     }
                 }
 
@@ -276,7 +307,7 @@ internal sealed partial class mainChannel : IDisposable
 
             // Dependencies are resolved after the main loop, so every descriptor already carries
             // its DeploymentId.
-            if (req.Flags.HasFlag(GetEntities.Request.eFlags.WithEntityDeploymentDependencies))
+            if (req.Flags.HasFlag(GetEntities.Request.eFlags.GetServiceGroups))
             {
                 // Up to 16 entities are processed concurrently. Each one runs its query through
                 // its own context supplied to the callback, not the outer db.
@@ -285,23 +316,14 @@ internal sealed partial class mainChannel : IDisposable
 #pragma warning disable CS8619 // Nullability of reference types in value doesn't match target type.
                     e.ServiceGroups = await Registry.DB_Master.ExecuteQueryCachedAsync(e.Id, TimespanEx.FromSeconds(15), async (db) =>
                     {
-                        // The entity's deployment may sit on either the E or the R side of a
-                        // group.
+                        // The service groups the entity belongs to (ServiceGroup.Entities), by
+                        // name.
                         var serviceGroups = await db.ServiceGroups
-                            .Where(dg => dg.E_EntityDeploymentId == e.DeploymentId || dg.R_EntityDeploymentId == e.DeploymentId)
-                            .Select(dg => new
-                            {
-                                SGN = dg.SGN,
-                                RelIncomingDeploymentGroups = dg.RelIncomingDeploymentGroups,
-                                db_Ged = db.EntityDeploymentGroups.Where(edg => edg.Id == dg.E_EntityDeploymentGroupId).FirstOrDefault(),
-                                dg_Ged = db.EntityDeploymentGroups.Where(edg => edg.Id == dg.R_EntityDeploymentGroupId).FirstOrDefault(),
-                            })
+                            .Where(sg => sg.Entities!.Any(x => x.Id == e.Id))
+                            .Select(sg => sg.Name)
+                            .Distinct()
                             .ToListAsync();
-                        // Groups whose two sides belong to the same deployment are dropped. When
-                        // RelIncomingDeploymentGroups is set, the E side must match the entity's
-                        // deployment; otherwise the R side must. Results are keyed by SGN with
-                        // duplicates disallowed.
-                        return serviceGroups.ToList(dg => dg.db_Ged.DeploymentId != dg.dg_Ged.DeploymentId && (dg.RelIncomingDeploymentGroups != null ? dg.db_Ged.DeploymentId == e.DeploymentId : dg.dg_Ged.DeploymentId == e.DeploymentId), g => g.SGN, allowDupliateKeys: false, isSafeEnumeration: false); // isSafe parameter is 'false' because the hwole func is wrapped the ParallelEx.AsyncConsumption method above
+                        return serviceGroups;
                     });
 
                     // An empty list is sent as null, so clients see no dependencies rather than an

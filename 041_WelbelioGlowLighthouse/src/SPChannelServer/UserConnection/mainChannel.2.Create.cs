@@ -81,11 +81,13 @@ internal sealed partial class mainChannel
                     qSpaceModel.QuantumSpaceDomains = new List<QuantumSpaceDomain>();
                     foreach (var (domainName, domainInfo) in req.Domains)
                     {
+                        if (string.IsNullOrWhiteSpace(domainName))
+                            continue;
                         var domain = new QuantumSpaceDomain
                         {
-                            Domain = domainName,
+                            Domain = domainName.Trim(),
                             StrictTransportSecurity = domainInfo?.StrictTransportSecurity ?? false,
-                            DefaultService = domainInfo?.DefaultService,
+                            DefaultService = domainInfo?.DefaultService?.TrimOrNull(),
                         };
                         if (domainInfo != null && domainInfo.CertificateId > 0)
                             domain.CertificateId = domainInfo.CertificateId;
@@ -93,7 +95,7 @@ internal sealed partial class mainChannel
                         {
                             try
                             {
-                                domain.Certificate = Helpers.GenerateNewDevCertificateForQspace(qSpaceModel.NameProper, domainName);
+                                domain.Certificate = Helpers.GenerateNewDevCertificateForQspace(qSpaceModel.NameProper, domain.Domain);
                             }
                             catch (Exception ex)
                             {
@@ -144,6 +146,15 @@ internal sealed partial class mainChannel
             finally
             {
                 Registry.QuantumSpaceLocker.ReleaseLock();
+            }
+
+            try
+            {
+                await Helpers.broadcastQspaceDomainUpdates(spaceInfo.Id);
+            }
+            catch (Exception ex)
+            {
+                DebugEx.Assert(ex, "Failed to broadcast domain updates", false);
             }
 
             await Helpers.SubmitTimelineEntry(spaceInfo.Id,

@@ -58,18 +58,18 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
                     // The job service is addressed by service and queue name, not by queue id.
                     var result = await Registry.AppDistributedJobs.DeleteJob(qSpaceId, info.ServiceName, info.QueueName, req.JobId, cancellationToken);
 
-                    if (!result.IsSuccess)
+                    if (!result.success)
                     {
                         return new()
                         {
                             IsSuccess = false,
-                            Message = result.Message
+                            Message = result.message
                         };
                     }
 
                     // A job that was already gone still returns success, but with Deleted false
                     // and no timeline entry.
-                    if (result.Deleted > 0)
+                    if (result.result > 0)
                     {
                         // The queue is shown as "service:queue", so "mail" and "send" give
                         // "mail:send"; a null service name leaves just "send".
@@ -85,7 +85,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
                     return new()
                     {
                         IsSuccess = true,
-                        Deleted = result.Deleted > 0
+                        Deleted = result.result > 0
                     };
                 }
             }
@@ -155,12 +155,12 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 
                     var result = await Registry.AppDistributedJobs.DisableEnable(qSpaceId, info.ServiceName, info.QueueName, req.Enable, cancellationToken);
 
-                    if (!result.IsSuccess)
+                    if (!result.success)
                     {
                         return new()
                         {
                             IsSuccess = false,
-                            Message = result.Message
+                            Message = result.message
                         };
                     }
 

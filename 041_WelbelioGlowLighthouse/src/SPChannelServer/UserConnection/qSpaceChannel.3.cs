@@ -403,23 +403,22 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 					};
 				var exchange = API.Internal.Fiber.EntityBus.Constants.ExchangeName;
 
-				var results = await fiber.ExecuteServiceMethod(this.qSpace,
-					new API.Internal.Fiber.EntityBus.Services.Methods.Service.Restart.Request()
+				// The entities take the restart as the ServiceRestart fiber message (the same one
+				// qSpace Manage.Restart broadcasts for the whole space), addressed to this service.
+				var results = await fiber.BroadcastCallAsync<API.Internal.Lighthouse.FiberMessages.ServiceRestart.Response>(exchange,
+					fiber.BuildRoutingKey(API.Internal.Fiber.Common.Constants.TopicBroadcastToken, true),
+					new API.Internal.Lighthouse.FiberMessages.ServiceRestart.Request()
 					{
+						QuantumSpaceId = qSpaceId,
 						ServiceName = req.ServiceName,
 					},
-					API.Internal.Fiber.EntityBus.APIEntry.Methods.Services,
-					cancellationToken, true);
-				// Not-found and forbidden are checked before the generic error, so the more
-				// specific message wins.
-				if (results.AnyNotFound()) throw new Exception("Could not restart service: Not found");
-				if (results.AnyForbidden()) throw new Exception("Could not restart service: Access denied");
-				// With all: false, a single failing entity is enough to fail the call.
-				if (results.AnyErrors(all: false)) throw new Exception("Error while restarting service from entities");
+					cancellationToken);
+				// A single failing entity is enough to fail the call.
+				if (results.Any(r => !r.IsSuccess)) throw new Exception("Error while restarting service from entities");
 
 				// Only the first entity's message is returned. Replies from other entities are not
 				// merged.
-				var result = results.Results.FirstOrDefault()?.Value;
+				var result = results.FirstOrDefault();
 
 				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.Restart.Response() {
 					IsSuccess = true,
@@ -440,6 +439,11 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 			}
 		}
 
+		/// <summary>
+		/// Disables or enables one service for the workspace after a permission check. A denied
+		/// permission reaches the catch block and comes back as IsPermissionDenied rather than as
+		/// an assertion.
+		/// </summary>
 		public async Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.EnableDisable.Response> handle_qSpace_Service_EnableDisable(
 			API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.EnableDisable.Request req,
 			CancellationToken cancellationToken)
@@ -448,90 +452,93 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 			{
 				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ServicePermissions.EnableDisable);
 
-				// Checked before the database query, so a blank name never reaches the query.
-				if (string.IsNullOrWhiteSpace(req.ServiceName))
-					throw new Exception("Service name requeired");
+				long siqsId = qSpaceId;
+				// Lowercased so it matches both the in-memory services dictionary key and
+				// NameNORMALIZED in the database.
+				string? serviceName = req.ServiceName?.ToLowerInvariant().TrimOrNull();
 
-				List<Service> entities;
-				using (var db = Registry.DB_Master.GetDB())
+				var myFiber = Registry.SystemFiberMQ;
+
+				using var db = Registry.DB_Master.GetDB();
+
+				if (string.IsNullOrEmpty(serviceName))
 				{
-					var _qSpaceId = qSpaceId;
-					entities = await db.Services.AsNoTracking()
-						.Where(i => i.QuantumSpaceId == _qSpaceId && i.Name == req.ServiceName)
-						.ToListAsync(cancellationToken);
-					// More than one row can match the name; all of them are set to the same state.
-					if (entities.Count == 0)
-						throw new Exception("Specified service not found");
-
-					foreach (var dbService in entities)
+					return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.EnableDisable.Response
 					{
-						dbService.IsEnabled = req.Enable;
-					}
-
-					// The database save, proxy-mapping update and timeline entry happen only when
-					// a row actually changed. The entity call below is sent either way.
-					if (entities.Any(x => x.Modified))
-					{
-						var rows = await db.SaveChangesAsync(CancellationToken.None);
-						// Zero saved rows after a change is treated as failure, and it stops the
-						// update before the mappings or the timeline are touched.
-						if (rows == 0) throw new Exception("Could not submit service data changes to database");
-
-						if (!Main.DISABLE_SERVICE_DEBUG_MSGS)
-							DebugEx.Trace(
-								$"{(req.Enable ? "Enabled" : "Disabled")} {entities.Count:n0} service with name \"{req.ServiceName}\" in qSpace {qSpace.Name}");
-
-						// Runs after the save so the mappings are built from the new enabled
-						// state.
-						using var handler = new UpdateProxyMappings(true, this.qSpace, CancellationToken.None);
-						var updateResult = await handler.ExecuteAsync(db);
-
-						var timelineMsg = req.Enable
-							? eMessages.user_enabled_service
-							: eMessages.user_disabled_service;
-
-						await Helpers.SubmitTimelineEntry(qSpaceId, User.Id, timelineMsg)
-							.WithValue_User("user", User)
-							.WithValue_QuantumSpace("qspace", qSpace)
-							.WithValue("service", req.ServiceName)
-							.SubmitAsync(Registry.DB_Master);
-					}
+						IsSuccess = false,
+						Message = "Invalid service name"
+					};
 				}
 
-				// The entity call comes after the database commit, so the database already holds
-				// the new state if this step fails.
-				using var fiber = Registry.SystemFiberMQ;
-				if (fiber == null)
-					throw new Exception("Could not get Fiber connection");
-
-				var exchange = API.Internal.Fiber.EntityBus.Constants.ExchangeName;
-
-				var results = await fiber.ExecuteServiceMethod(this.qSpace,
-					new API.Internal.Fiber.EntityBus.Services.Methods.Service.EnableDisable.Request()
-					{
-						Enable = req.Enable,
-						ServiceName = req.ServiceName,
-					},
-					API.Internal.Fiber.EntityBus.APIEntry.Methods.Services,
-					cancellationToken, true);
-				if (results.AnyNotFound()) throw new Exception("Could not restart service: Not found");
-				if (results.AnyForbidden()) throw new Exception("Could not restart service: Access denied");
-				if (results.AnyErrors(all: false)) throw new Exception("Error while restarting service from entities");
-
-				var result = results.Results.FirstOrDefault()?.Value;
-
-				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.EnableDisable.Response()
+				// The service must exist both in memory and in the database. A miss in memory
+				// returns before any database query runs.
+				var serviceInfo = this.qSpace.Services?.TryGetOrDefault(serviceName);
+				if (serviceInfo == null)
 				{
-					IsSuccess = true,
-					Message = result?.Message,
+					return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.EnableDisable.Response
+					{
+						IsSuccess = false,
+						Message = "Service not found (qs)"
+					};
+				}
+
+				var service = await db.Services
+					.Where(s => s.QuantumSpaceId == siqsId && s.NameNORMALIZED == serviceName)
+					.FirstOrDefaultAsync();
+
+				if (service == null)
+				{
+					return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.EnableDisable.Response
+					{
+						IsSuccess = false,
+						Message = "Service not found"
+					};
+				}
+
+				// Both copies take the new value so the in-memory state and the stored row agree.
+				serviceInfo.IsEnabled = req.Enable;
+				service.IsEnabled = req.Enable;
+				await db.SaveChangesAsync();
+
+				// The database change is kept even when nothing is broadcast: running nodes are
+				// told only when a message bus exists and the workspace itself is enabled.
+				if (myFiber != null && this.qSpace.IsEnabled)
+				{
+					// Submit to fiber
+					var message = new API.Internal.Lighthouse.FiberMessages.ServiceIsEnabledChanged()
+					{
+						QuantumSpaceId = siqsId,
+						Service = serviceName!,
+						IsEnabled = req.Enable
+					};
+
+					var routingKey = myFiber.BuildRoutingKey(API.Internal.Fiber.Common.Constants.TopicBroadcastToken, true);
+					await myFiber.SendMessage(API.Internal.Fiber.AnnouncementBus.Constants.ExchangeName, routingKey, message);
+
+					await Task.Delay(500);
+				}
+
+				await Helpers.SubmitTimelineEntry(siqsId, User.Id,
+					req.Enable ? eMessages.user_enabled_service : eMessages.user_disabled_service)
+					.WithValue_User("user", User)
+					.WithValue("service", req.ServiceName.Trim())
+					.WithValue_QuantumSpace("qspace", qSpace)
+					.ForDeploymentId(qSpace.DeploymentId)
+					.SubmitAsync(Registry.DB_Master);
+
+
+				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.EnableDisable.Response
+				{
+					IsSuccess = true
 				};
 			}
 			catch (Exception ex)
 			{
-				if (ex is not PermissionDeniedException)
-					DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_Service_EnableDisable");
+				// A permission denial is an expected outcome, so it is not asserted. The inner
+				// exception's message is preferred when there is one.
+				if (!(ex is PermissionDeniedException))	DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_Service_EnableDisable");
 
-				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.EnableDisable.Response()
+				return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.EnableDisable.Response
 				{
 					IsSuccess = false,
 					IsPermissionDenied = ex is PermissionDeniedException,

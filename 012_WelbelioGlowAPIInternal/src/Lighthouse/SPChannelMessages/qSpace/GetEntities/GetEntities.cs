@@ -29,7 +29,8 @@ namespace Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEnti
             NonEphemeral = 1 << 3,
             GetDisabledServices = 1 << 4,
             GetRuntimeEntities = 1 << 5,
-            FilterUsingEntityGroups = 1 << 6
+            FilterUsingEntityGroups = 1 << 6,
+            FetchProperties = 1 << 7
         }
 
         public string[] EntityTypes { get; set; }
@@ -81,6 +82,10 @@ namespace Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.GetEnti
         /// Stored as int, so it holds a 32-bit value rather than DateTime ticks.
         /// </summary>
         public int LastPingTimestamp { get; set; }
+        /// <summary>
+        /// The entity's stored settings (JSON text), filled only when the request sets FetchProperties.
+        /// </summary>
+        public string? Properties { get; set; }
     }
 
 
