@@ -10,5 +10,6 @@ public enum PlatformTypes
 {
     Web,
     Android,
-    Desktop
+    Desktop,
+    Windows
 }

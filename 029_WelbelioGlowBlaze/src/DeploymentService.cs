@@ -3,7 +3,7 @@ using Microsoft.Extensions.Logging;
 using MudBlazor.Utilities;
 using Welbelio.Glow.API.Internal.Project;
 using Welbelio.Glow.Base.GUI;
-using Welbelio.Glow.Blaze.Pages.Dashboard.Deploy.DeployPage;
+using static Welbelio.Glow.Blaze.Pages.Dashboard.Deploy.DeployPage;
 using Welbelio.Glow.Hologram.Compiler;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.HologramDescriptors.Firefly;
@@ -32,22 +32,22 @@ namespace Welbelio.Glow.Blaze
             return HologramCompiler.LoadProjects(fromProj, fromProjFilePath, refs, cancellationToken);
         }
 
-        public async Task<Tuple<Tuple<LogLevel, string>[], Hologram>> Compile(string projectFilePath, string Build, Dictionary<string, string> Macros, bool IsPartialProject = false, Func<string, string, Task<bool>>? unsafeBuildCommandCB = null, Func<float, string, string, Task>? progressCB = null, Func<int, string, Task>? outputCB = null, ulong? DeploymentVersion = null, string? OutputDir = null, HashSet<ServiceBuilds>? allowed_Builds = null, CancellationToken cancellationToken = default)
+        public async Task<Tuple<Tuple<LogLevel, string>[], SDK.Hologram>> Compile(string projectFilePath, string Build, Dictionary<string, string> Macros, bool IsPartialProject = false, Func<string, string, Task<bool>>? unsafeBuildCommandCB = null, Func<float, string, string, Task>? progressCB = null, Func<int, string, Task>? outputCB = null, ulong? DeploymentVersion = null, string? OutputDir = null, HashSet<ServiceBuilds>? allowed_Builds = null, CancellationToken cancellationToken = default)
         {
             using HologramCompiler hc = new HologramCompiler();
             // The compile runs on the thread pool. ConfigureAwait(true) resumes on the caller's
             // context, so callers can touch the UI afterwards. The compiler is disposed only after
             // the compile finishes.
-            return await Task.Run<Tuple<Tuple<LogLevel, string>[], Hologram>>(async () =>
+            return await Task.Run<Tuple<Tuple<LogLevel, string>[], SDK.Hologram>>(async () =>
             {
                 return await hc.Compile(projectFilePath, Build, Macros, IsPartialProject, unsafeBuildCommandCB, progressCB, outputCB, DeploymentVersion, OutputDir, allowed_Builds, cancellationToken: cancellationToken).ConfigureAwait(false);
             }).ConfigureAwait(true);
         }
 
-        public async Task<Tuple<Tuple<LogLevel, string>[], Hologram>> Compile(string masterProjectFilePath, Project masterProject, string Build, Dictionary<string, string> Macros, bool IsPartialProject = false, Func<string, string, Task<bool>>? unsafeBuildCommandCB = null, Func<float, string, string, Task>? progressCB = null, Func<int, string, Task>? outputCB = null, ulong? DeploymentVersion = null, string? OutputDir = null, HashSet<ServiceBuilds>? allowed_Builds = null, CancellationToken cancellationToken = default)
+        public async Task<Tuple<Tuple<LogLevel, string>[], SDK.Hologram>> Compile(string masterProjectFilePath, Project masterProject, string Build, Dictionary<string, string> Macros, bool IsPartialProject = false, Func<string, string, Task<bool>>? unsafeBuildCommandCB = null, Func<float, string, string, Task>? progressCB = null, Func<int, string, Task>? outputCB = null, ulong? DeploymentVersion = null, string? OutputDir = null, HashSet<ServiceBuilds>? allowed_Builds = null, CancellationToken cancellationToken = default)
         {
             using HologramCompiler hc = new HologramCompiler();
-            return await Task.Run<Tuple<Tuple<LogLevel, string>[], Hologram>>(async () =>
+            return await Task.Run<Tuple<Tuple<LogLevel, string>[], SDK.Hologram>>(async () =>
             {
                 return await hc.Compile(masterProjectFilePath, masterProject, Build, Macros, IsPartialProject, unsafeBuildCommandCB, progressCB, outputCB, DeploymentVersion, OutputDir, allowed_Builds: allowed_Builds, false, cancellationToken).ConfigureAwait(false);
             }).ConfigureAwait(true);

@@ -4,7 +4,7 @@ using Welbelio.SPChannel.Channels;
 
 namespace Welbelio.Glow.Blaze;
 
-internal static class Registry
+public static class Registry
 {
     public const string DefaultClientName = "default";
 

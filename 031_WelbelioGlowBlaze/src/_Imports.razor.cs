@@ -19,8 +19,6 @@ namespace Welbelio.Glow.Blaze {
     /// Holds the project-wide using directives. The class itself has no behavior, and Execute does
     /// nothing.
     /// </summary>
-    public class _Imports {
-        protected void Execute() {
-        }
+    public partial class _Imports {
     }
 }

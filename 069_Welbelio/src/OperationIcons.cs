@@ -52,5 +52,11 @@ public enum OperationIcons
     Key = 14,
 
     /// <summary>Disabled/Offline</summary>
-    Disabled = 15
+    Disabled = 15,
+
+    /// <summary>Reading a file</summary>
+    File_Read = 16,
+
+    /// <summary>Decrypting something</summary>
+    Security_Decrypt = 17
 }

@@ -123,6 +123,17 @@ namespace Welbelio.Glow.Prism.REST
 			}
 			var receiveTimestamp = TimespanEx.GetTimeStamp();
 
+			// A failing action answers with its packed exception: its status, content type and data go back to the client.
+			if (fiberRsp is Welbelio.Glow.API.Internal.Photon.PhotonExceptionPacked errRsp)
+			{
+				Response.StatusCode = errRsp.StatusCode;
+				if (errRsp.ContentType != null)
+					Response.ContentType = errRsp.ContentType;
+				var errBody = errRsp.ErrorData ?? System.Text.Encoding.UTF8.GetBytes(errRsp.ErrorMessage ?? string.Empty);
+				await Response.Body.WriteAsync(errBody, context.RequestAborted);
+				LogResponseResult(qSpaceInfo, data, ref data.PhotonId, hook, data.Inspecting, receiveTimestamp, Response.StatusCode, null, null, null);
+				return;
+			}
 			if (fiberRsp is not PhotonActionResponse photonRsp)
 			{
 				Response.StatusCode = (int)HttpStatusCode.ServiceUnavailable;
