@@ -35,7 +35,7 @@ typeof (RegistryEx).Assembly});
                 // Unmatched addresses render inside NoLayout, not MainLayout.
                 __builder2.AddAttribute(10, "NotFound", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                     __builder3.OpenComponent<Microsoft.AspNetCore.Components.LayoutView>(11);
-                    __builder3.AddComponentParameter(12, "Layout", typeof(Shared.NoLayout));
+                    __builder3.AddComponentParameter(12, "Layout", typeof(Base.GUI.Layouts.NoLayout));
                     __builder3.AddAttribute(13, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder4) => {
                         __builder4.AddMarkupContent(14, "<p role=\"alert\">Sorry, there\'s nothing at this address.</p>");
                     }

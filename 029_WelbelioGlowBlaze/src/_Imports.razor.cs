@@ -1,12 +1,6 @@
 namespace Welbelio.Glow.Blaze
 {
-    public class _Imports
+    public partial class _Imports
     {
-        /// <summary>
-        /// The body is empty, so calling this does nothing.
-        /// </summary>
-        protected void Execute()
-        {
-        }
     }
 }

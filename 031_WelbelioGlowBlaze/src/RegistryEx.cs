@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Blaze;
 /// <summary>
 /// Process-wide state shared by every page and session.
 /// </summary>
-static class RegistryEx
+public static class RegistryEx
 {
     public static Task<VersionReport>? VersionUpdateTask;
 

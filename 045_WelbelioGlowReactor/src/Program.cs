@@ -98,7 +98,7 @@ namespace Welbelio.Glow.Reactor
         {
             // The culture is fixed before anything else, so number and date formatting during
             // config loading does not depend on machine settings.
-            Helpers.Enforce_ENUS_Culture();
+            Welbelio.Glow.Base.Helpers.Enforce_ENUS_Culture();
 
             // enable console tracing and flush it immediately
             Trace.Listeners.Add(new TextWriterTraceListener(Console.Out));
@@ -253,14 +253,14 @@ namespace Welbelio.Glow.Reactor
             // register error reporting
             try
             {
-                // reportInterval is 60. uploadInterval and retryInterval are both 0.
+                // productId is 60 (Registry.ProductID). licenseType and userId are both 0.
                 Registry.ErrorReporting = new ErrorReporting(
                         source: "Reactor",
                         version: Registry.VersionStr,
-                        reportInterval: 60,
-                        uploadInterval: 0,
-                        retryInterval: 0,
-                        type: DebugEx.eTraceType.Error
+                        productId: 60,
+                        licenseType: 0,
+                        userId: 0,
+                        traceTypesToReport: DebugEx.eTraceType.Error
                     )
                 {
                     ReportErrors = true
@@ -416,16 +416,16 @@ namespace Welbelio.Glow.Reactor
             bool success = true;
 
             Console.WriteLine("Stopping Firefly...");
-            success = success & (!await Firefly.Program.StopAsync());
+            success = success & (await Firefly.Program.StopAsync());
 
             Console.WriteLine("Stopping Prism...");
-            success = success & (!await Prism.Program.StopAsync());
+            success = success & (await Prism.Program.StopAsync());
 
             Console.WriteLine("Stopping Lighthouse...");
-            success = success & (!await Lighthouse.Program.StopAsync());
+            success = success & (await Lighthouse.Program.StopAsync());
 
             Console.WriteLine("Stopping Kaleidoscope...");
-            success = success & (!await Kaleidoscope.Program.StopAsync(Kaleidoscope.ExitCodes.Ok));
+            success = success & (await Kaleidoscope.Program.StopAsync(Kaleidoscope.ExitCodes.Ok));
             return success;
         }
     }

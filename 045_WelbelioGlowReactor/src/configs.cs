@@ -1,5 +1,5 @@
-using Welbelio.Glow.Lighthouse.Configs;
-using Welbelio.Glow.Prism.Configs;
+using static Welbelio.Glow.Lighthouse.Configs;
+using static Welbelio.Glow.Prism.Configs;
 using System.Collections.Generic;
 using System.Reflection;  // Required for Obfuscation
 

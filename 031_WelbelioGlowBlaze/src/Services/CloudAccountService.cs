@@ -7,17 +7,19 @@ using System.Net.Http.Json;
 using System.Threading;
 using System.Threading.Tasks;
 using MessagePack;
+using Welbelio.Glow.Base.GUI;
 
 namespace Welbelio.Glow.Blaze.Services;
 
 /// <summary>
 /// The Welbelio Glow cloud account, kept on an outside cloud service. The service's address is
-/// <see cref="ServiceAddress"/> (the app sets it from its settings). The session (user, token,
-/// expiry) is stored with MessagePack in the user's folder so it survives restarts.
+/// the "cloud_services_address" setting, else <see cref="DefaultServiceAddress"/> (the cloud
+/// services address the Lighthouse uses too). The session (user, token, expiry) is stored with
+/// MessagePack in the user's folder so it survives restarts.
 /// </summary>
 public class CloudAccountService : ICloudAccountService {
-    /// <summary>Base address of the cloud account service, e.g. "https://cloud.example/"; set at startup.</summary>
-    public static string ServiceAddress { get; set; }
+    public const string DefaultServiceAddress = "https://cloud-services.example/Glow.BlazeServices/v1/";
+    readonly IPlatformServices platformServices;
 
     /// <summary>Session state as stored on disk (serialized by the generated MessagePack resolver).</summary>
     [MessagePackObject(true)]
@@ -33,7 +35,8 @@ public class CloudAccountService : ICloudAccountService {
     readonly HttpClient http = new HttpClient();
     SessionData session = new SessionData();
 
-    public CloudAccountService() {
+    public CloudAccountService(IPlatformServices platformServices) {
+        this.platformServices = platformServices;
         try {
             if( File.Exists(sessionPath) )
                 session = MessagePackSerializer.Deserialize<SessionData>(File.ReadAllBytes(sessionPath)) ?? new SessionData();
@@ -48,14 +51,13 @@ public class CloudAccountService : ICloudAccountService {
     public string Username => session.Username;
     public DateTime Expires => session.Expires;
 
-    Uri address(string path) {
-        if( string.IsNullOrWhiteSpace(ServiceAddress) )
-            throw new InvalidOperationException("No cloud service address is configured");
-        return new Uri(new Uri(ServiceAddress.EndsWith('/') ? ServiceAddress : ServiceAddress + "/"), path);
+    async Task<Uri> address(string path) {
+        string baseAddress = (await platformServices.ReadConfiguration("cloud_services_address")).TrimOrNull() ?? DefaultServiceAddress;
+        return new Uri(new Uri(baseAddress.EndsWith('/') ? baseAddress : baseAddress + "/"), path);
     }
 
-    HttpRequestMessage request(HttpMethod method, string path) {
-        var msg = new HttpRequestMessage(method, address(path));
+    async Task<HttpRequestMessage> request(HttpMethod method, string path) {
+        var msg = new HttpRequestMessage(method, await address(path));
         if( !string.IsNullOrWhiteSpace(session.Token) )
             msg.Headers.Authorization = new AuthenticationHeaderValue("Bearer", session.Token);
         return msg;
@@ -70,7 +72,7 @@ public class CloudAccountService : ICloudAccountService {
         if( string.IsNullOrWhiteSpace(session.Token) || DateTime.UtcNow >= session.Expires )
             return false;
         try {
-            using var resp = await http.SendAsync(request(HttpMethod.Get, "account/session"));
+            using var resp = await http.SendAsync(await request(HttpMethod.Get, "account/session"));
             return resp.IsSuccessStatusCode;
         }
         catch {
@@ -79,7 +81,7 @@ public class CloudAccountService : ICloudAccountService {
     }
 
     public async Task Login(CancellationToken cancellationToken) {
-        using var resp = await http.SendAsync(request(HttpMethod.Post, "account/login"), cancellationToken);
+        using var resp = await http.SendAsync(await request(HttpMethod.Post, "account/login"), cancellationToken);
         resp.EnsureSuccessStatusCode();
         session = await resp.Content.ReadFromJsonAsync<SessionData>(cancellationToken) ?? new SessionData();
         save();
@@ -87,7 +89,7 @@ public class CloudAccountService : ICloudAccountService {
 
     public async Task Logout() {
         try {
-            using var resp = await http.SendAsync(request(HttpMethod.Post, "account/logout"));
+            using var resp = await http.SendAsync(await request(HttpMethod.Post, "account/logout"));
         }
         finally {
             session = new SessionData();
@@ -96,12 +98,12 @@ public class CloudAccountService : ICloudAccountService {
     }
 
     public async Task SyncConnections(CancellationToken cancellationToken) {
-        using var resp = await http.SendAsync(request(HttpMethod.Post, "connections/sync"), cancellationToken);
+        using var resp = await http.SendAsync(await request(HttpMethod.Post, "connections/sync"), cancellationToken);
         resp.EnsureSuccessStatusCode();
     }
 
     public async Task DeleteConnection(long cloudId) {
-        using var resp = await http.SendAsync(request(HttpMethod.Delete, $"connections/{cloudId}"));
+        using var resp = await http.SendAsync(await request(HttpMethod.Delete, $"connections/{cloudId}"));
         resp.EnsureSuccessStatusCode();
     }
 

@@ -62,6 +62,7 @@ namespace Welbelio.Glow.Lighthouse
             modelBuilder.Entity<QuantumSpace>().HasOne(q => q.Owner).WithMany(u => u.QuantumSpacesOwner).HasForeignKey(q => q.OwnerId).OnDelete(DeleteBehavior.SetNull);
             modelBuilder.Entity<QuantumSpace>().HasOne(q => q.LockedByUser).WithMany().HasForeignKey(q => q.LockedByUserId).OnDelete(DeleteBehavior.SetNull);
             modelBuilder.Entity<QuantumSpace>().HasOne(q => q.Deployment).WithOne().HasForeignKey<QuantumSpace>(q => q.DeploymentId).OnDelete(DeleteBehavior.SetNull);
+            modelBuilder.Entity<Deployment>().HasOne(d => d.Hologram).WithOne(h => h.Deployment).HasForeignKey<Deployment>(d => d.HologramId).OnDelete(DeleteBehavior.Cascade);
             modelBuilder.Entity<Deployment>().HasOne(d => d.QuantumSpace).WithMany().HasForeignKey(d => d.QuantumSpaceId).OnDelete(DeleteBehavior.Cascade);
             modelBuilder.Entity<QuantumSpaceChild>().HasOne(c => c.Child).WithMany(q => q.Parents).HasForeignKey(c => c.ChildId).OnDelete(DeleteBehavior.Cascade);
             modelBuilder.Entity<QuantumSpaceChild>().HasOne(c => c.Parent).WithMany(q => q.Children).HasForeignKey(c => c.ParentId).OnDelete(DeleteBehavior.Cascade);

@@ -23,11 +23,11 @@ public class MetricMetadata
     public long Id { get; set; }
     public long? QuantumSpaceId { get; set; }
     [MaxLength(MaxLength_EntityId)]
-    public string EntityId { get; set; }
+    public string? EntityId { get; set; }
     [MaxLength(MaxLength_ServiceName)]
-    public string ServiceName { get; set; }
+    public string? ServiceName { get; set; }
     [MaxLength(MaxLength_ModuleName)]
-    public string ModuleName { get; set; }
+    public string? ModuleName { get; set; }
     [MaxLength(MaxLength_EndpointName)]
-    public string EndpointName { get; set; }
+    public string? EndpointName { get; set; }
 }

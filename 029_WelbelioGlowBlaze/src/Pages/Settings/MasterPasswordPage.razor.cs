@@ -1,8 +1,8 @@
 using System.Threading.Tasks;
 using MudBlazor;
 
-using DB = Welbelio.Glow.SDK.GlowBaseAPI.Database.BaseSettings;
 using Microsoft.AspNetCore.Components;
+using Welbelio.Glow.Base.GUI.Layouts;
 using Microsoft.Extensions.Logging;
 using System;
 using Welbelio.Cryptography;

@@ -14,7 +14,7 @@ using System.Threading.Tasks;
 
 namespace Welbelio.Glow.Blaze.Pages.Tools
 {
-    [Layout(typeof(Shared.NoLayout))]
+    [Layout(typeof(Base.GUI.Layouts.NoLayout))]
     [Route("/Tools/CertificateGenerator")]
     public partial class CertificateGeneratorPage : PageBase
     {
@@ -144,9 +144,9 @@ namespace Welbelio.Glow.Blaze.Pages.Tools
 
                     // Install is offered only after the file has been saved. The file stays on
                     // disk whatever the user answers or the install does.
-                    if (await ShowOperationOkCancel(msg))
+                    if (await ShowOperationOkCancel(msg, OperationIcons.Question))
                     {
-                        await CertificateInstaller.InstallCertificate(cert, onFailure: async (errmsg) =>
+                        await CertificateInstaller.InstallCertificate(cert, OnError: async (errmsg) =>
                         {
                             await ShowOperationError(errmsg);
                             return true;

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace Welbelio.Glow.Blaze.Pages.Tools
 {
-    [Layout(typeof(Shared.NoLayout))]
+    [Layout(typeof(Base.GUI.Layouts.NoLayout))]
 	[Route("/Tools")]
     public partial class Index : PageBase
     {
@@ -54,7 +54,7 @@ namespace Welbelio.Glow.Blaze.Pages.Tools
             }
             catch (Exception ex)
             {
-                await ShowOperationError(ex.Message, errorTitle: "Could not launch project editor");
+                await ShowOperationError("Could not launch project editor", ex.Message);
             }
             finally
             {

@@ -1,6 +1,7 @@
 using System.Collections.Frozen;
 using System.Collections.Immutable;
 using Microsoft.AspNetCore.Components;
+using Welbelio.Glow.Base.GUI.Layouts;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Logging;
@@ -12,7 +13,6 @@ using Welbelio.Glow.Base.GUI;
 using Welbelio.Glow.Blaze.Shared;
 using Welbelio.Glow.Blaze.Components;
 using MudBlazor;
-using Welbelio.GUI.Abstractions;
 using Welbelio.Glow.Base.GUI.Components.Toolbar;
 
 namespace Welbelio.Glow.Blaze.Pages.Tools.EntityAuthKeygen;
@@ -249,7 +249,7 @@ public class Index : PageBase
             // scope removes it again, even when the user cancels.
             using (SetupOperationCustomControl(keyIdControl))
             {
-                if (! await ShowOperationOkCancel(message, btnRightTxt: "Generate!", highlight: true))
+                if (! await ShowOperationOkCancel(message, OperationIcons.Question, OKButton: "Generate!", focusOk: true))
                     return;
             }
             // Trimming comes first, then clamping to 64 characters. When the result is null, a
@@ -269,12 +269,12 @@ public class Index : PageBase
             await Task.Delay(2000);
 
             //Kaleidoscope
-            ECDSA.GenerateKeyPair(ECDSA.CurveType.P384, out string Kaleido_PrivKey, out string Kaleido_KeyCompressed);
+            ECDSA.GenerateKeyPair(ECDSA.CurveType.NIST_P384, out string Kaleido_PrivKey, out string Kaleido_KeyCompressed);
             // The salt is 15 random alphanumeric characters plus a trailing "0", so it is always
             // 16 characters long.
             string Kaleido_Salt = Cryptography.Tools.GenerateRandomAlphaNumericString(15, true, true) + "0";
             //Entities
-            ECDSA.GenerateKeyPair(ECDSA.CurveType.P384, out string entityMaster_PrivKey, out string entityMaster_KeyCompressed);
+            ECDSA.GenerateKeyPair(ECDSA.CurveType.NIST_P384, out string entityMaster_PrivKey, out string entityMaster_KeyCompressed);
 
             // The checksum is computed over the same three values, in the same order, as the
             // constructor's first three arguments. Reordering one without the other makes the
@@ -366,7 +366,7 @@ public class Index : PageBase
             var pass_message = "Enter encrypted keyset password" + Environment.NewLine;
             using (SetupOperationCustomControl(passwordControl))
             {
-                if (!await ShowOperationOkCancel(pass_message, btnRightTxt: "Import!", highlight: true))
+                if (!await ShowOperationOkCancel(pass_message, OperationIcons.Question, OKButton: "Import!", focusOk: true))
                     return;
             }
 
@@ -445,7 +445,7 @@ public class Index : PageBase
             var pass_message = "Paste you existing Kaleidoscope (Primary) AuthKey" + Environment.NewLine;
             using (SetupOperationCustomControl(textfieldAuthControl))
             {
-                if (! await ShowOperationOkCancel(pass_message, btnRightTxt: "Import", highlight: true))
+                if (! await ShowOperationOkCancel(pass_message, OperationIcons.Question, OKButton: "Import", focusOk: true))
                     return;
             }
 
@@ -526,7 +526,7 @@ public class Index : PageBase
             // This relies on a global JS function named CopyToClipboard. Any JS failure is turned
             // into an error alert instead of propagating.
             await JSRuntime.InvokeVoidAsync("CopyToClipboard", key);
-            AlertService.Alert(new() { Type = AlertType.Information, Message = "Entity AuthKey copied to clipboard", AutoClose = true });
+            AlertService.Alert(new() { Type = AlertType.Info, Message = "Entity AuthKey copied to clipboard", AutoClose = true });
         }
         catch
         {
@@ -585,7 +585,7 @@ public class Index : PageBase
             var pass_message = "Enter password for encrypting exported keyfile";
             using (SetupOperationCustomControl(passwordControl))
             {
-                if (! await ShowOperationOkCancel(pass_message, btnRightTxt: "Export!", highlight: true))
+                if (! await ShowOperationOkCancel(pass_message, OperationIcons.Question, OKButton: "Export!", focusOk: true))
                     return;
             }
 

@@ -118,8 +118,8 @@ internal sealed partial class DistributedCacheManager
         rqc_Increment = new(rqcworker_Increment, 500000, RequestQueueConsumer.FloodingProtectionMethods.BlockConsumer, false, 512, false);
         rqc_Touch = new(rqcworker_Touch, 500000, RequestQueueConsumer.FloodingProtectionMethods.BlockConsumer, false, 512, false);
         rqc_Invalidate = new(rqcworker_Invalidate, 500000, RequestQueueConsumer.FloodingProtectionMethods.BlockConsumer, false, 512, false);
-        periodicWorker_DBCleanup = new (periodicWorker_CleanupDB_Handler, TimespanEx.FromMinutes(5));
-        periodicWorker_Metrics = new(periodicWorker_Metrics_Handler, TimespanEx.FromSeconds(20));
+        periodicWorker_DBCleanup = new (periodicWorker_CleanupDB_Handler, TimespanEx.FromMinutes(5), false);
+        periodicWorker_Metrics = new(periodicWorker_Metrics_Handler, TimespanEx.FromSeconds(20), false);
     }
 
     public async Task Start()
