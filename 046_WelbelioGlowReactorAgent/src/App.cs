@@ -32,7 +32,7 @@ public class App : ComponentBase
     {
       notFoundBuilder.OpenComponent<LayoutView>(11);
       // Unknown addresses render with NoLayout rather than MainLayout.
-      notFoundBuilder.AddComponentParameter(12, "Layout", typeof(Welbelio.Glow.Blaze.Shared.NoLayout));
+      notFoundBuilder.AddComponentParameter(12, "Layout", typeof(Welbelio.Glow.Base.GUI.Layouts.NoLayout));
       notFoundBuilder.AddAttribute(13, "ChildContent", notFoundContent);
       notFoundBuilder.CloseComponent();
     };

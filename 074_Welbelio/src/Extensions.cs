@@ -54,6 +54,9 @@ public static partial class Extensions
 		return sb.ToString();
 	}
 
+	/// <summary>s with only its letters A-Z, a-z and digits ("John Doe-2" gives "JohnDoe2").</summary>
+	public static string StripNonAlphaNumeric(this string s) => s.FilterCharacterSet(AlphaNumeric);
+
 	/// <summary>s with every run of c collapsed to one c ("a//b" gives "a/b").</summary>
 	public static string RemoveDuplicateChar(this string s, char c)
 	{

@@ -11,13 +11,12 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
 using MudBlazor;
 using Welbelio.Glow.Base.GUI;
-using Welbelio.Glow.Base.GUI.Desktop.Blazor.Settings;
 using ViewModels = Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Services;
 
 namespace Welbelio.Glow.Reactor.Agent.Pages;
 
 [Route("/Agent/Settings")]
-[Layout(typeof(Welbelio.Glow.Blaze.Shared.NoLayout))]
+[Layout(typeof(Welbelio.Glow.Base.GUI.Layouts.NoLayout))]
 [AllowAnonymous]
 public class SettingsPage : PageBase<ViewModels.MainViewModel>
 {
