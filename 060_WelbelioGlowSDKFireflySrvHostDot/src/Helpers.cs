@@ -14,18 +14,6 @@ using ServiceDescriptor = Welbelio.Glow.SDK.HologramDescriptors.Firefly.ServiceD
 namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet {
     static class Helpers {
         /// <summary>
-        /// Runs the process under en-US culture, so number and date text is the same on every
-        /// machine.
-        /// </summary>
-        public static void Enforce_ENUS_Culture() {
-            var culture = System.Globalization.CultureInfo.GetCultureInfo("en-US");
-            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = culture;
-            System.Globalization.CultureInfo.DefaultThreadCurrentUICulture = culture;
-            System.Globalization.CultureInfo.CurrentCulture = culture;
-            System.Globalization.CultureInfo.CurrentUICulture = culture;
-        }
-
-        /// <summary>
         /// Null and empty strings are handed back as they are and only non-empty text goes into the
         /// weak intern pool.
         /// </summary>

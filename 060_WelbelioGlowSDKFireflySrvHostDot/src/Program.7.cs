@@ -28,7 +28,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
         /// </summary>
         public static async Task<int> Main(string[] args)
         {
-            Helpers.Enforce_ENUS_Culture();
+            Welbelio.Glow.Base.Helpers.Enforce_ENUS_Culture();
 
             try
             {
