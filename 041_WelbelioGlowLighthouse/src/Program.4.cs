@@ -1234,7 +1234,7 @@ namespace Welbelio.Glow.Lighthouse
                                         }
                                     }
                                 })
-                                .UseStartup<Startup>()
+                                .UseStartup<WebUI.Startup>()
                                 .Build();
 
                 if (hasHttp || hasHttps)

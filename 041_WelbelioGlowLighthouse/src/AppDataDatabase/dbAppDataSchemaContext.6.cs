@@ -13,7 +13,8 @@ namespace Welbelio.Glow.Lighthouse.AppDataDatabase
         /// </summary>
         private static class _efCompiled_Functions<TModel> where TModel : class, IHasInt64Id
         {
-            public static readonly Func<dbAppDataSchemaContext, long, Task<TModel?>> Getter;
+            public static readonly Func<dbAppDataSchemaContext, long, Task<TModel?>> Getter =
+                EF.CompileAsyncQuery((dbAppDataSchemaContext db, long id) => db.Set<TModel>().FirstOrDefault(e => e.Id == id));
         }
     }
 

@@ -349,5 +349,15 @@ public abstract partial class dbAppDataSchemaContext : DbContext
         modelBuilder.Entity<AppJobQueue24>().ToTable("AppJobQueues24");
         modelBuilder.Entity<AppJobQueueTag24>().ToTable("AppJobQueueTags24");
         modelBuilder.Entity<AppJobTag24>().ToTable("AppJobTag24");
+        // Each machine points at two rows of the state table of its own slot (CurrentStateId,
+        // SwitchingToStateId); its States are the rows whose FSMId names it, deleted with it.
+        for (var slot = 0; slot < 25; slot++)
+        {
+            var machine = modelBuilder.Entity(typeof(AppFSMMachine).FullName + slot);
+            var state = typeof(AppFSMMachineState).FullName + slot;
+            machine.HasOne(state, "CurrentState").WithMany().HasForeignKey("CurrentStateId");
+            machine.HasOne(state, "SwitchingToState").WithMany().HasForeignKey("SwitchingToStateId");
+            machine.HasMany(state, "States").WithOne("FSM").HasForeignKey("FSMId").OnDelete(DeleteBehavior.Cascade);
+        }
     }
 }

@@ -140,6 +140,18 @@ public abstract partial class dbLoggingSchemaContext : DbContext
         modelBuilder.Entity<LogRay24>().ToTable("Rays24");
         modelBuilder.Entity<LogEntry24>().ToTable("LogEntries24");
         modelBuilder.Entity<LogEntryProperty24>().ToTable("LogEntryProperty24");
+        // Each ray points three times at StringsAppData and three times at StringsRouteLookup,
+        // so those pairs are named here.
+        for (int slot = 0; slot < 25; slot++)
+        {
+            var ray = modelBuilder.Entity(GetLogRayType(slot)!);
+            ray.HasOne(typeof(StringsAppData), "App_UserId").WithMany($"LogRays{slot}_UserId").HasForeignKey("App_UserIdId");
+            ray.HasOne(typeof(StringsAppData), "App_UserName").WithMany($"LogRays{slot}_UserName").HasForeignKey("App_UserNameId");
+            ray.HasOne(typeof(StringsAppData), "App_UserEmail").WithMany($"LogRays{slot}_UserEmail").HasForeignKey("App_UserEmailId");
+            ray.HasOne(typeof(StringsRouteLookup), "RouteLookup1").WithMany($"LogRays{slot}_1").HasForeignKey("RouteLookup1Id");
+            ray.HasOne(typeof(StringsRouteLookup), "RouteLookup2").WithMany($"LogRays{slot}_2").HasForeignKey("RouteLookup2Id");
+            ray.HasOne(typeof(StringsRouteLookup), "RouteLookup3").WithMany($"LogRays{slot}_3").HasForeignKey("RouteLookup3Id");
+        }
     }
 
     /// <summary>Removes strings no log row refers to any more (Helpers.CleanupLogStrings).</summary>

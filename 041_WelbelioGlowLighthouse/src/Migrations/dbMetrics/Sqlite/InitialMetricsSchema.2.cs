@@ -14,7 +14,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.Sqlite
     public partial class InitialMetricsSchema : Migration
     {
         /// <inheritdoc />
-        private void BuildTargetModel_2(ModelBuilder modelBuilder)
+        protected override void BuildTargetModel(ModelBuilder modelBuilder)
         {
 #pragma warning disable 612, 618
             modelBuilder.HasAnnotation("ProductVersion", "9.0.0");

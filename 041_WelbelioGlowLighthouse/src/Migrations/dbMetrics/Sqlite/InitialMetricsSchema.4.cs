@@ -7,10 +7,12 @@ using Welbelio.Glow.Lighthouse.MetricsDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.Sqlite
 {
     /// <inheritdoc />
+    [DbContext(typeof(dbMetricsSchemaContext_Sqlite))]
+    [Migration("20250105231350_v0")]
     public partial class InitialMetricsSchema : Migration
     {
         /// <inheritdoc />
-        private void Up_4(MigrationBuilder migrationBuilder)
+        protected override void Up(MigrationBuilder migrationBuilder)
         {
             // The column stays TEXT; only the 512-character limit recorded for the model is
             // dropped. SQLite never enforced that length, so existing rows carry over unchanged.
@@ -26,7 +28,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.Sqlite
         }
 
         /// <inheritdoc />
-        private void Down_4(MigrationBuilder migrationBuilder)
+        protected override void Down(MigrationBuilder migrationBuilder)
         {
             // Restoring the limit does not shorten stored values, so metric names longer than 512
             // characters remain.

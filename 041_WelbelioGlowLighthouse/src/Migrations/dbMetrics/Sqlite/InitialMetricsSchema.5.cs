@@ -8,10 +8,12 @@ using Welbelio.Glow.Lighthouse.MetricsDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.Sqlite
 {
     /// <inheritdoc />
+    [DbContext(typeof(dbMetricsSchemaContext_Sqlite))]
+    [Migration("20250105231350_v0")]
     public partial class InitialMetricsSchema : Migration
     {
         /// <inheritdoc />
-        private void Up_5(MigrationBuilder migrationBuilder)
+        protected override void Up(MigrationBuilder migrationBuilder)
         {
             // Every metric column is nullable, so a sample may carry any subset of figures. A
             // figure that was not collected is stored as NULL rather than zero, and readers must

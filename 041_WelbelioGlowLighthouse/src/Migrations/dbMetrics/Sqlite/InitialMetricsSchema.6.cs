@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.Sqlite
     public partial class InitialMetricsSchema : Migration
     {
         /// <inheritdoc />
-        private void Up_6(MigrationBuilder migrationBuilder)
+        protected override void Up(MigrationBuilder migrationBuilder)
         {
             // Heartbeat columns are required on every row, but both response-latency columns are
             // nullable. A measurement can therefore be stored without any latency reading.

@@ -8,10 +8,12 @@ using Welbelio.Glow.Lighthouse.MetricsDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.Sqlite
 {
     /// <inheritdoc />
+    [DbContext(typeof(dbMetricsSchemaContext_Sqlite))]
+    [Migration("20250105231350_v0")]
     public partial class InitialMetricsSchema : Migration
     {
         /// <inheritdoc />
-        private void Up_7(MigrationBuilder migrationBuilder)
+        protected override void Up(MigrationBuilder migrationBuilder)
         {
             // SQLite does not enforce these declared types and only derives a column affinity from
             // them. "UNSIGNED INT" gets INTEGER affinity, so SQLite itself would accept negative

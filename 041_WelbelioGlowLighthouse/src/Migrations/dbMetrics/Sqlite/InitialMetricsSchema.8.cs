@@ -7,10 +7,12 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.Sqlite
 {
     /// <inheritdoc />
+    [DbContext(typeof(Welbelio.Glow.Lighthouse.MetricsDatabase.dbMetricsSchemaContext_Sqlite))]
+    [Migration("20250105231350_v0")]
     public partial class InitialMetricsSchema : Migration
     {
         /// <inheritdoc />
-        private void Up_8(MigrationBuilder migrationBuilder)
+        protected override void Up(MigrationBuilder migrationBuilder)
         {
             // Every column is NOT NULL with no default, so each insert must give a value for every
             // count and average, even when nothing was sampled. Counts are stored as INTEGER and
@@ -102,7 +104,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.Sqlite
         }
 
         /// <inheritdoc />
-        private void Down_8(MigrationBuilder migrationBuilder)
+        protected override void Down(MigrationBuilder migrationBuilder)
         {
             // Dropping the table deletes every stored sample along with the key's index, and Up
             // does not restore the data.
