@@ -42,11 +42,12 @@ public class User
     public string? Name { get; set; }
 
     /// <summary>
-    /// JsonIgnore keeps the hash out of every serialized user.
+    /// JsonIgnore keeps the hash out of every serialized user. Null for a user who logs in with
+    /// an SSH key only (Create with AuthenticationModes.SSHKey).
     /// </summary>
     [MaxLength(256)]
     [JsonIgnore]
-    public string PasswordHash { get; set; }
+    public string? PasswordHash { get; set; }
 
     [MaxLength(MaxLength_Email)]
     public string? Email { get; set; }

@@ -66,6 +66,14 @@ namespace Welbelio.Glow.Lighthouse
             modelBuilder.Entity<Deployment>().HasOne(d => d.QuantumSpace).WithMany().HasForeignKey(d => d.QuantumSpaceId).OnDelete(DeleteBehavior.Cascade);
             modelBuilder.Entity<QuantumSpaceChild>().HasOne(c => c.Child).WithMany(q => q.Parents).HasForeignKey(c => c.ChildId).OnDelete(DeleteBehavior.Cascade);
             modelBuilder.Entity<QuantumSpaceChild>().HasOne(c => c.Parent).WithMany(q => q.Children).HasForeignKey(c => c.ParentId).OnDelete(DeleteBehavior.Cascade);
+            // Delete rules of the dbMaster migration model (v23) that convention doesn't give
+            modelBuilder.Entity<TimelineEvent>().HasOne(e => e.Hologram).WithMany(h => h.TimelineEntries).OnDelete(DeleteBehavior.SetNull);
+            modelBuilder.Entity<TimelineEvent>().HasOne(e => e.QuantumSpace).WithMany(q => q.TimelineEntries).OnDelete(DeleteBehavior.SetNull);
+            modelBuilder.Entity<TimelineEvent>().HasOne(e => e.User).WithMany(u => u.TimelineEvents).OnDelete(DeleteBehavior.SetNull);
+            modelBuilder.Entity<Incident>().HasOne(i => i.QuantumSpace).WithMany(q => q.Incidents).OnDelete(DeleteBehavior.Cascade);
+            modelBuilder.Entity<Incident>().HasOne(i => i.User).WithMany(u => u.Incidents).OnDelete(DeleteBehavior.Cascade);
+            modelBuilder.Entity<User>().HasOne(u => u.Role).WithMany(r => r.Users).OnDelete(DeleteBehavior.SetNull);
+            modelBuilder.Entity<QuantumSpaceDomain>().HasOne(d => d.Certificate).WithMany(c => c.QuantumSpaceDomains).OnDelete(DeleteBehavior.Restrict);
             modelBuilder.Entity<User>().HasMany(u => u.AllowedQuantumSpaces).WithMany(q => q.AllowedUsers).UsingEntity("QuantumSpaceUser");
             modelBuilder.Entity<Entity>().HasMany(e => e.EntityGroups).WithMany(g => g.Entities).UsingEntity("EntityEntityGroup");
             modelBuilder.Entity<Entity>().HasMany(e => e.ServiceGroups).WithMany(g => g.Entities).UsingEntity("EntityServiceGroup");

@@ -15,34 +15,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMaster.Sqlite
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            migrationBuilder.DropForeignKey(
-                name: "FK_Incidents_QuantumSpaces_QuantumSpaceId",
-                table: "Incidents");
-
-            migrationBuilder.DropForeignKey(
-                name: "FK_Incidents_Users_UserId",
-                table: "Incidents");
-
-            migrationBuilder.DropForeignKey(
-                name: "FK_QuantumSpaceDomains_Certificates_CertificateId",
-                table: "QuantumSpaceDomains");
-
-            migrationBuilder.DropForeignKey(
-                name: "FK_TimelineEvents_Holograms_HologramId",
-                table: "TimelineEvents");
-
-            migrationBuilder.DropForeignKey(
-                name: "FK_TimelineEvents_QuantumSpaces_QuantumSpaceId",
-                table: "TimelineEvents");
-
-            migrationBuilder.DropForeignKey(
-                name: "FK_TimelineEvents_Users_UserId",
-                table: "TimelineEvents");
-
-            migrationBuilder.DropForeignKey(
-                name: "FK_Users_Roles_RoleId",
-                table: "Users");
-
             migrationBuilder.DropIndex(
                 name: "IX_Users_Username",
                 table: "Users");
@@ -96,18 +68,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMaster.Sqlite
                 nullable: true,
                 oldClrType: typeof(long),
                 oldType: "INTEGER");
-
-            migrationBuilder.AlterColumn<string>(
-                name: "PasswordHash",
-                table: "Users",
-                type: "TEXT",
-                maxLength: 256,
-                nullable: false,
-                defaultValue: "",
-                oldClrType: typeof(string),
-                oldType: "TEXT",
-                oldMaxLength: 256,
-                oldNullable: true);
 
             migrationBuilder.AddColumn<bool>(
                 name: "AllowCreatingNewQuantumSpaces",
@@ -1230,59 +1190,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMaster.Sqlite
                 principalColumn: "Id");
 
             migrationBuilder.AddForeignKey(
-                name: "FK_Incidents_QuantumSpaces_QuantumSpaceId",
-                table: "Incidents",
-                column: "QuantumSpaceId",
-                principalTable: "QuantumSpaces",
-                principalColumn: "Id");
-
-            migrationBuilder.AddForeignKey(
-                name: "FK_Incidents_Users_UserId",
-                table: "Incidents",
-                column: "UserId",
-                principalTable: "Users",
-                principalColumn: "Id");
-
-            migrationBuilder.AddForeignKey(
-                name: "FK_QuantumSpaceDomains_Certificates_CertificateId",
-                table: "QuantumSpaceDomains",
-                column: "CertificateId",
-                principalTable: "Certificates",
-                principalColumn: "Id");
-
-            migrationBuilder.AddForeignKey(
                 name: "FK_Services_QuantumSpaces_QuantumSpaceId",
                 table: "Services",
                 column: "QuantumSpaceId",
                 principalTable: "QuantumSpaces",
-                principalColumn: "Id");
-
-            migrationBuilder.AddForeignKey(
-                name: "FK_TimelineEvents_Holograms_HologramId",
-                table: "TimelineEvents",
-                column: "HologramId",
-                principalTable: "Holograms",
-                principalColumn: "Id");
-
-            migrationBuilder.AddForeignKey(
-                name: "FK_TimelineEvents_QuantumSpaces_QuantumSpaceId",
-                table: "TimelineEvents",
-                column: "QuantumSpaceId",
-                principalTable: "QuantumSpaces",
-                principalColumn: "Id");
-
-            migrationBuilder.AddForeignKey(
-                name: "FK_TimelineEvents_Users_UserId",
-                table: "TimelineEvents",
-                column: "UserId",
-                principalTable: "Users",
-                principalColumn: "Id");
-
-            migrationBuilder.AddForeignKey(
-                name: "FK_Users_Roles_RoleId",
-                table: "Users",
-                column: "RoleId",
-                principalTable: "Roles",
                 principalColumn: "Id");
         }
     }

@@ -1628,7 +1628,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMaster.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("PasswordHash")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -1975,11 +1974,13 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMaster.Sqlite
 
                     b.HasOne("Welbelio.Glow.Lighthouse.QuantumSpace", "QuantumSpace")
                         .WithMany("Incidents")
-                        .HasForeignKey("QuantumSpaceId");
+                        .HasForeignKey("QuantumSpaceId")
+                        .OnDelete(DeleteBehavior.Cascade);
 
                     b.HasOne("Welbelio.Glow.Lighthouse.User", "User")
                         .WithMany("Incidents")
-                        .HasForeignKey("UserId");
+                        .HasForeignKey("UserId")
+                        .OnDelete(DeleteBehavior.Cascade);
 
                     b.Navigation("Alert");
 
@@ -2065,7 +2066,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMaster.Sqlite
                 {
                     b.HasOne("Welbelio.Glow.Lighthouse.Certificate", "Certificate")
                         .WithMany("QuantumSpaceDomains")
-                        .HasForeignKey("CertificateId");
+                        .HasForeignKey("CertificateId")
+                        .OnDelete(DeleteBehavior.Restrict);
 
                     b.HasOne("Welbelio.Glow.Lighthouse.QuantumSpace", "QuantumSpace")
                         .WithMany("QuantumSpaceDomains")
@@ -2198,15 +2200,18 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMaster.Sqlite
                 {
                     b.HasOne("Welbelio.Glow.Lighthouse.Hologram", "Hologram")
                         .WithMany("TimelineEntries")
-                        .HasForeignKey("HologramId");
+                        .HasForeignKey("HologramId")
+                        .OnDelete(DeleteBehavior.SetNull);
 
                     b.HasOne("Welbelio.Glow.Lighthouse.QuantumSpace", "QuantumSpace")
                         .WithMany("TimelineEntries")
-                        .HasForeignKey("QuantumSpaceId");
+                        .HasForeignKey("QuantumSpaceId")
+                        .OnDelete(DeleteBehavior.SetNull);
 
                     b.HasOne("Welbelio.Glow.Lighthouse.User", "User")
                         .WithMany("TimelineEvents")
-                        .HasForeignKey("UserId");
+                        .HasForeignKey("UserId")
+                        .OnDelete(DeleteBehavior.SetNull);
 
                     b.Navigation("Hologram");
 
@@ -2219,7 +2224,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMaster.Sqlite
                 {
                     b.HasOne("Welbelio.Glow.Lighthouse.Role", "Role")
                         .WithMany("Users")
-                        .HasForeignKey("RoleId");
+                        .HasForeignKey("RoleId")
+                        .OnDelete(DeleteBehavior.SetNull);
 
                     b.Navigation("Role");
                 });
