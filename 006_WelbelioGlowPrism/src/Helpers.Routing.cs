@@ -124,7 +124,8 @@ namespace Welbelio.Glow.Prism
             var corsScheme = hook?.Security?.CORS_Scheme;
             cors = (corsScheme != null && srvInfo.CORS_Schemes?.TryGetValue(corsScheme, out var scheme) == true ? scheme : srvInfo.Default_CORS_Scheme)!;
 
-            if (hook is not null)
+            // only an operation route carries an operation id (the service looks it up in its running operations)
+            if (hook is not null && hook.Flags.HasFlag(RestRoute.ActionFlags.IsOperation))
             {
                 operationId = WeakInternSafe($"{hook.ServiceName}.{hook.ModuleName}.{hook.ActionName}");
             }

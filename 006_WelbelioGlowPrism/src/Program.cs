@@ -36,6 +36,7 @@ namespace Welbelio.Glow.Prism
 		internal static readonly HashSetTS<IConnection> BlazeSystemTunnels = new(true);
 		internal static readonly DictionaryTS<QuantumSpaceInfo, HashSetTS<IConnection>> BlazeTunnels = new(true);
 		private static readonly CircularBufferTS<string> systemMemLog = new(512);
+		private static readonly List<TCPReverseProxy> tcpReverseProxies = new();
 
 		private static async Task<int> Main(string[] args)
 		{
@@ -171,10 +172,25 @@ namespace Welbelio.Glow.Prism
 				}
 			});
 			server.ConfigureServices(builder.Services);
+			// the web server leaves Ctrl+C/SIGTERM to the process: standalone, appHost's shutdown calls
+			// StopAsync; in Reactor they are Reactor's
+			builder.Services.AddSingleton<IHostLifetime, NoSignalsLifetime>();
 			webServer = builder.Build();
 			server.Configure(webServer);
 			await webServer.StartAsync().ConfigureAwait(false);
 			ConsoleEx.WriteLine($"Listening on http {string.Join(",", Registry.HTTP_PORT)}" + ((configs.SSL?.IsEnabled ?? true) ? $", https {string.Join(",", Registry.HTTPS_PORT)}" : ""));
+
+			// TCP reverse proxies of the configs (each listens on its port and forwards to its destinations)
+			foreach (var proxyConfigs in configs.TCP_ReverseProxies ?? [])
+			{
+				try
+				{
+					var proxy = new TCPReverseProxy(proxyConfigs);
+					await proxy.StartAsync().ConfigureAwait(false);
+					tcpReverseProxies.Add(proxy);
+				}
+				catch (Exception ex) { ConsoleEx.WriteLine($"TCP reverse proxy '{proxyConfigs?.Name}' could not start ({ex.Message})"); }
+			}
 
 			LighthouseHail.StartPeriodicHail();
 		}
@@ -227,6 +243,12 @@ namespace Welbelio.Glow.Prism
 			});
 		}
 
+		private sealed class NoSignalsLifetime : IHostLifetime
+		{
+			public Task WaitForStartAsync(CancellationToken cancellationToken) => Task.CompletedTask;
+			public Task StopAsync(CancellationToken cancellationToken) => Task.CompletedTask;
+		}
+
 		private static string GetOrCreateEntitySeed(string dataPath)
 		{
 			var seedFile = EnvironmentEx.PathCombineSafe(dataPath, "entity.seed");
@@ -259,6 +281,10 @@ namespace Welbelio.Glow.Prism
 			IsRunning = false;
 			ConsoleEx.WriteLine("Stopping Prism ...");
 			try { if (webServer != null) await webServer.StopAsync().ConfigureAwait(false); } catch (Exception ex) { DebugEx.Assert(ex); }
+			foreach (var proxy in tcpReverseProxies)
+			{
+				try { await proxy.StopAsync().ConfigureAwait(false); } catch { }
+			}
 			foreach (var qSpace in Registry.QuantumSpaces.Values.ToArray())
 			{
 				try { await qSpace.DisposeAsync().ConfigureAwait(false); } catch (Exception ex) { DebugEx.Assert(ex); }

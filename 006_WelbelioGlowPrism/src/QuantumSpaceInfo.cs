@@ -386,7 +386,7 @@ internal sealed class QuantumSpaceInfo : System.IAsyncDisposable
             // Enabling is only published at the end, after files and router are ready.
             if (!isEnabled) _IsEnabled = isEnabled;
             //
-            var newHologram = req.Where(k => k.newHolo is not null).MaxBy(k => k.newHolo.DeploymentId).newHolo;
+            var newHologram = req.Where(k => k.newHolo is not null).MaxItem(k => k.newHolo.DeploymentId).newHolo;
             if (isEnabled && newHologram is not null)
             {
                 // A change in the service count forces a redeploy even when the deployment id is
@@ -438,7 +438,7 @@ internal sealed class QuantumSpaceInfo : System.IAsyncDisposable
                         ServiceDescriptor srv = services[i];
                         //
                         string _srvName = srv.Name?.ToLowerInvariant();
-                        ServiceDescriptor oldServiceDescriptor = oldServices.FirstOrDefault(sd => sd?.Name?.ToLowerInvariant() == _srvName);
+                        ServiceDescriptor oldServiceDescriptor = oldServices?.FirstOrDefault(sd => sd?.Name?.ToLowerInvariant() == _srvName);
                         if (srv.Files != null)
                         {
                             string _qspaceHoloDir = Registry.GetDirectory_Service(Id, _srvName);

@@ -309,7 +309,7 @@ public partial class Program
         ConsoleWriter.WriteLine($"Connecting to lighthouse {connectionDescriptor.Hostname}:{connectionDescriptor.Port} ...");      
             
         // With SSL on, the connection is made over SSL.
-        SecurityModes sslMode = connectionDescriptor.UseSSL ? SecurityModes.SSL : SecurityModes.None;
+        SecurityModes sslMode = connectionDescriptor.UseSSL ? SecurityModes.SSL : SecurityModes.RSA_AES;
         AsyncRef<string?> failureMessage = new();
         client = await Welbelio.Glow.Base.LighthouseConnectionHelper.StartLighthouseConnection(
             connectionDescriptor.Hostname,

@@ -1056,7 +1056,7 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 		if (z is not IntrinsicMessages.OpenTunnelAnswer r)
 			return null;
 
-		var q = r.Answer as OpenTunnelAnswer;
+		var q = asAnswer<OpenTunnelAnswer>(r.Answer);
 		Response?.SetValue(q?.UserResponse);
 
 		if (q == null || !q.IsAccepted || !q.ClientId.IsValid() || string.IsNullOrWhiteSpace(q.TunnelToken))
@@ -1078,7 +1078,7 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 		// Accepts either the inner answer or the wrapping intrinsic message.
 		var t =
 			TunnelID as OpenTunnelAnswer
-			?? ((TunnelID as IntrinsicMessages.OpenTunnelAnswer)?.Answer as OpenTunnelAnswer);
+			?? asAnswer<OpenTunnelAnswer>(asAnswer<IntrinsicMessages.OpenTunnelAnswer>(TunnelID)?.Answer);
 		if (t == null)
 			return null;
 
@@ -1109,6 +1109,26 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 		{
 			Answer = Client.AcceptTunnel(Response, Context, NewTunnelHandler, Timeout)
 		};
+	}
+
+	/// <summary>
+	/// An answer carried in an object member (the intrinsic answers' Answer, GetFileResponse.StreamInfo,
+	/// a body stream id) arrives unpacked in MessagePack's plain shape (object[] or a map): it is read
+	/// again as T. Null when it is not one.
+	/// </summary>
+	private static T asAnswer<T>(object o) where T : class
+	{
+		if (o is null or T)
+			return o as T;
+		try
+		{
+			var options = Welbelio.Extensions.GeneratedResolvers.Options(false);
+			return MessagePack.MessagePackSerializer.Deserialize<T>(MessagePack.MessagePackSerializer.Serialize(o, options), options);
+		}
+		catch
+		{
+			return null;
+		}
 	}
 
 	public void CloseTunnel(object tunnelId)
@@ -1145,7 +1165,7 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 
 		if
 		(
-			r.Answer is not
+			asAnswer<OpenStreamChannelAnswer>(r.Answer) is not
 			OpenStreamChannelAnswer q
 			|| !q.IsAccepted
 			|| !q.ClientId.IsValid()
@@ -1169,7 +1189,7 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 		// Accepts either the inner answer or the OpenStreamAnswer wrapper.
 		var s =
 			streamID as OpenStreamChannelAnswer
-			?? ((streamID as IntrinsicMessages.OpenStreamAnswer)?.Answer as OpenStreamChannelAnswer);
+			?? asAnswer<OpenStreamChannelAnswer>(asAnswer<IntrinsicMessages.OpenStreamAnswer>(streamID)?.Answer);
 		if (s == null)
 			return null;
 

@@ -55,8 +55,36 @@ namespace Welbelio.Glow.Firefly
             return logWriterRQC.EnqueueAsync((loglevel, category, text));
         }
 
+        /// <summary>Log file being written (Configs.ServiceLogFilesDir); null until the next line opens one.</summary>
+        StreamWriter logFile;
+
+        /// <summary>The service's log folder: Configs.ServiceLogFilesDir with this space and service.</summary>
+        string getLogsDir() => Registry.GetFilePathWithMacros(Registry.Configs.ServiceLogFilesDir, QuantumSpace.Id, QuantumSpace.Name, ServiceName);
+
+        /// <summary>Closes the current log file; the next line starts a new one.</summary>
         void ReOpenLogFile()
         {
+            lock (this)
+            {
+                logFile?.Dispose();
+                logFile = null;
+            }
+        }
+
+        /// <summary>
+        /// Starts a new log file named by its UTC start time, keeping the newest Configs.LogFiles
+        /// files of the folder (this one included).
+        /// </summary>
+        void openLogFile()
+        {
+            var dir = getLogsDir();
+            Directory.CreateDirectory(dir);
+            foreach (var old in new DirectoryInfo(dir).GetFiles("*.log").OrderByDescending(f => f.Name).Skip(Math.Max(Registry.Configs.LogFiles - 1, 0)))
+            {
+                try { old.Delete(); } catch { }
+            }
+            var path = Path.Combine(dir, DateTime.UtcNow.ToString("yyyyMMdd-HHmmss-fff", CultureInfo.InvariantCulture) + ".log");
+            logFile = new StreamWriter(new FileStream(path, FileMode.Append, FileAccess.Write, FileShare.ReadWrite | FileShare.Delete)) { AutoFlush = true };
         }
 
 
@@ -79,6 +107,23 @@ namespace Welbelio.Glow.Firefly
             }
 
             ConsoleEx.WriteLine($"[{QuantumSpace.Name}/{ServiceName}] {(categoryLine != null ? categoryLine + Environment.NewLine : null)}{textLine}");
+
+            // the log file, which GetLogsArchive packs
+            try
+            {
+                lock (this)
+                {
+                    if (logFile is null)
+                        openLogFile();
+                    if (categoryLine is not null)
+                        logFile.WriteLine(categoryLine);
+                    logFile.WriteLine(textLine);
+                }
+            }
+            catch (Exception ex)
+            {
+                DebugEx.Assert(ex, $"Could not write the log file of {QuantumSpace.Name}/{ServiceName}");
+            }
 
             if (CurrentLog is CircularBufferTS<String> logCircular)
             {
@@ -138,8 +183,20 @@ namespace Welbelio.Glow.Firefly
             await Task.Delay(TimeSpan.FromSeconds(1));
         }
 
+        /// <summary>Writes a zip of the service's log files (oldest first) to onStream, which stays open.</summary>
         public async Task GetLogsArchive(Stream onStream)
         {
+            var dir = getLogsDir();
+            if (!Directory.Exists(dir))
+                return;
+            using var zip = new ZipArchive(onStream, ZipArchiveMode.Create, leaveOpen: true);
+            foreach (var file in Directory.GetFiles(dir, "*.log").Order(StringComparer.Ordinal))
+            {
+                var entry = zip.CreateEntry(Path.GetFileName(file), CompressionLevel.Optimal);
+                await using var src = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete);
+                await using var dst = entry.Open();
+                await src.CopyToAsync(dst);
+            }
         }
 
 

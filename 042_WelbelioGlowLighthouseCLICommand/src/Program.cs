@@ -48,7 +48,7 @@ internal static class Program
     /// <summary>Options of the connection itself; they are not passed on to a command.</summary>
     static readonly string[] ConnectionOptions = ["-user:", "-password:", "-publicKey:"];
 
-    static async Task<int> Main(string[] args)
+    internal static async Task<int> Main(string[] args)
     {
         var (options, _) = args.ParseCommandLineArgumentsToParameterDictionary();
         var commandTokens = args.Where(a => !ConnectionOptions.Any(o => a.StartsWith(o, StringComparison.OrdinalIgnoreCase))).ToList();
@@ -75,8 +75,9 @@ internal static class Program
 
         try
         {
+            // Script mode: the exit code tells whether the one command succeeded.
             if (commandTokens.Count > 0)
-                await RunCommand(commandTokens);
+                return await RunCommand(commandTokens) ? 0 : 1;
             else
                 await RunInteractive(hostArg);
         }
@@ -160,15 +161,17 @@ internal static class Program
 
     /// <summary>
     /// Runs the command the leading words name (the longest match) with the rest as its
-    /// arguments: positional ones, named ones (-name[:value]) and the raw line.
+    /// arguments: positional ones, named ones (-name[:value]) and the raw line. False when the
+    /// command is unknown, throws, or ends on an "*** ERROR" line (the handlers print one and
+    /// return on every failure; an error they asked again after does not count).
     /// </summary>
-    static async Task RunCommand(List<string> tokens)
+    static async Task<bool> RunCommand(List<string> tokens)
     {
         var words = tokens.Select(t => t.ToLowerInvariant()).ToList();
         if (words[0] is "help" or "?")
         {
             PrintCommands();
-            return;
+            return true;
         }
 
         for (int n = Math.Min(3, words.Count); n > 0; n--)
@@ -178,6 +181,10 @@ internal static class Program
 
             var rest = tokens.Skip(n).ToArray();
             var (named_param, param) = rest.ParseCommandLineArgumentsToParameterDictionary();
+            var output = Console.Out;
+            var watcher = new LastLineWriter(output);
+            Console.SetOut(watcher);
+            watcher.CommandFlow.Value = true;
             try
             {
                 await handler(string.Join(" ", rest).TrimOrNull(), param, named_param);
@@ -186,10 +193,44 @@ internal static class Program
             {
                 Console.WriteLine("*** ERROR : " + ex.Message);
             }
-            return;
+            finally
+            {
+                Console.SetOut(output);
+            }
+            return watcher.LastLine?.StartsWith("*** ERROR") != true;
         }
 
         Console.WriteLine($"*** ERROR : Unknown command '{string.Join(" ", tokens)}'. Type 'help' for the commands.");
+        return false;
+    }
+
+    /// <summary>
+    /// Passes the output on and keeps the last non-blank line the command wrote (its own flow,
+    /// CommandFlow set; not the connection's log lines from other threads).
+    /// </summary>
+    sealed class LastLineWriter(TextWriter inner) : TextWriter
+    {
+        readonly StringBuilder line = new();
+        public readonly AsyncLocal<bool> CommandFlow = new();
+        public string? LastLine { get; private set; }
+        public override Encoding Encoding => inner.Encoding;
+
+        public override void Write(char value)
+        {
+            inner.Write(value);
+            if (!CommandFlow.Value)
+                return;
+            if (value == '\n')
+            {
+                if (!string.IsNullOrWhiteSpace(line.ToString()))
+                    LastLine = line.ToString().Trim();
+                line.Clear();
+            }
+            else
+                line.Append(value);
+        }
+
+        public override void Flush() => inner.Flush();
     }
 
     /// <summary>Splits a typed line at spaces; double quotes keep spaces inside one argument.</summary>

@@ -73,16 +73,8 @@ public class App : ComponentBase
 {
     protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
     {
-        // MudBlazor's providers (theme, dialogs, snackbars, popovers) sit once at the root.
-        __builder.OpenComponent<MudBlazor.MudThemeProvider>(20);
-        __builder.AddComponentParameter(21, "IsDarkMode", true);
-        __builder.CloseComponent();
-        __builder.OpenComponent<MudBlazor.MudDialogProvider>(22);
-        __builder.CloseComponent();
-        __builder.OpenComponent<MudBlazor.MudSnackbarProvider>(23);
-        __builder.CloseComponent();
-        __builder.OpenComponent<MudBlazor.MudPopoverProvider>(24);
-        __builder.CloseComponent();
+        // MudBlazor's providers (theme, dialogs, snackbars, popovers) come with NoLayout, the
+        // layout of every page here.
         __builder.OpenComponent<Router>(0);
         __builder.AddComponentParameter(1, "AppAssembly", typeof(App).Assembly);
         __builder.AddComponentParameter(2, "AdditionalAssemblies", new System.Reflection.Assembly[]

@@ -149,7 +149,7 @@ namespace Welbelio.Glow.Reactor.Debugger
     /// before them the static web assets its "*.staticwebassets.runtime.json" manifests map (from
     /// other folders, e.g. a project's wwwroot) under "wwwroot\\".
     /// </summary>
-    private static IFileProvider createFileProvider(string directory)
+    internal static IFileProvider createFileProvider(string directory)
     {
       var extra = new ExtraFileProvider();
       if (!Directory.Exists(directory))

@@ -178,12 +178,12 @@ public static partial class Extensions
 	#endregion
 
 	#region compression
-	/// <summary>GZip-compressed copy of data.</summary>
+	/// <summary>Deflate-compressed copy of data (the raw Deflate form of Tools.FileSystem.ReadCompressed and the hologram's embedded files).</summary>
 	public static byte[] Compress(this byte[] data)
 	{
 		if (data is null) return null!;
 		using var output = new MemoryStream();
-		using (var gz = new GZipStream(output, CompressionLevel.Optimal, true))
+		using (var gz = new DeflateStream(output, CompressionLevel.Optimal, true))
 			gz.Write(data, 0, data.Length);
 		return output.ToArray();
 	}
@@ -196,7 +196,7 @@ public static partial class Extensions
 		if (data is null) return null!;
 		long limit = (long)maxSizeMB * 1024 * 1024;
 		using var input = new MemoryStream(data);
-		using var gz = new GZipStream(input, CompressionMode.Decompress);
+		using var gz = new DeflateStream(input, CompressionMode.Decompress);
 		using var output = new MemoryStream();
 		var buffer = new byte[81920];
 		int read;

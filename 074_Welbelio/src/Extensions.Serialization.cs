@@ -36,6 +36,9 @@ public static partial class Extensions
 		{
 			IncludeFields = true,
 			WriteIndented = indent,
+			// Entities loaded with their navigations point back at each other (a space's Owner lists
+			// the spaces it owns); a back reference is written as null instead of failing.
+			ReferenceHandler = ReferenceHandler.IgnoreCycles,
 			DefaultIgnoreCondition = ignoreDefault ? JsonIgnoreCondition.WhenWritingDefault
 				: removeNulls ? JsonIgnoreCondition.WhenWritingNull
 				: JsonIgnoreCondition.Never,

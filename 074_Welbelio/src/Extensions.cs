@@ -280,10 +280,10 @@ public static partial class Extensions
 	}
 
 	/// <summary>The item with the smallest key (default for an empty sequence).</summary>
-	public static T MinItem<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector) => source.MinBy(keySelector)!;
+	public static T MinItem<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector) => source.Any() ? source.MinBy(keySelector)! : default!;
 
 	/// <summary>The item with the largest key (default for an empty sequence).</summary>
-	public static T MaxItem<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector) => source.MaxBy(keySelector)!;
+	public static T MaxItem<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector) => source.Any() ? source.MaxBy(keySelector)! : default!;
 
 	/// <summary>The items for which predicate is false.</summary>
 	public static IEnumerable<T> WhereNot<T>(this IEnumerable<T> source, Func<T, bool> predicate) => source.Where(i => !predicate(i));

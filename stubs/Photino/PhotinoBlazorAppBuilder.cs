@@ -52,6 +52,8 @@ public class PhotinoBlazorAppBuilder
             foreach (var component in RootComponents.Components)
                 options.RootComponents.RegisterForJavaScript(component.ComponentType, component.Selector);
         });
+        // Pages read [SupplyParameterFromQuery] properties, as in the BlazorWebView Photino hosts.
+        hostBuilder.Services.AddSupplyValueFromQueryProvider();
     }
 
     /// <summary>The command-line arguments stay with the app; the host reads none of them.</summary>

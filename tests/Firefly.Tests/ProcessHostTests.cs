@@ -27,7 +27,8 @@ public sealed class ProcessHostTests(ServiceFixture fx, ITestOutputHelper output
             // graceful stop (SIGTERM): the process ends and nothing answers on its topic
             await h.Host.StopAsync(TimespanEx.FromSeconds(20)).WaitAsync(TimeSpan.FromSeconds(30));
             Assert.False(h.Host.IsStarted, "host still running after StopAsync");
-            Assert.Null(await h.CallAsync(Methods.GET, "Status", null, null, 2));
+            var late = await h.CallAsync(Methods.GET, "Status", null, null, 2);
+            Assert.True(late is null, $"answered after the stop: {late?.GetType().Name} {(late as Welbelio.Glow.SDK.Fiber.FiberErrorMsg)?.Message}");
             await h.Host.DisposeAsync();
 
             // restart: a new process for the same entity answers again

@@ -67,9 +67,10 @@ namespace Welbelio.Glow.Prism.REST
 			}
 
 			// request photon
-			Dictionary<string, StringValues>? headers = null;
+			// the copy helpers fill a given dictionary (null again when nothing was copied)
+			Dictionary<string, StringValues>? headers = new(StringComparer.OrdinalIgnoreCase);
 			CopyRequestHeaders(Request.Headers, ref headers);
-			Dictionary<string, Welbelio.Glow.SDK.Cookie>? cookies = null;
+			Dictionary<string, Welbelio.Glow.SDK.Cookie>? cookies = new(StringComparer.OrdinalIgnoreCase);
 			CopyRequestCookies(Request.Cookies, ref cookies);
 			var photonRequest = new PhotonActionRequest()
 			{

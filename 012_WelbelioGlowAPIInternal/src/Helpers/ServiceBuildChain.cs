@@ -50,19 +50,21 @@ namespace Welbelio.Glow.API.Internal.Helpers
 
 
 		/// <summary>
-		/// Retrieves the sequential sequence of build steps linked to a specified origin build.
+		/// Retrieves the sequential sequence of build steps linked to a specified origin build (a platform
+		/// build such as AnyCpu has no chain: it is its own).
 		/// </summary>
 		/// <param name="fromBuild">The origin service build enumeration value.</param>
 		/// <returns>An enumerable collection of connected <see cref="ServiceBuilds"/> values.</returns>
 		[EditorBrowsable(EditorBrowsableState.Never)]
-		public static IEnumerable<ServiceBuilds> GetBuildChain( ServiceBuilds fromBuild ) => chains[fromBuild];
+		public static IEnumerable<ServiceBuilds> GetBuildChain( ServiceBuilds fromBuild ) => chains.TryGetValue( fromBuild, out var chain ) ? chain : [ fromBuild ];
 		
 		/// <summary>
-		/// Retrieves the linked sequence of lowercase build step names associated with a specified origin build.
+		/// Retrieves the linked sequence of lowercase build step names associated with a specified origin build
+		/// (a platform build such as AnyCpu has no chain: it is its own).
 		/// </summary>
 		/// <param name="fromBuild">The origin service build enumeration value.</param>
 		/// <returns>An enumerable collection of lowercase string build names.</returns>		
 		[EditorBrowsable(EditorBrowsableState.Never)]
-		public static IEnumerable<string> GetBuildChainStr( ServiceBuilds fromBuild ) => stringChains[fromBuild];
+		public static IEnumerable<string> GetBuildChainStr( ServiceBuilds fromBuild ) => stringChains.TryGetValue( fromBuild, out var chain ) ? chain : [ fromBuild.ToString().ToLowerInvariant() ];
 	}
 }

@@ -1,6 +1,6 @@
 // The quantum space's log counts for the last days as one stacked bar per day (information,
 // warnings, errors), refreshed every minute. Written from its caller (BusyPage, Channel,
-// QuantumSpaceId) over LogsGraphViewModel.
+// QuantumSpaceId, and ServiceName for one service's logs) over LogsGraphViewModel.
 using Microsoft.AspNetCore.Components.Rendering;
 using Welbelio.Glow.Base.Blaze.ViewModels;
 using Welbelio.Glow.Base.Blaze.ViewModels.Components;
@@ -13,13 +13,14 @@ public class LogsGraph : ComponentBase, IDisposable
     [Parameter] public IBusyPage BusyPage { get; set; }
     [Parameter] public IChannel Channel { get; set; }
     [Parameter] public long QuantumSpaceId { get; set; }
+    [Parameter] public string ServiceName { get; set; }
 
     LogsGraphViewModel ViewModel;
     Timer timer;
 
     protected override async Task OnInitializedAsync()
     {
-        ViewModel = new LogsGraphViewModel(BusyPage, Channel) { QuantumSpaceId = QuantumSpaceId };
+        ViewModel = new LogsGraphViewModel(BusyPage, Channel) { QuantumSpaceId = QuantumSpaceId, ServiceName = ServiceName };
         await ViewModel.Load();
         timer = new Timer(_ => InvokeAsync(async () =>
         {

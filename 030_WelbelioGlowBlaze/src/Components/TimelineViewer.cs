@@ -96,7 +96,7 @@ public class TimelineViewer : ComponentBase
         {
             builder.OpenComponent<MudButton>(17);
             builder.AddComponentParameter(18, "Variant", Variant.Outlined);
-            builder.AddComponentParameter(19, "OnClick", EventCallback.Factory.Create(this, LoadMore));
+            builder.AddComponentParameter(19, "OnClick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, LoadMore));
             builder.AddComponentParameter(20, "ChildContent", (RenderFragment)(b => b.AddContent(0, "Load more")));
             builder.CloseComponent();
         }

@@ -37,7 +37,7 @@ public class SPChannelConnection : ITransport {
 		// A missing setting counts as false; the cloud username is sent only when this is enabled.
 		bool autoLinkAccount = await platformServices.ReadConfigurationBool("auto_link_account") ?? false;
 
-		SecurityModes securityMode = desc.UseSSL ? SecurityModes.SSL : SecurityModes.None;
+		SecurityModes securityMode = desc.UseSSL ? SecurityModes.SSL : SecurityModes.RSA_AES;
 
 		AsyncRef<string> errorMessage = new AsyncRef<string>();
 

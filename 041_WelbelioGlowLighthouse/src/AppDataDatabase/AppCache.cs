@@ -25,13 +25,13 @@ public abstract class AppCache : IHasInt64Id
     public long? QuantumSpaceId { get; set; }
 
     [MaxLength(MaxLength_ServiceName)]
-    public string ServiceName { get; set; } = null!;
+    public string? ServiceName { get; set; }
     /// <summary>
     /// A derived copy of ServiceName, left out of JSON. It shares the same 1024 cap and must be
     /// rewritten whenever ServiceName changes.
     /// </summary>
     [System.Text.Json.Serialization.JsonIgnore, MaxLength(MaxLength_ServiceName)]
-    public string ServiceNameNormalized { get; set; } = null!;
+    public string? ServiceNameNormalized { get; set; }
     [System.Text.Json.Serialization.JsonConverter(typeof(System.Text.Json.Serialization.JsonStringEnumConverter))]
     public GlowAppScope Scope { get; set; }
 

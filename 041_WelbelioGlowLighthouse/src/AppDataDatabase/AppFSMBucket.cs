@@ -41,7 +41,7 @@ public abstract class AppFSMBucket : IHasInt64Id
 
     /// <summary>The display name</summary>
     [MaxLength(AppFSMBucket.MaxLength_DisplayName)]
-    public string DisplayName { get; set; }
+    public string? DisplayName { get; set; }
 
     /// <summary>The description</summary>
     [MaxLength(AppFSMBucket.MaxLength_Description)]
@@ -51,11 +51,11 @@ public abstract class AppFSMBucket : IHasInt64Id
     public long? QuantumSpaceId { get; set; }
 
     /// <summary>The service name</summary>
-    public string ServiceName { get; set; }
+    public string? ServiceName { get; set; }
 
     /// <summary>The service name normalized</summary>
     [JsonIgnore]
-    public string ServiceNameNormalized { get; set; }
+    public string? ServiceNameNormalized { get; set; }
 
     /// <summary>The scope</summary>
     [JsonConverter(typeof(JsonStringEnumConverter))]

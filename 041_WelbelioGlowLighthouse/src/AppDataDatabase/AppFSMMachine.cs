@@ -117,7 +117,7 @@ public abstract class AppFSMMachine : IHasGUIDId
     /// The description
     /// </summary>
     [MaxLength(MaxLength_Description)]
-    public string Description { get; set; }
+    public string? Description { get; set; }
 
     /// <summary>
     /// The deployment id
@@ -128,7 +128,7 @@ public abstract class AppFSMMachine : IHasGUIDId
     /// The parent ray id
     /// </summary>
     [MaxLength(32)]
-    public string ParentRayId { get; set; }
+    public string? ParentRayId { get; set; }
 
     /// <summary>
     /// The ray id
@@ -140,7 +140,7 @@ public abstract class AppFSMMachine : IHasGUIDId
     /// JSON-serialized FSM-level state data
     /// </summary>
     [MaxLength(MaxLength_UserStatesJson)]
-    public string UserStatesJson { get; set; }
+    public string? UserStatesJson { get; set; }
 
     /// <summary>
     /// The max transition count
@@ -160,7 +160,7 @@ public abstract class AppFSMMachine : IHasGUIDId
     /// <summary>
     /// The pending state ids
     /// </summary>
-    public long[] PendingStateIds { get; set; }
+    public long[]? PendingStateIds { get; set; }
 
     /// <summary>
     /// The complete fsm
@@ -182,7 +182,7 @@ public abstract class AppFSMMachine : IHasGUIDId
     /// Mutex owner identifier. Null when unassigned.
     /// </summary>
     [MaxLength(256)]
-    public string AssignedToEntity { get; set; }
+    public string? AssignedToEntity { get; set; }
 
     /// <summary>
     /// Tick count when assigned to an owner. 0 while unassigned.

@@ -77,7 +77,7 @@ public abstract class AppFSMMachineState : IHasInt64Id
     /// The parent ray id
     /// </summary>
     [MaxLength(32)]
-    public string ParentRayId { get; set; }
+    public string? ParentRayId { get; set; }
 
     /// <summary>
     /// The status percentage
@@ -88,7 +88,7 @@ public abstract class AppFSMMachineState : IHasInt64Id
     /// The status message
     /// </summary>
     [MaxLength(MaxLength_StatusMessage)]
-    public string StatusMessage { get; set; }
+    public string? StatusMessage { get; set; }
 
     /// <summary>
     /// The failures
@@ -99,25 +99,25 @@ public abstract class AppFSMMachineState : IHasInt64Id
     /// The failure message
     /// </summary>
     [MaxLength(MaxLength_FailureMessage)]
-    public string FailureMessage { get; set; }
+    public string? FailureMessage { get; set; }
 
     /// <summary>
     /// The failure exception
     /// </summary>
     [MaxLength(MaxLength_FailureMessage)]
-    public string FailureException { get; set; }
+    public string? FailureException { get; set; }
 
     /// <summary>
     /// The start data
     /// </summary>
     [MaxLength(1024 * 1024 * 16)]
-    public byte[] RequestData { get; set; }
+    public byte[]? RequestData { get; set; }
 
     /// <summary>
     /// The result
     /// </summary>
     [MaxLength(1024 * 1024 * 16)]
-    public byte[] ResultData { get; set; }
+    public byte[]? ResultData { get; set; }
 
     /// <summary>
     /// The serializer

@@ -31,7 +31,7 @@ public abstract class AppFSMMachineTag
     /// Value
     /// </summary>
     [MaxLength(MaxLenth_Value)]
-    public string Value { get; set; }
+    public string? Value { get; set; }
 
     /// <summary>
     /// The tag

@@ -101,13 +101,13 @@ public abstract class AppJob : IHasGUIDId
     /// The description
     /// </summary>
     [MaxLength(MaxLength_Description)]
-    public string Description { get; set; }
+    public string? Description { get; set; }
 
     /// <summary>
     /// The start data
     /// </summary>
     [MaxLength(1024 * 1024 * 16)]
-    public byte[] RequestData { get; set; }
+    public byte[]? RequestData { get; set; }
 
     /// <summary>
     /// The start data size
@@ -118,7 +118,7 @@ public abstract class AppJob : IHasGUIDId
     /// The result
     /// </summary>
     [MaxLength(1024 * 1024 * 16)]
-    public byte[] ResultData { get; set; }
+    public byte[]? ResultData { get; set; }
 
     /// <summary>
     /// DeploymentId
@@ -149,7 +149,7 @@ public abstract class AppJob : IHasGUIDId
     /// The status message
     /// </summary>
     [MaxLength(MaxLength_StatusMessage)]
-    public string StatusMessage { get; set; }
+    public string? StatusMessage { get; set; }
 
     /// <summary>
     /// The failures
@@ -160,37 +160,37 @@ public abstract class AppJob : IHasGUIDId
     /// The failure message
     /// </summary>
     [MaxLength(MaxLength_FailureMessage)]
-    public string FailureMessage { get; set; }
+    public string? FailureMessage { get; set; }
 
     /// <summary>
     /// The failure exception
     /// </summary>
     [MaxLength(MaxLength_FailureMessage)]
-    public string FailureException { get; set; }
+    public string? FailureException { get; set; }
 
     /// <summary>
     /// The source ray id
     /// </summary>
     [MaxLength(32)]
-    public string RayId { get; set; }
+    public string? RayId { get; set; }
 
     /// <summary>
     /// The parent ray id
     /// </summary>
     [MaxLength(32)]
-    public string ParentRayId { get; set; }
+    public string? ParentRayId { get; set; }
 
     /// <summary>
     /// Cron expression for scheduled execution.
     /// </summary>
     [MaxLength(MaxLength_CronExpression)]
-    public string CronExpression { get; set; }
+    public string? CronExpression { get; set; }
 
     /// <summary>
     /// Mutex owner identifier. Null when unassigned.
     /// </summary>
     [MaxLength(256)]
-    public string AssignedToEntity { get; set; }
+    public string? AssignedToEntity { get; set; }
 
     /// <summary>
     /// Tick count when assigned to an owner. 0 while unassigned.

@@ -54,13 +54,13 @@ public abstract class AppJobQueue : IHasInt64Id
     /// <summary>
     /// The service name
     /// </summary>
-    public string ServiceName { get; set; }
+    public string? ServiceName { get; set; }
 
     /// <summary>
     /// The service name normalized
     /// </summary>
     [JsonIgnore]
-    public string ServiceNameNormalized { get; set; }
+    public string? ServiceNameNormalized { get; set; }
 
     /// <summary>
     /// The scope

@@ -42,7 +42,7 @@ public sealed class AppMutex : IHasInt64Id
     /// Description for this mutex
     /// </summary>
     [MaxLength(AppMutex.MaxLength_Description)]
-    public string Description { get; set; }
+    public string? Description { get; set; }
     /// <summary>
     /// The quantum space id
     /// </summary>
@@ -51,13 +51,13 @@ public sealed class AppMutex : IHasInt64Id
     /// The service name
     /// </summary>
     [MaxLength(AppMutex.MaxLength_ServiceName)]
-    public string ServiceName { get; set; }
+    public string? ServiceName { get; set; }
     /// <summary>
     /// Normalized service name
     /// </summary>
     [MaxLength(AppMutex.MaxLength_ServiceName)]
     [JsonIgnore]
-    public string ServiceNameNormalized { get; set; }
+    public string? ServiceNameNormalized { get; set; }
     /// <summary>
     /// Last refresh time in ticks
     /// </summary>

@@ -11,14 +11,14 @@ public class LogEntryMetadata
     public int Id { get; set; }
 
     [MaxLength(512)]
-    public string ServiceName { get; set; } = null!;
+    public string? ServiceName { get; set; }
     [MaxLength(512)]
-    public string ModuleName { get; set; } = null!;
+    public string? ModuleName { get; set; }
     [MaxLength(512)]
-    public string ActionName { get; set; } = null!;
+    public string? ActionName { get; set; }
     /// <summary>
     /// EntityType and EntityId default to an empty string rather than null. The three names above
-    /// must be assigned.
+    /// are null for logs without a service, module or action.
     /// </summary>
     [MaxLength(512)]
     public string EntityType { get; set; } = string.Empty;

@@ -74,6 +74,9 @@ namespace Welbelio.Glow.Lighthouse
             modelBuilder.Entity<Incident>().HasOne(i => i.User).WithMany(u => u.Incidents).OnDelete(DeleteBehavior.Cascade);
             modelBuilder.Entity<User>().HasOne(u => u.Role).WithMany(r => r.Users).OnDelete(DeleteBehavior.SetNull);
             modelBuilder.Entity<QuantumSpaceDomain>().HasOne(d => d.Certificate).WithMany(c => c.QuantumSpaceDomains).OnDelete(DeleteBehavior.Restrict);
+            // A space's jobs and slot reservation go with it (the slot becomes free again)
+            modelBuilder.Entity<Job>().HasOne(j => j.QuantumSpace).WithMany(q => q.Jobs).OnDelete(DeleteBehavior.Cascade);
+            modelBuilder.Entity<SlotReservation>().HasOne(r => r.QuantumSpace).WithMany().HasForeignKey(r => r.QuantumSpaceId).OnDelete(DeleteBehavior.Cascade);
             modelBuilder.Entity<User>().HasMany(u => u.AllowedQuantumSpaces).WithMany(q => q.AllowedUsers).UsingEntity("QuantumSpaceUser");
             modelBuilder.Entity<Entity>().HasMany(e => e.EntityGroups).WithMany(g => g.Entities).UsingEntity("EntityEntityGroup");
             modelBuilder.Entity<Entity>().HasMany(e => e.ServiceGroups).WithMany(g => g.Entities).UsingEntity("EntityServiceGroup");

@@ -398,7 +398,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer
             else
             {
                 if (user.AllowedIp != "*")
-                    if (RemoteHost != user.AllowedIp) throw new Exception("Source IP not allowed for user (rejected source " + RemoteHost + ")");
+                    if (!user.AllowedIp.Split(',', StringSplitOptions.TrimEntries).Contains(RemoteHost)) throw new Exception("Source IP not allowed for user (rejected source " + RemoteHost + ")");
             }
 
             if (!user.IsEnabled) throw new Exception("User '" + user.Username + "' is disabled");

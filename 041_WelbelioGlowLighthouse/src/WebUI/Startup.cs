@@ -32,7 +32,8 @@ namespace Welbelio.Glow.Lighthouse.WebUI
         // This method gets called by the runtime. Use this method to add services to the container.
         public void ConfigureServices(IServiceCollection services)
         {
-            services.AddControllers();
+            // the API's request types leave their filters unset (null); the build's nullable context must not make them required
+            services.AddControllers(o => o.SuppressImplicitRequiredAttributeForNonNullableReferenceTypes = true);
             services.AddCors();
             services.AddSingleton<UserLoginService>();
             services.AddSwaggerGen(options =>

@@ -167,7 +167,7 @@ static class ServiceAuthKeys
 
             API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.ServiceAuthKey.Delete.Request request = new() { KeyId = keyId };
 
-            API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.ServiceAuthKey.Add.Response? response = await qSpaceChannel.SendRequestAsync<API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.ServiceAuthKey.Add.Response>(request).ConfigureAwait(false);
+            API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.ServiceAuthKey.Delete.Response? response = await qSpaceChannel.SendRequestAsync<API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.ServiceAuthKey.Delete.Response>(request).ConfigureAwait(false);
             if (response is null)
                 Console.WriteLine($"*** ERROR : Could not get reply from server!");
             else if (!response.IsSuccess)

@@ -57,6 +57,8 @@ public class SettingsPage : PageBase<ViewModels.MainViewModel>
 
             Properties.Settings.Default.Save();
 
+            // the launch options are marker files in the debugger's folder, which may not exist yet
+            Directory.CreateDirectory(AgentRegistry.DebuggerAppDataPath);
             if (this.EditModel.AutoLaunchAgent && CheckConfigFileExists("reactor-debugger-suppress-agent.txt"))
             { File.Delete(Path.Combine(AgentRegistry.DebuggerAppDataPath, "reactor-debugger-suppress-agent.txt")); }
             else if (!this.EditModel.AutoLaunchAgent && !CheckConfigFileExists("reactor-debugger-suppress-agent.txt"))

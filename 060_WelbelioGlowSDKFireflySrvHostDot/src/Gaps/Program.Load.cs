@@ -36,6 +36,24 @@ public static partial class Program
         public GlowApplication glowRootAppInterop = new();
     }
 
+    /// <summary>The hologram build this host runs: its OS and architecture, else its OS's AnyCpu, else AnyCpu.</summary>
+    static SDK.HologramDescriptors.ServiceBuildDescriptor? pickBuild(SDK.HologramDescriptors.HologramServiceDescriptor? service)
+    {
+        var os = OperatingSystem.IsWindows() ? "Win" : "Linux";
+        var order = new List<SDK.HologramDescriptors.Firefly.ServiceBuilds>();
+        if (Enum.TryParse<SDK.HologramDescriptors.Firefly.ServiceBuilds>(os + "_" + System.Runtime.InteropServices.RuntimeInformation.ProcessArchitecture, true, out var exact))
+            order.Add(exact);
+        order.Add(Enum.Parse<SDK.HologramDescriptors.Firefly.ServiceBuilds>(os + "_AnyCpu"));
+        order.Add(SDK.HologramDescriptors.Firefly.ServiceBuilds.AnyCpu);
+        foreach (var build in order)
+        {
+            var match = service?.Builds?.FirstOrDefault(new BuildFilterClosure { build = build }.MatchesBuild);
+            if (match is not null)
+                return match;
+        }
+        return null;
+    }
+
     /// <summary>
     /// Loads and starts the service named on the command line. False when it cannot be loaded
     /// (the reason is logged); in file-sync-only mode it returns once the service files are
@@ -45,6 +63,24 @@ public static partial class Program
     {
         var closure = new LoadServiceClosure();
         var callbacks = new StaticCallbacks();
+
+        // Files (Configs.SyncFiles, as Firefly runs it): the build of this platform is fetched from
+        // Lighthouse into the service directory; files already there with the right size and hash stay.
+        if (Registry.Configs?.SyncFiles == true && !IsDebugging)
+        {
+            var build = pickBuild(Hologram?.Services?.FirstOrDefault(s => string.Equals(s.Name, ServiceName, StringComparison.OrdinalIgnoreCase)));
+            if (build is null)
+            {
+                sysLogger.LogError("No build of {service} for this platform in the hologram", ServiceName);
+                return false;
+            }
+            await new FiberStartClosure().StartSystemFiberAsync();
+            if (!await Welbelio.Glow.Base.Entities.Firefly.FileSyncTools.SyncFiles(Registry.SystemFiberMQ!, QuantumSpaceId, DeploymentId, ServiceName!, build.Build, build.Files ?? [], ServiceAssemblyDirectory!, CancellationToken.None))
+            {
+                sysLogger.LogError("File sync of {service} (build {build}) failed", ServiceName, build.Build);
+                return false;
+            }
+        }
 
         // Assembly
         if (string.IsNullOrWhiteSpace(ServiceAssemblyFilePath) || !System.IO.File.Exists(ServiceAssemblyFilePath))
@@ -215,8 +251,11 @@ public static partial class Program
                                systemFiber.BuildRoutingKey(CommonConstants.TopicBroadcastToken, Registry.EntityType, true),
                                systemFiber.BuildRoutingKey(CommonConstants.TopicEntityIdToken, Registry.EntityId, true),
                                systemFiber.BuildRoutingKey(CommonConstants.TopicEntityIdToken, Registry.EntityID_ServiceHost_RoutingKey, true)];
-        if (systemFiber.RegisterConsumer(Welbelio.Glow.API.Internal.Fiber.EntityBus.Constants.ExchangeName,
-                $"{Welbelio.Glow.API.Internal.Fiber.EntityBus.Constants.ExchangeName} => {Registry.EntityID_ServiceHost}", entityKeys,
+        // The service bus: Lighthouse addresses one service of an entity as (Firefly, entity id,
+        // service) (CollectThreadStack) and all of them as (broadcast, Firefly) (ConnectivityInfo).
+        if (systemFiber.RegisterConsumer(Welbelio.Glow.API.Internal.Fiber.ServiceBus.Constants.ExchangeName,
+                $"{Welbelio.Glow.API.Internal.Fiber.ServiceBus.Constants.ExchangeName} => {Registry.EntityID_ServiceHost}",
+                [.. entityKeys, systemFiber.BuildRoutingKey(Registry.EntityType, Registry.EntityId, ServiceName!, true)],
                 false, QueueTypes.OrderedBroadcastQueue, ServiceBusHandlers.Bus.OnRx!) is { } entityConsumer)
             s_ExternalConsumers.Add(entityConsumer);
         if (systemFiber.RegisterConsumer(Welbelio.Glow.API.Internal.Fiber.AnnouncementBus.Constants.ExchangeName,

@@ -30,7 +30,11 @@ public static class CollectThreadStack
         // Single throws if the snapshot holds zero or several runtimes; the catch below then turns
         // that into a failed response.
         var clrInfo = dataTarget.ClrVersions.Single();
-        using (var runtime = clrInfo.CreateRuntime())
+        // The DAC that ships beside this process's own runtime: the snapshot does not give ClrMD
+        // the runtime's version (it reads 0.0), so it cannot match a DAC by version itself.
+        var dac = clrInfo.DebuggingLibraries.FirstOrDefault(d => d.Kind == DebugLibraryKind.Dac);
+        using (var runtime = dac is null ? clrInfo.CreateRuntime()
+                   : clrInfo.CreateRuntime(Path.Combine(Path.GetDirectoryName(clrInfo.ModuleInfo.FileName)!, Path.GetFileName(dac.FileName)), ignoreMismatch: true))
         {
           // Build a dictionary of managed thread id -> Name
           var threadNames = new Dictionary<int, string>();

@@ -57,7 +57,7 @@ public class HistoricalDataSelector : ComponentBase
                 b.OpenComponent<MudIconButton>(10);
                 b.AddComponentParameter(11, "Icon", Icons.Material.Filled.Clear);
                 b.AddComponentParameter(12, "Title", "Back to live data");
-                b.AddComponentParameter(13, "OnClick", EventCallback.Factory.Create(this, Clear));
+                b.AddComponentParameter(13, "OnClick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, Clear));
                 b.CloseComponent();
             }
         }));

@@ -122,7 +122,7 @@ public class Wizard : ComponentBase
             {
                 builder.OpenComponent<MudButton>(18);
                 builder.AddComponentParameter(19, "Variant", Variant.Outlined);
-                builder.AddComponentParameter(20, "OnClick", EventCallback.Factory.Create(this, GoBack));
+                builder.AddComponentParameter(20, "OnClick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, GoBack));
                 builder.AddComponentParameter(21, "ChildContent", (RenderFragment)(b => b.AddContent(0, ActiveStep.BackText ?? "< Back")));
                 builder.CloseComponent();
             }
@@ -133,7 +133,7 @@ public class Wizard : ComponentBase
                 builder.OpenComponent<MudButton>(23);
                 builder.AddComponentParameter(24, "Variant", Variant.Filled);
                 builder.AddComponentParameter(25, "Color", Color.Primary);
-                builder.AddComponentParameter(26, "OnClick", EventCallback.Factory.Create(this, GoForward));
+                builder.AddComponentParameter(26, "OnClick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, GoForward));
                 builder.AddComponentParameter(27, "ChildContent", (RenderFragment)(b => b.AddContent(0, ActiveStep.NextText ?? "Next >")));
                 builder.CloseComponent();
             }

@@ -71,17 +71,17 @@ public class LoginPage : PageBase<MainViewModel> {
             builder.SetKey(desc);
             builder.AddComponentParameter(7, "Variant", Variant.Outlined);
             builder.AddComponentParameter(8, "FullWidth", true);
-            builder.AddComponentParameter(9, "OnClick", EventCallback.Factory.Create(this, () => Connect(desc)));
+            builder.AddComponentParameter(9, "OnClick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, () => Connect(desc)));
             builder.AddAttribute(10, "ChildContent", (RenderFragment)(c => c.AddContent(11, $"{desc.Name} ({desc.Username}@{desc.HostnameTruncated})")));
             builder.CloseComponent();
         }
 
         builder.OpenComponent<MudButton>(12);
-        builder.AddComponentParameter(13, "OnClick", EventCallback.Factory.Create(this, () => NavigationManager.NavigateTo(CreateConnectionPage.BuildURI())));
+        builder.AddComponentParameter(13, "OnClick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, () => NavigationManager.NavigateTo(CreateConnectionPage.BuildURI())));
         builder.AddAttribute(14, "ChildContent", (RenderFragment)(c => c.AddContent(15, "Create connection profile")));
         builder.CloseComponent();
         builder.OpenComponent<MudButton>(16);
-        builder.AddComponentParameter(17, "OnClick", EventCallback.Factory.Create(this, () => NavigationManager.NavigateTo(ImportFromQR.BuildURI())));
+        builder.AddComponentParameter(17, "OnClick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, () => NavigationManager.NavigateTo(ImportFromQR.BuildURI())));
         builder.AddAttribute(18, "ChildContent", (RenderFragment)(c => c.AddContent(19, "Import from QR code")));
         builder.CloseComponent();
         builder.CloseElement();

@@ -66,7 +66,7 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.EntityBusHandlers
 
             Registry.EntityManager.UpdateEntityTimestamp(entityId, entityType);
 
-            var spacesQuery = db.QuantumSpaces.Include(q => q.Children).Where(q => q.IsEnabled);
+            var spacesQuery = db.QuantumSpaces.Include(q => q.Children).Include(q => q.QuantumSpaceDomains).ThenInclude(d => d.Certificate).Include(q => q.IPFilters).Where(q => q.IsEnabled);
             if (!string.IsNullOrWhiteSpace(req.ServeOnlyQuantumSpace))
             {
                 var serveOnly = req.ServeOnlyQuantumSpace.ToLowerInvariant();
@@ -92,7 +92,9 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.EntityBusHandlers
                     IsEnabled = q.IsEnabled,
                     IsVirtual = q.IsVirtual,
                     Flags = (q.IsEnabled ? Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Hail.Response.QuantumSpaceInfo.qFlags.IsEnabled : 0) |
-                            (q.IsVirtual ? Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Hail.Response.QuantumSpaceInfo.qFlags.IsVirtual : 0),
+                            (q.IsVirtual ? Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Hail.Response.QuantumSpaceInfo.qFlags.IsVirtual : 0) |
+                            // a deployment the entity does not report holding yet: it fetches the hologram (GetHologram)
+                            ((q.DeploymentId ?? 0) != 0 && req.QuantumSpaces?.FirstOrDefault(s => s.Id == q.Id)?.DeploymentId != q.DeploymentId ? Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Hail.Response.QuantumSpaceInfo.qFlags.NewHologramAvailable : 0),
                     RSA_PublicKey = q.RSA_PublicKey,
                     RSA_PrivateKey = q.RSA_PrivateKey,
                     IsInMaintenance = q.IsInMaintenance,
@@ -134,6 +136,24 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.EntityBusHandlers
                     ExtraCORS = q.ExtraCORS?.FromJSON<List<string>>(throwOnError: false),
                     GlobalRateLimit = q.GlobalRateLimit,
                     ServerTimings = q.ServerTimings,
+                    // the space's domains with their certificates, and its IP filters, as BroadcastQspaceUpdate sends them
+                    Domains = q.QuantumSpaceDomains?.ToDictionary(d => d.Domain, d => new Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.DomainInfo
+                    {
+                        CertificateId = d.Certificate?.Id ?? -1,
+                        CertificateDeploymentVersion = d.Certificate?.DeploymentVersion ?? 0,
+                        CertificateType = d.Certificate?.CertificateType ?? default,
+                        CertificatePassword = d.Certificate?.Password,
+                        CertificateFileData = d.Certificate?.FileData,
+                        StrictTransportSecurity = d.StrictTransportSecurity,
+                        DefaultService = d.DefaultService,
+                    }),
+                    IPFiltering = new()
+                    {
+                        [q.Id] = new Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.IPFilteringRules
+                        {
+                            Rules = q.IPFilters?.Where(f => f.IsEnabled).Select(f => new Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.IPFilteringRule { DenyIPs = f.DenyList, ExcludeIPs = f.ExcludeList }).ToList(),
+                        },
+                    },
                 }).ToList(),
             };
         }

@@ -287,9 +287,10 @@ internal sealed partial class LogDBWriter
     private async ValueTask<int?> getMetadataId(Metadata metadata)
     {
         // The per-thread set is read once, before any await, so later steps use the set of the
-        // thread that started the call even if they resume on another thread. Outside debug builds
-        // a missing slot value is not caught here.
+        // thread that started the call even if they resume on another thread. A thread without a
+        // set yet gets its own on first use.
         var dbWriterSets = Thread.GetData(Thread.GetNamedDataSlot("LogDbSets")) as cachedProcessingSets;
+        if (dbWriterSets == null) Thread.SetData(Thread.GetNamedDataSlot("LogDbSets"), dbWriterSets = new cachedProcessingSets());
         Debug.Assert(dbWriterSets != null);
 
         // Orphans skip the shared cache and are resolved only through this thread's pending

@@ -30,10 +30,10 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
     /// These pools are static, so all LogDBWriter instances share them. Every object taken with
     /// GetRawObject should go back through Recycle.
     /// </summary>
-    private static Constructor0_Disposable0_Resetter1<cachedProcessingSets> cache_ProcessSets;
-    private static Constructor0_Disposable0_Resetter1<List<LogEntry>> cache_Logs;
-    private static Constructor0_Disposable0_Resetter1<HashSet<long>> cache_Hashset_Int64;
-    private static Constructor0_Disposable0_Resetter1<List<LogEntryProperty>> cache_List_LogEntryProperty;
+    private static Constructor0_Disposable0_Resetter1<cachedProcessingSets> cache_ProcessSets = new(cachedProcessingSets.Reset);
+    private static Constructor0_Disposable0_Resetter1<List<LogEntry>> cache_Logs = new(l => l.Clear());
+    private static Constructor0_Disposable0_Resetter1<HashSet<long>> cache_Hashset_Int64 = new(h => h.Clear());
+    private static Constructor0_Disposable0_Resetter1<List<LogEntryProperty>> cache_List_LogEntryProperty = new(l => l.Clear());
     #endregion
 
     #region rqc_LogProcessor - 4 buckets

@@ -14,6 +14,10 @@ internal sealed partial class mainChannel
     {
         try
         {
+            // Admins, and users given "Can create new Quantum Spaces" (User.AllowCreatingNewQuantumSpaces)
+            if (!user.IsAdmin && !user.AllowCreatingNewQuantumSpaces)
+                return new qSpaceManagement.Create.Response { IsSuccess = false, Message = "Access Denied. You are not authorized to perform this operation" };
+
             var name = req.qSpaceName?.TrimOrNull();
             if (string.IsNullOrWhiteSpace(name))
                 return new qSpaceManagement.Create.Response { IsSuccess = false, Message = "Invalid name specified for qspace" };
@@ -45,8 +49,10 @@ internal sealed partial class mainChannel
                 qSpaceModel.LoggingFlags_Firefly = req.LoggingFlags_Firefly;
                 qSpaceModel.LoggingFlags_Lighthouse = req.LoggingFlags_Lighthouse;
                 qSpaceModel.ExtraCORS = req.ExtraCORS?.GetUnique()?.ToJSON(indent: false)!;
-                qSpaceModel.XFrameOptions = req.XFrameOptions;
-                qSpaceModel.GlobalRateLimit = req.GlobalRateLimit;
+                // A request that leaves these unset (the CLI's: null, 0) keeps the defaults; a
+                // rate limit of 0 would refuse every request (-1 turns it off).
+                qSpaceModel.XFrameOptions = req.XFrameOptions ?? qSpaceModel.XFrameOptions;
+                qSpaceModel.GlobalRateLimit = req.GlobalRateLimit != 0 ? req.GlobalRateLimit : qSpaceModel.GlobalRateLimit;
                 qSpaceModel.ServerTimings = req.ServerTimings;
                 qSpaceModel.ResponseCompression = req.ResponseCompression?.Enabled ?? true;
                 qSpaceModel.ResponseCompressionOverHttps = req.ResponseCompression?.EnableForHttps ?? true;

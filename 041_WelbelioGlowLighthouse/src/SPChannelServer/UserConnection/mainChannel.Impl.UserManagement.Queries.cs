@@ -7,7 +7,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
 internal sealed partial class mainChannel
 {
     /// <summary>
-    /// Id, role and privileges of one account, looked up by user name (case-insensitive).
+    /// Id, role and privileges of one account, looked up by user name (case-insensitive); no name
+    /// means the connected user (Blaze asks so right after logging in).
     /// Admins may look up anyone, other users only themselves.
     /// </summary>
     private async Task<GetUserInfo.Response> handle_userManagement_GetUserInfo(GetUserInfo.Request req, CancellationToken cancellationToken)
@@ -16,7 +17,7 @@ internal sealed partial class mainChannel
         {
             var userName = req.UserName?.Trim();
             if (string.IsNullOrEmpty(userName))
-                return new GetUserInfo.Response { IsSuccess = false, Message = "No user name specified" };
+                userName = user.Username;
 
             if (!user.IsAdmin && !string.Equals(user.Username, userName, StringComparison.OrdinalIgnoreCase))
                 return new GetUserInfo.Response { IsSuccess = false, Message = SPC_StandardError.Access_Denied };

@@ -394,7 +394,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 			{
 				await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ServicePermissions.Restart);
 
-				using var fiber = Registry.SystemFiberMQ;
+				// the shared system fiber: not disposed here
+				var fiber = Registry.SystemFiberMQ;
 				if (fiber == null)
 					return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.Restart.Response()
 					{
@@ -405,14 +406,17 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
 				// The entities take the restart as the ServiceRestart fiber message (the same one
 				// qSpace Manage.Restart broadcasts for the whole space), addressed to this service.
-				var results = await fiber.BroadcastCallAsync<API.Internal.Lighthouse.FiberMessages.ServiceRestart.Response>(exchange,
-					fiber.BuildRoutingKey(API.Internal.Fiber.Common.Constants.TopicBroadcastToken, true),
-					new API.Internal.Lighthouse.FiberMessages.ServiceRestart.Request()
-					{
-						QuantumSpaceId = qSpaceId,
-						ServiceName = req.ServiceName,
-					},
-					cancellationToken);
+				// Each online Firefly is called on its own topic: a broadcast would wait out its
+				// timeout for the other entity-bus consumers, which never answer this message.
+				var results = (await Task.WhenAll(Registry.EntityManager.OnlineEntities.Where(e => e.TypeStr == "Firefly").Select(async e =>
+					await fiber.CallAsync(exchange, fiber.BuildRoutingKey(e.TypeStr, e.Id),
+						new API.Internal.Lighthouse.FiberMessages.ServiceRestart.Request()
+						{
+							QuantumSpaceId = qSpaceId,
+							ServiceName = req.ServiceName,
+						},
+						cancellationToken) as API.Internal.Lighthouse.FiberMessages.ServiceRestart.Response)))
+					.Where(r => r != null).ToList();
 				// A single failing entity is enough to fail the call.
 				if (results.Any(r => !r.IsSuccess)) throw new Exception("Error while restarting service from entities");
 

@@ -126,10 +126,10 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 await using var db = Registry.DB_Master.GetDB();
 
                 // The deployed archive id is read separately so it is still returned when that
-                // archive falls outside the 1000 listed.
+                // archive falls outside the 1000 listed; null while nothing is deployed.
                 var hologramId = await db.QuantumSpaces
                     .Where(q => q.Id == _qSpaceId)
-                    .Select(q => q.Deployment.HologramId)
+                    .Select(q => (long?)q.Deployment.HologramId)
                     .FirstOrDefaultAsync();
 
                 // Archives are listed newest first by id and capped at 1000. An archive with no

@@ -198,6 +198,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
             {
                 IsSuccess = true,
                 KeyId     = new_key.Id,
+                Key       = serialized_key,
             };
         }
         catch (Exception ex)

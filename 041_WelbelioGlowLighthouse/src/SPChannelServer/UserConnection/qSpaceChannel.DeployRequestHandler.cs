@@ -249,6 +249,7 @@ internal sealed partial class qSpaceChannel
 
                 qspaceRow.DeploymentId = deployment.Id;
                 qspaceRow.DeploymentVersion++;
+                deployment.DeploymentVersion = qspaceRow.DeploymentVersion;
                 await db.SaveChangesAsync().ConfigureAwait(false);
 
                 hologram.DeploymentId = deployment.Id;

@@ -3,6 +3,7 @@ namespace Welbelio.Glow.Lighthouse.WebUI.Middleware
     /// <summary>
     /// A browser can't set headers on a WebSocket request, so the JWT comes in the query string
     /// ("access_token"); it is moved into the Authorization header before authentication runs.
+    /// This runs before UseWebSockets, so the request is told by its Upgrade header.
     /// </summary>
     public sealed class WebSocketAuthTokenToHeaders
     {
@@ -15,7 +16,7 @@ namespace Welbelio.Glow.Lighthouse.WebUI.Middleware
 
         public Task InvokeAsync(HttpContext context)
         {
-            if (context.WebSockets.IsWebSocketRequest
+            if (string.Equals(context.Request.Headers.Upgrade, "websocket", StringComparison.OrdinalIgnoreCase)
                 && !context.Request.Headers.ContainsKey("Authorization")
                 && context.Request.Query.TryGetValue("access_token", out var token)
                 && !string.IsNullOrWhiteSpace(token))

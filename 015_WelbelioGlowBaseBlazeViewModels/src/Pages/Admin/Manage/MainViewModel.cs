@@ -56,7 +56,7 @@ public sealed class MainViewModel : ViewModelBase
 
     async Task loadConfigs_Security()
     {
-        var response = await Channel.SendSystemRequestAsync<API.Internal.Lighthouse.SPChannelMessages.Configure.Security.Get.Response>(new());
+        var response = await Channel.SendSystemRequestAsync<API.Internal.Lighthouse.SPChannelMessages.Configure.Security.Get.Response>(new API.Internal.Lighthouse.SPChannelMessages.Configure.Security.Get.Request());
 
         if (response is null || !response.IsSuccess)
             throw new Exception("Could not load security configurations. " + response?.Message.WrapWithParenthesis());
@@ -66,7 +66,7 @@ public sealed class MainViewModel : ViewModelBase
 
     async Task loadConfigs_WebUI()
     {
-        var response = await Channel.SendSystemRequestAsync<API.Internal.Lighthouse.SPChannelMessages.Configure.WebUI.Get.Response>(new());
+        var response = await Channel.SendSystemRequestAsync<API.Internal.Lighthouse.SPChannelMessages.Configure.WebUI.Get.Response>(new API.Internal.Lighthouse.SPChannelMessages.Configure.WebUI.Get.Request());
 
         if (response is null || !response.IsSuccess)
             throw new Exception("Could not load Web UI configurations. " + response?.Message.WrapWithParenthesis());
@@ -89,7 +89,7 @@ public sealed class MainViewModel : ViewModelBase
 
     async Task loadConfigs_Email()
     {
-        var response = await Channel.SendSystemRequestAsync<API.Internal.Lighthouse.SPChannelMessages.Configure.Email.Get.Response>(new());
+        var response = await Channel.SendSystemRequestAsync<API.Internal.Lighthouse.SPChannelMessages.Configure.Email.Get.Response>(new API.Internal.Lighthouse.SPChannelMessages.Configure.Email.Get.Request());
 
         if (response is null || !response.IsSuccess)
             throw new Exception("Could not load Email configurations. " + response?.Message.WrapWithParenthesis());
@@ -104,7 +104,7 @@ public sealed class MainViewModel : ViewModelBase
 
     async Task loadConfigs_General()
     {
-        var response = await Channel.SendSystemRequestAsync<API.Internal.Lighthouse.SPChannelMessages.Configure.General.Get.Response>(new());
+        var response = await Channel.SendSystemRequestAsync<API.Internal.Lighthouse.SPChannelMessages.Configure.General.Get.Response>(new API.Internal.Lighthouse.SPChannelMessages.Configure.General.Get.Request());
 
         if (response is null || !response.IsSuccess)
             throw new Exception("Could not load General configurations. " + response?.Message.WrapWithParenthesis());
@@ -119,7 +119,7 @@ public sealed class MainViewModel : ViewModelBase
 
     async Task loadConfigs_BlockedEntityAuthKeys()
     {
-        var response = await Channel.SendSystemRequestAsync<API.Internal.Lighthouse.SPChannelMessages.Configure.BlockedEntityAuthKeys.Get.Response>(new());
+        var response = await Channel.SendSystemRequestAsync<API.Internal.Lighthouse.SPChannelMessages.Configure.BlockedEntityAuthKeys.Get.Response>(new API.Internal.Lighthouse.SPChannelMessages.Configure.BlockedEntityAuthKeys.Get.Request());
 
         if (response is null || !response.IsSuccess)
             throw new Exception("Could not load Blocked Entity AuthKeys configurations. " + response?.Message.WrapWithParenthesis());

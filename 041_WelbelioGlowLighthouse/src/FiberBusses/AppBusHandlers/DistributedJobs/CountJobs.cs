@@ -32,14 +32,14 @@ public static class CountJobs
 		// becoming a failed response.
 		switch (req.Scope)
 		{
-			case GlowAppScope.GLOBAL:
+			case GlowAppScope.SERVICE:
 				{
 					break;
 				}
-			case GlowAppScope.SERVICE:
+			case GlowAppScope.GLOBAL:
 				{
-					// Only SERVICE scope clears the service name before the queue lookup; GLOBAL
-					// keeps the one taken from the request.
+					// As in Add/RequestJob: only the space-wide (GLOBAL) scope clears the service name
+					// before the queue lookup; SERVICE keeps the one taken from the request.
 					serviceName = null;
 					break;
 				}

@@ -26,13 +26,13 @@ public static class GetJob
 
 		switch (req.Scope)
 		{
-			case GlowAppScope.GLOBAL:
+			case GlowAppScope.SERVICE:
 				{
 					break;
 				}
-			case GlowAppScope.SERVICE:
+			case GlowAppScope.GLOBAL:
 				{
-					// Only SERVICE scope clears the service name before the lookup.
+					// As in Add/RequestJob: only the space-wide (GLOBAL) scope clears the service name before the lookup.
 					serviceName = null;
 					break;
 				}

@@ -28,11 +28,11 @@ public static class GetJobEx
 
 		switch (req.Scope)
 		{
-			case GlowAppScope.GLOBAL:
+			case GlowAppScope.SERVICE:
 			{
 					break;
 			}
-			case GlowAppScope.SERVICE:
+			case GlowAppScope.GLOBAL:
 			{
 					serviceName = null;
 					break;

@@ -10,9 +10,7 @@ DropAppDataTables
 :
 Migration
 {
-    protected override
-    void
-    Up(MigrationBuilder migrationBuilder)
+    private void Up_f20240312115846_v0_2(MigrationBuilder migrationBuilder)
     {
         // Both AppFSMMachines39 and AppFSMBucketTags39 must already exist when this runs. Deleting
         // a machine cascades to its states and tag links, and deleting a tag removes its links.

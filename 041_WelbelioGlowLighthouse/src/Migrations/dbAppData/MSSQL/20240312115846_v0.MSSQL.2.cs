@@ -14,8 +14,6 @@ using ColumnBuilder = Microsoft.EntityFrameworkCore.Migrations.Operations.Builde
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL;
 
-[DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-[Migration("20240312115846_v0")]
 public partial class DropAppDataTables : Migration
 {
     [Serializable]

@@ -14,7 +14,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
-        private static class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// TColumns must expose Id and FSMId properties, since the key columns are looked up by

@@ -13,16 +13,13 @@ using AddColumnBuilder = Microsoft.EntityFrameworkCore.Migrations.Operations.Bui
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <summary>
         /// Holds the column layout used to describe a table's types, lengths and nullability, apart
         /// from the CreateTable calls below.
         /// </summary>
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Takes the ColumnsBuilder that a CreateTable column lambda receives, so every builder
@@ -67,7 +64,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         }
 
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_f20240312115846_v0_dbAppData_MSSQL(MigrationBuilder migrationBuilder)
         {
             // CreatedOn and ModifiedOn are bigint, with the time zone and its offset kept in
             // separate int columns. Only the two UID columns may be null, so a row needs host,
@@ -215,7 +212,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_f20240312115846_v0_dbAppData_MSSQL(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.DropTable(
                 name: "AppData");

@@ -11,8 +11,6 @@ using ColumnBuilder = Microsoft.EntityFrameworkCore.Migrations.Operations.Builde
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <summary>
@@ -27,7 +25,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
             ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
             ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
             ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
-            ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> ColumnDefinitions(ColumnsBuilder table)
+            ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> ColumnDefinitions_AppDataDatabase_v0(ColumnsBuilder table)
         {
             // SQL Server limits nvarchar(n) to 4000 characters and varbinary(n) to 8000 bytes.
             // That is why the 4096-character, 262144-character (256 × 1024) and 16777216-byte (16

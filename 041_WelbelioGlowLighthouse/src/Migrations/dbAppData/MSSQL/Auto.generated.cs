@@ -3,8 +3,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL {
     
     public partial class DropAppDataTables : Microsoft.EntityFrameworkCore.Migrations.Migration {
         
-        [System.Serializable()]
-        private sealed class ColumnDefinitions {
+        private sealed partial class ColumnDefinitions {
             
             /// <summary>
             /// Adds the key and bucket link to the AppFSMMachines9 table as it is created. The

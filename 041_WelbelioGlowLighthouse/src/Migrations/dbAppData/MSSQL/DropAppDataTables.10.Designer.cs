@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         #pragma warning restore CS1591
         
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_10D(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.CreateTable(
                 name: "AppCacheEntryTag32",

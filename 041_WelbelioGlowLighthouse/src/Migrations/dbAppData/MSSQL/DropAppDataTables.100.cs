@@ -12,12 +12,10 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_100(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.CreateTable(
                 name: "AccessTokens",
@@ -495,7 +493,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_100(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.DropTable(
                 name: "AccessTokens");
@@ -559,7 +557,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         }
 
         /// <inheritdoc />
-        protected override void BuildTargetModel(ModelBuilder modelBuilder)
+        private void BuildTargetModel_100(ModelBuilder modelBuilder)
         {
 #pragma warning disable 612, 618
             modelBuilder

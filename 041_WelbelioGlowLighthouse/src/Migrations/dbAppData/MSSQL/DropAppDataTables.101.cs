@@ -10,12 +10,10 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_101(MigrationBuilder migrationBuilder)
         {
             // The length-limited text and binary columns use the max types because their limits
             // exceed what sized SQL Server types allow: nvarchar(n) stops at 4000 characters and

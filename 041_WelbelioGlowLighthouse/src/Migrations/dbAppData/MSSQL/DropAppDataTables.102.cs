@@ -9,11 +9,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL;
 using AppJobColumns = OperationBuilderTuple4<ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp>;
 using AppJobQueueTagColumns = OperationBuilderQuad2<ColumnOp, ColumnOp, ColumnOp, ColumnOp>;
 
-[DbContext(typeof(AppDataDatabase.dbAppDataSchemaContext_MSSQL))]
-[Migration("20240312115846_v0")]
 public partial class DropAppDataTables : Migration
 {
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
         internal void CreateAppJobsTable11(CreateTableBuilder<AppJobColumns> table)
         {

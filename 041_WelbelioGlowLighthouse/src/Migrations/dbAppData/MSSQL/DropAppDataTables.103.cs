@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL;
 public partial class DropAppDataTables : Migration
 {
     /// <inheritdoc />
-    protected override void Up(MigrationBuilder migrationBuilder)
+    private void Up_103(MigrationBuilder migrationBuilder)
     {
         // SQL Server caps a sized nvarchar at 4000 characters and a sized varbinary at 8000 bytes,
         // so a limit such as 4096 or 16777216 needs the max type. With an explicit max type, the
@@ -60,7 +60,7 @@ public partial class DropAppDataTables : Migration
     }
 
     /// <inheritdoc />
-    protected override void Down(MigrationBuilder migrationBuilder)
+    private void Down_103(MigrationBuilder migrationBuilder)
     {
         // Dropping the table also discards its stored configuration row and both constraints on
         // id, so re-running Up yields an empty table.

@@ -21,7 +21,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
             AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder,
             AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder,
             AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder,
-            AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder> ColumnDefinitions(ColumnsBuilder table)
+            AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder> ColumnDefinitions_DropAppDataTables_105(ColumnsBuilder table)
         {
             // SQL Server caps nvarchar(n) at 4000 characters and varbinary(n) at 8000 bytes.
             // Lengths of 4096, 262144 (256 × 1024) and 16777216 (16 × 1024 × 1024) therefore use

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_106(MigrationBuilder migrationBuilder)
         {
             // The four referenced tables must already exist when this runs. Where a column's type
             // is "max", SQL Server stores values up to that type's own limit, and the maxLength

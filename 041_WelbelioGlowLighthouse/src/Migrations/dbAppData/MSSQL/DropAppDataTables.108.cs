@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_108(MigrationBuilder migrationBuilder)
         {
             // Creates the VirtualFolders table with no default values, so inserts must supply
             // every non-nullable column; among the bigint date columns only datecreated and

@@ -25,7 +25,7 @@ public partial class DropAppDataTables : Migration
             ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
             ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
             ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
-            ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> BuildColumns(ColumnsBuilder table)
+            ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> BuildColumns_DropAppDataTables_111(ColumnsBuilder table)
         {
             // SQL Server caps nvarchar(n) at 4000 characters and varbinary(n) at 8000 bytes. The
             // 4096- and 262144-character text limits and the 16777216-byte (16 × 1024 × 1024)

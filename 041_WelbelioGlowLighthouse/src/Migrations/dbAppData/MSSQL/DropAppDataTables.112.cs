@@ -13,11 +13,8 @@ using ColumnBuilder = Microsoft.EntityFrameworkCore.Migrations.Operations.Builde
 #endregion
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL;
-[DbContext (typeof (dbAppDataSchemaContext_MSSQL))]
-[Migration ("20240312115846_v0")]
 public partial class DropAppDataTables : Migration
 {
-    [Serializable]
     private sealed partial class ColumnDefinitions
     {
         /// <summary>
@@ -27,7 +24,7 @@ public partial class DropAppDataTables : Migration
         /// </summary>
         internal OperationBuilderTuple4<ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
                                         ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
-                                        ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> BuildColumns (ColumnsBuilder table)
+                                        ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> BuildColumns_DropAppDataTables_112 (ColumnsBuilder table)
         {
             var column01 = table.Column<Guid> (type: "uniqueidentifier", nullable: false);
             var column02 = table.Column<long> (type: "bigint", nullable: false);

@@ -13,7 +13,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     public partial class DropAppDataTables : Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// The key and link lambdas require the column tuple to expose Id and QueueId members.

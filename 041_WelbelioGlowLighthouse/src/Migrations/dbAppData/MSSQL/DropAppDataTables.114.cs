@@ -10,12 +10,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
   /// <inheritdoc />
-  [DbContext ( typeof ( dbAppDataSchemaContext_MSSQL ) )]
-  [Migration ( "20240312115846_v0" )]
   public partial class DropAppDataTables : Migration
   {
     /// <inheritdoc />
-    protected override void Up ( MigrationBuilder migrationBuilder )
+    private void Up_DropAppDataTables_114( MigrationBuilder migrationBuilder )
     {
       // The SQL type argument sets the column type, so columns declared nvarchar(max) or
       // varbinary(max) hold more than their maxLength; only the nvarchar(32), (256) and (1024)
@@ -129,7 +127,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     }
 
     /// <inheritdoc />
-    protected override void Down ( MigrationBuilder migrationBuilder )
+    private void Down_114( MigrationBuilder migrationBuilder )
     {
       // Dropping the table also removes its primary key and all twelve indexes and deletes every
       // stored access key; no data survives a revert.

@@ -10,11 +10,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     using AppJobQueueTagColumns = global::OperationBuilderQuad2<AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder>;
 
     /// <inheritdoc />
-    [Microsoft.EntityFrameworkCore.Infrastructure.DbContext(typeof(global::Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MSSQL))]
-    [global::Microsoft.EntityFrameworkCore.Migrations.Migration("20240312115846_v0")]
     public partial class DropAppDataTables : global::Microsoft.EntityFrameworkCore.Migrations.Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Keys the jobs table on Id and links QueueId to AppJobQueues46. With cascade delete,

@@ -9,15 +9,13 @@ using ColumnOperation = Microsoft.EntityFrameworkCore.Migrations.Operations.Buil
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <summary>
         /// Holds the column shapes of the data table so the thirty definitions can be built in one
         /// place.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Each position in the returned tuple is tied to one column through the order of the

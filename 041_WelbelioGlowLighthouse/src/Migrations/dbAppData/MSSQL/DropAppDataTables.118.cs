@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_118(MigrationBuilder migrationBuilder)
         {
             // This table is created first so the jobs foreign key below can point at it.
             migrationBuilder.CreateTable(

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_121(MigrationBuilder migrationBuilder)
         {
             // Where a column's store type is nvarchar(max) or varbinary(max), SQL Server does not
             // enforce the maxLength given beside it. Only nvarchar(32), nvarchar(256) and
@@ -61,7 +61,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_121(MigrationBuilder migrationBuilder)
         {
             // Rolling back discards every stored row, including certificates, keys and pepper
             // values. Nothing is copied elsewhere first.

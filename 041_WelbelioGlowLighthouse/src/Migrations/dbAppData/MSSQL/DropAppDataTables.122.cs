@@ -14,8 +14,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     /// <inheritdoc />
     public partial class DropAppDataTables : Migration
     {
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Builds the thirty column definitions. No column name is passed to any Column call,
@@ -27,7 +26,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation,
                 ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation,
                 ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation,
-                ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation> BuildColumns(ColumnsBuilder table)
+                ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation> BuildColumns_DropAppDataTables_122(ColumnsBuilder table)
             {
                 // Non-nullable columns get no default value here, so every insert must supply a
                 // value.

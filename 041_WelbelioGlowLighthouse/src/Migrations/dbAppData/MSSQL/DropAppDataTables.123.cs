@@ -23,7 +23,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 
     public partial class DropAppDataTables : Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal void CreateAppJobsTable17(CreateTableBuilder<AppJobColumns> table)
             {

@@ -7,8 +7,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     /// <inheritdoc />
-    [global::Microsoft.EntityFrameworkCore.Infrastructure.DbContext(typeof(global::Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MSSQL))]
-    [global::Microsoft.EntityFrameworkCore.Migrations.Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
     }

@@ -6,12 +6,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Microsoft.EntityFrameworkCore.Migrations.Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Microsoft.EntityFrameworkCore.Migrations.Migration
     {
         /// <inheritdoc />
-        protected override void Up(Microsoft.EntityFrameworkCore.Migrations.MigrationBuilder migrationBuilder)
+        private void Up_128(Microsoft.EntityFrameworkCore.Migrations.MigrationBuilder migrationBuilder)
         {
             // AppCacheEntries22 and AppCacheTags22 must already exist with an Id key before this
             // runs, because both foreign keys point at them. The bigint columns here must match

@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_129(MigrationBuilder migrationBuilder)
         {
             // AppCacheEntries29 and AppCacheTags29 must already exist with an Id column matching
             // bigint, or this table cannot be created. Both key columns are non-nullable, so every

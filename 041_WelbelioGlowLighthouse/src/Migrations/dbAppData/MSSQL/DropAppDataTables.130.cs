@@ -8,12 +8,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL;
 
 /// <inheritdoc />
-[DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-[Migration("20240312115846_v0")]
 public partial class DropAppDataTables : Migration
 {
     /// <inheritdoc />
-    protected override void Up(MigrationBuilder migrationBuilder)
+    private void Up_130(MigrationBuilder migrationBuilder)
     {
         // Each numbered link table references only the entries and tags tables with the same
         // suffix. Suffixes 35 to 38 follow the same layout, so a change to one usually belongs in

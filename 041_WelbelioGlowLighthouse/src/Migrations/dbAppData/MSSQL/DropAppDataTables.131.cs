@@ -11,7 +11,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_131(MigrationBuilder migrationBuilder)
         {
             // The four link tables below share one layout and differ only in suffix. Each one
             // references only the entry and tag tables with its own suffix. AppCacheEntries41 and

@@ -9,12 +9,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL;
 
 /// <inheritdoc />
-[DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-[Migration("20240312115846_v0")]
 public partial class DropAppDataTables : Migration
 {
     /// <inheritdoc />
-    protected override void Up(MigrationBuilder migrationBuilder)
+    private void Up_133(MigrationBuilder migrationBuilder)
 {
 // Link table joining AppCacheEntries1 to AppCacheTags1. Both of those tables must already exist
 // when this runs, because the foreign keys below reference them. AppCacheEntryTag2 through

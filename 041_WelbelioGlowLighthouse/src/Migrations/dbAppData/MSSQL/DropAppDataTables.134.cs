@@ -11,7 +11,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_134(MigrationBuilder migrationBuilder)
         {
             // Each link table pairs only with the job and tag tables of the same numeric suffix,
             // so a link never spans two partitions.

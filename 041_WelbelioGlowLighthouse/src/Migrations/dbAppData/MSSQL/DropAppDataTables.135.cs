@@ -14,7 +14,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         /// Column and key definitions for the job-tag link tables, kept as separate methods per
         /// table.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Columns are positional: their order must match the JobId and TagId members the key

@@ -7,12 +7,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_136(MigrationBuilder migrationBuilder)
         {
             // Creates the number 13 job tag table. AppJobQueueTags13 and AppJobs13 must already
             // exist when this runs, because both foreign keys below point at them.

@@ -13,15 +13,13 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     using JobTagKeyColumns = global::JobTagKey<AddColumnBuilder, AddColumnBuilder>;
 
     /// <inheritdoc />
-    [DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <summary>
         /// Builds the columns and keys for the job-tag link tables. The table names carry a 16 or
         /// 17 suffix, and each table's keys point only at tables with the same suffix.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal JobTagColumns DefineColumnsSetOne(ColumnsBuilder table)
             {

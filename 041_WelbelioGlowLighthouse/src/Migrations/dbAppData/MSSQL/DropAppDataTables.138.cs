@@ -11,7 +11,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     /// <inheritdoc />
     public partial class DropAppDataTables : Migration
     {
-        [Serializable]
         private sealed partial class ColumnDefinitions
         {
             /// <summary>

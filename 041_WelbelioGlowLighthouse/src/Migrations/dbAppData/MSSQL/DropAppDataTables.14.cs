@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_14(MigrationBuilder migrationBuilder)
         {
             // The explicit type decides each SQL Server column, so hrefInClientSide becomes
             // nvarchar(max) and the table does not enforce its 4096 length. Only Id, App_Bucket

@@ -7,7 +7,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_141(MigrationBuilder migrationBuilder)
         {
             // Each link table points only at the job and tag tables that carry the same suffix, so
             // rows never cross shards.

@@ -7,7 +7,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_143(MigrationBuilder migrationBuilder)
         {
             // AppJobQueueTags34 and AppJobs34 must already exist, since both foreign keys point at
             // them.

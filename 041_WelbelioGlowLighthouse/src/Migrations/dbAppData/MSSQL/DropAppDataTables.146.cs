@@ -18,7 +18,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         /// Tables 40, 41 and 42 share one column shape. Each keys method must name only the AppJobs
         /// and AppJobQueueTags tables with its own number.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal void AddAppJobTag40Keys(CreateTableBuilder<JobTagColumns> table)
             {

@@ -11,7 +11,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_148(MigrationBuilder migrationBuilder)
         {
             // Each row links one job to one queue tag. The referenced job and tag tables must
             // already exist before this step runs, or the foreign keys cannot be created.
@@ -73,7 +73,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_148(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.DropTable(
                 name: "AppJobTag49");

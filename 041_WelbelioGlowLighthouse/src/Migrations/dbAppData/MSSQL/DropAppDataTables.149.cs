@@ -12,7 +12,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_149(MigrationBuilder migrationBuilder)
         {
             // The foreign keys below point at AppJobQueueTags5 and AppJobs5, so both tables must
             // already exist when this step runs.

@@ -9,12 +9,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
-    public class DropAppDataTables : Migration
+    public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_150(MigrationBuilder migrationBuilder)
         {
             // Needs AppJobs8 and AppJobQueueTags8 to exist before this runs, since both foreign
             // keys below point at them. Value is nullable, so a row can link a job to a tag with

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_151(MigrationBuilder migrationBuilder)
         {
             // Creates the application data table with each SQL Server type given explicitly, so
             // storage does not depend on provider defaults. Non-nullable columns need a value on

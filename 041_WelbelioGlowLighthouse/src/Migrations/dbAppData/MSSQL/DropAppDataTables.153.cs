@@ -8,12 +8,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_153(MigrationBuilder migrationBuilder)
         {
             // The table is created without column defaults, so an insert that does not go through
             // Entity Framework must give a value for every non-nullable column or SQL Server

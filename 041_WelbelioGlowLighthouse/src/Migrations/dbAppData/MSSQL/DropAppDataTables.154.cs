@@ -8,12 +8,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     /// <inheritdoc />
-    [Migration("20240312115846_v0")]
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_154(MigrationBuilder migrationBuilder)
         {
             // The dotted name is a single table name, not a schema path. With no schema argument,
             // the table goes into the database's default schema. The nvarchar(max) and
@@ -52,7 +50,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_154(MigrationBuilder migrationBuilder)
         {
             // Dropping the table discards every stored key and secret, and reapplying Up recreates
             // it empty.

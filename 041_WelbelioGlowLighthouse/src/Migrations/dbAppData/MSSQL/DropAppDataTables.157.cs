@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_157(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.CreateTable(
                 name: "AppFSMMachineStates10",

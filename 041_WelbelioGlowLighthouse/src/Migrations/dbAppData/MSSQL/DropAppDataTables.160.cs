@@ -12,12 +12,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_160(MigrationBuilder migrationBuilder)
         {
             // Three nullable columns in this table point back at its own rows. A row can be
             // inserted with them null, but any template they name must already exist.
@@ -101,7 +99,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_160(MigrationBuilder migrationBuilder)
         {
             // Dropping the table also removes its self-referencing keys and indexes, so they need
             // no separate drop here.

@@ -6,12 +6,10 @@ using System;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_162(MigrationBuilder migrationBuilder)
         {
             // The maxLength values on the nvarchar(max) and varbinary(max) columns stay in the EF
             // model only, so SQL Server enforces just the 32 and 1024 character limits. Every int,

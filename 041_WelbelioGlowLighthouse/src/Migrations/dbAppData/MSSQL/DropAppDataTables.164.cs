@@ -5,8 +5,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 using Microsoft.EntityFrameworkCore.Migrations.Operations.Builders;
 using ColumnBuilder = Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.OperationBuilder<Microsoft.EntityFrameworkCore.Migrations.Operations.AddColumnOperation>;
 
-[DbContext(typeof(AppDataDatabase.dbAppDataSchemaContext_MSSQL))]
-[Migration("20240312115846_v0")]
 public partial class DropAppDataTables : Migration
 {
     /// <summary>

@@ -15,8 +15,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         /// Holds the column list for one table and records nothing else; the migration passes in
         /// the ColumnsBuilder.
         /// </summary>
-        [System.Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// The 18 columns are positional, so reordering the arguments moves each type onto a

@@ -11,7 +11,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_166(MigrationBuilder migrationBuilder)
         {
             // Both tables take foreign keys to AppFSMMachines14, and the tag link also to
             // AppFSMBucketTags14, so those tables must already exist when this runs.

@@ -6,12 +6,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_167(MigrationBuilder migrationBuilder)
         {
             // Rows are keyed by device, setting key and version together, so one device can keep
             // several versions of the same key, and inserting a repeated triple fails on
@@ -51,7 +49,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_167(MigrationBuilder migrationBuilder)
         {
             // Reverses Up by removing the whole table, so every stored settings row is deleted
             // along with its primary key; rolling back past this step loses the data.

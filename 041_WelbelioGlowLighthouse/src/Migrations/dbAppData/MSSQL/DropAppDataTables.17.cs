@@ -6,7 +6,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_17(MigrationBuilder migrationBuilder)
         {
             // Id is an identity column with seed 1 and step 1, so the first row gets 1, the next
             // 2, and so on. _ext_owr is limited to 450 characters (900 bytes), which keeps it
@@ -34,7 +34,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_17(MigrationBuilder migrationBuilder)
         {
             // This creates a table named AppFSMBuckets, so it succeeds only when no table of that
             // name exists. The primary key is named PK_AppFSMBuckets35 rather than

@@ -7,12 +7,10 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
-    public class DropAppDataTables : Migration
+    public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_171(MigrationBuilder migrationBuilder)
         {
             // Where both are given, the explicit type string sets the SQL column, so LogsFolder
             // becomes nvarchar(max) and its 4096 limit is left to the model. SQL Server rejects,

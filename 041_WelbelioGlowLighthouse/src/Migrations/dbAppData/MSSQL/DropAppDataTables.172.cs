@@ -15,8 +15,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         /// <summary>
         /// Column layouts built against a ColumnsBuilder; the class holds no state of its own.
         /// </summary>
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Arguments are positional: the n-th builder fills the n-th slot of MachineStateRow,

@@ -11,7 +11,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_173(MigrationBuilder migrationBuilder)
         {
             // FSMId is non-null, so every state must belong to an existing machine.
             migrationBuilder.CreateTable(

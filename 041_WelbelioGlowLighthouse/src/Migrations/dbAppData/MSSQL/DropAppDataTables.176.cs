@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     public partial class DropAppDataTables : Migration
     {
-    protected override void Up(MigrationBuilder migrationBuilder)
+    private void Up_176(MigrationBuilder migrationBuilder)
         {
             // The foreign keys below need AppFSMMachines19 and AppFSMBucketTags19 to exist before
             // this migration runs.

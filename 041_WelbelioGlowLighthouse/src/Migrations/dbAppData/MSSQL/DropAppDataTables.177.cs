@@ -7,13 +7,11 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
-    public class DropAppDataTables : Migration
+    public partial class DropAppDataTables : Migration
     {
         #region "extern"
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_177(MigrationBuilder migrationBuilder)
         {
             // With no schema argument, the whole string, dot included, is the table name, and the
             // table is created in the default schema, so raw SQL must quote it as [core.glowapps].

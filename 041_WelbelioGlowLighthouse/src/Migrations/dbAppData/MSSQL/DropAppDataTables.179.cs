@@ -14,12 +14,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     /// migrations in id order. Renaming the id makes an already-migrated database treat this
     /// migration as new.
     /// </summary>
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
-    public class DropAppDataTables : Migration
+    public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_179(MigrationBuilder migrationBuilder)
         {
             // The column types are fixed SQL Server types, so this migration applies only to the
             // MSSQL context. Most dates here are stored as bigint values; only dateLastPacket uses

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     public partial class DropAppDataTables : Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal void BuildMachinesTable19(CreateTableBuilder<ColumnBuilderTuple2<
                 ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp,

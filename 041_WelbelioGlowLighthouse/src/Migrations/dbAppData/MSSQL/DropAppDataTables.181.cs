@@ -10,12 +10,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     using ColumnOp = Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.OperationBuilder<Microsoft.EntityFrameworkCore.Migrations.Operations.AddColumnOperation>;
 
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
-        [System.Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Returns one column builder per column, in table order. The eighteen type arguments

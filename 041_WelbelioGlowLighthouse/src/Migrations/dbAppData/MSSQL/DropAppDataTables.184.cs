@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_184(MigrationBuilder migrationBuilder)
         {
             // Both AppFSMMachines22 and AppFSMBucketTags22 must already exist when this runs,
             // since the foreign keys below reference them.

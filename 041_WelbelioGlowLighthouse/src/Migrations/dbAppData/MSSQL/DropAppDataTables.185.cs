@@ -9,16 +9,13 @@ using ColumnOp = Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.Op
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <summary>
         /// Holds the column layout of one table. It is handed to the table-creation step of the
         /// migration.
         /// </summary>
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Builds 24 column operations from the supplied ColumnsBuilder. Only the final

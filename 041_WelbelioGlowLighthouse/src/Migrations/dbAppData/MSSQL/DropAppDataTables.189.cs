@@ -16,8 +16,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         /// Keeps the table's column layout apart from the migration steps. It holds no state, only
         /// the one factory method.
         /// </summary>
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// The columns get no names here, so whatever reads the returned tuple must match them

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     public partial class DropAppDataTables : Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal void DefineMachinesTable4(CreateTableBuilder<ColumnBuilderTuple2<
                 ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,

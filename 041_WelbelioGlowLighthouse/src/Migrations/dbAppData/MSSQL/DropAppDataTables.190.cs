@@ -6,11 +6,9 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
-    [DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_190(MigrationBuilder migrationBuilder)
         {
             // Each state belongs to one machine through FSMId. AppFSMMachines25 must already
             // exist, because the foreign key below names it.

@@ -9,8 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL;
 
 public partial class DropAppDataTables : global::Microsoft.EntityFrameworkCore.Migrations.Migration
 {
-    [Serializable]
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
         /// <summary>
         /// Builds 24 column operations on the given table builder and returns them in a fixed

@@ -8,12 +8,10 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
       
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_192(MigrationBuilder migrationBuilder)
         {
             // Guids are stored as 36-character text under ascii_general_ci, so comparisons ignore
             // letter case.

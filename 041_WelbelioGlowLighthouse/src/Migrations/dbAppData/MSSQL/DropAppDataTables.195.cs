@@ -18,8 +18,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         /// Holds the column list used when this table is created. The class is private, so only
         /// this migration builds columns from it.
         /// </summary>
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Takes the ColumnsBuilder given to the table-creation call and returns 24 builders,

@@ -15,8 +15,6 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         #region methods
@@ -26,7 +24,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         #region methods
 
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_198(MigrationBuilder migrationBuilder)
         {
             // Principal tables are created before the tables whose foreign keys point at them;
             // AppFSMMachineStates3 and AppFSMMachineTag3 depend on this table.

@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder modelBuilder)
+        private void Up_2D(MigrationBuilder modelBuilder)
         {
             modelBuilder.CreateTable(
                 name: "AppJobQueues23",

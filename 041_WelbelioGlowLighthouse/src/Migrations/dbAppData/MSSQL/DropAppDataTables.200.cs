@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         /// <summary>
         /// Holds table-configuration helpers for this migration and keeps no state of its own.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Adds only the keys; the columns come from the builder's column tuple. That tuple

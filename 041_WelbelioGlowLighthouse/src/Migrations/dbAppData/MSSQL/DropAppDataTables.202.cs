@@ -7,14 +7,12 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL {
 
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration {
         /// <summary>
         /// Runs once per database. EF Core then records this migration's id in its history table,
         /// and the timestamp prefix of that id orders it before later migrations for this context.
         /// </summary>
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_202(MigrationBuilder migrationBuilder)
         {
             // Counters typed int cap at 2,147,483,647, while the bigint totals reach about 9.2
             // quintillion. Non-null columns get no default here, so every insert must supply them.

@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL;
 
 public partial class DropAppDataTables : Migration
 {
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
         /// <summary>
         /// Adds only the key constraints to the machines table. Id and BucketId must already be

@@ -12,7 +12,7 @@ public partial class DropAppDataTables : Migration
     /// <summary>
     /// Holds no state and only builds column definitions for the migration.
     /// </summary>
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
         /// <summary>
         /// The 24 columns carry no names here, so each is known only by its position. Inserting,

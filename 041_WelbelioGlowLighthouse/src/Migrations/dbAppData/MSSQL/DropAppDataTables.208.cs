@@ -18,8 +18,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         /// The class declares no fields, so an instance carries no state; the column set lives only
         /// in DefineColumns52.
         /// </summary>
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Builds 24 column builders from table in one fixed order: 1 uniqueidentifier, 10

@@ -11,21 +11,19 @@ using ColumnOp = Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.Op
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <summary>
         /// Holds the table's column layout in one place.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Each table.Column call yields one AddColumnOperation builder. Every number, flag and
             /// identifier column is non-nullable, so inserts must give them values, apart from the
             /// auto-numbered key. Text and binary columns may hold NULL.
             /// </summary>
-            internal MachineStateRow<ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp> BuildColumns(ColumnsBuilder table)
+            internal MachineStateRow<ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp> BuildColumns_DropAppDataTables_209(ColumnsBuilder table)
             {
                 // Arguments are positional and all have the ColumnOp type, so reordering them
                 // silently moves columns to other MachineStateRow slots. The key starts at 1 and

@@ -6,15 +6,12 @@ using ColumnBuilder = Microsoft.EntityFrameworkCore.Migrations.Operations.Builde
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL;
 
-[DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MSSQL))]
-[Migration("20240312115846_v0")]
 public partial class DropAppDataTables : Migration
 {
     /// <summary>
     /// Holds no state; it only groups the column list used when the table is built.
     /// </summary>
-    [Serializable]
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
         /// <summary>
         /// Returns one builder per column, in the order they are created below. The type, length

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_214(MigrationBuilder migrationBuilder)
         {
             // SerializedData is the only text column declared without a "{}" default. LastTick
             // keeps fractional seconds down to microseconds.

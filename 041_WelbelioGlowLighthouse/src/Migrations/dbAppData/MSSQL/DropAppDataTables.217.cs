@@ -14,8 +14,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         /// Holds only the column layout for one table; the table name, keys and constraints are not
         /// set in this class.
         /// </summary>
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Returns 24 column operations, one per type argument position. Every element has the

@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     /// <inheritdoc />
     public partial class DropAppDataTables : Microsoft.EntityFrameworkCore.Migrations.Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Adds only keys; Id and BucketId must exist in the column set passed in.

@@ -10,8 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     public partial class DropAppDataTables : Migration
     {
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Builds the eighteen column builders for one table in declaration order.

@@ -12,8 +12,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 	/// <inheritdoc />
 	public partial class DropAppDataTables : Migration
 	{
-		[Serializable]
-		private sealed class ColumnDefinitions
+		private sealed partial class ColumnDefinitions
 		{
 			/// <summary>
 			/// Every builder is created from table, so table must not be null. The result holds one

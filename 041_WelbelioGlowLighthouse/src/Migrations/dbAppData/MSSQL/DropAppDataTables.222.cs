@@ -7,11 +7,9 @@ using Microsoft.EntityFrameworkCore.Migrations.Operations.Builders;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
-    [Microsoft.EntityFrameworkCore.Infrastructure.DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Microsoft.EntityFrameworkCore.Migrations.Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Microsoft.EntityFrameworkCore.Migrations.Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Builds all eighteen column builders against the given table, in a fixed order. Each

@@ -12,8 +12,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     /// <inheritdoc />
     public partial class DropAppDataTables : Migration
     {
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Returns eighteen column operations in a fixed order. Each argument position decides

@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     {
 
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_225(MigrationBuilder migrationBuilder)
         {
             // Only the store type widens to nvarchar(MAX). maxLength 16384 stays in the model, so
             // the column itself no longer caps values at 16384 characters. Existing values fit

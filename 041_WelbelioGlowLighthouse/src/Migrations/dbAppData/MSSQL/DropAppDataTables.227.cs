@@ -11,7 +11,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     public partial class DropAppDataTables : Migration
     {
-        [Serializable]
         private sealed partial class ColumnDefinitions
         {
             internal void CreateMachineStatesTable7(CreateTableBuilder<MachineStateRow<AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder>> table)

@@ -12,8 +12,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         /// <summary>
         /// The class has no fields, so serializing it carries no state.
         /// </summary>
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Returns the 24 column builders of one table in a fixed order. Tuple slots are

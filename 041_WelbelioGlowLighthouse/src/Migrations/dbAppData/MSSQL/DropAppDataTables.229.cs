@@ -11,11 +11,8 @@ using ColumnOperation = Microsoft.EntityFrameworkCore.Migrations.Operations.Buil
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     /// <inheritdoc />
-    [Microsoft.EntityFrameworkCore.Infrastructure.DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
-        [Serializable]
         private sealed partial class ColumnDefinitions
         {
             /// <summary>
@@ -25,7 +22,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
             /// varbinary(max), so SQL Server does not enforce the 262144 limit (256 × 1024
             /// characters) or the 16777216 limit (16 × 1024 × 1024 bytes).
             /// </summary>
-            internal MachineStateRow<ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation> BuildColumns(ColumnsBuilder table)
+            internal MachineStateRow<ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation> BuildColumns_DropAppDataTables_229(ColumnsBuilder table)
             {
                 // Arguments are positional, so reordering them changes which column builder fills
                 // each slot of the row.

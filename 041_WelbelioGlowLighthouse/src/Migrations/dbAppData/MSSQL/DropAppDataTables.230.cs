@@ -24,11 +24,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         OperationBuilder<AddColumnOperation>, OperationBuilder<AddColumnOperation>>;
 
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
-        [Serializable]
         private sealed partial class ColumnDefinitions
         {
             internal void ConfigureMachineStateTable(CreateTableBuilder<MachineStateColumns> table)

@@ -7,7 +7,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : global::Microsoft.EntityFrameworkCore.Migrations.Migration
     {
         /// <inheritdoc />
-        protected override void Up(global::Microsoft.EntityFrameworkCore.Migrations.MigrationBuilder migrationBuilder)
+        private void Up_232(global::Microsoft.EntityFrameworkCore.Migrations.MigrationBuilder migrationBuilder)
         {
             // Needs the User, Organization, Status_Categories and Status_Codes tables to exist
             // first, because the foreign keys below point at them. The script, class and binary

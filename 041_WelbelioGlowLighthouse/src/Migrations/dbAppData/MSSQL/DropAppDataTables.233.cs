@@ -7,7 +7,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL;
 public partial class DropAppDataTables : Migration
 {
     /// <inheritdoc />
-    protected override void Up(MigrationBuilder migrationBuilder)
+    private void Up_233(MigrationBuilder migrationBuilder)
     {
         // The principal tables AppFSMMachines42 and AppFSMBucketTags42 must already exist when
         // this runs, because both new tables add foreign keys to them.

@@ -2,12 +2,10 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
-	[Microsoft.EntityFrameworkCore.Infrastructure.DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MSSQL))]
-	[Microsoft.EntityFrameworkCore.Migrations.Migration("20240312115846_v0")]
 	public partial class DropAppDataTables : Microsoft.EntityFrameworkCore.Migrations.Migration
 	{
 		/// <inheritdoc />
-		protected override void Up(Microsoft.EntityFrameworkCore.Migrations.MigrationBuilder migrationBuilder)
+		private void Up_235(Microsoft.EntityFrameworkCore.Migrations.MigrationBuilder migrationBuilder)
 		{
 			// The explicit type decides storage, so f_description is nvarchar(max) and SQL Server
 			// does not enforce its 4096 limit. Only the codes, links, text, parent, confirmation
@@ -45,7 +43,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 		}
 
 		/// <inheritdoc />
-		protected override void Down(Microsoft.EntityFrameworkCore.Migrations.MigrationBuilder migrationBuilder)
+		private void Down_235(Microsoft.EntityFrameworkCore.Migrations.MigrationBuilder migrationBuilder)
 		{
 			// Up creates only this table, so dropping it fully reverses this migration. Every row
 			// stored in it is lost on rollback.

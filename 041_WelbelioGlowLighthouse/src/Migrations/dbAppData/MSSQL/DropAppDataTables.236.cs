@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_236(MigrationBuilder migrationBuilder)
         {
             // Guid keys are stored as 36-character text, which fits the hyphenated form of 32 hex
             // digits plus four hyphens.

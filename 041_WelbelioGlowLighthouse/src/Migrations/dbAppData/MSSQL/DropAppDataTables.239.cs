@@ -11,12 +11,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     /// The attribute binds this migration to the SQL Server context, and EF Core applies migrations
     /// in the order of their timestamped ids, recording each one so it runs only once.
     /// </summary>
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
-    public class DropAppDataTables : Migration
+    public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_239(MigrationBuilder migrationBuilder)
         {
             // Id is assigned by SQL Server, starting at 1 and rising by 1. Only the text and
             // binary columns accept null. The declared lengths on the max columns are not limits

@@ -15,11 +15,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         OperationBuilder<AddColumnOperation>, OperationBuilder<AddColumnOperation>,
         OperationBuilder<AddColumnOperation>, OperationBuilder<AddColumnOperation>>;
 
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables: Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal void CreateJobQueues16Table(CreateTableBuilder<JobQueueColumns> table)
             {

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_240(MigrationBuilder migrationBuilder)
         {
             // Every text column is nvarchar(4000), so longer values such as big scripts are
             // rejected by SQL Server rather than stored. The four script and installer columns are

@@ -11,12 +11,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL;
 
-[DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-[Migration("20240312115846_v0")]
 public partial class DropAppDataTables : Migration
 {
 	/// <inheritdoc />
-	protected override void Up(MigrationBuilder migrationBuilder)
+	private void Up_241(MigrationBuilder migrationBuilder)
 	{
 		// AppFSMMachines46 and AppFSMBucketTags46 must already exist, because the foreign keys
 		// below refer to their Id columns.

@@ -7,12 +7,10 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(AppDataDatabase.dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_242(MigrationBuilder migrationBuilder)
         {
             // Holograms is created first because the lifespan, position and topology tables below
             // declare foreign keys to it, and SQL Server refuses a reference to a table that does
@@ -162,7 +160,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_242(MigrationBuilder migrationBuilder)
         {
             // ExternalServers has no foreign keys in either direction, so its place in the drop
             // order does not matter.

@@ -12,12 +12,10 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_243(MigrationBuilder migrationBuilder)
         {
             // The underscore property names map to the unprefixed column names given by name:.
             // ulong values are stored as signed bigint. ExecData_WakePasscode is nvarchar(450)

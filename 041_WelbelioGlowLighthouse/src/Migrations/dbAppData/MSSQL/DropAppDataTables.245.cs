@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_245(MigrationBuilder migrationBuilder)
         {
             // The store types are "max", so SQL Server never enforces the 262144 and 16777216
             // length limits on the text and binary columns; they only hold as model metadata. Id

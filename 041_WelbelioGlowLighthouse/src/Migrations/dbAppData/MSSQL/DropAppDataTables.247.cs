@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_247(MigrationBuilder migrationBuilder)
         {
             // AppFSMMachines49 must already exist, as this table's foreign key references it.
             migrationBuilder.CreateTable(

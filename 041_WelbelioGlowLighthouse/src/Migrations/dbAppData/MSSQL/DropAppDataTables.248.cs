@@ -3,16 +3,13 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     using Microsoft.EntityFrameworkCore.Infrastructure;
     using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [global::Microsoft.EntityFrameworkCore.Migrations.MigrationAttribute("20240312115846_v0")]
     public partial class DropAppDataTables : global::Microsoft.EntityFrameworkCore.Migrations.Migration
     {
         /// <summary>
         /// Holds the column list for one table apart from the migration itself. It keeps no state,
         /// so each call builds a fresh set of builders on whichever ColumnsBuilder it receives.
         /// </summary>
-        [global::System.Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Declares the 24 columns of one table and returns their builders together. Each

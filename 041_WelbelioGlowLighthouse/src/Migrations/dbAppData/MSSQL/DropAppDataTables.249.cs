@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_249(MigrationBuilder migrationBuilder)
         {
             // Permissions is created before OLDPRMRaw because OLDPRMRaw's foreign key refers to
             // it. The maxLength values on the nvarchar(max) and varbinary(max) columns only set
@@ -113,7 +113,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_249(MigrationBuilder migrationBuilder)
         {
             // OLDPRMRaw is dropped first because its foreign key references Permissions. SQL
             // Server will not drop a table that another table's foreign key still references.

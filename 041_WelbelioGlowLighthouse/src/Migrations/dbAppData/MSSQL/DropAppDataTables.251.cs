@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_251(MigrationBuilder migrationBuilder)
         {
             // Both tables point their foreign keys at AppFSMMachines6, and the tag table also
             // points at AppFSMBucketTags6, so those tables must already exist when this runs.

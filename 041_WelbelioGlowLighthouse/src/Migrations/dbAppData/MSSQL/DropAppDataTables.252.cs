@@ -7,12 +7,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     using Microsoft.EntityFrameworkCore.Migrations;
     using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up( MigrationBuilder migrationBuilder )
+        private void Up_252( MigrationBuilder migrationBuilder )
         {
             // Id is an identity column starting at 1 and stepping by 1, so inserts must not supply
             // it. MachineIntrfaceAlias is the only nvarchar(max) column that is not nullable, so

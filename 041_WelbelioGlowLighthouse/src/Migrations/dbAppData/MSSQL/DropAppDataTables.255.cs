@@ -9,12 +9,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_255(MigrationBuilder migrationBuilder)
         {
             // Inserts that omit CreatedOn, GlowGuid or IsEnabled get the server defaults: the UTC
             // time, a new GUID, and enabled. Id is numbered by identity 1, 2, 3 and so on.

@@ -6,12 +6,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     using Microsoft.EntityFrameworkCore.Migrations;
     using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_30(MigrationBuilder migrationBuilder)
         {
             // Id is an identity with seed 1 and step 1, so the first row gets 1 and the next 2.
             // JobRequestID stays at 450 characters (900 bytes), within SQL Server's index key

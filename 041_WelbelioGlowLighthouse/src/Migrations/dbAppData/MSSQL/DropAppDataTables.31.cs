@@ -17,15 +17,13 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         OperationBuilder<AddColumnOperation>, OperationBuilder<AddColumnOperation>>;
 
     /// <inheritdoc />
-    [DbContext(typeof(AppDataDatabase.dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <summary>
         /// Holds the column and key definitions for the two job-queue tables, keeping the ten
         /// column builders together in one tuple.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal TableColumns DefineColumns15(ColumnsBuilder table)
             {

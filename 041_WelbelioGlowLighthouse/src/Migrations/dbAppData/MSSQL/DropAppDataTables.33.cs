@@ -7,12 +7,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
-    public class DropAppDataTables : Migration
+    public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_33(MigrationBuilder migrationBuilder)
         {
             // Id is filled by SQL Server starting at 1 and rising by 1, so inserts must leave it
             // out. CommandRequestSender, CommandResultError and CommandResultSuccess are NOT NULL

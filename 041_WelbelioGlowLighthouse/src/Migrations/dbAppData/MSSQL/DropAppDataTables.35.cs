@@ -6,7 +6,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_35(MigrationBuilder migrationBuilder)
         {
             // Id is an identity starting at 1 and stepping by 1, so SQL Server assigns it and
             // inserts must leave it out. The pool id and both flags are non-nullable and have no

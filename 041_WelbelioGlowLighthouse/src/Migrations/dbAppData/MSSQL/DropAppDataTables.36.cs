@@ -11,11 +11,9 @@ using AppJobQueueColumns = global::ColumnBuilderTuple<ColumnOperation, ColumnOpe
 
 #nullable disable
 
-[DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-[Migration("20240312115846_v0")]
 public partial class DropAppDataTables : Migration
 {
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
         internal void ConfigureAppJobQueues7Table(CreateTableBuilder<AppJobQueueColumns> table)
         {

@@ -14,11 +14,8 @@ using ColumnOp = Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.Op
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
-        [Serializable]
         private sealed partial class ColumnDefinitions
         {
             /// <summary>

@@ -7,12 +7,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_40(MigrationBuilder migrationBuilder)
         {
             // Id is an identity column with seed 1 and step 1, so SQL Server numbers rows 1, 2, 3
             // and inserts must not supply it.
@@ -41,7 +39,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_40(MigrationBuilder migrationBuilder)
         {
             // Dropping the table also removes its foreign key and every stored tag row.
             migrationBuilder.DropTable(

@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_43(MigrationBuilder migrationBuilder)
         {
             // Key, Body, Etag, DateHeader, HeadersSerialized and StatusCode are required. Only
             // ExpiresHeader, ContentDisposition and ContentType may be null.
@@ -70,7 +70,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_43(MigrationBuilder migrationBuilder)
         {
             // Neither table references the other, so their drop order does not matter. AppCaches25
             // is left in place.

@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up( MigrationBuilder migrationBuilder )
+        private void Up_45( MigrationBuilder migrationBuilder )
         {
             // Created first because the tag and entry tables declare foreign keys to this table.
             // The dates are plain bigint numbers, so comparisons and the expiration index work on
@@ -104,7 +104,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         }
 
         /// <inheritdoc />
-        protected override void Down( MigrationBuilder migrationBuilder )
+        private void Down_45( MigrationBuilder migrationBuilder )
         {
             // Dependent tables are dropped first; SQL Server refuses to drop AppCaches30 while the
             // foreign keys from AppCacheEntries30 and AppCacheTags30 still reference it.

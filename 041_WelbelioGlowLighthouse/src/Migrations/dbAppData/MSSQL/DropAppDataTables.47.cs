@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_47(MigrationBuilder migrationBuilder)
         {
             // Dropping discards every row, and Down rebuilds only the empty table.
             migrationBuilder.DropTable(
@@ -16,7 +16,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_47(MigrationBuilder migrationBuilder)
         {
             // Id is an identity seeded at 1 with step 1, so the database generates keys for new
             // rows.

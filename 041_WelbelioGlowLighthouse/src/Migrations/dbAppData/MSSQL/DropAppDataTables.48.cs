@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_48(MigrationBuilder migrationBuilder)
         {
             // Id is an identity column seeded at 1 and stepping by 1, so the first inserted row
             // gets 1 and the next gets 2. Only Value is capped at 16384 characters; the max-typed

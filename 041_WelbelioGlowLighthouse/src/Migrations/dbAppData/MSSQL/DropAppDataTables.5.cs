@@ -16,8 +16,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         /// DefineCacheColumnsAlt return, so changing the column count or order there changes the
         /// type every helper here accepts.
         /// </summary>
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// SQL Server constraint names share the schema's object namespace. Two tables in one

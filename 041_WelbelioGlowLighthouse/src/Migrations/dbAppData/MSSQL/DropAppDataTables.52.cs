@@ -8,12 +8,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_52(MigrationBuilder migrationBuilder)
         {
             // Id is an identity column seeded at 1 and stepping by 1.
             migrationBuilder.CreateTable(
@@ -88,7 +86,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_52(MigrationBuilder migrationBuilder)
         {
             // Rolling back discards every stored entry, and nothing is copied out first.
             migrationBuilder.DropTable(

@@ -11,7 +11,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_53(MigrationBuilder migrationBuilder)
         {
             // The AppCaches4 table must already exist when this runs, because both foreign keys
             // below point at its Id column.
@@ -64,7 +64,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_53(MigrationBuilder migrationBuilder)
         {
             // Neither table references the other, so they can be dropped in either order.
             // AppCaches4 stays in place because this migration did not create it.

@@ -3,7 +3,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
-using Microsoft.EntityFrameworkCore.Migrations.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations.Operations;
 using Microsoft.EntityFrameworkCore.Migrations.Operations.Builders;
 using Microsoft.EntityFrameworkCore.Metadata;
@@ -13,7 +12,7 @@ public partial class DropAppDataTables : Migration
 {
 	#region Private Methods
 
-	private sealed class ColumnDefinitions
+	private sealed partial class ColumnDefinitions
 	{
 		internal void BuildEntriesTable3(CreateTableBuilder<OperationBuilderTuple3<ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder>> table)
 		{

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_57(MigrationBuilder migrationBuilder)
         {
             // Creates the cached-entry table. AppCaches48 must already exist when this runs,
             // because the foreign key below refers to it. Id is an identity column seeded at 1

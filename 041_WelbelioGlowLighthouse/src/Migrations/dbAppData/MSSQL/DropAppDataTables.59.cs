@@ -6,18 +6,15 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
 using Microsoft.EntityFrameworkCore.Metadata;
-using Welbelio.Glow.SDK.Abstractions;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 #nullable disable
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_59(MigrationBuilder migrationBuilder)
         {
             // Id is an identity starting at 1 and rising by 1, so inserts leave it to the
             // database. KeyHash, SetId, ParentSetId, CacheId, VAL_longlong, VAL_expire and

@@ -18,8 +18,6 @@ using AppCacheColumns = global::OperationBuilderTuple<
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         private sealed partial class ColumnDefinitions

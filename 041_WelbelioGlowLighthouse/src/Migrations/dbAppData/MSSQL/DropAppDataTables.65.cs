@@ -12,7 +12,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         /// Each numbered table pairs a Build method, which supplies the columns, with an AddKeys
         /// method for the resulting table builder. Both carry the same suffix.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Arguments go in a fixed order: identity id, bucket reference, then the two text

@@ -8,12 +8,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_67(MigrationBuilder migrationBuilder)
         {
             // The table below is created in the "appdata" schema, so the schema has to exist first
             // or CreateTable fails on SQL Server. EnsureSchema creates it only when it is absent.

@@ -9,12 +9,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_68(MigrationBuilder migrationBuilder)
         {
             // Columns typed nvarchar(max) or varbinary(max) are unbounded in SQL Server. Their
             // maxLength values (4096, 262144, 16777216) live only in the EF model, so the database
@@ -66,7 +64,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_68(MigrationBuilder migrationBuilder)
         {
             // Rolling back drops the table along with every row it holds; no data is kept or moved
             // elsewhere.

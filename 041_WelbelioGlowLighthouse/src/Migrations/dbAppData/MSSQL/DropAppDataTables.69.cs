@@ -14,8 +14,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         /// Has no fields of its own, so one instance can build the layout for any table builder
         /// passed in.
         /// </summary>
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Returns thirty column builders for one table, in a fixed order. Each call uses the
@@ -28,7 +27,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
                 ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
                 ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
-                ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> BuildColumns(ColumnsBuilder table)
+                ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> BuildColumns_DropAppDataTables_69(ColumnsBuilder table)
             {
                 // Position in the tuple is the only link between a builder and its column, so
                 // reordering these calls changes which column each slot describes. Lengths above

@@ -8,12 +8,10 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_74(MigrationBuilder migrationBuilder)
         {
             // The maxLength values on the nvarchar(max) and varbinary(max) columns (4096, 262144,
             // 16777216) are not limits in SQL Server, because the store type is max. They live
@@ -65,7 +63,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_74(MigrationBuilder migrationBuilder)
         {
             // Rolling back deletes every stored row, including the binary payloads. Re-running Up
             // gives an empty table.

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_77(MigrationBuilder migrationBuilder)
         {
             // The nvarchar(1024), nvarchar(256) and nvarchar(32) columns are length-checked by SQL
             // Server, and longer values fail on insert. Columns typed max store up to the server

@@ -10,14 +10,12 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     /// This attribute ties the migration to the SQL Server context, and the Migration id orders it
     /// among that context's migrations.
     /// </summary>
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
-    public class DropAppDataTables : Migration
+    public partial class DropAppDataTables : Migration
     {
         /// <summary>
         /// Despite the class name, applying this migration only creates AppDataDBLog.
         /// </summary>
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_78(MigrationBuilder migrationBuilder)
         {
             // No column gets a database default, so every insert must supply id and all
             // non-nullable columns. Where the store type is nvarchar(max) or varbinary(max), that

@@ -11,15 +11,13 @@ using ColumnBuilder = Microsoft.EntityFrameworkCore.Migrations.Operations.Builde
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <summary>
         /// Every column's store type and nullability is spelled out explicitly, because nullable
         /// reference annotations are disabled for this file.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// The return type lists exactly 30 builder slots, one per column below. Adding or
@@ -32,7 +30,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
                 ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
                 ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
-                ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> CreateColumns(ColumnsBuilder table)
+                ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> CreateColumns_DropAppDataTables_79(ColumnsBuilder table)
             {
                 // No column is given a name here, so its position in this list is the only thing
                 // that tells the columns apart. Swapping two lines of the same CLR type still

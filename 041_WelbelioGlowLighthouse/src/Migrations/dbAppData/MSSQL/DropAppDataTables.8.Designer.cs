@@ -8,8 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL;
 
 public partial class DropAppDataTables : Microsoft.EntityFrameworkCore.Migrations.Migration
 {
-	[System.Serializable]
-	private sealed class ColumnDefinitions
+	private sealed partial class ColumnDefinitions
 	{
 		internal global::OperationBuilderTuple4<
 			ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
@@ -17,7 +16,7 @@ public partial class DropAppDataTables : Microsoft.EntityFrameworkCore.Migration
 			ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
 			ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
 			ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
-			ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> BuildColumns(ColumnsBuilder table)
+			ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> BuildColumns_DropAppDataTables_8_Designer(ColumnsBuilder table)
 		{
 			return new global::OperationBuilderTuple4<
 				ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,

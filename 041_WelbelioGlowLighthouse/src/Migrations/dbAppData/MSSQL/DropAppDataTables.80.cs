@@ -25,7 +25,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         /// Holds the column set of one table. It has no fields, so a single instance can build the
         /// same thirty columns any number of times.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Columns marked nullable: false reject NULL on insert. Where the type is
@@ -34,7 +34,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
             /// does not cap values at that length. The nvarchar(32), nvarchar(256) and
             /// nvarchar(1024) columns are capped by their type.
             /// </summary>
-            internal ColumnTuple BuildColumns(ColumnsBuilder table)
+            internal ColumnTuple BuildColumns_DropAppDataTables_80(ColumnsBuilder table)
             {
                 // Each argument's position is its slot in the tuple. Inserting, removing or
                 // reordering an entry shifts every later slot, so code reading by position would

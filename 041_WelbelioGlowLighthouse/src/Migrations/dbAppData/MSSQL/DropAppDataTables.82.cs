@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_82(MigrationBuilder migrationBuilder)
         {
             // Text lengths above 4000 and binary lengths above 8000 exceed SQL Server's
             // nvarchar(n) and varbinary(n) limits, so those columns are max types; their maxLength

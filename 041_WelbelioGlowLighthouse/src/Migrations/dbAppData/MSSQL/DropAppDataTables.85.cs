@@ -9,12 +9,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
 	/// <inheritdoc />
-	[DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-	[Migration("20240312115846_v0")]
 	public partial class DropAppDataTables: Migration
 	{
 		/// <inheritdoc />
-		protected override void Up(MigrationBuilder migrationBuilder)
+		private void Up_85(MigrationBuilder migrationBuilder)
 		{
             // Only the string and byte columns, iErrorStatisticsAnnotationFlagID and iStatus
             // accept NULL. Every other column is NOT NULL with no default, so each insert must

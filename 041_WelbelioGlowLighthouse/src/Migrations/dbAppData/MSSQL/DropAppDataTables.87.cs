@@ -11,12 +11,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL;
 /// The attribute ties this migration to the SQL Server app-data context, and EF Core applies
 /// migrations in the order of the timestamped identifier.
 /// </summary>
-[DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-[Migration("20240312115846_v0")]
-public class DropAppDataTables : Migration
+public partial class DropAppDataTables : Migration
 {
     /// <inheritdoc />
-    protected override void Up(MigrationBuilder migrationBuilder)
+    private void Up_87(MigrationBuilder migrationBuilder)
     {
         // For the nvarchar(max) and varbinary(max) columns, maxLength is only model metadata. For
         // example, 16777216 bytes (16 MiB) on lifeCycle is not enforced by the database column

@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_89(MigrationBuilder migrationBuilder)
         {
             // SQL Server generates Id, starting at 1 and increasing by 1, so inserts leave Id
             // unset.

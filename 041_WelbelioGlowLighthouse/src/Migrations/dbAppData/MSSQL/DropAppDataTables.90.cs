@@ -13,7 +13,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         /// Holds one table's column layout for this migration; being private and sealed, only
         /// DropAppDataTables can build it.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Each tuple slot matches one column by position, so adding, removing or reordering a

@@ -6,12 +6,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_96(MigrationBuilder migrationBuilder)
         {
             // The explicit store type decides the column: the (max) columns hold text or bytes
             // beyond their maxLength (16777216 bytes is 16 MiB, 262144 is 256 Ki characters),
@@ -62,7 +60,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_96(MigrationBuilder migrationBuilder)
         {
             // Dropping the table discards all of its rows; running Up again recreates only the
             // empty structure.

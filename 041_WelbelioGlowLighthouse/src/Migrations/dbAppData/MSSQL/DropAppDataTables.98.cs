@@ -7,12 +7,10 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL;
 
-[DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MSSQL))]
-[Migration("20240312115846_v0")]
 public partial class DropAppDataTables : Migration
 {
     /// <inheritdoc />
-    protected override void Up(MigrationBuilder migrationBuilder)
+    private void Up_98(MigrationBuilder migrationBuilder)
     {
         // AddOns is keyed by a Guid alone, and SiteID is a plain column with no key or index, so
         // one site can own any number of add-ons. Columns typed nvarchar(max) or varbinary(max)
@@ -115,7 +113,7 @@ public partial class DropAppDataTables : Migration
     }
 
     /// <inheritdoc />
-    protected override void Down(MigrationBuilder migrationBuilder)
+    private void Down_98(MigrationBuilder migrationBuilder)
     {
         // No foreign key links the two tables, so they can be dropped in either order. Rolling
         // back deletes all rows in both, and Up does not restore them.

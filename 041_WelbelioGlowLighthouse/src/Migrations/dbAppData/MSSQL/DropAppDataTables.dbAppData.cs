@@ -10,8 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     /// <inheritdoc />
     public partial class DropAppDataTables : Migration
     {
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Builds the thirty column operations in a fixed order. None carries a name, so a
@@ -24,7 +23,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
             internal OperationBuilderTuple4<
                 ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp,
                 ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp,
-                ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp> BuildColumns(ColumnsBuilder table)
+                ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp> BuildColumns_DropAppDataTables_dbAppData(ColumnsBuilder table)
             {
                 // SQL Server caps nvarchar(n) at 4000 characters and varbinary(n) at 8000 bytes,
                 // so the 4096 and 262144 text limits and the 16777216-byte (16 × 1024 × 1024)

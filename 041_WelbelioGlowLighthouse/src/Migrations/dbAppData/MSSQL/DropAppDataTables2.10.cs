@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables2 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_10(MigrationBuilder migrationBuilder)
         {
             // Nullable so that existing job rows take NULL and need no default value. NULL means
             // the job has no worker tag.
@@ -166,7 +166,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_10(MigrationBuilder migrationBuilder)
         {
             // Foreign keys are dropped first. SQL Server will not drop a column while a constraint
             // still references it.

@@ -15,7 +15,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         /// tables and constraints carrying its own number.
         /// </summary>
         [Serializable]
-        private sealed class AppJobTagTableBuilders
+        private sealed partial class AppJobTagTableBuilders
         {
             internal void BuildJobTag43Keys(CreateTableBuilder<OperationBuilderTriple<ColumnBuilder, ColumnBuilder, ColumnBuilder>> table)
             {

@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables2 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_16(MigrationBuilder migrationBuilder)
         {
             // AppJobs49 and AppJobQueueTags49 must already exist when this runs, or the foreign
             // keys cannot be created.

@@ -9,11 +9,9 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL;
 /// <inheritdoc />
-[DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-[Migration("20250704054107_v1")]
 public partial class DropAppDataTables2 : Migration {
     /// <inheritdoc />
-    protected override void Up(MigrationBuilder migrationBuilder) {
+    private void Up_19(MigrationBuilder migrationBuilder) {
         // Tables 36, 37 and 38 share one layout. Each link table points only at the machine and
         // tag tables with its own number.
         migrationBuilder.CreateTable(

@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables2 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_21(MigrationBuilder migrationBuilder)
         {
             // The principal tables AppFSMBucketTags42 and AppFSMMachines42 are not created here,
             // so they must already exist when this runs, or the foreign keys fail.

@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 {
     public partial class DropAppDataTables2 : Migration
     {
-        private sealed class AppJobTagTableBuilders
+        private sealed partial class AppJobTagTableBuilders
         {
             /// <summary>
             /// Each constraint here points only at the 48 tag and machine tables, so keep the

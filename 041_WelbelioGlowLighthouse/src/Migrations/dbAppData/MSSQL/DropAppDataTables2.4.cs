@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables2 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_4(MigrationBuilder migrationBuilder)
         {
             // Each of the four link tables joins only the entry and tag tables with its own
             // suffix. Those tables must already exist with an int Id column, or creating the

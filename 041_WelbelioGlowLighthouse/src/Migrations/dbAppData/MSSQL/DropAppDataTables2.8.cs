@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables2 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_8(MigrationBuilder migrationBuilder)
         {
             // Creates the link between cache entries and cache tags. Both referenced tables must
             // already exist when this runs, since the foreign keys are added together with the

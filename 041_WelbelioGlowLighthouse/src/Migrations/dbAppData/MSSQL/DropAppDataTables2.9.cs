@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables2 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_9(MigrationBuilder migrationBuilder)
         {
             // The three tables built here share one shape, and each links only to the job and tag
             // tables with the same numeric suffix. Change all three together.

@@ -9,8 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     /// <inheritdoc />
     public partial class DropAppDataTables : Microsoft.EntityFrameworkCore.Migrations.Migration
     {
-        [System.Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal ColumnsTuple BuildColumns13(Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.ColumnsBuilder table)
             {

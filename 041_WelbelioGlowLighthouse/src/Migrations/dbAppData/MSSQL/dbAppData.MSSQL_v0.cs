@@ -9,12 +9,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     /// The migration id sets this step's order among the others, and EF records it once applied, so
     /// changing it makes the step look unapplied.
     /// </summary>
-    [DbContext(typeof(dbAppDataSchemaContext_MSSQL))]
-    [Migration("20240312115846_v0")]
-    public class DropAppDataTables : Migration
+    public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_dbAppData_MSSQL_v0(MigrationBuilder migrationBuilder)
         {
             // AppCaches14 must already exist, because both new tables take a foreign key to its
             // Id.

@@ -11,7 +11,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_dbAppData_Schema_MSSQL(MigrationBuilder migrationBuilder)
         {
             // Each tag belongs to one row of AppCaches16, and the foreign key below needs that
             // table to exist before this one is created. Ids start at 1 and rise by 1.
@@ -38,7 +38,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 });
         }
 
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// The x.Id and x.CacheId selectors resolve against this builder's column type, which

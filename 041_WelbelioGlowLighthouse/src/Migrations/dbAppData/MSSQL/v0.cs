@@ -20,7 +20,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
     [Migration("20240312115846_v0")]
     public partial class v0 : Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Builds the three columns of a job-tag table. The key and links come from the

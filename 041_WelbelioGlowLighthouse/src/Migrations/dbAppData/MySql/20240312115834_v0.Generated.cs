@@ -7,7 +7,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     public partial class v0 : Microsoft.EntityFrameworkCore.Migrations.Migration
     {
         [System.Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Builds the 24 column definitions of one table. Identifiers, most counters and both

@@ -1,6 +1,5 @@
 #nullable disable
 
-using Welbelio.Glow.Lighthouse.AppDataDatabase.Objects;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
 using System;
 using Microsoft.EntityFrameworkCore.Migrations;
@@ -13,7 +12,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
     public partial class DropAppDataTables : Migration
     {
-        [Serializable]
         private sealed partial class CacheEntryTagTables
         {
             /// <summary>

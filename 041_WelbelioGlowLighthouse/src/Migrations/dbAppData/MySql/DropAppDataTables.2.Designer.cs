@@ -13,11 +13,9 @@ using JobTagColumns = OperationBuilderTriple<
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20250704054058_v1")]
     public partial class DropAppDataTables : Migration
     {
-        private sealed class CacheEntryTagTables
+        private sealed partial class CacheEntryTagTables
         {
             internal void BuildJobTag28Keys(CreateTableBuilder<JobTagColumns> table)
             {

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_5(MigrationBuilder migrationBuilder)
         {
             // Each link table references AppJobQueueTags and AppJobs tables with the same number,
             // so those tables must already exist when this step runs.

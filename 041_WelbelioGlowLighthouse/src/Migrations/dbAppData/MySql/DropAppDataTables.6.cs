@@ -5,12 +5,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     using System;
 
     /// <inheritdoc />
-    [DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MySql))]
-    [Migration("20250704054058_v1")]
-    public class DropAppDataTables : Migration
+    public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />
-        protected override void Up(
+        private void Up_6(
             MigrationBuilder migrationBuilder
         )
         {

@@ -6,8 +6,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
     /// <inheritdoc />
-    [DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MySql))]
-    [Migration("20250704054058_v1")]
     public partial class DropAppDataTables : Migration
     {
         /// <inheritdoc />

@@ -15,7 +15,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     public partial class v0: Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_V0_140(MigrationBuilder migrationBuilder)
         {
             // The hyphenated text form of a Guid is 36 characters (32 hex digits and 4 hyphens),
             // and the ascii collation on h1 keeps it at one byte per character under the table's

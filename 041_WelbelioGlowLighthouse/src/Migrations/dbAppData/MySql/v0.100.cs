@@ -14,8 +14,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
         /// Marked serializable so the column set can be serialized with the rest of this migration
         /// type.
         /// </summary>
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Builds the eighteen columns of one table. Every value-type column is non-nullable,

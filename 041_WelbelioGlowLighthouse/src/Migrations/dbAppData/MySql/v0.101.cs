@@ -35,8 +35,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql;
 /// <inheritdoc />
 public partial class v0 : Migration
 {
-	[Serializable]
-	private sealed class ColumnDefinitions
+	private sealed partial class ColumnDefinitions
 	{
 		/// <summary>
 		/// Sets only the keys. x.Id and x.BucketId must name columns defined in MachineColumns, or

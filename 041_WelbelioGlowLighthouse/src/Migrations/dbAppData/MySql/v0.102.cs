@@ -12,12 +12,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     /// The attribute ties this migration to the MySQL context. The timestamp at the start of the id
     /// sets its place in the order migrations are applied.
     /// </summary>
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
-    public class v0 : Migration
+    public partial class v0 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_102(MigrationBuilder migrationBuilder)
         {
             // Guids are stored in their 36-character text form with an ASCII case-insensitive
             // collation, so comparisons ignore letter case. ID is filled by AUTO_INCREMENT.
@@ -75,7 +73,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_102(MigrationBuilder migrationBuilder)
         {
             // Dropping the table also removes its indexes and every stored row.
             migrationBuilder.DropTable(

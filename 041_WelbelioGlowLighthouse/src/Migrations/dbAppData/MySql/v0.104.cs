@@ -13,7 +13,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     /// <inheritdoc />
     public partial class v0 : Migration
     {
-        [Serializable]
         private sealed partial class ColumnDefinitions
         {
             /// <summary>

@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     public partial class v0 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_105(MigrationBuilder migrationBuilder)
         {
             // Creates the table with utf8mb4 as its character set. SPID keeps the Guid in its
             // 36-character text form (32 hex digits plus 4 hyphens) under an ASCII collation, so
@@ -60,7 +60,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_105(MigrationBuilder migrationBuilder)
         {
             // Dropping the table also removes its Tag index and every stored row.
             migrationBuilder.DropTable(

@@ -6,13 +6,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     using Microsoft.EntityFrameworkCore.Migrations;
     using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
     public partial class v0 : Migration
     {
         #region Private classes
 
-        [Serializable]
         private sealed partial class ColumnDefinitions
         {
             #region Internal methods

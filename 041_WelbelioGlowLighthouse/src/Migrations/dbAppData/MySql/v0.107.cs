@@ -17,8 +17,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     /// <inheritdoc />
     public partial class v0 : Migration
     {
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Returns 24 column builders, one per tuple slot, made from the given table builder.

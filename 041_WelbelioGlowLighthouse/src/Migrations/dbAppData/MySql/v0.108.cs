@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     public partial class v0 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_108(MigrationBuilder migrationBuilder)
         {
             // Set the utf8mb4 default before creating any table, so that tables and columns
             // without their own character set inherit it.
@@ -109,7 +109,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_108(MigrationBuilder migrationBuilder)
         {
             // No foreign keys join these tables, so the drop order does not matter. Rolling back
             // deletes every stored user, filter and certificate, including the private keys.

@@ -11,12 +11,10 @@ using Pomelo.EntityFrameworkCore.MySql.Metadata;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
     public partial class v0 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_109(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.AddPrimaryKey(
                 name: "PK_AppFSMMachineStates26",

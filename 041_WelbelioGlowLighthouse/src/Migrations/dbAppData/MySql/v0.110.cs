@@ -2,6 +2,7 @@
 
 using System;
 using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Metadata;
 using Pomelo.EntityFrameworkCore.MySql.Metadata;
 
 #nullable disable
@@ -12,7 +13,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     public partial class v0 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_110(MigrationBuilder migrationBuilder)
         {
             // Fiber rows carry the package id, name and revision as plain values; no foreign key
             // to packages is declared, so the database does not reject a fiber whose package row
@@ -131,7 +132,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_110(MigrationBuilder migrationBuilder)
         {
             // The three tables declare no foreign keys between them, so they can be dropped in any
             // order. Dropping a table also removes its indexes, which is why no index is dropped

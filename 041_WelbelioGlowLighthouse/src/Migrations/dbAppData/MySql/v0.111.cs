@@ -8,12 +8,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql;
 
 /// <inheritdoc />
-[DbContext(typeof(dbAppDataSchemaContext_MySql))]
-[Migration("20240312115834_v0")]
 public partial class v0 : Migration
 {
     /// <inheritdoc />
-    protected override void Up(MigrationBuilder migrationBuilder)
+    private void Up_111(MigrationBuilder migrationBuilder)
     {
         // Every non-nullable column must be given a value on insert. Only the name, subdomain,
         // mail domain, DKIM key, mail ports, description, API key, burst and creation time may be
@@ -64,7 +62,7 @@ public partial class v0 : Migration
     }
 
     /// <inheritdoc />
-    protected override void Down(MigrationBuilder migrationBuilder)
+    private void Down_111(MigrationBuilder migrationBuilder)
     {
         // Dropping the table discards every stored app row. Up creates only this table, so this
         // fully reverses it.

@@ -7,7 +7,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql;
 public partial class v0 : Migration
 {
     /// <inheritdoc />
-    protected override void Up(MigrationBuilder migrationBuilder)
+    private void Up_117(MigrationBuilder migrationBuilder)
     {
         // The three _backup_ columns are non-nullable with no default, so every insert must supply
         // them.

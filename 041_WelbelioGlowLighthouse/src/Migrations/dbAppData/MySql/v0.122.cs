@@ -11,7 +11,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     public partial class v0 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_122(MigrationBuilder migrationBuilder)
         {
             // Columns without their own collation inherit this case-insensitive ascii collation.
             // Keys such as state ids and TriggerEventState therefore treat "Idle" and "idle" as
@@ -431,7 +431,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_122(MigrationBuilder migrationBuilder)
         {
             // Tables holding foreign keys are dropped before the tables they reference. Dropping a
             // referenced table first would fail while the constraint still exists.

@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql {
     /// <inheritdoc />
     public partial class v0 : Migration {
 
-        private sealed class ColumnDefinitions {
+        private sealed partial class ColumnDefinitions {
             /// <summary>
             /// Adds only the keys and expects the table to have Id and BucketId columns.
             /// </summary>

@@ -11,7 +11,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     public partial class v0 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_126(MigrationBuilder migrationBuilder)
         {
             // The foreign key below needs AppFSMMachines37 to already exist, so this must run
             // after the migration that creates it.

@@ -12,15 +12,13 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     /// Binds this migration to the MySQL context, so tooling applies it only for that context. The
     /// timestamp prefix of the migration id orders it before later migrations.
     /// </summary>
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
-    public class v0 : Migration
+    public partial class v0 : Migration
     {
         /// <summary>
         /// Creates the only table this migration owns. Down drops it by the same name, so a rename
         /// here must be matched there.
         /// </summary>
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_127(MigrationBuilder migrationBuilder)
         {
             // The Guid is stored as 36-character text under an ASCII case-insensitive collation.
             // The two dates are plain bigint values, not MySQL date types.
@@ -61,7 +59,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_127(MigrationBuilder migrationBuilder)
         {
             // Dropping the table discards every cached row, so rolling back past v0 loses all
             // stored entries.

@@ -8,8 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 
     public partial class v0 : Migration
     {
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Returns the 24 column builders in a fixed order. None of them is given a name here,

@@ -12,7 +12,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
         /// Both foreign keys reference AppFSMMachines41 and AppFSMBucketTags41, so those tables
         /// must exist before this runs.
         /// </summary>
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_133(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.CreateTable(
                 name: "AppFSMMachineStates41",
@@ -66,7 +66,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_133(MigrationBuilder migrationBuilder)
         {
         }
 #pragma warning restore CA1062 // Validate arguments of public methods

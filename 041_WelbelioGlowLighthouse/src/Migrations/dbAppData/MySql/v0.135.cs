@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     public partial class v0 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_135(MigrationBuilder migrationBuilder)
         {
             // The Guid key is stored as 36 ASCII characters, the hyphenated text form (32 hex
             // digits plus 4 hyphens), and compares case-insensitively under ascii_general_ci.

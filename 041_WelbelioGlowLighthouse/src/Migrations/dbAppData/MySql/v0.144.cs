@@ -5,8 +5,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 	using Microsoft.EntityFrameworkCore.Infrastructure;
     using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-	[Migration("20240312115834_v0")]
 	public partial class v0: Migration
     {
     }

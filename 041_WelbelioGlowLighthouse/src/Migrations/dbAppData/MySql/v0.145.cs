@@ -15,7 +15,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     {
         private sealed partial class ColumnDefinitions
         {
-            internal void ConfigureMachineStateKeys(CreateTableBuilder<MachineStateTable> table)
+            internal void ConfigureMachineStateKeys_v0_145(CreateTableBuilder<MachineStateTable> table)
             {
                 table.PrimaryKey("PK_AppFSMMachineStates7", x => x.Id);
                 // Deleting a machine in AppFSMMachines7 also deletes its saved states, so no state

@@ -6,12 +6,9 @@ using global::Microsoft.EntityFrameworkCore.Migrations.Operations.Builders;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
     /// <inheritdoc />
-    [global::Microsoft.EntityFrameworkCore.Infrastructure.DbContext(typeof(global::Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MySql))]
-    [global::Microsoft.EntityFrameworkCore.Migrations.Migration("20240312115834_v0")]
     public partial class v0 : global::Microsoft.EntityFrameworkCore.Migrations.Migration
     {
-        [global::System.Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Builds the eighteen column definitions of one table and returns their builders in

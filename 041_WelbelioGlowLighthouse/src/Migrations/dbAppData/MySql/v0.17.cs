@@ -12,8 +12,6 @@ using ColumnBuilder = Microsoft.EntityFrameworkCore.Migrations.Operations.Builde
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
     public partial class v0 : Migration
     {
         /// <summary>
@@ -21,7 +19,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
         /// same sixteen-builder tuple type, so adding or removing a column means changing both
         /// signatures.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Returns one builder per column. The text columns use utf8mb4 so they can hold

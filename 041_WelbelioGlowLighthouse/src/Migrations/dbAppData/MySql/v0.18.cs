@@ -12,11 +12,9 @@ using Microsoft.EntityFrameworkCore.Migrations;
 using Microsoft.EntityFrameworkCore.Migrations.Operations.Builders;
 
 /// <inheritdoc />
-[DbContext(typeof(AppDataDatabase.dbAppDataSchemaContext_MySql))]
-[Migration("20240312115834_v0")]
 public partial class v0 : Migration
 {
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
         internal void BuildCacheEntriesTable4(CreateTableBuilder<OperationBuilderTuple3<ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation>> table)
         {

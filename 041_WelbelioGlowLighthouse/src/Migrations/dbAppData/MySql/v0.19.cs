@@ -9,11 +9,9 @@ using Microsoft.EntityFrameworkCore.Infrastructure;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
-    [DbContext(typeof(AppDataDatabase.dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
     public partial class v0 : Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Tag table columns. The first is an auto-increment bigint, and MySQL requires such a

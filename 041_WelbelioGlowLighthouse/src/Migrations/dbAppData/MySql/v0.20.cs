@@ -11,12 +11,9 @@ using AddColumnBuilder = Microsoft.EntityFrameworkCore.Migrations.Operations.Bui
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
     public partial class v0 : Migration
     {
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// The columns are, in order, an auto-increment bigint identity, a required bigint, and

@@ -2,12 +2,10 @@
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
-    [global::Microsoft.EntityFrameworkCore.Infrastructure.DbContextAttribute(typeof(global::Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MySql))]
-    [global::Microsoft.EntityFrameworkCore.Migrations.MigrationAttribute("20240312115834_v0")]
     public partial class v0 : global::Microsoft.EntityFrameworkCore.Migrations.Migration
     {
         /// <inheritdoc />
-        protected override void Up(global::Microsoft.EntityFrameworkCore.Migrations.MigrationBuilder migrationBuilder)
+        private void Up_22D(global::Microsoft.EntityFrameworkCore.Migrations.MigrationBuilder migrationBuilder)
         {
             migrationBuilder.CreateTable(
                 name: "AppFSMMachineStates30",

@@ -17,7 +17,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
         /// Holds the column and key definitions for both tables; each method only adds to the
         /// builder it is given.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Builds four cache columns, with a bigint identity first. The two TEXT columns use

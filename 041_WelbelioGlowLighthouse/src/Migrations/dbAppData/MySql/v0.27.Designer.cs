@@ -10,12 +10,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
     public partial class v0 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_27D(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.CreateTable(
                 name: "Invitation",

@@ -19,7 +19,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     /// <inheritdoc />
     public partial class v0 : Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Text columns use utf8mb4 so four-byte characters fit. The larger text column and the

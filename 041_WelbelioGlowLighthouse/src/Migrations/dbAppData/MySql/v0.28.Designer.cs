@@ -12,7 +12,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     public partial class v0 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_28D(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.CreateTable(
                 name: "tblDeployments",

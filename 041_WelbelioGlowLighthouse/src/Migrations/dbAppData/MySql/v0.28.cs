@@ -13,15 +13,13 @@ using ColumnOperation = Microsoft.EntityFrameworkCore.Migrations.Operations.Buil
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
     public partial class v0 : Migration
     {
         /// <summary>
         /// Column and key definitions used to build the two cache tables, kept apart from the table
         /// creation calls.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Column order matters: identity key, the non-null bigint, then two nullable utf8mb4

@@ -12,11 +12,9 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
     public partial class v0 : Migration
     {
-        protected override void BuildTargetModel(ModelBuilder modelBuilder)
+        private void BuildTargetModel_29D(ModelBuilder modelBuilder)
         {
 #pragma warning disable 612, 618
             modelBuilder

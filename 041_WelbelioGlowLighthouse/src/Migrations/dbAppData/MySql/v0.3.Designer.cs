@@ -16,7 +16,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 
     public partial class v0 : Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal CacheEntryColumns DefineColumns22(ColumnsBuilder table)
             {

@@ -14,7 +14,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
         /// Groups the column and key definitions shared by the two bucket tables, which have the
         /// same shape.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// MySQL only accepts an identity (AUTO_INCREMENT) column that is indexed, so a table

@@ -14,15 +14,13 @@ using TagColumns = OperationBuilderQuad<
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
     public partial class v0 : Migration
     {
         /// <summary>
         /// Column sets and key setup for the bucket tag tables. All four column sets have the same
         /// shape, so a change to one should be made in all four to keep the tables alike.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal TagColumns BuildTagColumnsSet1(ColumnsBuilder table)
             {

@@ -8,8 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
     public partial class v0 : Microsoft.EntityFrameworkCore.Migrations.Migration
     {
-        [System.Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Every table number has a column and key method pair with identical columns. Only the

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     public partial class v0 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_34(MigrationBuilder migrationBuilder)
         {
             // No unique constraint covers BucketId and TagKey, so one bucket may hold the same key
             // several times, and both key and value may be null.

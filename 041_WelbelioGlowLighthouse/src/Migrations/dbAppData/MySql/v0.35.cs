@@ -11,7 +11,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     public partial class v0 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_35(MigrationBuilder migrationBuilder)
         {
             // Id is a Guid stored as 36-character text in an ASCII collation. Only AccessedAt and
             // webUIVersionDetailsVersionTotalSecondsUpdatedAt may be NULL among the numeric

@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     /// <inheritdoc />
     public partial class v0 : Migration
     {
-        protected override void Up(
+        private void Up_38(
           MigrationBuilder migrationBuilder)
         {
           // Id is an auto-increment bigint, so inserts leave it unset and MySQL assigns it.

@@ -7,15 +7,13 @@ using AddColumnBuilder = Microsoft.EntityFrameworkCore.Migrations.Operations.Bui
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql;
 
-[DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MySql))]
-[Migration("20240312115834_v0")]
 public partial class v0 : Migration
 {
     /// <summary>
     /// Holds the table's column layout as builders made from the ColumnsBuilder passed in; it keeps
     /// no state of its own.
     /// </summary>
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
         /// <summary>
         /// No column is named here, so each builder is known only by its position. The thirty type
@@ -28,7 +26,7 @@ public partial class v0 : Migration
             AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder,
             AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder,
             AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder,
-            AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder> BuildColumns(Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.ColumnsBuilder table)
+            AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder> BuildColumns_v0_39(Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.ColumnsBuilder table)
         {
             // The Guid is stored as text: 32 hex digits plus 4 hyphens gives char(36), and ascii
             // fits those characters in one byte each. utf8mb4 takes up to 4 bytes per character,

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     public partial class v0 : Migration
     {
         /// <inheritdoc />
-protected override void Up(MigrationBuilder migrationBuilder)
+private void Up_4D(MigrationBuilder migrationBuilder)
 {
     migrationBuilder.CreateTable(
         name: "AppCacheEntries5",

@@ -13,7 +13,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     public partial class v0 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_43(MigrationBuilder migrationBuilder)
         {
             // Up creates every table in one pass. Each table defaults to utf8mb4, and columns
             // marked ascii override that default, so they store one byte per character instead of
@@ -880,7 +880,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_43(MigrationBuilder migrationBuilder)
         {
             // Tables that hold foreign keys are dropped before the tables they point at, because
             // MySQL refuses to drop a table that another table's foreign key still references. For
@@ -998,7 +998,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
         /// at most 16,384 bytes. Columns 8, 9, 11, 17, 19 to 24, 26 and 30 accept null, and all
         /// others must be set on insert.
         /// </summary>
-        private static object ColumnDefinitions(ColumnsBuilder table) => new
+        private static object ColumnDefinitions_v0_43(ColumnsBuilder table) => new
         {
             column1 = table.Column<Guid>(type: "char(36)", nullable: false, collation: "ascii_general_ci"),
             column2 = table.Column<long>(type: "bigint", nullable: false),

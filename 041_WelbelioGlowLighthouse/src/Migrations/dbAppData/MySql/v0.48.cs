@@ -18,11 +18,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     using AppJobQueueTagColumns = OperationBuilderQuad2<AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder>;
 
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
     public partial class v0 : Migration
     {
-        private static class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Only the key and the foreign key are set here, on columns the table builder already

@@ -12,11 +12,9 @@ using ColumnOperation = Microsoft.EntityFrameworkCore.Migrations.Operations.Buil
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
     public partial class v0 : Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal BuilderTuple4<ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation> CreateTagColumns(ColumnsBuilder table)
             {

@@ -13,7 +13,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
         /// <summary>
         /// Holds only the column builders for one table. It adds no table, key or index itself.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Returns thirty builders in a fixed order, and no column name is passed to any of
@@ -26,7 +26,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                 ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
                 ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
                 ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
-                ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> BuildColumns(ColumnsBuilder table)
+                ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> BuildColumns_v0_50(ColumnsBuilder table)
             {
                 // The Guid is stored as char(36), its hyphenated text form: 32 hex digits plus 4
                 // hyphens. The ascii collation keeps this at one byte per character, so 36 bytes

@@ -7,8 +7,6 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
     public partial class v0 : Migration
     {
         /// <summary>
@@ -16,7 +14,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
         /// makes it look unapplied, so EF will run Up again against a schema that already has the
         /// table.
         /// </summary>
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_53(MigrationBuilder migrationBuilder)
         {
             // GUIDs are stored as 36-character text, so the ASCII case-insensitive collation
             // compares upper- and lower-case hex forms as equal. No column has a default, so every

@@ -18,7 +18,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
             /// </summary>
             internal OperationBuilderTuple4<ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp,
                                             ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp,
-                                            ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp> BuildColumns(ColumnsBuilder table)
+                                            ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp> BuildColumns_v0_54(ColumnsBuilder table)
             {
                 // The first Guid column is stored as char(36) because a hyphenated Guid is 32 hex
                 // digits plus 4 hyphens, all ASCII, so ascii_general_ci is enough. The utf8mb4

@@ -9,12 +9,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
     public partial class v0 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_6(MigrationBuilder migrationBuilder)
         {
             // All text ids, fsm_params and uuid are NOT NULL in p2b, so an insert must supply at
             // least an empty string. Only fsm_id may be NULL, for a bucket with no state machine.

@@ -8,8 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql;
 
 public partial class v0 : Migration
 {
-    [Serializable]
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
         internal void ConfigureAppJobsTable5(CreateTableBuilder<OperationBuilderTuple4<
             AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder,

@@ -16,7 +16,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
         /// Holds the storage layout of one table's thirty columns, each given its MySQL type and
         /// whether it may hold NULL.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Returns one column builder per column, thirty in all and always in the same fixed
@@ -28,7 +28,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                 AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder,
                 AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder,
                 AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder,
-                AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder> CreateColumns(ColumnsBuilder table)
+                AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder> CreateColumns_v0_61(ColumnsBuilder table)
             {
                 // No entry passes a column name, so an entry's position is all that tells the
                 // columns apart; inserting, dropping or reordering one shifts every later column.

@@ -10,12 +10,9 @@ using Microsoft.EntityFrameworkCore.Migrations.Operations.Builders;
 using ColumnOp = Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.OperationBuilder<Microsoft.EntityFrameworkCore.Migrations.Operations.AddColumnOperation>;
 
 /// <inheritdoc />
-[DbContext(typeof(AppDataDatabase.dbAppDataSchemaContext_MySql))]
-[Migration("20240312115834_v0")]
 public partial class v0 : Migration
 {
-    [Serializable]
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
         /// <summary>
         /// Adds the primary key on Id and the link from each job row to its queue.

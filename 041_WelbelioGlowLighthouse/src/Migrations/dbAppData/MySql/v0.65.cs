@@ -6,12 +6,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
     public partial class v0 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_65(MigrationBuilder migrationBuilder)
         {
             // Only link tables are created here. AppCacheEntriesN and AppCacheTagsN must already
             // exist when this runs, or MySQL rejects the foreign keys. Each link table pairs only

@@ -5,12 +5,10 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
     /// <inheritdoc />
-    [Microsoft.EntityFrameworkCore.Infrastructure.DbContextAttribute(typeof(global::Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MySql))]
-    [Microsoft.EntityFrameworkCore.Migrations.MigrationAttribute("20240312115834_v0")]
     public partial class v0 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_66(MigrationBuilder migrationBuilder)
         {
             // Runs only after AppCacheEntries13 and AppCacheTags13 exist, because both foreign
             // keys refer to their Id columns. MySQL also rejects the keys unless those Id columns

@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     public partial class v0 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_67(MigrationBuilder migrationBuilder)
         {
             // AppCacheEntries16 and AppCacheTags16 must already exist, with an Id matching bigint,
             // or the foreign keys below cannot be created.

@@ -13,12 +13,9 @@ using TagColumns = EntryTagKey<Microsoft.EntityFrameworkCore.Migrations.Operatio
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
     public partial class v0 : Migration
     {
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal TagColumns BuildTagColumnsFirst(ColumnsBuilder table)
             {

@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     public partial class v0 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_71(MigrationBuilder migrationBuilder)
         {
             // The referenced AppCacheEntries39 and AppCacheTags39 tables must already exist when
             // this runs, because MySQL rejects a foreign key to a missing table. Each link table

@@ -5,12 +5,10 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql;
 
 /// <inheritdoc />
-[global::Microsoft.EntityFrameworkCore.Infrastructure.DbContext(typeof(global::Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MySql))]
-[global::Microsoft.EntityFrameworkCore.Migrations.Migration("20240312115834_v0")]
 public partial class v0 : global::Microsoft.EntityFrameworkCore.Migrations.Migration
 {
     /// <inheritdoc />
-    protected override void Up(MigrationBuilder migrationBuilder)
+    private void Up_73(MigrationBuilder migrationBuilder)
     {
         // AppCacheEntries45 and AppCacheTags45 must already exist when this runs, because the
         // foreign keys are created together with the table.
@@ -98,7 +96,7 @@ public partial class v0 : global::Microsoft.EntityFrameworkCore.Migrations.Migra
     }
     
     /// <inheritdoc />
-    protected override void Down(MigrationBuilder migrationBuilder)
+    private void Down_73(MigrationBuilder migrationBuilder)
     {
         // Only the link tables are dropped, and entry and tag rows stay. None of the three
         // references another, so their drop order does not matter.

@@ -8,12 +8,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
     public partial class v0 : Migration
     {
 		/// <inheritdoc />
-		protected override void Up(MigrationBuilder migrationBuilder)
+		private void Up_74(MigrationBuilder migrationBuilder)
 		{
 			// Created before the link tables because AppCacheEntryTag49 has a foreign key to it,
 			// and MySQL needs the referenced table to exist first. Id is an auto-increment bigint,

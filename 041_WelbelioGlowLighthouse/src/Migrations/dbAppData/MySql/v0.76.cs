@@ -15,7 +15,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
         /// emit identical columns, so a change to one has to be copied to the others to keep the
         /// tables alike.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// char(36) holds a Guid as 36 characters of text (32 hex digits and 4 hyphens), so

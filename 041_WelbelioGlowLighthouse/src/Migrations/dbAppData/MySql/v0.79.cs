@@ -6,12 +6,10 @@ using Pomelo.EntityFrameworkCore.MySql.Metadata;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
     /// <inheritdoc cref="Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MySql"/>
-    [Microsoft.EntityFrameworkCore.Infrastructure.DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MySql))]
-    [Microsoft.EntityFrameworkCore.Migrations.Migration("20240312115834_v0")]
     public partial class v0 : Microsoft.EntityFrameworkCore.Migrations.Migration
     {
         /// <inheritdoc cref="Microsoft.EntityFrameworkCore.Migrations.Migration.Up"/>
-        protected override void Up(Microsoft.EntityFrameworkCore.Migrations.MigrationBuilder migrationBuilder)
+        private void Up_79(Microsoft.EntityFrameworkCore.Migrations.MigrationBuilder migrationBuilder)
         {
             // JobId holds a Guid as 36 characters of text (32 hex digits plus 4 hyphens) in
             // ascii_general_ci. MySQL accepts the foreign key only if this matches the charset and

@@ -13,8 +13,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 
     public partial class v0 : Migration
     {
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// A table takes only one primary key, so call either this method or

@@ -15,7 +15,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
         /// <summary>
         /// Shapes the key, foreign keys and columns shared by the three versioned job-tag tables.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal void CreateAppJobTag40Table(CreateTableBuilder<JobTagColumns> table)
             {

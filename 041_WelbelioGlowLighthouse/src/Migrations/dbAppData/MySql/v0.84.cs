@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     public partial class v0 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_84(MigrationBuilder migrationBuilder)
         {
             // Guid Ids are stored as 36 ASCII characters: 32 hex digits plus 4 hyphens.
             migrationBuilder.CreateTable(

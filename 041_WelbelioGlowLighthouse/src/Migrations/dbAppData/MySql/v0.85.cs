@@ -5,13 +5,11 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
     /// <inheritdoc />
-    [global::Microsoft.EntityFrameworkCore.Infrastructure.DbContext(typeof(global::Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MySql))]
-    [global::Microsoft.EntityFrameworkCore.Migrations.Migration("20240312115834_v0")]
     public partial class v0 : global::Microsoft.EntityFrameworkCore.Migrations.Migration
     {
 
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_85(MigrationBuilder migrationBuilder)
         {
             // Id is assigned by MySQL auto-increment. BucketId is not nullable, so every machine
             // must belong to a bucket.

@@ -7,12 +7,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
     public partial class v0 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_86(MigrationBuilder migrationBuilder)
         {
             // Pomelo stores muid as 36-character Guid text with ascii_general_ci, so comparisons
             // on it ignore case. Under utf8mb4, the 32 in varchar(32) on k counts characters,
@@ -49,7 +47,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                 });
         }
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_86(MigrationBuilder migrationBuilder)
         {
             // Rolling back removes every stored key and certificate row along with the table.
             migrationBuilder.DropTable(

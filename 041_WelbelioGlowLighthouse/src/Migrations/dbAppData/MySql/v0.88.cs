@@ -10,12 +10,10 @@ using System;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
     public partial class v0 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_88(MigrationBuilder migrationBuilder)
         {
             // Each row is one state machine. OSPlatformSupport is bit(3) mapped to ulong, so only
             // values 0 to 7 fit, three flag bits at most. Definition, Directories and FilesToWatch

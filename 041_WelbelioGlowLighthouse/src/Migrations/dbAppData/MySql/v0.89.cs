@@ -11,8 +11,6 @@ using Microsoft.EntityFrameworkCore.Migrations.Operations.Builders;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
     public partial class v0 : Migration
     {
 #pragma warning disable CA1062 // Validate arguments of public methods

@@ -10,11 +10,8 @@ using AddColumn = Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.O
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
-    [DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
     public partial class v0 : Migration
     {
-        [Serializable]
         private sealed partial class ColumnDefinitions
         {
             /// <summary>

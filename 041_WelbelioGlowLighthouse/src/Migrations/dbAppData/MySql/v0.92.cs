@@ -10,11 +10,9 @@ using ColumnBuilder = Microsoft.EntityFrameworkCore.Migrations.Operations.Builde
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
     public partial class v0 : Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Returns 24 builders in declaration order, and the count must match the type

@@ -1,9 +1,6 @@
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
-    [Microsoft.EntityFrameworkCore.Infrastructure.DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_MySql))]
-    [Microsoft.EntityFrameworkCore.Migrations.Migration("20240312115834_v0")]
     public partial class v0 : Microsoft.EntityFrameworkCore.Migrations.Migration {
-        [System.Serializable]
         private sealed partial class ColumnDefinitions {
             /// <summary>
             /// This method builds 24 column definitions on the given ColumnsBuilder, one call per

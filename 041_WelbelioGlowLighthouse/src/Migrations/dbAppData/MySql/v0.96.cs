@@ -12,7 +12,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     public partial class v0 : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_96(MigrationBuilder migrationBuilder)
         {
             // Every text column uses utf8mb3 with a binary collation, so ids, state names and
             // event names compare case-sensitively and byte for byte. MachineId is stored as

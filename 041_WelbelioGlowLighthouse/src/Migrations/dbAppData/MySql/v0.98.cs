@@ -36,14 +36,12 @@ using MachineTagKeyColumns = global::MachineTagKey<
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 {
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
     public partial class v0 : Migration
     {
         /// <summary>
         /// Groups the column and constraint setup used when the tables are created.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// This adds only the key and the link. The columns come from the builder passed in.

@@ -10,8 +10,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     using ColumnBuilder = Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.OperationBuilder<Microsoft.EntityFrameworkCore.Migrations.Operations.AddColumnOperation>;
 
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_MySql))]
-    [Migration("20240312115834_v0")]
     public partial class v0 : Migration
     {
         private sealed partial class ColumnDefinitions
@@ -23,7 +21,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
             /// </summary>
             internal MachineStateRow<ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
                                      ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
-                                     ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> BuildColumns(ColumnsBuilder table)
+                                     ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> BuildColumns_v0_99(ColumnsBuilder table)
             {
                 // Each Annotation call applies only to the column just before it. The first bigint
                 // is the identity key that MySQL fills in on insert. Guids are stored in their

@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
     partial class v0
     {
         /// <inheritdoc />
-        protected override void BuildTargetModel(ModelBuilder modelBuilder)
+        private void BuildTargetModel_Designer(ModelBuilder modelBuilder)
         {
 #pragma warning disable 612, 618
             modelBuilder

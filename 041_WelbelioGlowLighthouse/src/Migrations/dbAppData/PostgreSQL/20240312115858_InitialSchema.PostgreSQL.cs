@@ -14,7 +14,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         /// together in one CreateTable call.
         /// </summary>
         [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// The second column is a non-null bigint, so no tag row can be stored without a value

@@ -16,7 +16,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     public partial class InitialSchema : Migration
     {
-        private static class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal static BuilderTuple4<AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder> CreateCacheColumns(ColumnsBuilder table)
             {

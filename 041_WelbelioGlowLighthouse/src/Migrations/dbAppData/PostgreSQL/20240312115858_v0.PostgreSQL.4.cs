@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_f20240312115858_v0_PostgreSQL_4(MigrationBuilder migrationBuilder)
         {
             // Every text column and ExitCode, PostActions, RunAfter and CreatedAt are non-null, so
             // each insert must supply them; only Duration, RunTimeout, TemplateDuration and

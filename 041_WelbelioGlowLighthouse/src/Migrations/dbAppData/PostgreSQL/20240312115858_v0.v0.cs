@@ -8,12 +8,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_f20240312115858_v0_v0(MigrationBuilder migrationBuilder)
         {
             // Column types are PostgreSQL-specific, so this migration applies only to the
             // PostgreSQL context named above. The database enforces the lengths: a 33-character
@@ -55,7 +53,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_f20240312115858_v0_v0(MigrationBuilder migrationBuilder)
         {
             // Rolling back deletes the table with every stored row, so all access settings are
             // lost. The name must match the one created in Up for the two steps to undo each

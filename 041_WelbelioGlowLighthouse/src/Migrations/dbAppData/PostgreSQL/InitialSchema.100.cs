@@ -8,12 +8,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_100(MigrationBuilder migrationBuilder)
         {
             // Up creates every table first and only then the indexes, because CreateIndex needs
             // its table to exist. None of the tables declares a foreign key, so the order among
@@ -431,7 +429,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_100(MigrationBuilder migrationBuilder)
         {
             // Down drops only tables. In PostgreSQL, dropping a table also drops its primary key
             // and every index on it, including sessionid_index, so no DropIndex call is needed. No

@@ -9,12 +9,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL;
 
 /// <inheritdoc />
-[DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-[Migration("20240312115858_v0")]
 public partial class InitialSchema : Migration
 {
     /// <inheritdoc />
-    protected override void Up(MigrationBuilder migrationBuilder)
+    private void Up_101(MigrationBuilder migrationBuilder)
     {
         // Every sequence is created before any table because the id defaults call nextval('...').
         // PostgreSQL resolves that name when the default is attached, so a table created before
@@ -349,7 +347,7 @@ public partial class InitialSchema : Migration
     }
 
     /// <inheritdoc />
-    protected override void Down(MigrationBuilder migrationBuilder)
+    private void Down_101(MigrationBuilder migrationBuilder)
     {
         // The tables have no foreign keys between them, so they can be dropped in any order. Each
         // table's indexes go with it, which is why Down drops no index on its own.

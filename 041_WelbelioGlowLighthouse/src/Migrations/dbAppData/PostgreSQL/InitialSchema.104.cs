@@ -11,12 +11,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     using AppJobColumns = global::OperationBuilderTuple4<AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder>;
     using AppJobQueueTagColumns = global::OperationBuilderQuad2<AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder>;
 
-    [DbContext(typeof(global::Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal void CreateAppJobsTable17(CreateTableBuilder<AppJobColumns> table)
             {

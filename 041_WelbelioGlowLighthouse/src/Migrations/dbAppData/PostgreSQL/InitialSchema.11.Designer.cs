@@ -9,8 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL;
 
 public partial class InitialSchema : Migration
 {
-    [Serializable]
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
         internal OperationBuilderTuple4<
             ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
@@ -18,7 +17,7 @@ public partial class InitialSchema : Migration
             ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
             ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
             ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,
-            ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> BuildColumns(ColumnsBuilder table)
+            ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> BuildColumns_InitialSchema_11_Designer(ColumnsBuilder table)
         {
             return new OperationBuilderTuple4<
                 ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder,

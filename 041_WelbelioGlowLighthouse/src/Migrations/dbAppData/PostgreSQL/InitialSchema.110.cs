@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_110(MigrationBuilder migrationBuilder)
         {
             // Id is an identity column "by default", so inserts may still supply an explicit Id.
             // Headers and Body are required and capped at 16384 characters.

@@ -8,12 +8,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
-    public class InitialSchema : Migration
+    public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_111(MigrationBuilder migrationBuilder)
         {
             // Bundle is created first because AppData and Directory both hold foreign keys to its
             // id. The id is an identity BY DEFAULT column: the database generates it unless an
@@ -235,7 +233,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_111(MigrationBuilder migrationBuilder)
         {
             // Down drops tables in reverse dependency order. Directory and Report hold foreign
             // keys into Bundle and AppData, so they go first, and dropping a referenced table

@@ -14,8 +14,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         /// list they use. It keeps no state between calls, so the order of its methods matters only
         /// through the CreateTable calls that use them.
         /// </summary>
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// This method adds the jobs table's primary key and its foreign key to the queue

@@ -6,12 +6,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_117(MigrationBuilder migrationBuilder)
         {
             // Creates the table with its primary key as the only constraint. No foreign keys or
             // other indexes are created, so the database does not check that customer_id,
@@ -62,7 +60,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_117(MigrationBuilder migrationBuilder)
         {
             // Rolling back drops the whole table and every stored key in it. The rows are not kept
             // or copied anywhere first.

@@ -7,14 +7,12 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
         /// <summary>
         /// Both key columns are non-null, so every link row names an entry and a tag.
         /// </summary>
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_118(MigrationBuilder migrationBuilder)
         {
             // AppCacheEntries13 and AppCacheTags13 must already exist when this runs, because both
             // foreign keys reference their Id columns.

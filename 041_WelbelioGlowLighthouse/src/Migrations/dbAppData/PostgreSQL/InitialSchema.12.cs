@@ -14,8 +14,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         /// call that builds it. Every Column call leaves the name argument null, so each column
         /// takes its name from the property of the returned object that holds its builder.
         /// </summary>
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Builds eleven columns in a fixed order: a generated bigint key, three varchar(1024),

@@ -7,12 +7,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_120(MigrationBuilder migrationBuilder)
         {
             // The three link tables share one shape and do not depend on each other, so their
             // creation order does not matter. A change to one likely belongs in all three.

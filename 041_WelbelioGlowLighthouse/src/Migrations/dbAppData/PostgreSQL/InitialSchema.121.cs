@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_121(MigrationBuilder migrationBuilder)
         {
             // Each numbered link table joins only the entry and tag tables with the same number.
             // Both columns are non-null, so every link names both an entry and a tag.

@@ -7,12 +7,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_123(MigrationBuilder migrationBuilder)
         {
             // This link table joins only entries and tags with the same number: a row in
             // AppCacheEntryTag1 can reference AppCacheEntries1 and AppCacheTags1, never another

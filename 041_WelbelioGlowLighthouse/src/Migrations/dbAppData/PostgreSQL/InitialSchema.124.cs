@@ -6,15 +6,13 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL;
 
-[DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-[Migration("20240312115858_v0")]
 public partial class InitialSchema : Migration
 {
     /// <summary>
     /// Each link table points only at the entry and tag tables with the same numeric suffix. Those
     /// tables must already exist when this runs, or adding the foreign keys fails.
     /// </summary>
-    protected override void Up(MigrationBuilder migrationBuilder)
+    private void Up_124(MigrationBuilder migrationBuilder)
     {
         // Both columns are non-nullable, so every link row names exactly one entry and one tag.
         migrationBuilder.CreateTable(

@@ -7,12 +7,10 @@ using Welbelio.Glow.Lighthouse;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
-    public class InitialSchema : Migration
+    public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_126(MigrationBuilder migrationBuilder)
         {
             // The foreign keys below need AppCacheEntries39 and AppCacheTags39 to exist already.
             // The three link tables don't refer to one another, so their order here doesn't

@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_127(MigrationBuilder migrationBuilder)
         {
             // Each numbered link table references only the entry and tag tables with the same
             // suffix. Both columns are non-null, so every row names one entry and one tag.

@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_128(MigrationBuilder migrationBuilder)
         {
             // Both ids are required, so every link row names one entry and one tag, both from the
             // 45 set.

@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_129(MigrationBuilder migrationBuilder)
         {
             #nullable disable
             // AppCacheEntries48 and AppCacheTags48 must already exist with an Id column of a type

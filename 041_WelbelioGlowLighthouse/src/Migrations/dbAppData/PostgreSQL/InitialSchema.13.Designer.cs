@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     public partial class InitialSchema : Migration
     {
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_13D(MigrationBuilder migrationBuilder)
         {
                         migrationBuilder.CreateTable(
                 name: "AppJobs34",

@@ -8,13 +8,11 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     using Microsoft.EntityFrameworkCore.Infrastructure;
     using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     /// <inheritdoc />
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_130(MigrationBuilder migrationBuilder)
         {
             
 
@@ -103,7 +101,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_130(MigrationBuilder migrationBuilder)
         {
             
 

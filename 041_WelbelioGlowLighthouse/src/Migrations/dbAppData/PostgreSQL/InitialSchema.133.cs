@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_133(MigrationBuilder migrationBuilder)
         {
             // The Value limit counts characters, not bytes, and PostgreSQL rejects longer text.
             // Null means the tag is set without a value.

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_134(MigrationBuilder migrationBuilder)
         {
             // Each AppJobTag{n} table links jobs and queue tags of one partition n, so its foreign
             // keys point only at AppJobs{n} and AppJobQueueTags{n}. Both must already exist when

@@ -6,12 +6,10 @@ using System;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL;
 
 /// <inheritdoc />
-[DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-[Migration("20240312115858_v0")]
-public class InitialSchema : Migration
+public partial class InitialSchema : Migration
 {
 	/// <inheritdoc />
-	protected override void Up(MigrationBuilder migrationBuilder)
+	private void Up_135(MigrationBuilder migrationBuilder)
 	{
 		migrationBuilder.CreateTable(
 			name: "AppJobTag20",

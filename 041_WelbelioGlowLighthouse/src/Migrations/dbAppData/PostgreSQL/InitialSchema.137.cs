@@ -5,11 +5,8 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
-        [global::System.Serializable]
         private sealed partial class ColumnDefinitions
         {
             /// <summary>

@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_138(MigrationBuilder migrationBuilder)
         {
             // AppJobQueueTags27 and AppJobs27 must already exist when this runs, or the foreign
             // keys cannot be created. Value is optional and holds at most 16384 characters.

@@ -9,13 +9,11 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     /// <inheritdoc />
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_146(MigrationBuilder migrationBuilder)
         {
             // Value is optional and limited to 16384 characters. PostgreSQL rejects longer text on
             // insert or update.

@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_147(MigrationBuilder migrationBuilder)
         {
             // Nullable with no default, so existing rows get NULL and the column can be added to a
             // table that already holds data. PostgreSQL rejects values longer than 16384

@@ -10,7 +10,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     public partial class InitialSchema : Migration
     {
-        [Serializable]
         private sealed partial class ColumnDefinitions
         {
             internal OperationBuilderTriple<ColumnOperationBuilder, ColumnOperationBuilder, ColumnOperationBuilder> BuildJobTag8Columns(ColumnsBuilder table)

@@ -17,8 +17,6 @@ using ColumnOperation = Microsoft.EntityFrameworkCore.Migrations.Operations.Buil
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
         /// <summary>
@@ -26,7 +24,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         /// migrations by id, so editing these definitions does not change a database that has
         /// already applied this one.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Returns 24 operations in declaration order: column1 to column23, then a nullable

@@ -12,8 +12,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     /// <inheritdoc />
     public partial class InitialSchema : Migration
     {
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Builds the eighteen column operations in a fixed order. The character varying limits
@@ -21,7 +20,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
             /// carries no length, so the 16777216 (16 MiB) maxLength is not part of the column
             /// type.
             /// </summary>
-            internal MachineStateRow<AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn> BuildColumns(ColumnsBuilder table)
+            internal MachineStateRow<AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn, AddColumn> BuildColumns_InitialSchema_150(ColumnsBuilder table)
             {
                 // Arguments are positional, so moving a line shifts every later column onto a
                 // different parameter. The key column uses identity by default, so an insert may

@@ -8,12 +8,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_152(MigrationBuilder migrationBuilder)
         {
             // The non-null columns get no database default, so every insert must supply them. Each
             // character varying(n) column rejects a longer string with an error rather than
@@ -58,7 +56,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_152(MigrationBuilder migrationBuilder)
         {
             // Rolling back deletes every logged row along with the table. The name must match the
             // one created in Up.

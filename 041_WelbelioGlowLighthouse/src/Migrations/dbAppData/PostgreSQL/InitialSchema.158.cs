@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_158(MigrationBuilder migrationBuilder)
         {
             // The uuid Id has no database default, so it must be supplied on insert. Name may be
             // null and holds at most 16384 characters.

@@ -8,12 +8,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     using Lighthouse.AppDataDatabase;
 
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_159(MigrationBuilder migrationBuilder)
         {
             // PostgreSQL rejects strings longer than a character varying limit rather than
             // truncating them, so the caps here bound CommonName, the hashes, CertificatePfx and

@@ -11,7 +11,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 
     public partial class InitialSchema : Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal void AddBucketPrimaryKey6(CreateTableBuilder<BucketColumns> table)
             {

@@ -13,14 +13,12 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
         /// <summary>
         /// Builds the three tables, their foreign keys and their lookup indexes.
         /// </summary>
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_160(MigrationBuilder migrationBuilder)
         {
             // One row per state machine. UpdatedId defaults to 1 when an insert gives no value,
             // and LastJumpJson may be null.

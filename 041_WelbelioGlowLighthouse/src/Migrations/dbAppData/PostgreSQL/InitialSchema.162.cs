@@ -9,12 +9,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
-    public class InitialSchema : Migration
+    public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_162(MigrationBuilder migrationBuilder)
         {
             // The key columns use identity-by-default, so PostgreSQL fills them in but still
             // accepts an explicit value on insert. The bytea columns get no size limit in the

@@ -7,8 +7,6 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
         /// <summary>
@@ -16,7 +14,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         /// migrations history table, so editing it later won't change databases that already have
         /// it.
         /// </summary>
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_164(MigrationBuilder migrationBuilder)
         {
             // Lengths on the varchar columns are enforced by PostgreSQL, so longer strings fail on
             // insert. The lifetime values are plain bigint, so their unit is set by whatever
@@ -56,7 +54,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         /// <summary>
         /// Exact reverse of Up. Dropping the table deletes every stored token row with it.
         /// </summary>
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_164(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.DropTable(
                 name: "auth_tokens");

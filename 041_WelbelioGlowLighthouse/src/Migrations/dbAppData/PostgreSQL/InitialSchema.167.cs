@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_167(MigrationBuilder migrationBuilder)
         {
             // The tables this step creates reference AppFSMMachines18 and AppFSMBucketTags18, so
             // both must already exist when it runs.
@@ -63,7 +63,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_167(MigrationBuilder migrationBuilder)
         {
             // Neither table references the other, so the drop order is free. The machine and tag
             // tables stay in place.

@@ -6,7 +6,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     public partial class InitialSchema : Microsoft.EntityFrameworkCore.Migrations.Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// The 24 type arguments must match the column builders this table is created with, or

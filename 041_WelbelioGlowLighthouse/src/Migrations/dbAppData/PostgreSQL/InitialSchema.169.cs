@@ -12,8 +12,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     /// <inheritdoc />
     public partial class InitialSchema : Migration
     {
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Returns eighteen column builders. Calling it only records operations, and nothing

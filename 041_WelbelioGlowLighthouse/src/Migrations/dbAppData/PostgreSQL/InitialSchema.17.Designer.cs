@@ -10,12 +10,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
-    public class InitialSchema : Migration
+    public partial class InitialSchema : Migration
     {
         #nullable disable
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_17D(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.CreateTable(
                 name: "appDataControllerValues_table",

@@ -10,8 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL;
 
 public partial class InitialSchema : Migration
 {
-    [Serializable]
-    private sealed class ColumnDefinitions {
+    private sealed partial class ColumnDefinitions {
         /// <summary>
         /// The tuple is positional, so reordering these entries changes which type each later
         /// reference to a position gets.

@@ -10,11 +10,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     /// <summary>
     /// The uuid and bigint column types assume the PostgreSQL context named here.
     /// </summary>
-    [DbContext(typeof(AppDataDatabase.dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
-    public class InitialSchema : Migration
+    public partial class InitialSchema : Migration
     {
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_170(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.CreateTable(
                 name: "AppFSMMachineStates19",

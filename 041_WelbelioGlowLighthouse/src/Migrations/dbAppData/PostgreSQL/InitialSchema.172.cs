@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_172(MigrationBuilder migrationBuilder)
         {
             // Identity by default lets PostgreSQL number rows but still accepts an explicit
             // AccessTokenID on insert. The byte columns are plain bytea, so their 16777216 limit

@@ -15,7 +15,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 
     public partial class InitialSchema : Migration
     {
-        [Serializable]
         private sealed partial class ColumnDefinitions
         {
             internal void BuildMachineStatesTable6(CreateTableBuilder<MachineStateColumns> table)

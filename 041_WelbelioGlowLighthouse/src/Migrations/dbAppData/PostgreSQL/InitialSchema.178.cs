@@ -5,7 +5,7 @@ using ColumnBuilder = Microsoft.EntityFrameworkCore.Migrations.Operations.Builde
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL;
 
 public partial class InitialSchema : Migration {
-    private sealed class ColumnDefinitions {
+    private sealed partial class ColumnDefinitions {
         /// <summary>
         /// Adds only the key and foreign-key constraints to the machines table.
         /// </summary>

@@ -8,12 +8,10 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
-    public class InitialSchema : Migration
+    public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_18D(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.CreateTable(
                 name: "laser_client",
@@ -57,7 +55,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_18D(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.DropTable(
                 name: "laser_client");

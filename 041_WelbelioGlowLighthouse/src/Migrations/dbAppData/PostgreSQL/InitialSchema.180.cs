@@ -9,11 +9,9 @@ using ColumnOperation = Microsoft.EntityFrameworkCore.Migrations.Operations.Buil
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
-        private static class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// This only builds AddColumnOperation builders on the given ColumnsBuilder; no SQL

@@ -6,7 +6,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL;
 
 public partial class InitialSchema : Migration
 {
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
         /// <summary>
         /// Adds only the keys, so the columns passed in must already define Id and BucketId.

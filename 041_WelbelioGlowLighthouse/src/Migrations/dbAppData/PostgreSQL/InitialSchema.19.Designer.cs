@@ -2,11 +2,9 @@
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
-    [global::Microsoft.EntityFrameworkCore.Infrastructure.DbContext(typeof(global::Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_PostgreSQL))]
-    [global::Microsoft.EntityFrameworkCore.Migrations.Migration("20240312115858_v0")]
     public partial class InitialSchema : global::Microsoft.EntityFrameworkCore.Migrations.Migration
     {
-        protected override void Up(Microsoft.EntityFrameworkCore.Migrations.MigrationBuilder migrationBuilder)
+        private void Up_19D(Microsoft.EntityFrameworkCore.Migrations.MigrationBuilder migrationBuilder)
         {
             migrationBuilder.CreateTable(name: "AppCacheEntryTag1", columns: table => new
             {

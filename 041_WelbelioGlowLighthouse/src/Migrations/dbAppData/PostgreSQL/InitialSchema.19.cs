@@ -26,7 +26,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         /// Holds column and key setup for tables whose ten columns have the shape built by
         /// DefineColumns8.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal void ApplyPrimaryKey16(CreateTableBuilder<TableColumns> table)
             {

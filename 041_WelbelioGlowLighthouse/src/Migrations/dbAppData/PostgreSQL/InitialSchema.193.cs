@@ -7,7 +7,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_193(MigrationBuilder migrationBuilder)
         {
             // Id has no identity or default value here, so every insert must supply it.
             migrationBuilder.CreateTable(

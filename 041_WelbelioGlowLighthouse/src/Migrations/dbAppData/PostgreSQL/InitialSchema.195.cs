@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_195(MigrationBuilder migrationBuilder)
         {
             // IdentityByDefaultColumn lets PostgreSQL generate AppDataID when an insert omits it,
             // but an explicit value is still accepted and does not advance the identity sequence.

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_200(MigrationBuilder migrationBuilder)
         {
             // Creates "DomainNames" inside the "AppData" schema. This call does not create that
             // schema, so PostgreSQL rejects the statement if the schema does not exist yet. No

@@ -13,15 +13,13 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     /// that EF Core records in its migrations history table and sorts by. Renaming the ID after it
     /// has run makes the database treat it as not yet applied.
     /// </summary>
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
-    public class InitialSchema : Migration
+    public partial class InitialSchema : Migration
     {
         /// <summary>
         /// The column types are PostgreSQL names such as uuid and bigint[], so this migration only
         /// fits that provider.
         /// </summary>
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_203(MigrationBuilder migrationBuilder)
         {
             {
                 // PostgreSQL rejects text longer than a column's maxLength, so a 33-character
@@ -67,7 +65,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         /// <summary>
         /// Dropping the table deletes every stored record along with it.
         /// </summary>
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_203(MigrationBuilder migrationBuilder)
         {
             {
                 migrationBuilder.DropTable(

@@ -9,12 +9,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_207(MigrationBuilder migrationBuilder)
         {
             // The process_id column is an identity by default, so PostgreSQL fills it when an
             // insert leaves it out but still accepts an explicit value. Only the uploader,

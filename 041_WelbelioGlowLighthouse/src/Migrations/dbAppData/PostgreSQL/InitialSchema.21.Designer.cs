@@ -16,7 +16,7 @@ using TagColumns = global::OperationBuilderTriple<
 
 public partial class InitialSchema
 {
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
         internal TagColumns BuildTagColumns8(ColumnsBuilder table)
         {

@@ -10,12 +10,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 using System;
 
-[DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-[Migration("20240312115858_v0")]
 public partial class InitialSchema : Migration
 {
     /// <inheritdoc />
-    protected override void Up(MigrationBuilder migrationBuilder)
+    private void Up_211(MigrationBuilder migrationBuilder)
     {
         migrationBuilder.CreateTable(
             name: "AppFSMMachineStates34",
@@ -75,7 +73,7 @@ public partial class InitialSchema : Migration
     }
 
     /// <inheritdoc />
-    protected override void Down(MigrationBuilder migrationBuilder)
+    private void Down_211(MigrationBuilder migrationBuilder)
     {
         migrationBuilder.DropTable(
             name: "AppFSMMachineStates34");

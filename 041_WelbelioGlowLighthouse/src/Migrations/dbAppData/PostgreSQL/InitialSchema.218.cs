@@ -11,8 +11,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     /// <inheritdoc />
     public partial class InitialSchema : Migration
     {
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Returns 24 column builders, one per slot of the generic type, in argument order. The

@@ -15,7 +15,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         /// Holds the column definitions for one table of the initial PostgreSQL schema. It is
         /// private and sealed, so only this migration can create or use it.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Returns twenty-four column operations for the table it is given. Every non-nullable

@@ -11,12 +11,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_221(MigrationBuilder migrationBuilder)
         {
             // The id column is an identity column "by default", so PostgreSQL fills it when an
             // insert leaves it out but still accepts an explicit value. The varchar limits are
@@ -55,7 +53,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_221(MigrationBuilder migrationBuilder)
         {
             // Dropping the table discards every stored row. Running Up again gives an empty table
             // whose identity starts over.

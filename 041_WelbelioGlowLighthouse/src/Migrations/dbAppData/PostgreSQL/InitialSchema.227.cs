@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_227(MigrationBuilder migrationBuilder)
         {
             // The id column is identity BY DEFAULT, so an insert that supplies an explicit id is
             // accepted and the sequence does not advance past it. The text test-data columns cap

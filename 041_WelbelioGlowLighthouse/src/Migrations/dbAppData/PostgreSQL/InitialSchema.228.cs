@@ -11,11 +11,8 @@ using Col = Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.Operati
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
-        [Serializable]
         private sealed partial class ColumnDefinitions
         {
             /// <summary>

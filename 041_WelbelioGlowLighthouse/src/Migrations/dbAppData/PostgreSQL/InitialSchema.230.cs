@@ -10,12 +10,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     /// The migration id sets the order in which EF Core applies migrations, and is what gets
     /// recorded in the history table. The attribute ties it to the PostgreSQL context only.
     /// </summary>
-    [DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
-    public class InitialSchema : Migration
+    public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_230(MigrationBuilder migrationBuilder)
         {
             // IPv4 range bounds are bigint because an address read as unsigned reaches 4294967295,
             // beyond integer's 2147483647. The bytea columns carry no length in their type, so

@@ -15,13 +15,12 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         /// <summary>
         /// The class has no fields, so serializing it carries no state.
         /// </summary>
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Returns eighteen builders of one type, one per column.
             /// </summary>
-            internal MachineStateRow<AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder> BuildColumns(ColumnsBuilder table)
+            internal MachineStateRow<AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder> BuildColumns_InitialSchema_233(ColumnsBuilder table)
             {
                 // Arguments bind by position, so this order fixes which slot of the row each
                 // column fills, and swapping two lines of the same type still compiles. The first

@@ -11,12 +11,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
-    [DbContext (typeof (dbAppDataSchemaContext_PostgreSQL))]
-    [Migration ("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up (MigrationBuilder migrationBuilder)
+        private void Up_238(MigrationBuilder migrationBuilder)
         {
             // This table is created first because the states and tag tables below declare foreign
             // keys to its Id, and PostgreSQL rejects a foreign key whose principal table does not

@@ -8,12 +8,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_239(MigrationBuilder migrationBuilder)
         {
             // The column types (uuid, bigint[], timestamp with time zone) are PostgreSQL-specific,
             // so this migration fits only the PostgreSQL context named above. The database
@@ -58,7 +56,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_239(MigrationBuilder migrationBuilder)
         {
             // Rolling back past this migration drops the table with every stored row and its key.
             // Down cannot recover that data.

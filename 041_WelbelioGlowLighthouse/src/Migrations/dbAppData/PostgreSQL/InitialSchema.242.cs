@@ -7,12 +7,10 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
 	/// <inheritdoc />
-	[DbContext(typeof(Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext_PostgreSQL))]
-	[Migration("20240312115858_v0")]
 	public partial class InitialSchema : Migration
 	{
 		/// <inheritdoc />
-		protected override void Up(MigrationBuilder migrationBuilder)
+		private void Up_242(MigrationBuilder migrationBuilder)
 		{
 			// RemovedSystem and RemovedUser are NOT NULL, unlike the Modified pair, so every
 			// insert must give them a value even for a machine never removed. Id is an identity by

@@ -13,7 +13,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         /// <summary>
         /// Holds no state; it only groups the column description for one table.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Returns 24 column builders in a fixed order. No column name is passed here, so an

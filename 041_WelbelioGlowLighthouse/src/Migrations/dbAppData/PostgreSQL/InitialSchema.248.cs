@@ -4,18 +4,15 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
-using Welbelio.Database.Extensions;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
 using System;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL;
 
 /// <inheritdoc />
-[DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-[Migration("20240312115858_v0")]
-public class InitialSchema : Migration {
+public partial class InitialSchema : Migration {
 	/// <inheritdoc />
-	protected override void Up(MigrationBuilder migrationBuilder) {
+	private void Up_248(MigrationBuilder migrationBuilder) {
 		// Tables are created in dependency order: machines before states, states before
 		// transitions, and transitions before the enabled-transition table. This way each of those
 		// keys finds its target.

@@ -12,12 +12,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_253(MigrationBuilder migrationBuilder)
         {
             // Table and column names here must match the ToTable and Property entries in
             // BuildTargetModel. The next migration is diffed against that model, so changing only
@@ -86,7 +84,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_253(MigrationBuilder migrationBuilder)
         {
             // Neither table has a foreign key to the other, so the drop order does not matter
             // here. If a relation is added later, the dependent table must be dropped first.
@@ -98,7 +96,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         }
 
         /// <inheritdoc />
-        protected override void BuildTargetModel(ModelBuilder modelBuilder)
+        private void BuildTargetModel_253(ModelBuilder modelBuilder)
         {
 #pragma warning disable 612, 618
             // Identity by default is the model-wide setting. gl_account_definition overrides it on

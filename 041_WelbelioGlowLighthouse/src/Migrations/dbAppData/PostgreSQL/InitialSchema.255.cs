@@ -7,12 +7,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_255(MigrationBuilder migrationBuilder)
         {
             // Columns with nullable false become NOT NULL, so inserts must supply them. Length
             // limits are enforced by character varying, so longer strings are rejected by the
@@ -95,7 +93,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_255(MigrationBuilder migrationBuilder)
         {
             // Dropping the table also removes its primary key and every index created in Up, so
             // they need no separate drop. All stored rows are lost.

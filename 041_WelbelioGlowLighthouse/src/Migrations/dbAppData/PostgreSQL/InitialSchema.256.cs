@@ -7,11 +7,9 @@ using ColumnBuilder = Microsoft.EntityFrameworkCore.Migrations.Operations.Builde
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL;
 
-[DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-[Migration("20240312115858_v0")]
 public partial class InitialSchema : Migration
 {
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
         /// <summary>
         /// Builds all eighteen column definitions in one call. Only the string and byte-array

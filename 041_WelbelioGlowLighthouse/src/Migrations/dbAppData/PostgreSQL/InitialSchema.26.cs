@@ -7,7 +7,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL {
 	/// <inheritdoc />
 	public partial class InitialSchema : Migration {
 		/// <inheritdoc />
-		protected override void Up(MigrationBuilder migrationBuilder) {
+		private void Up_26(MigrationBuilder migrationBuilder) {
 			// Id is an identity BY DEFAULT column, so PostgreSQL fills it when an insert omits it
 			// but still accepts an explicit value. ReportBackEvery, ShouldStop and Success are NOT
 			// NULL with no database default, so every insert must supply them.

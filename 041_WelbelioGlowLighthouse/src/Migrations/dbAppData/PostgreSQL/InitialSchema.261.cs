@@ -6,8 +6,6 @@ using Npgsql.EntityFrameworkCore.PostgreSQL.Metadata;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
         /// <summary>
@@ -15,7 +13,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         /// default", so PostgreSQL supplies the next value when an insert omits it but still
         /// accepts an explicit id.
         /// </summary>
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_261(MigrationBuilder migrationBuilder)
         {
             // Varchar lengths are enforced by PostgreSQL, so a longer SListenAddress, name or
             // description makes the insert fail rather than being cut short. The bytea columns

@@ -13,9 +13,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     /// <inheritdoc />
     public partial class InitialSchema : Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
-            internal AppCacheEntryColumns BuildColumns(ColumnsBuilder table)
+            internal AppCacheEntryColumns BuildColumns_InitialSchema_28(ColumnsBuilder table)
             {
                 // The sixteen columns are positional tuple arguments, so inserting or reordering
                 // one shifts the meaning of every later column. IdentityByDefaultColumn lets

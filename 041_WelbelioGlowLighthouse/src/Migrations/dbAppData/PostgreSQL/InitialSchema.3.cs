@@ -13,7 +13,7 @@ public partial class InitialSchema : Migration
     /// Each DefineColumnsN builds the columns for one cache table, and ConfigurePrimaryKeyN with
     /// the same number sets that table's key.
     /// </summary>
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
         internal void ConfigurePrimaryKey29(CreateTableBuilder<OperationBuilderTuple<AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder>> table)
         {

@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         /// AppCaches12 must already exist when this runs, because both tables declare foreign keys
         /// to its Id.
         /// </summary>
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_30(MigrationBuilder migrationBuilder)
         {
             // Id is an identity by default, so an insert may still supply its own Id. Key and
             // Value are required and capped at 16384 characters.

@@ -7,12 +7,10 @@ using Npgsql.EntityFrameworkCore.PostgreSQL.Metadata;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(AppDataDatabase.dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
-    public class InitialSchema : Migration
+    public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_31(MigrationBuilder migrationBuilder)
         {
             // Id is an identity column by default, so the database assigns it unless an insert
             // supplies one; Tag and Value may be null.

@@ -11,8 +11,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     /// <inheritdoc />
     public partial class InitialSchema : Migration
     {
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Builds the four AppCacheTags22 columns. AddCacheTagConstraints takes the table built

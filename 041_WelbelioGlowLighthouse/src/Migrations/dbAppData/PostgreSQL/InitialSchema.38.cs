@@ -13,12 +13,10 @@ using ColumnOp = Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.Op
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     /// <inheritdoc />
     public partial class InitialSchema : Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal BuilderTuple4<ColumnOp, ColumnOp, ColumnOp, ColumnOp> CreateCacheTagColumns2(ColumnsBuilder table)
             {

@@ -13,11 +13,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     using AppCacheColumns = OperationBuilderTuple<ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder>;
 
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal void ConfigureAppCache38Key(CreateTableBuilder<AppCacheColumns> table)
             {

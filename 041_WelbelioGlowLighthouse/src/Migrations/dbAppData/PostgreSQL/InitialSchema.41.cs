@@ -13,7 +13,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         /// Groups the column and constraint definitions used when creating the cache-tag table and
         /// the wider tagged-record table.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// The first column is an identity column: PostgreSQL fills it when no value is given

@@ -7,7 +7,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     public partial class InitialSchema : Migration
     {
-      protected override void Up(MigrationBuilder migrationBuilder)
+      private void Up_42(MigrationBuilder migrationBuilder)
       {
         // Entries require both key and value. Each is capped at 16384 characters, and PostgreSQL
         // rejects longer strings on insert.

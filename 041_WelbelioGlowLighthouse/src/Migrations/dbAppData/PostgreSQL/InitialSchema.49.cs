@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_49(MigrationBuilder migrationBuilder)
         {
             // Id is an identity by default, so PostgreSQL numbers rows itself but still accepts an
             // explicit Id on insert. Tag and Value may be null and hold at most 16384 characters.

@@ -17,7 +17,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 
 	public partial class InitialSchema : Migration
 		{
-		[Serializable]
 		private sealed partial class ColumnDefinitions
 			{
 			internal void DefinePrimaryKey47(CreateTableBuilder<AppCacheColumns> table)
@@ -29,7 +28,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 
 			internal AppCacheColumns DefineColumns47(ColumnsBuilder table)
 				{
-				return DefineAppCacheColumns(table);
+				return DefineAppCacheColumns_InitialSchema_5(table);
 				}
 
 			internal void DefinePrimaryKey48(CreateTableBuilder<AppCacheColumns> table)
@@ -39,7 +38,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 
 			internal AppCacheColumns DefineColumns48(ColumnsBuilder table)
 				{
-				return DefineAppCacheColumns(table);
+				return DefineAppCacheColumns_InitialSchema_5(table);
 				}
 
 			internal void DefinePrimaryKey49(CreateTableBuilder<AppCacheColumns> table)
@@ -50,7 +49,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 			/// <summary>
 			/// Every cache table shares this, so a change here alters all of them at once.
 			/// </summary>
-			private static AppCacheColumns DefineAppCacheColumns(ColumnsBuilder table)
+			private static AppCacheColumns DefineAppCacheColumns_InitialSchema_5(ColumnsBuilder table)
 				{
 				// Identity "by default" still accepts an explicit id on insert, unlike "always".
 				// This column backs each table's primary key.

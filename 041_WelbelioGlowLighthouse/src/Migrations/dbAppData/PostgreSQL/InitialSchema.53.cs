@@ -8,12 +8,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL;
 
 /// <inheritdoc />
-[DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-[Migration("20240312115858_v0")]
-public class InitialSchema : Migration
+public partial class InitialSchema : Migration
 {
     /// <inheritdoc />
-    protected override void Up(MigrationBuilder migrationBuilder)
+    private void Up_53(MigrationBuilder migrationBuilder)
     {
         // Identity by default lets PostgreSQL number the rows but still accepts an explicit Id on
         // insert. Both expiration columns are non-null, so every entry must store a value for

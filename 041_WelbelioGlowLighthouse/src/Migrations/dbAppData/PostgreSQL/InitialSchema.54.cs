@@ -28,12 +28,9 @@ using CacheEntryColumns = global::OperationBuilderTuple3<
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
-	[DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-	[Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal CacheEntryColumns BuildColumns31(ColumnsBuilder table)
             {

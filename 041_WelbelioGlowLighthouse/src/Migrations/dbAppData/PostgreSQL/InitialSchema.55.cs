@@ -14,7 +14,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     public partial class InitialSchema : Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal BucketTagColumns BuildBucketTagColumnsFirst(ColumnsBuilder table)
             {

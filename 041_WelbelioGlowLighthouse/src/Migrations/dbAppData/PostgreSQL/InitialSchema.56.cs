@@ -18,15 +18,13 @@ using BucketTagColumns = global::OperationBuilderQuad<
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
         /// <summary>
         /// Each bucket set gets a column builder and a table configurator. Each pair must stay
         /// matched by number: Tags3 columns with the Tags3 keys and AppFSMBuckets3.
         /// </summary>
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             /// <summary>
             /// Both text columns are nullable and capped at 16384 characters. PostgreSQL rejects

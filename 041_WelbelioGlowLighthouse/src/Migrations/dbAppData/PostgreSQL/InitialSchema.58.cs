@@ -25,8 +25,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         /// Each tag table has a pair of methods: the Create method builds its columns, and the Add
         /// method sets the keys on the table built from those columns.
         /// </summary>
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal BucketTagColumns CreateBucketTagColumns7(ColumnsBuilder table)
             {

@@ -11,7 +11,7 @@ public partial class InitialSchema : Migration
     /// exist. No foreign keys are declared, so the order among the tables is free, and nothing in
     /// the database ties a row to a row in another table.
     /// </summary>
-    protected override void Up(MigrationBuilder migrationBuilder)
+    private void Up_59(MigrationBuilder migrationBuilder)
     {
         // Times are stored as bigint. revoked and expiration are the only nullable ones, so a null
         // there means the value is not set. Text limits such as 262144 (256 × 1024) count
@@ -390,7 +390,7 @@ public partial class InitialSchema : Migration
     }
 
     /// <inheritdoc />
-    protected override void Down(MigrationBuilder migrationBuilder)
+    private void Down_59(MigrationBuilder migrationBuilder)
     {
         // No foreign keys exist between these tables, so they can be dropped in any order.
         // Dropping a table also removes its key and indexes, so no DropIndex calls are needed.

@@ -13,9 +13,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     /// <inheritdoc />
     public partial class InitialSchema : Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
-            internal void BuildAppJobsTable(CreateTableBuilder<AppJobColumns> table)
+            internal void BuildAppJobsTable_InitialSchema_60(CreateTableBuilder<AppJobColumns> table)
             {
                 table.PrimaryKey("PK_AppJobs0", x => x.Id);
                 // Deleting a queue in AppJobQueues0 also deletes its AppJobs0 rows, and each

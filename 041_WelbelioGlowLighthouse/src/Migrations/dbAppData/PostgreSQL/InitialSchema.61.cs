@@ -6,12 +6,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_61(MigrationBuilder migrationBuilder)
         {
             // The maxLength of 16777216 (16 MiB, 2^24) on the bytea columns lives only in the EF
             // model, because PostgreSQL bytea takes no length modifier. Non-nullable columns get

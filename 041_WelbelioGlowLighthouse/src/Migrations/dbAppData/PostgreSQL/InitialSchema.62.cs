@@ -8,8 +8,6 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Microsoft.EntityFrameworkCore.Migrations.Migration
     {
         /// <summary>
@@ -18,7 +16,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         /// database records this migration's id in its history table, edits here are not re-applied
         /// there.
         /// </summary>
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_62(MigrationBuilder migrationBuilder)
         {
             // One row per account, keyed by account_uuid. The full image and both thumbnails are
             // stored inline as bytea, each with its own size, hash and content type. Every image

@@ -13,15 +13,14 @@ public partial class InitialSchema : Migration
     /// <summary>
     /// Holds no state, so every BuildColumns call creates a new, identical set of column builders.
     /// </summary>
-    [Serializable]
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
         /// <summary>
         /// Only records AddColumnOperation builders on the ColumnsBuilder passed in; nothing runs
         /// against the database here. With #nullable disable, only the nullable: argument decides
         /// whether a column accepts NULL, not the CLR type.
         /// </summary>
-        internal OperationBuilderTuple4<ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> BuildColumns(ColumnsBuilder table)
+        internal OperationBuilderTuple4<ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> BuildColumns_InitialSchema_65(ColumnsBuilder table)
         {
             // Arguments are positional, so moving, adding or removing one entry shifts which of
             // the thirty slots every later column fills; keep the order when editing. The

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_67(MigrationBuilder migrationBuilder)
         {
             // Strings are character varying(n), so PostgreSQL rejects a longer value with an error
             // instead of truncating it. The bytea columns carry no length in the database type, so
@@ -61,7 +61,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_67(MigrationBuilder migrationBuilder)
         {
             // Dropping the table also deletes every stored certificate and key, and rolling back
             // cannot recover them.

@@ -12,12 +12,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL;
 /// below and records that id in its history table, so changing it would make an existing database
 /// run this step again.
 /// </summary>
-[DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-[Migration("20240312115858_v0")]
-public class InitialSchema : Migration
+public partial class InitialSchema : Migration
 {
 	/// <inheritdoc />
-	protected override void Up(MigrationBuilder migrationBuilder)
+	private void Up_68(MigrationBuilder migrationBuilder)
 	{
 		// PostgreSQL enforces the varchar(n) limits, so longer text fails the insert. The bytea
 		// type takes no length, so the 16777216-byte (16 × 1024 × 1024) logo cap exists only in

@@ -10,12 +10,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL;
 
 /// <inheritdoc />
-[DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-[Migration("20240312115858_v0")]
 public partial class InitialSchema : Migration
 {
 	/// <inheritdoc />
-	protected override void Up(MigrationBuilder migrationBuilder)
+	private void Up_71(MigrationBuilder migrationBuilder)
 	{
 		// Non-nullable columns get no database default here, so every insert must give them a
 		// value. The bytea columns carry no length in their type, so the 16777216 maxLength is not

@@ -10,8 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     public partial class InitialSchema : Migration
     {
-        [Serializable]
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal void BuildAppJobs2Table(CreateTableBuilder<OperationBuilderTuple4<
                 ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation,

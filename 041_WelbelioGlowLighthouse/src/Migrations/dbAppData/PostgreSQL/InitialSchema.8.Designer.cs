@@ -8,8 +8,6 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     partial class InitialSchema
     {
     }

@@ -17,7 +17,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 
     public partial class InitialSchema : Migration
     {
-        private sealed class ColumnDefinitions
+        private sealed partial class ColumnDefinitions
         {
             internal void ConfigureBuckets29Table(CreateTableBuilder<BucketColumns> table)
             {

@@ -7,7 +7,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_82(MigrationBuilder migrationBuilder)
         {
             // PostgreSQL enforces the character varying limits as character counts, not bytes, so
             // an insert longer than its limit fails. The bytea columns carry no length in their

@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_86(MigrationBuilder migrationBuilder)
         {
             // With identity by default, the database fills AreaID when an insert omits it but
             // still accepts an explicit value. Explicit values do not advance the identity

@@ -7,15 +7,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL;
 
 public partial class InitialSchema : Migration
 {
-    [Serializable]
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
         /// <summary>
         /// Returns the thirty column builders as one positional tuple. None of the Column calls
         /// passes a name, so each column is told apart only by its place in the tuple: inserting,
         /// removing or reordering an entry changes which element every later column becomes.
         /// </summary>
-        internal OperationBuilderTuple4<ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> BuildColumns(ColumnsBuilder table)
+        internal OperationBuilderTuple4<ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder, ColumnBuilder> BuildColumns_InitialSchema_87(ColumnsBuilder table)
         {
             // Only the two string-free bigint entries at positions 26 and 30 and every text and
             // bytea column accept NULL; the uuid, the integer columns and the other bigint columns

@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
 	{
 		/// <inheritdoc />
-		protected override void Up ( MigrationBuilder migrationBuilder )
+		private void Up_InitialSchema_88( MigrationBuilder migrationBuilder )
 		{
 	// The varchar lengths are enforced by PostgreSQL and count characters, not bytes, so longer
 	// values make the insert fail. For example, a 300-character SenderObjectText is rejected by

@@ -9,12 +9,10 @@ using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
-    [DbContext(typeof(dbAppDataSchemaContext_PostgreSQL))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_89(MigrationBuilder migrationBuilder)
         {
             // Both tables reference queue tables that this step does not create, so AppJobQueues29
             // and AppJobQueues3 must already exist when it runs, or creating the foreign keys

@@ -25,7 +25,7 @@ public partial class InitialSchema : Migration
     /// Keeps the bucket table's column and key definitions out of the migration's Up and Down
     /// bodies.
     /// </summary>
-    private sealed class ColumnDefinitions
+    private sealed partial class ColumnDefinitions
     {
         /// <summary>
         /// Builds the eleven bucket columns. Strings over a varchar limit, such as 1025 characters

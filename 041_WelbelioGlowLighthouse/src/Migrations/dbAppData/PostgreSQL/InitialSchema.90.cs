@@ -7,7 +7,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_90(MigrationBuilder migrationBuilder)
         {
             // The varchar limits are enforced by PostgreSQL, and longer strings fail the insert.
             // The bytea columns have no length modifier, so their 16777216-byte (16 MiB) maxLength

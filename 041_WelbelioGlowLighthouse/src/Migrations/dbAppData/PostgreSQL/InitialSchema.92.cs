@@ -16,7 +16,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         /// 262144 = 256 × 1024 for Data_tmp. The bytea type carries no length, so the 16777216-byte
         /// limit (16 × 1024 × 1024) on RawData and RawData2 is not checked by the database.
         /// </summary>
-        static Func<ColumnsBuilder, object> ColumnDefinitions =
+        static Func<ColumnsBuilder, object> ColumnDefinitions_InitialSchema_92 =
         (table) => new
         {
             Id = table.Column<Guid>(type: "uuid", nullable: false),

@@ -11,7 +11,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class InitialSchema : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_95(MigrationBuilder migrationBuilder)
         {
             // Id has no SQL default, so every insert must carry the Guid. LastUpdateTimeUTC gets
             // CURRENT_TIMESTAMP only when an insert leaves it out; this table defines nothing that
@@ -213,7 +213,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_95(MigrationBuilder migrationBuilder)
         {
             // No table has a foreign key, so the drop order does not matter. Dropping a table also
             // drops its indexes and primary key, so they are not dropped one by one.

@@ -8,15 +8,13 @@ using dbSchema = Welbelio.Glow.Lighthouse.AppDataDatabase.dbAppDataSchemaContext
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
-    [DbContext(typeof(dbSchema))]
-    [Migration("20240312115858_v0")]
     public partial class InitialSchema : Migration
     {
         /// <summary>
         /// EF Core records this migration's id in its history table once Up has run. Edits made
         /// after a database has applied it never reach that database.
         /// </summary>
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_99(MigrationBuilder migrationBuilder)
         {
             // Each varchar(n) limit is enforced by PostgreSQL, so a longer value makes the insert
             // or update fail. The bytea columns carry no length in their database type, so the

@@ -2,7 +2,6 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
-using Welbelio.Glow.Lighthouse.AppData.v2024_08_03.Entities;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
 
 #nullable disable

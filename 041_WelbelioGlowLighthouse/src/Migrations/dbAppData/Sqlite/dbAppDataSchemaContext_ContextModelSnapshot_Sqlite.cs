@@ -46,12 +46,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -82,12 +80,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -118,12 +114,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -154,12 +148,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -190,12 +182,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -226,12 +216,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -262,12 +250,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -298,12 +284,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -334,12 +318,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -370,12 +352,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -406,12 +386,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -442,12 +420,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -478,12 +454,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -514,12 +488,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -550,12 +522,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -586,12 +556,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -622,12 +590,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -658,12 +624,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -694,12 +658,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -730,12 +692,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -766,12 +726,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -802,12 +760,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -838,12 +794,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -874,12 +828,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -910,12 +862,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -3510,7 +3460,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -3537,11 +3486,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -3560,7 +3507,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -3587,11 +3533,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -3610,7 +3554,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -3637,11 +3580,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -3660,7 +3601,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -3687,11 +3627,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -3710,7 +3648,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -3737,11 +3674,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -3760,7 +3695,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -3787,11 +3721,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -3810,7 +3742,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -3837,11 +3768,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -3860,7 +3789,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -3887,11 +3815,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -3910,7 +3836,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -3937,11 +3862,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -3960,7 +3883,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -3987,11 +3909,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -4010,7 +3930,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -4037,11 +3956,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -4060,7 +3977,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -4087,11 +4003,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -4110,7 +4024,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -4137,11 +4050,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -4160,7 +4071,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -4187,11 +4097,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -4210,7 +4118,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -4237,11 +4144,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -4260,7 +4165,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -4287,11 +4191,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -4310,7 +4212,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -4337,11 +4238,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -4360,7 +4259,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -4387,11 +4285,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -4410,7 +4306,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -4437,11 +4332,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -4460,7 +4353,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -4487,11 +4379,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -4510,7 +4400,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -4537,11 +4426,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -4560,7 +4447,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -4587,11 +4473,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -4610,7 +4494,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -4637,11 +4520,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -4660,7 +4541,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -4687,11 +4567,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -4710,7 +4588,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("DisplayName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -4737,11 +4614,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -5412,7 +5287,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -5432,7 +5306,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -5458,12 +5331,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -5481,7 +5352,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -5509,7 +5379,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -5529,7 +5398,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -5555,12 +5423,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -5578,7 +5444,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -5606,7 +5471,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -5626,7 +5490,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -5652,12 +5515,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -5675,7 +5536,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -5703,7 +5563,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -5723,7 +5582,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -5749,12 +5607,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -5772,7 +5628,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -5800,7 +5655,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -5820,7 +5674,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -5846,12 +5699,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -5869,7 +5720,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -5897,7 +5747,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -5917,7 +5766,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -5943,12 +5791,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -5966,7 +5812,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -5994,7 +5839,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -6014,7 +5858,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -6040,12 +5883,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -6063,7 +5904,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -6091,7 +5931,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -6111,7 +5950,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -6137,12 +5975,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -6160,7 +5996,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -6188,7 +6023,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -6208,7 +6042,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -6234,12 +6067,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -6257,7 +6088,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -6285,7 +6115,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -6305,7 +6134,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -6331,12 +6159,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -6354,7 +6180,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -6382,7 +6207,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -6402,7 +6226,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -6428,12 +6251,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -6451,7 +6272,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -6479,7 +6299,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -6499,7 +6318,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -6525,12 +6343,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -6548,7 +6364,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -6576,7 +6391,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -6596,7 +6410,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -6622,12 +6435,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -6645,7 +6456,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -6673,7 +6483,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -6693,7 +6502,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -6719,12 +6527,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -6742,7 +6548,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -6770,7 +6575,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -6790,7 +6594,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -6816,12 +6619,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -6839,7 +6640,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -6867,7 +6667,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -6887,7 +6686,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -6913,12 +6711,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -6936,7 +6732,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -6964,7 +6759,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -6984,7 +6778,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -7010,12 +6803,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -7033,7 +6824,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -7061,7 +6851,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -7081,7 +6870,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -7107,12 +6895,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -7130,7 +6916,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -7158,7 +6943,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -7178,7 +6962,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -7204,12 +6987,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -7227,7 +7008,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -7255,7 +7035,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -7275,7 +7054,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -7301,12 +7079,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -7324,7 +7100,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -7352,7 +7127,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -7372,7 +7146,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -7398,12 +7171,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -7421,7 +7192,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -7449,7 +7219,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -7469,7 +7238,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -7495,12 +7263,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -7518,7 +7284,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -7546,7 +7311,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -7566,7 +7330,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -7592,12 +7355,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -7615,7 +7376,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -7643,7 +7403,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -7663,7 +7422,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -7689,12 +7447,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -7712,7 +7468,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -7740,7 +7495,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -7760,7 +7514,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -7786,12 +7539,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.PrimitiveCollection<string>("PendingStateIds")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("RayId")
@@ -7809,7 +7560,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("UserStatesJson")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("TEXT");
 
@@ -7846,12 +7596,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -7862,17 +7610,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -7883,7 +7628,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -7922,12 +7666,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -7938,17 +7680,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -7959,7 +7698,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -7998,12 +7736,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -8014,17 +7750,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -8035,7 +7768,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -8074,12 +7806,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -8090,17 +7820,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -8111,7 +7838,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -8150,12 +7876,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -8166,17 +7890,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -8187,7 +7908,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -8226,12 +7946,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -8242,17 +7960,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -8263,7 +7978,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -8302,12 +8016,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -8318,17 +8030,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -8339,7 +8048,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -8378,12 +8086,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -8394,17 +8100,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -8415,7 +8118,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -8454,12 +8156,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -8470,17 +8170,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -8491,7 +8188,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -8530,12 +8226,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -8546,17 +8240,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -8567,7 +8258,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -8606,12 +8296,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -8622,17 +8310,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -8643,7 +8328,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -8682,12 +8366,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -8698,17 +8380,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -8719,7 +8398,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -8758,12 +8436,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -8774,17 +8450,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -8795,7 +8468,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -8834,12 +8506,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -8850,17 +8520,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -8871,7 +8538,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -8910,12 +8576,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -8926,17 +8590,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -8947,7 +8608,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -8986,12 +8646,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -9002,17 +8660,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -9023,7 +8678,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -9062,12 +8716,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -9078,17 +8730,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -9099,7 +8748,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -9138,12 +8786,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -9154,17 +8800,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -9175,7 +8818,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -9214,12 +8856,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -9230,17 +8870,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -9251,7 +8888,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -9290,12 +8926,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -9306,17 +8940,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -9327,7 +8958,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -9366,12 +8996,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -9382,17 +9010,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -9403,7 +9028,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -9442,12 +9066,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -9458,17 +9080,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -9479,7 +9098,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -9518,12 +9136,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -9534,17 +9150,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -9555,7 +9168,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -9594,12 +9206,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -9610,17 +9220,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -9631,7 +9238,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -9670,12 +9276,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -9686,17 +9290,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -9707,7 +9308,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -9733,7 +9333,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -9753,7 +9352,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -9773,7 +9371,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -9793,7 +9390,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -9813,7 +9409,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -9833,7 +9428,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -9853,7 +9447,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -9873,7 +9466,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -9893,7 +9485,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -9913,7 +9504,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -9933,7 +9523,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -9953,7 +9542,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -9973,7 +9561,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -9993,7 +9580,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -10013,7 +9599,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -10033,7 +9618,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -10053,7 +9637,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -10073,7 +9656,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -10093,7 +9675,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -10113,7 +9694,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -10133,7 +9713,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -10153,7 +9732,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -10173,7 +9751,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -10193,7 +9770,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -10213,7 +9789,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -10237,7 +9812,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -10248,7 +9822,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -10256,7 +9829,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -10267,12 +9839,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -10292,7 +9862,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -10300,12 +9869,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -10313,7 +9880,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -10327,7 +9893,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -10357,7 +9922,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -10368,7 +9932,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -10376,7 +9939,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -10387,12 +9949,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -10412,7 +9972,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -10420,12 +9979,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -10433,7 +9990,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -10447,7 +10003,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -10477,7 +10032,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -10488,7 +10042,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -10496,7 +10049,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -10507,12 +10059,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -10532,7 +10082,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -10540,12 +10089,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -10553,7 +10100,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -10567,7 +10113,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -10597,7 +10142,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -10608,7 +10152,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -10616,7 +10159,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -10627,12 +10169,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -10652,7 +10192,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -10660,12 +10199,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -10673,7 +10210,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -10687,7 +10223,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -10717,7 +10252,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -10728,7 +10262,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -10736,7 +10269,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -10747,12 +10279,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -10772,7 +10302,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -10780,12 +10309,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -10793,7 +10320,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -10807,7 +10333,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -10837,7 +10362,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -10848,7 +10372,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -10856,7 +10379,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -10867,12 +10389,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -10892,7 +10412,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -10900,12 +10419,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -10913,7 +10430,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -10927,7 +10443,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -10957,7 +10472,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -10968,7 +10482,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -10976,7 +10489,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -10987,12 +10499,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -11012,7 +10522,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -11020,12 +10529,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -11033,7 +10540,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -11047,7 +10553,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -11077,7 +10582,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -11088,7 +10592,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -11096,7 +10599,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -11107,12 +10609,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -11132,7 +10632,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -11140,12 +10639,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -11153,7 +10650,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -11167,7 +10663,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -11197,7 +10692,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -11208,7 +10702,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -11216,7 +10709,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -11227,12 +10719,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -11252,7 +10742,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -11260,12 +10749,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -11273,7 +10760,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -11287,7 +10773,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -11317,7 +10802,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -11328,7 +10812,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -11336,7 +10819,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -11347,12 +10829,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -11372,7 +10852,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -11380,12 +10859,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -11393,7 +10870,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -11407,7 +10883,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -11437,7 +10912,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -11448,7 +10922,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -11456,7 +10929,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -11467,12 +10939,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -11492,7 +10962,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -11500,12 +10969,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -11513,7 +10980,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -11527,7 +10993,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -11557,7 +11022,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -11568,7 +11032,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -11576,7 +11039,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -11587,12 +11049,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -11612,7 +11072,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -11620,12 +11079,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -11633,7 +11090,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -11647,7 +11103,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -11677,7 +11132,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -11688,7 +11142,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -11696,7 +11149,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -11707,12 +11159,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -11732,7 +11182,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -11740,12 +11189,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -11753,7 +11200,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -11767,7 +11213,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -11797,7 +11242,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -11808,7 +11252,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -11816,7 +11259,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -11827,12 +11269,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -11852,7 +11292,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -11860,12 +11299,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -11873,7 +11310,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -11887,7 +11323,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -11917,7 +11352,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -11928,7 +11362,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -11936,7 +11369,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -11947,12 +11379,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -11972,7 +11402,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -11980,12 +11409,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -11993,7 +11420,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -12007,7 +11433,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -12037,7 +11462,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -12048,7 +11472,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -12056,7 +11479,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -12067,12 +11489,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -12092,7 +11512,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -12100,12 +11519,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -12113,7 +11530,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -12127,7 +11543,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -12157,7 +11572,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -12168,7 +11582,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -12176,7 +11589,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -12187,12 +11599,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -12212,7 +11622,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -12220,12 +11629,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -12233,7 +11640,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -12247,7 +11653,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -12277,7 +11682,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -12288,7 +11692,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -12296,7 +11699,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -12307,12 +11709,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -12332,7 +11732,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -12340,12 +11739,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -12353,7 +11750,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -12367,7 +11763,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -12397,7 +11792,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -12408,7 +11802,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -12416,7 +11809,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -12427,12 +11819,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -12452,7 +11842,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -12460,12 +11849,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -12473,7 +11860,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -12487,7 +11873,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -12517,7 +11902,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -12528,7 +11912,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -12536,7 +11919,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -12547,12 +11929,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -12572,7 +11952,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -12580,12 +11959,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -12593,7 +11970,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -12607,7 +11983,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -12637,7 +12012,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -12648,7 +12022,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -12656,7 +12029,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -12667,12 +12039,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -12692,7 +12062,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -12700,12 +12069,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -12713,7 +12080,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -12727,7 +12093,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -12757,7 +12122,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -12768,7 +12132,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -12776,7 +12139,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -12787,12 +12149,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -12812,7 +12172,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -12820,12 +12179,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -12833,7 +12190,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -12847,7 +12203,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -12877,7 +12232,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -12888,7 +12242,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -12896,7 +12249,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -12907,12 +12259,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -12932,7 +12282,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -12940,12 +12289,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -12953,7 +12300,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -12967,7 +12313,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -12997,7 +12342,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -13008,7 +12352,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -13016,7 +12359,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -13027,12 +12369,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -13052,7 +12392,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -13060,12 +12399,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -13073,7 +12410,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -13087,7 +12423,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -13117,7 +12452,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("AssignedToEntity")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -13128,7 +12462,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CronExpression")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -13136,7 +12469,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(4096)
                         .HasColumnType("TEXT");
 
@@ -13147,12 +12479,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("FailureException")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("FailureMessage")
-                        .IsRequired()
                         .HasMaxLength(262144)
                         .HasColumnType("TEXT");
 
@@ -13172,7 +12502,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ParentRayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
@@ -13180,12 +12509,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("RayId")
-                        .IsRequired()
                         .HasMaxLength(32)
                         .HasColumnType("TEXT");
 
                     b.Property<byte[]>("RequestData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -13193,7 +12520,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("ResultData")
-                        .IsRequired()
                         .HasMaxLength(16777216)
                         .HasColumnType("BLOB");
 
@@ -13207,7 +12533,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("StatusMessage")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
@@ -13257,11 +12582,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -13302,11 +12625,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -13347,11 +12668,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -13392,11 +12711,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -13437,11 +12754,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -13482,11 +12797,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -13527,11 +12840,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -13572,11 +12883,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -13617,11 +12926,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -13662,11 +12969,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -13707,11 +13012,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -13752,11 +13055,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -13797,11 +13098,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -13842,11 +13141,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -13887,11 +13184,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -13932,11 +13227,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -13977,11 +13270,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -14022,11 +13313,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -14067,11 +13356,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -14112,11 +13399,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -14157,11 +13442,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -14202,11 +13485,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -14247,11 +13528,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -14292,11 +13571,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -14337,11 +13614,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
@@ -15008,7 +14283,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15028,7 +14302,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15048,7 +14321,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15068,7 +14340,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15088,7 +14359,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15108,7 +14378,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15128,7 +14397,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15148,7 +14416,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15168,7 +14435,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15188,7 +14454,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15208,7 +14473,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15228,7 +14492,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15248,7 +14511,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15268,7 +14530,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15288,7 +14549,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15308,7 +14568,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15328,7 +14587,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15348,7 +14606,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15368,7 +14625,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15388,7 +14644,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15408,7 +14663,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15428,7 +14682,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15448,7 +14701,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15468,7 +14720,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15488,7 +14739,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasMaxLength(16384)
                         .HasColumnType("TEXT");
 
@@ -15509,7 +14759,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasMaxLength(8192)
                         .HasColumnType("TEXT");
 
@@ -15533,12 +14782,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
                     b.Property<string>("ServiceNameNormalized")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 

@@ -18,7 +18,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.MySql
     /// </summary>
     [DbContext(typeof(dbLoggingSchemaContext_MySql))]
     [Migration("20250407082932_v1")]
-    public class ReplaceLogEntryPropertyRayForeignKeys : Migration
+    public partial class ReplaceLogEntryPropertyRayForeignKeys : Migration
     {
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)

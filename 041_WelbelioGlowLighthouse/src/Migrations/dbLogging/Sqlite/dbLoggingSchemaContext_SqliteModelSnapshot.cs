@@ -2043,7 +2043,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ActionName")
-                        .IsRequired()
                         .HasMaxLength(512)
                         .HasColumnType("TEXT");
 
@@ -2061,7 +2060,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ModuleName")
-                        .IsRequired()
                         .HasMaxLength(512)
                         .HasColumnType("TEXT");
 
@@ -2069,7 +2067,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(512)
                         .HasColumnType("TEXT");
 

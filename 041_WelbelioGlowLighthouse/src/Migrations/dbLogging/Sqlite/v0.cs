@@ -38,9 +38,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
                 {
                     Id = table.Column<int>(type: "INTEGER", nullable: false)
                         .Annotation("Sqlite:Autoincrement", true),
-                    ServiceName = table.Column<string>(type: "TEXT", maxLength: 512, nullable: false),
-                    ModuleName = table.Column<string>(type: "TEXT", maxLength: 512, nullable: false),
-                    ActionName = table.Column<string>(type: "TEXT", maxLength: 512, nullable: false),
+                    ServiceName = table.Column<string>(type: "TEXT", maxLength: 512, nullable: true),
+                    ModuleName = table.Column<string>(type: "TEXT", maxLength: 512, nullable: true),
+                    ActionName = table.Column<string>(type: "TEXT", maxLength: 512, nullable: true),
                     EntityType = table.Column<string>(type: "TEXT", maxLength: 512, nullable: false),
                     EntityId = table.Column<string>(type: "TEXT", maxLength: 512, nullable: false),
                     IsOrphan = table.Column<bool>(type: "INTEGER", nullable: false),

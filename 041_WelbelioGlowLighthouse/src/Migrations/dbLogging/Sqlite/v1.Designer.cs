@@ -4471,7 +4471,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ActionName")
-                        .IsRequired()
                         .HasMaxLength(512)
                         .HasColumnType("TEXT");
 
@@ -4489,7 +4488,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ModuleName")
-                        .IsRequired()
                         .HasMaxLength(512)
                         .HasColumnType("TEXT");
 
@@ -4497,7 +4495,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("ServiceName")
-                        .IsRequired()
                         .HasMaxLength(512)
                         .HasColumnType("TEXT");
 

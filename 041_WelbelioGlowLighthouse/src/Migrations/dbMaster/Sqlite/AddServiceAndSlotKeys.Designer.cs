@@ -2009,7 +2009,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMaster.Sqlite
                 {
                     b.HasOne("Welbelio.Glow.Lighthouse.QuantumSpace", "QuantumSpace")
                         .WithMany("Jobs")
-                        .HasForeignKey("QuantumSpaceId");
+                        .HasForeignKey("QuantumSpaceId")
+                        .OnDelete(DeleteBehavior.Cascade);
 
                     b.HasOne("Welbelio.Glow.Lighthouse.User", "User")
                         .WithMany("Jobs_TargetUser")
@@ -2192,7 +2193,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMaster.Sqlite
                 {
                     b.HasOne("Welbelio.Glow.Lighthouse.QuantumSpace", "QuantumSpace")
                         .WithMany()
-                        .HasForeignKey("QuantumSpaceId");
+                        .HasForeignKey("QuantumSpaceId")
+                        .OnDelete(DeleteBehavior.Cascade);
 
                     b.Navigation("QuantumSpace");
                 });

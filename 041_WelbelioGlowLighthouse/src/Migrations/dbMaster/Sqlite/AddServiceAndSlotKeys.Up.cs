@@ -861,7 +861,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMaster.Sqlite
                         name: "FK_Jobs_QuantumSpaces_QuantumSpaceId",
                         column: x => x.QuantumSpaceId,
                         principalTable: "QuantumSpaces",
-                        principalColumn: "Id");
+                        principalColumn: "Id",
+                        onDelete: ReferentialAction.Cascade);
                     table.ForeignKey(
                         name: "FK_Jobs_Users_UserId",
                         column: x => x.UserId,
@@ -1001,7 +1002,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMaster.Sqlite
                         name: "FK_SlotReservations_QuantumSpaces_QuantumSpaceId",
                         column: x => x.QuantumSpaceId,
                         principalTable: "QuantumSpaces",
-                        principalColumn: "Id");
+                        principalColumn: "Id",
+                        onDelete: ReferentialAction.Cascade);
                 });
 
             migrationBuilder.CreateTable(

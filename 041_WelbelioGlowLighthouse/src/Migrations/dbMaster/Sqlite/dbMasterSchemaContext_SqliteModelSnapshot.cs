@@ -2008,7 +2008,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMaster.Sqlite
                 {
                     b.HasOne("Welbelio.Glow.Lighthouse.QuantumSpace", "QuantumSpace")
                         .WithMany("Jobs")
-                        .HasForeignKey("QuantumSpaceId");
+                        .HasForeignKey("QuantumSpaceId")
+                        .OnDelete(DeleteBehavior.Cascade);
 
                     b.HasOne("Welbelio.Glow.Lighthouse.User", "User")
                         .WithMany("Jobs_TargetUser")
@@ -2191,7 +2192,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMaster.Sqlite
                 {
                     b.HasOne("Welbelio.Glow.Lighthouse.QuantumSpace", "QuantumSpace")
                         .WithMany()
-                        .HasForeignKey("QuantumSpaceId");
+                        .HasForeignKey("QuantumSpaceId")
+                        .OnDelete(DeleteBehavior.Cascade);
 
                     b.Navigation("QuantumSpace");
                 });

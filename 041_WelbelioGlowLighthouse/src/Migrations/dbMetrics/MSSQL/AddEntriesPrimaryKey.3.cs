@@ -6,8 +6,6 @@ using Welbelio.Glow.Lighthouse.MetricsDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.MSSQL
 {
-    [DbContext(typeof(dbMetricsSchemaContext_MSSQL))]
-    [Migration("20250105231400_v0")]
     public partial class AddEntriesPrimaryKey : Migration
     {
     }

@@ -10,11 +10,9 @@ using Microsoft.EntityFrameworkCore.Migrations.Operations.Builders;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.MSSQL
 {
-    [DbContext(typeof(Welbelio.Glow.Lighthouse.MetricsDatabase.dbMetricsSchemaContext_MSSQL))]
-    [Migration("20250105231400_v0")]
-    public class AddEntriesPrimaryKey : Migration
+    public partial class AddEntriesPrimaryKey : Migration
     {
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_7(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.CreateTable(
                 name: "Entries",
@@ -47,7 +45,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.MSSQL
                 });
         }
 
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_7(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.DropTable(
                 name: "Entries");

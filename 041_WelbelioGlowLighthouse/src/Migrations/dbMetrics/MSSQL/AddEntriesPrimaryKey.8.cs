@@ -9,7 +9,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.MSSQL
     public partial class AddEntriesPrimaryKey : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_8(MigrationBuilder migrationBuilder)
         {
             // Only the two key columns are required; every metric column is nullable, so a sample
             // may leave out any figure it did not collect. The int columns accept at most

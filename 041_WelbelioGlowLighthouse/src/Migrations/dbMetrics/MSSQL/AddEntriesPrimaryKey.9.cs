@@ -10,11 +10,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.MSSQL
     /// <summary>
     /// v0
     /// </summary>
-    [DbContext(typeof(dbMetricsSchemaContext_MSSQL))]
-    [Migration("20250105231400_v0")]
     public partial class AddEntriesPrimaryKey : Migration
     {
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_9(MigrationBuilder migrationBuilder)
         {
             // Both columns are non-nullable, so every entry needs a timestamp and a metadata
             // reference.
@@ -34,7 +32,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.MSSQL
                 });
         }
 
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_9(MigrationBuilder migrationBuilder)
         {
         }
     }

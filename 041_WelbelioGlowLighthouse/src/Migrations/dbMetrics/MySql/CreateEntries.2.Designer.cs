@@ -7,7 +7,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.MySql
 
     public partial class CreateEntries : Migration
     {
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_2D(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.CreateTable(
                 name: "Entries",

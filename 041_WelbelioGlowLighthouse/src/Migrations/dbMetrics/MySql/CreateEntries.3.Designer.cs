@@ -11,12 +11,10 @@ using Welbelio.Glow.Lighthouse.MetricsDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.MySql
 {
-    [DbContext(typeof(dbMetricsSchemaContext_MySql))]
-    [Migration("20250105231355_v0")]
     partial class CreateEntries
     {
         /// <inheritdoc />
-        protected override void BuildTargetModel(ModelBuilder modelBuilder)
+        private void BuildTargetModel_3D(ModelBuilder modelBuilder)
         {
 #pragma warning disable 612, 618
             modelBuilder

@@ -6,8 +6,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.MySql
 {
     /// <inheritdoc />
-    [DbContext(typeof(Welbelio.Glow.Lighthouse.MetricsDatabase.dbMetricsSchemaContext_MySql))]
-    [Migration("20250105231355_v0")]
     public partial class CreateEntries : Migration
     {
         /// <summary>

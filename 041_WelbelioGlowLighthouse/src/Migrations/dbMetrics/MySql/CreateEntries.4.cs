@@ -7,8 +7,6 @@ using Microsoft.EntityFrameworkCore.Metadata;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.MySql
 {
     /// <inheritdoc />
-    [DbContext(typeof(MetricsDatabase.dbMetricsSchemaContext_MySql))]
-    [Migration("20250105231355_v0")]
     public partial class CreateEntries : Migration
     {
     }

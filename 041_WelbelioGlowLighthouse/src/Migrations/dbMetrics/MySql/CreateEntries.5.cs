@@ -12,7 +12,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.MySql
     public partial class CreateEntries : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_5(MigrationBuilder migrationBuilder)
         {
             // MetricMetadata is created first because the foreign key on MetricEntry refers to it,
             // so the reverse order would fail.

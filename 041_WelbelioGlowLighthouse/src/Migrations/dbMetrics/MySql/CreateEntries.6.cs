@@ -10,7 +10,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.MySql
     public partial class CreateEntries : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_6(MigrationBuilder migrationBuilder)
         {
             // Only Level0 is required and Level1 to Level20 accept null, so every row carries at
             // least one level. The MySQL timestamp type converts values between the session time
@@ -54,7 +54,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.MySql
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_6(MigrationBuilder migrationBuilder)
         {
             // Rolling back drops every stored entry along with the table.
             migrationBuilder.DropTable(

@@ -1,7 +1,6 @@
 using System;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
-using Welbelio.Glow.Base.Entities.MetricsDatabase;
 using Welbelio.Glow.Lighthouse.MetricsDatabase;
 
 #nullable disable
@@ -9,12 +8,10 @@ using Welbelio.Glow.Lighthouse.MetricsDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.PostgreSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbMetricsSchemaContext_PostgreSQL))]
-    [Migration("20250105231404_v0")]
     public partial class CreateEntriesTable : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_10(MigrationBuilder migrationBuilder)
         {
             // Count02 to Count20 hold at most 10 digits with 5 after the point, so a value must
             // stay below 100000 in magnitude or PostgreSQL rejects the row; extra decimals round,
@@ -57,7 +54,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.PostgreSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_10(MigrationBuilder migrationBuilder)
         {
             // Dropping the table deletes every stored sample with it.
             migrationBuilder.DropTable(

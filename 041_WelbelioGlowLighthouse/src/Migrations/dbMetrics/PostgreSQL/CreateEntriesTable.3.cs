@@ -12,13 +12,13 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.PostgreSQL
     public partial class CreateEntriesTable : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_3(MigrationBuilder migrationBuilder)
         {
 
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_3(MigrationBuilder migrationBuilder)
         {
 
         }

@@ -7,12 +7,10 @@ using Welbelio.Glow.Lighthouse.MetricsDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.PostgreSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbMetricsSchemaContext_PostgreSQL))]
-    [Migration("20250105231404_v0")]
     public partial class CreateEntriesTable : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_4(MigrationBuilder migrationBuilder)
         {
             // All fifty Property columns are nullable, so a row can leave any of them unset, and a
             // null reads back differently from false. The host column is also nullable and is

@@ -6,12 +6,10 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.PostgreSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(Welbelio.Glow.Lighthouse.MetricsDatabase.dbMetricsSchemaContext_PostgreSQL))]
-    [Migration("20250105231404_v0")]
     public partial class CreateEntriesTable : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_5(MigrationBuilder migrationBuilder)
         {
 			// Both ID sequences start at 1 and live in the dbMetrics schema beside the table.
 			migrationBuilder.CreateSequence<int>(
@@ -44,7 +42,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.PostgreSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_5(MigrationBuilder migrationBuilder)
         {
             // Down undoes Up in reverse order, dropping the table before the two sequences.
             migrationBuilder.DropTable(

@@ -2,7 +2,6 @@
 using System;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
-using Welbelio.Database;
 using Welbelio.Glow.Lighthouse.MetricsDatabase;
 
 #nullable disable
@@ -10,12 +9,10 @@ using Welbelio.Glow.Lighthouse.MetricsDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.PostgreSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbMetricsSchemaContext_PostgreSQL))]
-    [Migration("20250105231404_v0")]
-    public class CreateEntriesTable : Migration
+    public partial class CreateEntriesTable : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
+        private void Up_6(MigrationBuilder migrationBuilder)
         {
             // All measurement columns are nullable, so a row holds any subset of readings.
             // Illumination is unsigned in the model but stored as bigint, which covers 0 to
@@ -153,7 +150,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.PostgreSQL
         }
 
         /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
+        private void Down_6(MigrationBuilder migrationBuilder)
         {
             // Tables are dropped in the reverse of their creation order, and each drop removes
             // that table's indexes with it.

@@ -10,12 +10,10 @@ using Welbelio.Glow.Lighthouse.MetricsDatabase;
 
 namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.PostgreSQL
 {
-    [DbContext(typeof(dbMetricsSchemaContext_PostgreSQL))]
-    [Migration("20250105231404_v0")]
     public partial class CreateEntriesTable : Migration
     {
         /// <inheritdoc />
-        protected override void BuildTargetModel(ModelBuilder modelBuilder)
+        private void BuildTargetModel_7(ModelBuilder modelBuilder)
         {
 #pragma warning disable 612, 618
             NpgsqlModelBuilderExtensions.HasPostgresExtension(modelBuilder, "fuzzystrmatch")

@@ -9,12 +9,10 @@ using Welbelio.Glow.Lighthouse.MetricsDatabase;
 namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.PostgreSQL
 {
     /// <inheritdoc />
-    [DbContext(typeof(dbMetricsSchemaContext_PostgreSQL))]
-    [Migration("20250105231404_v0")]
     public partial class CreateEntriesTable : Migration
     {
         /// <inheritdoc />
-        protected override void Up(MigrationBuilder mb)
+        private void Up_8(MigrationBuilder mb)
         {
             // The varchar limits (300, 124, 50) make PostgreSQL reject longer values rather than
             // truncate them. AgentOS is a byte stored as smallint, since PostgreSQL has no

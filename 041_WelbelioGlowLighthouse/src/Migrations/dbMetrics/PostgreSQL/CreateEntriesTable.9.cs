@@ -8,8 +8,6 @@ using ColumnBuilder = Microsoft.EntityFrameworkCore.Migrations.Operations.Builde
 namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.PostgreSQL
 {
     /// <inheritdoc />
-    [Microsoft.EntityFrameworkCore.Infrastructure.DbContext(typeof(dbMetricsSchemaContext_PostgreSQL))]
-    [Migration("20250105231404_v0")]
     public partial class CreateEntriesTable : Microsoft.EntityFrameworkCore.Migrations.Migration
     {
         private sealed partial class EntriesTableDefinition

@@ -5,7 +5,7 @@ using AddColumnBuilder = Microsoft.EntityFrameworkCore.Migrations.Operations.Bui
 
 #nullable disable
 
-namespace Acme.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
+namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
 {
     public partial class InitialSchema : Migration
     {

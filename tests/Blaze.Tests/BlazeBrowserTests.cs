@@ -1,0 +1,171 @@
+using System.Diagnostics;
+using System.Net.Http;
+using System.Net.WebSockets;
+using System.Text;
+using System.Text.Json;
+using Welbelio.Glow.Base.Blaze;
+using Welbelio.Glow.Blaze;
+using Xunit;
+using CreateConnectionViewModel = Welbelio.Glow.Base.Blaze.ViewModels.Pages.Login.CreateConnectionViewModel;
+
+namespace Lighthouse.Tests;
+
+/// <summary>A test that needs Debian's Chromium (/usr/bin/chromium); skipped when it is absent.</summary>
+public sealed class ChromiumFactAttribute : FactAttribute
+{
+    public const string ChromiumPath = "/usr/bin/chromium";
+
+    public ChromiumFactAttribute()
+    {
+        if (!File.Exists(ChromiumPath))
+            Skip = $"{ChromiumPath} is absent (install Debian's chromium package to run the Blaze browser test)";
+    }
+}
+
+/// <summary>
+/// The Blaze desktop app as a user meets it: started as its own process on the Photino stand-in
+/// (Blazor Server on 127.0.0.1), with a stored connection profile for the fixture's Lighthouse,
+/// opened in headless Chromium driven over the DevTools protocol. The login page lists the
+/// profile; clicking it logs in and shows the quantum spaces, with Lighthouse's Default space.
+/// </summary>
+[Collection(LighthouseCollection.Name)]
+public sealed class BlazeBrowserTests
+{
+    readonly LighthouseFixture fx;
+
+    public BlazeBrowserTests(LighthouseFixture fx) => this.fx = fx;
+
+    [ChromiumFact]
+    public async Task LoginPage_ConnectWithProfile_ShowsQuantumSpaces()
+    {
+        var home = Path.Combine(fx.TempPath, "blaze-home");
+        var configHome = Path.Combine(home, ".config");
+        // the profile, where the app's LiteDB UserData.db is under this home
+        DB.dbPathName = Path.Combine(configHome, "Welbelio", "Glow", "Blaze", "UserData.db");
+        Directory.CreateDirectory(Path.GetDirectoryName(DB.dbPathName)!);
+        await CreateConnectionViewModel.CreateOrUpdate(new ConnectionDescriptor
+        {
+            Name = "fixture",
+            Hostname = "127.0.0.1",
+            Port = LighthouseFixture.ChannelPort,
+            Username = LighthouseFixture.AdminUsername,
+            PasswordHash = Welbelio.Glow.API.Internal.Lighthouse.Helpers.PasswordHash(LighthouseFixture.AdminPassword),
+            Directory = "/",
+            NotificationChannelToken = Guid.CreateVersion7(),
+        });
+
+        var url = $"http://127.0.0.1:{LighthouseFixture.GetFreePort()}";
+        var app = Path.Combine(AppContext.BaseDirectory, "Welbelio.Glow.Blaze.Desktop.dll");
+        var blazeStart = new ProcessStartInfo("dotnet", [app]) { RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = AppContext.BaseDirectory };
+        blazeStart.Environment["HOME"] = home;
+        blazeStart.Environment["XDG_CONFIG_HOME"] = configHome;
+        blazeStart.Environment["PHOTINO_URLS"] = url;
+        using var blaze = Process.Start(blazeStart)!;
+        var output = new StringBuilder();
+        var served = new TaskCompletionSource();
+        blaze.OutputDataReceived += (_, e) => { lock (output) output.AppendLine(e.Data); if (e.Data?.Contains("is served at") == true) served.TrySetResult(); };
+        blaze.ErrorDataReceived += (_, e) => { lock (output) output.AppendLine(e.Data); };
+        blaze.BeginOutputReadLine();
+        blaze.BeginErrorReadLine();
+
+        var userData = Path.Combine(fx.TempPath, "chromium-" + Guid.NewGuid().ToString("N"));
+        var debugPort = LighthouseFixture.GetFreePort();
+        using var chromium = Process.Start(new ProcessStartInfo(ChromiumFactAttribute.ChromiumPath,
+        [
+            "--headless", "--no-sandbox", "--disable-gpu", "--disable-quic", "--no-first-run", "--disable-background-networking",
+            "--disable-component-update", "--disable-sync", "--user-data-dir=" + userData, "--remote-debugging-port=" + debugPort, "about:blank",
+        ]) { RedirectStandardOutput = true, RedirectStandardError = true })!;
+        try
+        {
+            await served.Task.WaitAsync(TimeSpan.FromSeconds(60));
+            await using var page = await DevToolsPage.ConnectAsync(debugPort);
+            await page.EvaluateAsync($"location.href = {JsonSerializer.Serialize(url + "/")}");
+
+            var login = await page.WaitForTextAsync("FIXTURE (ADMIN@127.0.0.1)", TimeSpan.FromSeconds(30));
+            Assert.True(login, "login page without the profile:\n" + await page.BodyTextAsync() + "\n" + output);
+            await page.EvaluateAsync("[...document.querySelectorAll('button')].find(b => b.innerText.includes('FIXTURE (ADMIN@')).click()");
+
+            var spaces = await page.WaitForTextAsync("Quantum Spaces", TimeSpan.FromSeconds(30)) && await page.WaitForTextAsync("Default", TimeSpan.FromSeconds(10));
+            Assert.True(spaces, "no quantum spaces after logging in:\n" + await page.BodyTextAsync() + "\n" + output);
+        }
+        finally
+        {
+            try { chromium.Kill(true); } catch { }
+            try { blaze.Kill(true); } catch { }
+        }
+    }
+
+    /// <summary>The first page of a Chromium started with --remote-debugging-port, over the DevTools protocol.</summary>
+    sealed class DevToolsPage : IAsyncDisposable
+    {
+        readonly ClientWebSocket socket = new();
+        int nextId;
+
+        public static async Task<DevToolsPage> ConnectAsync(int port)
+        {
+            using var http = new HttpClient();
+            var until = DateTime.UtcNow.AddSeconds(30);
+            while (true)
+            {
+                try
+                {
+                    var targets = JsonDocument.Parse(await http.GetStringAsync($"http://127.0.0.1:{port}/json/list"));
+                    var target = targets.RootElement.EnumerateArray().First(t => t.GetProperty("type").GetString() == "page");
+                    var page = new DevToolsPage();
+                    await page.socket.ConnectAsync(new Uri(target.GetProperty("webSocketDebuggerUrl").GetString()!), CancellationToken.None);
+                    return page;
+                }
+                catch (Exception) when (DateTime.UtcNow < until)
+                {
+                    await Task.Delay(250);
+                }
+            }
+        }
+
+        /// <summary>Runtime.evaluate; the value of the expression as JSON.</summary>
+        public async Task<JsonElement> EvaluateAsync(string expression)
+        {
+            int id = ++nextId;
+            var request = JsonSerializer.SerializeToUtf8Bytes(new { id, method = "Runtime.evaluate", @params = new { expression, returnByValue = true } });
+            await socket.SendAsync(request, WebSocketMessageType.Text, true, CancellationToken.None);
+            var buffer = new byte[1 << 16];
+            while (true)
+            {
+                using var message = new MemoryStream();
+                WebSocketReceiveResult result;
+                do
+                {
+                    result = await socket.ReceiveAsync(buffer, CancellationToken.None);
+                    message.Write(buffer, 0, result.Count);
+                } while (!result.EndOfMessage);
+                var reply = JsonDocument.Parse(message.ToArray()).RootElement;
+                if (reply.TryGetProperty("id", out var replyId) && replyId.GetInt32() == id)
+                    return reply.GetProperty("result").GetProperty("result").TryGetProperty("value", out var value) ? value.Clone() : default;
+            }
+        }
+
+        public async Task<string> BodyTextAsync()
+        {
+            var text = await EvaluateAsync("document.body ? document.body.innerText : ''");
+            return text.ValueKind == JsonValueKind.String ? text.GetString()! : "";
+        }
+
+        public async Task<bool> WaitForTextAsync(string text, TimeSpan timeout)
+        {
+            var until = DateTime.UtcNow + timeout;
+            while (DateTime.UtcNow < until)
+            {
+                if ((await BodyTextAsync()).Contains(text, StringComparison.OrdinalIgnoreCase))
+                    return true;
+                await Task.Delay(250);
+            }
+            return false;
+        }
+
+        public async ValueTask DisposeAsync()
+        {
+            try { await socket.CloseAsync(WebSocketCloseStatus.NormalClosure, null, CancellationToken.None); } catch { }
+            socket.Dispose();
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using Welbelio;
+using Welbelio.Glow.Lighthouse;
+using Welbelio.Glow.Lighthouse.AppDataDatabase;
+using Welbelio.Glow.Lighthouse.LoggingDatabase;
+using Welbelio.Glow.Lighthouse.MetricsDatabase;
+using Xunit;
+
+namespace Lighthouse.Providers.Tests;
+
+/// <summary>
+/// Lighthouse's four databases on MySql (MariaDB here), each migrated from an empty database to the
+/// latest model through the Database object Program.4.cs builds for Provider "MySql".
+/// </summary>
+public class MySqlMigrationTests
+{
+    [MySqlTheory]
+    [InlineData("main")]
+    [InlineData("logging")]
+    [InlineData("metrics")]
+    [InlineData("appdata")]
+    public async Task FreshDatabase_MigratesToTheModel(string database)
+    {
+        var connectionString = Helpers.fixMySqlConnectionString(Servers.MySqlDatabase(Servers.NewDatabaseName(database)));
+        // as Program.4.cs does for Provider "MySql"
+        Database db = database switch
+        {
+            "main" => new Database<dbMasterSchemaContext>(connectionString, typeof(dbMasterSchemaContext_MySql)),
+            "logging" => new Database<dbLoggingSchemaContext>(connectionString, typeof(dbLoggingSchemaContext_MySql)),
+            "metrics" => new Database<dbMetricsSchemaContext>(connectionString, typeof(dbMetricsSchemaContext_MySql)),
+            _ => new Database<dbAppDataSchemaContext>(connectionString, typeof(dbAppDataSchemaContext_MySql)),
+        };
+        try
+        {
+            await db.Migrate();
+            using var context = db.GetDB();
+            Servers.AssertDatabaseMatchesModel(context);
+        }
+        finally
+        {
+            using var context = db.GetDB();
+            await context.Database.EnsureDeletedAsync();
+        }
+    }
+}

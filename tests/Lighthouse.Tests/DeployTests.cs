@@ -1,0 +1,110 @@
+using Welbelio;
+using Welbelio.Glow.Base.Entities.Firefly;
+using Welbelio.Glow.Hologram.Compiler;
+using Welbelio.Glow.SDK.HologramDescriptors;
+using Welbelio.SPChannel;
+using Welbelio.SPChannel.Channels;
+using Xunit;
+using GlowProject = Welbelio.Glow.API.Internal.Project.Project;
+using qSpaceManagement = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement;
+using Hail = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Hail;
+using GetHologram = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.GetHologram;
+using KFiber = Welbelio.Glow.Fiber.Kaleidoscope.Fiber;
+
+namespace Lighthouse.Tests;
+
+/// <summary>
+/// The Deployer (033) pushing the example service's hologram (compiled by 038 from the example's
+/// .pgproject) through Lighthouse's deploy channel, then a Firefly's side of the deployment as
+/// Firefly (036) and its SrvHost (060) take it over the bus: the hail flags the new hologram,
+/// GetHologram hands it out, and the file bus serves every file of its build (small files inline,
+/// large ones as a stream).
+/// </summary>
+[Collection(LighthouseCollection.Name)]
+public sealed class DeployTests(LighthouseFixture fx)
+{
+    [Fact]
+    public async Task Deployed_hologram_reaches_a_firefly_with_all_its_files()
+    {
+        var space = "deploy" + Guid.NewGuid().ToString("N")[..8];
+        var tmp = Path.Combine(fx.TempPath, space);
+        Directory.CreateDirectory(tmp);
+
+        var admin = await fx.LoginAsAdminAsync();
+        var created = await ((CommonRPCChannelBase)admin.MainChannel).SendRequestAsync<qSpaceManagement.Create.Response>(
+            new qSpaceManagement.Create.Request { qSpaceName = space }, MessagePriority.HighPriority).AsTask().WaitAsync(TimeSpan.FromSeconds(30));
+        Assert.True(created.IsSuccess, created.Message);
+        admin.Dispose();
+
+        // the example's .pgproject, its build pointed at the example assembly built beside the tests
+        var binDir = Path.Combine(tmp, "bin");
+        Directory.CreateDirectory(binDir);
+        foreach (var name in new[] { "ExampleService.dll", "Welbelio.Glow.SDK.Firefly.dll", "Welbelio.Glow.SDK.dll", "Welbelio.Glow.SDK.Fiber.dll", "Welbelio.dll" })
+            File.Copy(Path.Combine(AppContext.BaseDirectory, name), Path.Combine(binDir, name));
+        var project = (await File.ReadAllTextAsync(Path.Combine(FindExampleDir(), "ExampleService.pgproject"))).FromJSON<GlowProject>()!;
+        foreach (var build in project.Services.SelectMany(s => s.Builds))
+        {
+            build.BuildCommands = null;
+            build.AssemblyFilePath = "bin/ExampleService.dll";
+        }
+        foreach (var service in project.Services)
+            service.CSProjectFile = null;
+        var pgproject = Path.Combine(tmp, "ExampleService.pgproject");
+        await File.WriteAllTextAsync(pgproject, project.ToJSON());
+        using (var compiler = new HologramCompiler())
+        {
+            var compiled = await compiler.Compile(pgproject, "Release", OutputDir: tmp);
+            Assert.True(compiled.Item2 != null, string.Join("\n", compiled.Item1.Select(m => m.Item2)));
+            await using var fs = File.Create(Path.Combine(tmp, "ExampleService.pghologram"));
+            Assert.True(compiled.Item2.Serialize(fs, SelfContained: true));
+        }
+
+        // deploy (no Firefly serves this space: the rollout is not waited for)
+        var code = await Welbelio.Glow.Deployer.Program.Main([space, $"{LighthouseFixture.AdminUsername}:{LighthouseFixture.AdminPassword}",
+            Path.Combine(tmp, "ExampleService.pghologram"), "127.0.0.1", "-quiet", "-ignore_rollout"]).WaitAsync(TimeSpan.FromMinutes(2));
+        Assert.Equal(0, code);
+        var deployed = Welbelio.Glow.Lighthouse.Registry.QuantumSpaces.Values.Single(q => q.Name == space);
+        Assert.NotEqual(0, deployed.DeploymentId ?? 0);
+
+        // a Firefly that holds no deployment of the space yet
+        using var fiber = new KFiber("Glow.System", 0, Welbelio.Glow.API.Internal.Fiber.FiberProtocol.Types, "FF-deploytests-" + space, "Firefly",
+            fx.KaleidoscopeConnectionString, null!, null!, null!, null!, IsP2PEnabled: false);
+        await fiber.StartAsync().WaitAsync(TimeSpan.FromSeconds(15));
+        var lighthouse = fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.LighthousePrimary, true);
+
+        var hail = Assert.IsType<Hail.Response>(await fiber.CallAsync(Welbelio.Glow.API.Internal.Fiber.EntityBus.Constants.ExchangeName, lighthouse,
+            new Hail.Request { MachineName = Environment.MachineName, UserName = "tests", DataPath = tmp, QuantumSpaces = [] }, CancellationToken.None));
+        var hailed = Assert.Single(hail.QuantumSpaces, q => q.Id == deployed.Id);
+        Assert.True(hailed.Flags.HasFlag(Hail.Response.QuantumSpaceInfo.qFlags.NewHologramAvailable), $"flags {hailed.Flags}");
+
+        var got = Assert.IsType<GetHologram.Response>(await fiber.CallAsync(Welbelio.Glow.API.Internal.Fiber.EntityBus.Constants.ExchangeName, lighthouse,
+            new GetHologram.Request { QuantumSpaceId = deployed.Id }, CancellationToken.None));
+        Assert.True(got.IsSuccess);
+        var hologram = (await HologramTools.DeserializeAsync(new MemoryStream(got.Payload)))!;
+        Assert.Equal(deployed.DeploymentId, hologram.DeploymentId);
+        Assert.Equal(1UL, hologram.DeploymentVersion);
+
+        // the build's files as the SrvHost syncs them; the SDK assembly is past the stream cut-off
+        var build0 = hologram.Services.Single(s => s.Name == "ExampleService").Builds.Single();
+        Assert.Contains(build0.Files, f => f.FileSize >= Welbelio.Glow.Lighthouse.FiberBusses.FileBusHandlers.FileSync.streamCutOff);
+        var filesDir = Path.Combine(tmp, "files");
+        Assert.True(await FileSyncTools.SyncFiles(fiber, deployed.Id, hologram.DeploymentId, "ExampleService", build0.Build, build0.Files, filesDir, CancellationToken.None)
+            .WaitAsync(TimeSpan.FromSeconds(60)), "file sync failed");
+        foreach (var name in Directory.GetFiles(binDir).Select(Path.GetFileName))
+            Assert.Equal(await File.ReadAllBytesAsync(Path.Combine(binDir, name!)), await File.ReadAllBytesAsync(Path.Combine(filesDir, name!)));
+    }
+
+    static string FindExampleDir()
+    {
+        for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+        {
+            var candidate = Path.Combine(dir.FullName, "examples", "ExampleService");
+            if (File.Exists(Path.Combine(candidate, "ExampleService.pgproject")))
+                return candidate;
+        }
+        // build outputs may live outside the tree (WB_SLOT): the tree is found from this file
+        return Path.GetFullPath(Path.Combine(SourceDir(), "..", "..", "examples", "ExampleService"));
+    }
+
+    static string SourceDir([System.Runtime.CompilerServices.CallerFilePath] string path = "") => Path.GetDirectoryName(path)!;
+}
