@@ -230,7 +230,7 @@ namespace Welbelio.Glow.Lighthouse
 				var expired_certs = await db_master.ExecuteQueryAsync(async db =>
 				{
 					return await (from c in db.Certificates
-								  where c.Status != CertificateStatus.Active || c.NotAfter < DateTime.UtcNow + TimeSpan.FromMinutes(15)
+								  where c.Status != CertificateStatus.Active || c.NotAfter < DateTime.UtcNow.AddMinutes(15)
 								  select new {
 									  c.Id,
 									  c.LastUpdate
