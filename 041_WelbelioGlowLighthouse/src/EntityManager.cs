@@ -168,7 +168,7 @@ internal sealed class EntityManager
         TimespanEx cutofftimestamp = now - (cuttof ?? Constants.PingInterval * 1.5f);
 
         return Entities.Values
-            .Where(e => e.Type == EntityTypes.Service)
+            .Where(e => e.Type == EntityTypes.Firefly) // services report through their Firefly entity (ServicePing)
             .Select(e => e.QuantumSpaces.TryGetOrDefault(qSpaceId))
             .WhereNotNull()
             .ExpandAs<EntityQuantumSpaceRuntimeInfo, EntityServiceRuntimeInfo>(e => e.Services.Values)
@@ -189,7 +189,7 @@ internal sealed class EntityManager
         TimespanEx cutofftimestamp = now - (cuttof ?? Constants.PingInterval * 2.5f);
 
         return Entities.Values
-            .Where(e => e.Type == EntityTypes.Service)
+            .Where(e => e.Type == EntityTypes.Firefly) // services report through their Firefly entity (ServicePing)
             .Select(e => e.QuantumSpaces.TryGetOrDefault(qSpaceId))
             .WhereNotNull()
             .ExpandAs<EntityQuantumSpaceRuntimeInfo, EntityServiceRuntimeInfo>(e => e.Services.Values)

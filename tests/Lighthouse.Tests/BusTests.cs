@@ -197,6 +197,7 @@ public sealed class BusTests(LighthouseFixture fx)
         var inSpace = Registry.EntityManager.Entities[firefly.Fiber.EntityId].QuantumSpaces[qs.Id];
         Assert.Equal(77, inSpace.DeploymentId);
         Assert.True(inSpace.Services.ContainsKey("pingsvc"));
+        Assert.Contains("pingsvc", Registry.EntityManager.GetActiveServices(qs.Id));
 
         Assert.Equal(ServicePing.Response.ErrorCodes.InvalidQuantumSpace, (await PingBusCallAsync<ServicePing.Response>(unfenced, new ServicePing.Request())).ErrorCode);
         Assert.Equal(ServicePing.Response.ErrorCodes.InvalidSource, (await PingBusCallAsync<ServicePing.Response>(other, new ServicePing.Request())).ErrorCode);
