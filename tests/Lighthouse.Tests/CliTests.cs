@@ -31,7 +31,7 @@ public sealed class CliTests(LighthouseFixture fx)
     }
 
     [Fact]
-    public async Task QSpaceCreate_WithEnvironmentName_ThenMaintenanceEnable_AreStored()
+    public async Task QSpaceCreate_WithEnvironmentName_ThenMaintenanceEnable_AreStored_ThenDeleteRemovesIt()
     {
         var name = "cliqs" + Guid.NewGuid().ToString("N")[..8];
         var (code, output) = await RunCliAsync("", "qspace", "create", name, "-Type:Production", "-EnvironmentName:staging");
@@ -49,6 +49,12 @@ public sealed class CliTests(LighthouseFixture fx)
         // what the CLI leaves unset keeps the new space's defaults (a rate limit of 0 refuses every request)
         Assert.Equal(90000, space.GlobalRateLimit);
         Assert.Equal("SAMEORIGIN", space.XFrameOptions);
+
+        // deleting takes the space's jobs and slot reservation with it
+        (code, output) = await RunCliAsync("", "qspace", "delete", name);
+        Assert.True(code == 0, output);
+        await using var db2 = Registry.DB_Master.GetDB();
+        Assert.False(await db2.QuantumSpaces.AnyAsync(q => q.Name == name));
     }
 
     [Fact]
