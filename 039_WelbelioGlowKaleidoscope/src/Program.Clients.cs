@@ -68,23 +68,51 @@ public static partial class Program
     private static async Task ClientNegotiator(Connection connection, SequentialChannel channel, bool isNewConnection)
     {
         var (hello, _) = await channel.GetRequest<Hello.Request>(TimespanEx.FromSeconds(20)).ConfigureAwait(false);
-
-        async Task reject(string reason)
+        var (rsp, client) = await acceptHello(connection, hello, false).ConfigureAwait(false);
+        await channel.SendResponseAsync(hello, rsp).ConfigureAwait(false);
+        if (client == null)
         {
-            await channel.SendResponseAsync(hello, new Hello.Response() { Version = Protocol.Version.ToString(), IsSuccess = false, Message = reason }).ConfigureAwait(false);
             await Task.Delay(250).ConfigureAwait(false);
-            throw new NegotiationFailedException(reason);
+            throw new NegotiationFailedException(rsp.Message);
         }
+        await addToCluster(client).ConfigureAwait(false);
+    }
+
+    /// <summary>
+    /// The Hello of a client on a broker tunnel: it comes on the tunnel's main channel once the
+    /// tunnel is open (its owner may connect the tunnel before the client exists, as the FireflySrv
+    /// debugger does). The tunnel serves the quantum space it was opened for.
+    /// </summary>
+    private static async ValueTask<object?> BrokerTunnelHello(IConnection connection, object request, long qSpaceId)
+    {
+        if (request is not Hello.Request hello || connection.Tag != null)
+            return null;
+        if (hello.QuantumSpaceId != qSpaceId)
+            return new Hello.Response() { Version = Protocol.Version.ToString(), IsSuccess = false, Message = "The tunnel serves another quantum space" };
+        var (rsp, client) = await acceptHello((Connection)connection, hello, true).ConfigureAwait(false);
+        if (client != null)
+            await addToCluster(client).ConfigureAwait(false);
+        return rsp;
+    }
+
+    /// <summary>
+    /// Places the client of a Hello in its quantum space; a client on a broker tunnel was let in by
+    /// the tunnel's opener (Lighthouse opens one only for a debugger whose user may attach it) and
+    /// is a debugger.
+    /// </summary>
+    private static async Task<(Hello.Response, ConnectedClientData?)> acceptHello(Connection connection, Hello.Request hello, bool viaBrokerTunnel)
+    {
+        static Hello.Response reject(string reason) => new Hello.Response() { Version = Protocol.Version.ToString(), IsSuccess = false, Message = reason };
 
         if (hello == null || !hello.ClientId.IsValid())
-            await reject("Invalid hello");
+            return (reject("Invalid hello"), null);
         if (!IsRunning || IsShuttingDown)
-            await reject("Kaleidoscope is shutting down");
+            return (reject("Kaleidoscope is shutting down"), null);
 
-        bool isDebugger = AllowExternalDebuggers && string.Equals(hello.EntityType, nameof(SDK.EntityTypes.ReactorDebugger), StringComparison.OrdinalIgnoreCase);
-        var authError = await CheckClientAuthAsync(connection, hello, isDebugger).ConfigureAwait(false);
+        bool isDebugger = viaBrokerTunnel || AllowExternalDebuggers && string.Equals(hello.EntityType, nameof(SDK.EntityTypes.ReactorDebugger), StringComparison.OrdinalIgnoreCase);
+        var authError = viaBrokerTunnel ? null : await CheckClientAuthAsync(connection, hello, isDebugger).ConfigureAwait(false);
         if (authError != null)
-            await reject(authError);
+            return (reject(authError), null);
 
         var qSpace = await QuantumSpaceInfo.GetOrCreateQuantumSpace(hello.QuantumSpaceId).ConfigureAwait(false);
         var client = new ConnectedClientData(connection, qSpace, hello, isDebugger);
@@ -92,17 +120,20 @@ public static partial class Program
         connection.MainChannel.OnRequestReceived = Client_OnRequestReceived;
         connection.MainChannel.OnMessageReceived = Client_OnMessageReceived;
 
-        await channel.SendResponseAsync(hello, new Hello.Response()
+        return (new Hello.Response()
         {
             Version = Protocol.Version.ToString(),
             IsSuccess = true,
             KaleidoscopeEntityId = Registry.EntityId,
             KaleidoscopeId = Registry.KaleidoscopeId,
-        }).ConfigureAwait(false);
+        }, client);
+    }
 
+    private static async Task addToCluster(ConnectedClientData client)
+    {
         // the cluster is told of the client; a node that cannot be reached (a closed link not yet
         // dropped from the mesh) must not refuse it
-        try { await qSpace.AddConnectedClient(client).ConfigureAwait(false); }
+        try { await client.QuantumSpace.AddConnectedClient(client).ConfigureAwait(false); }
         catch (Exception ex) { DebugEx.TraceWarning($"[Kaleidoscope] Could not tell the cluster of client {client.ClientId}: {ex.Message}"); }
     }
 
@@ -421,8 +452,8 @@ public static partial class Program
     }
 
     /// <summary>
-    /// A tunnel to the broker itself (Lighthouse opens one for a Blaze user): the far end talks to
-    /// this broker as a client over it, with the same Hello negotiation as a socket client.
+    /// A tunnel to the broker itself (Lighthouse opens one for a debugger): the far end talks to
+    /// this broker as a client over it and sends its Hello on the main channel once connected.
     /// </summary>
     private static object openBrokerTunnel(CommonRPCChannel channel, Messages.Tunnel.OpenTunnel.Request req)
     {
@@ -432,7 +463,8 @@ public static partial class Program
 
         var connection = new Welbelio.SPChannel.Transport.TunnelChannel.TunnelConnection(true, tunnel, Registry.SPServerProtocol);
         connection.MaxMessageSize = Protocol.MaxMessageSize;
-        connection.Negotiator = ClientNegotiator;
+        long.TryParse(req.UserData, out var qSpaceId);
+        connection.MainChannel.OnRequestReceived = (c, _, request, _) => BrokerTunnelHello(c, request, qSpaceId);
         connection.OnConnectionClose += Client_OnConnectionClose;
         tunnel.Disposed += (_, _) => connection.DisposeAsyncSafe().AsTask();
         // the far end negotiates once it has this answer, so the connect is not awaited here

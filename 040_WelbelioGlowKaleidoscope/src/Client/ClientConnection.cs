@@ -171,6 +171,9 @@ public sealed class ClientConnection : IDisposable
         var k = new KaleidoscopeInfo(RemoteHosts ?? "tunnel");
         setupConnection(k, TunnelConnection);
         Kaleidoscopes[k.Host] = k;
+        // a tunnel its owner has connected already gets this client's Hello now
+        if (TunnelConnection.IsOpen)
+            _ = StartConnection();
     }
 
     private ClientConnection(string QuantumSpace, long QuantumSpaceId, IEnumerable<Type> FiberProtocol, string EntityId, string EntityType, long QuantumSpaceFence, string ServiceName)
@@ -231,6 +234,14 @@ public sealed class ClientConnection : IDisposable
         {
             if (!tunnelConnection.IsOpen && tunnelConnection is Welbelio.SPChannel.Transport.TunnelChannel.TunnelConnection tc)
                 await tc.Connect().ConfigureAwait(false);
+            // over a broker tunnel the Hello goes on the main channel (the tunnel's owner may have
+            // connected it before this client existed)
+            var tk = (KaleidoscopeInfo)tunnelConnection.Tag;
+            if (!tunnelConnection.IsOpen || tk.KaleidoscopeId.IsValid())
+                return IsOpen;
+            try { await negotiate(tk, tunnelConnection, tunnelConnection.MainChannel).ConfigureAwait(false); }
+            catch (NegotiationFailedException) { return false; }
+            connection_OnConnectionOpen(tunnelConnection);
             return IsOpen;
         }
 
@@ -329,10 +340,12 @@ public sealed class ClientConnection : IDisposable
         c.Tag = k;
         c.IsPersistent = tunnelConnection == null && IsPersistentChannel;
         c.MaxMessageSize = Protocol.MaxMessageSize;
-        c.Negotiator = (connection, channel, isNew) => negotiate(k, connection, channel);
+        if (tunnelConnection == null)
+            c.Negotiator = (connection, channel, isNew) => negotiate(k, connection, channel);
         c.MainChannel.OnMessageReceived = MainChannel_OnMessageReceived;
         c.MainChannel.OnRequestReceived = MainChannel_OnRequestReceived;
-        c.OnConnectionOpen += connection_OnConnectionOpen;
+        if (tunnelConnection == null)
+            c.OnConnectionOpen += connection_OnConnectionOpen;
         c.OnConnectionClose += connection_OnConnectionClose;
     }
 
@@ -340,7 +353,7 @@ public sealed class ClientConnection : IDisposable
     /// Client side of the broker handshake: Hello with this client's identity, auth key id and
     /// signature and its P2P endpoint; the broker answers with its own id.
     /// </summary>
-    private async Task negotiate(KaleidoscopeInfo k, Connection connection, SequentialChannel channel)
+    private async Task negotiate(KaleidoscopeInfo k, Connection connection, CommonRPCChannelBase channel)
     {
         var req = new Messages.Hello.Request()
         {

@@ -63,6 +63,9 @@ public static partial class Program
     {
         var closure = new LoadServiceClosure();
         var callbacks = new StaticCallbacks();
+        // the FireflySrv debugger sets the hologram's version, not the one read from the arguments
+        if (IsDebugging && Hologram is not null)
+            DeploymentVersion = Hologram.DeploymentVersion;
 
         // Files (Configs.SyncFiles, as Firefly runs it): the build of this platform is fetched from
         // Lighthouse into the service directory; files already there with the right size and hash stay.
