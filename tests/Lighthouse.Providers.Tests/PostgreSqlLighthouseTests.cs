@@ -24,7 +24,6 @@ namespace Lighthouse.Providers.Tests;
 /// </summary>
 public class PostgreSqlLighthouseTests
 {
-    static readonly string PortLockPath = Path.Combine(Path.GetTempPath(), "glow-tests-port-15000.lock");
 
     [PostgreSqlFact]
     public async Task Lighthouse_OnPostgreSQL_MigratesFreshDatabasesAndServesLogin()
@@ -34,7 +33,7 @@ public class PostgreSqlLighthouseTests
         LConfigs.DatabaseInfo Pg(string db) => new() { Provider = "PostgreSQL", ConnectionString = Servers.PostgreSqlDatabase(databases[db]) };
 
         Welbelio.Glow.Base.MsgPack.Resolvers.RegisterResolvers();
-        using var portLock = await TakePortLockAsync(TimeSpan.FromMinutes(10));
+        using var portLock = await Glow.Tests.PortLock.AcquireAsync(TimeSpan.FromMinutes(10));
         var services = new ServiceCollection();
         LProgram.ConfigureServices(services, null!);
         KProgram.ConfigureServices(services, null!);
@@ -104,16 +103,6 @@ public class PostgreSqlLighthouseTests
                 catch { }
             }
             try { Directory.Delete(tempPath, true); } catch { }
-        }
-    }
-
-    static async Task<FileStream> TakePortLockAsync(TimeSpan timeout)
-    {
-        var until = DateTime.UtcNow + timeout;
-        while (true)
-        {
-            try { return new FileStream(PortLockPath, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None); }
-            catch (IOException) when (DateTime.UtcNow < until) { await Task.Delay(200); }
         }
     }
 

@@ -49,13 +49,12 @@ public sealed class LighthouseFixture : IAsyncLifetime
     /// Lighthouse on the fixed port 15000 (Reactor.Tests) take the same lock, so under
     /// 'dotnet test Backend.slnx' they wait for each other.
     /// </summary>
-    public static readonly string PortLockPath = Path.Combine(Path.GetTempPath(), "glow-tests-port-15000.lock");
     FileStream? portLock;
 
     public async Task InitializeAsync()
     {
         Welbelio.Glow.Base.MsgPack.Resolvers.RegisterResolvers();
-        portLock = await TakePortLockAsync(TimeSpan.FromMinutes(10));
+        portLock = await Glow.Tests.PortLock.AcquireAsync(TimeSpan.FromMinutes(10));
 
         // kaleidoscope
         KaleidoscopePort = GetFreePortPair();
@@ -137,16 +136,6 @@ public sealed class LighthouseFixture : IAsyncLifetime
 
     /// <summary>A connection logged in as the initial user admin/admin (DefaultUser, Administrator role).</summary>
     public Task<Client> LoginAsAdminAsync() => LoginOrFailAsync(AdminUsername, AdminPassword);
-
-    static async Task<FileStream> TakePortLockAsync(TimeSpan timeout)
-    {
-        var until = DateTime.UtcNow + timeout;
-        while (true)
-        {
-            try { return new FileStream(PortLockPath, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None); }
-            catch (IOException) when (DateTime.UtcNow < until) { await Task.Delay(200); }
-        }
-    }
 
     public static int GetFreePort()
     {

@@ -22,7 +22,7 @@ public sealed class ReactorTests
     [Fact]
     public async Task Runs_its_four_servers_in_one_process_and_stops_them()
     {
-        using var portLock = await PortLock.AcquireAsync(TimeSpan.FromMinutes(5));
+        using var portLock = await Glow.Tests.PortLock.AcquireAsync(TimeSpan.FromMinutes(5));
         var temp = Path.Combine(Path.GetTempPath(), "reactor-tests-" + Guid.NewGuid().ToString("N"));
         int httpPort = GetFreePort(), httpsPort = GetFreePort();
         Welbelio.Glow.Reactor.Registry.Configs = new RConfigs
