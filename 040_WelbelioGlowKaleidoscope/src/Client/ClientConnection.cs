@@ -52,7 +52,8 @@ public sealed class ClientConnection : IDisposable
         public KaleidoscopeUID KaleidoscopeId { get; internal set; }
         public string KaleidoscopeEntityId { get; internal set; }
 
-        public bool IsOpen => SPCConnection?.IsOpen ?? false;
+        /// <summary>Open and its Hello answered (a tunnel opens before this client says Hello on it).</summary>
+        public bool IsOpen => (SPCConnection?.IsOpen ?? false) && KaleidoscopeId.IsValid();
         public string RemoteEndpoint => SPCConnection?.RemoteEndpoint ?? Host;
         public TimespanEx? RTT => IsOpen ? SPCConnection.RTT : null;
 
@@ -116,9 +117,9 @@ public sealed class ClientConnection : IDisposable
 
     public bool IsOpen => Kaleidoscopes.Values.Any(k => k.IsOpen);
 
-    /// <summary>The broker connections (by host entry) that exist so far.</summary>
+    /// <summary>The broker connections (by host entry) whose Hello has been answered so far.</summary>
     public IEnumerable<KeyValuePair<string, Connection>> AllSPCCConnections
-        => Kaleidoscopes.Where(k => k.Value.SPCConnection != null).Select(k => new KeyValuePair<string, Connection>(k.Key, k.Value.SPCConnection));
+        => Kaleidoscopes.Where(k => k.Value.SPCConnection != null && k.Value.KaleidoscopeId.IsValid()).Select(k => new KeyValuePair<string, Connection>(k.Key, k.Value.SPCConnection));
 
     /// <summary>The main channel of the open broker connection with the lowest RTT.</summary>
     public ParallelAsyncChannel ActiveMainChannel
