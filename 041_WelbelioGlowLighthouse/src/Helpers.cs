@@ -1199,8 +1199,8 @@ static class Helpers
 			Description = cert.FriendlyName,
 			IssuerName = cert.Issuer,
 			SubjectName = cert.SubjectName.Name,
-			NotBefore = cert.NotBefore,
-			NotAfter = cert.NotAfter
+			NotBefore = cert.NotBefore.ToUniversalTime(),
+			NotAfter = cert.NotAfter.ToUniversalTime()
 		};
 
 		#region (Optional) Add certificate to trust store (Only on Windows)

@@ -292,8 +292,8 @@ namespace Welbelio.Glow.Lighthouse
 								cert.Fingerprint = cert_x509.Thumbprint;
 								cert.Description = cert_x509.FriendlyName;
 								cert.SerialNumber = cert_x509.SerialNumber;
-								cert.NotBefore = cert_x509.NotBefore;
-								cert.NotAfter = cert_x509.NotAfter;
+								cert.NotBefore = cert_x509.NotBefore.ToUniversalTime();
+								cert.NotAfter = cert_x509.NotAfter.ToUniversalTime();
 								cert.IssuerName = cert_x509.IssuerName.Name;
 								cert.SubjectName = cert_x509.SubjectName.Name;
 								cert.SignatureAlgorithm = cert_x509.SignatureAlgorithm.FriendlyName;

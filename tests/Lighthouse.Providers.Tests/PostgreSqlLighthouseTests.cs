@@ -13,6 +13,7 @@ using KProgram = Welbelio.Glow.Kaleidoscope.Program;
 using KConfigs = Welbelio.Glow.Kaleidoscope.Configs;
 using LProgram = Welbelio.Glow.Lighthouse.Program;
 using LConfigs = Welbelio.Glow.Lighthouse.Configs;
+using QSpaceCreate = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.Create;
 
 namespace Lighthouse.Providers.Tests;
 
@@ -84,6 +85,16 @@ public class PostgreSqlLighthouseTests
             var connection = await LighthouseConnectionHelper.StartLighthouseConnection("127.0.0.1", 15000, SecurityModes.RSA_AES, "admin",
                 Welbelio.Glow.API.Internal.Lighthouse.Helpers.PasswordHash("admin")!, false, null!, false, default, error).WaitAsync(TimeSpan.FromSeconds(30));
             Assert.True(connection is not null, "login as admin failed: " + error.Value);
+
+            // a quantum space with a dev certificate for its domain (`qspace create <name> -Domains:<d> -GenerateDevCert`):
+            // the certificate's dates are stored in 'timestamp with time zone' columns
+            var created = await connection!.MainChannel.SendRequestAsync<QSpaceCreate.Response>(new QSpaceCreate.Request
+            {
+                qSpaceName = "pgspace",
+                Domains = new() { ["pgspace.local"] = new() },
+                GenerateDevCertificates = true,
+            }).AsTask().WaitAsync(TimeSpan.FromSeconds(30));
+            Assert.True(created.IsSuccess, created.Message);
             connection!.Dispose();
         }
         finally

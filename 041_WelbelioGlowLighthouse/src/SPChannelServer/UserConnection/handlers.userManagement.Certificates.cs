@@ -98,8 +98,8 @@ internal sealed partial class mainChannel : IDisposable {
 						cert.Fingerprint = certificate.Thumbprint;
 						cert.Description = certificate.FriendlyName;
 						cert.SerialNumber = certificate.SerialNumber;
-						cert.NotBefore = certificate.NotBefore;
-						cert.NotAfter = certificate.NotAfter;
+						cert.NotBefore = certificate.NotBefore.ToUniversalTime();
+						cert.NotAfter = certificate.NotAfter.ToUniversalTime();
 						cert.IssuerName = certificate.IssuerName.Name;
 						cert.SubjectName = certificate.SubjectName.Name;
 						cert.SignatureAlgorithm = certificate.SignatureAlgorithm.FriendlyName;
