@@ -98,8 +98,9 @@ namespace Welbelio.Glow.Prism
                 if (moduleConsumed) args.DequeueOrDefault();
                 args.DequeueOrDefault();
             }
-            else if (hook is not null && moduleConsumed)
+            else if (moduleConsumed && (hook is not null || mod?.IsPushHub == true))
             {
+                // a push hub's SignalR requests (negotiate, connect) name no action: the rest goes to the hub
                 args.DequeueOrDefault();
             }
             modInfo = mod!;

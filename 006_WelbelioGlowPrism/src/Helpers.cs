@@ -182,6 +182,7 @@ namespace Welbelio.Glow.Prism
                             qSpaceId
                         );
                         fiber.StartAsync().Wait(TimeSpan.FromSeconds(5));
+                        PushHub.Bus.Register(fiber, qSpaceId);
                         Registry.FibersMQ.Add(qSpaceId, fiber);
                     }
                 }

@@ -243,10 +243,10 @@ static class Helpers
 	/// </summary>
 	public static async Task<QuantumSpace> CreateNewQuantumSpaceWithDefaults(dbMasterSchemaContext db, string name, long? ownerId, QuantumSpaceTypes type)
 	{
-		// Despite the RSA_ property names, both pairs come from the ECDSA generator on curve
-		// P-384. One pair belongs to the space and the other to Lighthouse.
+		// Lighthouse's pair comes from the ECDSA generator on curve P-384; the space's pair is
+		// RSA, as its readers use it (maintenance token and cookie: RSA.RSAEncrypt/RSADecrypt).
 		GenerateKeyPair(CurveType.NIST_P384, out byte[]? pubLH, out byte[]? prvLH);
-		GenerateKeyPair(CurveType.NIST_P384, out byte[]? pubQSpace, out byte[]? prvQSpace);
+		Welbelio.Cryptography.Asymmetric.RSA.GenerateKeyPair(Welbelio.Cryptography.Asymmetric.RSA.KeySizes.RSA_2048, out byte[]? pubQSpace, out byte[]? prvQSpace);
 
 		var e = new QuantumSpace
 		{

@@ -241,7 +241,7 @@ public static partial class Extensions
 	public static IEnumerable<T> EmptyIfNull<T>(this IEnumerable<T>? source)
 		=> source ?? Enumerable.Empty<T>();
 
-	public static IEnumerable<T> As<T>(this IEnumerable source) => source.Cast<T>();
+	public static IEnumerable<T> As<T>(this IEnumerable source) => source.OfType<T>();
 
 	public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
 	{

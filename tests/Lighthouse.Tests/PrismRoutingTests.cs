@@ -75,7 +75,7 @@ public sealed class PrismFireflyFixture : IAsyncLifetime
 /// space's "localhost" is served over HTTPS with that space's certificate.
 /// </summary>
 [Collection(LighthouseCollection.Name)]
-public sealed class PrismRoutingTests : IClassFixture<PrismFireflyFixture>
+public sealed partial class PrismRoutingTests : IClassFixture<PrismFireflyFixture>
 {
     const string SpaceHeader = PrismFireflyFixture.SpaceHeader;
     readonly LighthouseFixture fx;

@@ -7,7 +7,7 @@ namespace Welbelio.Glow.Prism.PushHub.SignalR
     /// <summary>
     /// The push hub SignalR clients connect to (mapped at /Glow.SignalR). A connection becomes a
     /// push client of the space and service module the request analyzer resolved; it is
-    /// announced to the service (Connected), registered in its service group unless the module
+    /// announced to the service (Connecting), registered in its service group unless the module
     /// requires an explicit Register, and disposed (Disconnected) when the connection closes.
     /// Call forwards a client call to the module's action and returns the service's body.
     /// </summary>
@@ -54,7 +54,7 @@ namespace Welbelio.Glow.Prism.PushHub.SignalR
 
             try
             {
-                await HubManager.RESTHandler(client, null, true, false, false, $"{client.Registered_Service}/{client.Registered_Module}/Connected", client.ConnectionQueryString, null, null, client.BaseHeaders, client.ContentType, Context.ConnectionAborted, client.PreferredProducerId);
+                await HubManager.RESTHandler(client, null, true, false, false, $"{client.Registered_Service}/{client.Registered_Module}/Connecting", client.ConnectionQueryString, null, null, client.BaseHeaders, client.ContentType, Context.ConnectionAborted, client.PreferredProducerId);
             }
             catch (Exception ex)
             {

@@ -353,6 +353,10 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
             await db.IPFilters.Where(k => k.QuantumSpaceId == qSpaceId && k.Id == reqKeyId).ExecuteDeleteAsync();
             await db.SaveChangesAsync();
 
+            // broadcast changes (as AddEdit does), so Prism drops the deleted rule
+            try { await Helpers.broadcastQspaceDomainUpdates(qSpaceId); }
+            catch (Exception ex) { DebugEx.Assert(ex, "Failed to broadcast domain updates", false); }
+
             return new()
             {
                 IsSuccess = true
