@@ -34,7 +34,8 @@ namespace Welbelio.SPChannel.Channels
 
         /// <summary>
         /// Takes the next queued request. Its value is default when it is not a T (it is consumed
-        /// anyway). Throws TimeoutException when none arrives within Timeout.
+        /// anyway, and answered at once with a RemoteExceptionMessage so the peer's request does not
+        /// wait out its timeout). Throws TimeoutException when none arrives within Timeout.
         /// </summary>
         public async Task<(T request, uint MessageID)> GetRequest<T>(TimespanEx Timeout, CancellationToken cancellationToken = default)
         {
@@ -52,7 +53,10 @@ namespace Welbelio.SPChannel.Channels
             }
 
             pendingResponses.AddOrUpdate(item.request, new StrongBox<uint>(item.MessageID));
-            return item.request is T t ? (t, item.MessageID) : (default!, item.MessageID);
+            if (item.request is T t)
+                return (t, item.MessageID);
+            await SendResponseAsync(item.request, new Messages.RemoteExceptionMessage() { ExceptionType = typeof(InvalidOperationException).FullName, Message = $"Unexpected request {item.request.GetType().FullName} (expected {typeof(T).FullName})" }).ConfigureAwait(false);
+            return (default!, item.MessageID);
         }
 
         /// <summary>Answers a request previously taken with GetRequest.</summary>
