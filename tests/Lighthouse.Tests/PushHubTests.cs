@@ -22,6 +22,59 @@ public sealed partial class PrismRoutingTests
     [Fact]
     public async Task PushHub_call_through_prism_reaches_the_service_module()
     {
+        var space = await PushSpaceAsync();
+
+        await using var hub = PushHub(space);
+        var pushed = new TaskCompletionSource<JsonElement>(TaskCreationOptions.RunContinuationsAsynchronously);
+        hub.On<JsonElement>("Greeted", m => pushed.TrySetResult(m));
+        await hub.StartAsync().WaitAsync(TimeSpan.FromSeconds(15));
+
+        // the payload as a JSON element: the .NET client would camel-case an object's properties
+        var reply = await hub.InvokeAsync<JsonElement>("Call", "Hello", JsonDocument.Parse("{\"Name\":\"Ada\"}").RootElement).WaitAsync(TimeSpan.FromSeconds(15));
+        Assert.Equal("Hello, Ada", reply.GetProperty("Text").GetString());
+
+        // and the service's push of the greeting reaches the client
+        var greeted = await pushed.Task.WaitAsync(TimeSpan.FromSeconds(15));
+        Assert.Equal("Hello, Ada", greeted.GetProperty("Text").GetString());
+    }
+
+    [Fact]
+    public async Task PushHub_service_probes_asks_and_disconnects_a_client_through_prism()
+    {
+        var space = await PushSpaceAsync();
+        await using var asked = PushHub(space);
+        await using var asker = PushHub(space);
+        // the asked client answers the service's push call through the hub, echoing the question
+        asked.On<JsonElement, int, bool>("Asked", (question, correlationId, _) =>
+            asked.SendAsync("Response", correlationId, JsonSerializer.SerializeToElement(new { Text = question.GetRawText() })));
+        var closed = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
+        asked.Closed += _ => { closed.TrySetResult(); return Task.CompletedTask; };
+        await Task.WhenAll(asked.StartAsync(), asker.StartAsync()).WaitAsync(TimeSpan.FromSeconds(15));
+        var askedId = "Json:" + asked.ConnectionId;
+
+        // a call the service refuses (no Name) comes back with its status, not as an unanswered call
+        var refused = await Assert.ThrowsAsync<Microsoft.AspNetCore.SignalR.HubException>(() => asker.InvokeAsync<JsonElement>("Call", "Ask", JsonDocument.Parse("{}").RootElement).WaitAsync(TimeSpan.FromSeconds(15)));
+        Assert.Contains("400 BadRequest", refused.Message);
+
+        // the service probes the asked client, gets its answer to a push call, then disconnects it
+        var result = await asker.InvokeAsync<JsonElement>("Call", "Ask", JsonSerializer.SerializeToElement(new { Name = askedId })).WaitAsync(TimeSpan.FromSeconds(15));
+        Assert.True(result.GetProperty("Connected").GetBoolean());
+        Assert.Contains(askedId, result.GetProperty("Answer").GetString());
+        Assert.Equal("Success", result.GetProperty("Disconnected").GetString());
+        await closed.Task.WaitAsync(TimeSpan.FromSeconds(15));
+    }
+
+    static Task<string>? pushSpace;
+
+    /// <summary>A space with the example service deployed and answering, made once for the push hub tests.</summary>
+    Task<string> PushSpaceAsync()
+    {
+        lock (typeof(PrismRoutingTests))
+            return pushSpace ??= newPushSpaceAsync();
+    }
+
+    async Task<string> newPushSpaceAsync()
+    {
         await prism.EnsureStartedAsync(fx);
         var space = "push" + Guid.NewGuid().ToString("N")[..8];
 
@@ -42,20 +95,10 @@ public sealed partial class PrismRoutingTests
         for (var until = DateTime.UtcNow.AddSeconds(90); DateTime.UtcNow < until; await Task.Delay(500))
             try { if ((await http.GetAsync("ExampleService/Greeting/Status")).StatusCode == HttpStatusCode.OK) break; }
             catch (TaskCanceledException) { }
-
-        await using var hub = new HubConnectionBuilder()
-            .WithUrl($"http://127.0.0.1:{prism.HttpPort}/ExampleService/Push", o => o.Headers[SpaceHeader] = space)
-            .Build();
-        var pushed = new TaskCompletionSource<JsonElement>(TaskCreationOptions.RunContinuationsAsynchronously);
-        hub.On<JsonElement>("Greeted", m => pushed.TrySetResult(m));
-        await hub.StartAsync().WaitAsync(TimeSpan.FromSeconds(15));
-
-        // the payload as a JSON element: the .NET client would camel-case an object's properties
-        var reply = await hub.InvokeAsync<JsonElement>("Call", "Hello", JsonDocument.Parse("{\"Name\":\"Ada\"}").RootElement).WaitAsync(TimeSpan.FromSeconds(15));
-        Assert.Equal("Hello, Ada", reply.GetProperty("Text").GetString());
-
-        // and the service's push of the greeting reaches the client
-        var greeted = await pushed.Task.WaitAsync(TimeSpan.FromSeconds(15));
-        Assert.Equal("Hello, Ada", greeted.GetProperty("Text").GetString());
+        return space;
     }
+
+    HubConnection PushHub(string space) => new HubConnectionBuilder()
+        .WithUrl($"http://127.0.0.1:{prism.HttpPort}/ExampleService/Push", o => o.Headers[SpaceHeader] = space)
+        .Build();
 }

@@ -67,6 +67,8 @@ namespace Welbelio.Glow.Prism.PushHub
 
             var fiber = Helpers.GetFiberForQSpace(qSpace);
             var rsp = await Helpers.go(fiber, preferredProducerId, photonRequest, preferredProducerId?.Value ?? 0, srvInfo.TopicSharedRoutingKey!, srvInfo.ExchangeName, TimespanEx.Seconds_30, 0, false, cancellationToken).ConfigureAwait(false);
+            if (rsp is API.Internal.Photon.PhotonExceptionPacked errRsp)
+                throw new InvalidOperationException($"{errRsp.StatusCode} {(System.Net.HttpStatusCode)errRsp.StatusCode} {errRsp.ErrorMessage}");
             var photonRsp = rsp as PhotonActionResponse ?? throw new InvalidOperationException($"Service '{srvInfo.Name}' did not answer");
             if ((int)photonRsp.StatusCode >= 400)
                 throw new InvalidOperationException($"{(int)photonRsp.StatusCode} {photonRsp.StatusCode}");

@@ -9,7 +9,8 @@ namespace Welbelio.Glow.Prism.PushHub.SignalR
     /// push client of the space and service module the request analyzer resolved; it is
     /// announced to the service (Connecting), registered in its service group unless the module
     /// requires an explicit Register, and disposed (Disconnected) when the connection closes.
-    /// Call forwards a client call to the module's action and returns the service's body.
+    /// Call forwards a client call to the module's action and returns the service's body; Response
+    /// answers a push call the client got (its correlation id and payload).
     /// </summary>
     internal sealed class Hub : Microsoft.AspNetCore.SignalR.Hub
     {
@@ -88,6 +89,14 @@ namespace Welbelio.Glow.Prism.PushHub.SignalR
                 return null;
             var rsp = await HubManager.RESTHandler(client, payload?.buffer, false, false, false, $"{client.Registered_Service}/{client.Registered_Module}/{action}", client.ConnectionQueryString, null, null, client.BaseHeaders, client.ContentType, Context.ConnectionAborted, client.PreferredProducerId);
             return rsp.BodyPayload is null ? null : new SerializedMessage(rsp.BodyPayload);
+        }
+
+        /// <summary>Answers a push that carried a correlation id (a service's push call) with the client's payload.</summary>
+        public bool Response(int correlationId, SerializedMessage? payload)
+        {
+            if (!(Context.Items.TryGetValue(PushClientKey, out var c) && c is PushClient client))
+                return false;
+            return client.Requests.TryGetOrDefault(new SDK.Client.CorrelationUID(correlationId))?.tcs.TrySetResult(payload?.buffer ?? []) ?? false;
         }
     }
 }
