@@ -141,7 +141,8 @@ public static partial class Program
     /// Null when the client may connect, else the reason. Without a key a client is let in only
     /// when the settings allow unauthenticated clients, when it is an allowed debugger, or when it
     /// comes from this machine and is this broker's own fiber or a part of the same Reactor. A key
-    /// must be present, come with its signature and not be blocked.
+    /// must be present, come with its signature and not be blocked; a service's key must be one
+    /// Lighthouse issued for the client's space.
     /// </summary>
     private static async Task<string?> CheckClientAuthAsync(Connection connection, Hello.Request hello, bool isDebugger)
     {
@@ -161,7 +162,31 @@ public static partial class Program
 
         var keyId = hello.AuthKeyId;
         var blocked = await Registry.DB_Master.ExecuteQueryAsync(db => Task.FromResult(db.BlockedAuthKeys.Any(k => k.KeyId == keyId))).ConfigureAwait(false);
-        return blocked ? "Authentication key is blocked" : null;
+        if (blocked)
+            return "Authentication key is blocked";
+        return keyId == ServiceAuthKey.AuthKeyId ? await CheckServiceAuthKeyAsync(hello).ConfigureAwait(false) : null;
+    }
+
+    /// <summary>
+    /// A service's key (issued by Lighthouse, qSpace.Manage.ServiceAuthKey.Add) comes whole as the
+    /// signature; Lighthouse is asked (ServiceAuthKeyLogin) whether the space holds a key with its nonce.
+    /// </summary>
+    private static async Task<string?> CheckServiceAuthKeyAsync(Hello.Request hello)
+    {
+        try
+        {
+            var key = ServiceAuthKey.DeserializeFromString(hello.AuthSignature);
+            var fiber = Registry.SystemFiberMQ;
+            var rsp = await fiber.CallAsync(API.Internal.Fiber.EntityBus.Constants.ExchangeName,
+                                            fiber.BuildRoutingKey(API.Internal.Fiber.Common.Constants.LighthouseSecondary, true),
+                                            new API.Internal.Lighthouse.FiberMessages.ServiceAuthKeyLogin.Request { QuantumSpaceId = hello.QuantumSpaceId, ServiceName = hello.ServiceName, Nonce = key.Nonce },
+                                            CancellationToken.None, TimespanEx.FromSeconds(10)).ConfigureAwait(false) as API.Internal.Lighthouse.FiberMessages.ServiceAuthKeyLogin.Response;
+            return rsp != null && rsp.IsSuccess && rsp.IsKeyValid ? null : "Invalid service auth key";
+        }
+        catch (Exception ex)
+        {
+            return "Could not check the service auth key (" + ex.Message + ")";
+        }
     }
 
     private static void Client_OnConnectionClose(IConnection connection, string message)

@@ -109,6 +109,112 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 };
             }
         }
+        /// <summary>
+        /// Creates a service authentication key, stores it and returns the serialized key to the
+        /// caller.
+        /// </summary>
+        async Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.ServiceAuthKey.Add.Response> handle_qSpace_Manage_ServiceAuthKey_Add(Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.ServiceAuthKey.Add.Request req, CancellationToken cancellationToken)
+        {
+            try
+            {
+                await CheckPermission(API.Internal.Lighthouse.QuantumSpacePermissions.ServicePermissions.ServiceAuthKeys_Create);
+
+                long _qSpaceId = qSpaceId;
+
+                await using (var db = Registry.DB_Master.GetDB())
+                {
+                    req.KeyName = req.KeyName?.TrimOrNull();
+                    req.ServiceName = req.ServiceName?.TrimOrNull();
+
+                    if (string.IsNullOrWhiteSpace(req.KeyName))
+                        throw new Exception("No key name specified");
+                    if (string.IsNullOrWhiteSpace(req.ServiceName))
+                        throw new Exception("No service name specified");
+
+                    if (!req.KeyName.IsCharacterSet(Extensions.AlphaNumeric_WithUnderscore))
+                    {
+                        throw new Exception("Key name contains invalid characters (only alphanumeric and '_' are allowed)");
+                    }
+
+                    var reqKeyNameUpper = req.KeyName.ToUpper();
+
+                    // Key names must be unique within the space and are compared upper-cased.
+                    if (await db.ServiceAuthKeys.AnyAsync(k => k.QuantumSpaceId == _qSpaceId && k.NameNormalized == reqKeyNameUpper))
+                    {
+                        throw new Exception("Key name already exists");
+                    }
+
+                    // Only letters, digits and '_' of the service name are kept, capped at 72
+                    // characters. Fewer than 6 usable characters means 6 random ones are used
+                    // instead. For example, "my-svc!" filters to "mysvc", which has 5 characters,
+                    // so it is replaced.
+                    var entityIdPrefix = req.ServiceName.FilterCharacterSet(Welbelio.Extensions.AlphaNumeric_WithUnderscore).Clamp(72, null);
+
+                    if (string.IsNullOrWhiteSpace(entityIdPrefix) || entityIdPrefix.Length < 6)
+                    {
+                        entityIdPrefix = Welbelio.Cryptography.Tools.GenerateRandomAlphaNumericString(6, true, true);
+                    }
+
+                    // The space id is prepended, so prefixes from different spaces cannot match.
+                    // For example, space 42 with "billing_api" gives "42-billing_api".
+                    entityIdPrefix = $"{qSpaceId}-{entityIdPrefix}";
+
+                    // The same nonce goes into the serialized key and the stored row (KeyNonce),
+                    // which ties the issued key to its database record.
+                    var nonce = Welbelio.Cryptography.Tools.GenerateRandomAlphaNumericString(48, true, true);
+
+                    var keyObj = new Welbelio.Glow.API.Internal.ServiceAuthKey()
+                    {
+                        QuantumSpaceId = qSpaceId,
+                        QuantumSpaceName = qSpace.Name,
+                        ServiceName = req.ServiceName,
+                        Nonce = nonce,
+                        KaleidoscopePublicKey = Registry.AuthKey?.AuthorityPublicKey,
+                        EntityIdPrefix = entityIdPrefix,
+                    };
+
+                    // The serialized string is both stored and returned to the caller.
+                    var key = keyObj.SerializeToString();
+
+                    var authKey = new Welbelio.Glow.Lighthouse.ServiceAuthKey()
+                    {
+                        QuantumSpaceId = _qSpaceId,
+                        Name = req.KeyName,
+                        NameNormalized = reqKeyNameUpper,
+                        Comment = req.Comment,
+                        ServiceName = req.ServiceName,
+                        KeyNonce = nonce,
+                        CreatedAt = DateTime.UtcNow,
+                        SerializedKey = key,
+                    };
+
+                    await db.ServiceAuthKeys.AddAsync(authKey);
+
+                    await db.SaveChangesAsync();
+
+                    return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.ServiceAuthKey.Add.Response()
+                    {
+                        IsSuccess = true,
+                        KeyId = authKey.Id,
+                        Key = key,
+                    };
+                }
+            }
+            catch (Exception ex)
+            {
+                if (ex is not PermissionDeniedException)
+                {
+                    DebugEx.Assert(ex, "Unhandled exception");
+                }
+
+                return new API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.ServiceAuthKey.Add.Response()
+                {
+                    IsSuccess = false,
+                    IsPermissionDenied = ex is PermissionDeniedException,
+                    Message = ex.InnerException?.Message ?? ex.Message
+                };
+            }
+        }
         async Task<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.ServiceGroups.Delete.Response> handle_qSpace_ServiceGroups_Delete(Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.ServiceGroups.Delete.Request req, CancellationToken cancellationToken)
         {
             try

@@ -171,52 +171,6 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
         }
     }
 
-    public async Task<Manage.ServiceAuthKey.Add.Response> handle_qSpace_Manage_ServiceAuthKey_Add(Manage.ServiceAuthKey.Add.Request req, CancellationToken cancellationToken)
-    {
-        try
-        {
-            await CheckPermission(ServicePermissions.ServiceAuthKeys_Create);
-            var key = new RSAQSpaceKey();
-            await using var db = Registry.DB_Master.GetDB();
-
-            var serialized_key = JsonSerializer.Serialize(key);
-
-            var new_key = new ServiceAuthKey
-            {
-                Name           = req.KeyName,
-                Comment        = req.Comment,
-                ServiceName    = req.ServiceName,
-                CreatedAt      = DateTime.UtcNow,
-                QuantumSpaceId = qSpace.Id,
-                SerializedKey  = serialized_key,
-            };
-
-            db.Add(new_key);
-            await db.SaveChangesAsync();
-
-            return new()
-            {
-                IsSuccess = true,
-                KeyId     = new_key.Id,
-                Key       = serialized_key,
-            };
-        }
-        catch (Exception ex)
-        {
-            if (ex is not PermissionDeniedException)
-            {
-                DebugEx.Assert(ex, "Unhandled exception");
-            }
-
-            return new()
-            {
-                IsSuccess         = false,
-                IsPermissionDenied = ex is PermissionDeniedException,
-                Message           = ex.InnerException?.Message ?? ex.Message
-            };
-        }
-    }
-
     public async Task<Manage.ServiceAuthKey.Delete.Response> handle_qSpace_Manage_ServiceAuthKey_Delete(Manage.ServiceAuthKey.Delete.Request req, CancellationToken cancellationToken)
     {
         try
