@@ -26,7 +26,8 @@ public sealed class ChromiumFactAttribute : FactAttribute
 /// The Blaze desktop app as a user meets it: started as its own process on the Photino stand-in
 /// (Blazor Server on 127.0.0.1), with a stored connection profile for the fixture's Lighthouse,
 /// opened in headless Chromium driven over the DevTools protocol. The login page lists the
-/// profile; clicking it logs in and shows the quantum spaces, with Lighthouse's Default space.
+/// profile; clicking it logs in and shows the quantum spaces, with Lighthouse's Default space,
+/// whose service page then shows its metrics, console logs and analytics.
 /// </summary>
 [Collection(LighthouseCollection.Name)]
 public sealed class BlazeBrowserTests
@@ -87,6 +88,19 @@ public sealed class BlazeBrowserTests
 
             var spaces = await page.WaitForTextAsync("Quantum Spaces", TimeSpan.FromSeconds(30)) && await page.WaitForTextAsync("Default", TimeSpan.FromSeconds(10));
             Assert.True(spaces, "no quantum spaces after logging in:\n" + await page.BodyTextAsync() + "\n" + output);
+
+            // a service's page in the Default space: its metrics charts, console logs and analytics parts render
+            await page.EvaluateAsync("[...document.querySelectorAll('button')].find(b => b.innerText.toUpperCase().includes('DEFAULT')).click()");
+            var dashboard = await page.WaitForAsync("location.pathname.endsWith('/Dashboard')", TimeSpan.FromSeconds(30));
+            Assert.True(dashboard, "the Default space did not open:\n" + await page.BodyTextAsync() + "\n" + output);
+            await page.EvaluateAsync("Blazor.navigateTo(location.pathname + '/Service/ExampleService')");
+            var service = await page.WaitForTextAsync("Service 'ExampleService'", TimeSpan.FromSeconds(30))
+                && await page.WaitForAsync("[...document.querySelectorAll('canvas, svg')].length > 0 && document.body.innerText.includes('Request Duration')", TimeSpan.FromSeconds(10));
+            await page.EvaluateAsync("[...document.querySelectorAll('.mud-tab')].find(t => t.innerText.toUpperCase().includes('CONSOLE LOGS')).click()");
+            service = service && await page.WaitForTextAsync("Include non-orphans", TimeSpan.FromSeconds(10));
+            await page.EvaluateAsync("[...document.querySelectorAll('.mud-tab')].find(t => t.innerText.toUpperCase().includes('ANALYTICS')).click()");
+            service = service && await page.WaitForTextAsync("Aggregation Period", TimeSpan.FromSeconds(10));
+            Assert.True(service, "the service page lacks its parts:\n" + await page.BodyTextAsync() + "\n" + output);
         }
         finally
         {
@@ -148,6 +162,18 @@ public sealed class BlazeBrowserTests
         {
             var text = await EvaluateAsync("document.body ? document.body.innerText : ''");
             return text.ValueKind == JsonValueKind.String ? text.GetString()! : "";
+        }
+
+        public async Task<bool> WaitForAsync(string condition, TimeSpan timeout)
+        {
+            var until = DateTime.UtcNow + timeout;
+            while (DateTime.UtcNow < until)
+            {
+                if ((await EvaluateAsync(condition)).ValueKind == JsonValueKind.True)
+                    return true;
+                await Task.Delay(250);
+            }
+            return false;
         }
 
         public async Task<bool> WaitForTextAsync(string text, TimeSpan timeout)
