@@ -265,8 +265,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection {
 						}
 						// Results are cached for 10 seconds absolute, so a new or archived
 						// incident can take up to 10 seconds to show. The maximum follows the
-						// numeric order of the IncidentTypes values.
-						Welbelio.Glow.SDK.IncidentTypes? incidents = await query.Cacheable(EFCoreSecondLevelCacheInterceptor.CacheExpirationMode.Absolute, TimeSpan.FromSeconds(10)).MaxAsync(g => g.IncidentType).ConfigureAwait(false);
+						// numeric order of the IncidentTypes values; with none it is null.
+						Welbelio.Glow.SDK.IncidentTypes? incidents = await query.Cacheable(EFCoreSecondLevelCacheInterceptor.CacheExpirationMode.Absolute, TimeSpan.FromSeconds(10)).MaxAsync(g => (Welbelio.Glow.SDK.IncidentTypes?)g.IncidentType).ConfigureAwait(false);
 						// Type and count are cached as separate entries, so one response can
 						// combine values read at different moments.
 						int count = await query.Cacheable(EFCoreSecondLevelCacheInterceptor.CacheExpirationMode.Absolute, TimeSpan.FromSeconds(10)).CountAsync();
