@@ -127,7 +127,7 @@ public sealed class BlazeTests
     }
 
     /// <summary>A page without a screen: prompts are answered OK, errors are kept.</summary>
-    sealed class TestPage : IBusyPage
+    internal sealed class TestPage : IBusyPage
     {
         public readonly List<string> Errors = new();
         public string BusyStatusMsg { get; set; } = "";

@@ -18,7 +18,7 @@ public sealed class ServerKeyTests
     [Fact]
     public async Task FetchServerKey_ReturnsTheKeyQuickly()
     {
-        var page = new KeyPage();
+        var page = new BlazeTests.TestPage(); // the fingerprint prompt is confirmed, errors are kept
         var vm = new CreateConnectionViewModel(page, null!, Path.GetTempPath(), false) { txt_HostName = "127.0.0.1", txt_Port = LighthouseFixture.ChannelPort.ToString() };
 
         var fetch = vm.btn_Fetch_ServerKey_Click();
@@ -28,36 +28,5 @@ public sealed class ServerKeyTests
         Assert.Empty(page.Errors);
         Assert.False(string.IsNullOrWhiteSpace(vm.server_key));
         Assert.Equal(Welbelio.Cryptography.Asymmetric.Common.GetFingerprint(vm.server_key), vm.txt_ServerKeyFingerprint);
-    }
-
-    /// <summary>A page without a screen: the fingerprint prompt is confirmed, errors are kept.</summary>
-    sealed class KeyPage : IBusyPage
-    {
-        public readonly List<string> Errors = new();
-        public string BusyStatusMsg { get; set; } = "";
-        public OperationIcons BusyOperationIcon { get; set; }
-        public CancellationTokenSource BusyCancellationTokenSource { get; set; } = null!;
-        public Task Initialized => Task.CompletedTask;
-        public Task StartOperation() => Task.CompletedTask;
-        public Task StartOperation(string Title) => Task.CompletedTask;
-        public Task StartOperation(string Title, string Message) => Task.CompletedTask;
-        public Task StartOperation(string Title, string Message, OperationIcons? Icon) => Task.CompletedTask;
-        public Task StartOperation(string Title, string Message, OperationIcons Icon) => Task.CompletedTask;
-        public Task EndOperation() => Task.CompletedTask;
-        public Task ShowOperationSuccess(string Message) => Task.CompletedTask;
-        public Task ShowOperationSuccess(string Title, string Message) => Task.CompletedTask;
-        public Task ShowOperationWarning(string Message) => Task.CompletedTask;
-        public Task ShowOperationError(string Message) { Errors.Add(Message); return Task.CompletedTask; }
-        public Task ShowOperationError(Exception ex) => ShowOperationError(ex.Message);
-        public Task ShowOperationError(string Title, string Message) => ShowOperationError(Message);
-        public Task ShowOperationCancelled() => Task.CompletedTask;
-        public Task ShowOperationCancelled(OperationCanceledException ex) => Task.CompletedTask;
-        public Task ShowOperationCancelled(string Message) => Task.CompletedTask;
-        public void SetOperationIcon(OperationIcons icon) { }
-        public Task<bool> ShowOperationOkCancel(string message, OperationIcons operationIcon, string CancelButton = "Cancel", string OKButton = "OK", bool focusOk = true) => Task.FromResult(true);
-        public IDisposable SetupOperationCustomControl(object control) => new MemoryStream();
-        public Task NavigateTo(string uri, bool forceReload = false, bool replace = false) => Task.CompletedTask;
-        public Task DispatchedInvokeAsync(Action workItem) { workItem(); return Task.CompletedTask; }
-        public Task DispatchedInvokeAsync(Func<Task> workItem) => workItem();
     }
 }
