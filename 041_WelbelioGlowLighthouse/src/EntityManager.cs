@@ -350,6 +350,8 @@ internal sealed class EntityManager
             Timestamp = now,
 
             Health = unwrapNorm(req.Health),
+            CPU_Usage = Extensions.Saturate(unwrapNorm(req.CPU_Usage)),
+            Memory_Used_MB = req.MemoryUsed_MB,
             RequestCount = req.RequestCount,
             RequestDuration = req.RequestDuration,
             ResponseStatusCodes_000 = req.ResponseStatusCodes_000,
@@ -364,6 +366,10 @@ internal sealed class EntityManager
             new()
             {
                 Health = Extensions.Saturate(unwrapNorm(req.Health)),
+                CPU_Usage = Extensions.Saturate(unwrapNorm(req.CPU_Usage)),
+                Memory_Used_MB = req.MemoryUsed_MB,
+                Disk_Free = Extensions.Saturate(unwrapNorm(req.Disk_Free)),
+                Disk_Usage = Extensions.Saturate(unwrapNorm(req.Disk_Usage)),
 
                 RequestCount = req.RequestCount,
                 RequestDuration = req.RequestDuration,
@@ -372,6 +378,7 @@ internal sealed class EntityManager
                 ResponseStatusCodes_2xx = req.ResponseStatusCodes_2xx,
                 ResponseStatusCodes_4xx = req.ResponseStatusCodes_4xx,
                 ResponseStatusCodes_5xx = req.ResponseStatusCodes_5xx,
+                DBQueryDuration = req.DBQueryDuration,
 
                 NetworkTx = req.NetworkTx,
                 NetworkRx = req.NetworkRx,
@@ -379,6 +386,97 @@ internal sealed class EntityManager
                 EntityType = EntityNames.ToSdk(e.TypeStr),
                 EntityId = entityId
             });
+
+        // The space's own service log (the services page and the dashboard read it) and the
+        // module/endpoint levels, as UpdateEntity keeps them for the services of an entity ping.
+        var entityType = EntityNames.ToSdk(e.TypeStr);
+        var serviceLog = Registry.QuantumSpaces?.TryGetOrDefault(qSpaceFence)?.ServiceMetricsLog;
+        QuantumSpaceInfo.ServiceMetricsInfo serviceInfo = null;
+        if (serviceLog != null)
+        {
+            lock (serviceLog)
+            {
+                if (!serviceLog.TryGetValue(serviceName, out serviceInfo))
+                    serviceLog[serviceName] = serviceInfo = new QuantumSpaceInfo.ServiceMetricsInfo();
+            }
+            serviceInfo.AccumulatedPeriodSamples.Add(new()
+            {
+                Health = Extensions.Saturate(unwrapNorm(req.Health)),
+                CPU_Usage = Extensions.Saturate(unwrapNorm(req.CPU_Usage)),
+                Memory_Used_MB = req.MemoryUsed_MB,
+                Disk_Free = Extensions.Saturate(unwrapNorm(req.Disk_Free)),
+                Disk_Usage = Extensions.Saturate(unwrapNorm(req.Disk_Usage)),
+                RequestCount = req.RequestCount,
+                RequestDuration = req.RequestDuration,
+                ResponseStatusCodes_000 = req.ResponseStatusCodes_000,
+                ResponseStatusCodes_2xx = req.ResponseStatusCodes_2xx,
+                ResponseStatusCodes_4xx = req.ResponseStatusCodes_4xx,
+                ResponseStatusCodes_5xx = req.ResponseStatusCodes_5xx,
+                DBQueryDuration = req.DBQueryDuration,
+                NetworkTx = req.NetworkTx,
+                NetworkRx = req.NetworkRx,
+                EntityType = entityType,
+                EntityId = entityId
+            });
+        }
+
+        if (req.Modules != null)
+            foreach (var mdc in req.Modules)
+            {
+                var m1 = getOrCreateEntityServiceModuleInfo(j, mdc?.Name);
+                if (m1 is null || mdc.Actions is null) continue;
+
+                QuantumSpaceInfo.ServiceModuleMetricsInfo m2 = null;
+                if (serviceInfo != null)
+                    lock (serviceInfo)
+                    {
+                        if (!serviceInfo.Modules.TryGetValue(mdc.Name, out m2))
+                            serviceInfo.Modules[mdc.Name] = m2 = new QuantumSpaceInfo.ServiceModuleMetricsInfo();
+                    }
+
+                foreach (var acdc in mdc.Actions)
+                {
+                    var a = getOrCreateEntityServiceModuleInfo(m1, acdc?.Name);
+                    if (a is null) continue;
+
+                    a.AccumulatedPeriodSamples.Add(new EndpointMetricsSample { Timestamp = now, RequestCount = acdc.RequestCount, RequestDuration = acdc.RequestDuration, ResponseStatusCodes_000 = acdc.ResponseStatusCodes_000, ResponseStatusCodes_2xx = acdc.ResponseStatusCodes_2xx, ResponseStatusCodes_4xx = acdc.ResponseStatusCodes_4xx, ResponseStatusCodes_5xx = acdc.ResponseStatusCodes_5xx });
+
+                    Registry.MetricsManager.AddEndpointSample(qSpaceFence, e.Type, e.Id, serviceName, mdc.Name, acdc.Name,
+                        new()
+                        {
+                            RequestCount = acdc.RequestCount,
+                            RequestDuration = acdc.RequestDuration,
+                            ResponseStatusCodes_000 = acdc.ResponseStatusCodes_000,
+                            ResponseStatusCodes_2xx = acdc.ResponseStatusCodes_2xx,
+                            ResponseStatusCodes_4xx = acdc.ResponseStatusCodes_4xx,
+                            ResponseStatusCodes_5xx = acdc.ResponseStatusCodes_5xx,
+                            DBQueryDuration = acdc.DBQueryDuration,
+                            EntityType = entityType,
+                            EntityId = entityId
+                        });
+
+                    if (m2 != null)
+                    {
+                        QuantumSpaceInfo.ServiceModuleActionMetricsInfo m3;
+                        lock (m2)
+                        {
+                            if (!m2.Endpoints.TryGetValue(acdc.Name, out m3))
+                                m2.Endpoints[acdc.Name] = m3 = new QuantumSpaceInfo.ServiceModuleActionMetricsInfo();
+                        }
+                        m3.AccumulatedPeriodSamples.Add(new QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample
+                        {
+                            RequestCount = acdc.RequestCount,
+                            RequestDuration = acdc.RequestDuration,
+                            ResponseStatusCodes_000 = acdc.ResponseStatusCodes_000,
+                            ResponseStatusCodes_2xx = acdc.ResponseStatusCodes_2xx,
+                            ResponseStatusCodes_4xx = acdc.ResponseStatusCodes_4xx,
+                            ResponseStatusCodes_5xx = acdc.ResponseStatusCodes_5xx,
+                            DBQueryDuration = acdc.DBQueryDuration,
+                            EntityType = entityType
+                        });
+                    }
+                }
+            }
     }
 
     public void UpdateEntity(Entity entity, FiberMessages.Ping.Request req) => UpdateEntity(entity?.Id, entity?.Type, req);

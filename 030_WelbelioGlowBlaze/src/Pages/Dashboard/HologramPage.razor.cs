@@ -66,5 +66,20 @@ public class HologramPage : PageBase<HologramViewModel>
             builder.CloseElement();
         }
         builder.CloseElement();
+
+        // The deployed hologram, as the Hologram viewer shows one; its logs links open this
+        // space's logs filtered on the service, module and action.
+        if (ViewModel.Hologram != null)
+        {
+            builder.OpenComponent<Welbelio.Glow.Base.GUI.Components.HologramViewer>(8);
+            builder.AddComponentParameter(9, "BusyPage", this);
+            builder.AddComponentParameter(10, "Channel", ConnectionManager);
+            builder.AddComponentParameter(11, "Hologram", ViewModel.Hologram);
+            builder.AddComponentParameter(12, "Domain", ViewModel.CleanDomains?.FirstOrDefault());
+            builder.AddComponentParameter(13, "AutoCompleteUrlPrefix", ViewModel.CleanDomains);
+            builder.AddComponentParameter(14, "ViewLogs", (Action<string, string, string>)((service, module, action) =>
+                NavigationManager.NavigateTo(Logs.Index.BuildURI(QuantumSpace, service, module, action))));
+            builder.CloseComponent();
+        }
     }
 }

@@ -73,12 +73,12 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard.Deploy
         /// <summary>
         /// Collects the %NAME% macros the project file at <paramref name="projectFilePath"/> uses,
         /// keeping the values already entered for names seen before. No project (or one that is
-        /// not a local file) leaves no macros.
+        /// not a local .pgproject file, e.g. a hologram) leaves no macros.
         /// </summary>
         async Task UpdateMacrosForProject(string projectFilePath)
         {
             var found = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-            if (!string.IsNullOrWhiteSpace(projectFilePath) && File.Exists(projectFilePath))
+            if (!string.IsNullOrWhiteSpace(projectFilePath) && File.Exists(projectFilePath) && Path.GetExtension(projectFilePath).Equals(".pgproject", StringComparison.OrdinalIgnoreCase))
             {
                 var text = await File.ReadAllTextAsync(projectFilePath);
                 foreach (Match m in Regex.Matches(text, @"%([A-Za-z_][A-Za-z0-9_]*)%"))

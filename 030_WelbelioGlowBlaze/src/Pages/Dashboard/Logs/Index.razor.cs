@@ -157,6 +157,34 @@ public class Index : PageBase<MainViewModel>
             ViewModel.filter_AppUserEmail,
             ViewModel.filter_Properties));
 
+    /// <summary>The ray inspector beside the list; a clicked ray is shown in it.</summary>
+    Components.RayInspector.Inspector? rayInspector;
+
+    private async Task btn_Ray_Click(MainViewModel.LogRayMV ray)
+    {
+        if (await ViewModel.btn_LogRayEntry_Click(ray) && rayInspector != null)
+            await rayInspector.SetRay(ray);
+    }
+
+    /// <summary>A filter picked in the inspector is applied to the list, from its first page.</summary>
+    private async Task applyFilter(Action set)
+    {
+        set();
+        await ViewModel.filter_applied_refresh(true);
+    }
+
+    private void AddButton(RenderTreeBuilder builder, int sequence, string text, Func<Task> onClick, bool disabled = false)
+    {
+        builder.OpenRegion(sequence);
+        builder.OpenComponent<MudButton>(0);
+        builder.AddComponentParameter(1, "Variant", Variant.Text);
+        builder.AddComponentParameter(2, "Disabled", disabled);
+        builder.AddComponentParameter(3, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, onClick));
+        builder.AddComponentParameter(4, "ChildContent", (RenderFragment)(b => b.AddContent(0, text)));
+        builder.CloseComponent();
+        builder.CloseRegion();
+    }
+
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         builder.OpenComponent<PageTitleEx>(0);
@@ -166,11 +194,14 @@ public class Index : PageBase<MainViewModel>
         builder.AddComponentParameter(4, "OnRefreshClick", EventCallback.Factory.Create<MouseEventArgs>(this, btn_Refresh_Click));
         builder.CloseComponent();
 
-        builder.OpenComponent<MudButton>(5);
-        builder.AddComponentParameter(6, "Variant", Variant.Filled);
-        builder.AddComponentParameter(7, "Color", Color.Primary);
-        builder.AddComponentParameter(8, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, btn_Filter_Click));
-        builder.AddComponentParameter(9, "ChildContent", (RenderFragment)(b => b.AddContent(0, "Filter")));
+        builder.OpenComponent<Welbelio.Glow.Base.GUI.Components.Toolbar.Toolbar>(5);
+        builder.AddComponentParameter(6, "HasPadding", true);
+        builder.AddAttribute(7, "ChildContent", (RenderFragment)(toolbar =>
+        {
+            AddButton(toolbar, 0, "Filter", () => { btn_Filter_Click(); return Task.CompletedTask; });
+            AddButton(toolbar, 1, ViewModel.IsViewingSavedLogs ? "View all logs" : "View saved logs", ViewModel.btn_ToggleViewSaved_Click);
+            AddButton(toolbar, 2, "Delete rays in view", ViewModel.btn_DeleteRays_Click, ViewModel.FilteredRecords == 0);
+        }));
         builder.CloseComponent();
 
         builder.OpenComponent<MudText>(10);
@@ -178,14 +209,89 @@ public class Index : PageBase<MainViewModel>
         builder.AddComponentParameter(12, "ChildContent", (RenderFragment)(b => b.AddContent(0, ViewModel.ShowFromTotal)));
         builder.CloseComponent();
 
-        builder.OpenElement(13, "ul");
+        builder.OpenElement(13, "div");
+        builder.AddAttribute(14, "style", "display:flex; gap:10px;");
+
+        builder.OpenElement(15, "div");
+        builder.AddAttribute(16, "class", "log_rays");
+        builder.AddAttribute(17, "style", "flex: 0 0 460px;");
         foreach (var ray in ViewModel.LogList)
         {
-            builder.OpenElement(14, "li");
+            if (ray.IsIndicator)
+            {
+                // a day header of the list, not a ray
+                builder.OpenElement(18, "div");
+                builder.AddAttribute(19, "class", "log_day");
+                builder.AddContent(20, ray.IndicatorDate + "  (" + ray.IndicatorDatePassed + ")");
+                builder.CloseElement();
+                continue;
+            }
+
+            builder.OpenElement(21, "div");
             builder.SetKey(ray);
-            builder.AddContent(15, ray.RayId + " " + ray.RayTag + " " + ray.TimestampLongLocal + " " + ray.EntriesCountStr);
+            builder.AddAttribute(22, "class", "log_ray" + (ray.IsNew ? " log_ray_new" : null));
+            builder.AddAttribute(23, "style", "display:flex; align-items:center;");
+
+            builder.OpenComponent<MudButton>(24);
+            builder.AddComponentParameter(25, "Variant", Variant.Text);
+            builder.AddComponentParameter(26, "FullWidth", true);
+            builder.AddComponentParameter(27, "Style", "justify-content: left; text-transform:none;");
+            builder.AddComponentParameter(28, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => btn_Ray_Click(ray)));
+            builder.AddComponentParameter(29, "ChildContent", (RenderFragment)(b =>
+            {
+                b.OpenElement(0, "div");
+                b.AddAttribute(1, "style", "text-align:left; line-height:16px;");
+                b.AddContent(2, (ray.IsNew ? "* " : null) + ray.LogLevel + "  " + (ray.RayTag ?? ray.RayId));
+                b.AddMarkupContent(3, "<br>");
+                b.OpenElement(4, "span");
+                b.AddAttribute(5, "style", "font-size:11px; opacity:0.85;");
+                b.AddContent(6, ray.TimestampLongLocal + ray.TimestampPassed + " " + ray.EntriesCountStr);
+                b.CloseElement();
+                b.CloseElement();
+            }));
+            builder.CloseComponent();
+
+            AddButton(builder, 30, ray.Model.IsSaved ? "Unsave" : "Save", () => ViewModel.saveLog(ray));
+            AddButton(builder, 31, "Delete", () => ViewModel.btn_Delete_Click(ray), ray.IsDeleting);
             builder.CloseElement();
         }
+
+        // paging
+        if (ViewModel.PageCount > 1)
+        {
+            builder.OpenElement(32, "div");
+            builder.AddAttribute(33, "class", "log_pages");
+            AddButton(builder, 34, "<", ViewModel.btn_PrevPage_Click, ViewModel.CurrentPage == 0);
+            foreach (var page in ViewModel.Pages)
+                AddButton(builder, 35, page.IsSelected ? "[" + page.PageText + "]" : page.PageText, () => ViewModel.btn_Page_Click(page));
+            AddButton(builder, 36, ">", ViewModel.btn_NextPage_Click, ViewModel.CurrentPage + 1 >= ViewModel.PageCount);
+            if (ViewModel.HasMorePages)
+                builder.AddContent(37, "...");
+            builder.CloseElement();
+        }
+        builder.CloseElement();
+
+        builder.OpenElement(38, "div");
+        builder.AddAttribute(39, "style", "flex: 1 1 auto; min-width:0;");
+        builder.OpenComponent<Components.RayInspector.Inspector>(40);
+        builder.AddComponentParameter(41, "BusyPage", this);
+        builder.AddComponentParameter(42, "Channel", ConnectionManager);
+        builder.AddComponentParameter(43, "SetFilter_ServiceModuleAction", EventCallback.Factory.Create<(string serviceName, string moduleName, string actionName)>(this, f => applyFilter(() =>
+            { ViewModel.filter_ServiceName = f.serviceName; ViewModel.filter_ModuleName = f.moduleName; ViewModel.filter_ActionName = f.actionName; })));
+        builder.AddComponentParameter(44, "SetFilter_DeploymentId", EventCallback.Factory.Create<string>(this, v => applyFilter(() => ViewModel.filter_DeploymentId = v)));
+        builder.AddComponentParameter(45, "SetFilter_RayTag", EventCallback.Factory.Create<string>(this, v => applyFilter(() => ViewModel.filter_RayTag = v)));
+        builder.AddComponentParameter(46, "SetFilter_AppUserId", EventCallback.Factory.Create<string>(this, v => applyFilter(() => ViewModel.filter_AppUserId = v)));
+        builder.AddComponentParameter(47, "SetFilter_AppUserName", EventCallback.Factory.Create<string>(this, v => applyFilter(() => ViewModel.filter_AppUserName = v)));
+        builder.AddComponentParameter(48, "SetFilter_AppUserEmail", EventCallback.Factory.Create<string>(this, v => applyFilter(() => ViewModel.filter_AppUserEmail = v)));
+        builder.AddComponentParameter(49, "SetFilter_SourceIP", EventCallback.Factory.Create<string>(this, v => applyFilter(() => ViewModel.filter_SourceIP = v)));
+        builder.AddComponentParameter(50, "SetFilter_Message", EventCallback.Factory.Create<(string serviceName, string moduleName, string actionName, string messageTemplate)>(this, f => applyFilter(() =>
+            { ViewModel.filter_ServiceName = f.serviceName; ViewModel.filter_ModuleName = f.moduleName; ViewModel.filter_ActionName = f.actionName; ViewModel.filter_Message = f.messageTemplate; })));
+        builder.AddComponentParameter(51, "SetFilter_Property", EventCallback.Factory.Create<(string serviceName, string moduleName, string actionName, string messageTemplate, string propertyKey, string propertyValue)>(this, f => applyFilter(() =>
+            { ViewModel.filter_ServiceName = f.serviceName; ViewModel.filter_ModuleName = f.moduleName; ViewModel.filter_ActionName = f.actionName; ViewModel.AddOrUpdateProperty(f.propertyKey, f.propertyValue); })));
+        builder.AddComponentReferenceCapture(52, r => rayInspector = (Components.RayInspector.Inspector)r);
+        builder.CloseComponent();
+        builder.CloseElement();
+
         builder.CloseElement();
     }
 }

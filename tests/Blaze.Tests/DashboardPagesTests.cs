@@ -1,0 +1,244 @@
+using System.Diagnostics;
+using System.Text;
+using System.Text.Json;
+using Welbelio;
+using Welbelio.Glow.Base.Blaze;
+using Welbelio.Glow.Base.Logging;
+using Welbelio.Glow.Blaze;
+using Welbelio.Glow.Hologram.Compiler;
+using Welbelio.SPChannel;
+using Welbelio.SPChannel.Channels;
+using Xunit;
+using CreateConnectionViewModel = Welbelio.Glow.Base.Blaze.ViewModels.Pages.Login.CreateConnectionViewModel;
+using GlowProject = Welbelio.Glow.API.Internal.Project.Project;
+using KFiber = Welbelio.Glow.Fiber.Kaleidoscope.Fiber;
+using LRegistry = Welbelio.Glow.Lighthouse.Registry;
+using qSpaceManagement = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement;
+
+namespace Lighthouse.Tests;
+
+/// <summary>
+/// The space dashboard's pages in the Blaze app (its own process, on the Photino stand-in) driven
+/// in headless Chromium against the fixture's Lighthouse: a deploy from the Deploy page (the
+/// hologram chosen through the file dialog, PHOTINO_OPEN_FILE), a ray opened from the Logs page,
+/// a job added on Manage › Jobs › Add, and a purge page left without breaking the circuit.
+/// </summary>
+[Collection(LighthouseCollection.Name)]
+public sealed class DashboardPagesTests(LighthouseFixture fx)
+{
+    [ChromiumFact]
+    public async Task DashboardPages_Deploy_OpenRay_AddJob_LeavePurge()
+    {
+        var space = "blazedeploy" + Guid.NewGuid().ToString("N")[..6];
+        var tmp = Path.Combine(fx.TempPath, space);
+        Directory.CreateDirectory(tmp);
+        await using (var admin = await fx.LoginAsAdminAsync())
+        {
+            var created = await ((CommonRPCChannelBase)admin.MainChannel).SendRequestAsync<qSpaceManagement.Create.Response>(
+                new qSpaceManagement.Create.Request { qSpaceName = space }, MessagePriority.HighPriority).AsTask().WaitAsync(TimeSpan.FromSeconds(30));
+            Assert.True(created.IsSuccess, created.Message);
+        }
+        var spaceId = LRegistry.QuantumSpaces.Values.Single(q => q.Name == space).Id;
+        var hologramFile = await CompileExampleHologramAsync(tmp);
+
+        // a ray of the space, as a service's logger sends it
+        var text = "dashboard ray " + Guid.NewGuid().ToString("N");
+        using (var fiber = new KFiber("Glow.System", 0L, LRegistry.FiberProtocol, "FF-" + Guid.NewGuid().ToString("N")[..16].ToUpperInvariant(), "Firefly",
+                   fx.KaleidoscopeConnectionString, null!, null!, null!, null!, QuantumSpaceFence: spaceId, ServiceName: "logsvc"))
+        {
+            await fiber.StartAsync().WaitAsync(TimeSpan.FromSeconds(15));
+            await using var logging = new EntityLoggingService(fiber, false);
+            Assert.NotNull(logging.SubmitLog(Microsoft.Extensions.Logging.LogLevel.Warning, spaceId, "logsvc", PhotonId.Generate(), "Tests", text, moduleName: "mod", actionName: "act"));
+        }
+
+        await using var blaze = await BlazeSession.StartAsync(fx, new() { ["PHOTINO_OPEN_FILE"] = hologramFile });
+        var page = blaze.Page;
+        var dashboard = $"/QuantumSpace/{spaceId}/Dashboard";
+
+        // Deploy › Full: Browse takes the hologram from the file dialog, Deploy sends it to Lighthouse
+        await page.EvaluateAsync($"Blazor.navigateTo('{dashboard}/Deploy/Full')");
+        Assert.True(await page.WaitForTextAsync("Browse...", TimeSpan.FromSeconds(30)), "no deploy form:\n" + await blaze.DumpAsync());
+        await page.EvaluateAsync("[...document.querySelectorAll('button')].find(b => b.innerText.includes('Browse...')).click()");
+        Assert.True(await page.WaitForAsync($"[...document.querySelectorAll('input')].some(i => i.value == {JsonSerializer.Serialize(hologramFile)})", TimeSpan.FromSeconds(10)),
+            "the chosen file is not shown:\n" + await blaze.DumpAsync());
+        await page.EvaluateAsync("[...document.querySelectorAll('button')].find(b => b.innerText.trim().toUpperCase() == 'DEPLOY').click()");
+        Assert.True(await page.WaitForTextAsync("Deployed (deployment", TimeSpan.FromSeconds(90)), "no deploy result:\n" + await blaze.DumpAsync());
+        Assert.NotEqual(0, LRegistry.QuantumSpaces[spaceId].DeploymentId ?? 0);
+
+        // Logs: the ray is listed (no blank ray before it) and opens in the ray inspector with its entry
+        await page.EvaluateAsync($"Blazor.navigateTo('{dashboard}/Logs')");
+        Assert.True(await page.WaitForAsync("[...document.querySelectorAll('.log_ray button')].length > 0", TimeSpan.FromSeconds(60)), "no rays listed:\n" + await blaze.DumpAsync());
+        Assert.False(await page.WaitForTextAsync("0001", TimeSpan.FromSeconds(1)), "a blank ray dated 0001 is listed:\n" + await blaze.DumpAsync());
+        await page.EvaluateAsync("document.querySelector('.log_ray button').click()");
+        Assert.True(await page.WaitForTextAsync(text, TimeSpan.FromSeconds(30)), "the ray did not open with its entry:\n" + await blaze.DumpAsync());
+
+        // Manage › Jobs › Add: category Logs, sub category Purge, saved
+        var jobName = "job" + Guid.NewGuid().ToString("N")[..6];
+        await page.EvaluateAsync($"Blazor.navigateTo('{dashboard}/Manage/Jobs/Add')");
+        Assert.True(await page.WaitForTextAsync("Add new Job", TimeSpan.FromSeconds(30)), "no job form:\n" + await blaze.DumpAsync());
+        await blaze.TypeAsync("Name", jobName);
+        await blaze.TypeAsync("Cron Expression", "0 3 * * *");
+        await blaze.SelectAsync("Category", "Logs");
+        Assert.True(await page.WaitForTextAsync("Sub Category", TimeSpan.FromSeconds(10)), "no sub category list:\n" + await blaze.DumpAsync());
+        await blaze.SelectAsync("Sub Category", "Purge");
+        await page.EvaluateAsync("[...document.querySelectorAll('button')].find(b => b.innerText.trim().toUpperCase() == 'SAVE').click()");
+        Assert.True(await page.WaitForTextAsync(jobName, TimeSpan.FromSeconds(30)) && await page.WaitForAsync("!location.pathname.endsWith('/Add')", TimeSpan.FromSeconds(10)),
+            "the job was not added:\n" + await blaze.DumpAsync());
+        await using (var db = LRegistry.DB_Master.GetDB())
+            Assert.Contains(db.Jobs, j => j.Name == jobName && j.QuantumSpaceId == spaceId);
+
+        // App › AppJobs › Purge, then away: the circuit lives on and the next page renders
+        foreach (var purge in new[] { "App/AppJobs/1/Purge", "App/AppStateMachines/1/Purge" })
+        {
+            await page.EvaluateAsync($"Blazor.navigateTo('{dashboard}/{purge}')");
+            Assert.True(await page.WaitForTextAsync("Configure Purge filtering rules", TimeSpan.FromSeconds(30)), $"{purge} did not open:\n" + await blaze.DumpAsync());
+            await page.EvaluateAsync($"Blazor.navigateTo('{dashboard}/Logs')");
+            Assert.True(await page.WaitForAsync("!document.body.innerText.includes('Configure Purge filtering rules') && [...document.querySelectorAll('.log_ray')].length > 0", TimeSpan.FromSeconds(30))
+                && !await blaze.CircuitBrokenAsync(), $"leaving {purge} broke the page:\n" + await blaze.DumpAsync());
+        }
+    }
+
+    /// <summary>The example service's hologram, compiled from its .pgproject with the example assembly built beside the tests.</summary>
+    static async Task<string> CompileExampleHologramAsync(string tmp)
+    {
+        var binDir = Path.Combine(tmp, "bin");
+        Directory.CreateDirectory(binDir);
+        foreach (var name in new[] { "ExampleService.dll", "Welbelio.Glow.SDK.Firefly.dll", "Welbelio.Glow.SDK.dll", "Welbelio.Glow.SDK.Fiber.dll", "Welbelio.dll" })
+            File.Copy(Path.Combine(AppContext.BaseDirectory, name), Path.Combine(binDir, name));
+        string? exampleDir = null;
+        for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null && exampleDir == null; dir = dir.Parent)
+            if (File.Exists(Path.Combine(dir.FullName, "examples", "ExampleService", "ExampleService.pgproject")))
+                exampleDir = Path.Combine(dir.FullName, "examples", "ExampleService");
+        exampleDir ??= Path.GetFullPath(Path.Combine(Path.GetDirectoryName(ThisFile())!, "..", "..", "examples", "ExampleService"));
+        var project = (await File.ReadAllTextAsync(Path.Combine(exampleDir, "ExampleService.pgproject"))).FromJSON<GlowProject>()!;
+        foreach (var build in project.Services.SelectMany(s => s.Builds))
+        {
+            build.BuildCommands = null;
+            build.AssemblyFilePath = "bin/ExampleService.dll";
+        }
+        foreach (var service in project.Services)
+            service.CSProjectFile = null;
+        var pgproject = Path.Combine(tmp, "ExampleService.pgproject");
+        await File.WriteAllTextAsync(pgproject, project.ToJSON());
+        using var compiler = new HologramCompiler();
+        var compiled = await compiler.Compile(pgproject, "Release", OutputDir: tmp);
+        Assert.True(compiled.Item2 != null, string.Join("\n", compiled.Item1.Select(m => m.Item2)));
+        var file = Path.Combine(tmp, "ExampleService.pghologram");
+        await using var fs = File.Create(file);
+        Assert.True(compiled.Item2.Serialize(fs, SelfContained: true));
+        return file;
+    }
+
+    static string ThisFile([System.Runtime.CompilerServices.CallerFilePath] string path = "") => path;
+
+    /// <summary>The Blaze app with a stored profile for the fixture's Lighthouse, logged in, in headless Chromium.</summary>
+    sealed class BlazeSession : IAsyncDisposable
+    {
+        public BlazeBrowserTests.DevToolsPage Page = null!;
+        Process blaze = null!, chromium = null!;
+        readonly StringBuilder output = new();
+
+        public static async Task<BlazeSession> StartAsync(LighthouseFixture fx, Dictionary<string, string> environment)
+        {
+            var s = new BlazeSession();
+            var home = Path.Combine(fx.TempPath, "blaze-home-" + Guid.NewGuid().ToString("N")[..6]);
+            var configHome = Path.Combine(home, ".config");
+            DB.dbPathName = Path.Combine(configHome, "Welbelio", "Glow", "Blaze", "UserData.db");
+            Directory.CreateDirectory(Path.GetDirectoryName(DB.dbPathName)!);
+            await CreateConnectionViewModel.CreateOrUpdate(new ConnectionDescriptor
+            {
+                Name = "fixture",
+                Hostname = "127.0.0.1",
+                Port = LighthouseFixture.ChannelPort,
+                Username = LighthouseFixture.AdminUsername,
+                PasswordHash = Welbelio.Glow.API.Internal.Lighthouse.Helpers.PasswordHash(LighthouseFixture.AdminPassword),
+                Directory = "/",
+                NotificationChannelToken = Guid.CreateVersion7(),
+            });
+
+            var url = $"http://127.0.0.1:{LighthouseFixture.GetFreePort()}";
+            var start = new ProcessStartInfo("dotnet", [Path.Combine(AppContext.BaseDirectory, "Welbelio.Glow.Blaze.Desktop.dll")])
+            { RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = AppContext.BaseDirectory };
+            start.Environment["HOME"] = home;
+            start.Environment["XDG_CONFIG_HOME"] = configHome;
+            start.Environment["PHOTINO_URLS"] = url;
+            foreach (var (k, v) in environment)
+                start.Environment[k] = v;
+            s.blaze = Process.Start(start)!;
+            var served = new TaskCompletionSource();
+            s.blaze.OutputDataReceived += (_, e) => { lock (s.output) s.output.AppendLine(e.Data); if (e.Data?.Contains("is served at") == true) served.TrySetResult(); };
+            s.blaze.ErrorDataReceived += (_, e) => { lock (s.output) s.output.AppendLine(e.Data); };
+            s.blaze.BeginOutputReadLine();
+            s.blaze.BeginErrorReadLine();
+
+            var debugPort = LighthouseFixture.GetFreePort();
+            s.chromium = Process.Start(new ProcessStartInfo(ChromiumFactAttribute.ChromiumPath,
+            [
+                "--headless", "--no-sandbox", "--disable-gpu", "--disable-quic", "--no-first-run", "--disable-background-networking",
+                "--disable-component-update", "--disable-sync", "--user-data-dir=" + Path.Combine(home, "chromium"), "--remote-debugging-port=" + debugPort, "about:blank",
+            ]) { RedirectStandardOutput = true, RedirectStandardError = true })!;
+
+            await served.Task.WaitAsync(TimeSpan.FromSeconds(60));
+            s.Page = await BlazeBrowserTests.DevToolsPage.ConnectAsync(debugPort);
+            await s.Page.EvaluateAsync($"location.href = {JsonSerializer.Serialize(url + "/")}");
+            Assert.True(await s.Page.WaitForTextAsync("FIXTURE (ADMIN@127.0.0.1)", TimeSpan.FromSeconds(30)), "no login page:\n" + await s.DumpAsync());
+            await s.Page.EvaluateAsync("[...document.querySelectorAll('button')].find(b => b.innerText.includes('FIXTURE (ADMIN@')).click()");
+            Assert.True(await s.Page.WaitForTextAsync("Quantum Spaces", TimeSpan.FromSeconds(30)), "not logged in:\n" + await s.DumpAsync());
+            return s;
+        }
+
+        /// <summary>Types into the MudTextField labelled <paramref name="label"/> and leaves it, as a user does.</summary>
+        public async Task TypeAsync(string label, string value)
+        {
+            var found = await Page.EvaluateAsync($@"(() => {{
+                const field = [...document.querySelectorAll('.mud-input-control')].find(c => c.querySelector('label')?.innerText.trim() == {JsonSerializer.Serialize(label)});
+                const input = field?.querySelector('input');
+                if (!input) return false;
+                input.focus(); input.value = {JsonSerializer.Serialize(value)};
+                input.dispatchEvent(new Event('input', {{ bubbles: true }}));
+                input.dispatchEvent(new Event('change', {{ bubbles: true }}));
+                input.blur();
+                return true; }})()");
+            Assert.True(found.ValueKind == JsonValueKind.True, $"no field '{label}':\n" + await DumpAsync());
+            await Task.Delay(300);
+        }
+
+        /// <summary>Opens the MudSelect labelled <paramref name="label"/> and picks <paramref name="item"/> from its list.</summary>
+        public async Task SelectAsync(string label, string item)
+        {
+            var opened = await Page.EvaluateAsync($@"(() => {{
+                const field = [...document.querySelectorAll('.mud-select')].find(c => c.querySelector('label')?.innerText.trim() == {JsonSerializer.Serialize(label)});
+                const target = field?.querySelector('.mud-input-control, .mud-select-input, input');
+                if (!target) return false;
+                target.dispatchEvent(new MouseEvent('mousedown', {{ bubbles: true }}));
+                target.click();
+                return true; }})()");
+            Assert.True(opened.ValueKind == JsonValueKind.True, $"no select '{label}':\n" + await DumpAsync());
+            var itemJs = $"[...document.querySelectorAll('.mud-popover-open .mud-list-item')].find(i => i.innerText.trim() == {JsonSerializer.Serialize(item)})";
+            Assert.True(await Page.WaitForAsync(itemJs + " != null", TimeSpan.FromSeconds(10)), $"'{item}' is not offered in '{label}':\n" + await DumpAsync());
+            await Page.EvaluateAsync(itemJs + ".click()");
+            await Task.Delay(500);
+        }
+
+        /// <summary>True when Blazor shows its unhandled-error bar (the circuit is gone).</summary>
+        public async Task<bool> CircuitBrokenAsync()
+            => (await Page.EvaluateAsync("(() => { const e = document.getElementById('blazor-error-ui'); return !!e && getComputedStyle(e).display != 'none'; })()")).ValueKind == JsonValueKind.True
+               || output.ToString().Contains("InvalidCastException");
+
+        public async Task<string> DumpAsync()
+        {
+            string log;
+            lock (output) log = output.ToString();
+            return await Page.BodyTextAsync() + "\n---\n" + log;
+        }
+
+        public async ValueTask DisposeAsync()
+        {
+            if (Page != null) await Page.DisposeAsync();
+            try { chromium?.Kill(true); } catch { }
+            try { blaze?.Kill(true); } catch { }
+            chromium?.Dispose();
+            blaze?.Dispose();
+        }
+    }
+}
