@@ -1,7 +1,11 @@
 namespace Welbelio.Glow.SDK;
 
 /// <summary>
-/// Flags of an incident report: who may see it, whether it is broadcast, and what it carries.
+/// Flags of an incident report: whom Lighthouse pushes it to (AllowUsers, AllowQSpace,
+/// NonBroadcast), where it comes from (QuantumSpace, System, User: Blaze's incident pages) and what
+/// it carries. Lighthouse sets the source and its audience when it stores the incident: a space's
+/// incident reaches the space's users, a user's incident that user, a system incident the users
+/// who manage alerts.
 /// </summary>
 [Flags]
 public enum IncidentFlags
@@ -9,17 +13,18 @@ public enum IncidentFlags
     None = 0,
 
     /// <summary>
-    /// Visible to users (a user incident).
+    /// Pushed to the users who manage alerts.
     /// </summary>
     AllowUsers = 1 << 0,
-    User = AllowUsers,
 
     /// <summary>
-    /// Visible in its quantum space (a quantum space incident).
+    /// Pushed to the users who manage alerts and the space's owner and users.
     /// </summary>
     AllowQSpace = 1 << 1,
-    QuantumSpace = AllowQSpace,
 
+    /// <summary>
+    /// Pushed to the incident's target user only.
+    /// </summary>
     NonBroadcast = 1 << 2,
 
     EntitySpecific = 1 << 3,
@@ -33,7 +38,17 @@ public enum IncidentFlags
     Exception = HasException,
 
     /// <summary>
-    /// A system incident.
+    /// A system incident (no space, no target user).
     /// </summary>
     System = 1 << 5,
+
+    /// <summary>
+    /// A quantum space's incident.
+    /// </summary>
+    QuantumSpace = 1 << 6,
+
+    /// <summary>
+    /// A user's incident (no space).
+    /// </summary>
+    User = 1 << 7,
 }

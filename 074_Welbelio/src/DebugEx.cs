@@ -5,8 +5,9 @@ using System.Diagnostics;
 namespace Welbelio;
 
 /// <summary>
-/// Process-wide tracing: every line passing LogLevel goes to the console (ConsoleEx), to the
-/// debugger output and to the TraceLine subscribers.
+/// Process-wide tracing: every line passing LogLevel goes to the console (ConsoleEx) and to the
+/// TraceLine subscribers. Not to Debug/Trace as well: the programs hand Trace to the console
+/// (a TextWriterTraceListener on Console.Out), which would print each line twice.
 /// </summary>
 [EditorBrowsable(EditorBrowsableState.Never)]
 public static class DebugEx
@@ -86,7 +87,6 @@ public static class DebugEx
 			return;
 
 		var line = $"{DateTime.Now:HH:mm:ss.fff} [{type}] {message}";
-		System.Diagnostics.Debug.WriteLine(line);
 		try
 		{
 			ConsoleEx.WriteLine(line);

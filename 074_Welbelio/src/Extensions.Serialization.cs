@@ -43,12 +43,25 @@ public static partial class Extensions
 				: removeNulls ? JsonIgnoreCondition.WhenWritingNull
 				: JsonIgnoreCondition.Never,
 		};
+		// Reflection members have no JSON form (an exception's TargetSite is a MethodBase): left out,
+		// so exceptions serialise.
+		var resolver = new DefaultJsonTypeInfoResolver
+		{
+			Modifiers =
+			{
+				static ti =>
+				{
+					if (ti.Kind != JsonTypeInfoKind.Object) return;
+					foreach (var p in ti.Properties)
+						if (typeof(System.Reflection.MemberInfo).IsAssignableFrom(p.PropertyType))
+							p.ShouldSerialize = static (_, _) => false;
+				}
+			}
+		};
+		o.TypeInfoResolver = resolver;
 		if (removeEmpty)
 		{
-			o.TypeInfoResolver = new DefaultJsonTypeInfoResolver
-			{
-				Modifiers =
-				{
+			resolver.Modifiers.Add(
 					static ti =>
 					{
 						if (ti.Kind != JsonTypeInfoKind.Object) return;
@@ -59,9 +72,7 @@ public static partial class Extensions
 							else if (typeof(IEnumerable).IsAssignableFrom(p.PropertyType))
 								p.ShouldSerialize = static (_, v) => v is not ICollection c || c.Count != 0;
 						}
-					}
-				}
-			};
+					});
 		}
 		return writeOptionsCache[key] = o;
 	}

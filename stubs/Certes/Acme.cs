@@ -65,8 +65,10 @@ namespace Certes.Acme
             request.CertificateExtensions.Add(new X509BasicConstraintsExtension(false, false, 0, false));
             request.CertificateExtensions.Add(new X509EnhancedKeyUsageExtension(new OidCollection { new Oid("1.3.6.1.5.5.7.3.1") }, false));
             // Self-signed, 90 days like an ACME certificate.
-            var cert = request.CreateSelfSigned(DateTimeOffset.UtcNow.AddMinutes(-5), DateTimeOffset.UtcNow.AddDays(90));
-            return Task.FromResult(new CertificateChain(cert));
+            // The chain holds the certificate alone, as an authority hands it back; PfxBuilder joins
+            // it to the key.
+            using var cert = request.CreateSelfSigned(DateTimeOffset.UtcNow.AddMinutes(-5), DateTimeOffset.UtcNow.AddDays(90));
+            return Task.FromResult(new CertificateChain(X509CertificateLoader.LoadCertificate(cert.RawData)));
         }
     }
 

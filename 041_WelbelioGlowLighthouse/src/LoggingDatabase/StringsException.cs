@@ -37,7 +37,7 @@ public class StringsException : IStringsEntry64, ICompressedStringsEntry
 
     /// <see cref="IStringsEntry64.String"/>
     [MaxLength(MaxLength_String)]
-    public string String { get; set; }
+    public string? String { get; set; }
 
     #endregion
 
@@ -45,7 +45,7 @@ public class StringsException : IStringsEntry64, ICompressedStringsEntry
 
     /// <see cref="ICompressedStringsEntry.CompressedString"/>
     [MaxLength(MaxLength_CompressedString)]
-    public byte[] CompressedString { get; set; }
+    public byte[]? CompressedString { get; set; }
 
     /// <summary>
     /// This explicit member gives interface callers the byte cap. NotMapped keeps the model from

@@ -50,7 +50,11 @@ public static partial class IncidentReport
         var incident = new Incident()
         {
             IncidentType = req.IncidentType,
-            IncidentFlags = req.Flags,
+            // Sorted as the incident lists sort them (space; else user; else system), with the
+            // audience PushIncident reaches for each.
+            IncidentFlags = req.Flags | (qSpaceId.HasValue ? IncidentFlags.QuantumSpace | IncidentFlags.AllowQSpace
+                : req.TargetUserId.HasValue ? IncidentFlags.User | IncidentFlags.NonBroadcast
+                : IncidentFlags.System | IncidentFlags.AllowUsers),
             Timestamp = req.Timestamp,
             Category = req.Category,
             Title = req.Title,

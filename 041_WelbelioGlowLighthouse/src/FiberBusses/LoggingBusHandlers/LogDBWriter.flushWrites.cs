@@ -56,9 +56,10 @@ internal sealed partial class LogDBWriter : IDisposable
 
 		// Strings
 		var stringsCategoryId = 0;
-		// An id of 0 means the text is absent. The ray merge below relies on 0 to keep an earlier
+		// An id of 0 means the text is absent (null or empty: ComputeStringKey gives an empty
+		// text no key). The ray merge below relies on 0 to keep an earlier
 		// value, so a pseudo counter must never hand out 0.
-		if (log.Category != null)
+		if (!string.IsNullOrEmpty(log.Category))
 		{
 			// Identical texts share one key and so one pseudo id. Each distinct text is requested
 			// only once per batch.
@@ -72,7 +73,7 @@ internal sealed partial class LogDBWriter : IDisposable
 		}
 
 		var stringsStateId = 0;
-		if (log.State != null)
+		if (!string.IsNullOrEmpty(log.State))
 		{
 			var key = ComputeStringKey(log.State);
 			lock(strings_State_Requests)
@@ -84,7 +85,7 @@ internal sealed partial class LogDBWriter : IDisposable
 		}
 
 		var stringsStateTypeId = 0;
-		if (log.StateType != null)
+		if (!string.IsNullOrEmpty(log.StateType))
 		{
 			var key = ComputeStringKey(log.StateType);
 			lock(strings_StateType_Requests)
@@ -96,7 +97,7 @@ internal sealed partial class LogDBWriter : IDisposable
 		}
 
 		var stringsExceptionId = 0;
-		if (log.Exception != null)
+		if (!string.IsNullOrEmpty(log.Exception))
 		{
 			var key = ComputeStringKey(log.Exception);
 			lock(strings_Exception_Requests)
@@ -108,7 +109,7 @@ internal sealed partial class LogDBWriter : IDisposable
 		}
 
 		var stringsMessageId = 0;
-		if (log.Message != null)
+		if (!string.IsNullOrEmpty(log.Message))
 		{
 			var key = ComputeStringKey(log.Message);
 			lock(strings_Message_Requests)
@@ -120,7 +121,7 @@ internal sealed partial class LogDBWriter : IDisposable
 		}
 
 		var stringsEntryProtocolId = 0;
-		if (log?.EntryInfo?.Protocol != null)
+		if (!string.IsNullOrEmpty(log?.EntryInfo?.Protocol))
 		{
 			var key = ComputeStringKey(log.EntryInfo?.Protocol);
 			lock(strings_EntryProtocol_Requests)
@@ -132,7 +133,7 @@ internal sealed partial class LogDBWriter : IDisposable
 		}
 
 		var stringsEntryResourceId = 0;
-		if (log?.EntryInfo?.Resource != null)
+		if (!string.IsNullOrEmpty(log?.EntryInfo?.Resource))
 		{
 			var key = ComputeStringKey(log.EntryInfo?.Resource);
 			lock(strings_EntryResource_Requests)
@@ -144,7 +145,7 @@ internal sealed partial class LogDBWriter : IDisposable
 		}
 
 		var stringsExitResultId = 0;
-		if (log?.ExitInfo?.Result != null)
+		if (!string.IsNullOrEmpty(log?.ExitInfo?.Result))
 		{
 			var key = ComputeStringKey(log.ExitInfo?.Result);
 			lock(strings_ExitResult_Requests)
@@ -156,7 +157,7 @@ internal sealed partial class LogDBWriter : IDisposable
 		}
 
 		var stringsTagId = 0;
-		if (log?.RayTag != null)
+		if (!string.IsNullOrEmpty(log?.RayTag))
 		{
 			var key = ComputeStringKey(log.RayTag);
 			lock(strings_Tag_Requests)
@@ -168,7 +169,7 @@ internal sealed partial class LogDBWriter : IDisposable
 		}
 
 		var stringsAppDataId = 0;
-		if (log?.App_UserId != null)
+		if (!string.IsNullOrEmpty(log?.App_UserId))
 		{
 			var key = ComputeStringKey(log.App_UserId);
 			lock(strings_AppData_Requests)
@@ -182,7 +183,7 @@ internal sealed partial class LogDBWriter : IDisposable
 		// User name and email share the app-data table and counter with the user id, so the same
 		// text in any of the three fields gets one pseudo id.
 		var stringsAppdataUserName = 0;
-		if (log?.App_UserName != null)
+		if (!string.IsNullOrEmpty(log?.App_UserName))
 		{
 			var key = ComputeStringKey(log.App_UserName);
 			lock(strings_AppData_Requests)
@@ -194,7 +195,7 @@ internal sealed partial class LogDBWriter : IDisposable
 		}
 
 		var stringsAppdataUserEmail = 0;
-		if (log?.App_UserEmail != null)
+		if (!string.IsNullOrEmpty(log?.App_UserEmail))
 		{
 			var key = ComputeStringKey(log.App_UserEmail);
 			lock(strings_AppData_Requests)
@@ -366,7 +367,7 @@ internal sealed partial class LogDBWriter : IDisposable
 				foreach(var pair in log.Properties)
 				{
 					var keyPseudoId		= 0;
-					if (pair.Key != null)
+					if (!string.IsNullOrEmpty(pair.Key))
 					{
 						var key = ComputeStringKey(pair.Key);
 						lock(strings_PropertyKey_Requests)
@@ -378,7 +379,7 @@ internal sealed partial class LogDBWriter : IDisposable
 					}
 
 					var valuePseudoId	= 0;
-					if (pair.Value != null)
+					if (!string.IsNullOrEmpty(pair.Value))
 					{
 						var keyValue = ComputeStringKey(pair.Value);
 						lock(strings_PropertyKey_Requests)

@@ -255,6 +255,25 @@ internal sealed partial class qSpaceChannel
                 hologram.DeploymentId = deployment.Id;
                 hologram.DeploymentVersion = qspaceRow.DeploymentVersion;
                 hologram.DeploymentTimestamp = now;
+
+                // The space keeps one Service row per service name (found by NameNORMALIZED, as
+                // the service handlers look them up); a redeploy moves it to the new hologram and
+                // deployment and keeps its IsEnabled and groups.
+                var spaceServices = await db.Services.Where(s => s.QuantumSpaceId == _qSpaceId).ToListAsync().ConfigureAwait(false);
+                foreach (var srv in hologram.Services.EmptyIfNull().Where(s => !string.IsNullOrWhiteSpace(s?.Name)))
+                {
+                    var normName = srv.Name.ToLowerInvariant();
+                    var row = spaceServices.FirstOrDefault(s => s.NameNORMALIZED == normName);
+                    if (row == null)
+                        db.Services.Add(row = new Service() { QuantumSpaceId = _qSpaceId, NameNORMALIZED = normName, IsEnabled = true });
+                    row.Name = srv.Name;
+                    row.AssemblyFileName = srv.AssemblyFileName;
+                    row.HologramId = holoRow.Id;
+                    row.DeploymentId = deployment.Id;
+                    row.DeploymentVersion = qspaceRow.DeploymentVersion;
+                    row.Modified = now;
+                }
+                await db.SaveChangesAsync().ConfigureAwait(false);
             }
 
             hologram.Id = holoRow.Id;

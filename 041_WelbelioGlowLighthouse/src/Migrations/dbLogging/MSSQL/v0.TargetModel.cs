@@ -12567,7 +12567,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.MSSQL
                     SqlServerPropertyBuilderExtensions.UseIdentityColumn(b.Property<long>("Id"));
 
                     b.Property<byte[]>("CompressedString")
-                        .IsRequired()
                         .HasMaxLength(65536)
                         .HasColumnType("varbinary(max)");
 
@@ -12578,7 +12577,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.MSSQL
                         .HasColumnType("bigint");
 
                     b.Property<string>("String")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("nvarchar(256)");
 
@@ -12721,7 +12719,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.MSSQL
                     SqlServerPropertyBuilderExtensions.UseIdentityColumn(b.Property<long>("Id"));
 
                     b.Property<byte[]>("CompressedString")
-                        .IsRequired()
                         .HasMaxLength(65536)
                         .HasColumnType("varbinary(max)");
 
@@ -12732,7 +12729,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.MSSQL
                         .HasColumnType("bigint");
 
                     b.Property<string>("String")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("nvarchar(256)");
 

@@ -123,8 +123,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.MSSQL
                         .Annotation("SqlServer:Identity", "1, 1"),
                     Hashcode1 = table.Column<long>(type: "bigint", nullable: false),
                     Hashcode2 = table.Column<long>(type: "bigint", nullable: false),
-                    String = table.Column<string>(type: "nvarchar(256)", maxLength: 256, nullable: false),
-                    CompressedString = table.Column<byte[]>(type: "varbinary(max)", maxLength: 65536, nullable: false)
+                    String = table.Column<string>(type: "nvarchar(256)", maxLength: 256, nullable: true),
+                    CompressedString = table.Column<byte[]>(type: "varbinary(max)", maxLength: 65536, nullable: true)
                 },
                 constraints: table =>
                 {
@@ -216,8 +216,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.MSSQL
                         .Annotation("SqlServer:Identity", "1, 1"),
                     Hashcode1 = table.Column<long>(type: "bigint", nullable: false),
                     Hashcode2 = table.Column<long>(type: "bigint", nullable: false),
-                    String = table.Column<string>(type: "nvarchar(256)", maxLength: 256, nullable: false),
-                    CompressedString = table.Column<byte[]>(type: "varbinary(max)", maxLength: 65536, nullable: false)
+                    String = table.Column<string>(type: "nvarchar(256)", maxLength: 256, nullable: true),
+                    CompressedString = table.Column<byte[]>(type: "varbinary(max)", maxLength: 65536, nullable: true)
                 },
                 constraints: table =>
                 {

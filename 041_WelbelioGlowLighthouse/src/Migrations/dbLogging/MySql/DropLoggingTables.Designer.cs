@@ -12565,7 +12565,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.MySql
                     MySqlPropertyBuilderExtensions.UseMySqlIdentityColumn(b.Property<long>("Id"));
 
                     b.Property<byte[]>("CompressedString")
-                        .IsRequired()
                         .HasMaxLength(65536)
                         .HasColumnType("longblob");
 
@@ -12576,7 +12575,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.MySql
                         .HasColumnType("bigint");
 
                     b.Property<string>("String")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("varchar(256)");
 
@@ -12719,7 +12717,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.MySql
                     MySqlPropertyBuilderExtensions.UseMySqlIdentityColumn(b.Property<long>("Id"));
 
                     b.Property<byte[]>("CompressedString")
-                        .IsRequired()
                         .HasMaxLength(65536)
                         .HasColumnType("longblob");
 
@@ -12730,7 +12727,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.MySql
                         .HasColumnType("bigint");
 
                     b.Property<string>("String")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("varchar(256)");
 

@@ -146,9 +146,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.MySql
                         .Annotation("MySql:ValueGenerationStrategy", MySqlValueGenerationStrategy.IdentityColumn),
                     Hashcode1 = table.Column<long>(type: "bigint", nullable: false),
                     Hashcode2 = table.Column<long>(type: "bigint", nullable: false),
-                    String = table.Column<string>(type: "varchar(256)", maxLength: 256, nullable: false)
+                    String = table.Column<string>(type: "varchar(256)", maxLength: 256, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    CompressedString = table.Column<byte[]>(type: "longblob", maxLength: 65536, nullable: false)
+                    CompressedString = table.Column<byte[]>(type: "longblob", maxLength: 65536, nullable: true)
                 },
                 constraints: table =>
                 {
@@ -251,9 +251,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.MySql
                         .Annotation("MySql:ValueGenerationStrategy", MySqlValueGenerationStrategy.IdentityColumn),
                     Hashcode1 = table.Column<long>(type: "bigint", nullable: false),
                     Hashcode2 = table.Column<long>(type: "bigint", nullable: false),
-                    String = table.Column<string>(type: "varchar(256)", maxLength: 256, nullable: false)
+                    String = table.Column<string>(type: "varchar(256)", maxLength: 256, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    CompressedString = table.Column<byte[]>(type: "longblob", maxLength: 65536, nullable: false)
+                    CompressedString = table.Column<byte[]>(type: "longblob", maxLength: 65536, nullable: true)
                 },
                 constraints: table =>
                 {

@@ -5787,7 +5787,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.MySql
                     MySqlPropertyBuilderExtensions.UseMySqlIdentityColumn(b.Property<long>("Id"));
 
                     b.Property<byte[]>("CompressedString")
-                        .IsRequired()
                         .HasMaxLength(65536)
                         .HasColumnType("longblob");
 
@@ -5798,7 +5797,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.MySql
                         .HasColumnType("bigint");
 
                     b.Property<string>("String")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("varchar(256)");
 
@@ -5941,7 +5939,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.MySql
                     MySqlPropertyBuilderExtensions.UseMySqlIdentityColumn(b.Property<long>("Id"));
 
                     b.Property<byte[]>("CompressedString")
-                        .IsRequired()
                         .HasMaxLength(65536)
                         .HasColumnType("longblob");
 
@@ -5952,7 +5949,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.MySql
                         .HasColumnType("bigint");
 
                     b.Property<string>("String")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("varchar(256)");
 

@@ -12563,7 +12563,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.PostgreSQL
                     NpgsqlPropertyBuilderExtensions.UseIdentityByDefaultColumn(b.Property<long>("Id"));
 
                     b.Property<byte[]>("CompressedString")
-                        .IsRequired()
                         .HasMaxLength(65536)
                         .HasColumnType("bytea");
 
@@ -12574,7 +12573,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.PostgreSQL
                         .HasColumnType("bigint");
 
                     b.Property<string>("String")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("character varying(256)");
 
@@ -12717,7 +12715,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.PostgreSQL
                     NpgsqlPropertyBuilderExtensions.UseIdentityByDefaultColumn(b.Property<long>("Id"));
 
                     b.Property<byte[]>("CompressedString")
-                        .IsRequired()
                         .HasMaxLength(65536)
                         .HasColumnType("bytea");
 
@@ -12728,7 +12725,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.PostgreSQL
                         .HasColumnType("bigint");
 
                     b.Property<string>("String")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("character varying(256)");
 

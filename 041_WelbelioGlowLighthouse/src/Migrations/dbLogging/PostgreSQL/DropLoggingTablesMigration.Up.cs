@@ -124,8 +124,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.PostgreSQL
                         .Annotation("Npgsql:ValueGenerationStrategy", NpgsqlValueGenerationStrategy.IdentityByDefaultColumn),
                     Hashcode1 = table.Column<long>(type: "bigint", nullable: false),
                     Hashcode2 = table.Column<long>(type: "bigint", nullable: false),
-                    String = table.Column<string>(type: "character varying(256)", maxLength: 256, nullable: false),
-                    CompressedString = table.Column<byte[]>(type: "bytea", maxLength: 65536, nullable: false)
+                    String = table.Column<string>(type: "character varying(256)", maxLength: 256, nullable: true),
+                    CompressedString = table.Column<byte[]>(type: "bytea", maxLength: 65536, nullable: true)
                 },
                 constraints: table =>
                 {
@@ -217,8 +217,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.PostgreSQL
                         .Annotation("Npgsql:ValueGenerationStrategy", NpgsqlValueGenerationStrategy.IdentityByDefaultColumn),
                     Hashcode1 = table.Column<long>(type: "bigint", nullable: false),
                     Hashcode2 = table.Column<long>(type: "bigint", nullable: false),
-                    String = table.Column<string>(type: "character varying(256)", maxLength: 256, nullable: false),
-                    CompressedString = table.Column<byte[]>(type: "bytea", maxLength: 65536, nullable: false)
+                    String = table.Column<string>(type: "character varying(256)", maxLength: 256, nullable: true),
+                    CompressedString = table.Column<byte[]>(type: "bytea", maxLength: 65536, nullable: true)
                 },
                 constraints: table =>
                 {

@@ -5787,7 +5787,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.PostgreSQL
                     NpgsqlPropertyBuilderExtensions.UseIdentityByDefaultColumn(b.Property<long>("Id"));
 
                     b.Property<byte[]>("CompressedString")
-                        .IsRequired()
                         .HasMaxLength(65536)
                         .HasColumnType("bytea");
 
@@ -5798,7 +5797,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.PostgreSQL
                         .HasColumnType("bigint");
 
                     b.Property<string>("String")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("character varying(256)");
 
@@ -5941,7 +5939,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.PostgreSQL
                     NpgsqlPropertyBuilderExtensions.UseIdentityByDefaultColumn(b.Property<long>("Id"));
 
                     b.Property<byte[]>("CompressedString")
-                        .IsRequired()
                         .HasMaxLength(65536)
                         .HasColumnType("bytea");
 
@@ -5952,7 +5949,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.PostgreSQL
                         .HasColumnType("bigint");
 
                     b.Property<string>("String")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("character varying(256)");
 

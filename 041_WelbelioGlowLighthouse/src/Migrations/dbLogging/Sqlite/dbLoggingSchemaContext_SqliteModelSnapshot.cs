@@ -5618,7 +5618,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("CompressedString")
-                        .IsRequired()
                         .HasMaxLength(65536)
                         .HasColumnType("BLOB");
 
@@ -5629,7 +5628,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("String")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -5760,7 +5758,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("CompressedString")
-                        .IsRequired()
                         .HasMaxLength(65536)
                         .HasColumnType("BLOB");
 
@@ -5771,7 +5768,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("String")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 

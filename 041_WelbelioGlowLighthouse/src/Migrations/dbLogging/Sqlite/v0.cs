@@ -119,8 +119,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
                         .Annotation("Sqlite:Autoincrement", true),
                     Hashcode1 = table.Column<long>(type: "INTEGER", nullable: false),
                     Hashcode2 = table.Column<long>(type: "INTEGER", nullable: false),
-                    String = table.Column<string>(type: "TEXT", maxLength: 256, nullable: false),
-                    CompressedString = table.Column<byte[]>(type: "BLOB", maxLength: 65536, nullable: false)
+                    String = table.Column<string>(type: "TEXT", maxLength: 256, nullable: true),
+                    CompressedString = table.Column<byte[]>(type: "BLOB", maxLength: 65536, nullable: true)
                 },
                 constraints: table =>
                 {
@@ -212,8 +212,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
                         .Annotation("Sqlite:Autoincrement", true),
                     Hashcode1 = table.Column<long>(type: "INTEGER", nullable: false),
                     Hashcode2 = table.Column<long>(type: "INTEGER", nullable: false),
-                    String = table.Column<string>(type: "TEXT", maxLength: 256, nullable: false),
-                    CompressedString = table.Column<byte[]>(type: "BLOB", maxLength: 65536, nullable: false)
+                    String = table.Column<string>(type: "TEXT", maxLength: 256, nullable: true),
+                    CompressedString = table.Column<byte[]>(type: "BLOB", maxLength: 65536, nullable: true)
                 },
                 constraints: table =>
                 {

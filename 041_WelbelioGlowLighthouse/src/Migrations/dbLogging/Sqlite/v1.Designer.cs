@@ -12246,7 +12246,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("CompressedString")
-                        .IsRequired()
                         .HasMaxLength(65536)
                         .HasColumnType("BLOB");
 
@@ -12257,7 +12256,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("String")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 
@@ -12388,7 +12386,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<byte[]>("CompressedString")
-                        .IsRequired()
                         .HasMaxLength(65536)
                         .HasColumnType("BLOB");
 
@@ -12399,7 +12396,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("String")
-                        .IsRequired()
                         .HasMaxLength(256)
                         .HasColumnType("TEXT");
 

@@ -1,0 +1,56 @@
+using Microsoft.EntityFrameworkCore;
+using Welbelio.Glow.Lighthouse;
+using Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers;
+using Welbelio.Glow.SDK;
+using Xunit;
+using LogMsgBatch = Welbelio.Glow.API.Internal.Fiber.LoggingBus.Messages.LogMsgBatch;
+
+namespace Lighthouse.Tests;
+
+/// <summary>A service's log batch as the logging bus hands it to the space's LogDBWriter.</summary>
+[Collection(LighthouseCollection.Name)]
+public sealed class LogBatchTests(LighthouseFixture fx)
+{
+    [Fact]
+    public async Task Batch_with_an_empty_message_and_an_empty_exception_text_is_stored()
+    {
+        var qs = BusTests.DefaultSpace();
+        var ray = RayId.Generate();
+        var nonce = (uint)Random.Shared.Next(1, int.MaxValue);
+        var exceptionText = "System.Exception: log batch test " + nonce;
+        LogMsgBatch.LogMsg entry(uint n, string message, string exception) => new()
+        {
+            PhotonId = new PhotonId { RayId = ray, Nonce = n },
+            TimestampTicks = DateTime.UtcNow.Ticks,
+            Category = "LogBatchTests",
+            LogLevel = Microsoft.Extensions.Logging.LogLevel.Information,
+            Message = message,
+            Exception = exception,
+        };
+        var rsp = await LogMsg.Handle(new LogMsgBatch.Request
+        {
+            qSpace = qs.Id,
+            ServiceName = "LogBatchTests",
+            Batch = [entry(nonce, "", ""), entry(nonce + 1, "after an empty line", exceptionText)],
+        }, CancellationToken.None);
+        Assert.True(rsp.IsSuccess);
+
+        // both entries are written; the exception text is kept in StringsException
+        List<(long? MessageId, string? Exception)> stored = [];
+        for (var i = 0; i < 60 && stored.Count < 2; i++)
+        {
+            await Task.Delay(500);
+            await using var db = Registry.DB_Logging.GetDB();
+            stored = (await db.GetLogEntries(qs.SlotId!.Value)!.AsNoTracking()
+                .Where(e => e.PhotonId_Nonce == nonce || e.PhotonId_Nonce == nonce + 1)
+                .OrderBy(e => e.PhotonId_Nonce)
+                .Select(e => new { e.MessageId, Exception = e.Exception!.String }).ToListAsync())
+                .Select(e => (e.MessageId, e.Exception)).ToList();
+        }
+        Assert.Equal(2, stored.Count);
+        Assert.Null(stored[0].MessageId);
+        Assert.Null(stored[0].Exception);
+        Assert.NotNull(stored[1].MessageId);
+        Assert.Equal(exceptionText, stored[1].Exception);
+    }
+}
