@@ -125,69 +125,69 @@ namespace Welbelio.Glow.SDK.Firefly {
     /// T must be a non-nullable enum, and its values serve as the machine's states. When scope is
     /// omitted, its default value is passed.
     /// </summary>
-    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineCreateBuilder CreateAsync<T>(T initState,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=(default))
+    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineCreateBuilder CreateAsync<T>(T initState,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=Welbelio.Glow.SDK.GlowAppScope.Service)
     where T : struct, Enum
     ;
     /// <summary>
     /// Initial data is serialized with JSON unless another serializer is chosen.
     /// </summary>
-    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineCreateBuilder CreateAsync<T>(T initState,object? initStateData,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=(default),Welbelio.Glow.SDK.AppDataSerializer serializer=(Welbelio.Glow.SDK.AppDataSerializer.Json))
+    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineCreateBuilder CreateAsync<T>(T initState,object? initStateData,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=Welbelio.Glow.SDK.GlowAppScope.Service,Welbelio.Glow.SDK.AppDataSerializer serializer=(Welbelio.Glow.SDK.AppDataSerializer.Json))
     where T : struct, Enum
     ;
     /// <summary>
     /// Overloads that take fromState or fromStates constrain the current state. The versions
     /// without them do not.
     /// </summary>
-    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(System.Guid fsmId,T state,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=(default))
+    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(System.Guid fsmId,T state,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=Welbelio.Glow.SDK.GlowAppScope.Service)
     where T : struct, Enum
     ;
-    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(System.Guid fsmId,T state,object? data,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=(default),Welbelio.Glow.SDK.AppDataSerializer serializer=(Welbelio.Glow.SDK.AppDataSerializer.Json))
+    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(System.Guid fsmId,T state,object? data,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=Welbelio.Glow.SDK.GlowAppScope.Service,Welbelio.Glow.SDK.AppDataSerializer serializer=(Welbelio.Glow.SDK.AppDataSerializer.Json))
     where T : struct, Enum
     ;
-    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(System.Guid fsmId,T fromState,T toState,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=(default))
+    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(System.Guid fsmId,T fromState,T toState,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=Welbelio.Glow.SDK.GlowAppScope.Service)
     where T : struct, Enum
     ;
-    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(System.Guid fsmId,T fromState,T toState,object? data,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=(default),Welbelio.Glow.SDK.AppDataSerializer serializer=(Welbelio.Glow.SDK.AppDataSerializer.Json))
+    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(System.Guid fsmId,T fromState,T toState,object? data,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=Welbelio.Glow.SDK.GlowAppScope.Service,Welbelio.Glow.SDK.AppDataSerializer serializer=(Welbelio.Glow.SDK.AppDataSerializer.Json))
     where T : struct, Enum
     ;
     /// <summary>
     /// The fromStates overloads accept a set of allowed current states, not just one.
     /// </summary>
-    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(System.Guid fsmId,IEnumerable<T> fromStates,T toState,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=(default))
+    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(System.Guid fsmId,IEnumerable<T> fromStates,T toState,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=Welbelio.Glow.SDK.GlowAppScope.Service)
     where T : struct, Enum
     ;
-    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(System.Guid fsmId,IEnumerable<T> fromStates,T toState,object? data,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=(default),Welbelio.Glow.SDK.AppDataSerializer serializer=(Welbelio.Glow.SDK.AppDataSerializer.Json))
+    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(System.Guid fsmId,IEnumerable<T> fromStates,T toState,object? data,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=Welbelio.Glow.SDK.GlowAppScope.Service,Welbelio.Glow.SDK.AppDataSerializer serializer=(Welbelio.Glow.SDK.AppDataSerializer.Json))
     where T : struct, Enum
     ;
     /// <summary>
     /// CompleteAsync mirrors the SetStateAsync overloads one for one and returns the same builder
     /// type.
     /// </summary>
-    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(System.Guid fsmId,T state,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=(default))
+    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(System.Guid fsmId,T state,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=Welbelio.Glow.SDK.GlowAppScope.Service)
     where T : struct, Enum
     ;
-    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(System.Guid fsmId,T state,object? data,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=(default),Welbelio.Glow.SDK.AppDataSerializer serializer=(Welbelio.Glow.SDK.AppDataSerializer.Json))
+    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(System.Guid fsmId,T state,object? data,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=Welbelio.Glow.SDK.GlowAppScope.Service,Welbelio.Glow.SDK.AppDataSerializer serializer=(Welbelio.Glow.SDK.AppDataSerializer.Json))
     where T : struct, Enum
     ;
-    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(System.Guid fsmId,T fromState,T toState,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=(default))
+    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(System.Guid fsmId,T fromState,T toState,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=Welbelio.Glow.SDK.GlowAppScope.Service)
     where T : struct, Enum
     ;
-    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(System.Guid fsmId,T fromState,T toState,object? data,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=(default),Welbelio.Glow.SDK.AppDataSerializer serializer=(Welbelio.Glow.SDK.AppDataSerializer.Json))
+    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(System.Guid fsmId,T fromState,T toState,object? data,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=Welbelio.Glow.SDK.GlowAppScope.Service,Welbelio.Glow.SDK.AppDataSerializer serializer=(Welbelio.Glow.SDK.AppDataSerializer.Json))
     where T : struct, Enum
     ;
-    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(System.Guid fsmId,IEnumerable<T> fromStates,T toState,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=(default))
+    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(System.Guid fsmId,IEnumerable<T> fromStates,T toState,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=Welbelio.Glow.SDK.GlowAppScope.Service)
     where T : struct, Enum
     ;
-    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(System.Guid fsmId,IEnumerable<T> fromStates,T toState,object? data,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=(default),Welbelio.Glow.SDK.AppDataSerializer serializer=(Welbelio.Glow.SDK.AppDataSerializer.Json))
+    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(System.Guid fsmId,IEnumerable<T> fromStates,T toState,object? data,System.Threading.CancellationToken cancellationToken,Welbelio.Glow.SDK.GlowAppScope scope=Welbelio.Glow.SDK.GlowAppScope.Service,Welbelio.Glow.SDK.AppDataSerializer serializer=(Welbelio.Glow.SDK.AppDataSerializer.Json))
     where T : struct, Enum
     ;
     /// <summary>
     /// A bucket can be named by a type argument, a Type object, or a string.
     /// </summary>
-    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineBucketManagment ManageBucket<TStateMachineType>(Welbelio.Glow.SDK.GlowAppScope scope=(default));
-    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineBucketManagment ManageBucket(System.Type fsmType,Welbelio.Glow.SDK.GlowAppScope scope=(default));
-    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineBucketManagment ManageBucket(string bucket,Welbelio.Glow.SDK.GlowAppScope scope=(default));
-    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineManagment<T> ManageStateMachine<T>(System.Guid fsmId,Welbelio.Glow.SDK.GlowAppScope scope=(default))
+    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineBucketManagment ManageBucket<TStateMachineType>(Welbelio.Glow.SDK.GlowAppScope scope=Welbelio.Glow.SDK.GlowAppScope.Service);
+    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineBucketManagment ManageBucket(System.Type fsmType,Welbelio.Glow.SDK.GlowAppScope scope=Welbelio.Glow.SDK.GlowAppScope.Service);
+    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineBucketManagment ManageBucket(string bucket,Welbelio.Glow.SDK.GlowAppScope scope=Welbelio.Glow.SDK.GlowAppScope.Service);
+    Welbelio.Glow.SDK.Firefly.IAppStateMachineService.IAppStateMachineManagment<T> ManageStateMachine<T>(System.Guid fsmId,Welbelio.Glow.SDK.GlowAppScope scope=Welbelio.Glow.SDK.GlowAppScope.Service)
     where T : struct, Enum
     ;
   }

@@ -1218,7 +1218,8 @@ namespace Welbelio.Glow.Base.Entities
             {
                 QuantumSpaceId = QuantumSpaceId,
                 CacheName = cacheName,
-                Scope = scope
+                Scope = scope,
+                Count = 500
             };
 
             var fiber = FiberMQ!;
@@ -1226,34 +1227,37 @@ namespace Welbelio.Glow.Base.Entities
             string rk = fiber.BuildRoutingKey(CommonConstants.TopicSharedToken, "Lighthouse");
             uint preferredConsumer = computeConsumer(cacheName);
 
-            ListKeys.Response? rsp = null;
-            Exception? last_ex = null;
-            int retry = 0;
-            while (retry < 10)
+            // One page of up to Count keys a request; the next page starts at the NextId of the
+            // previous response, until a page comes back empty.
+            while (true)
             {
-                try
+                ListKeys.Response? rsp = null;
+                Exception? last_ex = null;
+                int retry = 0;
+                while (retry < 10)
                 {
-                    var rspMsg = await fiber.CallAsync(exchange, rk, req, cancellationToken, PreferredConsumer: preferredConsumer);
-                    rsp = rspMsg as ListKeys.Response;
-                    if (rsp != null) break;
-                    else throw new Exception("no response");
+                    try
+                    {
+                        var rspMsg = await fiber.CallAsync(exchange, rk, req, cancellationToken, PreferredConsumer: preferredConsumer);
+                        rsp = rspMsg as ListKeys.Response;
+                        if (rsp != null) break;
+                        else throw new Exception("no response");
+                    }
+                    catch (Exception ex) when (ex is not OperationCanceledException)
+                    {
+                        last_ex = ex;
+                        await Task.Delay(MathTools.GetRandomNumber(10, 250));
+                    }
+                    retry++;
                 }
-                catch (Exception ex) when (ex is not OperationCanceledException)
-                {
-                    last_ex = ex;
-                    await Task.Delay(MathTools.GetRandomNumber(10, 250));
-                }
-                retry++;
-            }
 
-            // When no answer comes or it reports failure, the sequence is simply empty, with no
-            // exception.
-            if (rsp is not null && rsp.IsSuccess)
-            {
-                if (rsp.Keys is not null)
-                {
-                    foreach (var key in rsp.Keys) yield return key;
-                }
+                // When no answer comes or it reports failure, the sequence simply ends, with no
+                // exception.
+                if (rsp is null || !rsp.IsSuccess || rsp.Keys is null || rsp.Keys.Count == 0)
+                    yield break;
+
+                foreach (var key in rsp.Keys) yield return key;
+                req.StartId = rsp.NextId;
             }
         }
 

@@ -56,11 +56,6 @@ sealed class AsyncLocker
 
         TaskCompletionSource tcs = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
 
-        if (cancellationToken.CanBeCanceled)
-        {
-            cancellationToken.Register(_tcs => ((TaskCompletionSource)_tcs).TrySetCanceled(), tcs);
-        }
-
         // The final retry under the same lock that ReleaseLock takes ensures a release cannot slip
         // in between this check and the enqueue and leave the waiter stranded.
         lock (this)
@@ -76,12 +71,30 @@ sealed class AsyncLocker
             _waiting.Enqueue(tcs);
         }
 
-        // A cancelled waiter stays queued; a later release may complete it, which TrySetResult
-        // ignores, and that release then does not unlock or wake anyone else.
+        // A cancelled waiter leaves the queue, so a later release passes the lock to the next one.
+        if (cancellationToken.CanBeCanceled)
+        {
+            cancellationToken.Register(_tcs => cancelWaiter((TaskCompletionSource)_tcs), tcs);
+        }
+
         if (!tcs.Task.IsCompletedSuccessfully)
             return new ValueTask(tcs.Task);
 
         return default;
+    }
+
+    /// <summary>
+    /// Cancels a waiter still in the queue; one a release has already dequeued holds the lock.
+    /// </summary>
+    private void cancelWaiter(TaskCompletionSource tcs)
+    {
+        lock (this)
+        {
+            if (_waiting == null || !_waiting.Contains(tcs))
+                return;
+            _waiting = new System.Collections.Generic.Queue<TaskCompletionSource>(System.Linq.Enumerable.Where(_waiting, t => t != tcs));
+        }
+        tcs.TrySetCanceled();
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]

@@ -71,7 +71,7 @@ sealed class AppMutexService : IAppMutexService
         var mutexLocker = mutexInfo.Locker;
         // Held from here until the handler is disposed, or until this method throws. A second
         // caller asking for the same name in this process waits here, before any bus call is made.
-        mutexLocker.ObtainLock(cancellationToken);
+        await mutexLocker.GetLockAsync(cancellationToken);
 
         try
         {
@@ -332,12 +332,12 @@ sealed class AppMutexService : IAppMutexService
 
         public async ValueTask DisposeAsync()
         {
+            // Only the first call goes on. Later calls return here without reaching the finally
+            // block below, so the local lock is released only once.
+            if (Interlocked.Exchange(ref disposed, 1) != 0) return;
+
             try
             {
-                // Only the first call goes on. Later calls return here without reaching the
-                // finally block below, so the local lock is released only once.
-                if (Interlocked.Exchange(ref disposed, 1) != 0) return;
-
                 GC.SuppressFinalize(this);
 
                 var fiber = Owner.FiberMQ;
@@ -393,6 +393,7 @@ sealed class AppMutexService : IAppMutexService
             }
             finally
             {
+                IsValid = false;
                 MutexInfo.Locker.ReleaseLock();
             }
         }

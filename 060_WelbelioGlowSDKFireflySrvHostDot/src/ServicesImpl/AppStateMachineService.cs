@@ -167,10 +167,10 @@ internal sealed partial class AppStateMachineService : IAppStateMachineService
         public TaskAwaiter<AppStateMachineCreateResult> GetAwaiter() => ApplyAsync().GetAwaiter();
     }
 
-    public IAppStateMachineCreateBuilder CreateAsync<T>(T initState, CancellationToken cancellationToken, GlowAppScope scope = default) where T : struct, Enum
+    public IAppStateMachineCreateBuilder CreateAsync<T>(T initState, CancellationToken cancellationToken, GlowAppScope scope = GlowAppScope.Service) where T : struct, Enum
         => new CreateBuilder<T>(this, initState, null, cancellationToken, scope, AppDataSerializer.Json);
 
-    public IAppStateMachineCreateBuilder CreateAsync<T>(T initState, object? initStateData, CancellationToken cancellationToken, GlowAppScope scope = default, AppDataSerializer serializer = AppDataSerializer.Json) where T : struct, Enum
+    public IAppStateMachineCreateBuilder CreateAsync<T>(T initState, object? initStateData, CancellationToken cancellationToken, GlowAppScope scope = GlowAppScope.Service, AppDataSerializer serializer = AppDataSerializer.Json) where T : struct, Enum
         => new CreateBuilder<T>(this, initState, initStateData, cancellationToken, scope, serializer);
 
     #endregion
@@ -222,30 +222,30 @@ internal sealed partial class AppStateMachineService : IAppStateMachineService
         public TaskAwaiter<AppStateMachineSetStateResult<T>> GetAwaiter() => ApplyAsync().GetAwaiter();
     }
 
-    public IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(Guid fsmId, T state, CancellationToken cancellationToken, GlowAppScope scope = default) where T : struct, Enum
+    public IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(Guid fsmId, T state, CancellationToken cancellationToken, GlowAppScope scope = GlowAppScope.Service) where T : struct, Enum
         => new SetStateBuilder<T>(this, fsmId, null, state, null, false, cancellationToken, scope, AppDataSerializer.Json);
-    public IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(Guid fsmId, T state, object? data, CancellationToken cancellationToken, GlowAppScope scope = default, AppDataSerializer serializer = AppDataSerializer.Json) where T : struct, Enum
+    public IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(Guid fsmId, T state, object? data, CancellationToken cancellationToken, GlowAppScope scope = GlowAppScope.Service, AppDataSerializer serializer = AppDataSerializer.Json) where T : struct, Enum
         => new SetStateBuilder<T>(this, fsmId, null, state, data, false, cancellationToken, scope, serializer);
-    public IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(Guid fsmId, T fromState, T toState, CancellationToken cancellationToken, GlowAppScope scope = default) where T : struct, Enum
+    public IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(Guid fsmId, T fromState, T toState, CancellationToken cancellationToken, GlowAppScope scope = GlowAppScope.Service) where T : struct, Enum
         => new SetStateBuilder<T>(this, fsmId, [fromState], toState, null, false, cancellationToken, scope, AppDataSerializer.Json);
-    public IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(Guid fsmId, T fromState, T toState, object? data, CancellationToken cancellationToken, GlowAppScope scope = default, AppDataSerializer serializer = AppDataSerializer.Json) where T : struct, Enum
+    public IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(Guid fsmId, T fromState, T toState, object? data, CancellationToken cancellationToken, GlowAppScope scope = GlowAppScope.Service, AppDataSerializer serializer = AppDataSerializer.Json) where T : struct, Enum
         => new SetStateBuilder<T>(this, fsmId, [fromState], toState, data, false, cancellationToken, scope, serializer);
-    public IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(Guid fsmId, IEnumerable<T> fromStates, T toState, CancellationToken cancellationToken, GlowAppScope scope = default) where T : struct, Enum
+    public IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(Guid fsmId, IEnumerable<T> fromStates, T toState, CancellationToken cancellationToken, GlowAppScope scope = GlowAppScope.Service) where T : struct, Enum
         => new SetStateBuilder<T>(this, fsmId, fromStates, toState, null, false, cancellationToken, scope, AppDataSerializer.Json);
-    public IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(Guid fsmId, IEnumerable<T> fromStates, T toState, object? data, CancellationToken cancellationToken, GlowAppScope scope = default, AppDataSerializer serializer = AppDataSerializer.Json) where T : struct, Enum
+    public IAppStateMachineSetStateBuilder<T> SetStateAsync<T>(Guid fsmId, IEnumerable<T> fromStates, T toState, object? data, CancellationToken cancellationToken, GlowAppScope scope = GlowAppScope.Service, AppDataSerializer serializer = AppDataSerializer.Json) where T : struct, Enum
         => new SetStateBuilder<T>(this, fsmId, fromStates, toState, data, false, cancellationToken, scope, serializer);
 
-    public IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(Guid fsmId, T state, CancellationToken cancellationToken, GlowAppScope scope = default) where T : struct, Enum
+    public IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(Guid fsmId, T state, CancellationToken cancellationToken, GlowAppScope scope = GlowAppScope.Service) where T : struct, Enum
         => new SetStateBuilder<T>(this, fsmId, null, state, null, true, cancellationToken, scope, AppDataSerializer.Json);
-    public IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(Guid fsmId, T state, object? data, CancellationToken cancellationToken, GlowAppScope scope = default, AppDataSerializer serializer = AppDataSerializer.Json) where T : struct, Enum
+    public IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(Guid fsmId, T state, object? data, CancellationToken cancellationToken, GlowAppScope scope = GlowAppScope.Service, AppDataSerializer serializer = AppDataSerializer.Json) where T : struct, Enum
         => new SetStateBuilder<T>(this, fsmId, null, state, data, true, cancellationToken, scope, serializer);
-    public IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(Guid fsmId, T fromState, T toState, CancellationToken cancellationToken, GlowAppScope scope = default) where T : struct, Enum
+    public IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(Guid fsmId, T fromState, T toState, CancellationToken cancellationToken, GlowAppScope scope = GlowAppScope.Service) where T : struct, Enum
         => new SetStateBuilder<T>(this, fsmId, [fromState], toState, null, true, cancellationToken, scope, AppDataSerializer.Json);
-    public IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(Guid fsmId, T fromState, T toState, object? data, CancellationToken cancellationToken, GlowAppScope scope = default, AppDataSerializer serializer = AppDataSerializer.Json) where T : struct, Enum
+    public IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(Guid fsmId, T fromState, T toState, object? data, CancellationToken cancellationToken, GlowAppScope scope = GlowAppScope.Service, AppDataSerializer serializer = AppDataSerializer.Json) where T : struct, Enum
         => new SetStateBuilder<T>(this, fsmId, [fromState], toState, data, true, cancellationToken, scope, serializer);
-    public IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(Guid fsmId, IEnumerable<T> fromStates, T toState, CancellationToken cancellationToken, GlowAppScope scope = default) where T : struct, Enum
+    public IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(Guid fsmId, IEnumerable<T> fromStates, T toState, CancellationToken cancellationToken, GlowAppScope scope = GlowAppScope.Service) where T : struct, Enum
         => new SetStateBuilder<T>(this, fsmId, fromStates, toState, null, true, cancellationToken, scope, AppDataSerializer.Json);
-    public IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(Guid fsmId, IEnumerable<T> fromStates, T toState, object? data, CancellationToken cancellationToken, GlowAppScope scope = default, AppDataSerializer serializer = AppDataSerializer.Json) where T : struct, Enum
+    public IAppStateMachineSetStateBuilder<T> CompleteAsync<T>(Guid fsmId, IEnumerable<T> fromStates, T toState, object? data, CancellationToken cancellationToken, GlowAppScope scope = GlowAppScope.Service, AppDataSerializer serializer = AppDataSerializer.Json) where T : struct, Enum
         => new SetStateBuilder<T>(this, fsmId, fromStates, toState, data, true, cancellationToken, scope, serializer);
 
     #endregion
@@ -360,13 +360,13 @@ internal sealed partial class AppStateMachineService : IAppStateMachineService
         }
     }
 
-    public IAppStateMachineBucketManagment ManageBucket<TStateMachineType>(GlowAppScope scope = default) => ManageBucket(typeof(TStateMachineType), scope);
+    public IAppStateMachineBucketManagment ManageBucket<TStateMachineType>(GlowAppScope scope = GlowAppScope.Service) => ManageBucket(typeof(TStateMachineType), scope);
 
-    public IAppStateMachineBucketManagment ManageBucket(Type fsmType, GlowAppScope scope = default) => new BucketManagement(GetBucketNameFromType(fsmType), scope);
+    public IAppStateMachineBucketManagment ManageBucket(Type fsmType, GlowAppScope scope = GlowAppScope.Service) => new BucketManagement(GetBucketNameFromType(fsmType), scope);
 
-    public IAppStateMachineBucketManagment ManageBucket(string bucket, GlowAppScope scope = default) => new BucketManagement(bucket, scope);
+    public IAppStateMachineBucketManagment ManageBucket(string bucket, GlowAppScope scope = GlowAppScope.Service) => new BucketManagement(bucket, scope);
 
-    public IAppStateMachineManagment<T> ManageStateMachine<T>(Guid fsmId, GlowAppScope scope = default) where T : struct, Enum
+    public IAppStateMachineManagment<T> ManageStateMachine<T>(Guid fsmId, GlowAppScope scope = GlowAppScope.Service) where T : struct, Enum
         => new StateMachineManagement<T>(GetBucketNameFromType(typeof(T)), scope, fsmId);
 
     #endregion

@@ -18,27 +18,27 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.AppBusHandlers.DistributedFSM
             long app_appId = req.GetQuantumSpaceFence();
             string app_serviceName = req.GetServiceName();
 
-            // APP scope creates the machine without a service name. An unknown scope throws before
-            // the try block, so the caller sees an exception rather than a failed response.
-            switch (req.Scope)
-            {
-                case GlowAppScope.APP:
-                {
-                    app_serviceName = null;
-                    break;
-                }
-                case GlowAppScope.APPSERVICE:
-                {
-                    break;
-                }
-                default:
-                {
-                    throw new Exception("Unknown scope");
-                }
-            }
-
             try
             {
+                // APP scope creates the machine without a service name. An unknown scope comes back
+                // to the caller as a failed response.
+                switch (req.Scope)
+                {
+                    case GlowAppScope.APP:
+                    {
+                        app_serviceName = null;
+                        break;
+                    }
+                    case GlowAppScope.APPSERVICE:
+                    {
+                        break;
+                    }
+                    default:
+                    {
+                        throw new Exception("Unknown scope");
+                    }
+                }
+
                 // The registry reports its own success flag and message, and these are passed
                 // through unchanged along with the new machine id.
                 var (success, message, fsmId) = await Registry.AppDistributedFSM.CreateAsync(app_appId, app_serviceName, req.Bucket, req, cancellationToken);

@@ -120,6 +120,13 @@ public static partial class Program
         serviceMain._State = FireflyServiceStates.Starting;
         serviceMain.DeploymentDirectoryPath = ServiceAssemblyDirectory!;
         serviceMain.DataPath = ServiceDatabaseDir!;
+        // Data protection: the service's key ring in its own data folder, the space's in the folder
+        // above it (Firefly's data/<space id>/), which every service of the space shares.
+        var dataDir = System.IO.Path.GetFullPath(ServiceDatabaseDir!);
+        serviceMain.ServiceDataProtectionProvider = serviceInfo.ServiceDataProtectionProvider =
+            new DataProtectionProvider(System.IO.Path.Combine(dataDir, "DataProtection-Keys"), $"Glow:{QuantumSpaceId}:{ServiceName}");
+        serviceMain.QuantumSpaceDataProtectionProvider = serviceInfo.QuantumSpaceDataProtectionProvider =
+            new DataProtectionProvider(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(dataDir.TrimEnd(System.IO.Path.DirectorySeparatorChar))!, "DataProtection-Keys"), $"Glow:{QuantumSpaceId}");
         // What the service and its modules read of where they run (ServiceName, EnvironmentName, ...).
         var hostingEnv = new Microsoft.Extensions.Hosting.Internal.HostingEnvironment { EnvironmentName = getEnvironmentNameFromHologram(Hologram) ?? Environments.Production, ApplicationName = ServiceName!, ContentRootPath = serviceDir, ContentRootFileProvider = new Microsoft.Extensions.FileProviders.PhysicalFileProvider(serviceDir) };
         serviceMain.Info = new Firefly.Info.InfoContainer(
@@ -269,6 +276,7 @@ public static partial class Program
         // Start
         await _restoreOperations();
         await provider.GetRequiredService<AppJobService>().StartAsync();
+        await provider.GetRequiredService<AppStateMachineService>().StartAsync();
         await serviceMain.__OnStartingAsync(serviceLifetime.ApplicationStopping);
         foreach (var hosted in provider.GetServices<IHostedService>())
         {

@@ -1,5 +1,0 @@
-namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet;
-
-internal sealed class DataProtectionProvider
-{
-}
