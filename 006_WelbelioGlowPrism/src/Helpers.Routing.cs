@@ -121,6 +121,14 @@ namespace Welbelio.Glow.Prism
                 }
             }
 
+            // neither an action nor a file of the service
+            if (hook is null && sendFileInfo.FilePath is null)
+            {
+                ErrorCode = HttpStatusCode.NotFound;
+                ErrorMsg = $"Route '{url.AbsolutePath}' not found in service '{serviceName}'";
+                ErrorHtml = GetDefaultHtmls().NotFound;
+            }
+
             // CORS: the action's scheme, else the service's default
             var corsScheme = hook?.Security?.CORS_Scheme;
             cors = (corsScheme != null && srvInfo.CORS_Schemes?.TryGetValue(corsScheme, out var scheme) == true ? scheme : srvInfo.Default_CORS_Scheme)!;

@@ -154,6 +154,7 @@ namespace Welbelio.Glow.Prism
 				Microsoft.Extensions.Logging.LogLevel.Debug,
 				configs.IsP2PEnabled);
 			_ = startSystemFiberAsync(fiber);
+			Registry.EntityLoggingService = new Base.Logging.EntityLoggingService(fiber, IsRunningInReactor);
 
 			// web server
 			ConsoleEx.WriteLine("Starting web server ...");
@@ -293,6 +294,7 @@ namespace Welbelio.Glow.Prism
 			{
 				try { fiber.Dispose(); } catch { }
 			}
+			try { await Registry.EntityLoggingService.DisposeAsyncSafe(); } catch { }
 			try { Registry.SystemFiberMQ?.Dispose(); } catch { }
 			try { if (webServer != null) await webServer.DisposeAsync().ConfigureAwait(false); } catch { }
 			if (!Registry.IsRunningInReactor)

@@ -110,10 +110,8 @@ namespace Welbelio.Glow.Hologram.Compiler
             var selfContained = !parameters.ContainsKey("NotSelfContained".ToLower());
 
             ulong? deploymentVersion = null;
-            // The value is read from the "deploymentid" parameter, not the "DeploymentVersion"
-            // name shown in the help text. Leaving it unset keeps the version null; an explicit
-            // zero is rejected.
-            if (parameters.TryGetValue("DeploymentId".ToLower(), out var deploymentVersionStr) && !string.IsNullOrWhiteSpace(deploymentVersionStr))
+            // Leaving it unset keeps the version null; an explicit zero is rejected.
+            if (parameters.TryGetValue("DeploymentVersion".ToLower(), out var deploymentVersionStr) && !string.IsNullOrWhiteSpace(deploymentVersionStr))
             {
                 deploymentVersion = deploymentVersionStr.ParseToUInt64();
                 if (deploymentVersion == 0)

@@ -23,9 +23,9 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
 
         /// <summary>
         /// These are the characters allowed in the allowed-IP answer: the shared hostname/IP set
-        /// plus ',' so that several addresses can be given as a comma-separated list.
+        /// plus ',' so that several addresses can be given as a comma-separated list, and '*' for all.
         /// </summary>
-        static readonly FrozenSet<char> CharacterSet_allowedIP = new HashSet<char>(Extensions.CharacterSet_HostnameOrIP.Concat([',']))
+        static readonly FrozenSet<char> CharacterSet_allowedIP = new HashSet<char>(Extensions.CharacterSet_HostnameOrIP.Concat([',', '*']))
                                                                 .ToFrozenSet();
 
 

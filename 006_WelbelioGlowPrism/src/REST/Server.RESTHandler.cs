@@ -14,8 +14,11 @@ namespace Welbelio.Glow.Prism.REST
 		/// service's exchange (its shared routing key, so any instance of the deployment may
 		/// answer), with the request's headers, query, cookies and body; the photon response's
 		/// status, headers, cookies, redirect and body (inline or streamed) become the HTTP
-		/// response. No route gives 404; an unreachable service 503.
+		/// response. No route gives 404; an unreachable service 503. A request asking for a client
+		/// logging token (X-Ray-Logging-Token: request) gets one, for its ray, in that header.
 		/// </summary>
+		static readonly TimespanEx ClientLoggingTokenLifetime = TimespanEx.FromMinutes(10);
+
 		internal static async Task RESTHandler(HttpContext context)
 		{
 			var Request = context.Request;
@@ -64,6 +67,24 @@ namespace Welbelio.Glow.Prism.REST
 				if (!Response.HasStarted)
 					await Response.Body.WriteAsync(Helpers.GetDefaultHtmls().NotFound, context.RequestAborted);
 				return;
+			}
+
+			// a client collecting its logs asks for a token to submit them under this request's ray
+			// (POST /$glow$/logging/submit, ClientLoggingMiddleware)
+			if (Request.Headers[SDK.Constants.Headers.X_Ray_Logging_Token.Key] == SDK.Constants.Headers.X_Ray_Logging_Token.Values.Request
+				&& qSpaceInfo.AES_Key_LoggingToken is { } loggingTokenKey)
+			{
+				var loggingToken = new ClientRayLoggingToken()
+				{
+					QuantumSpaceId = qSpaceInfo.Id,
+					Origin = Request.Headers.Origin.ToString().TrimOrNull(),
+					RayId = data.PhotonId.RayId,
+					ExpiresAt = (int)(TimespanEx.Get_UTC_Timestamp() + ClientLoggingTokenLifetime).Seconds,
+					MaxLogs = hook.MaxClientLogs > 0 ? hook.MaxClientLogs : -1,
+					Nonce = Random.Shared.Next(),
+				};
+				Response.Headers[SDK.Constants.Headers.X_Ray_Logging_Token.Key] = Microsoft.IdentityModel.Tokens.Base64UrlEncoder.Encode(
+					Welbelio.Cryptography.Symmetric.EncryptBytes_AES(loggingToken.ToMsgPackUnsafe(), loggingTokenKey));
 			}
 
 			// request photon
@@ -124,9 +145,16 @@ namespace Welbelio.Glow.Prism.REST
 			}
 			var receiveTimestamp = TimespanEx.GetTimeStamp();
 
-			// A failing action answers with its packed exception: its status, content type and data go back to the client.
+			// A failing action answers with its packed exception: its status, content type and data go back to the client;
+			// a model validation failure as problem details holding the service's field errors.
 			if (fiberRsp is Welbelio.Glow.API.Internal.Photon.PhotonExceptionPacked errRsp)
 			{
+				if (errRsp.Flags.HasFlag(Welbelio.Glow.API.Internal.Photon.PhotonExceptionPacked.eFlags.IsModelValidationException))
+				{
+					await Response.AsProblemDetails(new ModelValidationProblemDetails((errRsp.UnPack().ExceptionData as ModelValidationResults)?.Errors!), data.PhotonId.RayId);
+					LogResponseResult(qSpaceInfo, data, ref data.PhotonId, hook, data.Inspecting, receiveTimestamp, Response.StatusCode, null, null, null);
+					return;
+				}
 				Response.StatusCode = errRsp.StatusCode;
 				if (errRsp.ContentType != null)
 					Response.ContentType = errRsp.ContentType;

@@ -46,9 +46,8 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers.QuantumSpace
                 return ;
             }
 
-            // When Type is not given, this stays at the enum's zero value, and that value is what
-            // gets sent.
-            QuantumSpaceTypes qSpaceType = default;
+            // When Type is not given, this stays at Development, and that value is what gets sent.
+            QuantumSpaceTypes qSpaceType = QuantumSpaceTypes.Development;
             bool typeSpecified = named_param.TryGetValue("type", out var typeStr);
             // Enum.TryParse without the ignoreCase flag is case-sensitive, and it also accepts
             // numeric strings, so "1" parses as whatever member has that value.

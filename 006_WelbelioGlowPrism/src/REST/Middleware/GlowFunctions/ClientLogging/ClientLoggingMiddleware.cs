@@ -114,7 +114,9 @@ namespace Welbelio.Glow.Prism.REST.Middleware.GlowFunctions.ClientLogging
 			token_photonId.RayId = token.RayId;
 			token_photonId.Nonce = 123456789u;
 
-			var submitRequest = await context.Request.Body.FromJSONAsync<RayLogMessageSubmitRequest>();
+			RayLogMessageSubmitRequest? submitRequest;
+			try { submitRequest = await context.Request.Body.FromJSONAsync<RayLogMessageSubmitRequest>(); }
+			catch (System.Text.Json.JsonException) { submitRequest = null; }
 			if (submitRequest == null)
 			{
 				await context.Response.AsText("Invalid json", HttpStatusCode.BadRequest);
