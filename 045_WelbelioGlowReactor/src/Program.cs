@@ -1,5 +1,6 @@
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
 using Welbelio.Glow.API.Internal.Helpers;
 using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.Base;
@@ -60,6 +61,12 @@ namespace Welbelio.Glow.Reactor
                 ConfigureServices(serviceCollection, configs);
                 services = serviceCollection.BuildServiceProvider();
 
+                // Ctrl+C and SIGTERM end the host's wait, as in the other servers' starts; the
+                // four parts are then stopped through StopAsync.
+                using var host = Host.CreateDefaultBuilder().UseSystemd().Build();
+                await host.StartAsync();
+                var shutdown = host.WaitForShutdownAsync();
+
                 // start the services of the app!
                 await using (services)
                 {
@@ -74,12 +81,15 @@ namespace Welbelio.Glow.Reactor
                     }
                 }
 
-                // Main stays alive while at least one of the four parts still reports IsRunning.
-                // It checks every 500 ms and returns 0 once all four have stopped.
-                while (Kaleidoscope.Program.IsRunning || Lighthouse.Program.IsRunning || Prism.Program.IsRunning || Firefly.Program.IsRunning)
+                // Main stays alive while at least one of the four parts still reports IsRunning
+                // and no signal came. It checks every 500 ms and returns 0 once all four have
+                // stopped; after a signal, StopAsync's result decides.
+                while (!shutdown.IsCompleted && (Kaleidoscope.Program.IsRunning || Lighthouse.Program.IsRunning || Prism.Program.IsRunning || Firefly.Program.IsRunning))
                 {
-                    await Task.Delay(500);
+                    await Task.WhenAny(shutdown, Task.Delay(500));
                 }
+                if (shutdown.IsCompleted)
+                    return await StopAsync() ? 0 : -1;
 
                 return 0;
             }

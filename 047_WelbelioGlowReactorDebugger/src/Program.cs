@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.Json;
+using System.Runtime.InteropServices;
+using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Extensions.FileProviders;
 using Welbelio.Glow.API.Internal.Helpers;
@@ -11,13 +13,19 @@ using Welbelio.Glow.Base.MsgPack;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.Fiber;
 using Welbelio.Glow.SDK.HologramDescriptors;
+using SrvHost = Welbelio.Glow.SDK.Firefly.SrvHost.DotNet.Program;
+using SrvHostRegistry = Welbelio.Glow.SDK.Firefly.SrvHost.DotNet.Registry;
 
 namespace Welbelio.Glow.Reactor.Debugger
 {
   /// <summary>
-  /// Serves one service of a (partial) hologram to the local Reactor: its hologram on the entity
-  /// bus (GetPartialHologram, asked by Lighthouse) and its files on the file bus (FileSync, asked
-  /// by Prism), over a system fiber to the Reactor's Kaleidoscope. Runs until Ctrl+C.
+  /// Runs one service in-process against the local Reactor's space, as the FireflySrv debugger
+  /// (032) does against a remote one: it compiles the service's partial hologram from its
+  /// assembly, connects a system fiber to the Reactor's Kaleidoscope, serves the hologram on the
+  /// entity bus (GetPartialHologram, asked by Lighthouse) and the service's files on the file bus
+  /// (FileSync, asked by Prism), attaches the service to the space's Prism as a Reactor debugger
+  /// and starts it through SrvHost.DotNet, its output shown under its name. Runs until Ctrl+C or
+  /// SIGTERM; each failure ends with its ErrorCodes value.
   /// </summary>
   internal static class Program
   {
@@ -25,7 +33,7 @@ namespace Welbelio.Glow.Reactor.Debugger
     /// The served service; Lighthouse and Prism address it by its lower-cased name.
     /// </summary>
     public static string ServiceName = null!;
-    public static Hologram hologram = null!;
+    public static Welbelio.Glow.SDK.Hologram hologram = null!;
 
     private static Welbelio.Glow.Fiber.Kaleidoscope.Fiber? fiber;
 
@@ -44,45 +52,81 @@ namespace Welbelio.Glow.Reactor.Debugger
       Console.WriteLine($"{Registry.ProductName} {Registry.VersionStr}");
 
       Dictionary<string, string> parameters;
-      string? hologramFile;
+      string? assemblyFile;
       try
       {
         var (_parameters, _arguments) = EnvironmentEx.ParseCommandLineArgumentsToParameterDictionary(args);
         parameters = _parameters;
-        hologramFile = _arguments.TryGetOrDefault(0)?.TrimOrNull();
+        assemblyFile = _arguments.TryGetOrDefault(0)?.TrimOrNull();
       }
       catch (Exception ex)
       {
         Console.WriteLine("**** ERROR **** Could not parse command line arguments (" + ex.Message + ")");
         return (int)ErrorCodes.ArgumentParsingFailed;
       }
-      if (hologramFile == null)
+      if (assemblyFile == null)
       {
-        Console.WriteLine("<HologramFilePath> [-service:name] [-files:directory] [-kaleidoscope:connectionstring]");
+        Console.WriteLine("<AssemblyFilePath> [-qs:quantumspace] [-kaleidoscope:connectionstring]");
         return (int)ErrorCodes.ArgumentParsingFailed;
       }
 
-      // the hologram and the service it serves
-      hologram = File.Exists(hologramFile) ? (await HologramTools.DeserializeAsync(hologramFile))! : null!;
-      ServiceName = (parameters.TryGetOrDefault("service")?.TrimOrNull() ?? hologram?.Services?.FirstOrDefault()?.Name)!;
-      if (hologram == null || ServiceName == null)
+      // the service's assembly, relative and then as a full path
+      assemblyFile = EnvironmentEx.FixDirectorySeparator(assemblyFile);
+      if (!File.Exists(assemblyFile))
       {
-        Console.WriteLine("**** ERROR **** Could not load a service from hologram '" + hologramFile + "'");
+        Console.WriteLine("**** ERROR **** Assembly file does not exist (" + assemblyFile + ")");
+        return (int)ErrorCodes.AssemblyNotFound;
+      }
+      assemblyFile = Path.GetFullPath(assemblyFile);
+      if (!File.Exists(assemblyFile))
+      {
+        Console.WriteLine("**** ERROR **** Assembly file does not exist (" + assemblyFile + ")");
+        return (int)ErrorCodes.AssemblyAbsolutePathNotFound;
+      }
+      var serviceDir = Path.GetDirectoryName(assemblyFile)!;
+      var quantumSpace = parameters.TryGetOrDefault("qs")?.TrimOrNull() ?? "Default";
+
+      // the partial hologram of the one service, compiled for the reactor debugger
+      Console.WriteLine("Compiling partial hologram ...");
+      try
+      {
+        var project = new Welbelio.Glow.API.Internal.Project.Project()
+        {
+          Services = [new() { IsEnabled = true, ServiceHost = Welbelio.Glow.SDK.HologramDescriptors.Firefly.ServiceHosts.DotNet_Portable,
+                              Builds = [new() { Build = Welbelio.Glow.SDK.HologramDescriptors.Firefly.ServiceBuilds.AnyCpu, AssemblyFilePath = assemblyFile }] }],
+        };
+        var holoRes = await new Welbelio.Glow.Hologram.Compiler.HologramCompiler().Compile(Path.Combine(serviceDir, "$project.pgproject"), project, IsReactorDebugger: true);
+        foreach (var e in holoRes.Item1.Where(e => e.Item1 == Microsoft.Extensions.Logging.LogLevel.Error))
+          Console.WriteLine($"- {e.Item1} : {e.Item2}");
+        if (holoRes.Item1.Any(e => e.Item1 == Microsoft.Extensions.Logging.LogLevel.Error) || holoRes.Item2 == null)
+          return (int)ErrorCodes.HologramCompilationFailed;
+        hologram = holoRes.Item2;
+      }
+      catch (Exception ex)
+      {
+        Console.WriteLine("**** ERROR **** Could not compile the hologram (" + ex.Message + ")");
+        return (int)ErrorCodes.HologramCompilationFailed;
+      }
+      ServiceName = hologram.Services?.FirstOrDefault()?.Name!;
+      var fireflyServiceDescriptor = hologram.FireflySchema?.Services?.FirstOrDefault(s => s.Name == ServiceName);
+      if (ServiceName == null || fireflyServiceDescriptor == null)
+      {
+        Console.WriteLine("**** ERROR **** Could not load a service from the hologram of '" + assemblyFile + "'");
         return (int)ErrorCodes.LoadFromHologramFailed;
       }
+      fireflyServiceDescriptor.AssemblyFileName = Path.GetFileName(assemblyFile);
 
-      // Files come from -files, else the directory the compiler recorded for the reactor, else
-      // the hologram's own directory.
-      var filesDir = parameters.TryGetOrDefault("files")?.TrimOrNull()
-                     ?? hologram.PrismSchema?.Services?.FirstOrDefault(s => string.Equals(s.Name, ServiceName, StringComparison.OrdinalIgnoreCase))?.ReactorAssemblyDirectory
-                     ?? Path.GetDirectoryName(Path.GetFullPath(hologramFile))!;
+      // Files come from the directory the compiler recorded for the reactor, else the assembly's.
+      var filesDir = hologram.PrismSchema?.Services?.FirstOrDefault(s => string.Equals(s.Name, ServiceName, StringComparison.OrdinalIgnoreCase))?.ReactorAssemblyDirectory ?? serviceDir;
       Registry.StaticFileProvider = createFileProvider(filesDir);
       Console.WriteLine($"Service : {ServiceName}");
+      Console.WriteLine($"Quantum Space : {quantumSpace}");
       Console.WriteLine($"Files : {filesDir}");
 
       await Helpers.LaunchReactorAgent();
 
       // system fiber
+      var connectionString = parameters.TryGetOrDefault("kaleidoscope")?.TrimOrNull() ?? "Host=127.0.0.1;p2p=false;";
       try
       {
         fiber = new Welbelio.Glow.Fiber.Kaleidoscope.Fiber(
@@ -91,7 +135,7 @@ namespace Welbelio.Glow.Reactor.Debugger
           FiberProtocol       : Welbelio.Glow.API.Internal.Fiber.FiberProtocol.Types,
           EntityID            : NamingHelpers.GetProperEntityId("ReactorDebugger", null, null, null),
           EntityType          : "ReactorDebugger",
-          ConnectionString    : parameters.TryGetOrDefault("kaleidoscope")?.TrimOrNull() ?? "Host=127.0.0.1;p2p=false;",
+          ConnectionString    : connectionString,
           AuthKeyId           : null,
           AuthKey             : null,
           ServerPublicKey     : null,
@@ -130,18 +174,157 @@ namespace Welbelio.Glow.Reactor.Debugger
         fiber.Dispose();
         return (int)ErrorCodes.CouldNotStartService;
       }
-      Console.WriteLine("Serving (Ctrl+C to stop) ...");
 
-      Helpers.TryHideWindow();
+      // The space's Prism takes the service's schema and routes its calls and files to this
+      // debugger; its answer names the space's id.
+      Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.DebuggerAttachDettach.Response? attached;
+      try
+      {
+        attached = (await fiber.BroadcastCallAsync<Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.DebuggerAttachDettach.Response>(
+          Welbelio.Glow.API.Internal.Fiber.EntityBus.Constants.ExchangeName,
+          fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicBroadcastToken, "Prism"),
+          attachRequest(quantumSpace, true), CancellationToken.None, TimespanEx.FromSeconds(10))).FirstOrDefault(r => r.IsSuccess);
+      }
+      catch (Exception ex)
+      {
+        Console.WriteLine("**** ERROR **** Could not attach to the quantum space (" + ex.Message + ")");
+        attached = null;
+      }
+      if (attached == null)
+      {
+        Console.WriteLine($"**** ERROR **** Prism did not attach the service to quantum space '{quantumSpace}'");
+        fiber.Dispose();
+        return (int)ErrorCodes.CouldNotActivateHologram;
+      }
+      if (attached.QuantumSpaceId is not long qSpaceId || qSpaceId == 0)
+      {
+        Console.WriteLine($"**** ERROR **** Could not detect the id of quantum space '{quantumSpace}'");
+        fiber.Dispose();
+        return (int)ErrorCodes.CouldNotDetectQuantumSpaceId;
+      }
 
-      var stop = new TaskCompletionSource();
-      Console.CancelKeyPress += (_, e) => { e.Cancel = true; stop.TrySetResult(); };
-      AppDomain.CurrentDomain.ProcessExit += (_, _) => stop.TrySetResult();
-      await stop.Task;
+      // The deployment running now (its version is in the routing keys Prism calls with).
+      var deployed = await fiber.CallAsync(Welbelio.Glow.API.Internal.Fiber.EntityBus.Constants.ExchangeName,
+        fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.LighthousePrimary, true),
+        new Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.GetHologram.Request { QuantumSpaceId = qSpaceId },
+        CancellationToken.None, TimespanEx.FromSeconds(10)) as Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.GetHologram.Response;
+      if (deployed?.IsSuccess == true && HologramTools.Deserialize(deployed.Payload) is { } deployedHologram)
+      {
+        hologram.DeploymentId = deployedHologram.DeploymentId;
+        hologram.DeploymentVersion = deployedHologram.DeploymentVersion;
+      }
 
-      Helpers.TryShowWindow();
+      // the service, in-process
+      var stdout = Console.Out;
+      int exitCode = (int)ErrorCodes.SubServiceClosed;
+      try
+      {
+        var tempPath = Path.Combine(Path.GetTempPath(), "welbelio", "glow", "reactor_debugger", quantumSpace.FilterCharacterSet(Extensions.AlphaNumeric), ServiceName.ToLowerInvariant().FilterCharacterSet(Extensions.AlphaNumeric));
+        Directory.CreateDirectory(Path.Combine(tempPath, "data"));
+        SrvHost.IsDebugging = true;
+        SrvHost.QuantumSpace = quantumSpace;
+        SrvHost.QuantumSpaceId = qSpaceId;
+        SrvHost.ServiceName = ServiceName;
+        SrvHost.ServiceNameLower = ServiceName.ToLowerInvariant();
+        SrvHost.Hologram = hologram;
+        SrvHost.DeploymentId = hologram.DeploymentId;
+        SrvHost.ServiceAssemblyDirectory = serviceDir;
+        SrvHost.ServiceAssemblyFilePath = assemblyFile;
+        SrvHost.ServiceDatabaseDir = tempPath;
+        SrvHost.ServiceDescriptor = fireflyServiceDescriptor;
+        SrvHostRegistry.IsRunningInReactorDebugger = true;
+        SrvHostRegistry.SystemFiberMQ = fiber;
+        SrvHostRegistry.Configs = new() { EntityId = "Reactor-Debugger", KaleidoscopeConnectionString = connectionString, ServicePersistentDataDir = Path.Combine(tempPath, "data"), IsP2PEnabled = false };
+        try { Environment.CurrentDirectory = serviceDir; } catch { }
+
+        Console.SetOut(new ServiceOutputWriter(stdout));
+        if (!await Task.Run(SrvHost.LoadService))
+        {
+          stdout.WriteLine("**** ERROR **** Could not start service");
+          exitCode = (int)ErrorCodes.CouldNotStartService;
+        }
+      }
+      catch (Exception ex)
+      {
+        stdout.WriteLine("**** ERROR **** Could not start service (" + ex.Message + ")");
+        exitCode = (int)ErrorCodes.CouldNotStartServiceUnhandledException;
+      }
+
+      if (exitCode == (int)ErrorCodes.SubServiceClosed)
+      {
+        stdout.WriteLine("Serving (Ctrl+C to stop) ...");
+        Helpers.TryHideWindow();
+
+        // Ctrl+C or SIGTERM stops it (a second one forces the exit); else the service closing
+        // on its own does.
+        var stop = new TaskCompletionSource();
+        Action<PosixSignalContext> onSignal = ctx =>
+        {
+          ctx.Cancel = true;
+          if (!stop.TrySetResult())
+            Environment.Exit((int)ErrorCodes.ForcesShutDown);
+        };
+        using var sigInt = PosixSignalRegistration.Create(PosixSignal.SIGINT, onSignal);
+        using var sigTerm = PosixSignalRegistration.Create(PosixSignal.SIGTERM, onSignal);
+        await Task.WhenAny(stop.Task, Task.Delay(Timeout.Infinite, SrvHost.serviceLifetime.ApplicationStopping).ContinueWith(_ => { }));
+        if (stop.Task.IsCompleted)
+          exitCode = (int)ErrorCodes.None;
+
+        Helpers.TryShowWindow();
+        stdout.WriteLine("Stopping ...");
+      }
+
+      // detach from Prism, then stop the service
+      try { await fiber.BroadcastCallAsync<Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.DebuggerAttachDettach.Response>(Welbelio.Glow.API.Internal.Fiber.EntityBus.Constants.ExchangeName, fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicBroadcastToken, "Prism"), attachRequest(quantumSpace, false), CancellationToken.None, TimespanEx.FromSeconds(5)); } catch { }
+      try
+      {
+        await SrvHost.ShutDown(true);
+      }
+      catch (Exception ex)
+      {
+        stdout.WriteLine("**** ERROR **** Service did not stop cleanly (" + ex.Message + ")");
+        exitCode = (int)ErrorCodes.ForcesShutDown_AfterException;
+      }
+      Console.SetOut(stdout);
       fiber.Dispose();
-      return (int)ErrorCodes.None;
+      stdout.WriteLine("Stopped.");
+      return exitCode;
+    }
+
+    /// <summary>
+    /// The attach (or detach) of this debugger's service on the named space, with its Prism
+    /// schema; Prism then asks this debugger for the service's files.
+    /// </summary>
+    private static Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.DebuggerAttachDettach.Request attachRequest(string quantumSpace, bool attached) => new()
+    {
+      QuantumSpaceName = quantumSpace,
+      ServiceName = ServiceName.ToLowerInvariant(),
+      Attached = attached,
+      PrismSchema = attached ? hologram.PrismSchema : null!,
+      IsReactorDebugger = true,
+    };
+
+    /// <summary>
+    /// The console while the service runs: each line written is shown under the service's name
+    /// (Helpers.WriteServiceFormattedOutput, which writes to the console it wraps).
+    /// </summary>
+    private sealed class ServiceOutputWriter(TextWriter console) : TextWriter
+    {
+      [ThreadStatic] private static bool forwarding;
+      private readonly StringBuilder line = new();
+      public override Encoding Encoding => console.Encoding;
+
+      public override void Write(char value)
+      {
+        if (forwarding) { console.Write(value); return; }
+        if (value == '\r') return;
+        if (value != '\n') { line.Append(value); return; }
+        var text = line.ToString();
+        line.Clear();
+        forwarding = true;
+        try { Helpers.WriteServiceFormattedOutput(ServiceName, text); }
+        finally { forwarding = false; }
+      }
     }
 
     /// <summary>
