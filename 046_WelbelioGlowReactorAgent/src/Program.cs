@@ -134,7 +134,7 @@ internal sealed class Program
       throw new Exception("Could not create database (" + err.Message + ") at path " + DB.dbPathName);
     }
 
-    LoginPage = typeof(Welbelio.Glow.Blaze.Pages.Login.LoginPage);
+    LoginPage = typeof(Pages.LoginPage);
     IndexPage = "/Agent/";
 
     services.AddMudServices().AddMudExtensions();
