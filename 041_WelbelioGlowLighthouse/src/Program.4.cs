@@ -72,6 +72,7 @@ namespace Welbelio.Glow.Lighthouse
                 return LighthouseExitCodes.StartupCancelled;
 
             var configBuilder = new ConfigurationBuilder();
+            var configsFromBuilder = configs == null;
             if (configs == null)
             {
                 var dict = new Dictionary<string, string>();
@@ -166,9 +167,11 @@ namespace Welbelio.Glow.Lighthouse
             await Registry.RuntimeConfigs.LoadFromFile();
             configBuilder.AddInMemoryCollection(Registry.RuntimeConfigs.GetConfigs());
             var dataPath = configs.DataPath;
-            if (configs == null)
-                configs = new Configs();
-            configBuilder.Build().Bind(configs);
+            // Binding into the configs already bound from the same sources would append each list (ports) again.
+            if (configsFromBuilder)
+                configs = configBuilder.Build().Get<Configs>() ?? new Configs();
+            else
+                configBuilder.Build().Bind(configs);
             configs.DataPath = dataPath;
             Registry.Configs = configs;
 

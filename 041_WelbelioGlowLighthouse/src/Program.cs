@@ -552,14 +552,13 @@ namespace Welbelio.Glow.Lighthouse
 			return default;
 		}
 		/// <summary>
-		/// The Blaze log tunnels only carry log messages out; like a message, any request coming in
-		/// on them is unknown and gets no answer (null).
+		/// A request on a Blaze tunnel (GetInfo: the tunnel's log) is answered by BlazeRequestStateMachine.
 		/// </summary>
 		internal static ValueTask<object?> BlazeTunnel_OnRequestReceived(SPChannel.IConnection Connection, CommonRPCChannel Channel, object Request, CancellationToken cancellationToken)
 		{
-			DebugEx.Assert("Unknown request received", true);
-
-			return default;
+			var machine = new BlazeRequestStateMachine { Builder = System.Runtime.CompilerServices.AsyncValueTaskMethodBuilder<object>.Create(), State = -1, Connection = Connection, Request = Request };
+			machine.Builder.Start(ref machine);
+			return machine.Builder.Task!;
 		}
 		private readonly static Welbelio.RequestQueueConsumer<string> blazeSystemLogConsumer = new (blazeLogConsumerHandler,
 			int.MaxValue,

@@ -101,9 +101,20 @@ public static class DB
             {
                 using (LiteDatabase _db = new($"Filename={dbPathName};Password={_Password};"))
                 {
-                    _db.Rebuild(new LiteDB.Engine.RebuildOptions() { Password = pass });
-                    // Set only after Rebuild succeeds, so a failed rebuild keeps the old password
-                    // for later opens.
+                    try
+                    {
+                        _db.Rebuild(new LiteDB.Engine.RebuildOptions() { Password = pass });
+                    }
+                    catch (LiteException) when (_Password != pass)
+                    {
+                        // LiteDB re-opens the rebuilt file with the password it was opened with,
+                        // which fails once the file has the new one; the check below tells.
+                    }
+                }
+                // Set only when the file opens with the new password, so a failed rebuild keeps
+                // the old password for later opens.
+                using (new LiteDatabase($"Filename={dbPathName};Password={pass};"))
+                {
                     _Password = pass;
                     return true;
                 }

@@ -111,10 +111,14 @@ namespace Welbelio.Glow.Blaze.Pages.Login
             await this.StartOperation();
             try
             {
-                // When no connection was handed over, the form keeps the view model's defaults.
-                if( s_EditingConnection != null )
+                // The login page hands over the profile to edit; without it (a reload) the profile
+                // is read by the route's id. A new profile keeps the view model's defaults.
+                var editing = !IsEditing ? null
+                    : s_EditingConnection?.Id == ConnectionId ? s_EditingConnection
+                    : ( await MainViewModel.ReadConnectionsAsync() )?.FirstOrDefault( c => c.Id == ConnectionId );
+                if( editing != null )
                 {
-                    ViewModel.LoadFrom( s_EditingConnection );
+                    ViewModel.LoadFrom( editing );
                     if( PlatformServices.PlatformType != Base.GUI.PlatformTypes.Windows )
                     {
                         if( ViewModel.rbtn_auth_key )

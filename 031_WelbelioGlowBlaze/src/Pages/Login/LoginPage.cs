@@ -56,6 +56,36 @@ public class LoginPage : PageBase<MainViewModel> {
         }
     }
 
+    /// <summary>The edit page takes the profile (and its directory) from CreateConnectionPage's statics.</summary>
+    void Edit(ConnectionDescriptor desc) {
+        CreateConnectionPage.s_EditingConnection = desc;
+        CreateConnectionPage.s_CurrentDirectory = desc.Directory;
+        NavigationManager.NavigateTo(CreateConnectionPage.BuildURI(desc.Id));
+    }
+
+    void Create() {
+        CreateConnectionPage.s_EditingConnection = null;
+        CreateConnectionPage.s_CurrentDirectory = ViewModel?.Directory;
+        NavigationManager.NavigateTo(CreateConnectionPage.BuildURI());
+    }
+
+    async Task Delete(ConnectionDescriptor desc) {
+        await StartOperation();
+        try {
+            if( !await ShowOperationOkCancel($"Are you sure you want to delete connection profile '{desc.Name}'?", OperationIcons.Question, OKButton: "Delete!") )
+                return;
+            if( !await CreateConnectionViewModel.Delete(desc.Id) )
+                throw new Exception("Could not delete connection profile");
+            await (ViewModel?.LoadAsync() ?? Task.CompletedTask);
+        }
+        catch( Exception ex ) {
+            await ShowOperationError(ex.Message);
+        }
+        finally {
+            await EndOperation();
+        }
+    }
+
     protected override void BuildRenderTree(RenderTreeBuilder builder) {
         builder.OpenElement(0, "div");
         builder.AddAttribute(1, "style", "max-width:650px; padding:4px;");
@@ -74,10 +104,22 @@ public class LoginPage : PageBase<MainViewModel> {
             builder.AddComponentParameter(9, "OnClick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, () => Connect(desc)));
             builder.AddAttribute(10, "ChildContent", (RenderFragment)(c => c.AddContent(11, $"{desc.Name} ({desc.Username}@{desc.HostnameTruncated})")));
             builder.CloseComponent();
+            builder.OpenComponent<MudButton>(20);
+            builder.SetKey(("edit", desc));
+            builder.AddComponentParameter(21, "Size", Size.Small);
+            builder.AddComponentParameter(22, "OnClick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, () => Edit(desc)));
+            builder.AddAttribute(23, "ChildContent", (RenderFragment)(c => c.AddContent(24, "Edit")));
+            builder.CloseComponent();
+            builder.OpenComponent<MudButton>(25);
+            builder.SetKey(("delete", desc));
+            builder.AddComponentParameter(26, "Size", Size.Small);
+            builder.AddComponentParameter(27, "OnClick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, () => Delete(desc)));
+            builder.AddAttribute(28, "ChildContent", (RenderFragment)(c => c.AddContent(29, "Delete")));
+            builder.CloseComponent();
         }
 
         builder.OpenComponent<MudButton>(12);
-        builder.AddComponentParameter(13, "OnClick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, () => NavigationManager.NavigateTo(CreateConnectionPage.BuildURI())));
+        builder.AddComponentParameter(13, "OnClick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, Create));
         builder.AddAttribute(14, "ChildContent", (RenderFragment)(c => c.AddContent(15, "Create connection profile")));
         builder.CloseComponent();
         builder.OpenComponent<MudButton>(16);

@@ -178,7 +178,20 @@ internal sealed partial class mainChannel : IDisposable {
 						Fingerprint = cert.Fingerprint,
 						NotAfter = cert.NotAfter,
 						Name = cert.Name,
-						Domains = cert.Domains
+						Domains = cert.Domains,
+						CertificateType = cert.CertificateType,
+						LastUpdate = cert.LastUpdate,
+						LE_Email = cert.LetsEncrypt_RegisteredEmail,
+						DeploymentVersion = cert.DeploymentVersion,
+						Comment = cert.Comment,
+						AddedBy = cert.AddedBy,
+						ModifiedBy = cert.ModifiedBy,
+						Description = cert.Description,
+						SerialNumber = cert.SerialNumber,
+						NotBefore = cert.NotBefore,
+						IssuerName = cert.IssuerName,
+						SubjectName = cert.SubjectName,
+						SignatureAlgorithm = cert.SignatureAlgorithm
 					}).ToListAsync();
 					return cert_list;
 				})

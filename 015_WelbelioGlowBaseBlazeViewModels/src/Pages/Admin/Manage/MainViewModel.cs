@@ -27,7 +27,7 @@ public sealed class MainViewModel : ViewModelBase
 
     /// <summary>
     /// Gives no confirmation and catches nothing: the first failure from any loader reaches the
-    /// caller. No MaLi settings are loaded here, so MaLi keeps the UI defaults until it is edited.
+    /// caller.
     /// </summary>
     public async Task LoadAsync()
     {
@@ -38,6 +38,7 @@ public sealed class MainViewModel : ViewModelBase
         var t_general = loadConfigs_General();
         var t_email = loadConfigs_Email();
         var t_BlockedEntityAuthKeys = loadConfigs_BlockedEntityAuthKeys();
+        var t_MaLi = loadConfigs_MaLi();
 
         BusyPage.BusyStatusMsg = "Loading Security configurations...";
         // If a load throws, the awaits after it never run, and any later faults go unobserved. The
@@ -52,6 +53,21 @@ public sealed class MainViewModel : ViewModelBase
         await t_general;
         BusyPage.BusyStatusMsg = "Loading Blocked Entity AuthKeys configurations...";
         await t_BlockedEntityAuthKeys;
+        BusyPage.BusyStatusMsg = "Loading MaLi configurations...";
+        await t_MaLi;
+    }
+
+    async Task loadConfigs_MaLi()
+    {
+        var response = await Channel.SendSystemRequestAsync<API.Internal.Lighthouse.SPChannelMessages.Configure.MaLi.Get.Response>(new API.Internal.Lighthouse.SPChannelMessages.Configure.MaLi.Get.Request());
+
+        if (response is null || !response.IsSuccess)
+            throw new Exception("Could not load MaLi configurations. " + response?.Message.WrapWithParenthesis());
+
+        MaLi.MaLi_AnomalyDetector_CPU_Threshold = response.MaLi_AnomalyDetector_CPU_Threshold;
+        MaLi.MaLi_AnomalyDetector_CPU_Sensitivity = response.MaLi_AnomalyDetector_CPU_Sensitivity;
+        MaLi.MaLi_AnomalyDetector_Memory_Threshold = response.MaLi_AnomalyDetector_Memory_Threshold;
+        MaLi.MaLi_AnomalyDetector_Memory_Sensitivity = response.MaLi_AnomalyDetector_Memory_Sensitivity;
     }
 
     async Task loadConfigs_Security()

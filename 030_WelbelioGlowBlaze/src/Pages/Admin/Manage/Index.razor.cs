@@ -45,6 +45,18 @@ public class Index : PageBase<MainViewModel>
     private async Task btn_Refresh_Click()
         => await ViewModel.LoadAsync();
 
+    private string? newBlockedKeyId, newBlockedKeyComment;
+
+    private void btn_AddBlockedKey_Click()
+    {
+        var keyId = newBlockedKeyId?.Trim();
+        if (string.IsNullOrEmpty(keyId))
+            return;
+        if (!ViewModel.BlockedEntityAuthKeys.Keys.Any(k => k.KeyId == keyId))
+            ViewModel.BlockedEntityAuthKeys.Keys.Add(new() { KeyId = keyId, Comment = newBlockedKeyComment?.Trim() ?? "" });
+        newBlockedKeyId = newBlockedKeyComment = null;
+    }
+
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         builder.OpenComponent<PageTitleEx>(0);
@@ -108,10 +120,23 @@ public class Index : PageBase<MainViewModel>
                 b.OpenElement(0, "div");
                 b.SetKey(key);
                 b.AddContent(1, key.KeyId + (string.IsNullOrEmpty(key.Comment) ? "" : " : " + key.Comment));
+                b.OpenComponent<MudButton>(2);
+                b.AddComponentParameter(3, "Size", Size.Small);
+                b.AddComponentParameter(4, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => vm.BlockedEntityAuthKeys.Keys.Remove(key)));
+                b.AddComponentParameter(5, "ChildContent", (RenderFragment)(t => t.AddContent(0, "Remove")));
+                b.CloseComponent();
                 b.CloseElement();
             }
             if (vm.BlockedEntityAuthKeys.Keys.Count == 0)
-                b.AddMarkupContent(2, "<div>No blocked keys.</div>");
+                b.AddMarkupContent(6, "<div>No blocked keys.</div>");
+            // a new entry is added to the list here and stored with the section's Save
+            text(b, 7, "AuthKey id to block", newBlockedKeyId, v => newBlockedKeyId = v);
+            text(b, 8, "Comment", newBlockedKeyComment, v => newBlockedKeyComment = v);
+            b.OpenComponent<MudButton>(9);
+            b.AddComponentParameter(10, "Variant", Variant.Outlined);
+            b.AddComponentParameter(11, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, btn_AddBlockedKey_Click));
+            b.AddComponentParameter(12, "ChildContent", (RenderFragment)(t => t.AddContent(0, "Add")));
+            b.CloseComponent();
         }, vm.Save_BlockedEntityAuthKeys);
     }
 
