@@ -22,7 +22,9 @@ namespace Welbelio.Glow.Kaleidoscope;
 /// </summary>
 public static partial class Program
 {
-    internal static EntityAuthKey? AuthKey;
+    /// <summary>This broker's key (Blaze's Entity AuthKey generator, the Kaleidoscope row): the
+    /// listener's private key, the salt and the entity master key that entity keys are checked against.</summary>
+    internal static API.Internal.Kaleidoscope.AuthKey? AuthKey;
     internal static bool AllowExternalDebuggers;
     internal static bool AllowUnauthenticatedExternalDebuggers;
 
@@ -142,7 +144,8 @@ public static partial class Program
     /// when the settings allow unauthenticated clients, when it is an allowed debugger, or when it
     /// comes from this machine and is this broker's own fiber or a part of the same Reactor. A key
     /// must be present, come with its signature and not be blocked; a service's key must be one
-    /// Lighthouse issued for the client's space.
+    /// Lighthouse issued for the client's space; an entity key must be signed as this broker's key
+    /// allows and not be blocked in Lighthouse.
     /// </summary>
     private static async Task<string?> CheckClientAuthAsync(Connection connection, Hello.Request hello, bool isDebugger)
     {
@@ -152,7 +155,8 @@ public static partial class Program
                 return null;
             if (isDebugger && AllowUnauthenticatedExternalDebuggers)
                 return null;
-            if ((Registry.IsRunningInReactor || hello.EntityId == Registry.EntityId) && await connection.IsLoopbackAsync().ConfigureAwait(false))
+            // from this machine: over loopback, or to the address it listens on from that same address
+            if ((Registry.IsRunningInReactor || hello.EntityId == Registry.EntityId) && (await connection.IsLoopbackAsync().ConfigureAwait(false) || connection.RemoteHost == connection.LocalHost))
                 return null;
             return "Authentication required";
         }
@@ -164,7 +168,55 @@ public static partial class Program
         var blocked = await Registry.DB_Master.ExecuteQueryAsync(db => Task.FromResult(db.BlockedAuthKeys.Any(k => k.KeyId == keyId))).ConfigureAwait(false);
         if (blocked)
             return "Authentication key is blocked";
-        return keyId == ServiceAuthKey.AuthKeyId ? await CheckServiceAuthKeyAsync(hello).ConfigureAwait(false) : null;
+        if (keyId == ServiceAuthKey.AuthKeyId)
+            return await CheckServiceAuthKeyAsync(hello).ConfigureAwait(false);
+        if (!IsEntityKeySignatureValid(hello))
+            return "Invalid authentication signature";
+        return await CheckEntityAuthKeyAsync(hello).ConfigureAwait(false);
+    }
+
+    /// <summary>
+    /// An entity key's connection signature (EntityAuthKey.CreateConnectionSignature) is
+    /// "Signature:signed": Signature is this broker's key's signature of "EntityType:KeyId:Salt" (as
+    /// the Entity AuthKey generator signs it), signed is the entity master key's signature of the
+    /// authority public key, the entity id, the fence and the lower-cased service name.
+    /// </summary>
+    private static bool IsEntityKeySignatureValid(Hello.Request hello)
+    {
+        var key = AuthKey;
+        var parts = hello.AuthSignature.Split(':');
+        if (key == null || parts.Length != 2)
+            return false;
+        var authorityPublicKey = Welbelio.Cryptography.Asymmetric.Common.ExportPublicKeyFromPrivate(key.PrivateKey);
+        var entityPublicKey = Welbelio.Cryptography.Asymmetric.Common.ExportPublicKeyFromPrivate(key.EntityPrivateKey);
+        return authorityPublicKey != null && entityPublicKey != null
+            && Welbelio.Cryptography.Asymmetric.Common.VerifyDataStr(authorityPublicKey, $"{hello.EntityType}:{hello.AuthKeyId}:{key.Salt}", parts[0])
+            && Welbelio.Cryptography.Asymmetric.Common.VerifyDataStr(entityPublicKey, $"{authorityPublicKey}{hello.EntityId}{hello.QuantumSpaceFence.ToStringInvariant()}{hello.ServiceName?.ToLowerInvariant()}", parts[1]);
+    }
+
+    /// <summary>
+    /// Lighthouse keeps the blocked entity keys (Configure.BlockedEntityAuthKeys) and is asked
+    /// (EntityAuthKeyCheck) whether the key is blocked. Lighthouse's own key is not asked of it, and
+    /// while no Lighthouse answers, this broker's own BlockedAuthKeys decide alone.
+    /// </summary>
+    private static async Task<string?> CheckEntityAuthKeyAsync(Hello.Request hello)
+    {
+        if (string.Equals(hello.EntityType, nameof(SDK.EntityTypes.Lighthouse), StringComparison.OrdinalIgnoreCase))
+            return null;
+        try
+        {
+            var fiber = Registry.SystemFiberMQ;
+            var rsp = await fiber.CallAsync(API.Internal.Fiber.EntityBus.Constants.ExchangeName,
+                                            fiber.BuildRoutingKey(API.Internal.Fiber.Common.Constants.LighthouseSecondary, true),
+                                            new API.Internal.Lighthouse.FiberMessages.EntityAuthKeyCheck.Request { KeyId = hello.AuthKeyId },
+                                            CancellationToken.None, TimespanEx.FromSeconds(10)).ConfigureAwait(false) as API.Internal.Lighthouse.FiberMessages.EntityAuthKeyCheck.Response;
+            return rsp == null || rsp.IsOK ? null : "Authentication key is blocked";
+        }
+        catch (Exception ex)
+        {
+            DebugEx.TraceWarning($"[Kaleidoscope] Could not ask Lighthouse whether auth key '{hello.AuthKeyId}' is blocked: {ex.Message}");
+            return null;
+        }
     }
 
     /// <summary>
@@ -501,20 +553,22 @@ public static partial class Program
     /// This broker's own fiber (to itself, in the system space) for the entity and announcement
     /// busses; Lighthouse reaches it through them (restart, connectivity, Blaze tunnels).
     /// </summary>
-    private static async Task StartSystemFiberAsync(int port)
+    private static async Task StartSystemFiberAsync(string? listenAddress, int port)
     {
         try
         {
+            // the address it listens on (loopback when it listens on all of them)
+            var host = string.IsNullOrWhiteSpace(listenAddress) || IPAddress.Any.Equals(IPAddress.Parse(listenAddress)) || IPAddress.IPv6Any.Equals(IPAddress.Parse(listenAddress)) ? "127.0.0.1" : listenAddress;
             var fiber = new Welbelio.Glow.Fiber.Kaleidoscope.Fiber("Glow.System",
                                                                   0L,
                                                                   Registry.FiberProtocol,
                                                                   Registry.EntityId,
                                                                   Registry.EntityType,
-                                                                  $"Host=127.0.0.1;Port={port};p2p=false;",
-                                                                  AuthKey?.KeyId,
-                                                                  AuthKey?.CreateConnectionSignature(Registry.EntityId, 0L, null, null),
-                                                                  AuthKey?.AuthorityPublicKey,
-                                                                  AuthKey?.Salt,
+                                                                  $"Host={host};Port={port};p2p=false;",
+                                                                  null,
+                                                                  null,
+                                                                  null,
+                                                                  null,
                                                                   Microsoft.Extensions.Logging.LogLevel.Warning,
                                                                   false,
                                                                   0L,

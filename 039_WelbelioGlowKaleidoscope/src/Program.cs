@@ -116,7 +116,7 @@ public static partial class Program
         Registry.EntitySeed = NamingHelpers.GetProperEntitySeed(configs.EntitySeed);
         Registry.EntityId = NamingHelpers.GetProperEntityId(Registry.EntityType, Registry.EntitySeed, configs.EntityId, null);
         Registry.KaleidoscopeId = (KaleidoscopeUID)(BitConverter.ToUInt32(RandomNumberGenerator.GetBytes(4)) | 1u);
-        AuthKey = EntityAuthKey.Deserialize(configs.EntityAuthKey);
+        AuthKey = API.Internal.Kaleidoscope.AuthKey.Deserialize(configs.EntityAuthKey);
         ConsoleEx.WriteLine("EntityID : " + Registry.EntityId + " (KaleidoscopeId " + Registry.KaleidoscopeId + ")");
 
         if (!IsRunningInReactor)
@@ -131,7 +131,8 @@ public static partial class Program
         Registry.DB_Master = new Welbelio.Database<dbMasterSchemaContext>($"Data Source={dbPath}");
         await Registry.DB_Master.Migrate().ConfigureAwait(false);
 
-        // The client and cluster listeners' key: nodes of one cluster share the key pair of their entity auth key.
+        // The client and cluster listeners' key: nodes of one cluster share the Kaleidoscope key, whose
+        // public key is the authority public key the entity keys carry.
         string? clusterPrivKey = AuthKey?.PrivateKey;
         string? clusterPubKey = clusterPrivKey == null ? null : Welbelio.Cryptography.Asymmetric.Common.ExportPublicKeyFromPrivate(clusterPrivKey);
         if (clusterPubKey == null)
@@ -146,13 +147,21 @@ public static partial class Program
         }
         ConsoleEx.WriteLine($"[SPChannel.Server] Started on port {spPort}.");
 
+        // LAN discovery: announces this broker to clients holding its public key and salt (the
+        // group key is derived from both, so there is nothing to announce without a key).
+        if (configs.UseAutoDiscoveryServices && AuthKey != null)
+        {
+            Registry.DiscoveryService = new Welbelio.Glow.Base.Discovery.DiscoveryService(clusterPubKey, AuthKey.Salt, Registry.EntityType, Registry.EntityId, false);
+            Registry.DiscoveryService.RegisterSelf(spPort);
+        }
+
         await Cluster.StartClusterAsync(clusterPubKey, clusterPrivKey, spPort + 1).ConfigureAwait(false);
 
         StartTimers();
 
         // The system fiber: this broker's own client link (to itself) for the entity and
         // announcement busses.
-        await StartSystemFiberAsync(spPort).ConfigureAwait(false);
+        await StartSystemFiberAsync(configs.ListenAddress, spPort).ConfigureAwait(false);
 
         ConsoleEx.WriteLine($"{Registry.ProductName} started.");
         return true;
@@ -217,6 +226,8 @@ public static partial class Program
                     Registry.SystemFiberMQ.Dispose();
             }
             catch (Exception ex) { DebugEx.Assert(ex); }
+
+            try { Registry.DiscoveryService?.Dispose(); } catch (Exception ex) { DebugEx.Assert(ex); }
 
             try { await Cluster.StopAsync().ConfigureAwait(false); } catch (Exception ex) { DebugEx.Assert(ex); }
 

@@ -20,10 +20,11 @@ public sealed class BrokerFixture : IAsyncLifetime
     public int Port { get; private set; }
     public Configs Configs { get; private set; } = null!;
     /// <summary>
-    /// A throw-away entity auth key for this run: nodes of one cluster share its key pair (the
-    /// cluster listener's key), so a second node started with it can join this one.
+    /// A throw-away Kaleidoscope key for this run (as Blaze's Entity AuthKey generator makes it): nodes
+    /// of one cluster share its key pair (the cluster listener's key), so a second node started with it
+    /// can join this one; entity keys made from it are let in.
     /// </summary>
-    public readonly string EntityAuthKey = NewEntityAuthKey();
+    public readonly string EntityAuthKey = Glow.Tests.EntityKeys.NewKaleidoscopeKey();
     public const long QuantumSpaceId = 4242;
 
     public async Task InitializeAsync()
@@ -34,7 +35,7 @@ public sealed class BrokerFixture : IAsyncLifetime
             DataPath = DataPath,
             ListenAddress = "127.0.0.1",
             AllowUnauthenticatedClient = true,
-            UseAutoDiscoveryServices = false,
+            UseAutoDiscoveryServices = true,
             Telemetry = false,
             ProcessPriority = System.Diagnostics.ProcessPriorityClass.Normal,
             ClusterNodes = [],
@@ -50,14 +51,6 @@ public sealed class BrokerFixture : IAsyncLifetime
         try { await Program.StopAsync(ExitCodes.Ok).WaitAsync(TimeSpan.FromSeconds(15)); } catch { }
         SqliteConnection.ClearAllPools();
         try { Directory.Delete(DataPath, true); } catch { }
-    }
-
-    private static string NewEntityAuthKey()
-    {
-        Welbelio.Cryptography.Asymmetric.RSA.GenerateKeyPair(Welbelio.Cryptography.Asymmetric.RSA.KeySizes.RSA_2048, out string pub, out string priv);
-        string type = "Kaleidoscope", keyId = "tests-" + Guid.NewGuid().ToString("N"), salt = "salt", signature = "signature";
-        return new Welbelio.Glow.API.Internal.EntityAuthKey(type, keyId, salt, signature, priv, pub,
-            Welbelio.Glow.API.Internal.EntityAuthKey.ComputeCheckSum(type, keyId, salt, signature, priv, pub)).ToString();
     }
 
     /// <summary>A port whose next port (the cluster listener) is free as well.</summary>

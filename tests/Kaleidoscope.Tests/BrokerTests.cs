@@ -167,7 +167,8 @@ public sealed class BrokerTests(BrokerFixture broker)
             Assert.False(await refused.StartConnection().WaitAsync(Wait));
             Assert.Contains("blocked", refused.LastConnectionErrorMessage ?? "");
 
-            using var accepted = broker.NewClient("keyed", "good-" + Guid.NewGuid().ToString("N"), "signature", persistent: false);
+            var good = Glow.Tests.EntityKeys.NewEntityKey(broker.EntityAuthKey, "Test", "good-" + Guid.NewGuid().ToString("N"));
+            using var accepted = broker.NewClient("keyed", good.KeyId, good.CreateConnectionSignature("keyed", 0), persistent: false);
             Assert.True(await accepted.StartConnection().WaitAsync(Wait), accepted.LastConnectionErrorMessage);
         }
         finally

@@ -68,7 +68,7 @@ public sealed class AuthKey : IAuthKey
                 ?.RemoveStart(BEGIN)
                 ?.RemoveLast(END)
                 ?.TrimOrNull())
-            || !fromKey.StartsWithInvariant("kaleidoscope:")) return null;
+            || !fromKey.StartsWith("kaleidoscope:", StringComparison.OrdinalIgnoreCase)) return null;
 
 
         // Expected layout: kaleidoscope:salt:key:entityKey:checksum. RemoveEmptyEntries shifts

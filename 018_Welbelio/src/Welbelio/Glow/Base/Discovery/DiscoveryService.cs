@@ -31,9 +31,10 @@ namespace Welbelio.Glow.Base.Discovery
 
         public string QueryFilter_EntityType = null;
 
+        // The id tells this instance's own announcements apart from others' (LANDiscoverer skips its own).
         private readonly LANDiscoveryMsg _lanDiscoveryMsg = new()
         {
-
+            Id = (uint)System.Security.Cryptography.RandomNumberGenerator.GetInt32(1, int.MaxValue),
         };
 
         #region DiscoveryService_Constructors
@@ -238,6 +239,12 @@ namespace Welbelio.Glow.Base.Discovery
         {
             try
             {
+                // A receiver just started has heard no announcement yet: one comes every SendInterval.
+                var waitUntil = DateTime.UtcNow + (TimeSpan)LANDiscoverer.SendInterval + TimeSpan.FromSeconds(1);
+                while (LANGroupKey != null && LANDiscoverer.IsRunning && DateTime.UtcNow < waitUntil &&
+                       !LANDiscoverer.DiscoveredEndpoints.Values.Any(e => e.LastDiscoveryMessage is LANDiscoveryMsg m && m.LANGroupKey == LANGroupKey))
+                    await Task.Delay(200).ConfigureAwait(false);
+
                 var publicQuery =
                     (await Query().ConfigureAwait(false)) // returns IEnumerable<EntityInfo> or null
                     ?.Where(e => e.EntityID != EntityId) // keep only entities that are not the caller
