@@ -42,6 +42,8 @@ public sealed class LighthouseFixture : IAsyncLifetime
     public string KaleidoscopeConnectionString => $"Host=127.0.0.1;Port={KaleidoscopePort};p2p=false;";
     public string WebUIBaseUrl => $"http://127.0.0.1:{WebUIHttpPort}/";
     public LConfigs Configs { get; private set; } = null!;
+    /// <summary>Kaleidoscope's key (as Blaze's Entity AuthKey generator makes it); entity keys made from it get in.</summary>
+    public readonly string KaleidoscopeKey = Glow.Tests.EntityKeys.NewKaleidoscopeKey();
     public ServiceProvider Services { get; private set; } = null!;
 
     /// <summary>
@@ -67,6 +69,7 @@ public sealed class LighthouseFixture : IAsyncLifetime
             Telemetry = false,
             ProcessPriority = System.Diagnostics.ProcessPriorityClass.Normal,
             ClusterNodes = [],
+            EntityAuthKey = KaleidoscopeKey,
         };
 
         // services as Reactor builds them
