@@ -31,6 +31,7 @@ internal static class LighthouseHail {
         // Runs the handler every 60 seconds and also starts it at once, so the first hail does not
         // wait a full period.
         periodic_hail = new(periodic_hail_handler, TimespanEx.Seconds_60, syncstart: true);
+        LighthousePing.Start();
     }
     private static ValueTask periodic_hail_handler(CancellationToken ct) {
         // Asynchronous continuations keep the queue consumer from running the periodic worker's

@@ -58,15 +58,28 @@ public class Index : PageBase<MainViewModel>
         builder.AddComponentParameter(4, "OnRefreshClick", EventCallback.Factory.Create<MouseEventArgs>(this, btn_Refresh_Click));
         builder.CloseComponent();
 
-        builder.OpenElement(5, "ul");
+        builder.OpenComponent<MudButton>(5);
+        builder.AddComponentParameter(6, "Variant", Variant.Text);
+        builder.AddComponentParameter(7, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, ViewModel.btn_Purge_Click));
+        builder.AddComponentParameter(8, "ChildContent", (RenderFragment)(b => b.AddContent(0, "Purge archives")));
+        builder.CloseComponent();
+
+        builder.OpenElement(9, "ul");
         foreach (var archive in ViewModel.Archives)
         {
-            builder.OpenElement(6, "li");
+            builder.OpenElement(10, "li");
             builder.SetKey(archive);
-            builder.AddContent(7, archive.TimestampLongLocal + " - " + archive.Description + (archive.IsDeployed ? " (deployed)" : ""));
-            builder.OpenComponent<MudIconButton>(8);
-            builder.AddComponentParameter(9, "Icon", Icons.Material.Filled.Delete);
-            builder.AddComponentParameter(10, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => ViewModel.ctxMenu_Delete_Click(archive)));
+            builder.AddAttribute(11, "title", archive.FullString);
+            builder.AddContent(12, archive.TimestampLongLocal + " (" + archive.TimestampPassed + ") - " + archive.Description + (archive.IsDeployed ? " (deployed)" : ""));
+            // an archived hologram is deployed again through the Deploy page's archive route
+            builder.OpenComponent<MudButton>(13);
+            builder.AddComponentParameter(14, "Variant", Variant.Text);
+            builder.AddComponentParameter(15, "Href", $"/QuantumSpace/{QuantumSpace}/Dashboard/Deploy/Archive/{archive.HologramId}");
+            builder.AddComponentParameter(16, "ChildContent", (RenderFragment)(b => b.AddContent(0, "Deploy")));
+            builder.CloseComponent();
+            builder.OpenComponent<MudIconButton>(17);
+            builder.AddComponentParameter(18, "Icon", Icons.Material.Filled.Delete);
+            builder.AddComponentParameter(19, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => ViewModel.ctxMenu_Delete_Click(archive)));
             builder.CloseComponent();
             builder.CloseElement();
         }

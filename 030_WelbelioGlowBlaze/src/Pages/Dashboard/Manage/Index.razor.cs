@@ -62,6 +62,14 @@ public class Index : PageBase<MainViewModel>
         ("Service Auth Keys", () => ServiceAuthKeys.Index.BuildURI(QuantumSpace)),
     };
 
+    string? maintenanceCookieUrl;
+
+    private async Task btn_MaintenanceCookie_Click()
+    {
+        try { maintenanceCookieUrl = await ViewModel.GetMaintenanceCookieTokenUrlAsync(); }
+        catch (Exception ex) { await ShowOperationError(ex); }
+    }
+
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         builder.OpenComponent<PageTitleEx>(0);
@@ -76,6 +84,22 @@ public class Index : PageBase<MainViewModel>
             builder.OpenComponent<MudAlert>(5);
             builder.AddComponentParameter(6, "Severity", Severity.Error);
             builder.AddComponentParameter(7, "ChildContent", (RenderFragment)(b => b.AddContent(0, "Some alerts are faulted.")));
+            builder.CloseComponent();
+        }
+
+        // the link that lets a browser through the space's maintenance mode (its cookie token)
+        builder.OpenComponent<MudButton>(13);
+        builder.AddComponentParameter(14, "Variant", Variant.Outlined);
+        builder.AddComponentParameter(15, "Class", "ma-2");
+        builder.AddComponentParameter(16, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, btn_MaintenanceCookie_Click));
+        builder.AddComponentParameter(17, "ChildContent", (RenderFragment)(b => b.AddContent(0, "Maintenance access link")));
+        builder.CloseComponent();
+        if (maintenanceCookieUrl != null)
+        {
+            builder.OpenComponent<MudTextField<string>>(18);
+            builder.AddComponentParameter(19, "Label", "Maintenance access link");
+            builder.AddComponentParameter(20, "ReadOnly", true);
+            builder.AddComponentParameter(21, "Text", maintenanceCookieUrl);
             builder.CloseComponent();
         }
 

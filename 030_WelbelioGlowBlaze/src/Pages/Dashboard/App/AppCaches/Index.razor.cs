@@ -65,6 +65,12 @@ public class Index : PageBase<MainViewModel>
         builder.AddComponentParameter(3, "HasRefresh", true);
         builder.AddComponentParameter(4, "OnRefreshClick", EventCallback.Factory.Create<MouseEventArgs>(this, btn_Refresh_Click));
         builder.CloseComponent();
+        builder.OpenComponent<MudTextField<string>>(20);
+        builder.AddComponentParameter(21, "Label", "Filter");
+        builder.AddComponentParameter(22, "Immediate", true);
+        builder.AddComponentParameter(23, "Text", ViewModel.FilterText);
+        builder.AddComponentParameter(24, "TextChanged", EventCallback.Factory.Create<string>(this, t => ViewModel.ReApplyFilter(t)));
+        builder.CloseComponent();
         builder.OpenElement(5, "ul");
         foreach (var c in ViewModel.Caches_Filtered)
         {
@@ -74,6 +80,11 @@ public class Index : PageBase<MainViewModel>
             builder.AddAttribute(8, "href", ViewPage.BuildURI(QuantumSpace, c.Id, c.Name));
             builder.AddContent(9, c.Name);
             builder.CloseElement();
+            builder.AddContent(10, " " + c.Description);
+            builder.OpenComponent<MudIconButton>(11);
+            builder.AddComponentParameter(12, "Icon", Icons.Material.Filled.Delete);
+            builder.AddComponentParameter(13, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => ViewModel.btn_Delete_Click(c, false)));
+            builder.CloseComponent();
             builder.CloseElement();
         }
         builder.CloseElement();

@@ -65,6 +65,28 @@ public class Index : PageBase<MainViewModel>
         builder.AddComponentParameter(3, "HasRefresh", true);
         builder.AddComponentParameter(4, "OnRefreshClick", EventCallback.Factory.Create<MouseEventArgs>(this, btn_Refresh_Click));
         builder.CloseComponent();
+        // Without a service in the address, the flags of the space's shared scope or of one of its
+        // services are picked here.
+        if (ServiceName == null)
+        {
+            builder.OpenComponent<MudSelect<MainViewModel.ServiceInfo>>(10);
+            builder.AddComponentParameter(11, "Label", "Scope");
+            builder.AddComponentParameter(12, "Variant", Variant.Filled);
+            builder.AddComponentParameter(13, "Value", ViewModel.SelectedService);
+            builder.AddComponentParameter(14, "ValueChanged", EventCallback.Factory.Create<MainViewModel.ServiceInfo>(this, s => ViewModel.SelectedService = s));
+            builder.AddComponentParameter(15, "ToStringFunc", (Func<MainViewModel.ServiceInfo, string>)(s => s?.Label ?? s?.Name));
+            builder.AddComponentParameter(16, "ChildContent", (RenderFragment)(items =>
+            {
+                foreach (var service in ViewModel.Services)
+                {
+                    items.OpenComponent<MudSelectItem<MainViewModel.ServiceInfo>>(0);
+                    items.AddComponentParameter(1, "Value", service);
+                    items.AddComponentParameter(2, "ChildContent", (RenderFragment)(t => t.AddContent(0, service.Label ?? service.Name)));
+                    items.CloseComponent();
+                }
+            }));
+            builder.CloseComponent();
+        }
         builder.OpenComponent<Welbelio.Glow.Blaze.Components.AppFeatures.AppFeatureFlagViewer>(5);
         builder.AddComponentParameter(6, "BusyPage", this);
         builder.AddComponentParameter(7, "Channel", ConnectionManager);

@@ -65,6 +65,7 @@ public class Index : PageBase<MainViewModel>
         builder.AddComponentParameter(3, "HasRefresh", true);
         builder.AddComponentParameter(4, "OnRefreshClick", EventCallback.Factory.Create<MouseEventArgs>(this, btn_Refresh_Click));
         builder.CloseComponent();
+        AddListToolbar(builder, 20);
         builder.OpenElement(5, "ul");
         foreach (var c in ViewModel.Buckets_Filtered)
         {
@@ -74,8 +75,38 @@ public class Index : PageBase<MainViewModel>
             builder.AddAttribute(8, "href", ViewPage.BuildURI(QuantumSpace, c.Id, c.DisplayName));
             builder.AddContent(9, c.DisplayName ?? c.Name);
             builder.CloseElement();
+            builder.OpenComponent<MudButton>(10);
+            builder.AddComponentParameter(11, "Variant", Variant.Text);
+            builder.AddComponentParameter(12, "Href", PurgePage.BuildURI(QuantumSpace, c.Id, c.DisplayName));
+            builder.AddComponentParameter(13, "ChildContent", (RenderFragment)(b => b.AddContent(0, "Purge")));
+            builder.CloseComponent();
+            builder.OpenComponent<MudIconButton>(14);
+            builder.AddComponentParameter(15, "Icon", Icons.Material.Filled.Delete);
+            builder.AddComponentParameter(16, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => ViewModel.btn_Delete_Click(c)));
+            builder.CloseComponent();
             builder.CloseElement();
         }
         builder.CloseElement();
+    }
+
+    /// <summary>The list's filter and its delete-all button.</summary>
+    void AddListToolbar(RenderTreeBuilder builder, int sequence)
+    {
+        builder.OpenRegion(sequence);
+        builder.OpenElement(0, "div");
+        builder.AddAttribute(1, "style", "display:flex; align-items:center; gap:10px;");
+        builder.OpenComponent<MudTextField<string>>(2);
+        builder.AddComponentParameter(3, "Label", "Filter");
+        builder.AddComponentParameter(4, "Immediate", true);
+        builder.AddComponentParameter(5, "Text", ViewModel.FilterText);
+        builder.AddComponentParameter(6, "TextChanged", EventCallback.Factory.Create<string>(this, t => ViewModel.ReApplyFilter(t)));
+        builder.CloseComponent();
+        builder.OpenComponent<MudButton>(7);
+        builder.AddComponentParameter(8, "Variant", Variant.Text);
+        builder.AddComponentParameter(9, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, ViewModel.btn_DeleteAll_Click));
+        builder.AddComponentParameter(10, "ChildContent", (RenderFragment)(b => b.AddContent(0, "Delete all")));
+        builder.CloseComponent();
+        builder.CloseElement();
+        builder.CloseRegion();
     }
 }
