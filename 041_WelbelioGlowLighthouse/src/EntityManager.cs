@@ -389,7 +389,10 @@ internal sealed class EntityManager
 
         // The space's own service log (the services page and the dashboard read it) and the
         // module/endpoint levels, as UpdateEntity keeps them for the services of an entity ping.
+        // These samples come from the service's own host, which serves its endpoints: the
+        // snapshot pass counts a service healthy when its period holds such samples.
         var entityType = EntityNames.ToSdk(e.TypeStr);
+        var serviceSampleType = EntityTypes.FireflySrvHostDotNet | EntityTypes.Endpoint;
         var serviceLog = Registry.QuantumSpaces?.TryGetOrDefault(qSpaceFence)?.ServiceMetricsLog;
         QuantumSpaceInfo.ServiceMetricsInfo serviceInfo = null;
         if (serviceLog != null)
@@ -415,7 +418,7 @@ internal sealed class EntityManager
                 DBQueryDuration = req.DBQueryDuration,
                 NetworkTx = req.NetworkTx,
                 NetworkRx = req.NetworkRx,
-                EntityType = entityType,
+                EntityType = serviceSampleType,
                 EntityId = entityId
             });
         }
@@ -472,7 +475,7 @@ internal sealed class EntityManager
                             ResponseStatusCodes_4xx = acdc.ResponseStatusCodes_4xx,
                             ResponseStatusCodes_5xx = acdc.ResponseStatusCodes_5xx,
                             DBQueryDuration = acdc.DBQueryDuration,
-                            EntityType = entityType
+                            EntityType = serviceSampleType
                         });
                     }
                 }

@@ -6,6 +6,8 @@ using Welbelio.Glow.Base.Blaze;
 using Welbelio.Glow.Base.Logging;
 using Welbelio.Glow.Blaze;
 using Welbelio.Glow.Hologram.Compiler;
+using Welbelio.Glow.SDK;
+using Welbelio.Glow.SDK.HologramDescriptors;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
 using Xunit;

@@ -19,6 +19,8 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard.Deploy
         string DeployStatus;
         float DeployProgress;
         DeployResults Result;
+        /// <summary>The page address the result belongs to (the page is kept across its four routes).</summary>
+        string ResultUri;
         readonly List<Tuple<LogLevel, string>> CompileLog = new();
 
         bool IsProjectMode => Mode == NewDeploymentModes.Full || Mode == NewDeploymentModes.Push;
@@ -64,6 +66,7 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard.Deploy
                 return;
             IsDeploying = true;
             Result = null;
+            ResultUri = NavigationManager.Uri;
             CompileLog.Clear();
             DeployProgress = 0;
             Stream embeddedFiles = null;
