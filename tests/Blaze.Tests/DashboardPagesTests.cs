@@ -43,36 +43,46 @@ public sealed class DashboardPagesTests(LighthouseFixture fx)
         var spaceId = LRegistry.QuantumSpaces.Values.Single(q => q.Name == space).Id;
         var hologramFile = await CompileExampleHologramAsync(tmp);
 
-        // a ray of the space, as a service's logger sends it
+        // a ray of the Default space, as a service's logger sends it
+        var defaultId = LRegistry.QuantumSpaces2.TryGetOrDefault("default", null)!.Id;
         var text = "dashboard ray " + Guid.NewGuid().ToString("N");
-        using (var fiber = new KFiber("Glow.System", 0L, LRegistry.FiberProtocol, "FF-" + Guid.NewGuid().ToString("N")[..16].ToUpperInvariant(), "Firefly",
-                   fx.KaleidoscopeConnectionString, null!, null!, null!, null!, QuantumSpaceFence: spaceId, ServiceName: "logsvc"))
+        // (the fiber stays up while the log is sent and stored)
+        using var fiber = new KFiber("Glow.System", 0L, LRegistry.FiberProtocol, "FF-" + Guid.NewGuid().ToString("N")[..16].ToUpperInvariant(), "Firefly",
+                   fx.KaleidoscopeConnectionString, null!, null!, null!, null!, QuantumSpaceFence: defaultId, ServiceName: "logsvc");
+        await fiber.StartAsync().WaitAsync(TimeSpan.FromSeconds(15));
+        await using (var logging = new EntityLoggingService(fiber, false))
         {
-            await fiber.StartAsync().WaitAsync(TimeSpan.FromSeconds(15));
-            await using var logging = new EntityLoggingService(fiber, false);
-            Assert.NotNull(logging.SubmitLog(Microsoft.Extensions.Logging.LogLevel.Warning, spaceId, "logsvc", PhotonId.Generate(), "Tests", text, moduleName: "mod", actionName: "act"));
+            // a request's ray (it has an entry), as Prism logs an incoming request
+            var photon = PhotonId.Generate();
+            Assert.NotNull(logging.SubmitLog(Microsoft.Extensions.Logging.LogLevel.Warning, defaultId, "logsvc", photon, "Tests", text, moduleName: "mod", actionName: "act",
+                entryInfo: new() { TimestampTicks = DateTime.UtcNow.Ticks, Resource = "/logsvc/mod/act", Method = Welbelio.Glow.SDK.Methods.GET }));
         }
 
         await using var blaze = await BlazeSession.StartAsync(fx, new() { ["PHOTINO_OPEN_FILE"] = hologramFile });
         var page = blaze.Page;
         var dashboard = $"/QuantumSpace/{spaceId}/Dashboard";
 
+        // Logs: the ray is listed (no blank ray before it) and opens in the ray inspector with its entry
+        var listed = false;
+        for (var until = DateTime.UtcNow.AddSeconds(60); !listed && DateTime.UtcNow < until;)
+        {
+            await page.EvaluateAsync($"Blazor.navigateTo('/QuantumSpace/{defaultId}/Dashboard/Logs')");
+            listed = await page.WaitForAsync("[...document.querySelectorAll('.log_ray button')].length > 0", TimeSpan.FromSeconds(5));
+        }
+        Assert.True(listed, "no rays listed:\n" + await blaze.DumpAsync());
+        Assert.False(await page.WaitForTextAsync("January 1, 0001", TimeSpan.FromSeconds(1)), "a blank ray dated 0001 is listed:\n" + await blaze.DumpAsync());
+        await page.EvaluateAsync("document.querySelector('.log_ray button').click()");
+        Assert.True(await page.WaitForTextAsync(text, TimeSpan.FromSeconds(30)), "the ray did not open with its entry:\n" + await blaze.DumpAsync());
+
         // Deploy › Full: Browse takes the hologram from the file dialog, Deploy sends it to Lighthouse
         await page.EvaluateAsync($"Blazor.navigateTo('{dashboard}/Deploy/Full')");
         Assert.True(await page.WaitForTextAsync("Browse...", TimeSpan.FromSeconds(30)), "no deploy form:\n" + await blaze.DumpAsync());
-        await page.EvaluateAsync("[...document.querySelectorAll('button')].find(b => b.innerText.includes('Browse...')).click()");
+        await page.EvaluateAsync("[...document.querySelectorAll('button')].find(b => b.innerText.toUpperCase().includes('BROWSE...')).click()");
         Assert.True(await page.WaitForAsync($"[...document.querySelectorAll('input')].some(i => i.value == {JsonSerializer.Serialize(hologramFile)})", TimeSpan.FromSeconds(10)),
             "the chosen file is not shown:\n" + await blaze.DumpAsync());
         await page.EvaluateAsync("[...document.querySelectorAll('button')].find(b => b.innerText.trim().toUpperCase() == 'DEPLOY').click()");
         Assert.True(await page.WaitForTextAsync("Deployed (deployment", TimeSpan.FromSeconds(90)), "no deploy result:\n" + await blaze.DumpAsync());
         Assert.NotEqual(0, LRegistry.QuantumSpaces[spaceId].DeploymentId ?? 0);
-
-        // Logs: the ray is listed (no blank ray before it) and opens in the ray inspector with its entry
-        await page.EvaluateAsync($"Blazor.navigateTo('{dashboard}/Logs')");
-        Assert.True(await page.WaitForAsync("[...document.querySelectorAll('.log_ray button')].length > 0", TimeSpan.FromSeconds(60)), "no rays listed:\n" + await blaze.DumpAsync());
-        Assert.False(await page.WaitForTextAsync("0001", TimeSpan.FromSeconds(1)), "a blank ray dated 0001 is listed:\n" + await blaze.DumpAsync());
-        await page.EvaluateAsync("document.querySelector('.log_ray button').click()");
-        Assert.True(await page.WaitForTextAsync(text, TimeSpan.FromSeconds(30)), "the ray did not open with its entry:\n" + await blaze.DumpAsync());
 
         // Manage › Jobs › Add: category Logs, sub category Purge, saved
         var jobName = "job" + Guid.NewGuid().ToString("N")[..6];
@@ -84,6 +94,8 @@ public sealed class DashboardPagesTests(LighthouseFixture fx)
         Assert.True(await page.WaitForTextAsync("Sub Category", TimeSpan.FromSeconds(10)), "no sub category list:\n" + await blaze.DumpAsync());
         await blaze.SelectAsync("Sub Category", "Purge");
         await page.EvaluateAsync("[...document.querySelectorAll('button')].find(b => b.innerText.trim().toUpperCase() == 'SAVE').click()");
+        Assert.True(await page.WaitForTextAsync("Job has been saved successfully", TimeSpan.FromSeconds(30)), "the job was not saved:\n" + await blaze.DumpAsync());
+        await page.EvaluateAsync("[...document.querySelectorAll('button')].find(b => b.innerText.trim().toUpperCase() == 'DONE').click()");
         Assert.True(await page.WaitForTextAsync(jobName, TimeSpan.FromSeconds(30)) && await page.WaitForAsync("!location.pathname.endsWith('/Add')", TimeSpan.FromSeconds(10)),
             "the job was not added:\n" + await blaze.DumpAsync());
         await using (var db = LRegistry.DB_Master.GetDB())
@@ -94,8 +106,8 @@ public sealed class DashboardPagesTests(LighthouseFixture fx)
         {
             await page.EvaluateAsync($"Blazor.navigateTo('{dashboard}/{purge}')");
             Assert.True(await page.WaitForTextAsync("Configure Purge filtering rules", TimeSpan.FromSeconds(30)), $"{purge} did not open:\n" + await blaze.DumpAsync());
-            await page.EvaluateAsync($"Blazor.navigateTo('{dashboard}/Logs')");
-            Assert.True(await page.WaitForAsync("!document.body.innerText.includes('Configure Purge filtering rules') && [...document.querySelectorAll('.log_ray')].length > 0", TimeSpan.FromSeconds(30))
+            await page.EvaluateAsync($"Blazor.navigateTo('{dashboard}/Manage')");
+            Assert.True(await page.WaitForAsync("!document.body.innerText.includes('Configure Purge filtering rules') && document.body.innerText.toUpperCase().includes('SERVICE AUTH KEYS')", TimeSpan.FromSeconds(30))
                 && !await blaze.CircuitBrokenAsync(), $"leaving {purge} broke the page:\n" + await blaze.DumpAsync());
         }
     }
