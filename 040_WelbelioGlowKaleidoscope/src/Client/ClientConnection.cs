@@ -377,6 +377,8 @@ public sealed class ClientConnection : IDisposable
         if (!rsp.IsSuccess)
         {
             LastConnectionErrorMessage = rsp.Message;
+            if (LogLevel <= LogLevel.Warning)
+                DebugEx.TraceWarning($"[Kaleidoscope.Client] '{connection.RemoteEndpoint}' refused the connection: {rsp.Message}");
             throw new NegotiationFailedException(rsp.Message ?? "Broker rejected the connection");
         }
 
