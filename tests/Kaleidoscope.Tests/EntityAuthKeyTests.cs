@@ -1,5 +1,6 @@
 using Welbelio.Glow.Kaleidoscope.Client;
 using Xunit;
+using Xunit.Abstractions;
 using EntityKeys = Glow.Tests.EntityKeys;
 using KaleidoscopeAuthKey = Welbelio.Glow.API.Internal.Kaleidoscope.AuthKey;
 
@@ -10,7 +11,7 @@ namespace Kaleidoscope.Tests;
 /// and with UseAutoDiscoveryServices the broker announces itself on the LAN to clients holding its key.
 /// </summary>
 [Collection(BrokerCollection.Name)]
-public sealed class EntityAuthKeyTests(BrokerFixture broker)
+public sealed class EntityAuthKeyTests(BrokerFixture broker, ITestOutputHelper output)
 {
     private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
 
@@ -55,6 +56,12 @@ public sealed class EntityAuthKeyTests(BrokerFixture broker)
     [Fact]
     public async Task LanAnnouncement_IsFoundByClientWithTheBrokersKey()
     {
+        if (!System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces().Any(n => n.NetworkInterfaceType != System.Net.NetworkInformation.NetworkInterfaceType.Loopback
+                && n.GetIPProperties().UnicastAddresses.Any(a => a.Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)))
+        {
+            output.WriteLine("no network interface but loopback: no broadcast can be sent, nothing checked");
+            return;
+        }
         var key = KaleidoscopeAuthKey.Deserialize(broker.EntityAuthKey)!;
         var publicKey = Welbelio.Cryptography.Asymmetric.Common.ExportPublicKeyFromPrivate(key.PrivateKey);
         using var fiber = new Welbelio.Glow.Fiber.Kaleidoscope.Fiber("Glow.System", 0L, Welbelio.Glow.API.Internal.Fiber.FiberProtocol.Types, "lan-client", "Lighthouse",
