@@ -1,0 +1,54 @@
+using System.Diagnostics;
+using System.Net;
+using System.Text;
+using Xunit;
+
+namespace Reactor.Tests;
+
+/// <summary>
+/// The Reactor Debugger (047) runs a service's assembly against the Reactor's space: started as
+/// README starts it (the example service's assembly) beside ReactorFixture's Reactor, it attaches
+/// the service to the Reactor's Prism, so a call through Prism is answered by the service it runs,
+/// whose output shows under its name.
+/// </summary>
+[Collection("Reactor")]
+public sealed class DebuggerServiceTests(ReactorFixture fx)
+{
+    [Fact]
+    public async Task A_call_through_the_reactors_prism_is_answered_by_the_debugged_service()
+    {
+        Process? debugger = null;
+        var output = new StringBuilder();
+        try
+        {
+            var psi = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = AppContext.BaseDirectory };
+            psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Welbelio.Glow.Reactor.Debugger.dll"));
+            psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "ExampleService.dll"));
+            var serving = new TaskCompletionSource();
+            debugger = new Process { StartInfo = psi };
+            debugger.OutputDataReceived += (_, e) =>
+            {
+                lock (output) output.AppendLine(e.Data);
+                if (e.Data?.Contains("Serving") == true) serving.TrySetResult();
+            };
+            debugger.ErrorDataReceived += (_, e) => { lock (output) output.AppendLine(e.Data); };
+            debugger.Start();
+            debugger.BeginOutputReadLine();
+            debugger.BeginErrorReadLine();
+            await Task.WhenAny(serving.Task, debugger.WaitForExitAsync(), Task.Delay(TimeSpan.FromSeconds(120)));
+            Assert.True(serving.Task.IsCompleted, "the debugger did not start serving:\n" + output);
+
+            using var http = new HttpClient();
+            http.DefaultRequestHeaders.Add("X-Glow-QSpace", "Default");
+            var hello = await http.PostAsync($"http://127.0.0.1:{fx.HttpPort}/ExampleService/Greeting/Hello", new StringContent("{\"Name\":\"Ann\"}", Encoding.UTF8, "application/json"));
+            Assert.Equal(HttpStatusCode.OK, hello.StatusCode);
+            var status = await http.GetStringAsync($"http://127.0.0.1:{fx.HttpPort}/ExampleService/Greeting/Status");
+            Assert.Contains("\"Greeted\":1", status);
+            lock (output) Assert.Contains("ExampleService > Service ExampleService started", output.ToString());
+        }
+        finally
+        {
+            try { debugger?.Kill(true); } catch { }
+        }
+    }
+}

@@ -1,6 +1,0 @@
-using Xunit;
-
-namespace Reactor.Tests;
-
-[CollectionDefinition("Reactor", DisableParallelization = true)]
-public sealed class ReactorCollection { }
