@@ -176,19 +176,24 @@ namespace Welbelio.Glow.Reactor.Debugger
       }
 
       // The space's Prism takes the service's schema and routes its calls and files to this
-      // debugger; its answer names the space's id.
-      Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.DebuggerAttachDettach.Response? attached;
-      try
+      // debugger; its answer names the space's id. A Reactor started a moment ago has its spaces
+      // from Lighthouse's hail a little later, so the attach is tried for up to 10 seconds.
+      Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.DebuggerAttachDettach.Response? attached = null;
+      for (int attempt = 0; attempt < 10 && attached == null; attempt++)
       {
-        attached = (await fiber.BroadcastCallAsync<Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.DebuggerAttachDettach.Response>(
-          Welbelio.Glow.API.Internal.Fiber.EntityBus.Constants.ExchangeName,
-          fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicBroadcastToken, "Prism"),
-          attachRequest(quantumSpace, true), CancellationToken.None, TimespanEx.FromSeconds(10))).FirstOrDefault(r => r.IsSuccess);
-      }
-      catch (Exception ex)
-      {
-        Console.WriteLine("**** ERROR **** Could not attach to the quantum space (" + ex.Message + ")");
-        attached = null;
+        try
+        {
+          if (attempt > 0)
+            await Task.Delay(1000);
+          attached = (await fiber.BroadcastCallAsync<Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.DebuggerAttachDettach.Response>(
+            Welbelio.Glow.API.Internal.Fiber.EntityBus.Constants.ExchangeName,
+            fiber.BuildRoutingKey(Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicBroadcastToken, "Prism"),
+            attachRequest(quantumSpace, true), CancellationToken.None, TimespanEx.FromSeconds(10))).FirstOrDefault(r => r.IsSuccess);
+        }
+        catch (Exception ex)
+        {
+          Console.WriteLine("**** ERROR **** Could not attach to the quantum space (" + ex.Message + ")");
+        }
       }
       if (attached == null)
       {

@@ -9,7 +9,8 @@ namespace Reactor.Tests;
 /// The Reactor Debugger (047) runs a service's assembly against the Reactor's space: started as
 /// README starts it (the example service's assembly) beside ReactorFixture's Reactor, it attaches
 /// the service to the Reactor's Prism, so a call through Prism is answered by the service it runs,
-/// whose output shows under its name.
+/// whose output shows under its name; Lighthouse gets the service's hologram from it (Blaze's
+/// hologram page, GetHologram with ReactorDebuggerPartialServiceHologram).
 /// </summary>
 [Collection("Reactor")]
 public sealed class DebuggerServiceTests(ReactorFixture fx)
@@ -45,6 +46,15 @@ public sealed class DebuggerServiceTests(ReactorFixture fx)
             var status = await http.GetStringAsync($"http://127.0.0.1:{fx.HttpPort}/ExampleService/Greeting/Status");
             Assert.Contains("\"Greeted\":1", status);
             lock (output) Assert.Contains("ExampleService > Service ExampleService started", output.ToString());
+
+            // Blaze's hologram page: Lighthouse asks the debugger for the service's partial hologram
+            await using var admin = await Welbelio.Glow.Base.LighthouseConnectionHelper.StartLighthouseConnection("127.0.0.1", 15000, Welbelio.SPChannel.Transport.Sockets.SecurityModes.RSA_AES, "admin",
+                Welbelio.Glow.API.Internal.Lighthouse.Helpers.PasswordHash("admin")!, false, null!, false, default, new Welbelio.AsyncRef<string>()).WaitAsync(TimeSpan.FromSeconds(30));
+            var qSpace = await admin!.MainChannel.CreateNewChannelAsync<Welbelio.SPChannel.Channels.AsyncChannel>(new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.OpenChannel.Request { qSpaceName = "Default" });
+            var holo = await qSpace!.SendRequestAsync<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.GetHologram.Response>(
+                new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.GetHologram.Request { ReactorDebuggerPartialServiceHologram = "ExampleService" });
+            Assert.True(holo!.IsSuccess, holo.Message);
+            Assert.Equal("ExampleService", Welbelio.Glow.SDK.HologramDescriptors.HologramTools.Deserialize(holo.Hologram)!.Services![0].Name);
         }
         finally
         {
