@@ -68,7 +68,8 @@ namespace Welbelio.Glow.API.Internal.Photon
 				try
 				{
 					ret.ErrorDataType = dataType.AssemblyQualifiedName_Portable();
-					ret.ErrorData = data.ToMsgPack(false);	// in no-lz mode for unicode compatibility with javascript msgpack library
+					// contractless (a safe type is a plain class), in no-lz mode for unicode compatibility with javascript msgpack library
+					ret.ErrorData = MessagePackSerializer.Serialize(dataType, data, MessagePack.Resolvers.ContractlessStandardResolver.Options);
 				}
 				catch { ret.ErrorData = null; ret.ErrorDataType = null; }
 			}
@@ -93,7 +94,7 @@ namespace Welbelio.Glow.API.Internal.Photon
 					}
 					if (type != null)
 					{
-						obj = ErrorData.FromMsgPack(type, false);
+						obj = MessagePackSerializer.Deserialize(type, ErrorData, MessagePack.Resolvers.ContractlessStandardResolver.Options);
 					}
 
 				}
