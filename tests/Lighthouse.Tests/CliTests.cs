@@ -13,7 +13,7 @@ namespace Lighthouse.Tests;
 /// against the fixture's Lighthouse on 127.0.0.1:15000.
 /// </summary>
 [Collection(LighthouseCollection.Name)]
-public sealed class CliTests(LighthouseFixture fx)
+public sealed partial class CliTests(LighthouseFixture fx)
 {
     const string Password = "Cli-Passw0rd!";
 

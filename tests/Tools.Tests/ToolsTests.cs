@@ -10,7 +10,7 @@ using GlowProject = Welbelio.Glow.API.Internal.Project.Project;
 
 namespace Tools.Tests;
 
-public class ToolsTests
+public partial class ToolsTests
 {
     private static readonly string RepoRoot = findRepoRoot();
 
