@@ -89,7 +89,7 @@ public sealed class BlazeTests
     }
 
     /// <summary>The login page's Connect: the profile's transport connects, the manager takes it.</summary>
-    static async Task<ConnectionManager> loginAsync(string username, string password)
+    internal static async Task<ConnectionManager> loginAsync(string username, string password)
     {
         var platform = new PlatformServices(new TestSettings());
         var transport = new SPChannelConnection(platform, NoopCloudAccountService.Instance);

@@ -1,0 +1,151 @@
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using Welbelio.Glow.Blaze;
+using Xunit;
+using Account = Welbelio.Glow.Base.Blaze.ViewModels.Pages.Account;
+using Certificates = Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Certificates;
+using Entities = Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Entities;
+using Manage = Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Manage;
+using static Lighthouse.Tests.BlazeTests;
+
+namespace Lighthouse.Tests;
+
+/// <summary>
+/// Blaze's admin console against the fixture's Lighthouse, through the view models its pages use:
+/// the account edit, a certificate's edit, MaLi settings read back, the Lighthouse entity page's
+/// GetInfo over a Blaze tunnel, and the master password of Blaze's own database.
+/// </summary>
+[Collection(LighthouseCollection.Name)]
+public sealed class AdminConsoleTests
+{
+    readonly LighthouseFixture fx;
+
+    public AdminConsoleTests(LighthouseFixture fx) => this.fx = fx;
+
+    [Fact]
+    public async Task AccountEdit_SavesNameAndEmail()
+    {
+        var page = new TestPage();
+        var manager = await loginAsync(LighthouseFixture.AdminUsername, LighthouseFixture.AdminPassword);
+        var edit = new Account.EditViewModel(page, manager, Registry.UserId!.Value);
+        await edit.Load();
+        var name = edit.Name;
+        edit.Name = "Edited Name";
+        edit.Email = "edited@example.com";
+        Assert.True(await edit.btn_Save_Click(), string.Join(" / ", page.Errors));
+
+        var reloaded = new Account.EditViewModel(page, manager, Registry.UserId!.Value);
+        await reloaded.Load();
+        Assert.Equal(("Edited Name", "edited@example.com"), (reloaded.Name, reloaded.Email));
+        reloaded.Name = name;
+        Assert.True(await reloaded.btn_Save_Click(), string.Join(" / ", page.Errors));
+    }
+
+    [Fact]
+    public async Task CertificateEdit_KeepsThePfxAndShowsCommentAndDomains()
+    {
+        var page = new TestPage();
+        var manager = await loginAsync(LighthouseFixture.AdminUsername, LighthouseFixture.AdminPassword);
+
+        using var rsa = RSA.Create(2048);
+        var request = new CertificateRequest("CN=edit.example.com", rsa, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+        using var selfSigned = request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddDays(30));
+        var pfx = selfSigned.Export(X509ContentType.Pkcs12, "");
+        var name = "cert" + Guid.NewGuid().ToString("N")[..8];
+
+        var add = new Certificates.AddEditCertificateViewModel(page, manager, true, null);
+        await add.SelectPfxFile(name + ".pfx", X509CertificateLoader.LoadPkcs12(pfx, ""), pfx, "");
+        add.CertComment = "first comment";
+        Assert.True(await add.btn_Save_Click(0, _ => { }), string.Join(" / ", page.Errors));
+
+        var list = new Certificates.MainViewModel(page, manager);
+        await list.UpdateCertificates();
+        var cert = list.Certificates.Single(c => c.Model.Name == name).Model;
+        Assert.Equal(("edit.example.com", "first comment"), (cert.Domains, cert.Comment));
+
+        // an edit that loads no new PFX keeps the stored one
+        var edit = new Certificates.AddEditCertificateViewModel(page, manager, false, cert.Id);
+        await edit.Load();
+        Assert.Equal("first comment", edit.CertComment);
+        edit.CertComment = "edited comment";
+        Assert.True(await edit.btn_Save_Click(0, _ => { }), string.Join(" / ", page.Errors));
+
+        await list.UpdateCertificates();
+        cert = list.Certificates.Single(c => c.Model.Name == name).Model;
+        Assert.Equal(("edited comment", selfSigned.Thumbprint), (cert.Comment, cert.Fingerprint));
+    }
+
+    [Fact]
+    public async Task MaLiSettings_AreReadBackAndKeptBySaves()
+    {
+        var page = new TestPage();
+        var manager = await loginAsync(LighthouseFixture.AdminUsername, LighthouseFixture.AdminPassword);
+
+        var first = new Manage.MainViewModel(page, manager);
+        await first.LoadAsync();
+        first.MaLi.UI_MaLi_AnomalyDetector_CPU_Threshold = 0.7f;
+        first.MaLi.UI_MaLi_AnomalyDetector_Memory_Sensitivity = 50f;
+        await first.Save_MaLi();
+
+        // a later save of one value keeps the others, as they were loaded
+        var second = new Manage.MainViewModel(page, manager);
+        await second.LoadAsync();
+        Assert.Equal(0.7f, second.MaLi.UI_MaLi_AnomalyDetector_CPU_Threshold);
+        second.MaLi.UI_MaLi_AnomalyDetector_CPU_Threshold = 0.6f;
+        await second.Save_MaLi();
+
+        var third = new Manage.MainViewModel(page, manager);
+        await third.LoadAsync();
+        Assert.Equal((0.6f, 50f), (third.MaLi.UI_MaLi_AnomalyDetector_CPU_Threshold, third.MaLi.UI_MaLi_AnomalyDetector_Memory_Sensitivity));
+        Assert.Empty(page.Errors);
+    }
+
+    [Fact]
+    public async Task LighthouseEntityPage_GetsInfoOverBlazeTunnel()
+    {
+        var page = new TestPage();
+        var manager = await loginAsync(LighthouseFixture.AdminUsername, LighthouseFixture.AdminPassword);
+
+        var entity = new Entities.EntityManagerViewModel(page, manager, true, Welbelio.Glow.Lighthouse.Registry.EntityId, _ => Task.CompletedTask);
+        try
+        {
+            // the entity is listed once Lighthouse has taken its own first ping
+            for (var until = DateTime.UtcNow.AddSeconds(30); ; await Task.Delay(500))
+                try { await entity.LoadAsync(CancellationToken.None).WaitAsync(TimeSpan.FromSeconds(60)); break; }
+                catch (Exception ex) when (ex.Message == "Entity not found" && DateTime.UtcNow < until) { }
+            // GetInfo answered: LoadAsync threw "Could not get entity info (no response)" otherwise
+            Assert.True(entity.IsTunnelConnected && page.Errors.Count == 0, string.Join(" / ", page.Errors));
+        }
+        finally
+        {
+            await entity.UnloadAsync();
+        }
+    }
+
+    [Fact]
+    public void MasterPassword_SetOnBlazesDatabase()
+    {
+        var password = typeof(DB).GetField("_Password", BindingFlags.NonPublic | BindingFlags.Static)!;
+        var path = DB.dbPathName;
+        DB.dbPathName = Path.Combine(fx.TempPath, "master-password", "UserData.db");
+        Directory.CreateDirectory(Path.GetDirectoryName(DB.dbPathName)!);
+        try
+        {
+            using (var db = DB.OpenDB())
+                db.GetCollection("Connections").Insert(new LiteDB.BsonDocument { ["Name"] = "kept" });
+
+            Assert.True(DB.UpdatePassword("Master-Pass-1"));
+            Assert.True(DB.IsPasswordProtected());
+            Assert.False(DB.UsePassword("wrong"));
+            Assert.True(DB.UsePassword("Master-Pass-1"));
+            using (var db = DB.OpenDB())
+                Assert.Equal("kept", db.GetCollection("Connections").FindAll().Single()["Name"].AsString);
+        }
+        finally
+        {
+            password.SetValue(null, null);
+            DB.dbPathName = path;
+        }
+    }
+}
