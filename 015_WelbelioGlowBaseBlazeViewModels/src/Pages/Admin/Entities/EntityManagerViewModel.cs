@@ -152,8 +152,9 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Entities
 
         public async Task UnloadAsync()
         {
-            // Dispose old tunnel
-            try { Interlocked.Exchange(ref TunnelConnection, null)?.Dispose(); } catch { }
+            // Dispose old tunnel; awaited, as the page's (renderer's) context would deadlock on a
+            // synchronous Dispose, which waits on the same DisposeAsync
+            try { await (Interlocked.Exchange(ref TunnelConnection, null)?.DisposeAsync() ?? default); } catch { }
         }
 
         public async ValueTask OnMessageReceived(IConnection Connection, CommonRPCChannel Channel, object Message)

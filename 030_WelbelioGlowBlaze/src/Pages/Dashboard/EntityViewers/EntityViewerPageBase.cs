@@ -319,7 +319,9 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard.EntityViewers
         protected override async ValueTask OnDisposeAsync()
         {
             await base.OnDisposeAsync();
-            ViewModel.DisposeSafe();
+            // The tunnel's synchronous Dispose waits on its DisposeAsync, whose continuations need
+            // this (the renderer's) context: run off it, or the next page never renders.
+            await Task.Run(() => ViewModel.DisposeSafe());
         }
     }
 }
