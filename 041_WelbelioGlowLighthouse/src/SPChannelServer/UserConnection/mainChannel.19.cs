@@ -50,6 +50,7 @@ internal sealed partial class mainChannel : IDisposable
             var entitiesQ = await entityQuery.Select(e => new
             {
                 e.Name,
+                e.MachineName,
                 e.Id,
                 e.Type,
                 e.SdkType,
@@ -130,11 +131,12 @@ internal sealed partial class mainChannel : IDisposable
                 }
 
                 // Without a selected space, DeploymentId is -1. Missing runtime memory reports 0
-                // and a missing name reports "unnamed".
+                // and a missing name the machine's name (as the space channel's GetEntities), else
+                // "unnamed".
                 var eid = new GetEntities.EntityDescriptor()
                 {
                     Id = e.Id,
-                    Name = e.Name ?? "unnamed",
+                    Name = e.Name ?? e.MachineName ?? "unnamed",
                     Type = e.Type,
                     Flags = eflags,
                     DeploymentId = qsInfo?.DeploymentId ?? -1,
