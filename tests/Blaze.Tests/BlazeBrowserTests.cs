@@ -110,7 +110,7 @@ public sealed class BlazeBrowserTests
     }
 
     /// <summary>The first page of a Chromium started with --remote-debugging-port, over the DevTools protocol.</summary>
-    sealed class DevToolsPage : IAsyncDisposable
+    internal sealed class DevToolsPage : IAsyncDisposable
     {
         readonly ClientWebSocket socket = new();
         int nextId;
