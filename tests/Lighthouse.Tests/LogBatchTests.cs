@@ -27,12 +27,16 @@ public sealed class LogBatchTests(LighthouseFixture fx)
             Message = message,
             Exception = exception,
         };
-        var rsp = await LogMsg.Handle(new LogMsgBatch.Request
+        var req = new LogMsgBatch.Request
         {
             qSpace = qs.Id,
             ServiceName = "LogBatchTests",
             Batch = [entry(nonce, "", ""), entry(nonce + 1, "after an empty line", exceptionText)],
-        }, CancellationToken.None);
+        };
+        // the sender, as the fiber sets it on a received message
+        req.SetEntityId("SH-LogBatchTests");
+        req.SetEntityType(nameof(EntityTypes.MWA_Service));
+        var rsp = await LogMsg.Handle(req, CancellationToken.None);
         Assert.True(rsp.IsSuccess);
 
         // both entries are written; the exception text is kept in StringsException
