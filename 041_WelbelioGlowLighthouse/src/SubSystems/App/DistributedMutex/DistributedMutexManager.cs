@@ -192,8 +192,17 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.App.DistributedMutex
 						m => m.QuantumSpaceId == key.QuantumSpaceId && m.ServiceNameNormalized == entry.ServiceNameNormalized && m.Name == entry.MutexNameNormalized
 					).FirstOrDefaultAsync();
 
+					// The state is read under the entry's lock, so a release running meanwhile cannot
+					// leave a held row without its entity.
+					bool isLocked;
+					string lockedByEntityId;
+					int ownerCode;
+					DateTime expiresAt;
+					lock (entry)
+						(isLocked, lockedByEntityId, ownerCode, expiresAt) = (entry.IsLocked, entry.LockedByEntityId, entry.OwnerCode, entry.ExpiresAt);
+
 					// A released mutex has its row deleted, so only held locks are stored.
-					if (!entry.IsLocked)
+					if (!isLocked)
 					{
 						if (mutexDBEntry != null)
 							db.Remove(mutexDBEntry);
@@ -210,16 +219,16 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.App.DistributedMutex
 							ServiceNameNormalized = entry.ServiceNameNormalized,
 							Scope = key.ServiceName == null ? GlowAppScope.Qspace : GlowAppScope.Service,
 							Timestamp = DateTime.UtcNow.Ticks,
-							AbsoluteExpirationAt = (long)(entry.ExpiresAt - TimespanEx.TimestampSerializationEpoch).TotalMilliseconds
+							AbsoluteExpirationAt = (long)(expiresAt - TimespanEx.TimestampSerializationEpoch).TotalMilliseconds
 						};
 
 						db.Add(mutexDBEntry);
 					}
 
 					mutexDBEntry.Timestamp = DateTime.UtcNow.Ticks;
-					mutexDBEntry.OwnerCode = entry.OwnerCode;
-					mutexDBEntry.EntityId = entry.LockedByEntityId;
-					mutexDBEntry.AbsoluteExpirationAt = (long)(entry.ExpiresAt - TimespanEx.TimestampSerializationEpoch).TotalMilliseconds;
+					mutexDBEntry.OwnerCode = ownerCode;
+					mutexDBEntry.EntityId = lockedByEntityId;
+					mutexDBEntry.AbsoluteExpirationAt = (long)(expiresAt - TimespanEx.TimestampSerializationEpoch).TotalMilliseconds;
 				}
 
 				await db.SaveChangesAsync();
