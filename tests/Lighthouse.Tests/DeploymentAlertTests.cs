@@ -5,6 +5,7 @@ using Microsoft.EntityFrameworkCore;
 using Welbelio;
 using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.Lighthouse;
+using Welbelio.Glow.SDK.HologramDescriptors;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
 using Xunit;

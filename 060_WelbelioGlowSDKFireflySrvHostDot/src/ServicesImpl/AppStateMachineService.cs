@@ -59,11 +59,11 @@ internal sealed partial class AppStateMachineService : IAppStateMachineService
     /// <summary>
     /// Starts one bucket worker per registration (times its parallelism).
     /// </summary>
-    public async Task StartAsync()
+    public Task StartAsync()
     {
         var registrations = services.GetService<IEnumerable<FireflyAbstractionsExtensions.IAppStateMachineWorkerRegistration>>()?.As<FireflyAbstractionsExtensions.AppStateMachineWorkerRegistration>()?.ToList();
         if (registrations is null)
-            return;
+            return Task.CompletedTask;
 
         foreach (var reg in registrations)
         {
@@ -79,9 +79,12 @@ internal sealed partial class AppStateMachineService : IAppStateMachineService
                 var worker = (AppStateMachineBucketWorker)Activator.CreateInstance(typeof(AppStateMachineBucketWorker<>).MakeGenericType(fsmType),
                     this, services, reg, fiber, serializer_json, serializer_msgPack, jobRequestFloodingProtectionLocker)!;
                 lock (workers) workers.Add(worker);
-                await worker.StartAsync();
+                // Started on the thread pool, as the job workers are: a single consumer's start
+                // waits for its mutex and must not hold up the host.
+                Welbelio.Extensions.IgnoreWarning(Task.Run(worker.StartAsync));
             }
         }
+        return Task.CompletedTask;
     }
 
     public Task BeginStopAsync()
