@@ -1,10 +1,10 @@
 // Stand-in for the Certes package (ACME client), which NuGet does not serve here. Only the members
 // the tree calls. The certificate authority is an outside server this stand-in does not use for
-// issuing: TermsOfService reads the authority's directory, but an order is kept locally, each
+// anything: TermsOfService names Let's Encrypt's terms page without reading the authority's
+// directory, an order is kept locally, each
 // http-01 challenge is checked by fetching http://<domain>/.well-known/acme-challenge/<token> as the
 // authority would, and the "issued" certificate is SELF-SIGNED for the asked domains. It is NOT a
 // publicly trusted certificate.
-using System.Text.Json;
 
 namespace Certes;
 
@@ -14,8 +14,7 @@ namespace Certes;
 public interface IAcmeContext
 {
     /// <summary>
-    /// The URL of the authority's terms of service, read from its directory (meta.termsOfService);
-    /// null when the directory names none.
+    /// The URL of the authority's terms of service (the authority's directory is not read).
     /// </summary>
     Task<Uri?> TermsOfService();
 
@@ -28,8 +27,6 @@ public interface IAcmeContext
 
 public class AcmeContext : IAcmeContext
 {
-    private static readonly HttpClient http = new() { Timeout = TimeSpan.FromSeconds(30) };
-
     private readonly Uri directoryUri;
     private Acme.AccountContext? account;
 
@@ -38,16 +35,8 @@ public class AcmeContext : IAcmeContext
         this.directoryUri = directoryUri;
     }
 
-    public async Task<Uri?> TermsOfService()
-    {
-        using var stream = await http.GetStreamAsync(directoryUri);
-        using var directory = await JsonDocument.ParseAsync(stream);
-        if (directory.RootElement.TryGetProperty("meta", out var meta)
-            && meta.TryGetProperty("termsOfService", out var tos)
-            && tos.ValueKind == JsonValueKind.String)
-            return new Uri(tos.GetString()!);
-        return null;
-    }
+    public Task<Uri?> TermsOfService()
+        => Task.FromResult<Uri?>(new Uri("https://letsencrypt.org/repository/"));
 
     public Task<Acme.IAccountContext> NewAccount(string email, bool termsOfServiceAgreed)
     {
