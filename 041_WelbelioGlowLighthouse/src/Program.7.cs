@@ -95,9 +95,11 @@ namespace Welbelio.Glow.Lighthouse
 					Dictionary<string, QuantumSpaceInfo.ServiceInfo> spaceServices = quantumSpace.Services;
 
 					// Active services are added as enabled with no descriptor, so their flags fall
-					// back to default.
+					// back to default. A service the space already lists keeps its own entry (its
+					// key is lower case there, so it would otherwise be counted twice).
 					if (isReactorDefaultSpace)
 						spaceServices = Registry.EntityManager.GetActiveServices(quantumSpace.Id)
+							.Where(a => !spaceServices.ContainsKey(a))
 							.Select(a =>
 							{
 								return new KeyValuePair<string, QuantumSpaceInfo.ServiceInfo>(

@@ -55,6 +55,44 @@ public sealed class MetricsChainTests(LighthouseFixture fx)
         Assert.Equal(3ul, db.Entries_QSM.Single(e => e.MetadataId == module.Id).RequestCount);
     }
 
+    [Fact]
+    public async Task SnapshotPass_ReactorDefaultSpace_DeployedActiveServiceCountedOnce()
+    {
+        // The Reactor's space Default: its deployed service is both active (pinged under its own
+        // name) and listed by the space (key in lower case); the pass must roll it up once.
+        var qs = Registry.QuantumSpaces2.TryGetOrDefault("default", null)!;
+        var service = "MetricSvc" + Guid.NewGuid().ToString("N")[..6];
+        using var fiber = new KFiber("Glow.System", 0L, Registry.FiberProtocol, "FF-" + Guid.NewGuid().ToString("N")[..16].ToUpperInvariant(), "Firefly",
+                                     fx.KaleidoscopeConnectionString, null!, null!, null!, null!, QuantumSpaceFence: qs.Id, ServiceName: service);
+        await fiber.StartAsync().WaitAsync(TimeSpan.FromSeconds(15));
+        Assert.True((await PingAsync<Ping.Response>(fiber, new Ping.Request())).IsSuccess);
+        lock (qs.Services)
+            qs.Services[service.ToLowerInvariant()] = new QuantumSpaceInfo.ServiceInfo { QuantumSpace = qs, Name = service };
+
+        var pass = typeof(Program).GetMethod("qSpaceMetricsSnapshotHandler", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)!;
+        var wasReactor = Registry.IsRunningInReactor;
+        Registry.IsRunningInReactor = true;
+        try
+        {
+            var log = qs.ServiceMetricsLog;
+            bool OwnRecordOnTop() => log.TryGetOrDefault(service)?.MetricsLog.FrontOrDefault().EntityTypes.HasFlag(Welbelio.Glow.SDK.EntityTypes.Endpoint) == true;
+            for (int i = 0; i < 20 && !OwnRecordOnTop(); i++)
+            {
+                Assert.True((await PingAsync<ServicePing.Response>(fiber, new ServicePing.Request { Health = 255, RequestCount = 1, ResponseStatusCodes_2xx = 1 })).IsSuccess);
+                pass.Invoke(null, null);
+                await Task.Delay(100);
+            }
+            // the record the pass leaves on top is the service's own, with its pinged samples
+            Assert.True(OwnRecordOnTop());
+        }
+        finally
+        {
+            Registry.IsRunningInReactor = wasReactor;
+            lock (qs.Services)
+                qs.Services.Remove(service.ToLowerInvariant());
+        }
+    }
+
     static async Task<T> PingAsync<T>(KFiber fiber, Welbelio.Glow.SDK.Fiber.FiberMsg request) where T : Welbelio.Glow.SDK.Fiber.FiberMsg
     {
         var rsp = await fiber.CallAsync(Welbelio.Glow.API.Internal.Fiber.PingBus.Constants.ExchangeName, fiber.BuildRoutingKey(CommonConstants.LighthousePrimary, true),
