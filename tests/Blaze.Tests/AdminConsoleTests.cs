@@ -1,7 +1,4 @@
-using System.Diagnostics;
 using System.Reflection;
-using System.Text;
-using System.Text.Json;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using Welbelio.Glow.Base.Blaze;
@@ -157,61 +154,25 @@ public sealed class AdminConsoleTests
     [ChromiumFact]
     public async Task ProfileEdit_FromTheLoginPage()
     {
-        var home = Path.Combine(fx.TempPath, "blaze-home-profile");
         var path = DB.dbPathName;
-        DB.dbPathName = Path.Combine(home, ".config", "Welbelio", "Glow", "Blaze", "UserData.db");
-        Directory.CreateDirectory(Path.GetDirectoryName(DB.dbPathName)!);
-        await Login.CreateConnectionViewModel.CreateOrUpdate(new ConnectionDescriptor
-        {
-            Name = "profile",
-            Hostname = "127.0.0.1",
-            Port = LighthouseFixture.ChannelPort,
-            Username = LighthouseFixture.AdminUsername,
-            PasswordHash = Welbelio.Glow.API.Internal.Lighthouse.Helpers.PasswordHash(LighthouseFixture.AdminPassword),
-            Directory = "/",
-            NotificationChannelToken = Guid.CreateVersion7(),
-        });
-
-        var url = $"http://127.0.0.1:{LighthouseFixture.GetFreePort()}";
-        var blazeStart = new ProcessStartInfo("dotnet", [Path.Combine(AppContext.BaseDirectory, "Welbelio.Glow.Blaze.Desktop.dll")]) { RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = AppContext.BaseDirectory };
-        blazeStart.Environment["HOME"] = home;
-        blazeStart.Environment["XDG_CONFIG_HOME"] = Path.Combine(home, ".config");
-        blazeStart.Environment["PHOTINO_URLS"] = url;
-        using var blaze = Process.Start(blazeStart)!;
-        var output = new StringBuilder();
-        var served = new TaskCompletionSource();
-        blaze.OutputDataReceived += (_, e) => { lock (output) output.AppendLine(e.Data); if (e.Data?.Contains("is served at") == true) served.TrySetResult(); };
-        blaze.ErrorDataReceived += (_, e) => { lock (output) output.AppendLine(e.Data); };
-        blaze.BeginOutputReadLine();
-        blaze.BeginErrorReadLine();
-        var debugPort = LighthouseFixture.GetFreePort();
-        using var chromium = Process.Start(new ProcessStartInfo(ChromiumFactAttribute.ChromiumPath,
-        [
-            "--headless", "--no-sandbox", "--disable-gpu", "--no-first-run", "--disable-background-networking",
-            "--user-data-dir=" + Path.Combine(fx.TempPath, "chromium-" + Guid.NewGuid().ToString("N")), "--remote-debugging-port=" + debugPort, "about:blank",
-        ]) { RedirectStandardOutput = true, RedirectStandardError = true })!;
         try
         {
-            await served.Task.WaitAsync(TimeSpan.FromSeconds(60));
-            await using var page = await BlazeBrowserTests.DevToolsPage.ConnectAsync(debugPort);
-            await page.EvaluateAsync($"location.href = {JsonSerializer.Serialize(url + "/")}");
-            Assert.True(await page.WaitForTextAsync("PROFILE (ADMIN@127.0.0.1)", TimeSpan.FromSeconds(30)), await page.BodyTextAsync() + "\n" + output);
+            await using var blaze = await DashboardPagesTests.BlazeSession.StartAsync(fx, new(), login: false);
+            var page = blaze.Page;
 
             // Edit opens the form holding the stored profile
             await page.EvaluateAsync("[...document.querySelectorAll('button')].find(b => b.innerText.trim() == 'EDIT').click()");
-            Assert.True(await page.WaitForAsync("[...document.querySelectorAll('input')].some(i => i.value == 'profile') && [...document.querySelectorAll('input')].some(i => i.value == '127.0.0.1')", TimeSpan.FromSeconds(30)), await page.BodyTextAsync() + "\n" + output);
-            await page.EvaluateAsync("(() => { const i = [...document.querySelectorAll('input')].find(i => i.value == 'profile'); i.value = 'renamed'; i.dispatchEvent(new Event('change', { bubbles: true })); })()");
+            Assert.True(await page.WaitForAsync("[...document.querySelectorAll('input')].some(i => i.value == 'fixture') && [...document.querySelectorAll('input')].some(i => i.value == '127.0.0.1')", TimeSpan.FromSeconds(30)), await blaze.DumpAsync());
+            await page.EvaluateAsync("(() => { const i = [...document.querySelectorAll('input')].find(i => i.value == 'fixture'); i.value = 'renamed'; i.dispatchEvent(new Event('change', { bubbles: true })); })()");
             await Task.Delay(300);
             await page.EvaluateAsync("[...document.querySelectorAll('button')].find(b => b.innerText.trim() == 'SAVE').click()");
-            Assert.True(await page.WaitForTextAsync("RENAMED (ADMIN@127.0.0.1)", TimeSpan.FromSeconds(30)), await page.BodyTextAsync() + "\n" + output);
+            Assert.True(await page.WaitForTextAsync("RENAMED (ADMIN@127.0.0.1)", TimeSpan.FromSeconds(30)), await blaze.DumpAsync());
 
             var stored = (await Login.MainViewModel.ReadConnectionsAsync())!.Single();
             Assert.Equal(("renamed", "127.0.0.1", LighthouseFixture.ChannelPort), (stored.Name, stored.Hostname, stored.Port));
         }
         finally
         {
-            try { chromium.Kill(true); } catch { }
-            try { blaze.Kill(true); } catch { }
             DB.dbPathName = path;
         }
     }

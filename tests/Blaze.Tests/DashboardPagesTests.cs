@@ -145,14 +145,14 @@ public sealed class DashboardPagesTests(LighthouseFixture fx)
 
     static string ThisFile([System.Runtime.CompilerServices.CallerFilePath] string path = "") => path;
 
-    /// <summary>The Blaze app with a stored profile for the fixture's Lighthouse, logged in, in headless Chromium.</summary>
-    sealed class BlazeSession : IAsyncDisposable
+    /// <summary>The Blaze app with a stored profile for the fixture's Lighthouse, logged in (or on its login page), in headless Chromium.</summary>
+    internal sealed class BlazeSession : IAsyncDisposable
     {
         public BlazeBrowserTests.DevToolsPage Page = null!;
         Process blaze = null!, chromium = null!;
         readonly StringBuilder output = new();
 
-        public static async Task<BlazeSession> StartAsync(LighthouseFixture fx, Dictionary<string, string> environment)
+        public static async Task<BlazeSession> StartAsync(LighthouseFixture fx, Dictionary<string, string> environment, bool login = true)
         {
             var s = new BlazeSession();
             var home = Path.Combine(fx.TempPath, "blaze-home-" + Guid.NewGuid().ToString("N")[..6]);
@@ -196,6 +196,8 @@ public sealed class DashboardPagesTests(LighthouseFixture fx)
             s.Page = await BlazeBrowserTests.DevToolsPage.ConnectAsync(debugPort);
             await s.Page.EvaluateAsync($"location.href = {JsonSerializer.Serialize(url + "/")}");
             Assert.True(await s.Page.WaitForTextAsync("FIXTURE (ADMIN@127.0.0.1)", TimeSpan.FromSeconds(30)), "no login page:\n" + await s.DumpAsync());
+            if (!login)
+                return s;
             await s.Page.EvaluateAsync("[...document.querySelectorAll('button')].find(b => b.innerText.includes('FIXTURE (ADMIN@')).click()");
             Assert.True(await s.Page.WaitForTextAsync("Quantum Spaces", TimeSpan.FromSeconds(30)), "not logged in:\n" + await s.DumpAsync());
             return s;
