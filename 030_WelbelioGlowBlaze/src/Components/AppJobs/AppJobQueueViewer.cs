@@ -33,6 +33,15 @@ public class AppJobQueueViewer : ComponentBase
         {
             QueueId = QueueId,
             SortingRule = ListJobs.Request.SortingRules.Added_New2Old,
+            Filter_Completed = true,
+            Filter_Pending = true,
+            Filter_Scheduled = true,
+            Filter_Running = true,
+            Filter_Failed = true,
+            Filter_Faulted = true,
+            Filter_Canceled = true,
+            Filter_OneTime = true,
+            Filter_Recurring = true,
         });
         if (rsp is not { IsSuccess: true })
         {
