@@ -65,6 +65,7 @@ public class Index : PageBase<MainViewModel>
         builder.AddComponentParameter(3, "HasRefresh", true);
         builder.AddComponentParameter(4, "OnRefreshClick", EventCallback.Factory.Create<MouseEventArgs>(this, btn_Refresh_Click));
         builder.CloseComponent();
+        AddServicePicker(builder, 30);
         AddListToolbar(builder, 20);
         builder.OpenElement(5, "ul");
         foreach (var c in ViewModel.Buckets_Filtered)
@@ -107,6 +108,39 @@ public class Index : PageBase<MainViewModel>
         builder.AddComponentParameter(10, "ChildContent", (RenderFragment)(b => b.AddContent(0, "Delete all")));
         builder.CloseComponent();
         builder.CloseElement();
+        builder.CloseRegion();
+    }
+
+    /// <summary>
+    /// Without a service in the address, the shared scope or one of the space's services is
+    /// picked here; the list is loaded again for the pick.
+    /// </summary>
+    void AddServicePicker(RenderTreeBuilder builder, int sequence)
+    {
+        if (ServiceName != null)
+            return;
+        builder.OpenRegion(sequence);
+        builder.OpenComponent<MudSelect<MainViewModel.ServiceInfo>>(0);
+        builder.AddComponentParameter(1, "Label", "Scope");
+        builder.AddComponentParameter(2, "Variant", Variant.Filled);
+        builder.AddComponentParameter(3, "Value", ViewModel.SelectedService);
+        builder.AddComponentParameter(4, "ValueChanged", EventCallback.Factory.Create<MainViewModel.ServiceInfo>(this, async s =>
+        {
+            ViewModel.SelectedService = s;
+            await ViewModel.LoadAsync();
+        }));
+        builder.AddComponentParameter(5, "ToStringFunc", (Func<MainViewModel.ServiceInfo, string>)(s => s?.Label ?? s?.Name));
+        builder.AddComponentParameter(6, "ChildContent", (RenderFragment)(items =>
+        {
+            foreach (var service in ViewModel.Services)
+            {
+                items.OpenComponent<MudSelectItem<MainViewModel.ServiceInfo>>(0);
+                items.AddComponentParameter(1, "Value", service);
+                items.AddComponentParameter(2, "ChildContent", (RenderFragment)(t => t.AddContent(0, service.Label ?? service.Name)));
+                items.CloseComponent();
+            }
+        }));
+        builder.CloseComponent();
         builder.CloseRegion();
     }
 }
