@@ -342,6 +342,8 @@ internal sealed class EntityManager
         var nt = TimespanEx.GetTimeStamp();
         var now = DateTime.UtcNow;
         i.DeploymentId = req.DeploymentId;
+        j.DeploymentId = req.DeploymentId;
+        j.DeploymentVersion = req.DeploymentVersion;
         j.LastPingTimestamp = nt;
         i.LastPingTimestamp2 = now;
 

@@ -4,6 +4,7 @@ using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
 using Xunit;
 using qSpaceManagement = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement;
+using ServiceList = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List;
 
 namespace Lighthouse.Tests;
 
@@ -42,6 +43,25 @@ public sealed partial class PrismRoutingTests
             Assert.NotEqual("secret", data);
             Assert.Equal("secret", await AppsAsync<string>($"Unprotect?space={space}&data={Uri.EscapeDataString(data)}"));
         }
+    }
+
+    [Fact]
+    public async Task Services_list_shows_the_deployment_the_service_runs()
+    {
+        await AppsAsync<string>("Protect?space=false&text=x");
+        var (space, _) = await appsSpace!;
+        var qs = Welbelio.Glow.Lighthouse.Registry.QuantumSpaces.Values.Single(q => q.Name == space);
+        // the service's host pings Lighthouse with the deployment it runs
+        for (var until = DateTime.UtcNow.AddSeconds(30); !Welbelio.Glow.Lighthouse.Registry.EntityManager.GetActiveServices(qs.Id).Contains("AppServicesService"); await Task.Delay(250))
+            Assert.True(DateTime.UtcNow < until, "the service sent no ping");
+
+        await using var admin = await fx.LoginAsAdminAsync();
+        var channel = await BusTests.OpenQuantumSpaceChannelAsync(admin, qs.Id);
+        var list = await channel.SendRequestAsync<ServiceList.Response>(new ServiceList.Request { Services = ["AppServicesService"] }).AsTask().WaitAsync(TimeSpan.FromSeconds(30));
+        var service = Assert.Single(list.Services!);
+        Assert.NotNull(qs.DeploymentId);
+        Assert.Equal(qs.DeploymentId, service.DeploymentId);
+        Assert.NotEqual(0UL, service.DeploymentVersion);
     }
 
     static Task<(string space, HttpClient http)>? appsSpace;
