@@ -211,22 +211,25 @@ public sealed class BusTests(LighthouseFixture fx)
     }
 
     [Fact]
-    public async Task AppLog_SentOnTheLoggingBus_IsStoredUnderItsRay()
+    public async Task AppLog_SentOnTheLoggingBus_IsStoredUnderItsRay_WithItsWholeException()
     {
         var qs = DefaultSpace();
         await using var fiber = await StartAppFiberAsync(qs.Id, "logsvc");
         var photon = PhotonId.Generate();
         var text = "app log " + Guid.NewGuid().ToString("N");
+        // an exception's text longer than the 256 characters kept as plain text
+        var exception = new { Message = text, StackTrace = string.Concat(Enumerable.Range(0, 30).Select(i => $"   at Frame{i}()\n")) }.ToJSON();
 
         // as SrvHost's logger sends it
         await using (var logging = new EntityLoggingService(fiber, false))
-            Assert.NotNull(logging.SubmitLog(Microsoft.Extensions.Logging.LogLevel.Warning, qs.Id, "logsvc", photon, "Tests", text, moduleName: "mod", actionName: "act"));
+            Assert.NotNull(logging.SubmitLog(Microsoft.Extensions.Logging.LogLevel.Warning, qs.Id, "logsvc", photon, "Tests", text, moduleName: "mod", actionName: "act", exceptionJson: exception));
 
         // read as Blaze reads a ray
         var entries = await ReadRayAsync(qs.Id, photon.RayId.ToString(), TimeSpan.FromSeconds(20));
         var entry = Assert.Single(entries.Entries!, e => e.Message == text);
         Assert.Equal(Microsoft.Extensions.Logging.LogLevel.Warning, entry.LogLevel);
         Assert.Equal("Tests", entry.Category);
+        Assert.Equal(exception, entry.Exception);
         var meta = entries.Metadata![entry.MetadataId];
         Assert.Equal("logsvc", meta.ServiceName);
         Assert.Equal("act", meta.ActionName);

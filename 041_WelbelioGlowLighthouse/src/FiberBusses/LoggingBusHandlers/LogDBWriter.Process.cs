@@ -311,8 +311,8 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
                             while (stringKeyEnumerator.MoveNext())
                             {
                                 var res = await (
-                                    getStringId64<StringsException>(stringKeyEnumerator.Current.Key, 256, memCache_StringExceptionId,
-                                    _efcompiled_getStringId_StringsException)
+                                    GetStringId64Async_Master<StringsException>(_efcompiled_getStringId_StringsException,
+                                    stringKeyEnumerator.Current.Key, memCache_StringExceptionId, 256)
                                 );
                                 lock (counters.stringsExceptionIds)
                                 {
