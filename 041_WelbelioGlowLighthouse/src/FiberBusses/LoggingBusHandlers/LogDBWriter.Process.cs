@@ -284,8 +284,8 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
                             while (stringKeyEnumerator.MoveNext())
                             {
                                 var res = await (
-                                    getStringId64<StringsState>(stringKeyEnumerator.Current.Key, 256, memCache_StringStateId,
-                                    _efcompiled_getStringId_StringsState)
+                                    GetStringId64Async_Master<StringsState>(_efcompiled_getStringId_StringsState,
+                                    stringKeyEnumerator.Current.Key, memCache_StringStateId, 256)
                                 );
                                 lock (counters.stringsStateIds)
                                 {
@@ -325,8 +325,8 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
                             while (stringKeyEnumerator.MoveNext())
                             {
                                 var res = await (
-                                    getStringId64<StringsMessage>(stringKeyEnumerator.Current.Key, 256, memCache_StringMessageId,
-                                    _efcompiled_getStringId_StringsMessage)
+                                    GetStringId64Async_Master<StringsMessage>(_efcompiled_getStringId_StringsMessage,
+                                    stringKeyEnumerator.Current.Key, memCache_StringMessageId, 256)
                                 );
                                 lock (counters.stringsMessageIds)
                                 {
@@ -441,8 +441,8 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
                             while (stringKeyEnumerator.MoveNext())
                             {
                                 var res = await (
-                                    getStringId64<StringsPropertyValue>(stringKeyEnumerator.Current.Key, 1024, memCache_StringPropertyValueId,
-                                    _efcompiled_getStringId_StringsPropertyValue)
+                                    GetStringId64Async_Master<StringsPropertyValue>(_efcompiled_getStringId_StringsPropertyValue,
+                                    stringKeyEnumerator.Current.Key, memCache_StringPropertyValueId, 1024)
                                 );
                                 lock (counters.stringsPropertyValueIds)
                                 {
