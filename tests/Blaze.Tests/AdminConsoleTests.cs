@@ -5,6 +5,7 @@ using Welbelio.Glow.Base.Blaze;
 using Welbelio.Glow.Blaze;
 using Xunit;
 using Account = Welbelio.Glow.Base.Blaze.ViewModels.Pages.Account;
+using AdminUsers = Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Users;
 using Certificates = Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Certificates;
 using Entities = Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Entities;
 using Manage = Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Manage;
@@ -25,14 +26,23 @@ public sealed class AdminConsoleTests
 
     public AdminConsoleTests(LighthouseFixture fx) => this.fx = fx;
 
+    /// <summary>A user who is not an administrator loads and saves their own account.</summary>
     [Fact]
     public async Task AccountEdit_SavesNameAndEmail()
     {
         var page = new TestPage();
-        var manager = await loginAsync(LighthouseFixture.AdminUsername, LighthouseFixture.AdminPassword);
+        var admin = new AdminUsers.AddViewModel(page, await loginAsync(LighthouseFixture.AdminUsername, LighthouseFixture.AdminPassword));
+        await admin.LoadAsync();
+        admin.UserName = "u" + Guid.NewGuid().ToString("N")[..10];
+        admin.Name = "Plain User";
+        admin.Password1 = admin.Password2 = "Plain-Pass-1234";
+        Assert.True(await admin.btn_Save_Click(0), string.Join(" / ", page.Errors));
+
+        var manager = await loginAsync(admin.UserName, admin.Password1);
+        Assert.Equal("User", Registry.ConnectionInfo.UserRole);
         var edit = new Account.EditViewModel(page, manager, Registry.UserId!.Value);
         await edit.Load();
-        var name = edit.Name;
+        Assert.Equal((admin.UserName, "Plain User"), (edit.UserName, edit.Name));
         edit.Name = "Edited Name";
         edit.Email = "edited@example.com";
         Assert.True(await edit.btn_Save_Click(), string.Join(" / ", page.Errors));
@@ -40,8 +50,6 @@ public sealed class AdminConsoleTests
         var reloaded = new Account.EditViewModel(page, manager, Registry.UserId!.Value);
         await reloaded.Load();
         Assert.Equal(("Edited Name", "edited@example.com"), (reloaded.Name, reloaded.Email));
-        reloaded.Name = name;
-        Assert.True(await reloaded.btn_Save_Click(), string.Join(" / ", page.Errors));
     }
 
     [Fact]

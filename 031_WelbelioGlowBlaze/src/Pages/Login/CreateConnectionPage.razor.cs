@@ -147,6 +147,8 @@ namespace Welbelio.Glow.Blaze.Pages.Login
             // reports success.
             if( ( await ( ViewModel?.btn_Save_Click( async () => { this.StateHasChanged(); await Task.Delay( 15 ); } ) ?? Task.FromResult( false ) ) ) )
             {
+                // The handed-over profile is now stale: a reopened edit page reads the stored one.
+                s_EditingConnection = null;
                 await GoBack();
             }
         }

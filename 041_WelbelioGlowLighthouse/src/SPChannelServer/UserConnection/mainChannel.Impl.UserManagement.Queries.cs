@@ -45,17 +45,16 @@ internal sealed partial class mainChannel
     }
 
     /// <summary>
-    /// Every account with its role and settings (admins only).
+    /// Every account with its role and settings; a user who is not an admin gets their own account
+    /// alone (Blaze's account page loads it so), as Update lets them edit only themselves.
     /// </summary>
     private async Task<UserList.Response> handle_userManagement_List(UserList.Request req, CancellationToken cancellationToken)
     {
         try
         {
-            if (!user.IsAdmin)
-                return new UserList.Response { IsSuccess = false, Message = SPC_StandardError.Access_Denied };
-
+            long? onlyId = user.IsAdmin ? null : user.Id;
             await using var db = Registry.DB_Master.GetDB_NoTracking();
-            var users = await db.Users.Include(u => u.Role).OrderBy(u => u.Id).ToListAsync(cancellationToken);
+            var users = await db.Users.Include(u => u.Role).Where(u => onlyId == null || u.Id == onlyId).OrderBy(u => u.Id).ToListAsync(cancellationToken);
 
             return new UserList.Response
             {
