@@ -1,11 +1,13 @@
 // Stand-in for Photino.Blazor's PhotinoBlazorAppBuilder (see Photino.csproj: no Photino window can
 // open here). Services is the service collection of an ASP.NET Core host that runs the root
 // components with Blazor Server; the root components are registered for JavaScript and added by
-// the host page into the elements their selectors name. The file provider given to CreateDefault
-// serves the app's own static files, next to the static web assets of the referenced packages
-// (_content/MudBlazor/...).
+// the host page into the elements their selectors name. As Photino's AddBlazorDesktop, the file
+// provider given to CreateDefault (else the wwwroot folder beside the app) is registered as the
+// services' IFileProvider, whose last registration serves the app's content (PhotinoBlazorApp),
+// next to the static web assets of the referenced packages (_content/MudBlazor/...).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using Microsoft.AspNetCore.Builder;
@@ -31,11 +33,9 @@ public class RootComponentList
 public class PhotinoBlazorAppBuilder
 {
     private readonly WebApplicationBuilder hostBuilder;
-    private readonly IFileProvider? fileProvider;
 
     private PhotinoBlazorAppBuilder(IFileProvider? fileProvider)
     {
-        this.fileProvider = fileProvider;
         hostBuilder = WebApplication.CreateBuilder(new WebApplicationOptions
         {
             ApplicationName = Assembly.GetEntryAssembly()?.GetName().Name,
@@ -54,6 +54,7 @@ public class PhotinoBlazorAppBuilder
         });
         // Pages read [SupplyParameterFromQuery] properties, as in the BlazorWebView Photino hosts.
         hostBuilder.Services.AddSupplyValueFromQueryProvider();
+        hostBuilder.Services.AddSingleton<IFileProvider>(_ => fileProvider ?? new PhysicalFileProvider(Path.Combine(AppContext.BaseDirectory, "wwwroot")));
     }
 
     /// <summary>The command-line arguments stay with the app; the host reads none of them.</summary>
@@ -71,6 +72,6 @@ public class PhotinoBlazorAppBuilder
     {
         var host = hostBuilder.Build();
         serviceProviderOptions?.Invoke(host.Services);
-        return new PhotinoBlazorApp(host, RootComponents, fileProvider);
+        return new PhotinoBlazorApp(host, RootComponents);
     }
 }

@@ -89,13 +89,13 @@ public sealed class BlazeBrowserTests
             var spaces = await page.WaitForTextAsync("Quantum Spaces", TimeSpan.FromSeconds(30)) && await page.WaitForTextAsync("Default", TimeSpan.FromSeconds(10));
             Assert.True(spaces, "no quantum spaces after logging in:\n" + await page.BodyTextAsync() + "\n" + output);
 
-            // a service's page in the Default space: its metrics charts, console logs and analytics parts render
+            // a service's page in the Default space: its metrics charts draw (sized through the host page's GetBoundingClientRect), console logs and analytics parts render
             await page.EvaluateAsync("[...document.querySelectorAll('button')].find(b => b.innerText.toUpperCase().includes('DEFAULT')).click()");
             var dashboard = await page.WaitForAsync("location.pathname.endsWith('/Dashboard')", TimeSpan.FromSeconds(30));
             Assert.True(dashboard, "the Default space did not open:\n" + await page.BodyTextAsync() + "\n" + output);
             await page.EvaluateAsync("Blazor.navigateTo(location.pathname + '/Service/ExampleService')");
             var service = await page.WaitForTextAsync("Service 'ExampleService'", TimeSpan.FromSeconds(30))
-                && await page.WaitForAsync("[...document.querySelectorAll('canvas, svg')].length > 0 && document.body.innerText.includes('Request Duration')", TimeSpan.FromSeconds(10));
+                && await page.WaitForAsync("[...document.querySelectorAll('svg polyline')].some(p => p.getAttribute('points')) && document.body.innerText.includes('Request Duration')", TimeSpan.FromSeconds(10));
             await page.EvaluateAsync("[...document.querySelectorAll('.mud-tab')].find(t => t.innerText.toUpperCase().includes('CONSOLE LOGS')).click()");
             service = service && await page.WaitForTextAsync("Include non-orphans", TimeSpan.FromSeconds(10));
             await page.EvaluateAsync("[...document.querySelectorAll('.mud-tab')].find(t => t.innerText.toUpperCase().includes('ANALYTICS')).click()");

@@ -20,6 +20,8 @@ internal static class MetricsCharts
             builder.AddComponentParameter(6, "DataPointsCount", dataPointCount);
             builder.AddComponentParameter(7, "Lines", Enumerable.Range(0, lines).Select(i => new LineChart.Line() { Color = palette[i % palette.Length] }).ToList());
             builder.AddComponentParameter(8, "AddDataPoint", command);
+            // the x values are the samples' timestamps, which the chart's default "{0:0}" cannot format
+            builder.AddComponentParameter(9, "CursorPointXFormat", "[[0]] UTC");
             builder.CloseComponent();
             builder.CloseElement();
         }
