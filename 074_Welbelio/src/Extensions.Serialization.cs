@@ -23,6 +23,9 @@ public static partial class Extensions
 		NumberHandling = JsonNumberHandling.AllowReadingFromString,
 	};
 
+	private static readonly Type[] noJsonForm = { typeof(System.Reflection.MemberInfo), typeof(IntPtr), typeof(UIntPtr),
+		typeof(System.Threading.CancellationToken), typeof(System.Threading.WaitHandle) };
+
 	private static readonly JsonSerializerOptions[] writeOptionsCache = new JsonSerializerOptions[16];
 
 	/// <summary>Write options for the combination of flags (built once per combination).</summary>
@@ -43,8 +46,9 @@ public static partial class Extensions
 				: removeNulls ? JsonIgnoreCondition.WhenWritingNull
 				: JsonIgnoreCondition.Never,
 		};
-		// Reflection members have no JSON form (an exception's TargetSite is a MethodBase): left out,
-		// so exceptions serialise.
+		// Reflection members and handles have no JSON form (an exception's TargetSite is a MethodBase,
+		// a cancelled task's CancellationToken holds a WaitHandle and its IntPtr): left out, so
+		// exceptions serialise.
 		var resolver = new DefaultJsonTypeInfoResolver
 		{
 			Modifiers =
@@ -53,7 +57,7 @@ public static partial class Extensions
 				{
 					if (ti.Kind != JsonTypeInfoKind.Object) return;
 					foreach (var p in ti.Properties)
-						if (typeof(System.Reflection.MemberInfo).IsAssignableFrom(p.PropertyType))
+						if (Array.Exists(noJsonForm, t => t.IsAssignableFrom(p.PropertyType)))
 							p.ShouldSerialize = static (_, _) => false;
 				}
 			}

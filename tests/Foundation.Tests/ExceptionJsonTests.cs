@@ -19,4 +19,14 @@ public sealed class ExceptionJsonTests
         Assert.Equal("no answer", json.GetProperty("InnerException").GetProperty("Message").GetString());
         Assert.Contains(nameof(ToJSON_writes_a_thrown_exception), json.GetProperty("StackTrace").GetString());
     }
+
+    [Fact]
+    public async Task ToJSON_writes_the_exception_of_a_cancelled_delay()
+    {
+        using var cts = new CancellationTokenSource(TimeSpan.FromMilliseconds(10));
+        var thrown = await Assert.ThrowsAsync<TaskCanceledException>(() => Task.Delay(TimeSpan.FromSeconds(120), cts.Token));
+
+        var json = JsonDocument.Parse(thrown.ToJSON()).RootElement;
+        Assert.Equal(thrown.Message, json.GetProperty("Message").GetString());
+    }
 }

@@ -32,7 +32,7 @@ public sealed class DeployTests(LighthouseFixture fx)
 
         var admin = await fx.LoginAsAdminAsync();
         var created = await ((CommonRPCChannelBase)admin.MainChannel).SendRequestAsync<qSpaceManagement.Create.Response>(
-            new qSpaceManagement.Create.Request { qSpaceName = space }, MessagePriority.HighPriority).AsTask().WaitAsync(TimeSpan.FromSeconds(30));
+            new qSpaceManagement.Create.Request { qSpaceName = space, Type = Welbelio.Glow.SDK.QuantumSpaceTypes.Development }, MessagePriority.HighPriority).AsTask().WaitAsync(TimeSpan.FromSeconds(30));
         Assert.True(created.IsSuccess, created.Message);
         admin.Dispose();
 
@@ -83,6 +83,7 @@ public sealed class DeployTests(LighthouseFixture fx)
         var hologram = (await HologramTools.DeserializeAsync(new MemoryStream(got.Payload)))!;
         Assert.Equal(deployed.DeploymentId, hologram.DeploymentId);
         Assert.Equal(1UL, hologram.DeploymentVersion);
+        Assert.Equal(Welbelio.Glow.SDK.QuantumSpaceTypes.Development, hologram.QuantumSpaceType);
 
         // the build's files as the SrvHost syncs them; the SDK assembly is past the stream cut-off
         var build0 = hologram.Services.Single(s => s.Name == "ExampleService").Builds.Single();

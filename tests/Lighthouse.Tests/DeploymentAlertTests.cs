@@ -25,17 +25,7 @@ public sealed class DeploymentAlertTests(LighthouseFixture fx)
     [Fact]
     public async Task Deployed_services_are_kept_and_a_space_alert_raises_its_incident_mailed_to_the_space_users()
     {
-        using var smtp = new SmtpSink();
-        foreach (var (key, value) in new[] { ("Email", "lighthouse@test.local"), ("SMTP_HN", "127.0.0.1"), ("SMTP_HP", smtp.Port.ToString()), ("SMTP_U", "glow"), ("SMTP_P", "glow") })
-            await Registry.WriteConfig(key, value);
-        await using (var db = Registry.DB_Master.GetDB())
-        {
-            var admin = await db.Users.SingleAsync(u => u.Username == LighthouseFixture.AdminUsername);
-            admin.Email = "admin@test.local";
-            admin.EmailNotifications = true;
-            await db.SaveChangesAsync();
-        }
-
+        using var smtp = await MailToAdminAsync();
         var space = await DeployExampleAsync(fx);
         await using (var db = Registry.DB_Master.GetDB())
         {
@@ -79,6 +69,20 @@ public sealed class DeploymentAlertTests(LighthouseFixture fx)
         // the incident's mail (the push worker starts 15 s after its first use)
         var mail = await smtp.WaitForAsync(m => m.Contains(title + " true"), TimeSpan.FromSeconds(60));
         Assert.Contains("admin@test.local", mail);
+    }
+
+    /// <summary>Lighthouse's mail set to an SMTP sink on loopback, the admin's address admin@test.local.</summary>
+    internal static async Task<SmtpSink> MailToAdminAsync()
+    {
+        var smtp = new SmtpSink();
+        foreach (var (key, value) in new[] { ("Email", "lighthouse@test.local"), ("SMTP_HN", "127.0.0.1"), ("SMTP_HP", smtp.Port.ToString()), ("SMTP_U", "glow"), ("SMTP_P", "glow") })
+            await Registry.WriteConfig(key, value);
+        await using var db = Registry.DB_Master.GetDB();
+        var admin = await db.Users.SingleAsync(u => u.Username == LighthouseFixture.AdminUsername);
+        admin.Email = "admin@test.local";
+        admin.EmailNotifications = true;
+        await db.SaveChangesAsync();
+        return smtp;
     }
 
     /// <summary>The example service compiled by 038 and pushed by the Deployer (033) to a new space, as DeployTests does.</summary>

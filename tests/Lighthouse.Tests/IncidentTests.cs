@@ -16,4 +16,16 @@ public sealed class IncidentTests(LighthouseFixture fx)
         Assert.True(rsp.IsSuccess, rsp.Message);
         Assert.Equal(rsp.ActiveIncidents == 0, rsp.IncidentType is null);
     }
+
+    [Fact]
+    public async Task A_system_incident_is_mailed_to_the_administrator()
+    {
+        using var smtp = await DeploymentAlertTests.MailToAdminAsync();
+        var title = "Certificate renew failed " + Guid.NewGuid().ToString("N")[..8];
+        await Welbelio.Glow.Lighthouse.Helpers.ReportIncident(Welbelio.Glow.SDK.IncidentTypes.Error, null, title, "renewal failed", "Lighthouse.Cert:Renewal");
+
+        // the push worker starts 15 s after its first use
+        var mail = await smtp.WaitForAsync(m => m.Contains(title), TimeSpan.FromSeconds(60));
+        Assert.Contains("admin@test.local", mail);
+    }
 }

@@ -44,9 +44,10 @@ public enum UserPrivileges : long
 	qSpace_Mgmt_ALL				=	0b1111_1111_1100_0000_0000,
 
 	/// <summary>
-	/// Users whose role holds it receive incidents pushed for every quantum space (outside ALL).
+	/// Users whose role holds it receive incidents pushed for every quantum space: the
+	/// administrators (ALL).
 	/// </summary>
-	ManageAlerts				=	1L << 20,
+	ManageAlerts				=	ALL,
 
 	/// <summary>
 	/// The twenty low bits, equal to User_Mgmt_ALL | qSpace_Mgmt_ALL.

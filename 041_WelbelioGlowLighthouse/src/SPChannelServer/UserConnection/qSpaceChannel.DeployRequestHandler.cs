@@ -280,6 +280,7 @@ internal sealed partial class qSpaceChannel
             hologram.QuantumSpaceId = _qSpaceId;
             hologram.QuantumSpaceName = qSpaceName;
             hologram.EnvironmentName = qspaceRow.EnvironmentName;
+            hologram.QuantumSpaceType = qspaceRow.Type;
 
             var holoFile = Registry.GetDirectory_HologramFile(_qSpaceId, holoRow.Id);
             Directory.CreateDirectory(Path.GetDirectoryName(holoFile)!);
