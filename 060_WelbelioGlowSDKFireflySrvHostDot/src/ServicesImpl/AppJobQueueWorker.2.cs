@@ -361,8 +361,9 @@ internal sealed class AppJobQueueWorker<T> : AppJobQueueWorker
 
                     try
                     {
-
-                        var finalRes2 = (await FiberMQ.CallAsync(Exchange, RoutingKey, finalReq, cancellationToken, PreferredConsumer: PreferredConsumer.Value)) as SubmitResult.Response;
+                        // Sent also when the run's token was cancelled (its job then ends with the
+                        // cancellation); the stop check follows the submission.
+                        var finalRes2 = (await FiberMQ.CallAsync(Exchange, RoutingKey, finalReq, CancellationToken.None, PreferredConsumer: PreferredConsumer.Value)) as SubmitResult.Response;
                         if (finalRes2?.IsSuccess != true)
                         {
                             throw new Exception("err");
