@@ -12,7 +12,8 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet;
 /// <summary>
 /// One logger per category. Entries from the console capture (isConsoleCapture) are only sent to
 /// the logging service; entries of other loggers are also written to the real console (not the
-/// capture, so they are not sent twice).
+/// capture, so they are not sent twice). Entries of the capture are marked console logs (their event
+/// id is the console colour), entries outside a request orphans (no ray of a request).
 /// </summary>
 internal sealed class FireflyLogger : ILogger
 {
@@ -67,9 +68,10 @@ internal sealed class FireflyLogger : ILogger
 
         var ctx = currentContext.Value;
         els.SubmitLog(logLevel, Program.QuantumSpaceId, Program.ServiceName, ctx?._PhotonId ?? PhotonId.Generate(), category, message,
-            exception: exception,
+            exception: exception, eventId: new() { Id = eventId.Id, Name = eventId.Name },
             moduleName: ctx?.ModuleName, actionName: ctx?.ActionName,
-            app_userid: ctx?.AppUserId, app_username: ctx?.AppUserName, app_useremail: ctx?.AppUserEmail);
+            app_userid: ctx?.AppUserId, app_username: ctx?.AppUserName, app_useremail: ctx?.AppUserEmail,
+            isConsoleLog: isConsoleCapture, isOrphan: ctx is null);
     }
 
     private sealed class ContextScope(FireflyLoggerContext? previous) : IDisposable

@@ -3,6 +3,8 @@ using System.Text.Json;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
 using Xunit;
+using Welbelio.Glow.API.Internal.Lighthouse;
+using ListOrphanRayEntries = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Logs.ListOrphanRayEntries;
 using qSpaceManagement = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement;
 
 namespace Lighthouse.Tests;
@@ -42,6 +44,24 @@ public sealed partial class PrismRoutingTests
             Assert.NotEqual("secret", data);
             Assert.Equal("secret", await AppsAsync<string>($"Unprotect?space={space}&data={Uri.EscapeDataString(data)}"));
         }
+    }
+
+    [Fact]
+    public async Task Service_console_lines_are_listed_as_its_console_logs()
+    {
+        // what Blaze's console logs of the service ask for, "Include non-orphans" unticked: SrvHost's banner, printed at its start
+        await AppsAsync<string>("Protect?space=false&text=x");
+        var (space, _) = await appsSpace!;
+        await using var admin = await fx.LoginAsAdminAsync();
+        var channel = await BusTests.OpenQuantumSpaceChannelAsync(admin, Welbelio.Glow.Lighthouse.Registry.QuantumSpaces2.TryGetOrDefault(space, null)!.Id);
+        ListOrphanRayEntries.Response rsp = null!;
+        for (var until = DateTime.UtcNow.AddSeconds(60); DateTime.UtcNow < until; await Task.Delay(500))
+        {
+            rsp = await channel.SendRequestAsync<ListOrphanRayEntries.Response>(new ListOrphanRayEntries.Request { ServiceName = "AppServicesService", MaxLogCount = 1000 }).AsTask().WaitAsync(TimeSpan.FromSeconds(30));
+            if (rsp.Entries?.Any(e => e.Message?.Contains("Welbelio Glow Firefly SrvHost") == true) == true) break;
+        }
+        Assert.True(rsp.IsSuccess, rsp.Message);
+        Assert.Contains(rsp.Entries!, e => e.Message?.Contains("Welbelio Glow Firefly SrvHost") == true && e.Flags.HasFlag(LogEntryFlags.IsConsoleLog | LogEntryFlags.IsOrphan));
     }
 
     static Task<(string space, HttpClient http)>? appsSpace;

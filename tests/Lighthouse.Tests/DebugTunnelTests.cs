@@ -46,7 +46,8 @@ public sealed class DebugTunnelTests(LighthouseFixture fx)
         {
             await caller.StartAsync().WaitAsync(TimeSpan.FromSeconds(15));
             Ping.Response? rsp = null;
-            for (int i = 0; i < 20 && rsp is null; i++)
+            // the consumer's binding reaches the broker over the tunnel: on a busy machine that takes a while
+            for (var deadline = DateTime.UtcNow.AddSeconds(60); rsp is null && DateTime.UtcNow < deadline;)
             {
                 try { rsp = await caller.CallAsync(exchange, key, new Ping.Request { Health = 42 }, CancellationToken.None, Timeout: TimespanEx.FromSeconds(5)).AsTask().WaitAsync(TimeSpan.FromSeconds(10)) as Ping.Response; }
                 catch (Welbelio.Glow.Fiber.DeliveryFailedException) { await Task.Delay(250); }

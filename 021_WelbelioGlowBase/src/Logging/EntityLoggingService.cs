@@ -83,6 +83,7 @@ namespace Welbelio.Glow.Base.Logging
 			bool isClientSide = false,
 			LogMsgBatch.LogMsg.EntryInfoDescriptor? entryInfo = null, LogMsgBatch.LogMsg.ExitInfoDescriptor? exitInfo = null
 			, string? app_userid = null, string? app_username = null, string? app_useremail = null
+			, bool isConsoleLog = false, bool isOrphan = false
 		)
 		{
 			// Returns null without queueing when the photon has no valid ray id.
@@ -91,6 +92,8 @@ namespace Welbelio.Glow.Base.Logging
 				0
 				| (isEnrichment ? LogEntryFlags.Enrichment : 0)
 				| (isClientSide ? LogEntryFlags.ClientSide : 0)
+				| (isConsoleLog ? LogEntryFlags.IsConsoleLog : 0)
+				| (isOrphan ? LogEntryFlags.IsOrphan : 0)
 				| ((state != null || stateJson != null) && (entryInfo != null || exitInfo != null) ? LogEntryFlags.HasTraceData : 0)
 			;
 
