@@ -254,7 +254,7 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
                                 // Key is the value to resolve and Value is the pseudo id handed
                                 // out for it. The real id is stored at that pseudo id, and a null
                                 // result is stored as 0.
-                                int? res = await getMetadataId(metadataEnumerator.Current.Key);
+                                int? res = await GetMetadataIdAsync(metadataEnumerator.Current.Key);
                                 lock (counters.metadataIds)
                                 {
                                     counters.metadataIds[metadataEnumerator.Current.Value] = res ?? 0;
