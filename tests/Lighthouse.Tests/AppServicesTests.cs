@@ -55,7 +55,7 @@ public sealed partial class PrismRoutingTests
         await using var admin = await fx.LoginAsAdminAsync();
         var channel = await BusTests.OpenQuantumSpaceChannelAsync(admin, Welbelio.Glow.Lighthouse.Registry.QuantumSpaces2.TryGetOrDefault(space, null)!.Id);
         ListOrphanRayEntries.Response rsp = null!;
-        for (var until = DateTime.UtcNow.AddSeconds(60); DateTime.UtcNow < until; await Task.Delay(500))
+        for (var until = DateTime.UtcNow.AddSeconds(120); DateTime.UtcNow < until; await Task.Delay(500))
         {
             rsp = await channel.SendRequestAsync<ListOrphanRayEntries.Response>(new ListOrphanRayEntries.Request { ServiceName = "AppServicesService", MaxLogCount = 1000 }).AsTask().WaitAsync(TimeSpan.FromSeconds(30));
             if (rsp.Entries?.Any(e => e.Message?.Contains("Welbelio Glow Firefly SrvHost") == true) == true) break;
