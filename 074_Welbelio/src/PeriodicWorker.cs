@@ -9,7 +9,8 @@ namespace Welbelio;
 /// Runs a worker on a schedule until stopped. A run never overlaps the previous one.
 /// <list type="bullet">
 /// <item>syncstart: start at once from the constructor (otherwise call Start()).</item>
-/// <item>maxDuration: the token handed to a run is cancelled after this long (and on Stop).</item>
+/// <item>maxDuration: a run that takes longer is reported as a warning; the token handed to a run is
+/// cancelled only on Stop (the job queue worker hands it to jobs that run longer).</item>
 /// <item>delay_first_exec: wait one period before the first run (otherwise the first run is immediate).</item>
 /// <item>fixedRate: runs start every period on a fixed grid (missed ticks are skipped); otherwise the
 /// next run starts one period after the previous one ended.</item>
@@ -119,29 +120,21 @@ public sealed class PeriodicWorker : IDisposable
 				}
 			}
 
-			CancellationTokenSource? runCts = null;
+			var started = TimespanEx.GetTimeStamp();
 			try
 			{
-				var runToken = stopToken;
-				if (MaxDuration is TimespanEx max && max > TimespanEx.Zero)
-				{
-					runCts = CancellationTokenSource.CreateLinkedTokenSource(stopToken);
-					runCts.CancelAfter((TimeSpan)max);
-					runToken = runCts.Token;
-				}
-				await worker(runToken).ConfigureAwait(false);
+				await worker(stopToken).ConfigureAwait(false);
 			}
-			catch (OperationCanceledException) when (stopToken.IsCancellationRequested || (runCts?.IsCancellationRequested ?? false))
+			catch (OperationCanceledException) when (stopToken.IsCancellationRequested)
 			{
 			}
 			catch (Exception e)
 			{
 				DebugEx.Assert(e, "Unhandled exception caught. Thrown by PeriodicWorker worker");
 			}
-			finally
-			{
-				runCts?.Dispose();
-			}
+
+			if (MaxDuration is TimespanEx max && max > TimespanEx.Zero && TimespanEx.GetTimeStamp() - started > max)
+				DebugEx.TraceWarning("PeriodicWorker run took longer than " + max);
 
 			if (!repeating)
 				return;

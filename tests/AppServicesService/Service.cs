@@ -99,6 +99,6 @@ public sealed class AppsModule : FireflyModule
         => (await AppJobService.EnqueueAsync(new SlowJob { Seconds = seconds }, CancellationToken.None)).JobId;
 
     [Action(Methods.GET)]
-    public async Task<string?> JobStatus(Guid id)
-        => (await AppJobService.ManageJob<SlowJob>(id).GetJobInfoAsync(CancellationToken.None)).StatusMessage;
+    public async Task<int> JobState(Guid id)
+        => (int)(await AppJobService.ManageJob<SlowJob>(id).GetJobInfoAsync(CancellationToken.None)).State;
 }

@@ -29,6 +29,16 @@ public sealed partial class PrismRoutingTests
     }
 
     [Fact]
+    public async Task AppJob_running_longer_than_the_poll_period_completes()
+    {
+        var id = await AppsAsync<Guid>("StartJob?seconds=20");
+        var state = 0;
+        for (var until = DateTime.UtcNow.AddSeconds(90); DateTime.UtcNow < until && state != (int)Welbelio.Glow.SDK.AppJobStates.Completed; await Task.Delay(1000))
+            state = await AppsAsync<int>("JobState?id=" + id);
+        Assert.Equal((int)Welbelio.Glow.SDK.AppJobStates.Completed, state);
+    }
+
+    [Fact]
     public async Task AppCache_key_listing_yields_every_key()
         => Assert.Equal(620, await AppsAsync<int>("CacheKeys?count=620"));
 
