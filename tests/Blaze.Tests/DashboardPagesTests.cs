@@ -23,7 +23,8 @@ namespace Lighthouse.Tests;
 /// The space dashboard's pages in the Blaze app (its own process, on the Photino stand-in) driven
 /// in headless Chromium against the fixture's Lighthouse: a deploy from the Deploy page (the
 /// hologram chosen through the file dialog, PHOTINO_OPEN_FILE), a ray opened from the Logs page,
-/// a job added on Manage › Jobs › Add, and a purge page left without breaking the circuit.
+/// a job added on Manage › Jobs › Add, a purge page left without breaking the circuit, and a
+/// service's job queue listed once the App › Jobs scope picker names it.
 /// </summary>
 [Collection(LighthouseCollection.Name)]
 public sealed class DashboardPagesTests(LighthouseFixture fx)
@@ -110,6 +111,16 @@ public sealed class DashboardPagesTests(LighthouseFixture fx)
             Assert.True(await page.WaitForAsync("!document.body.innerText.includes('Configure Purge filtering rules') && document.body.innerText.toUpperCase().includes('SERVICE AUTH KEYS')", TimeSpan.FromSeconds(30))
                 && !await blaze.CircuitBrokenAsync(), $"leaving {purge} broke the page:\n" + await blaze.DumpAsync());
         }
+
+        // App › AppJobs: a service's queue is listed once the service is picked in the scope picker
+        var queue = "pickq" + Guid.NewGuid().ToString("N")[..6];
+        var (added, message, _) = await LRegistry.AppDistributedJobs.Add(spaceId, "pickersvc", queue, new Welbelio.Glow.API.Internal.Fiber.AppBus.Messages.DistributedJobs.AppJobDesc
+            { JobType = AppJobTypes.OneTime, Serializer = AppDataSerializer.Json, RequestData = "{}"u8.ToArray() }, null, CancellationToken.None);
+        Assert.True(added, message);
+        await page.EvaluateAsync($"Blazor.navigateTo('{dashboard}/App/AppJobs')");
+        Assert.True(await page.WaitForAsync("[...document.querySelectorAll('.mud-select label')].some(l => l.innerText.trim() == 'Scope')", TimeSpan.FromSeconds(30)), "no scope picker:\n" + await blaze.DumpAsync());
+        await blaze.SelectAsync("Scope", "pickersvc");
+        Assert.True(await page.WaitForTextAsync(queue, TimeSpan.FromSeconds(30)), "the service's queue is not listed:\n" + await blaze.DumpAsync());
     }
 
     /// <summary>The example service's hologram, compiled from its .pgproject with the example assembly built beside the tests.</summary>

@@ -97,30 +97,11 @@ public class Index : PageBase<MainViewModel>
     /// </summary>
     void AddServicePicker(RenderTreeBuilder builder, int sequence)
     {
-        if (ServiceName != null)
-            return;
-        builder.OpenRegion(sequence);
-        builder.OpenComponent<MudSelect<MainViewModel.ServiceInfo>>(0);
-        builder.AddComponentParameter(1, "Label", "Scope");
-        builder.AddComponentParameter(2, "Variant", Variant.Filled);
-        builder.AddComponentParameter(3, "Value", ViewModel.SelectedService);
-        builder.AddComponentParameter(4, "ValueChanged", EventCallback.Factory.Create<MainViewModel.ServiceInfo>(this, async s =>
-        {
-            ViewModel.SelectedService = s;
-            await ViewModel.LoadAsync();
-        }));
-        builder.AddComponentParameter(5, "ToStringFunc", (Func<MainViewModel.ServiceInfo, string>)(s => s?.Label ?? s?.Name));
-        builder.AddComponentParameter(6, "ChildContent", (RenderFragment)(items =>
-        {
-            foreach (var service in ViewModel.Services)
+        if (ServiceName == null)
+            ServicePicker.Add(builder, sequence, this, ViewModel.Services, ViewModel.SelectedService, s => s?.Label ?? s?.Name, async s =>
             {
-                items.OpenComponent<MudSelectItem<MainViewModel.ServiceInfo>>(0);
-                items.AddComponentParameter(1, "Value", service);
-                items.AddComponentParameter(2, "ChildContent", (RenderFragment)(t => t.AddContent(0, service.Label ?? service.Name)));
-                items.CloseComponent();
-            }
-        }));
-        builder.CloseComponent();
-        builder.CloseRegion();
+                ViewModel.SelectedService = s;
+                await ViewModel.LoadAsync();
+            });
     }
 }
