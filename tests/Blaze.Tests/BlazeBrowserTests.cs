@@ -1,12 +1,7 @@
-using System.Diagnostics;
 using System.Net.Http;
 using System.Net.WebSockets;
-using System.Text;
 using System.Text.Json;
-using Welbelio.Glow.Base.Blaze;
-using Welbelio.Glow.Blaze;
 using Xunit;
-using CreateConnectionViewModel = Welbelio.Glow.Base.Blaze.ViewModels.Pages.Login.CreateConnectionViewModel;
 
 namespace Lighthouse.Tests;
 
@@ -39,74 +34,23 @@ public sealed class BlazeBrowserTests
     [ChromiumFact]
     public async Task LoginPage_ConnectWithProfile_ShowsQuantumSpaces()
     {
-        var home = Path.Combine(fx.TempPath, "blaze-home");
-        var configHome = Path.Combine(home, ".config");
-        // the profile, where the app's LiteDB UserData.db is under this home
-        DB.dbPathName = Path.Combine(configHome, "Welbelio", "Glow", "Blaze", "UserData.db");
-        Directory.CreateDirectory(Path.GetDirectoryName(DB.dbPathName)!);
-        await CreateConnectionViewModel.CreateOrUpdate(new ConnectionDescriptor
-        {
-            Name = "fixture",
-            Hostname = "127.0.0.1",
-            Port = LighthouseFixture.ChannelPort,
-            Username = LighthouseFixture.AdminUsername,
-            PasswordHash = Welbelio.Glow.API.Internal.Lighthouse.Helpers.PasswordHash(LighthouseFixture.AdminPassword),
-            Directory = "/",
-            NotificationChannelToken = Guid.CreateVersion7(),
-        });
+        // the login page lists the profile; clicking it logs in and shows the quantum spaces
+        await using var blaze = await DashboardPagesTests.BlazeSession.StartAsync(fx, new());
+        var page = blaze.Page;
+        Assert.True(await page.WaitForTextAsync("Default", TimeSpan.FromSeconds(10)), "no quantum spaces after logging in:\n" + await blaze.DumpAsync());
 
-        var url = $"http://127.0.0.1:{LighthouseFixture.GetFreePort()}";
-        var app = Path.Combine(AppContext.BaseDirectory, "Welbelio.Glow.Blaze.Desktop.dll");
-        var blazeStart = new ProcessStartInfo("dotnet", [app]) { RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = AppContext.BaseDirectory };
-        blazeStart.Environment["HOME"] = home;
-        blazeStart.Environment["XDG_CONFIG_HOME"] = configHome;
-        blazeStart.Environment["PHOTINO_URLS"] = url;
-        using var blaze = Process.Start(blazeStart)!;
-        var output = new StringBuilder();
-        var served = new TaskCompletionSource();
-        blaze.OutputDataReceived += (_, e) => { lock (output) output.AppendLine(e.Data); if (e.Data?.Contains("is served at") == true) served.TrySetResult(); };
-        blaze.ErrorDataReceived += (_, e) => { lock (output) output.AppendLine(e.Data); };
-        blaze.BeginOutputReadLine();
-        blaze.BeginErrorReadLine();
-
-        var userData = Path.Combine(fx.TempPath, "chromium-" + Guid.NewGuid().ToString("N"));
-        var debugPort = LighthouseFixture.GetFreePort();
-        using var chromium = Process.Start(new ProcessStartInfo(ChromiumFactAttribute.ChromiumPath,
-        [
-            "--headless", "--no-sandbox", "--disable-gpu", "--disable-quic", "--no-first-run", "--disable-background-networking",
-            "--disable-component-update", "--disable-sync", "--user-data-dir=" + userData, "--remote-debugging-port=" + debugPort, "about:blank",
-        ]) { RedirectStandardOutput = true, RedirectStandardError = true })!;
-        try
-        {
-            await served.Task.WaitAsync(TimeSpan.FromSeconds(60));
-            await using var page = await DevToolsPage.ConnectAsync(debugPort);
-            await page.EvaluateAsync($"location.href = {JsonSerializer.Serialize(url + "/")}");
-
-            var login = await page.WaitForTextAsync("FIXTURE (ADMIN@127.0.0.1)", TimeSpan.FromSeconds(30));
-            Assert.True(login, "login page without the profile:\n" + await page.BodyTextAsync() + "\n" + output);
-            await page.EvaluateAsync("[...document.querySelectorAll('button')].find(b => b.innerText.includes('FIXTURE (ADMIN@')).click()");
-
-            var spaces = await page.WaitForTextAsync("Quantum Spaces", TimeSpan.FromSeconds(30)) && await page.WaitForTextAsync("Default", TimeSpan.FromSeconds(10));
-            Assert.True(spaces, "no quantum spaces after logging in:\n" + await page.BodyTextAsync() + "\n" + output);
-
-            // a service's page in the Default space: its metrics charts draw (sized through the host page's GetBoundingClientRect), console logs and analytics parts render
-            await page.EvaluateAsync("[...document.querySelectorAll('button')].find(b => b.innerText.toUpperCase().includes('DEFAULT')).click()");
-            var dashboard = await page.WaitForAsync("location.pathname.endsWith('/Dashboard')", TimeSpan.FromSeconds(30));
-            Assert.True(dashboard, "the Default space did not open:\n" + await page.BodyTextAsync() + "\n" + output);
-            await page.EvaluateAsync("Blazor.navigateTo(location.pathname + '/Service/ExampleService')");
-            var service = await page.WaitForTextAsync("Service 'ExampleService'", TimeSpan.FromSeconds(30))
-                && await page.WaitForAsync("[...document.querySelectorAll('svg polyline')].some(p => p.getAttribute('points')) && document.body.innerText.includes('Request Duration')", TimeSpan.FromSeconds(10));
-            await page.EvaluateAsync("[...document.querySelectorAll('.mud-tab')].find(t => t.innerText.toUpperCase().includes('CONSOLE LOGS')).click()");
-            service = service && await page.WaitForTextAsync("Include non-orphans", TimeSpan.FromSeconds(10));
-            await page.EvaluateAsync("[...document.querySelectorAll('.mud-tab')].find(t => t.innerText.toUpperCase().includes('ANALYTICS')).click()");
-            service = service && await page.WaitForTextAsync("Aggregation Period", TimeSpan.FromSeconds(10));
-            Assert.True(service, "the service page lacks its parts:\n" + await page.BodyTextAsync() + "\n" + output);
-        }
-        finally
-        {
-            try { chromium.Kill(true); } catch { }
-            try { blaze.Kill(true); } catch { }
-        }
+        // a service's page in the Default space: its metrics charts draw (sized through the host page's GetBoundingClientRect), console logs and analytics parts render
+        await page.EvaluateAsync("[...document.querySelectorAll('button')].find(b => b.innerText.toUpperCase().includes('DEFAULT')).click()");
+        var dashboard = await page.WaitForAsync("location.pathname.endsWith('/Dashboard')", TimeSpan.FromSeconds(30));
+        Assert.True(dashboard, "the Default space did not open:\n" + await blaze.DumpAsync());
+        await page.EvaluateAsync("Blazor.navigateTo(location.pathname + '/Service/ExampleService')");
+        var service = await page.WaitForTextAsync("Service 'ExampleService'", TimeSpan.FromSeconds(30))
+            && await page.WaitForAsync("[...document.querySelectorAll('svg polyline')].some(p => p.getAttribute('points')) && document.body.innerText.includes('Request Duration')", TimeSpan.FromSeconds(10));
+        await page.EvaluateAsync("[...document.querySelectorAll('.mud-tab')].find(t => t.innerText.toUpperCase().includes('CONSOLE LOGS')).click()");
+        service = service && await page.WaitForTextAsync("Include non-orphans", TimeSpan.FromSeconds(10));
+        await page.EvaluateAsync("[...document.querySelectorAll('.mud-tab')].find(t => t.innerText.toUpperCase().includes('ANALYTICS')).click()");
+        service = service && await page.WaitForTextAsync("Aggregation Period", TimeSpan.FromSeconds(10));
+        Assert.True(service, "the service page lacks its parts:\n" + await blaze.DumpAsync());
     }
 
     /// <summary>The first page of a Chromium started with --remote-debugging-port, over the DevTools protocol.</summary>

@@ -5,14 +5,12 @@ using Welbelio;
 using Welbelio.Glow.Base.Blaze;
 using Welbelio.Glow.Base.Logging;
 using Welbelio.Glow.Blaze;
-using Welbelio.Glow.Hologram.Compiler;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.HologramDescriptors;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
 using Xunit;
 using CreateConnectionViewModel = Welbelio.Glow.Base.Blaze.ViewModels.Pages.Login.CreateConnectionViewModel;
-using GlowProject = Welbelio.Glow.API.Internal.Project.Project;
 using KFiber = Welbelio.Glow.Fiber.Kaleidoscope.Fiber;
 using LRegistry = Welbelio.Glow.Lighthouse.Registry;
 using qSpaceManagement = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement;
@@ -42,7 +40,7 @@ public sealed class DashboardPagesTests(LighthouseFixture fx)
             Assert.True(created.IsSuccess, created.Message);
         }
         var spaceId = LRegistry.QuantumSpaces.Values.Single(q => q.Name == space).Id;
-        var hologramFile = await CompileExampleHologramAsync(tmp);
+        var hologramFile = await Glow.Tests.ExampleHologram.CompileAsync(tmp);
 
         // a ray of the Default space, as a service's logger sends it
         var defaultId = LRegistry.QuantumSpaces2.TryGetOrDefault("default", null)!.Id;
@@ -122,39 +120,6 @@ public sealed class DashboardPagesTests(LighthouseFixture fx)
         await blaze.SelectAsync("Scope", "pickersvc");
         Assert.True(await page.WaitForTextAsync(queue, TimeSpan.FromSeconds(30)), "the service's queue is not listed:\n" + await blaze.DumpAsync());
     }
-
-    /// <summary>The example service's hologram, compiled from its .pgproject with the example assembly built beside the tests.</summary>
-    static async Task<string> CompileExampleHologramAsync(string tmp)
-    {
-        var binDir = Path.Combine(tmp, "bin");
-        Directory.CreateDirectory(binDir);
-        foreach (var name in new[] { "ExampleService.dll", "Welbelio.Glow.SDK.Firefly.dll", "Welbelio.Glow.SDK.dll", "Welbelio.Glow.SDK.Fiber.dll", "Welbelio.dll" })
-            File.Copy(Path.Combine(AppContext.BaseDirectory, name), Path.Combine(binDir, name));
-        string? exampleDir = null;
-        for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null && exampleDir == null; dir = dir.Parent)
-            if (File.Exists(Path.Combine(dir.FullName, "examples", "ExampleService", "ExampleService.pgproject")))
-                exampleDir = Path.Combine(dir.FullName, "examples", "ExampleService");
-        exampleDir ??= Path.GetFullPath(Path.Combine(Path.GetDirectoryName(ThisFile())!, "..", "..", "examples", "ExampleService"));
-        var project = (await File.ReadAllTextAsync(Path.Combine(exampleDir, "ExampleService.pgproject"))).FromJSON<GlowProject>()!;
-        foreach (var build in project.Services.SelectMany(s => s.Builds))
-        {
-            build.BuildCommands = null;
-            build.AssemblyFilePath = "bin/ExampleService.dll";
-        }
-        foreach (var service in project.Services)
-            service.CSProjectFile = null;
-        var pgproject = Path.Combine(tmp, "ExampleService.pgproject");
-        await File.WriteAllTextAsync(pgproject, project.ToJSON());
-        using var compiler = new HologramCompiler();
-        var compiled = await compiler.Compile(pgproject, "Release", OutputDir: tmp);
-        Assert.True(compiled.Item2 != null, string.Join("\n", compiled.Item1.Select(m => m.Item2)));
-        var file = Path.Combine(tmp, "ExampleService.pghologram");
-        await using var fs = File.Create(file);
-        Assert.True(compiled.Item2.Serialize(fs, SelfContained: true));
-        return file;
-    }
-
-    static string ThisFile([System.Runtime.CompilerServices.CallerFilePath] string path = "") => path;
 
     /// <summary>The Blaze app with a stored profile for the fixture's Lighthouse, logged in (or on its login page), in headless Chromium.</summary>
     internal sealed class BlazeSession : IAsyncDisposable

@@ -1,11 +1,9 @@
 using Welbelio;
 using Welbelio.Glow.Base.Entities.Firefly;
-using Welbelio.Glow.Hologram.Compiler;
 using Welbelio.Glow.SDK.HologramDescriptors;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
 using Xunit;
-using GlowProject = Welbelio.Glow.API.Internal.Project.Project;
 using qSpaceManagement = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement;
 using Hail = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Hail;
 using GetHologram = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.GetHologram;
@@ -37,31 +35,12 @@ public sealed class DeployTests(LighthouseFixture fx)
         admin.Dispose();
 
         // the example's .pgproject, its build pointed at the example assembly built beside the tests
+        var hologramFile = await Glow.Tests.ExampleHologram.CompileAsync(tmp);
         var binDir = Path.Combine(tmp, "bin");
-        Directory.CreateDirectory(binDir);
-        foreach (var name in new[] { "ExampleService.dll", "Welbelio.Glow.SDK.Firefly.dll", "Welbelio.Glow.SDK.dll", "Welbelio.Glow.SDK.Fiber.dll", "Welbelio.dll" })
-            File.Copy(Path.Combine(AppContext.BaseDirectory, name), Path.Combine(binDir, name));
-        var project = (await File.ReadAllTextAsync(Path.Combine(FindExampleDir(), "ExampleService.pgproject"))).FromJSON<GlowProject>()!;
-        foreach (var build in project.Services.SelectMany(s => s.Builds))
-        {
-            build.BuildCommands = null;
-            build.AssemblyFilePath = "bin/ExampleService.dll";
-        }
-        foreach (var service in project.Services)
-            service.CSProjectFile = null;
-        var pgproject = Path.Combine(tmp, "ExampleService.pgproject");
-        await File.WriteAllTextAsync(pgproject, project.ToJSON());
-        using (var compiler = new HologramCompiler())
-        {
-            var compiled = await compiler.Compile(pgproject, "Release", OutputDir: tmp);
-            Assert.True(compiled.Item2 != null, string.Join("\n", compiled.Item1.Select(m => m.Item2)));
-            await using var fs = File.Create(Path.Combine(tmp, "ExampleService.pghologram"));
-            Assert.True(compiled.Item2.Serialize(fs, SelfContained: true));
-        }
 
         // deploy (no Firefly serves this space: the rollout is not waited for)
         var code = await Welbelio.Glow.Deployer.Program.Main([space, $"{LighthouseFixture.AdminUsername}:{LighthouseFixture.AdminPassword}",
-            Path.Combine(tmp, "ExampleService.pghologram"), "127.0.0.1", "-quiet", "-ignore_rollout"]).WaitAsync(TimeSpan.FromMinutes(2));
+            hologramFile, "127.0.0.1", "-quiet", "-ignore_rollout"]).WaitAsync(TimeSpan.FromMinutes(2));
         Assert.Equal(0, code);
         var deployed = Welbelio.Glow.Lighthouse.Registry.QuantumSpaces.Values.Single(q => q.Name == space);
         Assert.NotEqual(0, deployed.DeploymentId ?? 0);
@@ -94,18 +73,4 @@ public sealed class DeployTests(LighthouseFixture fx)
         foreach (var name in Directory.GetFiles(binDir).Select(Path.GetFileName))
             Assert.Equal(await File.ReadAllBytesAsync(Path.Combine(binDir, name!)), await File.ReadAllBytesAsync(Path.Combine(filesDir, name!)));
     }
-
-    static string FindExampleDir()
-    {
-        for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
-        {
-            var candidate = Path.Combine(dir.FullName, "examples", "ExampleService");
-            if (File.Exists(Path.Combine(candidate, "ExampleService.pgproject")))
-                return candidate;
-        }
-        // build outputs may live outside the tree (WB_SLOT): the tree is found from this file
-        return Path.GetFullPath(Path.Combine(SourceDir(), "..", "..", "examples", "ExampleService"));
-    }
-
-    static string SourceDir([System.Runtime.CompilerServices.CallerFilePath] string path = "") => Path.GetDirectoryName(path)!;
 }

@@ -9,7 +9,6 @@ using Welbelio.Glow.SDK.HologramDescriptors;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
 using Xunit;
-using GlowProject = Welbelio.Glow.API.Internal.Project.Project;
 using qSpaceManagement = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement;
 using AlertAddEdit = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Alerts.AddEdit;
 
@@ -90,40 +89,17 @@ public sealed class DeploymentAlertTests(LighthouseFixture fx)
     {
         var space = "alerts" + Guid.NewGuid().ToString("N")[..8];
         var tmp = Path.Combine(fx.TempPath, space);
-        var binDir = Path.Combine(tmp, "bin");
-        Directory.CreateDirectory(binDir);
         using (var admin = await fx.LoginAsAdminAsync())
         {
             var created = await ((CommonRPCChannelBase)admin.MainChannel).SendRequestAsync<qSpaceManagement.Create.Response>(
                 new qSpaceManagement.Create.Request { qSpaceName = space }, MessagePriority.HighPriority).AsTask().WaitAsync(TimeSpan.FromSeconds(30));
             Assert.True(created.IsSuccess, created.Message);
         }
-        foreach (var name in new[] { "ExampleService.dll", "Welbelio.Glow.SDK.Firefly.dll", "Welbelio.Glow.SDK.dll", "Welbelio.Glow.SDK.Fiber.dll", "Welbelio.dll" })
-            File.Copy(Path.Combine(AppContext.BaseDirectory, name), Path.Combine(binDir, name));
-        var exampleDir = Path.GetFullPath(Path.Combine(SourceDir(), "..", "..", "examples", "ExampleService"));
-        var project = (await File.ReadAllTextAsync(Path.Combine(exampleDir, "ExampleService.pgproject"))).FromJSON<GlowProject>()!;
-        foreach (var service in project.Services)
-        {
-            service.CSProjectFile = null;
-            foreach (var build in service.Builds)
-                (build.BuildCommands, build.AssemblyFilePath) = (null, "bin/ExampleService.dll");
-        }
-        var pgproject = Path.Combine(tmp, "ExampleService.pgproject");
-        await File.WriteAllTextAsync(pgproject, project.ToJSON());
-        using (var compiler = new Welbelio.Glow.Hologram.Compiler.HologramCompiler())
-        {
-            var compiled = await compiler.Compile(pgproject, "Release", OutputDir: tmp);
-            Assert.True(compiled.Item2 != null, string.Join("\n", compiled.Item1.Select(m => m.Item2)));
-            await using var fs = File.Create(Path.Combine(tmp, "ExampleService.pghologram"));
-            Assert.True(compiled.Item2.Serialize(fs, SelfContained: true));
-        }
         var code = await Welbelio.Glow.Deployer.Program.Main([space, $"{LighthouseFixture.AdminUsername}:{LighthouseFixture.AdminPassword}",
-            Path.Combine(tmp, "ExampleService.pghologram"), "127.0.0.1", "-quiet", "-ignore_rollout"]).WaitAsync(TimeSpan.FromMinutes(2));
+            await Glow.Tests.ExampleHologram.CompileAsync(tmp), "127.0.0.1", "-quiet", "-ignore_rollout"]).WaitAsync(TimeSpan.FromMinutes(2));
         Assert.Equal(0, code);
         return Registry.QuantumSpaces.Values.Single(q => q.Name == space);
     }
-
-    static string SourceDir([System.Runtime.CompilerServices.CallerFilePath] string path = "") => Path.GetDirectoryName(path)!;
 
     /// <summary>
     /// An SMTP listener on loopback that accepts any login and keeps each message (envelope and

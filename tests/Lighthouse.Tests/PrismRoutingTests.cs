@@ -102,7 +102,7 @@ public sealed partial class PrismRoutingTests : IClassFixture<PrismFireflyFixtur
 
         // deploy: the Deployer compiles the .pgproject and rolls it out to Firefly
         var (code, output) = await RunAsync("dotnet", [Path.Combine(AppContext.BaseDirectory, "Welbelio.Glow.Deployer.dll"), space,
-            $"{LighthouseFixture.AdminUsername}:{LighthouseFixture.AdminPassword}", Path.Combine(FindExampleDir(), "ExampleService.pgproject"), "127.0.0.1"], TimeSpan.FromMinutes(4));
+            $"{LighthouseFixture.AdminUsername}:{LighthouseFixture.AdminPassword}", Path.Combine(Glow.Tests.ExampleHologram.FindExampleDir(), "ExampleService.pgproject"), "127.0.0.1"], TimeSpan.FromMinutes(4));
         Assert.True(code == 0 && output.Contains("Deployment completed successfully"), $"Deployer failed ({code}):\n{output}");
 
         using var http = new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{prism.HttpPort}/") };
@@ -152,18 +152,6 @@ public sealed partial class PrismRoutingTests : IClassFixture<PrismFireflyFixtur
         }
         Assert.NotNull(served);
         Assert.Equal("CN=localhost", served!.Subject);
-    }
-
-    static string FindExampleDir()
-    {
-        for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
-        {
-            var candidate = Path.Combine(dir.FullName, "examples", "ExampleService");
-            if (File.Exists(Path.Combine(candidate, "ExampleService.pgproject")))
-                return candidate;
-        }
-        // build outputs may live outside the tree (WB_SLOT): the tree is found from this file
-        return Path.GetFullPath(Path.Combine(SourceDir(), "..", "..", "examples", "ExampleService"));
     }
 
     static string SourceDir([System.Runtime.CompilerServices.CallerFilePath] string path = "") => Path.GetDirectoryName(path)!;

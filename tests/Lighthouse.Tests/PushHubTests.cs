@@ -85,7 +85,7 @@ public sealed partial class PrismRoutingTests
         admin.Dispose();
 
         var (code, output) = await RunAsync("dotnet", [Path.Combine(AppContext.BaseDirectory, "Welbelio.Glow.Deployer.dll"), space,
-            $"{LighthouseFixture.AdminUsername}:{LighthouseFixture.AdminPassword}", Path.Combine(FindExampleDir(), "ExampleService.pgproject"), "127.0.0.1"], TimeSpan.FromMinutes(4));
+            $"{LighthouseFixture.AdminUsername}:{LighthouseFixture.AdminPassword}", Path.Combine(Glow.Tests.ExampleHologram.FindExampleDir(), "ExampleService.pgproject"), "127.0.0.1"], TimeSpan.FromMinutes(4));
         Assert.True(code == 0 && output.Contains("Deployment completed successfully"), $"Deployer failed ({code}):\n{output}");
 
         // the service answers once Prism knows the deployment and Firefly runs it

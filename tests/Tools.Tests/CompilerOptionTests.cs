@@ -3,7 +3,6 @@ using Welbelio.Glow.Base.MsgPack;
 using Welbelio.Glow.SDK.HologramDescriptors;
 using Welbelio;
 using Xunit;
-using GlowProject = Welbelio.Glow.API.Internal.Project.Project;
 
 namespace Tools.Tests;
 
@@ -18,20 +17,7 @@ public partial class ToolsTests
         try
         {
             // the example's .pgproject, pointed at the already built assembly
-            var project = (await File.ReadAllTextAsync(Path.Combine(RepoRoot, "examples", "ExampleService", "ExampleService.pgproject"))).FromJSON<GlowProject>()!;
-            Directory.CreateDirectory(Path.Combine(tmp, "bin"));
-            copyExampleService(Path.Combine(tmp, "bin"));
-            foreach (var srv in project.Services)
-            {
-                srv.CSProjectFile = null;
-                foreach (var b in srv.Builds)
-                {
-                    b.BuildCommands = null;
-                    b.AssemblyFilePath = "bin/ExampleService.dll";
-                }
-            }
-            var pgproject = Path.Combine(tmp, "ExampleService.pgproject");
-            await File.WriteAllTextAsync(pgproject, project.ToJSON());
+            var pgproject = await Glow.Tests.ExampleHologram.WriteProjectAsync(tmp);
 
             var outFile = Path.Combine(tmp, "v42.pghologram");
             var (code, log) = await runCompilerAsync(pgproject, outFile, "-DeploymentVersion:42");

@@ -6,7 +6,6 @@ using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.HologramDescriptors;
 using Welbelio;
 using Xunit;
-using GlowProject = Welbelio.Glow.API.Internal.Project.Project;
 
 namespace Tools.Tests;
 
@@ -55,22 +54,7 @@ public partial class ToolsTests
         try
         {
             // The example's own .pgproject, pointed at the already built assembly (no dotnet build in here).
-            var project = (await File.ReadAllTextAsync(Path.Combine(RepoRoot, "examples", "ExampleService", "ExampleService.pgproject"))).FromJSON<GlowProject>();
-            Assert.NotNull(project);
-            var binDir = Path.Combine(tmp, "bin");
-            Directory.CreateDirectory(binDir);
-            copyExampleService(binDir);
-            foreach (var srv in project.Services)
-            {
-                srv.CSProjectFile = null;
-                foreach (var b in srv.Builds)
-                {
-                    b.BuildCommands = null;
-                    b.AssemblyFilePath = "bin/ExampleService.dll";
-                }
-            }
-            var pgproject = Path.Combine(tmp, "ExampleService.pgproject");
-            await File.WriteAllTextAsync(pgproject, project.ToJSON());
+            var pgproject = await Glow.Tests.ExampleHologram.WriteProjectAsync(tmp);
 
             using var compiler = new HologramCompiler();
             var result = await compiler.Compile(pgproject, "Release", OutputDir: tmp);
