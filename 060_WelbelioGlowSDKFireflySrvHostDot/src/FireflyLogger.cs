@@ -58,7 +58,7 @@ internal sealed class FireflyLogger : ILogger
 
         if (!isConsoleCapture)
         {
-            var console = (Console.Out as StdOutCaptureTextWriter)?._out ?? Console.Out;
+            var console = Program.StdOutCaptureTextWriter?._out ?? Console.Out;
             console.WriteLine($"{logLevel}: {category}: {message}{(exception is null ? null : Environment.NewLine + exception)}");
         }
 

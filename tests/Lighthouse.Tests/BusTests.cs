@@ -211,7 +211,7 @@ public sealed class BusTests(LighthouseFixture fx)
     }
 
     [Fact]
-    public async Task AppLog_SentOnTheLoggingBus_IsStoredUnderItsRay_WithItsWholeException()
+    public async Task AppLog_SentOnTheLoggingBus_IsStoredUnderItsRay_WithItsWholeExceptionAndProperty()
     {
         var qs = DefaultSpace();
         await using var fiber = await StartAppFiberAsync(qs.Id, "logsvc");
@@ -219,10 +219,13 @@ public sealed class BusTests(LighthouseFixture fx)
         var text = "app log " + Guid.NewGuid().ToString("N");
         // an exception's text longer than the 256 characters kept as plain text
         var exception = new { Message = text, StackTrace = string.Concat(Enumerable.Range(0, 30).Select(i => $"   at Frame{i}()\n")) }.ToJSON();
+        // a property value longer than the 1024 characters kept as plain text
+        var value = string.Concat(Enumerable.Range(0, 100).Select(i => $"value {i} of {text}; "));
 
         // as SrvHost's logger sends it
         await using (var logging = new EntityLoggingService(fiber, false))
-            Assert.NotNull(logging.SubmitLog(Microsoft.Extensions.Logging.LogLevel.Warning, qs.Id, "logsvc", photon, "Tests", text, moduleName: "mod", actionName: "act", exceptionJson: exception));
+            Assert.NotNull(logging.SubmitLog(Microsoft.Extensions.Logging.LogLevel.Warning, qs.Id, "logsvc", photon, "Tests", text, moduleName: "mod", actionName: "act", exceptionJson: exception,
+                properties: new() { ["long"] = value }));
 
         // read as Blaze reads a ray
         var entries = await ReadRayAsync(qs.Id, photon.RayId.ToString(), TimeSpan.FromSeconds(20));
@@ -230,6 +233,7 @@ public sealed class BusTests(LighthouseFixture fx)
         Assert.Equal(Microsoft.Extensions.Logging.LogLevel.Warning, entry.LogLevel);
         Assert.Equal("Tests", entry.Category);
         Assert.Equal(exception, entry.Exception);
+        Assert.Equal(value, entry.Properties["long"]);
         var meta = entries.Metadata![entry.MetadataId];
         Assert.Equal("logsvc", meta.ServiceName);
         Assert.Equal("act", meta.ActionName);

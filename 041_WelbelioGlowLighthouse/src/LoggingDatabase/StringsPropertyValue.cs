@@ -56,7 +56,7 @@ public class StringsPropertyValue : IStringsEntry64, ICompressedStringsEntry
     /// that constant.
     /// </summary>
     [MaxLength(1024)]
-    public string String { get; set; } = null!;
+    public string? String { get; set; }
 
     /// <summary>
     /// Null when there is no compressed form. The literal must be kept equal to

@@ -281,6 +281,132 @@ internal sealed partial class LogDBWriter
             dbRay.Exit_TotalDuration = info.exit_TotalDuration;
         }
     }
+    // This method fetches or creates a unique 32-bit integer ID for a given Metadata structure.
+    // It checks the request queue first to prevent race conditions, then the memory-cached values,
+    // and finally queries or inserts the unique record in the database.
+    private async ValueTask<int?> getMetadataId(Metadata metadata)
+    {
+        // The per-thread set is read once, before any await, so later steps use the set of the
+        // thread that started the call even if they resume on another thread. A thread without a
+        // set yet gets its own on first use.
+        var dbWriterSets = Thread.GetData(Thread.GetNamedDataSlot("LogDbSets")) as cachedProcessingSets;
+        if (dbWriterSets == null) Thread.SetData(Thread.GetNamedDataSlot("LogDbSets"), dbWriterSets = new cachedProcessingSets());
+        Debug.Assert(dbWriterSets != null);
+
+        // Orphans skip the shared cache and are resolved only through this thread's pending
+        // requests.
+        if (metadata.IsOrphan)
+        {
+            lock (dbWriterSets.MetadataId_Requests)
+                if (dbWriterSets.MetadataId_Requests.TryGetValue(metadata, out var requestedId))
+                    return requestedId;
+        }
+        else
+        {
+            var cachedResult = memCache_MetadataId.GetOrDefault(metadata);
+            if (cachedResult != null)
+                return cachedResult;
+
+            lock (dbWriterSets.MetadataId_Requests)
+                if (dbWriterSets.MetadataId_Requests.TryGetValue(metadata, out var requestedId))
+                    return requestedId;
+        }
+
+
+        await using var dbCtx = newDBContext();
+
+        int? metadataId;
+
+        unchecked
+        {
+            if (metadata.IsOrphan)
+            {
+                // Orphan ids are never stored in or read from the database or the shared cache.
+                // They always fall between -1,000,001 and -2,147,483,647, so they are always
+                // negative. Only the per-thread request dictionary reuses one for an equal orphan
+                // metadata.
+                metadataId = -1 - Random.Shared.Next(1_000_000, int.MaxValue);
+            }
+            else
+            {
+                await OptimizeDBContextForWrite(dbCtx);
+
+                metadataId = await _efcompiled_GetMetadataId(dbCtx, false, metadata.ServiceName, metadata.ModuleName, metadata.ActionName, metadata.EntityType, metadata.EntityId);
+
+                if (metadataId == null)
+                {
+                    var newMetadata = new LogEntryMetadata
+                    {
+                        ServiceName = metadata.ServiceName!,
+                        ModuleName  = metadata.ModuleName!,
+                        ActionName  = metadata.ActionName!,
+                        EntityType = metadata.EntityType!,
+                        EntityId = metadata.EntityId!,
+                    };
+
+                    var duplicateSuccessfulAttempts = 0;
+                    do
+                    {
+                        dbCtx.LogEntryMetadata.Add(newMetadata);
+                        try
+                        {
+                            var tmp = await dbCtx.SaveChangesAsync();
+                            Debug.Assert(tmp >= 0);
+
+                            metadataId = newMetadata.Id;
+                            duplicateSuccessfulAttempts = 0;
+                            break;
+                        }
+                        catch (Exception exc)
+                        {
+                            try
+                            {
+                                // A failed save may mean another writer inserted the same metadata
+                                // first. If the row is now found, its id is used and the failure
+                                // is dropped.
+                                var lookupMetadataId = await _efcompiled_GetMetadataId(dbCtx, false, metadata.ServiceName, metadata.ModuleName, metadata.ActionName, metadata.EntityType, metadata.EntityId);
+
+                                if (lookupMetadataId == null)
+                                {
+                                    ++duplicateSuccessfulAttempts;
+                                    if (duplicateSuccessfulAttempts == int.MaxValue)
+                                        throw new Exception("Returning infinite duplicate_successful_attempts. aborting for safety. (shouldn't reach this)");
+
+                                    // Retries only on database errors, for at most 10 save
+                                    // attempts in all. Any other exception, or a tenth failure,
+                                    // rethrows the original exception. A failure of the lookup
+                                    // itself also surfaces the original exception.
+                                    if (exc is DbUpdateException or System.Data.Common.DbException && duplicateSuccessfulAttempts < 10)
+                                        continue;
+                                    throw;
+                                }
+
+                                duplicateSuccessfulAttempts = 0;
+                                metadataId = lookupMetadataId;
+                                break;
+                            }
+                            catch
+                            {
+                                throw exc;
+                            }
+                        }
+                    } while (true);
+                }
+            }
+        }
+
+        if (!metadata.IsOrphan)
+        {
+            // Non-orphan ids go to the shared cache. Every id is also recorded as a pending
+            // request, with null stored as 0.
+            memCache_MetadataId.Set(metadata, metadataId);
+        }
+
+        lock (dbWriterSets.MetadataId_Requests)
+            dbWriterSets.MetadataId_Requests[metadata] = metadataId.GetValueOrDefault(); 
+
+        return metadataId;
+    }
     // Lookups a string value id in the database by its unique hash 128-bit combined code.
     public static async ValueTask<int?> getStringId32<T>(StringKey key, int maxLength, FixedSizeCache<StringKeyCodes, int?> memCache, Func<dbLoggingSchemaContext, long, long, Task<int?>> accessor)
         where T : class, IStringsEntry32, new()
@@ -357,6 +483,74 @@ internal sealed partial class LogDBWriter
         return stringId;
     }
 
+    // Lookups a string value id in the database by its unique hash 128-bit combined code.
+    public static async ValueTask<long?> getStringId64<T>(StringKey key, int maxLength, FixedSizeCache<StringKeyCodes, long?> memCache, Func<dbLoggingSchemaContext, long, long, Task<long?>> accessor)
+        where T : class, IStringsEntry64, new()
+    {
+        var keyCodes = key;
+        var keyCodes2 = new StringKeyCodes(key.HashCode1, key.HashCode2);
+
+        var cachedId = memCache.GetOrDefault(keyCodes2);
+        if (cachedId != null)
+            return cachedId;
+
+        await using var dbCtx = newDBContext();
+        await OptimizeDBContextForWrite(dbCtx);
+
+        var stringId = await accessor(dbCtx, keyCodes.HashCode1, keyCodes.HashCode2);
+
+        if (stringId == null) // new entry
+        {
+            Debug.Assert(key.StringValue != null);
+            var dbString = new T { Hashcode1 = keyCodes.HashCode1, Hashcode2 = keyCodes.HashCode2, String = key.StringValue.AsSpan()[..Math.Min(key.StringValue.Length, maxLength)].ToString() };
+
+            var duplicateSuccessfulAttempts = 0;
+            do
+            {
+                try
+                {
+                    dbCtx.Add(dbString);
+                    var tmp = await dbCtx.SaveChangesAsync();
+                    Debug.Assert(tmp >= 0);
+
+                    stringId = dbString.Id;
+                    duplicateSuccessfulAttempts = 0;
+                    break;
+                }
+                catch (Exception exc)
+                {
+                    try
+                    {
+                        var lookupId = await accessor(dbCtx, keyCodes.HashCode1, keyCodes.HashCode2);
+                        
+                        if (lookupId == null)
+                        {
+                            ++duplicateSuccessfulAttempts;
+                            if (duplicateSuccessfulAttempts == int.MaxValue)
+                                throw new Exception("Returning infinite duplicate_successful_attempts. aborting for safety. (shouldn't reach this)");
+
+                            if (exc is DbUpdateException or System.Data.Common.DbException && duplicateSuccessfulAttempts < 10)
+                                continue;
+
+                            throw;
+                        }
+
+                        duplicateSuccessfulAttempts = 0;
+                        stringId = lookupId;
+                        break;
+                    }
+                    catch
+                    {
+                        throw exc;
+                    }
+                }
+            } while (true);
+        }
+        
+        memCache.Set(keyCodes2, stringId);
+
+        return stringId;
+    }
 
     #region string id helpers
 

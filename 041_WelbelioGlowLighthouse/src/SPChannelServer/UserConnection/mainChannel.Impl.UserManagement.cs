@@ -199,7 +199,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
 					targetUser.Email = req.Email;
 					targetUser.Username = reqUserName;
-					targetUser.Name = req.Name;
+					targetUser.Name = reqName;
 					targetUser.Description = req.Description?.Clamp(1014);
 					targetUser.PushNotifications = req.PushNotifications;
 					targetUser.EmailNotifications = req.EmailNotifications;

@@ -34,6 +34,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
                     p.LogEntryId,
                     Key = p.Key.String,
                     Value = p.Value.String,
+                    ValueCompressed = p.Value.CompressedString,
                 })
                 .ToListAsync(Request2.cancellationToken);
 
@@ -49,7 +50,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 
                 // If one entry has the same key twice, the indexer keeps the last row read and
                 // does not throw as Add would.
-                inner[p.Key] = p.Value;
+                inner[p.Key] = p.ValueCompressed != null ? p.ValueCompressed.DecompressString() : p.Value;
             }
 
             return dict;

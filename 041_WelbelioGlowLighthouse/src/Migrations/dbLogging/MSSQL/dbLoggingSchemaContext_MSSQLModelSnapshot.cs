@@ -5898,7 +5898,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.MSSQL
                         .HasColumnType("bigint");
 
                     b.Property<string>("String")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("nvarchar(1024)");
 

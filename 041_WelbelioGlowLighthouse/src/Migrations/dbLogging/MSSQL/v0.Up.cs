@@ -185,7 +185,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.MSSQL
                         .Annotation("SqlServer:Identity", "1, 1"),
                     Hashcode1 = table.Column<long>(type: "bigint", nullable: false),
                     Hashcode2 = table.Column<long>(type: "bigint", nullable: false),
-                    String = table.Column<string>(type: "nvarchar(1024)", maxLength: 1024, nullable: false),
+                    String = table.Column<string>(type: "nvarchar(1024)", maxLength: 1024, nullable: true),
                     CompressedString = table.Column<byte[]>(type: "varbinary(max)", maxLength: 65536, nullable: true)
                 },
                 constraints: table =>

@@ -216,7 +216,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.MySql
                         .Annotation("MySql:ValueGenerationStrategy", MySqlValueGenerationStrategy.IdentityColumn),
                     Hashcode1 = table.Column<long>(type: "bigint", nullable: false),
                     Hashcode2 = table.Column<long>(type: "bigint", nullable: false),
-                    String = table.Column<string>(type: "varchar(1024)", maxLength: 1024, nullable: false)
+                    String = table.Column<string>(type: "varchar(1024)", maxLength: 1024, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     CompressedString = table.Column<byte[]>(type: "longblob", maxLength: 65536, nullable: true)
                 },

@@ -12674,7 +12674,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.MySql
                         .HasColumnType("bigint");
 
                     b.Property<string>("String")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("varchar(1024)");
 

@@ -186,7 +186,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.PostgreSQL
                         .Annotation("Npgsql:ValueGenerationStrategy", NpgsqlValueGenerationStrategy.IdentityByDefaultColumn),
                     Hashcode1 = table.Column<long>(type: "bigint", nullable: false),
                     Hashcode2 = table.Column<long>(type: "bigint", nullable: false),
-                    String = table.Column<string>(type: "character varying(1024)", maxLength: 1024, nullable: false),
+                    String = table.Column<string>(type: "character varying(1024)", maxLength: 1024, nullable: true),
                     CompressedString = table.Column<byte[]>(type: "bytea", maxLength: 65536, nullable: true)
                 },
                 constraints: table =>

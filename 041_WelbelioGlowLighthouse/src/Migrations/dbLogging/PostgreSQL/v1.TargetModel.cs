@@ -12674,7 +12674,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.PostgreSQL
                         .HasColumnType("bigint");
 
                     b.Property<string>("String")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("character varying(1024)");
 

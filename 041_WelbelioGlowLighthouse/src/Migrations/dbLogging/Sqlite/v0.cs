@@ -181,7 +181,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
                         .Annotation("Sqlite:Autoincrement", true),
                     Hashcode1 = table.Column<long>(type: "INTEGER", nullable: false),
                     Hashcode2 = table.Column<long>(type: "INTEGER", nullable: false),
-                    String = table.Column<string>(type: "TEXT", maxLength: 1024, nullable: false),
+                    String = table.Column<string>(type: "TEXT", maxLength: 1024, nullable: true),
                     CompressedString = table.Column<byte[]>(type: "BLOB", maxLength: 65536, nullable: true)
                 },
                 constraints: table =>

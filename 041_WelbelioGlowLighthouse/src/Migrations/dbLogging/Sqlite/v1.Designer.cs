@@ -12349,7 +12349,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("String")
-                        .IsRequired()
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
