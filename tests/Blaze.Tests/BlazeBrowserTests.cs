@@ -53,6 +53,17 @@ public sealed class BlazeBrowserTests
         Assert.True(service, "the service page lacks its parts:\n" + await blaze.DumpAsync());
     }
 
+    [ChromiumFact]
+    public async Task LogOut_ShowsLoginPage_WithoutError()
+    {
+        // Log Out goes through the Disconnected page back to the login page; the click handler's 5 s wait must not end in an error
+        await using var blaze = await DashboardPagesTests.BlazeSession.StartAsync(fx, new());
+        await blaze.Page.EvaluateAsync("document.querySelector('button[title=\"Log Out\"]').click()");
+        Assert.True(await blaze.Page.WaitForTextAsync("FIXTURE (ADMIN@127.0.0.1)", TimeSpan.FromSeconds(10)), "no login page after Log Out:\n" + await blaze.DumpAsync());
+        await Task.Delay(TimeSpan.FromSeconds(6));
+        Assert.False(await blaze.CircuitBrokenAsync(), "Log Out ended in an error:\n" + await blaze.DumpAsync());
+    }
+
     /// <summary>The first page of a Chromium started with --remote-debugging-port, over the DevTools protocol.</summary>
     internal sealed class DevToolsPage : IAsyncDisposable
     {

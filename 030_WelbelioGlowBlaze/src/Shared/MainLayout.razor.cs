@@ -41,6 +41,16 @@ public partial class MainLayout : IBreadcrumbUpdateListener, IChannelEventListen
         base.OnInitialized();
         BreadcrumbService?.AddListener(this);
         ConnectionManager?.AddListener(this);
+        Registry.OnDisconnected += ShowDisconnectedPage;
+    }
+
+    /// <summary>
+    /// Raised by the connection's close handler, off the renderer's context: shows the
+    /// Disconnected page, which ends a requested logout or tells of a lost connection.
+    /// </summary>
+    private void ShowDisconnectedPage()
+    {
+        InvokeAsync(() => NavigationManager.NavigateTo("/Disconnected")).IgnoreWarning();
     }
 
     private async Task btn_Logout_Click()
@@ -96,6 +106,7 @@ public partial class MainLayout : IBreadcrumbUpdateListener, IChannelEventListen
     {
         BreadcrumbService?.RemoveListener(this);
         ConnectionManager?.RemoveListener(this);
+        Registry.OnDisconnected -= ShowDisconnectedPage;
     }
 
     public async ValueTask Handle_SystemChannel_MessageReceived(IChannel channel, IConnection Connection, CommonRPCChannel Channel, object Message)
