@@ -39,13 +39,13 @@ public sealed class BlazeBrowserTests
         var page = blaze.Page;
         Assert.True(await page.WaitForTextAsync("Default", TimeSpan.FromSeconds(10)), "no quantum spaces after logging in:\n" + await blaze.DumpAsync());
 
-        // a service's page in the Default space: its metrics charts draw (sized through the host page's GetBoundingClientRect), console logs and analytics parts render
+        // a service's page in the Default space: its metrics charts draw (sized through the host page's GetBoundingClientRect) with values on their y axes, console logs and analytics parts render
         await page.EvaluateAsync("[...document.querySelectorAll('button')].find(b => b.innerText.toUpperCase().includes('DEFAULT')).click()");
         var dashboard = await page.WaitForAsync("location.pathname.endsWith('/Dashboard')", TimeSpan.FromSeconds(30));
         Assert.True(dashboard, "the Default space did not open:\n" + await blaze.DumpAsync());
         await page.EvaluateAsync("Blazor.navigateTo(location.pathname + '/Service/ExampleService')");
         var service = await page.WaitForTextAsync("Service 'ExampleService'", TimeSpan.FromSeconds(30))
-            && await page.WaitForAsync("[...document.querySelectorAll('svg polyline')].some(p => p.getAttribute('points')) && document.body.innerText.includes('Request Duration')", TimeSpan.FromSeconds(10));
+            && await page.WaitForAsync("[...document.querySelectorAll('svg polyline')].some(p => p.getAttribute('points')) && document.body.innerText.includes('Request Duration') && [...document.querySelectorAll('svg text[font-size=\"12\"]')].some(t => t.textContent)", TimeSpan.FromSeconds(10));
         await page.EvaluateAsync("[...document.querySelectorAll('.mud-tab')].find(t => t.innerText.toUpperCase().includes('CONSOLE LOGS')).click()");
         service = service && await page.WaitForTextAsync("Include non-orphans", TimeSpan.FromSeconds(10));
         await page.EvaluateAsync("[...document.querySelectorAll('.mud-tab')].find(t => t.innerText.toUpperCase().includes('ANALYTICS')).click()");
