@@ -365,6 +365,11 @@ namespace Welbelio.Glow.Firefly
                                                 }
                                             }
 
+                                            // The services Lighthouse marks disabled; a change makes the reload below stop or start their hosts.
+                                            var disabledServices = qsp.Services?.Where(kv => !kv.Value.IsEnabled).Select(kv => kv.Key).ToHashSet(StringComparer.OrdinalIgnoreCase) ?? [];
+                                            if (!disabledServices.SetEquals(qSpaceInfo.DisabledServices))
+                                                (qSpaceInfo.DisabledServices, qSpaceInfo.DisabledServicesChanged) = (disabledServices, true);
+
                                             global::Welbelio.Glow.SDK.Hologram? hologram = null;
                                             // The hologram is fetched only when the coordinator
                                             // flags it as fresh; otherwise null is passed to the

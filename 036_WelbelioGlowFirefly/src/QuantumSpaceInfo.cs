@@ -27,6 +27,11 @@ internal sealed class QuantumSpaceInfo
     public bool IsDevelopment => Hologram is not null && Hologram.QuantumSpaceType == QuantumSpaceTypes.Development;
     public AsyncLocker locker = new();
     public readonly DictionaryTS<string, ServiceSupervisor> Supervisors = new(StringComparer.OrdinalIgnoreCase);
+    /// <summary>
+    /// The services Lighthouse's hail marks disabled: their hosts do not run here. A change is picked up by the next reload.
+    /// </summary>
+    public HashSet<string> DisabledServices = new(StringComparer.OrdinalIgnoreCase);
+    public bool DisabledServicesChanged;
     readonly DictionaryTS<string, ServiceLogger> ServiceLogs = new(StringComparer.OrdinalIgnoreCase);
     public readonly ServiceLogger Logger;
     bool? wasEnabled;
@@ -170,6 +175,8 @@ internal sealed class QuantumSpaceInfo
 		// unchanged.
 		if (wantEnabled && reqHologram?.FireflySchema?.Services is not null && reqHologram.FireflySchema.Services.Count != Supervisors.Count)
 		    hasChanges = true;
+		hasChanges |= wantEnabled && DisabledServicesChanged;
+		DisabledServicesChanged = false;
 
 		if (reqHologram is not null && curHolo != reqHologram)
 		{
@@ -258,6 +265,8 @@ internal sealed class QuantumSpaceInfo
 		    // supervisor for them is removed below.
 		    if (services.Any(s => s.ServiceHost == ServiceHosts.Self_Hosted))
 			services = services.WhereNot(s => s.ServiceHost == ServiceHosts.Self_Hosted).ToList();
+		    // nor are disabled ones: their supervisors are removed too, and deployed again once enabled
+		    services = services.WhereNot(s => DisabledServices.Contains(s.Name)).ToList();
 		}
 
 		if (services is not null)

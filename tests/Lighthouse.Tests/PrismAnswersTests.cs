@@ -3,14 +3,15 @@ using System.Text;
 using System.Text.Json;
 using Welbelio.Glow.Lighthouse;
 using Xunit;
+using EnableDisable = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.EnableDisable;
 
 namespace Lighthouse.Tests;
 
 /// <summary>
 /// Prism's answers for the example service deployed in the push hub tests' space (a refused body,
 /// unknown paths) and its logging to Lighthouse (the request's ray, client log lines posted with
-/// the token the request was issued). Part of PrismRoutingTests, so it shares that class's Prism
-/// and Firefly.
+/// the token the request was issued), and a service disabled on Blaze's Services page. Part of
+/// PrismRoutingTests, so it shares that class's Prism and Firefly.
 /// </summary>
 public sealed partial class PrismRoutingTests
 {
@@ -62,6 +63,25 @@ public sealed partial class PrismRoutingTests
             if (entries.Any(e => e.Message?.StartsWith("Response completed.") == true) && entries.Any(e => e.Message == line && e.Category == "Client"))
                 break;
             Assert.True(DateTime.UtcNow < until, "ray entries: " + string.Join(" | ", entries.Select(e => e.Message)));
+        }
+    }
+
+    [Fact]
+    public async Task PrismAnswers_503_for_a_disabled_service_and_200_once_it_is_enabled_again()
+    {
+        using var http = await ExampleHttpAsync();
+        http.Timeout = TimeSpan.FromSeconds(3);
+        await using var admin = await fx.LoginAsAdminAsync();
+        var channel = await BusTests.OpenQuantumSpaceChannelAsync(admin, Registry.QuantumSpaces2[await PushSpaceAsync()].Id);
+        foreach (var (enable, status) in new[] { (false, HttpStatusCode.ServiceUnavailable), (true, HttpStatusCode.OK) })
+        {
+            // the request of Blaze's Services page Disable / Enable
+            var rsp = await channel.SendRequestAsync<EnableDisable.Response>(new EnableDisable.Request { ServiceName = "ExampleService", Enable = enable }).AsTask().WaitAsync(TimeSpan.FromSeconds(30));
+            Assert.True(rsp.IsSuccess, rsp.Message);
+            HttpStatusCode got = 0;
+            for (var until = DateTime.UtcNow.AddSeconds(90); DateTime.UtcNow < until && got != status; await Task.Delay(500))
+                try { got = (await http.GetAsync("ExampleService/Greeting/Status")).StatusCode; } catch (TaskCanceledException) { }
+            Assert.Equal(status, got);
         }
     }
 

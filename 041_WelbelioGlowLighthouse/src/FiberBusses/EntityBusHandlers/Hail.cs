@@ -26,7 +26,8 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.EntityBusHandlers
         /// <summary>
         /// Registers the hailing entity (its row in dbMaster and its runtime timestamp) and answers
         /// with the anomaly detector configs (cached for 10 s) and the enabled quantum spaces the
-        /// entity serves (all of them, or only ServeOnlyQuantumSpace when it is set).
+        /// entity serves (all of them, or only ServeOnlyQuantumSpace when it is set), each with its
+        /// services' IsEnabled.
         /// </summary>
         public static async Task<Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Hail.Response> Handle(Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Hail.Request req, CancellationToken cancellationToken)
         {
@@ -66,7 +67,7 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.EntityBusHandlers
 
             Registry.EntityManager.UpdateEntityTimestamp(entityId, entityType);
 
-            var spacesQuery = db.QuantumSpaces.Include(q => q.Children).Include(q => q.QuantumSpaceDomains).ThenInclude(d => d.Certificate).Include(q => q.IPFilters).Where(q => q.IsEnabled);
+            var spacesQuery = db.QuantumSpaces.Include(q => q.Children).Include(q => q.QuantumSpaceDomains).ThenInclude(d => d.Certificate).Include(q => q.IPFilters).Include(q => q.Services).Where(q => q.IsEnabled);
             if (!string.IsNullOrWhiteSpace(req.ServeOnlyQuantumSpace))
             {
                 var serveOnly = req.ServeOnlyQuantumSpace.ToLowerInvariant();
@@ -154,6 +155,8 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.EntityBusHandlers
                             Rules = q.IPFilters?.Where(f => f.IsEnabled).Select(f => new Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.IPFilteringRule { DenyIPs = f.DenyList, ExcludeIPs = f.ExcludeList }).ToList(),
                         },
                     },
+                    // each service's switch (Services page Enable/Disable): Prism refuses a disabled one, Firefly stops its host
+                    Services = q.Services?.Where(s => s.Name != null).ToDictionary(s => s.Name!, s => new Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Hail.Response.QuantumSpaceInfo.ServiceRuntimeInfo { IsEnabled = s.IsEnabled }),
                 }).ToList(),
             };
         }
