@@ -14,7 +14,7 @@ internal static class MetricsCharts
         {
             builder.OpenElement(2, "div");
             builder.SetKey(command);
-            builder.AddAttribute(3, "style", "flex:1 1 570px; min-width:470px; height:180px;");
+            builder.AddAttribute(3, "style", "flex:1 1 700px; min-width:680px; height:180px;");
             builder.OpenComponent<LineChart>(4);
             builder.AddComponentParameter(5, "Title", title);
             builder.AddComponentParameter(6, "DataPointsCount", dataPointCount);

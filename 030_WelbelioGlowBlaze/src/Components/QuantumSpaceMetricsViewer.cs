@@ -50,16 +50,16 @@ public class QuantumSpaceMetricsViewer : ComponentBase, IDisposable
         builder.AddComponentParameter(4, "EndDateChanged", EventCallback.Factory.Create<DateTime?>(this, d => Range_Changed(startDate, d)));
         builder.CloseComponent();
         builder.AddContent(5, b => MetricsCharts.Render(b, ViewModel.DataPointCount,
-            ("Health", ViewModel.AddDataPoint_Health, 1),
-            ("CPU", ViewModel.AddDataPoint_CPU, 2),
-            ("Memory", ViewModel.AddDataPoint_Memory, 2),
-            ("Disk Free", ViewModel.AddDataPoint_Disk_Free, 1),
-            ("Requests", ViewModel.AddDataPoint_RequestCount, 1),
+            ("Health", ViewModel.AddDataPoint_Health, 5),
+            ("CPU", ViewModel.AddDataPoint_CPU, 5),
+            ("Memory", ViewModel.AddDataPoint_Memory, 5),
+            ("Disk Free", ViewModel.AddDataPoint_Disk_Free, 5),
+            ("Requests", ViewModel.AddDataPoint_RequestCount, 3),
             ("Request Duration", ViewModel.AddDataPoint_RequestDuration, 5),
             ("Response Status Codes", ViewModel.AddDataPoint_ResponseStatusCodes, 4),
             ("DB Query Duration", ViewModel.AddDataPoint_DBQueryDuration, 5),
             ("Network", ViewModel.AddDataPoint_Network, 2),
-            ("Connected Clients", ViewModel.AddDataPoint_ConnectedClients, 1)));
+            ("Connected Clients", ViewModel.AddDataPoint_ConnectedClients, 2)));
     }
 
     public void Dispose()
