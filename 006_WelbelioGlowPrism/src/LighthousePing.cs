@@ -5,7 +5,8 @@ namespace Welbelio.Glow.Prism;
 /// <summary>
 /// Prism's metrics ping to Lighthouse (the ping bus, as Firefly's watchdog sends its own): every
 /// ping interval, each quantum space's request counters, durations, status codes and connected
-/// clients, and the same per service and per module/action of its REST router, read and reset.
+/// clients, and the same per service and per module/action of its REST router, read and reset
+/// (a call that reaches a service is counted by the service's SrvHost, in its own ping).
 /// Lighthouse files them under this entity (UpdateEntity) for the dashboards and the metrics
 /// database.
 /// </summary>
@@ -40,7 +41,8 @@ internal static class LighthousePing
                 ResponseStatusCodes_2xx = Interlocked.Exchange(ref q.Metrics_ResponseStatusCodes_2xx, 0u),
                 ResponseStatusCodes_4xx = Interlocked.Exchange(ref q.Metrics_ResponseStatusCodes_4xx, 0u),
                 ResponseStatusCodes_5xx = Interlocked.Exchange(ref q.Metrics_ResponseStatusCodes_5xx, 0u),
-                ConnectedClients = (uint)q.ConnectedClients.Count,
+                ConnectedClients = q.GetConnectedClients(),
+                ConnectedPushHubClients = q.GetPushHubConnectedClients(),
                 Services = q.RESTHookRouter.GetServices().Values.Select(s => new Ping.Request.QuantumSpaceDescriptor.ServiceDescriptor
                 {
                     Name = s.Name,

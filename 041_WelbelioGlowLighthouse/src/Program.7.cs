@@ -346,9 +346,9 @@ namespace Welbelio.Glow.Lighthouse
 
 						requestCountTotal += msg.SumEx(a => a.RequestCount);
 						// Request count sums every space-level sample. Incoming, blocked and
-						// client counts take each encrypted entity's maximum instead.
-						incomingRequestCountTotal += msg.Where(a => a.EntityType.HasFlag(EntityTypes.IsEncrypted)).GroupBy(a => a.EntityId).SumEx(g => g.Max(a => a.IncomingRequestCount));
-						blockedRequestCountTotal += msg.Where(a => a.EntityType.HasFlag(EntityTypes.IsEncrypted)).GroupBy(a => a.EntityId).SumEx(g => g.Max(a => a.BlockedRequestCount));
+						// client counts take each Prism's maximum instead.
+						incomingRequestCountTotal += msg.Where(a => a.EntityType == EntityTypes.Prism).GroupBy(a => a.EntityId).SumEx(g => g.Max(a => a.IncomingRequestCount));
+						blockedRequestCountTotal += msg.Where(a => a.EntityType == EntityTypes.Prism).GroupBy(a => a.EntityId).SumEx(g => g.Max(a => a.BlockedRequestCount));
 						serviceRequestDurationTotalCalculator.AddSamples(msg.Where(a => a.EntityType.HasFlag(EntityTypes.IsEncrypted)).Select(a => a.RequestDuration));
 						responseCodes000Total += msg.SumEx(a => a.ResponseStatusCodes_000);
 						responseCodes2xxTotal += msg.SumEx(a => a.ResponseStatusCodes_2xx);
@@ -357,8 +357,8 @@ namespace Welbelio.Glow.Lighthouse
 						serviceDbDurationCalculator.AddSamples(msg.Where(a => a.EntityType.HasFlag(EntityTypes.Endpoint)).Select(a => a.DBQueryDuration));
 						networkTxTotal += msg.SumEx(a => a.NetworkTx);
 						networkRxTotal += msg.SumEx(a => a.NetworkRx);
-						connectedClientsTotal += msg.Where(a => a.EntityType.HasFlag(EntityTypes.IsEncrypted)).GroupBy(a => a.EntityId).SumEx(g => g.Max(a => a.ConnectedClients), 0u);
-						connectedPushHubClientsTotal += msg.Where(a => a.EntityType.HasFlag(EntityTypes.IsEncrypted)).GroupBy(a => a.EntityId).SumEx(g => g.Max(a => a.ConnectedPushHubClients), 0u);
+						connectedClientsTotal += msg.Where(a => a.EntityType == EntityTypes.Prism).GroupBy(a => a.EntityId).SumEx(g => g.Max(a => a.ConnectedClients), 0u);
+						connectedPushHubClientsTotal += msg.Where(a => a.EntityType == EntityTypes.Prism).GroupBy(a => a.EntityId).SumEx(g => g.Max(a => a.ConnectedPushHubClients), 0u);
 					}
 
 

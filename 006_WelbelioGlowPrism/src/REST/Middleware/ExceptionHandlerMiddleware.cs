@@ -209,27 +209,6 @@ namespace Welbelio.Glow.Prism.REST.Middleware
                             System.Threading.Interlocked.Add(ref serviceInfo.Metrics_NetworkTx, total_bytes_Rx); //Tx is reversed here
                             System.Threading.Interlocked.Add(ref serviceInfo.Metrics_NetworkRx, total_bytes_Tx); //Rx is reversed here
                         }
-
-                        // a service request's count, duration and status for the metrics Prism
-                        // pings to Lighthouse (LighthousePing); the reverse proxy counts its own, and
-                        // statuses of 400 and up of the service and its action are counted where the
-                        // analyzer fails the request
-                        var qSpaceInfo = requestAnalyzerData.qSpaceInfo;
-                        if (qSpaceInfo != null && serviceInfo != null)
-                        {
-                            var duration = (uint)Math.Max(0, (Welbelio.TimespanEx.Get_DateTimeUTC_Timestamp() - timestampUTC).TotalMilliseconds);
-                            var status = context.Response.StatusCode;
-                            Welbelio.MathTools.ApproximatedCount(ref qSpaceInfo.Metrics_RequestCounter);
-                            qSpaceInfo.AddRequestStatusSample(status);
-                            qSpaceInfo.AddRequestDurationSample(duration);
-                            var actionInfo = requestAnalyzerData.ActionInfo;
-                            Welbelio.MathTools.ApproximatedCount(ref serviceInfo.Metrics_RequestCounter);
-                            if (actionInfo != null)
-                                Welbelio.MathTools.ApproximatedCount(ref actionInfo.Metrics_RequestCounter);
-                            serviceInfo.AddRequestDurationSample(actionInfo, duration);
-                            if (status < 400)
-                                serviceInfo.AddRequestStatusSample(actionInfo, status);
-                        }
                     } catch { }
 
                     if (requestAnalyzerData.qSpaceInfo != null)
