@@ -5,8 +5,9 @@ namespace Welbelio.Glow.Prism;
 /// <summary>
 /// Prism's metrics ping to Lighthouse (the ping bus, as Firefly's watchdog sends its own): every
 /// ping interval, each quantum space's request counters, durations, status codes and connected
-/// clients, and the same per service and per module/action of its REST router, read and reset
-/// (a call that reaches a service is counted by the service's SrvHost, in its own ping).
+/// clients, and per service of its REST router the status codes of the requests it refused and the
+/// network bytes, read and reset (a call that reaches a service is counted, per service and per
+/// action, by the service's SrvHost in its own ping).
 /// Lighthouse files them under this entity (UpdateEntity) for the dashboards and the metrics
 /// database.
 /// </summary>
@@ -47,28 +48,12 @@ internal static class LighthousePing
                 {
                     Name = s.Name,
                     Health = 255,
-                    RequestCount = Interlocked.Exchange(ref s.Metrics_RequestCounter, 0u),
-                    RequestDuration = s.GetRequestDurationPercentiles(),
                     ResponseStatusCodes_000 = Interlocked.Exchange(ref s.Metrics_ResponseStatusCodes_000, 0u),
                     ResponseStatusCodes_2xx = Interlocked.Exchange(ref s.Metrics_ResponseStatusCodes_2xx, 0u),
                     ResponseStatusCodes_4xx = Interlocked.Exchange(ref s.Metrics_ResponseStatusCodes_4xx, 0u),
                     ResponseStatusCodes_5xx = Interlocked.Exchange(ref s.Metrics_ResponseStatusCodes_5xx, 0u),
                     NetworkTx = (uint)(Interlocked.Exchange(ref s.Metrics_NetworkTx, 0L) / 1024),
                     NetworkRx = (uint)(Interlocked.Exchange(ref s.Metrics_NetworkRx, 0L) / 1024),
-                    Modules = s.Modules.Values.Distinct().Select(m => new Ping.Request.QuantumSpaceDescriptor.ServiceDescriptor.ModuleDescriptor
-                    {
-                        Name = m.Name,
-                        Actions = m.Actions.Values.Where(a => !a.IsAlias && a.HasMetricsData).Select(a => new Ping.Request.QuantumSpaceDescriptor.ServiceDescriptor.ModuleDescriptor.ActionDescriptor
-                        {
-                            Name = a.Name,
-                            RequestCount = Interlocked.Exchange(ref a.Metrics_RequestCounter, 0u),
-                            RequestDuration = a.Metrics_RequestDuration.GetPercentiles1().GetValueOrDefault(),
-                            ResponseStatusCodes_000 = Interlocked.Exchange(ref a.Metrics_ResponseStatusCodes_000, 0u),
-                            ResponseStatusCodes_2xx = Interlocked.Exchange(ref a.Metrics_ResponseStatusCodes_2xx, 0u),
-                            ResponseStatusCodes_4xx = Interlocked.Exchange(ref a.Metrics_ResponseStatusCodes_4xx, 0u),
-                            ResponseStatusCodes_5xx = Interlocked.Exchange(ref a.Metrics_ResponseStatusCodes_5xx, 0u),
-                        }).ToList(),
-                    }).Where(m => m.Actions.Count > 0).ToList(),
                 }).ToList(),
             }).ToList(),
         };
