@@ -40,18 +40,18 @@ public abstract class CommonStreamConnection<TLinkInfo> : CommonStreamConnection
 			if (info == null || info.NetReaderStream == null || info.NetWriterStream == null)
 				return false;
 
-			info.rx_frame_processor_rqc = new RequestQueueConsumer<rxFrameProcessReq>(_RxFrameProcessorWorker, 60);
-			info.rx_frame_processor_rqc_fastmessage = new ParallelRequestQueueConsumer<rxFrameProcessReq>(_RxFastMessageFrameProcessorWorker, Parallelism, 60);
+			info.rx_frame_processor_rqc = new RequestQueueConsumer<rxFrameProcessReq>(_RxFrameProcessorWorker, MaxQueuedRequests);
+			info.rx_frame_processor_rqc_fastmessage = new ParallelRequestQueueConsumer<rxFrameProcessReq>(_RxFastMessageFrameProcessorWorker, Parallelism, MaxQueuedRequests);
 
 			if (info.NetWriterStream is NetworkStream) {
-				info.tx_frame_processor_rqc = new PriorityRequestQueueConsumer<txFrameProcessReq>(_txWriteAndFlush<NetworkStream>, 2, 60, default, false, 60);
+				info.tx_frame_processor_rqc = new PriorityRequestQueueConsumer<txFrameProcessReq>(_txWriteAndFlush<NetworkStream>, 2, MaxQueuedRequests, default, false, TxBatchCount);
 			}
 
 			else {
-				info.tx_frame_processor_rqc = new PriorityRequestQueueConsumer<txFrameProcessReq>(_txWriteAndFlush<Stream>, 2, 60, default, false, 60);
+				info.tx_frame_processor_rqc = new PriorityRequestQueueConsumer<txFrameProcessReq>(_txWriteAndFlush<Stream>, 2, MaxQueuedRequests, default, false, TxBatchCount);
 			}
 
-			info._TxNonceBuffer = new byte[12];
+			info._TxNonceBuffer = new byte[AesGCMNonceSize];
 
 			// The new link is swapped in before the old one is removed. RemoveLink's
 			// CompareExchange then leaves the new link in place.
@@ -244,8 +244,8 @@ public abstract class CommonStreamConnection<TLinkInfo> : CommonStreamConnection
 
 		var _stream = link.RxPipe.Reader;
 		var hasEncryption = link.HasEncryption;
-		var frameHeader = new Memory<byte>(new byte[3]);
-		var nonce = new byte[12];
+		var frameHeader = new Memory<byte>(new byte[TransportHeaderSize]);
+		var nonce = new byte[AesGCMNonceSize];
 
 		byte[]? framePayloadBuffer = null;
 
@@ -281,13 +281,13 @@ public abstract class CommonStreamConnection<TLinkInfo> : CommonStreamConnection
 						throw new Exceptions.RemoteSocketClosedException("Socket closed (2)");
 
 					////////////////////////////
-					var packet_header = new ReadOnlyMemory<byte>(framePayloadBuffer, 0, 22);
+					var packet_header = new ReadOnlyMemory<byte>(framePayloadBuffer, 0, HeaderSize);
 					// The packet layout is a 22-byte header followed by the payload, and on an
 					// encrypted link a 16-byte auth tag follows. A 100-byte encrypted frame gives
 					// a payload of 100 - 22 - 16 = 62 bytes. A frame shorter than 22 (or 38 when
 					// encrypted) makes these slices throw, and the catch below then removes the
 					// link.
-					var packet_payload = new ReadOnlyMemory<byte>(framePayloadBuffer, 22, framePayload.Length - 22 - (hasEncryption ? 16 : 0));
+					var packet_payload = new ReadOnlyMemory<byte>(framePayloadBuffer, HeaderSize, framePayload.Length - HeaderSize - (hasEncryption ? AesGCMTagSize : 0));
 
 					////////////////////////////
 					if (hasEncryption) {
@@ -323,9 +323,9 @@ public abstract class CommonStreamConnection<TLinkInfo> : CommonStreamConnection
 							// length fails authentication.
 							decryptor.Decrypt(
 								nonce,
-								new ReadOnlySpan<byte>(framePayloadBuffer, 0, frame_payload_size - 16),
-								new ReadOnlySpan<byte>(framePayloadBuffer, frame_payload_size - 16, 16),
-								new Span<byte>(framePayloadBuffer, 0, frame_payload_size-16),
+								new ReadOnlySpan<byte>(framePayloadBuffer, 0, frame_payload_size - AesGCMTagSize),
+								new ReadOnlySpan<byte>(framePayloadBuffer, frame_payload_size - AesGCMTagSize, AesGCMTagSize),
+								new Span<byte>(framePayloadBuffer, 0, frame_payload_size-AesGCMTagSize),
 								frameHeader.Span);
 						}
 					}
@@ -476,13 +476,13 @@ public abstract class CommonStreamConnection<TLinkInfo> : CommonStreamConnection
 		// The frame size is the 22-byte header plus the payload, plus a 16-byte tag when the link
 		// is encrypted. The 3-byte frame header comes in front of that. For example, a 100-byte
 		// payload on an encrypted link gives a frame of 138 and a rental of 141 bytes.
-		var frameBufferSize = 22 + payload.Length + (hasEncryption ? 16 : 0);
+		var frameBufferSize = HeaderSize + payload.Length + (hasEncryption ? AesGCMTagSize : 0);
 
 		if (frameBufferSize > 65535)
 			frameFlags |= FrameFlags.BigFrame;
 
-		var bufferRental = bufferPool.Rent(3 + frameBufferSize);
-		var frameBuffer = new Memory<byte>(bufferRental, 0, 3 + frameBufferSize);
+		var bufferRental = bufferPool.Rent(TransportHeaderSize + frameBufferSize);
+		var frameBuffer = new Memory<byte>(bufferRental, 0, TransportHeaderSize + frameBufferSize);
 
 		try {
 			var offset = 0;
@@ -491,7 +491,7 @@ public abstract class CommonStreamConnection<TLinkInfo> : CommonStreamConnection
 			// BigFrame flag. A frame of 70000 is sent as 4464 with BigFrame set.
 			frameBuffer.Span.WriteUInt16(ref offset, (ushort)(frameBufferSize & 65535));
 
-			Helpers.Tools.PackHeader(frameBuffer.Slice(3, 22).Span, header);
+			Helpers.Tools.PackHeader(frameBuffer.Slice(TransportHeaderSize, HeaderSize).Span, header);
 			payload.Span.CopyTo(bufferRental.AsSpan().Slice(25));
 
 			var frameProcessReq = new txFrameProcessReq(frameBuffer, bufferRental, frameFlags);
@@ -534,15 +534,15 @@ public abstract class CommonStreamConnection<TLinkInfo> : CommonStreamConnection
 		FrameFlags frameFlags = FrameFlags.IsFastMessage;
 
 		var hasEncryption = link.HasEncryption;
-		var frameBufferSize = 22 + payloadSize + (hasEncryption ? 16 : 0);
+		var frameBufferSize = HeaderSize + payloadSize + (hasEncryption ? AesGCMTagSize : 0);
 
 		if (frameBufferSize > 65535)
 			frameFlags |= FrameFlags.BigFrame;
 
-		var bufferRental = bufferPool.Rent(3 + frameBufferSize);
+		var bufferRental = bufferPool.Rent(TransportHeaderSize + frameBufferSize);
 
 		try {
-            var frameBuffer = new Memory<byte>(bufferRental, 0, 3 + frameBufferSize);
+            var frameBuffer = new Memory<byte>(bufferRental, 0, TransportHeaderSize + frameBufferSize);
             var span = frameBuffer.Span;
             var offset = 0;
 
@@ -551,7 +551,7 @@ public abstract class CommonStreamConnection<TLinkInfo> : CommonStreamConnection
 			// BigFrame carries the overflow.
 			span.WriteUInt16(ref offset, (ushort)(frameBufferSize));
 
-			Helpers.Tools.PackHeader(new Span<byte>(bufferRental, 3, 22), header);
+			Helpers.Tools.PackHeader(new Span<byte>(bufferRental, TransportHeaderSize, HeaderSize), header);
 			var packOffset = 0;
 
 			if (payload is IFastMessage fm) {
@@ -654,8 +654,8 @@ public abstract class CommonStreamConnection<TLinkInfo> : CommonStreamConnection
 
 							// The region from after the 3-byte frame header up to the last 16
 							// bytes is encrypted in place. The last 16 bytes receive the tag.
-							var framePayload = frame.Slice(3, frame.Length - 16 - 3);
-							var authTag = frame.Slice(3 + framePayload.Length, 16);
+							var framePayload = frame.Slice(TransportHeaderSize, frame.Length - AesGCMTagSize - TransportHeaderSize);
+							var authTag = frame.Slice(TransportHeaderSize + framePayload.Length, AesGCMTagSize);
 
 							// The TX counter follows the same scheme as the RX side. It must
 							// advance exactly once per encrypted frame, in send order.
@@ -674,7 +674,7 @@ public abstract class CommonStreamConnection<TLinkInfo> : CommonStreamConnection
 								framePayload.Span,
 								framePayload.Span,
 								authTag.Span,
-								frame.Span.Slice(0, 3));
+								frame.Span.Slice(0, TransportHeaderSize));
 						}
 
 						frame.CopyTo(frameBufferToSendMemory);
@@ -725,7 +725,7 @@ public abstract class CommonStreamConnection<TLinkInfo> : CommonStreamConnection
 		}
 
         // Batches of 21 to 39 items yield before returning.
-        if (items.Count > 20 && items.Count < 40)
+        if (items.Count > TxBatchCountYieldStart && items.Count < TxBatchCountYieldEnd)
             await Task.Yield();
 		
     }

@@ -545,7 +545,7 @@ public sealed class Client : CommonSocketConnection
               throw new TransportSecurityException("Server's public key is does not match expected key!");
 
             //generate line encryption key and send it to server
-            rxDecKey = Cryptography.Tools.GenerateRandomBuffer(32);
+            rxDecKey = Cryptography.Tools.GenerateRandomBuffer(AesKeySize);
             var serverKeyAlgo = Cryptography.Tools.GetAsymmetricAlgorithm(rsaKey);
 
             byte[] encryptedRxKey;
@@ -566,21 +566,21 @@ public sealed class Client : CommonSocketConnection
             await _netstream.FlushAsync();
 
             //read the encrypted tx key from server
-            var aes = new AesGcm(rxDecKey, 16);
+            var aes = new AesGcm(rxDecKey, AesGCMTagSize);
 
-            var nonce = new byte[12];
+            var nonce = new byte[AesGCMNonceSize];
             // Fixed 12-byte nonces: 1 in the first and last byte for the server-to-client key
             // message, 2 for the client's connection key. Both sides must use the same values.
             nonce[0] = nonce[^1] = 1;
 
             // Layout is a 16-byte GCM tag followed by the 32-byte encrypted tx key. A tag mismatch
             // throws and fails the attempt.
-            var buff = new byte[32 + 16];
+            var buff = new byte[AesKeySize + AesGCMTagSize];
             if (!await _reader(_sock, _netstream, buff, 0, buff.Length, connectionStepTimeout).ConfigureAwait(false))
               throw new TransportSocketException("Could not read server tx-key");
 
-            txEncKey = new byte[32];
-            aes.Decrypt(nonce.AsSpan(), buff.AsSpan(16, 32), buff.AsSpan(0, 16), txEncKey.AsSpan());
+            txEncKey = new byte[AesKeySize];
+            aes.Decrypt(nonce.AsSpan(), buff.AsSpan(AesGCMTagSize, AesKeySize), buff.AsSpan(0, AesGCMTagSize), txEncKey.AsSpan());
 
             //read tx key signature from server
             var signlen = ((int)await _netstream.ReadUInt16Async()).Clamp(0, 2048);
@@ -630,13 +630,13 @@ public sealed class Client : CommonSocketConnection
       }
       else
       {
-        var aes = new AesGcm(txEncKey, 16);
-        var nonce = new byte[12];
+        var aes = new AesGcm(txEncKey, AesGCMTagSize);
+        var nonce = new byte[AesGCMNonceSize];
         nonce[0] = nonce[^1] = 2;
 
         // Same tag-first layout as the server's key message: 16 tag bytes, then the ciphertext.
-        var buff = new byte[16 + ConnectionKey.Length];
-        aes.Encrypt(nonce.AsSpan(), ConnectionKey.AsSpan(), buff.AsSpan(16, ConnectionKey.Length), buff.AsSpan(0, 16));
+        var buff = new byte[AesGCMTagSize + ConnectionKey.Length];
+        aes.Encrypt(nonce.AsSpan(), ConnectionKey.AsSpan(), buff.AsSpan(AesGCMTagSize, ConnectionKey.Length), buff.AsSpan(0, AesGCMTagSize));
         await _netstream.WriteAsync(buff);
       }
 
