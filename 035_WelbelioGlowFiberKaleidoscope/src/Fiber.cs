@@ -125,7 +125,7 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 		Port =
 			ci.TryGetOrDefault("port")?.TrimOrNull()
 			?? (
-				15010
+				API.Internal.Constants.ProductPort_Kaleidoscope
 			).ToString();
 
 		EntityId =
@@ -153,13 +153,13 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 			;
 
 		P2PPortRange_Start =
-			ci.TryGetOrDefault("p2pport_from")?.TrimOrNull().ParseToInt32(14000)
-				?? 14000
+			ci.TryGetOrDefault("p2pport_from")?.TrimOrNull().ParseToInt32(API.Internal.Constants.ProductPort_Kaleidoscope_P2P_From)
+				?? API.Internal.Constants.ProductPort_Kaleidoscope_P2P_From
 			;
 
 		P2PPortRange_End =
-			ci.TryGetOrDefault("p2pport_to")?.TrimOrNull().ParseToInt32(14999)
-				?? 14999
+			ci.TryGetOrDefault("p2pport_to")?.TrimOrNull().ParseToInt32(API.Internal.Constants.ProductPort_Kaleidoscope_P2P_To)
+				?? API.Internal.Constants.ProductPort_Kaleidoscope_P2P_To
 			;
 
 		ServerPublicKey =
@@ -182,7 +182,7 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 		// A single "p2pport" overrides both ends of the range, so "p2pport=14050" yields the range
 		// 14050..14050.
 		if (ci.ContainsKey("p2pport"))
-			P2PPortRange_Start = P2PPortRange_End = ci.TryGetOrDefault("p2pport")?.TrimOrNull().ParseToInt32(14000) ?? 14000;
+			P2PPortRange_Start = P2PPortRange_End = ci.TryGetOrDefault("p2pport")?.TrimOrNull().ParseToInt32(API.Internal.Constants.ProductPort_Kaleidoscope_P2P_From) ?? API.Internal.Constants.ProductPort_Kaleidoscope_P2P_From;
 
 		string p2p = ci.TryGetOrDefault("p2p")?.TrimOrNull()?.ToLowerInvariant();
 		// P2P is decided in this order: an explicit "p2p=true|false" in the connection string

@@ -42,8 +42,8 @@ public sealed class P2PMesh : IAsyncDisposable
 	private P2PSockListener? listener = null;
 	private PeriodicWorker? discoveryWorker;
     public bool IgnoreSameTypePeers = false;
-	public int P2P_PortRange_Start = 14000;
-	public int P2P_PortRange_End = 14999;
+	public int P2P_PortRange_Start = P2PProtocol.FromPort;
+	public int P2P_PortRange_End = P2PProtocol.ToPort;
 
 	/// <summary>
 	/// Peers that discovery skips until RequestP2PPeer removes them.
