@@ -171,7 +171,7 @@ namespace Welbelio.Glow.Base.Entities
                 {
                     flags |= CacheEntry.eFlags.ValueType_Number_Decimal;
                     BitcastNumber tmp = new BitcastNumber();
-                    tmp.DoubleValue = (double)valDouble;
+                    tmp.DoubleValue = valDouble;
                     ret.Value_Number = tmp.Int64Value;
                 }
                 else if (Serializer == AppDataSerializer.Json)
@@ -896,7 +896,7 @@ namespace Welbelio.Glow.Base.Entities
                 else if (flags.HasFlag(CacheEntry.eFlags.ValueType_Number_Decimal))
                 {
                     BitcastNumber tmp = new BitcastNumber();
-                    tmp.Int64Value = (long)entry.Value_Number!.Value;
+                    tmp.Int64Value = entry.Value_Number!.Value;
                     return (TValue)(object)tmp.DoubleValue.ToStringInvariant();
                 }
                 else if (flags.HasFlag(CacheEntry.eFlags.ValueType_Buffer))
@@ -966,7 +966,7 @@ namespace Welbelio.Glow.Base.Entities
                 }
 
                 BitcastNumber tmp = new BitcastNumber();
-                tmp.Int64Value = (long)entry.Value_Number!.Value;
+                tmp.Int64Value = entry.Value_Number!.Value;
                 if (typeof(TValue) == typeof(float))
                     return (TValue)(object)(float)tmp.DoubleValue;
                 else if (typeof(TValue) == typeof(float?))

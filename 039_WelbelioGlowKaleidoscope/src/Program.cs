@@ -56,7 +56,7 @@ public static partial class Program
             if (!await StartAsync(false, null, null, args, false, false).ConfigureAwait(false))
             {
                 await StopAsync(ExitCodes.UnknownStartupError).ConfigureAwait(false);
-                return (int)(Environment.ExitCode = (int)ExitCodes.UnknownStartupError);
+                return (Environment.ExitCode = (int)ExitCodes.UnknownStartupError);
             }
         }
         catch (Exception ex)
@@ -64,13 +64,13 @@ public static partial class Program
             ConsoleEx.WriteLine("*** ERROR : " + ex.Message + "\r\n" + ex.StackTrace);
             DebugEx.Assert(ex, "Unhandled exception caught while starting");
             await Task.Delay(5000); // to properly report errors to logs in systemd
-            return (int)(Environment.ExitCode = (int)ExitCodes.UnknownStartupError);
+            return (Environment.ExitCode = (int)ExitCodes.UnknownStartupError);
         }
 
         await host.WaitForShutdownAsync();
         await StopAsync(exitCode).ConfigureAwait(false);
 
-        return (int)(Environment.ExitCode = (int)exitCode);
+        return (Environment.ExitCode = (int)exitCode);
     }
 
     /// <summary>Kaleidoscope keeps its state in its Registry; the host needs no services from it.</summary>

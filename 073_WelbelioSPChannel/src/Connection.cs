@@ -1806,7 +1806,7 @@ public abstract class Connection : IConnection, IDisposable, IAsyncDisposable
 						var qwe = copy.TryGetOrDefault(i);
 						if (qwe == null)
 						{
-							if (LogLevel <= LogLevel.Error) DebugEx.TraceError($"[SPC] [rep:{this.RemoteEndpoint}, lep:{this.LocalPort}] Message de-fragmentation failed (missing fragment) msgSize=" + (payloadlength) + ", payload=" + ((int)payload.Length) + "(" + (payloadlength) + "), type=" + msgtype.FullName);
+							if (LogLevel <= LogLevel.Error) DebugEx.TraceError($"[SPC] [rep:{this.RemoteEndpoint}, lep:{this.LocalPort}] Message de-fragmentation failed (missing fragment) msgSize=" + (payloadlength) + ", payload=" + (payload.Length) + "(" + (payloadlength) + "), type=" + msgtype.FullName);
 							return;
 						}
 

@@ -26,7 +26,7 @@ namespace Welbelio
         public async ValueTask<TRes> ExecuteCachedAsync<TKey, TLambda, TRes>(TKey cacheKey, TimespanEx CacheTimeout, TLambda exec, Func<TLambda, Task<TRes>> Evaluator, AsyncRef<ICacheInvalidator> Invalidator)
             where TLambda : Delegate
         {
-            MethodInfo Key_Method = ((Delegate)exec).Method;
+            MethodInfo Key_Method = exec.Method;
             // Keys with equal ToString text share an entry, and a null key shares the entry of an
             // empty string.
             string Key_Target = cacheKey?.ToString() ?? String.Empty;

@@ -492,9 +492,9 @@ namespace Welbelio
 			{
 				r.P0 = p0min ? Math.Min( item.P0, r.P0 ) : Math.Max( item.P0, r.P0 );
 				
-				p50 += ((uint)item.P50) * cvt;
-				p75 += ((uint)item.P75) * cvt;
-				p95 += ((uint)item.P95) * cvt;
+				p50 += item.P50 * cvt;
+				p75 += item.P75 * cvt;
+				p95 += item.P95 * cvt;
 
 				r.P100 = Math.Max( item.P100, r.P100 );
 			}

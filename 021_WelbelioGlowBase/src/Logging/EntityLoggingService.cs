@@ -156,7 +156,7 @@ namespace Welbelio.Glow.Base.Logging
 					32,
 					async kv =>
 					{
-						try { await ((IAsyncDisposable)kv.Value).DisposeAsyncSafe(); }
+						try { await kv.Value.DisposeAsyncSafe(); }
 						catch { }
 					},
 					true);

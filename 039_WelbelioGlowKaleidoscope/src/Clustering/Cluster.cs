@@ -94,17 +94,17 @@ internal static class Cluster
 			// hook, so a connection accepted again is not hooked twice.
 			spServer.OnConnectionAccepted += (IServer _s, IServerConnection _c, bool isNew) =>
 			{
-				((IConnection)_c).MaxMessageSize = Protocol.MaxMessageSize;
+				_c.MaxMessageSize = Protocol.MaxMessageSize;
 				Mesh.AddNodeConnection(_c);
 				if (isNew)
 				{
-					((IConnection)_c).OnDispose+= _ =>
+					_c.OnDispose+= _ =>
 					{
 						Mesh.RemoveNodeConnection(_c);
 					};
 					// A closed link leaves the mesh at once (the server keeps it for a reconnect,
 					// which joins it again); until then every request to the node would fail.
-					((IConnection)_c).OnConnectionClose += (_, _) => Mesh?.RemoveNodeConnection(_c);
+					_c.OnConnectionClose += (_, _) => Mesh?.RemoveNodeConnection(_c);
 				}
 			};
 

@@ -175,7 +175,7 @@ public sealed class QueueMsg : ApiMessage, IFastMessage, IResetableMessage
       stream.WriteByte( ref offset, (byte)EntityTypes.Kaleidoscope );
     else
     {
-      stream.WriteByte( ref offset, (byte)0 );
+      stream.WriteByte( ref offset, 0 );
       stream.WriteStringUTF8( ref offset, ProducerEntityType );
     }
 

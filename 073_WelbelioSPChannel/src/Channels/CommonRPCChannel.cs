@@ -196,7 +196,7 @@ namespace Welbelio.SPChannel.Channels
                     {
                         // One status query covers every due request, so the number of round trips
                         // stays at one per tick however many requests are pending.
-                        var statusreport = await this.Connection.GetRequestStatus((Channel)this, monitorStatusCheck.Keys).ConfigureAwait(false);
+                        var statusreport = await this.Connection.GetRequestStatus(this, monitorStatusCheck.Keys).ConfigureAwait(false);
                         List<ValueTuple<OnRequestProgressReceivedDelegate, float, string, string?>> progressCallbacks = null!;
                         foreach (var (key, req) in monitorStatusCheck)
                         {
@@ -370,7 +370,7 @@ namespace Welbelio.SPChannel.Channels
             }
             // When the cancel message cannot be delivered, the caller is released as canceled at
             // once instead of waiting for a reply that may never come.
-            if (!await this.Connection.CancelRequest((Channel)this, reqCtx.MsgId).ConfigureAwait(false))
+            if (!await this.Connection.CancelRequest(this, reqCtx.MsgId).ConfigureAwait(false))
             {
                 lock (reqCtx)
                 {

@@ -153,7 +153,7 @@ namespace Welbelio.SPChannel.Channels
                 if (IsDisposed)
                     return null;
 
-                uint? channelID = ForceChannelID is null ? Connection.GenerateChannelID() : (uint)ForceChannelID.GetValueOrDefault();
+                uint? channelID = ForceChannelID is null ? Connection.GenerateChannelID() : ForceChannelID.GetValueOrDefault();
                 if (channelID == null)
                     return null;
                 try { inst = factory != null ? factory() : new TChannel(); } catch { return null; }

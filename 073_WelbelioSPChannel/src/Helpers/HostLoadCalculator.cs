@@ -59,7 +59,7 @@ public static class HostLoadCalculator
 
                 // The first sample measures from a default timestamp, so its interval is long and
                 // its usage is near zero.
-                var measureIntervalMs = Math.Max(0, (int)(now - _cpuMeasureLastTimestamp).MillisecondsI);
+                var measureIntervalMs = Math.Max(0, (now - _cpuMeasureLastTimestamp).MillisecondsI);
                 var cpuTotalTime = myProcess?.TotalProcessorTime.TotalMilliseconds ?? 0;
                 var cpuUsedMs = (cpuTotalTime - _cpuLastCpuTotalTimeMs).ClampFloor(0);
 

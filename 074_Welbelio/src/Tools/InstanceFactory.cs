@@ -32,7 +32,7 @@ namespace Welbelio.Tools
 		/// </summary>
 		[EditorBrowsable(EditorBrowsableState.Never)] public static Tout InstanceCreator<T, Tout>()
 			where T : new()
-			where Tout : T => (Tout)(T)new T();
+			where Tout : T => (Tout)new T();
 
 		/// <summary>
 		/// Returns a cached delegate that creates a new instance of type on every call.

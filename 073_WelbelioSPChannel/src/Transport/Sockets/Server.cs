@@ -652,8 +652,8 @@ int clientEncryptedRSAKeySize;
 
                     var aesEnc = new System.Security.Cryptography.AesGcm(txEncKey, 16);
                     byte[] nonce = new byte[12];
-                    nonce[0] = (byte)1;
-                    nonce[nonce.Length - 1] = (byte)1;
+                    nonce[0] = 1;
+                    nonce[nonce.Length - 1] = 1;
                     byte[] txEncEncKey = new byte[32 + 16 + 2]; //will hold:  eK(32), t(16), eKl(2)
                     aesEnc.Encrypt(nonce, rxDecKey, txEncEncKey.AsSpan().Slice(16, 32), txEncEncKey.AsSpan().Slice(0, 16));
                     byte[] signature = null;
@@ -698,8 +698,8 @@ int clientEncryptedRSAKeySize;
                     var aesDec = new System.Security.Cryptography.AesGcm(rxDecKey, 16);
 
                     var nonce = new byte[12];
-                    nonce[0] = (byte)2;
-                    nonce[nonce.Length - 1] = (byte)2;
+                    nonce[0] = 2;
+                    nonce[nonce.Length - 1] = 2;
                     var signature = new byte[16 + clientKeyBin.Length];
                     if (!await _reader(newsocket, _netReaderStream, signature, 0, signature.Length, connectionStepTimeout))
                         throw new TransportSocketException("Could not read client id-key");
@@ -782,7 +782,7 @@ int clientEncryptedRSAKeySize;
             {
                 if (this.LogLevel <= LogLevel.Warning)
                 {
-                    DebugEx.TraceWarning((string)$"[SPC.Server/{Port}] Failed setting up new connection from {newsocket?.RemoteEndPoint} ({ec.Message})");
+                    DebugEx.TraceWarning($"[SPC.Server/{Port}] Failed setting up new connection from {newsocket?.RemoteEndPoint} ({ec.Message})");
                 }
                 try { await (connection?.RemoveSocketLink(newsocket, "exception:" + ec.Message) ?? Task.CompletedTask); } catch { }
                 if (_netstream != null)

@@ -30,7 +30,7 @@ namespace Welbelio.Glow.Base.MsgPack
             writer.Write(value.Message);
             writer.Write(value.ContentType);
             // Attached data travels as a JSON string; null data writes a nil string.
-            writer.Write((value.ExceptionData as object)?.ToJSON(false, false, true, false));
+            writer.Write(value.ExceptionData?.ToJSON(false, false, true, false));
         }
 
         public global::Welbelio.Glow.SDK.PhotonException Deserialize(ref global::MessagePack.MessagePackReader reader, global::MessagePack.MessagePackSerializerOptions options)
