@@ -385,7 +385,7 @@ public sealed class Client : CommonSocketConnection
       if (SecurityMode.HasFlag(SecurityModes.RSA_AES))
         clientFlags |= ClientFlags.Encryption_RSA_AES;
 
-      var buffSize = 1024 + 16;
+      var buffSize = Server.InitPacketPaddingSize + 16;
       var blob = ArrayPool<byte>.Shared.Rent(buffSize);
 
       ServerFlags serverFlags;
@@ -395,7 +395,7 @@ public sealed class Client : CommonSocketConnection
         // length + 2 serializer count + 4 pivot + 4 pool length = 16, giving 1024 + 16 = 1040.
         blob.WriteUInt32(0, (UInt32)clientFlags);
 
-        var pos = 1024;
+        var pos = Server.InitPacketPaddingSize;
         blob.WriteUInt32(ref pos, (UInt32)clientFlags);
 
         blob.WriteUInt16(ref pos, 0); // Text length
@@ -414,7 +414,7 @@ public sealed class Client : CommonSocketConnection
         if (!await _reader(_sock, _netstream, blob, 0, buffSize, connectionStepTimeout).ConfigureAwait(false))
           throw new TransportSocketException("Could not read server flags");
 
-        pos = 1024;
+        pos = Server.InitPacketPaddingSize;
         // The server answers in the same 1040-byte layout. Flags found at offset 0 or at offset
         // 1024 both count, so they are OR-ed together.
         serverFlags = (ServerFlags)(blob.ReadUInt32(ref pos) | blob.ReadUInt32(0));
