@@ -34,7 +34,6 @@ public abstract class AsyncChannelBase : CustomAsyncChannel, CommonRPCChannel.IH
         else if (OnRequestReceivedEx != null) return OnRequestReceivedEx(this.Connection, this, context, request, context.CancellationToken);
 
         // With neither handler set, the request gets a null response.
-        var response = new ValueTask<object>((object)null);
-        return response;
+        return new ValueTask<object>((object)null);
     }
 }

@@ -337,8 +337,7 @@ namespace Welbelio.SPChannel.Channels
                     req.State = RequestStates.WaitingResponse;
                     // The cast throws InvalidCastException if the reply is of another class type.
                     // A null result passes through as null.
-                    var result = (TResponse)await reqTCS.Task;
-                    return result;
+                    return (TResponse)await reqTCS.Task;
                 }
                 finally
                 {

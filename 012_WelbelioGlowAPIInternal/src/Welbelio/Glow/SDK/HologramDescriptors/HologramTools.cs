@@ -457,8 +457,7 @@ public static class HologramTools
 		{
 			using MemoryStream memStream = new MemoryStream(buffer);
 			var header = memStream.ReadBuffer(10 * 1024 * 1024).FromMsgPack<Hologram.PackedHologramHeader>();
-			var deploymentId = header?.DeploymentId;
-			return deploymentId;
+			return header?.DeploymentId;
 		}
 		catch (Exception ex)
 		{
