@@ -648,14 +648,14 @@ int clientEncryptedRSAKeySize;
 						throw new TransportSocketException($"Unknown encryption algorithm used. ({blob[0]})");
 					}
 
-					rxDecKey = Welbelio.Cryptography.Tools.GenerateRandomBuffer(32);
+					rxDecKey = Welbelio.Cryptography.Tools.GenerateRandomBuffer(CommonStreamConnection.AesKeySize);
 
-                    var aesEnc = new System.Security.Cryptography.AesGcm(txEncKey, 16);
-                    byte[] nonce = new byte[12];
+                    var aesEnc = new System.Security.Cryptography.AesGcm(txEncKey, CommonStreamConnection.AesGCMTagSize);
+                    byte[] nonce = new byte[CommonStreamConnection.AesGCMNonceSize];
                     nonce[0] = 1;
                     nonce[nonce.Length - 1] = 1;
-                    byte[] txEncEncKey = new byte[32 + 16 + 2]; //will hold:  eK(32), t(16), eKl(2)
-                    aesEnc.Encrypt(nonce, rxDecKey, txEncEncKey.AsSpan().Slice(16, 32), txEncEncKey.AsSpan().Slice(0, 16));
+                    byte[] txEncEncKey = new byte[CommonStreamConnection.AesKeySize + CommonStreamConnection.AesGCMTagSize + CommonStreamConnection.HandshakeSignatureLengthSize]; //will hold:  eK(32), t(16), eKl(2)
+                    aesEnc.Encrypt(nonce, rxDecKey, txEncEncKey.AsSpan().Slice(CommonStreamConnection.AesGCMTagSize, CommonStreamConnection.AesKeySize), txEncEncKey.AsSpan().Slice(0, CommonStreamConnection.AesGCMTagSize));
                     byte[] signature = null;
                     if (privateKeyAlgo == Welbelio.Cryptography.Asymmetric.Algorithm.RSA)
                     {
@@ -667,7 +667,7 @@ int clientEncryptedRSAKeySize;
                     }
                     if (signature != null)
                     {
-                        txEncEncKey.WriteUInt16(txEncEncKey.Length - 2, (ushort)signature.Length);
+                        txEncEncKey.WriteUInt16(txEncEncKey.Length - CommonStreamConnection.HandshakeSignatureLengthSize, (ushort)signature.Length);
                     }
 
                     await _netstream.WriteAsync(txEncEncKey);
@@ -695,15 +695,15 @@ int clientEncryptedRSAKeySize;
                 }
                 else
                 {
-                    var aesDec = new System.Security.Cryptography.AesGcm(rxDecKey, 16);
+                    var aesDec = new System.Security.Cryptography.AesGcm(rxDecKey, CommonStreamConnection.AesGCMTagSize);
 
-                    var nonce = new byte[12];
+                    var nonce = new byte[CommonStreamConnection.AesGCMNonceSize];
                     nonce[0] = 2;
                     nonce[nonce.Length - 1] = 2;
-                    var signature = new byte[16 + clientKeyBin.Length];
+                    var signature = new byte[CommonStreamConnection.AesGCMTagSize + clientKeyBin.Length];
                     if (!await _reader(newsocket, _netReaderStream, signature, 0, signature.Length, connectionStepTimeout))
                         throw new TransportSocketException("Could not read client id-key");
-                    aesDec.Decrypt(nonce, signature.AsSpan().Slice(16, 32), signature.AsSpan().Slice(0, 16), clientKeyBin.AsSpan());
+                    aesDec.Decrypt(nonce, signature.AsSpan().Slice(CommonStreamConnection.AesGCMTagSize, 32), signature.AsSpan().Slice(0, CommonStreamConnection.AesGCMTagSize), clientKeyBin.AsSpan());
                 }
                 string clientKey = Convert.ToBase64String(clientKeyBin);
 
