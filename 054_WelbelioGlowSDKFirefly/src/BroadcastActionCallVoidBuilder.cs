@@ -1,17 +1,30 @@
-using Polly;
 using System;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 
 namespace Welbelio.Glow.SDK.Firefly;
 
 /// <summary>
-/// Four-argument broadcast void call.
+/// Broadcast with no arguments. Its awaitable form hides the result sequence.
 /// </summary>
 [HideApiDocumentation]
-public class BroadcastActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4> : BroadcastActionCallBuilderBase<object>, IBroadcastActionCallBuilder
+public class BroadcastActionCallVoidBuilder : BroadcastActionCallBuilderBase<object>, IBroadcastActionCallBuilder
 {
-#pragma warning disable IDE0060 // Remove unused parameter
-	internal BroadcastActionCallVoidBuilder(FireflyModule.CallAsyncDelegate CallHandlerCB, string OperationID, Action<TArg1, TArg2, TArg3, TArg4> Action, TArg1 Arg1, TArg2 Arg2, TArg3 Arg3, TArg4 Arg4) :
-#pragma warning restore IDE0060
-		base(CallHandlerCB, OperationID, Action.Method, null, new Type[] { typeof(TArg1), typeof(TArg2), typeof(TArg3), typeof(TArg4) }, new object[] { Arg1, Arg2, Arg3, Arg4 })
+	internal BroadcastActionCallVoidBuilder(FireflyModule.CallAsyncDelegate CallHandlerCB, OperationId OperationID, Delegate Action) :
+		base(CallHandlerCB, (string)OperationID, Action.Method, null, null, null)
 	{ }
+
+	/// <summary>
+	/// Hides the base method so that awaiting yields no value. Calls made through the base type
+	/// still return the sequence.
+	/// </summary>
+	public new Task InvokeAsync()
+	{
+		return base.InvokeAsync();
+	}
+
+	public new TaskAwaiter GetAwaiter()
+	{
+		return InvokeAsync().GetAwaiter();
+	}
 }
