@@ -60,22 +60,19 @@ public class ModelValidator : IModelValidator
         if (resultList.Count >= 0)
           foreach (ValidationResult validationResult in resultList)
           {
-            var list = errors;
-            if (list == null)
+            if (errors == null)
               continue;
             Result result = new Result { Path = name, Message = validationResult.ErrorMessage };
-            Result result2 = result;
             IEnumerable<string>? memberNames = validationResult.MemberNames;
-            List<string>? list2;
+            List<string>? memberNameList;
             if (memberNames == null || !memberNames.Any())
-              list2 = null;
+              memberNameList = null;
             else
             {
-              IEnumerable<string>? memberNames2 = validationResult.MemberNames;
-              list2 = memberNames2?.ToList();
+              memberNameList = memberNames?.ToList();
             }
-            result2.MemberNames = list2;
-            list.Add(result);
+            result.MemberNames = memberNameList;
+            errors.Add(result);
           }
       }
     // Simple values are checked only against the attributes passed in. There is nothing more to
@@ -84,10 +81,8 @@ public class ModelValidator : IModelValidator
       return valid;
     if (!requiresValidation(type))
       return valid;
-    bool flag = valid;
     // Each top-level call starts with an empty visited set at depth 0.
-    bool valid2 = await _doValidate(name, model, errors, 0, [], options.IsRecursive, resultList);
-    valid = (flag && valid2);
+    valid &= await _doValidate(name, model, errors, 0, [], options.IsRecursive, resultList);
     return valid;
   }
 
@@ -95,10 +90,10 @@ public class ModelValidator : IModelValidator
   {
     try
     {
-      bool valid2;
+      bool valid;
       if (model == null)
       {
-        valid2 = true;
+        valid = true;
       }
       else
       {
@@ -111,26 +106,26 @@ public class ModelValidator : IModelValidator
         // are skipped. With MaxErrors = 10, an eleventh error is still added.
         if (errors != null && errors.Count > options.MaxErrors)
         {
-          valid2 = false;
+          valid = false;
         }
         else
         {
           Type type = model.GetType();
           if (type.IsPrimitive || type.IsEnum)
           {
-            valid2 = true;
+            valid = true;
           }
           else if (type == typeof(string))
           {
-            valid2 = true;
+            valid = true;
           }
           else if (!requiresValidation(type))
           {
-            valid2 = true;
+            valid = true;
           }
           else if (visited.Contains(model))
           {
-            valid2 = true;
+            valid = true;
           }
           else
           {
@@ -146,28 +141,25 @@ public class ModelValidator : IModelValidator
             {
               foreach (ValidationResult validationResult in resultList)
               {
-                var list = errors;
-                if (list == null)
+                if (errors == null)
                   continue;
-                Result obj = new Result { Path = name, Message = validationResult.ErrorMessage };
-                Result result = obj;
+                Result result = new Result { Path = name, Message = validationResult.ErrorMessage };
                 IEnumerable<string>? memberNames = validationResult.MemberNames;
-                List<string>? list2;
+                List<string>? memberNameList;
                 if (memberNames == null || !memberNames.Any())
                 {
-                  list2 = null;
+                  memberNameList = null;
                 }
                 else
                 {
-                  IEnumerable<string>? memberNames2 = validationResult.MemberNames;
-                  list2 = memberNames2?.ToList();
+                  memberNameList = memberNames?.ToList();
                 }
-                result.MemberNames = list2;
-                list.Add(obj);
+                result.MemberNames = memberNameList;
+                errors.Add(result);
               }
             }
-            if (model is IValidatableObjectAsync vrsl)
-              await foreach (var asyncValidationResult in vrsl.ValidateAsync(validationCtx))
+            if (model is IValidatableObjectAsync asyncValidatable)
+              await foreach (var asyncValidationResult in asyncValidatable.ValidateAsync(validationCtx))
               {
                 // Each async result counts as a failure, including results whose ErrorMessage is
                 // null.
@@ -196,33 +188,31 @@ public class ModelValidator : IModelValidator
             {
               // Double-checked lookup. The first read runs outside the lock, and the lock covers
               // only the insert.
-              if (!_cache_deepValidation.TryGetValue(type, out bool x))
+              if (!_cache_deepValidation.TryGetValue(type, out bool deepValidation))
                 lock (_cache_deepValidation)
-                  if (!_cache_deepValidation.TryGetValue(type, out x))
-                    _cache_deepValidation[type] = x = type.GetCustomAttribute<EnableDeepValidationAttribute>() != null;
+                  if (!_cache_deepValidation.TryGetValue(type, out deepValidation))
+                    _cache_deepValidation[type] = deepValidation = type.GetCustomAttribute<EnableDeepValidationAttribute>() != null;
               // Once any type along the path has EnableDeepValidation, every property below it is
               // walked, not only those marked ValidateObject.
-              recursive |= x;
+              recursive |= deepValidation;
               // The non-recursive list keeps only properties with ValidateObject, read without
               // inherited attributes. requiresValidation, in contrast, looks at inherited ones.
               List<PropertyInfo> propertiesToValidate = recursive ? getProperties(type) : getPropertiesWithValidationAttribute(type);
-              foreach (PropertyInfo item2 in propertiesToValidate)
+              foreach (PropertyInfo property in propertiesToValidate)
               {
-                if (item2 == null)
+                if (property == null)
                   continue;
-                bool flag = isValid;
                 // Paths build up as name.Prop and name[i]. For example, order.Lines[2].Sku.
-                bool flag2 = await _doValidate(name: $"{name}.{item2.Name}", model: item2.GetValue(model), errors, depth: depth + 1, visited, recursive, resultList);
-                isValid = (flag && flag2);
+                isValid &= await _doValidate(name: $"{name}.{property.Name}", model: property.GetValue(model), errors, depth: depth + 1, visited, recursive, resultList);
                 if (errors != null && errors.Count > options.MaxErrors)
                   return false;
               }
             }
-            valid2 = isValid;
+            valid = isValid;
           }
         }
       }
-      return valid2;
+      return valid;
     }
     catch (Exception ex)
     {
@@ -275,10 +265,9 @@ public class ModelValidator : IModelValidator
         _cache_requiresValidation[modelType] = false;
         foreach (PropertyInfo propertyInfo in modelType.GetProperties(BindingFlags.Instance | BindingFlags.Public).Where(p => p.GetMethod != null).ToList())
         {
-          Type x = propertyInfo.PropertyType;
           if (propertyInfo.GetCustomAttributes<SkipModelValidationsAttribute>(inherit: true).Count() > 0)
             continue;
-          if (propertyInfo.GetCustomAttributes<ValidationAttribute>(inherit: true).Count() > 0 || propertyInfo.GetCustomAttribute<ValidateObjectAttribute>(inherit: true) != null || requiresValidation(x))
+          if (propertyInfo.GetCustomAttributes<ValidationAttribute>(inherit: true).Count() > 0 || propertyInfo.GetCustomAttribute<ValidateObjectAttribute>(inherit: true) != null || requiresValidation(propertyInfo.PropertyType))
           {
             result = true;
             break;
