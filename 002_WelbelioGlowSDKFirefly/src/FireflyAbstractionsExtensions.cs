@@ -75,8 +75,7 @@ namespace Welbelio.Glow.SDK.Firefly
             // If a registration for TWorker already exists, TryAddEnumerable adds nothing. The
             // builder still wraps this new instance.
             services.TryAddEnumerable(ServiceDescriptor.Singleton(typeof(IAppJobWorkerRegistration), registration));
-            var builder = new AppJobWorkerBuilder(services, registration);
-            return builder;
+            return new AppJobWorkerBuilder(services, registration);
         }
 
         /// <summary>
@@ -92,8 +91,7 @@ namespace Welbelio.Glow.SDK.Firefly
             };
 
             services.TryAddEnumerable(ServiceDescriptor.Singleton(typeof(IAppJobWorkerRegistration), registration));
-            var builder = new AppJobWorkerBuilder(services, registration);
-            return builder;
+            return new AppJobWorkerBuilder(services, registration);
         }
 
         public static IAppJobWorkerBuilder AddAppJobWorker<TWorker>(this IServiceCollection services, string queue, GlowAppScope scope = GlowAppScope.Singleton)
@@ -107,8 +105,7 @@ namespace Welbelio.Glow.SDK.Firefly
             };
 
             services.TryAddEnumerable(ServiceDescriptor.Singleton(typeof(IAppJobWorkerRegistration), registration));
-            var builder = new AppJobWorkerBuilder(services, registration);
-            return builder;
+            return new AppJobWorkerBuilder(services, registration);
         }
 
         /// <summary>
@@ -256,8 +253,7 @@ namespace Welbelio.Glow.SDK.Firefly
 
             // A repeat call for the same TWorker adds nothing to the collection.
             services.TryAddEnumerable(ServiceDescriptor.Singleton(typeof(IAppStateMachineWorkerRegistration), registration));
-            var builder = new AppStateMachineWorkerBuilder(services, registration);
-            return builder;
+            return new AppStateMachineWorkerBuilder(services, registration);
         }
 
         public static IAppStateMachineWorkerBuilder AddAppStateMachineWorker<TWorker>(this IServiceCollection services, GlowAppScope scope = GlowAppScope.Singleton)
@@ -270,8 +266,7 @@ namespace Welbelio.Glow.SDK.Firefly
             };
 
             services.TryAddEnumerable(ServiceDescriptor.Singleton(typeof(IAppStateMachineWorkerRegistration), registration));
-            var builder = new AppStateMachineWorkerBuilder(services, registration);
-            return builder;
+            return new AppStateMachineWorkerBuilder(services, registration);
         }
 
         /// <summary>
@@ -288,8 +283,7 @@ namespace Welbelio.Glow.SDK.Firefly
             };
 
             services.TryAddEnumerable(ServiceDescriptor.Singleton(typeof(IAppStateMachineWorkerRegistration), registration));
-            var builder = new AppStateMachineWorkerBuilder(services, registration);
-            return builder;
+            return new AppStateMachineWorkerBuilder(services, registration);
         }
 
         public static IAppStateMachineWorkerBuilder WithScope(this IAppStateMachineWorkerBuilder builder, GlowAppScope scope)

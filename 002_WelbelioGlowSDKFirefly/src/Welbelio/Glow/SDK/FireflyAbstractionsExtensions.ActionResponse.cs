@@ -274,12 +274,12 @@ public static partial class FireflyAbstractionsExtensions
 
             if (!Enumerable.Any(acceptSet, entry => entry.StartsWith("*/*")))
             {
-                if (model is byte[] bytes2)
+                if (model is byte[] bytes)
                 {
                     if (Enumerable.Any(acceptSet,
                             entry => entry.StartsWith("application/octet-stream") ||
                                      (entry.StartsWith("application/*") && entry.Contains("application/octet-stream"))))
-                        return rsp.AsBinary(bytes2);
+                        return rsp.AsBinary(bytes);
                 }
 
                 if (Enumerable.Any(acceptSet,
@@ -309,17 +309,17 @@ public static partial class FireflyAbstractionsExtensions
 
         // Fallback when nothing in the accept set matched: strings and primitives as text, bytes
         // as binary, streams as-is, everything else as JSON.
-        if (model is string str3)
+        if (model is string text)
         {
-            return rsp.AsText(str3);
+            return rsp.AsText(text);
         }
         if (modelType.IsPrimitive)
             return rsp.AsText(model.ToString());
 
-        if (model is byte[] bytes3)
-            return rsp.AsBinary(bytes3);
-        if (model is Stream stream3)
-            return rsp.AsStream(stream3);
+        if (model is byte[] data)
+            return rsp.AsBinary(data);
+        if (model is Stream stream)
+            return rsp.AsStream(stream);
 #pragma warning restore ASP0019
         return await rsp.AsJsonAsync(model, cancellationToken);
     }
