@@ -402,8 +402,7 @@ public partial class HologramCompiler : IDisposable
     public static MemoryStream readFileInMemory(string filepath)
     {
         var bytes = File.ReadAllBytes(filepath);
-        var stream = new MemoryStream(bytes);
-        return stream;
+        return new MemoryStream(bytes);
     }
 
     private static string getFileNameOrEmpty(string filepath)
@@ -479,8 +478,7 @@ public partial class HologramCompiler : IDisposable
 
                 var GitRefSpecsSections = line.Split(' ')[1].Split('/');
 
-                var branch = GitRefSpecsSections.Last();
-                return branch;
+                return GitRefSpecsSections.Last();
             }
         }
 
