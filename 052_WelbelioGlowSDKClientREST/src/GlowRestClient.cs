@@ -564,24 +564,24 @@ public class GlowRestClient : IGlowRestClient
         var content = response.Content;
         if (ResponseType == typeof(byte[]))
         {
-            var respObj2 = await content.ReadAsByteArrayAsync();
-            return (respObj2, default);
+            var bytes = await content.ReadAsByteArrayAsync();
+            return (bytes, default);
         }
         else if (ResponseType == typeof(Stream))
         {
-            var respObj2 = await content.ReadAsStreamAsync();
-            return (respObj2, default);
+            var stream = await content.ReadAsStreamAsync();
+            return (stream, default);
         }
         else if (IsAsyncEnumerable(ResponseType, out var t))
         {
-            var respObj2 = await content.ReadAsStreamAsync();
+            var stream = await content.ReadAsStreamAsync();
             if (t == typeof(string))
             {
-                return (new AsyncIteratorString(respObj2), default);
+                return (new AsyncIteratorString(stream), default);
             }
             if (t == typeof(byte[]))
             {
-                return (new AsyncIteratorByteArray(respObj2), default);
+                return (new AsyncIteratorByteArray(stream), default);
             }
             throw (new Exception("Cannot iterate on type " + t.FullName));
         }
