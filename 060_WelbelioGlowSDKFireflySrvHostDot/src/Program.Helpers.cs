@@ -624,11 +624,11 @@ public static partial class Program
                     ));
                 }
             }
-            foreach (MiddlewareRuntimeDescriptor item2 in list)
+            foreach (MiddlewareRuntimeDescriptor middleware in list)
             {
-                if (item2.Scope == MiddlewareScope.Singleton)
+                if (middleware.Scope == MiddlewareScope.Singleton)
                 {
-                    item2.InitSigleton(DepInj_ServiceProvider);
+                    middleware.InitSigleton(DepInj_ServiceProvider);
                 }
             }
 
@@ -663,11 +663,11 @@ public static partial class Program
                     list.Add(new MiddlewareRuntimeDescriptor(classMiddleware.Type, metadata, classMiddleware.HasOptions, classMiddleware.Options, classMiddleware.Scope));
                 }
             }
-            foreach (MiddlewareRuntimeDescriptor item2 in list)
+            foreach (MiddlewareRuntimeDescriptor middleware in list)
             {
-                if (item2.Scope == MiddlewareScope.Singleton)
+                if (middleware.Scope == MiddlewareScope.Singleton)
                 {
-                    item2.InitSigleton(DepInj_ServiceProvider);
+                    middleware.InitSigleton(DepInj_ServiceProvider);
                 }
             }
             // When no middleware qualifies at action level, the action falls back to the module's
@@ -678,9 +678,9 @@ public static partial class Program
             }
             else
             {
-                if (moduleMiddlewares.TryGetValue(app, out var value2))
+                if (moduleMiddlewares.TryGetValue(app, out var moduleList))
                 {
-                    appMiddlewares.Add(app, value2);
+                    appMiddlewares.Add(app, moduleList);
                     continue;
                 }
             }
@@ -726,14 +726,14 @@ public static partial class Program
     {
         // Server-Timing is merged only for requests flagged LargeResponse, and only when the inner
         // response carries that header.
-        if (actionCtx?.PhotonRequest is PhotonRequest { RayFlags: var value } && (value & RayFlags.LargeResponse) == RayFlags.LargeResponse && actionCtx.PhotonResponse is PhotonResponse photonResponse2 && rsp is PhotonResponse { Headers: var headers2 } && headers2 != null && headers2.TryGetValue("Server-Timing", out StringValues value2))
+        if (actionCtx?.PhotonRequest is PhotonRequest { RayFlags: var rayFlags } && (rayFlags & RayFlags.LargeResponse) == RayFlags.LargeResponse && actionCtx.PhotonResponse is PhotonResponse outerResponse && rsp is PhotonResponse { Headers: var innerHeaders } && innerHeaders != null && innerHeaders.TryGetValue("Server-Timing", out StringValues innerServerTiming))
         {
-            var headers = photonResponse2.Headers ?? (photonResponse2.Headers = CaseInsensitiveStringValueRecyclableDictionaryFormatter.GetObject());
+            var headers = outerResponse.Headers ?? (outerResponse.Headers = CaseInsensitiveStringValueRecyclableDictionaryFormatter.GetObject());
             StringValues serverTimingValues = headers.TryGetOrDefault("Server-Timing");
 
             // Entries are appended after any the outer response already has, rather than replacing
             // them.
-            serverTimingValues = StringValues.Concat(serverTimingValues, value2);
+            serverTimingValues = StringValues.Concat(serverTimingValues, innerServerTiming);
             headers["Server-Timing"] = serverTimingValues;
         }
     }

@@ -202,8 +202,8 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet.ModelBinders
 
 			// The instance is created through the service provider, so constructor dependencies of
 			// T are resolved from it.
-			T result_t_3 = ActivatorUtilities.CreateInstance<T>(context.Services);
-			result = result_t_3;
+			T instance = ActivatorUtilities.CreateInstance<T>(context.Services);
+			result = instance;
 
 			// Properties with no matching key are skipped and keep their default; the first
 			// property that fails to bind stops the loop and returns false, leaving a partly
@@ -221,9 +221,9 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet.ModelBinders
 					var v = value.ChildrenCollections?.TryGetOrDefault(memberBinderType.NameLower);
 					if (v != null)
 					{
-						var v2 = v.OrderAlphaNumeric2(k => k.Key).Select(kv => kv.Value.Value).Select(sv => (IList<string>)sv).Expand<string>().ToArray();
-						var v3 = new StringValues(v2);
-						bound = memberBinderTypeObj.TryGetModelFromString(context, null, v3, ref res);
+						var orderedValues = v.OrderAlphaNumeric2(k => k.Key).Select(kv => kv.Value.Value).Select(sv => (IList<string>)sv).Expand<string>().ToArray();
+						var values = new StringValues(orderedValues);
+						bound = memberBinderTypeObj.TryGetModelFromString(context, null, values, ref res);
 					}
 					else
 					{
@@ -235,17 +235,17 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet.ModelBinders
 				}
 				else if (memberBinderTypeObj is IModelBindFromHierarchy binder)
 				{
-					var v4 = (value.Children?.TryGetOrDefault(memberBinderType.NameLower));
-					if (v4 == null)
+					var child = (value.Children?.TryGetOrDefault(memberBinderType.NameLower));
+					if (child == null)
 						continue;
-					bound = binder.TryGetModelFromHierarchy(context, paramInfo, v4, ref res);
+					bound = binder.TryGetModelFromHierarchy(context, paramInfo, child, ref res);
 				}
 				else
 				{
-					var val2 = value.Children?.TryGetOrDefault(memberBinderType.NameLower);
-					if (val2 == null)
+					var child = value.Children?.TryGetOrDefault(memberBinderType.NameLower);
+					if (child == null)
 						continue;
-					bound = memberBinderTypeObj.TryGetModelFromString(context, null, val2.Value, ref res);
+					bound = memberBinderTypeObj.TryGetModelFromString(context, null, child.Value, ref res);
 				}
 
 				if (!bound)
@@ -254,7 +254,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet.ModelBinders
 						context.Logger?.LogError($"Could not bind parameter '{memberBinderType.Name}'");
 					return false;
 				}
-				memberBinderType.PropertyInfo.SetValue(result_t_3, res);
+				memberBinderType.PropertyInfo.SetValue(instance, res);
 			}
 
 			return true;

@@ -355,7 +355,6 @@ internal sealed class AppJobQueueWorker<T> : AppJobQueueWorker
                     finalRes.ResultData = job.ResultData;
                     finalRes.RescheduleAt = reusableContext?.RescheduleRunAtTime?.ToUniversalTime();
 
-                    var finalReq = finalRes;
                     if (FiberMQ.IsDisposed)
                         throw new OperationCanceledException("Fiber closed");
 
@@ -363,8 +362,8 @@ internal sealed class AppJobQueueWorker<T> : AppJobQueueWorker
                     {
                         // Sent also when the run's token was cancelled (its job then ends with the
                         // cancellation); the stop check follows the submission.
-                        var finalRes2 = (await FiberMQ.CallAsync(Exchange, RoutingKey, finalReq, CancellationToken.None, PreferredConsumer: PreferredConsumer.Value)) as SubmitResult.Response;
-                        if (finalRes2?.IsSuccess != true)
+                        var submitResponse = (await FiberMQ.CallAsync(Exchange, RoutingKey, finalRes, CancellationToken.None, PreferredConsumer: PreferredConsumer.Value)) as SubmitResult.Response;
+                        if (submitResponse?.IsSuccess != true)
                         {
                             throw new Exception("err");
                         }
