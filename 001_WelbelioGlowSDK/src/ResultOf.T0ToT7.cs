@@ -319,7 +319,7 @@ namespace Welbelio.Glow.SDK
             if (Type == 7 && mapper7 != null) { mapper7(Value7!); return; }
             // Tag 8 is ExceptionTypeId. The stored PhotonException is passed to a handler typed as
             // Action<Exception>.
-            if (Type == 8 && mapperException != null) { mapperException(Value8!); return; }
+            if (Type == ExceptionTypeId && mapperException != null) { mapperException(Value8!); return; }
 
             // This is reached when Type is outside 0..8, or when the handler for the held tag is
             // null.

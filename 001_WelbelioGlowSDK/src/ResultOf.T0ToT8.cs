@@ -338,7 +338,7 @@ namespace Welbelio.Glow.SDK
             if (Type == 8 && mapper8 != null) { mapper8(Value8!); return; }
             // Tag 9 equals ExceptionTypeId here. The PhotonException is handed to the
             // Action<Exception> handler.
-            if (Type == 9 && mapperException != null) { mapperException(Value9!); return; }
+            if (Type == ExceptionTypeId && mapperException != null) { mapperException(Value9!); return; }
 
             // This is reached when Type is outside 0..9, or when the handler for the held tag is
             // null.

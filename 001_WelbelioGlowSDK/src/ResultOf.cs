@@ -9,8 +9,6 @@ public sealed class ResultOf<T0, T1, T2, T3, T4> : OneOfBase<T0, T1, T2, T3, T4,
 {
     /// <summary>
     /// Index of the error slot, always the last one, after the five value slots T0..T4.
-    /// GetExceptionTypeId, IsException and the Switch/Map branches hard-code the same 5, so they
-    /// must change together with this constant.
     /// </summary>
     public const Int32 ExceptionTypeId = 5;
 
@@ -145,11 +143,11 @@ public sealed class ResultOf<T0, T1, T2, T3, T4> : OneOfBase<T0, T1, T2, T3, T4,
     /// </summary>
     public Int32 GetExceptionTypeId()
     {
-        return 5;
+        return ExceptionTypeId;
     }
     public bool IsException()
     {
-        return Type == 5;
+        return Type == ExceptionTypeId;
     }
     public PhotonException GetException()
     {
@@ -205,7 +203,7 @@ public sealed class ResultOf<T0, T1, T2, T3, T4> : OneOfBase<T0, T1, T2, T3, T4,
         }
         // The error is handed over as Exception, so the action sees it through the base type even
         // though the slot holds a PhotonException.
-        if (Type == 5 && mapperException is not null)
+        if (Type == ExceptionTypeId && mapperException is not null)
         {
             mapperException(Value5);
             return;
@@ -244,8 +242,7 @@ public sealed class ResultOf<T0, T1, T2, T3, T4> : OneOfBase<T0, T1, T2, T3, T4,
 public sealed class ResultOf<T0, T1, T2, T3, T4, T5> : OneOfBase<T0, T1, T2, T3, T4, T5, PhotonException>, IResultOf, IOneOf
 {
     /// <summary>
-    /// The error slot moves to index 6 here because there are six value slots. It must match
-    /// GetExceptionTypeId, IsException and the Switch/Map branches.
+    /// The error slot moves to index 6 here because there are six value slots.
     /// </summary>
     public const Int32 ExceptionTypeId = 6;
 
@@ -364,11 +361,11 @@ public sealed class ResultOf<T0, T1, T2, T3, T4, T5> : OneOfBase<T0, T1, T2, T3,
     }
     public Int32 GetExceptionTypeId()
     {
-        return 6;
+        return ExceptionTypeId;
     }
     public bool IsException()
     {
-        return Type == 6;
+        return Type == ExceptionTypeId;
     }
     public PhotonException GetException()
     {
@@ -423,7 +420,7 @@ public sealed class ResultOf<T0, T1, T2, T3, T4, T5> : OneOfBase<T0, T1, T2, T3,
             mapper5(Value5);
             return;
         }
-        if (Type == 6 && mapperException is not null)
+        if (Type == ExceptionTypeId && mapperException is not null)
         {
             mapperException(Value6);
             return;
@@ -462,8 +459,7 @@ public sealed class ResultOf<T0, T1, T2, T3, T4, T5> : OneOfBase<T0, T1, T2, T3,
 public sealed class ResultOf<T0, T1, T2, T3, T4, T5, T6> : OneOfBase<T0, T1, T2, T3, T4, T5, T6, PhotonException>, IResultOf, IOneOf
 {
     /// <summary>
-    /// The error slot is index 7, after the seven value slots, and the hard-coded 7s below must
-    /// match it.
+    /// The error slot is index 7, after the seven value slots.
     /// </summary>
     public const Int32 ExceptionTypeId = 7;
 
@@ -592,11 +588,11 @@ public sealed class ResultOf<T0, T1, T2, T3, T4, T5, T6> : OneOfBase<T0, T1, T2,
     }
     public Int32 GetExceptionTypeId()
     {
-        return 7;
+        return ExceptionTypeId;
     }
     public bool IsException()
     {
-        return Type == 7;
+        return Type == ExceptionTypeId;
     }
     public PhotonException GetException()
     {
@@ -657,7 +653,7 @@ public sealed class ResultOf<T0, T1, T2, T3, T4, T5, T6> : OneOfBase<T0, T1, T2,
             mapper6(Value6);
             return;
         }
-        if (Type == 7 && mapperException is not null)
+        if (Type == ExceptionTypeId && mapperException is not null)
         {
             mapperException(Value7);
             return;
