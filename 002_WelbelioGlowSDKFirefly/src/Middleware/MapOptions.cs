@@ -42,12 +42,12 @@ namespace Welbelio.Glow.SDK.Firefly.Middleware {
         if((((val.Contains<char>(('{'))))&(val.Contains<char>(('}'))))){
           (this.PathMatchRegEx)=(CompilePattern(val));
         }else {
-          (this.PathMatchRegEx)=(((Regex)(null))!);
+          (this.PathMatchRegEx)=(null!);
         }
       };
     }}
     public bool PathMatchEndsWithSlash{get;private set;}=(false);
-    public Regex? PathMatchRegEx{get;private set;}=(((Regex)(null))!);
+    public Regex? PathMatchRegEx{get;private set;}=(null!);
     public IGlowApplication Branch{get;set;}
     public bool PreserveMatchedPathSegment{get;set;}=(false);
     /// <summary>
@@ -55,12 +55,12 @@ namespace Welbelio.Glow.SDK.Firefly.Middleware {
     /// ^/users/(?&lt;id&gt;[^/]+)$.
     /// </summary>
     private static Regex CompilePattern(string pattern){
-      System.String pattern2=((Regex.Replace((Regex.Escape((pattern)).Replace(("\\{"),("{")).Replace(("\\}"),("}"))),("\\{(\\w+)\\}"),delegate (Match m) {
+      System.String regexPattern=((Regex.Replace((Regex.Escape((pattern)).Replace(("\\{"),("{")).Replace(("\\}"),("}"))),("\\{(\\w+)\\}"),delegate (Match m) {
         return ((("(?<")+(m.Groups[1].Value))+(">[^/]+)"));
       }
       )));
-      (pattern2)=((("^")+(pattern2))+("$"));
-      return new Regex(pattern2,RegexOptions.Compiled);
+      (regexPattern)=((("^")+(regexPattern))+("$"));
+      return new Regex(regexPattern,RegexOptions.Compiled);
     }
   }
 }
