@@ -231,7 +231,7 @@ public static partial class Program
             foreach (var a in t.GetCustomAttributes(true).As<Attribute>().Select(callbacks.GetAttributeType).Where(callbacks.IsIncludeModuleType))
                 moduleTypes.Add(callbacks.GetIncludedModuleType(a));
         foreach (var moduleType in moduleTypes)
-            closure.LoadService(moduleType);
+            closure.LoadModule(moduleType);
         serviceInfo.Modules.Freeze();
 
         // Fiber consumers

@@ -47,7 +47,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
     {
       private sealed partial class LoadServiceClosure
       {
-        internal void LoadService(Type moduleType) {
+        internal void LoadModule(Type moduleType) {
             var assemblyName = moduleType.Assembly.GetName().Name;
             var moduleName = NamingHelpers.GetModuleNameFromClassName(moduleType.FullName, assemblyName);
             var moduleLower = moduleName.ToLowerInvariant();
