@@ -42,10 +42,10 @@ namespace Welbelio.Glow.SDK.Firefly {
     /// </summary>
     public virtual System.IO.Stream Stream{get;}
     public StreamWithMetadata(System.IO.Stream stream)
-    :this(stream,((string)(null)))
+    :this(stream,null)
     {}
     public StreamWithMetadata(System.IO.Stream stream,string contentType)
-    :this(stream,contentType,((string)(null)))
+    :this(stream,contentType,null)
     {}
     /// <summary>
     /// A null contentType is stored as null and replaces the octet-stream default. A blank fileName
@@ -76,7 +76,7 @@ namespace Welbelio.Glow.SDK.Firefly {
     /// </summary>
     public static explicit operator Welbelio.Glow.SDK.Firefly.StreamWithMetadata(System.IO.Stream stream)
     {
-      return new StreamWithMetadata(stream,((string)(null)));
+      return new StreamWithMetadata(stream,null);
     }
     /// <summary>
     /// Tuple order is (stream, contentType).
@@ -94,7 +94,7 @@ namespace Welbelio.Glow.SDK.Firefly {
     }
     public static Welbelio.Glow.SDK.Firefly.StreamWithMetadata FromStream(System.IO.Stream stream)
     {
-      return new StreamWithMetadata(stream,((string)(null)));
+      return new StreamWithMetadata(stream,null);
     }
     public static Welbelio.Glow.SDK.Firefly.StreamWithMetadata FromStream(System.IO.Stream stream,string contentType)
     {
@@ -163,7 +163,7 @@ namespace Welbelio.Glow.SDK.Firefly {
     public string ContentType{get;set;}=("text/html; charset=utf-8");
     public string Content{get;set;}
     public StringWithContentType(string contentType)
-    :this(((string)(null)),contentType)
+    :this(null,contentType)
     {}
     public StringWithContentType(string content,string contentType)
     {
