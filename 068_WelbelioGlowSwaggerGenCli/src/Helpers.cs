@@ -70,10 +70,10 @@ internal static class Helpers
                     // A method may carry several flag values; each set flag yields its own key,
                     // e.g. Get and Post on "Save" give "Get:save" and "Post:save".
                     Methods attrMethods = actionAttribute?.Method ?? actionBodyAttribute?.Method ?? 0;
-                    foreach (Methods method2 in SDKMethodsValues)
-                        if (attrMethods.HasFlag(method2))
+                    foreach (Methods httpMethod in SDKMethodsValues)
+                        if (attrMethods.HasFlag(httpMethod))
                         {
-                            string methodName = WeakInternSafe($"{method2}:{method.Name.ToLowerInvariant()}");
+                            string methodName = WeakInternSafe($"{httpMethod}:{method.Name.ToLowerInvariant()}");
                             // Overloads and overrides collapse to one key because names are
                             // lowercased; only the first one seen is kept, so Add never throws.
                             if (!moduleMethodNames.Contains(methodName))
