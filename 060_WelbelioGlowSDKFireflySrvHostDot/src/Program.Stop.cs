@@ -215,13 +215,13 @@ public static partial class Program
             // IAsyncDisposable are released correctly.
             try
             {
-                if (DepInj_ServiceProvider is IAsyncDisposable ip)
+                if (DepInj_ServiceProvider is IAsyncDisposable asyncDisposable)
                 {
-                    await ip.DisposeAsync();
+                    await asyncDisposable.DisposeAsync();
                 }
-                else if (DepInj_ServiceProvider is IDisposable ip1)
+                else if (DepInj_ServiceProvider is IDisposable disposable)
                 {
-                    ip1.Dispose();
+                    disposable.Dispose();
                 }
             }
             catch { }

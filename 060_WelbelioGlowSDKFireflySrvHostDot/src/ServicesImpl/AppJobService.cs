@@ -195,7 +195,7 @@ internal sealed class AppJobService : IAppJobService
 		private readonly AppJobService owner;
 		private readonly string queue;
 		private readonly object jobdata;
-		private readonly CancellationToken cancellationToken1;
+		private readonly CancellationToken creationCancellationToken;
 		private readonly GlowAppScope scope;
 		private DateTimeOffset? runAt;
 		private string cronExpression;
@@ -205,7 +205,7 @@ internal sealed class AppJobService : IAppJobService
 			this.owner = owner;
 			this.queue = queue;
 			this.jobdata = jobdata;
-			this.cancellationToken1 = cancellationToken;
+			this.creationCancellationToken = cancellationToken;
 			this.scope = scope;
 			this.runAt = runAt;
 			this.cronExpression = cronExpression;
@@ -237,13 +237,13 @@ internal sealed class AppJobService : IAppJobService
 		AppDataSerializer serializer = AppDataSerializer.MsgPack;
 		Guid? jobId;
 
-		public async Task<IAppJobService.AppJobSubmitResult> ApplyAsync(CancellationToken cancellationToken2)
+		public async Task<IAppJobService.AppJobSubmitResult> ApplyAsync(CancellationToken applyCancellationToken)
 		{
 			try
 			{
 				// The token cancels if either the token given at creation or the one given to
 				// ApplyAsync cancels.
-				CancellationToken cancellationToken = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken1, cancellationToken2).Token;
+				CancellationToken cancellationToken = CancellationTokenSource.CreateLinkedTokenSource(creationCancellationToken, applyCancellationToken).Token;
 
 				Kaleidoscope::Fiber fiberMQ = owner.FiberMQ;
 

@@ -585,9 +585,9 @@ internal sealed class AppStateMachineBucketWorker<T> : AppStateMachineBucketWork
     private sealed class FSMBuilder : IAppStateMachineBuilder<T>
     {
         internal readonly Dictionary<int, IAppStateMachineBuilder<T>.StateHandlerDelegate> handlerLookup = new();
-        internal readonly Dictionary<(int, int), IAppStateMachineBuilder<T>.StateHandlerDelegate> handlerLookup2 = new();
+        internal readonly Dictionary<(int, int), IAppStateMachineBuilder<T>.StateHandlerDelegate> transitionHandlerLookup = new();
         internal readonly Dictionary<int, FSMBuilderTypedDataHandler> handlerWithDataLookup = new();
-        internal readonly Dictionary<(int, int), FSMBuilderTypedDataHandler> handlerWithDataLookup2 = new();
+        internal readonly Dictionary<(int, int), FSMBuilderTypedDataHandler> transitionHandlerWithDataLookup = new();
         internal IAppStateMachineWorker<T>? LastBuildForWorkerInstance;
         
 
@@ -603,16 +603,16 @@ internal sealed class AppStateMachineBucketWorker<T> : AppStateMachineBucketWork
         {
             // The key is stored as (from, to) even though the parameters take toState first.
             // Lookups in runJob use the same (from, to) order.
-            handlerLookup2.Add((Convert.ToInt32(fromState), Convert.ToInt32(toState)), handler);
+            transitionHandlerLookup.Add((Convert.ToInt32(fromState), Convert.ToInt32(toState)), handler);
             return this;
         }
 
         public void Reset()
         {
             handlerLookup.Clear();
-            handlerLookup2.Clear();
+            transitionHandlerLookup.Clear();
             handlerWithDataLookup.Clear();
-            handlerWithDataLookup2.Clear();
+            transitionHandlerWithDataLookup.Clear();
 
             LastBuildForWorkerInstance = null;
         }
@@ -625,7 +625,7 @@ internal sealed class AppStateMachineBucketWorker<T> : AppStateMachineBucketWork
 
         public IAppStateMachineBuilder<T> Handle<TData>(T toState, T fromState, IAppStateMachineBuilder<T>.StateHandlerWithDataDelegate<TData> handler)
         {
-            handlerWithDataLookup2.Add((Convert.ToInt32(fromState), Convert.ToInt32(toState)), new FSMBuilderTypedDataHandler<TData>(handler));
+            transitionHandlerWithDataLookup.Add((Convert.ToInt32(fromState), Convert.ToInt32(toState)), new FSMBuilderTypedDataHandler<TData>(handler));
             return this;
         }
 
@@ -716,12 +716,12 @@ internal sealed class AppStateMachineBucketWorker<T> : AppStateMachineBucketWork
                     // handler for the target state, and finally the worker's own Run method. A
                     // data handler registered only for the target state therefore wins over a
                     // plain handler registered for the exact pair.
-                    if ((reusableFSMBuilder?.handlerWithDataLookup2?.TryGetOrDefault((job.FromUserStateId, job.UserStateId))
+                    if ((reusableFSMBuilder?.transitionHandlerWithDataLookup?.TryGetOrDefault((job.FromUserStateId, job.UserStateId))
                         ?? reusableFSMBuilder?.handlerWithDataLookup?.TryGetOrDefault(job.UserStateId)) is { } handlerWithData)
                     {
                         await handlerWithData.Invoke(reusableContext, cancellationToken);
                     }
-                    else if ((reusableFSMBuilder?.handlerLookup2?.TryGetOrDefault((job.FromUserStateId, job.UserStateId))
+                    else if ((reusableFSMBuilder?.transitionHandlerLookup?.TryGetOrDefault((job.FromUserStateId, job.UserStateId))
                         ?? reusableFSMBuilder?.handlerLookup?.TryGetOrDefault(job.UserStateId)) is { } handler)
                     {
                         await handler(reusableContext, cancellationToken);
