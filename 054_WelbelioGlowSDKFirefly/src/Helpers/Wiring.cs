@@ -342,7 +342,7 @@ namespace Welbelio.Glow.SDK.Firefly.Helpers
         private static PropertyInfo[] GetPropertyInfosIncludingBaseClasses(Type type, BindingFlags bindingFlags)
         {
             // Indexers are excluded because they cannot be read or set without arguments.
-            PropertyInfo[] propertyInfos = type.GetProperties(bindingFlags).Where(p => { var p2 = p.GetIndexParameters(); return p2 == null || p2.Length == 0; }).ToArray();
+            PropertyInfo[] propertyInfos = type.GetProperties(bindingFlags).Where(p => { var indexParameters = p.GetIndexParameters(); return indexParameters == null || indexParameters.Length == 0; }).ToArray();
 
             if (type.BaseType == typeof(object)) return propertyInfos;
 
