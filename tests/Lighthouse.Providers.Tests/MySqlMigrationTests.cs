@@ -9,7 +9,7 @@ namespace Lighthouse.Providers.Tests;
 
 /// <summary>
 /// Lighthouse's four databases on MySql (MariaDB here), each migrated from an empty database to the
-/// latest model through the Database object Program.4.cs builds for Provider "MySql".
+/// latest model through the Database object Program.Startup.cs builds for Provider "MySql".
 /// </summary>
 public class MySqlMigrationTests
 {
@@ -21,7 +21,7 @@ public class MySqlMigrationTests
     public async Task FreshDatabase_MigratesToTheModel(string database)
     {
         var connectionString = Helpers.fixMySqlConnectionString(Servers.MySqlDatabase(Servers.NewDatabaseName(database)));
-        // as Program.4.cs does for Provider "MySql"
+        // as Program.Startup.cs does for Provider "MySql"
         Database db = database switch
         {
             "main" => new Database<dbMasterSchemaContext>(connectionString, typeof(dbMasterSchemaContext_MySql)),

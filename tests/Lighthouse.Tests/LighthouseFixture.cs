@@ -21,12 +21,12 @@ namespace Lighthouse.Tests;
 /// in-process the way Reactor (045) starts them: Kaleidoscope on a free loopback port (as in
 /// Kaleidoscope.Tests), then Lighthouse through Program.StartAsync(services, true, configs, null)
 /// with the shipped configs.json's settings, a temporary data folder, free web UI ports and the
-/// test Kaleidoscope. The login/RPC channel listens on the fixed port 15000 (Program.4.cs), so run
+/// test Kaleidoscope. The login/RPC channel listens on the fixed port 15000 (Program.Startup.cs), so run
 /// the tests in a network namespace of your own when others may run a Lighthouse on this machine.
 /// </summary>
 public sealed class LighthouseFixture : IAsyncLifetime
 {
-    /// <summary>Lighthouse's login/RPC channel port (fixed in Program.4.cs).</summary>
+    /// <summary>Lighthouse's login/RPC channel port (fixed in Program.Startup.cs).</summary>
     public const int ChannelPort = 15000;
     public const string AdminUsername = "admin";
     public const string AdminPassword = "admin";
