@@ -46,49 +46,49 @@ public static partial class Program
 {
     private sealed partial class MetricsSelectors
     {
-        internal uint GetMemoryUsedMb2(QuantumSpaceInfo.TempMetricsSample s) => s.Memory_Used_MB;
+        internal uint GetMemoryUsedMb(QuantumSpaceInfo.TempMetricsSample s) => s.Memory_Used_MB;
 
         /// <summary>
         /// Zero readings are filtered out.
         /// </summary>
-        internal bool IsMemoryUsedNonZero2(uint s) => s != 0u;
+        internal bool IsMemoryUsedNonZero(uint s) => s != 0u;
 
-        internal float GetDiskFree2(QuantumSpaceInfo.TempMetricsSample s) => s.Disk_Free;
+        internal float GetDiskFree(QuantumSpaceInfo.TempMetricsSample s) => s.Disk_Free;
 
         /// <summary>
         /// Negative values are rejected and zero is kept.
         /// </summary>
-        internal bool IsDiskFreeNonNegative2(float s) => s >= 0f;
+        internal bool IsDiskFreeNonNegative(float s) => s >= 0f;
 
-        internal float GetDiskUsage2(QuantumSpaceInfo.TempMetricsSample s) => s.Disk_Usage;
+        internal float GetDiskUsage(QuantumSpaceInfo.TempMetricsSample s) => s.Disk_Usage;
 
-        internal bool IsDiskUsageNonNegative2(float s) => s >= 0f;
+        internal bool IsDiskUsageNonNegative(float s) => s >= 0f;
 
         /// <summary>
         /// Request durations are taken from Prism samples only, and DB query durations from Firefly
         /// samples only.
         /// </summary>
-        internal bool IsEntityType30(QuantumSpaceInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Prism;
+        internal bool IsPrismSample(QuantumSpaceInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Prism;
 
-        internal MetricsPercentiles1<uint> GetRequestDuration2(QuantumSpaceInfo.TempMetricsSample s) => s.RequestDuration;
+        internal MetricsPercentiles1<uint> GetRequestDuration(QuantumSpaceInfo.TempMetricsSample s) => s.RequestDuration;
 
-        internal bool IsEntityType40(QuantumSpaceInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Firefly;
+        internal bool IsFireflySample(QuantumSpaceInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Firefly;
 
-        internal MetricsPercentiles1<uint> GetDbQueryDuration2(QuantumSpaceInfo.TempMetricsSample s) => s.DBQueryDuration;
+        internal MetricsPercentiles1<uint> GetDbQueryDuration(QuantumSpaceInfo.TempMetricsSample s) => s.DBQueryDuration;
 
-        internal bool IsActionEntity30(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Prism;
+        internal bool IsPrismActionSample(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Prism;
 
         internal MetricsPercentiles1<uint> GetActionRequestDuration(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.RequestDuration;
 
-        internal bool IsActionEntity30Requests(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Prism;
+        internal bool IsPrismActionSampleForRequests(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Prism;
 
         internal MetricsPercentiles1<uint> GetActionRequestDurationSeries(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.RequestDuration;
 
-        internal bool IsActionEntity40(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Firefly;
+        internal bool IsFireflyActionSample(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Firefly;
 
         internal MetricsPercentiles1<uint> GetActionDbQueryDuration(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.DBQueryDuration;
 
-        internal bool IsActionEntity40Db(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Firefly;
+        internal bool IsFireflyActionSampleForDb(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Firefly;
 
         internal MetricsPercentiles1<uint> GetActionDbQueryDurationSeries(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s) => s.DBQueryDuration;
 
@@ -104,7 +104,7 @@ public static partial class Program
         /// <summary>
         /// Non-Prism samples yield 0, so a sum over all samples counts only Prism requests.
         /// </summary>
-        internal ulong GetActionRequestCountForEntity30(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s)
+        internal ulong GetPrismActionRequestCount(QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample s)
             => s.EntityType == EntityTypes.Prism ? s.RequestCount : 0ul;
 
         /// <summary>
@@ -126,9 +126,9 @@ public static partial class Program
 
         internal bool IsNonZeroActionStatusB(uint x) => x != 0u;
 
-        internal ulong GetRequestCount2(QuantumSpaceInfo.TempMetricsSample s) => s.RequestCount;
+        internal ulong GetRequestCount(QuantumSpaceInfo.TempMetricsSample s) => s.RequestCount;
 
-        internal bool IsEntityType30Count(QuantumSpaceInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Prism;
+        internal bool IsPrismSampleForCount(QuantumSpaceInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Prism;
 
         internal string GetEntityIdForRequests(QuantumSpaceInfo.TempMetricsSample x) => x.EntityId;
 
@@ -138,7 +138,7 @@ public static partial class Program
         /// </summary>
         internal ulong GetMaxRequestCount(IGrouping<string, QuantumSpaceInfo.TempMetricsSample> g) => g.Max(s => s.RequestCount);
 
-        internal bool IsEntityType30ForBlocked(QuantumSpaceInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Prism;
+        internal bool IsPrismSampleForBlocked(QuantumSpaceInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Prism;
 
         internal string GetEntityIdForBlocked(QuantumSpaceInfo.TempMetricsSample x) => x.EntityId;
 
@@ -147,7 +147,7 @@ public static partial class Program
         /// </summary>
         internal ulong GetMaxBlockedRequestCount(IGrouping<string, QuantumSpaceInfo.TempMetricsSample> g) => g.Max(s => s.BlockedRequestCount);
 
-        internal bool IsEntityType30ForDuration(QuantumSpaceInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Prism;
+        internal bool IsPrismSampleForDuration(QuantumSpaceInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Prism;
 
         internal MetricsPercentiles1<uint> GetRequestDurationForGroup(QuantumSpaceInfo.TempMetricsSample s) => s.RequestDuration;
 
@@ -166,28 +166,28 @@ public static partial class Program
         internal ulong GetStatus5xxCount(QuantumSpaceInfo.TempMetricsSample s)
             => s.EntityType == EntityTypes.Prism ? s.ResponseStatusCodes_5xx : 0u;
 
-        internal bool IsEntityType40ForNetwork(QuantumSpaceInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Firefly;
+        internal bool IsFireflySampleForNetwork(QuantumSpaceInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Firefly;
 
         internal MetricsPercentiles1<uint> GetDbQueryDurationForNetwork(QuantumSpaceInfo.TempMetricsSample s) => s.DBQueryDuration;
 
-        internal ulong GetNetworkTx2(QuantumSpaceInfo.TempMetricsSample s) => s.NetworkTx;
+        internal ulong GetNetworkTx(QuantumSpaceInfo.TempMetricsSample s) => s.NetworkTx;
 
-        internal ulong GetNetworkRx2(QuantumSpaceInfo.TempMetricsSample s) => s.NetworkRx;
+        internal ulong GetNetworkRx(QuantumSpaceInfo.TempMetricsSample s) => s.NetworkRx;
 
-        internal bool IsEntityType30ForConnections(QuantumSpaceInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Prism;
+        internal bool IsPrismSampleForConnections(QuantumSpaceInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Prism;
 
         internal string GetEntityIdForConnections(QuantumSpaceInfo.TempMetricsSample x) => x.EntityId;
 
         /// <summary>
         /// Per-entity maximum of connected clients. Only Prism samples reach this grouping.
         /// </summary>
-        internal uint GetMaxConnectedClients2(IGrouping<string, QuantumSpaceInfo.TempMetricsSample> g) => g.Max(s => s.ConnectedClients);
+        internal uint GetMaxConnectedClients(IGrouping<string, QuantumSpaceInfo.TempMetricsSample> g) => g.Max(s => s.ConnectedClients);
 
-        internal bool IsEntityType30ForPush(QuantumSpaceInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Prism;
+        internal bool IsPrismSampleForPush(QuantumSpaceInfo.TempMetricsSample s) => s.EntityType == EntityTypes.Prism;
 
         internal string GetEntityIdForPush(QuantumSpaceInfo.TempMetricsSample x) => x.EntityId;
 
-        internal uint GetMaxConnectedPushHubClients2(IGrouping<string, QuantumSpaceInfo.TempMetricsSample> g) => g.Max(s => s.ConnectedPushHubClients);
+        internal uint GetMaxConnectedPushHubClients(IGrouping<string, QuantumSpaceInfo.TempMetricsSample> g) => g.Max(s => s.ConnectedPushHubClients);
 
         internal PingRequest.QuantumSpaceDescriptor BuildQuantumSpaceDescriptor(QuantumSpaceInfo q)
         {
