@@ -278,21 +278,21 @@ internal sealed class MetricsManager
                         if (g.Key == 0) continue;
                         if (g.Count() == 0) continue;
 
-                        var req0 = g.First();
+                        var firstRow = g.First();
                         BaseMetricEntry entryBase;
                         // The table is picked from the first row only. Every row in the group has
                         // the same MetadataId, and so the same pattern of null and non-null
                         // dimensions. The checks are mutually exclusive, so their order does not
                         // matter.
-                        if (req0.QuantumSpace.HasValue && req0.EntityId != null && req0.ServiceName != null && req0.ModuleName != null && req0.EndpointName != null) entryBase = new MetricEntry_QESMEp();
-                        else if (req0.QuantumSpace.HasValue && req0.EntityId == null && req0.ServiceName != null && req0.ModuleName != null && req0.EndpointName != null) entryBase = new MetricEntry_QSMEp();
-                        else if (req0.QuantumSpace.HasValue && req0.EntityId != null && req0.ServiceName != null && req0.ModuleName != null && req0.EndpointName == null) entryBase = new MetricEntry_QESM();
-                        else if (req0.QuantumSpace.HasValue && req0.EntityId == null && req0.ServiceName != null && req0.ModuleName != null && req0.EndpointName == null) entryBase = new MetricEntry_QSM();
-                        else if (req0.QuantumSpace.HasValue && req0.EntityId != null && req0.ServiceName != null && req0.ModuleName == null && req0.EndpointName == null) entryBase = new MetricEntry_QES();
-                        else if (req0.QuantumSpace.HasValue && req0.EntityId == null && req0.ServiceName == null && req0.ModuleName == null && req0.EndpointName == null) entryBase = new MetricEntry_Q();
-                        else if (req0.QuantumSpace.HasValue && req0.EntityId == null && req0.ServiceName != null && req0.ModuleName == null && req0.EndpointName == null) entryBase = new MetricEntry_QS();
-                        else if (req0.QuantumSpace.HasValue && req0.EntityId != null && req0.ServiceName == null && req0.ModuleName == null && req0.EndpointName == null) entryBase = new MetricEntry_QE();
-                        else if (req0.QuantumSpace == null && req0.EntityId != null && req0.ServiceName == null && req0.ModuleName == null && req0.EndpointName == null) entryBase = new MetricEntry_E();
+                        if (firstRow.QuantumSpace.HasValue && firstRow.EntityId != null && firstRow.ServiceName != null && firstRow.ModuleName != null && firstRow.EndpointName != null) entryBase = new MetricEntry_QESMEp();
+                        else if (firstRow.QuantumSpace.HasValue && firstRow.EntityId == null && firstRow.ServiceName != null && firstRow.ModuleName != null && firstRow.EndpointName != null) entryBase = new MetricEntry_QSMEp();
+                        else if (firstRow.QuantumSpace.HasValue && firstRow.EntityId != null && firstRow.ServiceName != null && firstRow.ModuleName != null && firstRow.EndpointName == null) entryBase = new MetricEntry_QESM();
+                        else if (firstRow.QuantumSpace.HasValue && firstRow.EntityId == null && firstRow.ServiceName != null && firstRow.ModuleName != null && firstRow.EndpointName == null) entryBase = new MetricEntry_QSM();
+                        else if (firstRow.QuantumSpace.HasValue && firstRow.EntityId != null && firstRow.ServiceName != null && firstRow.ModuleName == null && firstRow.EndpointName == null) entryBase = new MetricEntry_QES();
+                        else if (firstRow.QuantumSpace.HasValue && firstRow.EntityId == null && firstRow.ServiceName == null && firstRow.ModuleName == null && firstRow.EndpointName == null) entryBase = new MetricEntry_Q();
+                        else if (firstRow.QuantumSpace.HasValue && firstRow.EntityId == null && firstRow.ServiceName != null && firstRow.ModuleName == null && firstRow.EndpointName == null) entryBase = new MetricEntry_QS();
+                        else if (firstRow.QuantumSpace.HasValue && firstRow.EntityId != null && firstRow.ServiceName == null && firstRow.ModuleName == null && firstRow.EndpointName == null) entryBase = new MetricEntry_QE();
+                        else if (firstRow.QuantumSpace == null && firstRow.EntityId != null && firstRow.ServiceName == null && firstRow.ModuleName == null && firstRow.EndpointName == null) entryBase = new MetricEntry_E();
                         else
                         {
                             // Combinations that have no table end here and their samples are not
@@ -301,12 +301,12 @@ internal sealed class MetricsManager
                             continue;
                         }
 
-                        var enttry = entryBase as MetricEntry;
+                        var metricEntry = entryBase as MetricEntry;
                         var endpoint = entryBase as EndpointMetricEntry;
                         // Every entry type chosen above must implement IMetricEntry_Common,
-                        // because entry1 is used without a null check. enttry is set only for
+                        // because commonEntry is used without a null check. metricEntry is set only for
                         // MetricEntry types, and endpoint only for EndpointMetricEntry types.
-                        var entry1 = entryBase as IMetricEntry_Common;
+                        var commonEntry = entryBase as IMetricEntry_Common;
 
                         // Every row written in this run gets the same timestamp: the minute the
                         // run started, not a slot boundary.
@@ -351,91 +351,91 @@ internal sealed class MetricsManager
                             calculator_Disk_Free.AddSample(req.Disk_Free);
                             calculator_Disk_Usage.AddSample(req.Disk_Usage);
 
-                            entry1.RequestCount += req.RequestCount;
+                            commonEntry.RequestCount += req.RequestCount;
 
                             // Only samples that are themselves endpoint samples add to the
                             // incoming and blocked counters and to the status code buckets below.
                             // RequestCount above takes every sample.
-                            entry1.IncomingRequestCount += (uint)(isEndpointMetrics ? req.RequestCount : 0);
-                            if (enttry != null)
+                            commonEntry.IncomingRequestCount += (uint)(isEndpointMetrics ? req.RequestCount : 0);
+                            if (metricEntry != null)
                             {
-                                enttry.BlockedRequestCount += (uint)(isEndpointMetrics ? req.BlockedRequestCount : 0);
+                                metricEntry.BlockedRequestCount += (uint)(isEndpointMetrics ? req.BlockedRequestCount : 0);
                             }
 
                             calculator_RequestDuration.AddSample(req.RequestDuration);
 
                             if (isEndpointMetrics)
                             {
-                                entry1.ResponseStatusCodes_000 += req.ResponseStatusCodes_000;
-                                entry1.ResponseStatusCodes_2xx += req.ResponseStatusCodes_2xx;
-                                entry1.ResponseStatusCodes_4xx += req.ResponseStatusCodes_4xx;
-                                entry1.ResponseStatusCodes_5xx += req.ResponseStatusCodes_5xx;
+                                commonEntry.ResponseStatusCodes_000 += req.ResponseStatusCodes_000;
+                                commonEntry.ResponseStatusCodes_2xx += req.ResponseStatusCodes_2xx;
+                                commonEntry.ResponseStatusCodes_4xx += req.ResponseStatusCodes_4xx;
+                                commonEntry.ResponseStatusCodes_5xx += req.ResponseStatusCodes_5xx;
                             }
 
-                            if (enttry != null)
+                            if (metricEntry != null)
                             {
-                                enttry.NetworkTx += req.NetworkTx;
-                                enttry.NetworkRx += req.NetworkRx;
+                                metricEntry.NetworkTx += req.NetworkTx;
+                                metricEntry.NetworkRx += req.NetworkRx;
                             }
                         }
-                        if (enttry != null)
+                        if (metricEntry != null)
                         {
                             // For each entity, take the highest count it reported in the slot,
                             // then add the entities up, so an entity that reported several times
                             // is counted once. Example: entity A reports 3 and then 5, entity B
                             // reports 2, giving 5 + 2 = 7. The grouping uses the EntityId carried
                             // inside the sample, not the row's own EntityId.
-                            enttry.ConnectedClients = g.Select(x => x.Sample).GroupBy(x => x.EntityId).SumEx(e => e.Max(x => x.ConnectedClients), 0u, true);
-                            enttry.ConnectedPushHubClients = g.Select(x => x.Sample).GroupBy(x => x.EntityId).SumEx(e => e.Max(x => x.ConnectedPushHubClients), 0u, true);
+                            metricEntry.ConnectedClients = g.Select(x => x.Sample).GroupBy(x => x.EntityId).SumEx(e => e.Max(x => x.ConnectedClients), 0u, true);
+                            metricEntry.ConnectedPushHubClients = g.Select(x => x.Sample).GroupBy(x => x.EntityId).SumEx(e => e.Max(x => x.ConnectedPushHubClients), 0u, true);
                         }
 
-                        if (enttry != null)
+                        if (metricEntry != null)
                         {
                             // When no samples were added, the nullable result defaults to 0 for
                             // all five values.
                             var health = calculator_Health.GetPercentiles1().GetValueOrDefault();
-                            enttry.Health_P0 = health.P0;
-                            enttry.Health_P50 = health.P50;
-                            enttry.Health_P75 = health.P75;
-                            enttry.Health_P95 = health.P95;
-                            enttry.Health_P100 = health.P100;
+                            metricEntry.Health_P0 = health.P0;
+                            metricEntry.Health_P50 = health.P50;
+                            metricEntry.Health_P75 = health.P75;
+                            metricEntry.Health_P95 = health.P95;
+                            metricEntry.Health_P100 = health.P100;
 
                             var cpuUsage = calculator_CPU_Usage.GetPercentiles1().GetValueOrDefault();
-                            enttry.CPU_Usage_P0 = cpuUsage.P0;
-                            enttry.CPU_Usage_P50 = cpuUsage.P50;
-                            enttry.CPU_Usage_P75 = cpuUsage.P75;
-                            enttry.CPU_Usage_P95 = cpuUsage.P95;
-                            enttry.CPU_Usage_P100 = cpuUsage.P100;
+                            metricEntry.CPU_Usage_P0 = cpuUsage.P0;
+                            metricEntry.CPU_Usage_P50 = cpuUsage.P50;
+                            metricEntry.CPU_Usage_P75 = cpuUsage.P75;
+                            metricEntry.CPU_Usage_P95 = cpuUsage.P95;
+                            metricEntry.CPU_Usage_P100 = cpuUsage.P100;
 
                             var memoryUsage = calculator_Memory_Usage.GetPercentiles1().GetValueOrDefault();
-                            enttry.Memory_Usage_P0 = memoryUsage.P0;
-                            enttry.Memory_Usage_P50 = memoryUsage.P50;
-                            enttry.Memory_Usage_P75 = memoryUsage.P75;
-                            enttry.Memory_Usage_P95 = memoryUsage.P95;
-                            enttry.Memory_Usage_P100 = memoryUsage.P100;
+                            metricEntry.Memory_Usage_P0 = memoryUsage.P0;
+                            metricEntry.Memory_Usage_P50 = memoryUsage.P50;
+                            metricEntry.Memory_Usage_P75 = memoryUsage.P75;
+                            metricEntry.Memory_Usage_P95 = memoryUsage.P95;
+                            metricEntry.Memory_Usage_P100 = memoryUsage.P100;
 
                             var memoryUsedMB = calculator_Memory_Used_MB.GetPercentiles1().GetValueOrDefault();
-                            enttry.Memory_Used_MB_P0 = memoryUsedMB.P0;
-                            enttry.Memory_Used_MB_P50 = memoryUsedMB.P50;
-                            enttry.Memory_Used_MB_P75 = memoryUsedMB.P75;
-                            enttry.Memory_Used_MB_P95 = memoryUsedMB.P95;
-                            enttry.Memory_Used_MB_P100 = memoryUsedMB.P100;
+                            metricEntry.Memory_Used_MB_P0 = memoryUsedMB.P0;
+                            metricEntry.Memory_Used_MB_P50 = memoryUsedMB.P50;
+                            metricEntry.Memory_Used_MB_P75 = memoryUsedMB.P75;
+                            metricEntry.Memory_Used_MB_P95 = memoryUsedMB.P95;
+                            metricEntry.Memory_Used_MB_P100 = memoryUsedMB.P100;
 
                             // Zero and negative free-disk readings are left out, so they do not
                             // show up as 0 free.
                             var diskFree = calculator_Disk_Free.GetPercentiles1(x => x > 0).GetValueOrDefault();
-                            enttry.Disk_Free_P0 = diskFree.P0;
-                            enttry.Disk_Free_P50 = diskFree.P50;
-                            enttry.Disk_Free_P75 = diskFree.P75;
-                            enttry.Disk_Free_P95 = diskFree.P95;
-                            enttry.Disk_Free_P100 = diskFree.P100;
+                            metricEntry.Disk_Free_P0 = diskFree.P0;
+                            metricEntry.Disk_Free_P50 = diskFree.P50;
+                            metricEntry.Disk_Free_P75 = diskFree.P75;
+                            metricEntry.Disk_Free_P95 = diskFree.P95;
+                            metricEntry.Disk_Free_P100 = diskFree.P100;
 
                             var diskUsage = calculator_Disk_Usage.GetPercentiles1().GetValueOrDefault();
-                            enttry.Disk_Usage_P0 = diskUsage.P0;
-                            enttry.Disk_Usage_P50 = diskUsage.P50;
-                            enttry.Disk_Usage_P75 = diskUsage.P75;
-                            enttry.Disk_Usage_P95 = diskUsage.P95;
-                            enttry.Disk_Usage_P100 = diskUsage.P100;
+                            metricEntry.Disk_Usage_P0 = diskUsage.P0;
+                            metricEntry.Disk_Usage_P50 = diskUsage.P50;
+                            metricEntry.Disk_Usage_P75 = diskUsage.P75;
+                            metricEntry.Disk_Usage_P95 = diskUsage.P95;
+                            metricEntry.Disk_Usage_P100 = diskUsage.P100;
                         }
                         else
                         {
@@ -454,18 +454,18 @@ internal sealed class MetricsManager
                         // Durations of 0 are left out of the percentiles. If every sample is 0,
                         // all five values are 0.
                         var requestDuration = calculator_RequestDuration.GetPercentiles1(x => x != 0).GetValueOrDefault();
-                        entry1.RequestDuration_P0 = requestDuration.P0;
-                        entry1.RequestDuration_P50 = requestDuration.P50;
-                        entry1.RequestDuration_P75 = requestDuration.P75;
-                        entry1.RequestDuration_P95 = requestDuration.P95;
-                        entry1.RequestDuration_P100 = requestDuration.P100;
+                        commonEntry.RequestDuration_P0 = requestDuration.P0;
+                        commonEntry.RequestDuration_P50 = requestDuration.P50;
+                        commonEntry.RequestDuration_P75 = requestDuration.P75;
+                        commonEntry.RequestDuration_P95 = requestDuration.P95;
+                        commonEntry.RequestDuration_P100 = requestDuration.P100;
 
                         var dbQueryDuration = calculator_DBQueryDuration.GetPercentiles1(x => x != 0).GetValueOrDefault();
-                        entry1.DBQueryDuration_P0 = dbQueryDuration.P0;
-                        entry1.DBQueryDuration_P50 = dbQueryDuration.P50;
-                        entry1.DBQueryDuration_P75 = dbQueryDuration.P75;
-                        entry1.DBQueryDuration_P95 = dbQueryDuration.P95;
-                        entry1.DBQueryDuration_P100 = dbQueryDuration.P100;
+                        commonEntry.DBQueryDuration_P0 = dbQueryDuration.P0;
+                        commonEntry.DBQueryDuration_P50 = dbQueryDuration.P50;
+                        commonEntry.DBQueryDuration_P75 = dbQueryDuration.P75;
+                        commonEntry.DBQueryDuration_P95 = dbQueryDuration.P95;
+                        commonEntry.DBQueryDuration_P100 = dbQueryDuration.P100;
 
                         // Entries are only queued here. Nothing is written until the single save
                         // after the loop.
