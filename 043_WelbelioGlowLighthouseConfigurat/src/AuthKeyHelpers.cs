@@ -2,7 +2,7 @@ using System.Text;
 
 namespace Welbelio.Glow.Lighthouse.Configurator;
 
-// Written for this project, as in Welbelio.Glow.Firefly.Configurator (037), for Modes/Normal.
+// Written for this project, as in Welbelio.Glow.Firefly.Configurator, for Modes/Normal.
 internal static class AuthKeyHelpers
 {
     /// <summary>

@@ -2,7 +2,7 @@ using System.Globalization;
 
 namespace Welbelio.Glow.Lighthouse.Configurator;
 
-// Written for this project (the configurator pattern of 037/003 calls Helpers.Enforce_ENUS_Culture, which no
+// Written for this project (the configurator pattern of the Firefly and Reactor configurators calls Helpers.Enforce_ENUS_Culture, which no
 // referenced project declares).
 internal static class Helpers
 {
