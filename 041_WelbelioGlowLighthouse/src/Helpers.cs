@@ -193,8 +193,7 @@ static class Helpers
 		var pfxBuilder = certData.ToPfx(privateKey);
 		// The PFX holds the certificate and the newly generated private key, protected by
 		// certPassword and labelled with every requested domain.
-		var certPrivKey = pfxBuilder.Build("Let's Encrypt - " + string.Join(", ", domains), certPassword);
-		return certPrivKey;
+		return pfxBuilder.Build("Let's Encrypt - " + string.Join(", ", domains), certPassword);
 	}
 
 	/// <summary>

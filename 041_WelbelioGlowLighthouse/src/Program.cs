@@ -118,13 +118,13 @@ namespace Welbelio.Glow.Lighthouse
 				await Task.Delay(5000); // to properly report errors to logs in systemd
 
 				// An exception during startup always ends the process with exit code 1.
-				return (int)(Environment.ExitCode = 1);
+				return Environment.ExitCode = 1;
 			}
 
 			if (exitCode == LighthouseExitCodes.Normal)
 				await host.WaitForShutdownAsync();
 
-			return (int)(Environment.ExitCode = (int)exitCode);
+			return Environment.ExitCode = (int)exitCode;
 		}
 
 		// Services configuration

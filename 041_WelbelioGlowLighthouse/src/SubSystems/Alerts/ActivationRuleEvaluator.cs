@@ -841,11 +841,11 @@ internal static class ActivationRuleEvaluator {
                     // The source is usually a deferred Select over samples. Calling Sum() twice
                     // enumerates it twice, once for the text and once for the Tag. Sum() over an
                     // empty sequence gives 0.
-                    return new ExpressionToken(((float)f.Sum()).ToStringInvariant()) { Tag = f.Sum() };
+                    return new ExpressionToken(f.Sum().ToStringInvariant()) { Tag = f.Sum() };
                 }
                 else if (from is IEnumerable<int> i)
                 {
-                    return new ExpressionToken(((int)i.Sum()).ToStringInvariant()) { Tag = i.Sum() };
+                    return new ExpressionToken(i.Sum().ToStringInvariant()) { Tag = i.Sum() };
                 }
                 else if (from is IEnumerable<uint> u)
                 {
@@ -876,15 +876,15 @@ internal static class ActivationRuleEvaluator {
                     // Min() on an empty sequence of a non-nullable number type throws
                     // InvalidOperationException. An empty selection therefore fails the rule
                     // instead of yielding a value.
-                    return new ExpressionToken(((float)f.Min()).ToStringInvariant()) { Tag = f.Min() };
+                    return new ExpressionToken(f.Min().ToStringInvariant()) { Tag = f.Min() };
                 }
                 else if (from is IEnumerable<int> i)
                 {
-                    return new ExpressionToken(((int)i.Min()).ToStringInvariant()) { Tag = i.Min() };
+                    return new ExpressionToken(i.Min().ToStringInvariant()) { Tag = i.Min() };
                 }
                 else if (from is IEnumerable<uint> u)
                 {
-                    return new ExpressionToken(((uint)u.Min()).ToStringInvariant()) { Tag = u.Min() };
+                    return new ExpressionToken(u.Min().ToStringInvariant()) { Tag = u.Min() };
                 }
                 else 
                 {   
@@ -920,15 +920,15 @@ internal static class ActivationRuleEvaluator {
                     // Max() on an empty sequence of a non-nullable number type throws
                     // InvalidOperationException. An empty selection therefore fails the rule
                     // instead of yielding a value.
-                    return new ExpressionToken(((float)f.Max()).ToStringInvariant()) { Tag = f.Max() };
+                    return new ExpressionToken(f.Max().ToStringInvariant()) { Tag = f.Max() };
                 }
                 else if (from is IEnumerable<int> i)
                 {
-                    return new ExpressionToken(((int)i.Max()).ToStringInvariant()) { Tag = i.Max() };
+                    return new ExpressionToken(i.Max().ToStringInvariant()) { Tag = i.Max() };
                 }
                 else if (from is IEnumerable<uint> u)
                 {
-                    return new ExpressionToken(((uint)u.Max()).ToStringInvariant()) { Tag = u.Max() };
+                    return new ExpressionToken(u.Max().ToStringInvariant()) { Tag = u.Max() };
                 }
                 else 
                 {   
@@ -963,7 +963,7 @@ internal static class ActivationRuleEvaluator {
                 {
                     // Average() over an empty sequence throws InvalidOperationException. For
                     // floats the result stays a float.
-                    return new ExpressionToken(((float)f.Average()).ToStringInvariant()) { Tag = f.Average() };
+                    return new ExpressionToken(f.Average().ToStringInvariant()) { Tag = f.Average() };
                 }
                 else if (from is IEnumerable<int> i)
                 {
