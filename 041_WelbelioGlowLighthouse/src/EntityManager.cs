@@ -1555,9 +1555,9 @@ internal sealed class EntityManager
     /// <summary>
     /// Must stay equal to 1 / MaxConsecutiveMissedSamples.
     /// </summary>
-    const float invMaxConsecutiveMissedSamples = 1 / 7f;
+    const float invMaxConsecutiveMissedSamples = 1f / MaxConsecutiveMissedSamples;
 
-    const float invByteMax = 1 / 255f;
+    const float invByteMax = 1f / byte.MaxValue;
 
 
     private PeriodicWorker metricSnaphostPeriodicWorker;

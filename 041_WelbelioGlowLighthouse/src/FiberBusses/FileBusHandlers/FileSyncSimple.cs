@@ -121,7 +121,7 @@ public static class FileSyncSimple
 							await using (_stream)
 							{
 								await using var file = new FileStream(_ctx_fPath as string, FileMode.Open, FileAccess.Read, FileShare.Read,
-								65536/*same as in filesync*/, FileOptions.SequentialScan);
+								FileSync.cacheCutOff, FileOptions.SequentialScan);
 								await file.CopyToAsync(_stream, cancellationToken);
 							}
 						});

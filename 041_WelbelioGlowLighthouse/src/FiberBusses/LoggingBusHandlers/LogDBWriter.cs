@@ -550,7 +550,7 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
       log.DeploymentId = deploymentId;
       log.TagId = info.tagId;
       // A null source IP stays null. Any other value is limited to 64 characters.
-      log.SourceIP = info.sourceip?.Clamp(64);
+      log.SourceIP = info.sourceip?.Clamp(LogRay.MaxLength_SourceIP);
       log.LogEntriesCount = info.count;
       log.App_UserIdId = info.app_UserId;
       log.App_UserNameId = info.app_UserName;

@@ -179,7 +179,7 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.App.DistributedFSM
                 dbFSM.ParentRayId = req.ParentRayId?.ToString();
                 dbFSM.RayId = req.RayId.ToString();
                 dbFSM.State = AppStateMachineStates.Pending;
-                dbFSM.Description = req.Description?.Clamp(4096);
+                dbFSM.Description = req.Description?.Clamp(AppFSMMachine.MaxLength_Description);
                 dbFSM.AddedAtTicks = now.Ticks;
                 dbFSM.EditAtTicks = now.Ticks;
                 dbFSM.UserStatesJson = req.FSMStates?.ToJSON(false, false, true, false);
@@ -804,7 +804,7 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.App.DistributedFSM
                 // keeps the previous message.
                 dbFsm.StatusPercentage = req.ProgressPercentage.Clamp(0, 100);
                 if (req.Status != null)
-                    dbFsm.StatusMessage = req.Status.Clamp(1024);
+                    dbFsm.StatusMessage = req.Status.Clamp(AppFSMMachineState.MaxLength_StatusMessage);
 
                 // Each status report pushes the claim deadline 80 s past now, which keeps a long
                 // step from being reclaimed by the timeout detector.

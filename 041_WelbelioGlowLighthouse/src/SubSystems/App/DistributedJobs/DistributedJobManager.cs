@@ -198,7 +198,7 @@ internal sealed class DistributedJobManager
         }
         if(dbJob is null)
             return (false, "Could not create new app job", Guid.Empty);
-        dbJob.Description = job.Description?.Clamp( 4 * 1024, "..." );
+        dbJob.Description = job.Description?.Clamp( AppJob.MaxLength_Description, "..." );
         dbJob.Flags = job.Flags;
         // Zero or a negative MaxRetries falls back to DefaultMaxRetries.
         dbJob.MaxRetries = job.MaxRetries > 0 ? job.MaxRetries : DefaultMaxRetries;
@@ -223,7 +223,7 @@ internal sealed class DistributedJobManager
                     t.Job = dbJob;
                     t.TagId = tagId;
                     // An empty or whitespace-only value becomes null. Values are capped at 16 KB.
-                    t.Value = tag.Value?.TrimOrNull()?.Clamp( 16 * 1024 );
+                    t.Value = tag.Value?.TrimOrNull()?.Clamp( AppJobTag.MaxLenth_Value );
                     tags.Add( t );
                 }
             }
@@ -416,7 +416,7 @@ internal sealed class DistributedJobManager
         // Progress is clamped to the range 0 to 100.
         dbJob.StatusPercentage = req.ProgressPercentage.Clamp( 0, 100 );
         if(req.Status is not null)
-            dbJob.StatusMessage = req.Status.Clamp( 1024, "..." );
+            dbJob.StatusMessage = req.Status.Clamp( AppJob.MaxLength_StatusMessage, "..." );
         // Each status report extends the lease by another DefaultJobTimeout from now.
         dbJob.AssignmentTimeoutAtTicks = (now + DefaultJobTimeout).Ticks;
         try { await db.SaveChangesAsync(); }

@@ -91,7 +91,7 @@ internal sealed class Purge : IJobHandler
 				{
 					DebugEx.Assert(ex, $"Purge failed for qspace with id {qspace}");
 					log.ResultCode = 1;
-					log.ResultMessage = $"Purge failed, {ex.Message}".Clamp(2048);
+					log.ResultMessage = $"Purge failed, {ex.Message}".Clamp(JobRunLog.MaxLength_ResultMessage);
 					log.ResultException = ex.ToJSON();
 					// An oversized exception JSON is dropped rather than cut, keeping the column
 					// within 16384 characters.

@@ -69,7 +69,7 @@ internal sealed class Purge : IJobHandler
                 {
                     DebugEx.Assert(e, $"Purge failed for qspace with id {Id_qSpace}");
                     log.ResultCode = 1;
-                    log.ResultMessage = $"Purge failed, {e.Message}".Clamp(2048);
+                    log.ResultMessage = $"Purge failed, {e.Message}".Clamp(JobRunLog.MaxLength_ResultMessage);
                     log.ResultException = e.ToJSON(false);
                     // Oversized exception JSON is dropped entirely, not cut down.
                     if (log.ResultException.Length > 16384)

@@ -42,7 +42,7 @@ internal sealed class Purge : IJobHandler
 				{
 					DebugEx.Assert(ex, $"Purge failed for qspace with id {qspaceid}");
 					log.ResultCode = 1;
-					log.ResultMessage = $"Purge failed, {ex.Message}".Clamp(2048, "..");
+					log.ResultMessage = $"Purge failed, {ex.Message}".Clamp(JobRunLog.MaxLength_ResultMessage, "..");
 					log.ResultException = ex.ToJSON();
 					// Oversized exception JSON is dropped rather than stored.
 					if (log.ResultException.Length > 16384)

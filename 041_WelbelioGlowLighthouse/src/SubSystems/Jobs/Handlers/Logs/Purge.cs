@@ -66,7 +66,7 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.Jobs.Handlers.Logs
                         error = otherEx;
                         DebugEx.Assert(otherEx, $"Purge failed for qspace with id {qspaceId}");
                         logEntry.ResultCode = 1;
-                        logEntry.ResultMessage = ("Purge failed, " + otherEx.Message).Clamp(2048, "..");
+                        logEntry.ResultMessage = ("Purge failed, " + otherEx.Message).Clamp(JobRunLog.MaxLength_ResultMessage, "..");
                         logEntry.ResultException = otherEx.ToJSON(false, false, true, false);
                         // An exception JSON longer than 16384 characters is dropped entirely, not
                         // cut short.

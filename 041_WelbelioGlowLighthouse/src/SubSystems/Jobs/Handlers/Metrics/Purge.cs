@@ -65,7 +65,7 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.Jobs.Handlers.Metrics
 
 						// update logging
 						jrl.ResultCode = 1;
-						jrl.ResultMessage = $"Purge failed, { ex.Message }".Clamp( 2048, ".." );
+						jrl.ResultMessage = $"Purge failed, { ex.Message }".Clamp( JobRunLog.MaxLength_ResultMessage, ".." );
 						jrl.ResultException = ex.ToJSON( false, false, true, false );
 						if ( jrl.ResultException.Length > 16384 ) jrl.ResultException = null; // to long, set to null
 
