@@ -411,24 +411,23 @@ internal sealed partial class LogDBWriter
     public static async ValueTask<int?> getStringId32<T>(StringKey key, int maxLength, FixedSizeCache<StringKeyCodes, int?> memCache, Func<dbLoggingSchemaContext, long, long, Task<int?>> accessor)
         where T : class, IStringsEntry32, new()
     {
-        var keyCodes = key;
-        var keyCodes2 = new StringKeyCodes(key.HashCode1, key.HashCode2);
+        var keyCodes = new StringKeyCodes(key.HashCode1, key.HashCode2);
 
-        var cachedId = memCache.GetOrDefault(keyCodes2);
+        var cachedId = memCache.GetOrDefault(keyCodes);
         if (cachedId != null)
             return cachedId;
 
         await using var dbCtx = newDBContext();
         await OptimizeDBContextForWrite(dbCtx);
 
-        var stringId = await accessor(dbCtx, keyCodes.HashCode1, keyCodes.HashCode2);
+        var stringId = await accessor(dbCtx, key.HashCode1, key.HashCode2);
 
         if (stringId == null) // new entry
         {
             Debug.Assert(key.StringValue != null);
             // The hashes cover the full text but String is cut to maxLength chars. Texts that
             // differ only past the cut get separate rows with identical String.
-            var dbString = new T { Hashcode1 = keyCodes.HashCode1, Hashcode2 = keyCodes.HashCode2, String = key.StringValue.AsSpan()[..Math.Min(key.StringValue.Length, maxLength)].ToString() };
+            var dbString = new T { Hashcode1 = key.HashCode1, Hashcode2 = key.HashCode2, String = key.StringValue.AsSpan()[..Math.Min(key.StringValue.Length, maxLength)].ToString() };
 
             var duplicateSuccessfulAttempts = 0;
             do
@@ -451,7 +450,7 @@ internal sealed partial class LogDBWriter
                         // If the lookup now finds it, that id wins and the error is dropped.
                         // Otherwise database errors retry up to 10 saves in all, and anything else
                         // rethrows the original exception.
-                        var lookupId = await accessor(dbCtx, keyCodes.HashCode1, keyCodes.HashCode2);
+                        var lookupId = await accessor(dbCtx, key.HashCode1, key.HashCode2);
 
                         if (lookupId == null)
                         {
@@ -478,7 +477,7 @@ internal sealed partial class LogDBWriter
         }
         
         // The cache is keyed by hash codes only, so cached entries hold no reference to the text.
-        memCache.Set(keyCodes2, stringId);
+        memCache.Set(keyCodes, stringId);
 
         return stringId;
     }
@@ -487,22 +486,21 @@ internal sealed partial class LogDBWriter
     public static async ValueTask<long?> getStringId64<T>(StringKey key, int maxLength, FixedSizeCache<StringKeyCodes, long?> memCache, Func<dbLoggingSchemaContext, long, long, Task<long?>> accessor)
         where T : class, IStringsEntry64, new()
     {
-        var keyCodes = key;
-        var keyCodes2 = new StringKeyCodes(key.HashCode1, key.HashCode2);
+        var keyCodes = new StringKeyCodes(key.HashCode1, key.HashCode2);
 
-        var cachedId = memCache.GetOrDefault(keyCodes2);
+        var cachedId = memCache.GetOrDefault(keyCodes);
         if (cachedId != null)
             return cachedId;
 
         await using var dbCtx = newDBContext();
         await OptimizeDBContextForWrite(dbCtx);
 
-        var stringId = await accessor(dbCtx, keyCodes.HashCode1, keyCodes.HashCode2);
+        var stringId = await accessor(dbCtx, key.HashCode1, key.HashCode2);
 
         if (stringId == null) // new entry
         {
             Debug.Assert(key.StringValue != null);
-            var dbString = new T { Hashcode1 = keyCodes.HashCode1, Hashcode2 = keyCodes.HashCode2, String = key.StringValue.AsSpan()[..Math.Min(key.StringValue.Length, maxLength)].ToString() };
+            var dbString = new T { Hashcode1 = key.HashCode1, Hashcode2 = key.HashCode2, String = key.StringValue.AsSpan()[..Math.Min(key.StringValue.Length, maxLength)].ToString() };
 
             var duplicateSuccessfulAttempts = 0;
             do
@@ -521,7 +519,7 @@ internal sealed partial class LogDBWriter
                 {
                     try
                     {
-                        var lookupId = await accessor(dbCtx, keyCodes.HashCode1, keyCodes.HashCode2);
+                        var lookupId = await accessor(dbCtx, key.HashCode1, key.HashCode2);
                         
                         if (lookupId == null)
                         {
@@ -547,7 +545,7 @@ internal sealed partial class LogDBWriter
             } while (true);
         }
         
-        memCache.Set(keyCodes2, stringId);
+        memCache.Set(keyCodes, stringId);
 
         return stringId;
     }
