@@ -906,7 +906,7 @@ internal sealed class EntityManager
                     // data. Only the local is reassigned; the rented buffer is still released
                     // through rs.
                     if (!hasSample)
-                        s = noop_samples1;
+                        s = noop_compositeSamples;
 
                     sMemUsed_Snapshot = new SystemMetricsSample
                     {
@@ -982,14 +982,14 @@ internal sealed class EntityManager
                         continue;
                     }
 
-                    var metricsSample_qs1 = new MetricsSample();
+                    var metricsSample_qSpace = new MetricsSample();
                     var qsFound = true;
                     using (var rq = qs.AccumulatedPeriodSamples.RentAndClear(out var q))
                     {
-                        var hasSample1 = q.Count > 0;
-                        if (!hasSample1)
+                        var hasSpaceSample = q.Count > 0;
+                        if (!hasSpaceSample)
                         {
-                            q = noop_samples2;
+                            q = noop_metricsSamples;
 
                             var _eId = e.Id;
                             var _qsId = qs.Id;
@@ -1005,7 +1005,7 @@ internal sealed class EntityManager
 
                         // Same aggregation rules as the entity sample. DB query durations are kept
                         // only for service entities.
-                        metricsSample_qs1 = new MetricsSample
+                        metricsSample_qSpace = new MetricsSample
                         {
                             Timestamp = q.AverageEx(i => i.Timestamp, default),
 
@@ -1032,39 +1032,39 @@ internal sealed class EntityManager
                             ConnectedClients = q.Max(i => i.ConnectedClients),
                             ConnectedPushHubClients = q.Max(i => i.ConnectedPushHubClients)
                         };
-                        metricsSample_qs1.IsValid = hasSample1;
+                        metricsSample_qSpace.IsValid = hasSpaceSample;
                         // A quantum space the database no longer links to this entity gets health
                         // 1 and IsValid true. The entity merge that follows can still lower that
                         // health.
                         if (!qsFound)
                         {
-                            metricsSample_qs1.Health = 1;
-                            metricsSample_qs1.IsValid = true;
+                            metricsSample_qSpace.Health = 1;
+                            metricsSample_qSpace.IsValid = true;
                         }
 
                         //merge entity metrics into qs metrics
-                        metricsSample_qs1.Timestamp = metricsSample_qs1.Timestamp > metricsSample_srvEntity.Timestamp ? metricsSample_qs1.Timestamp : metricsSample_srvEntity.Timestamp;
-                        metricsSample_qs1.Health = Math.Min(metricsSample_qs1.Health, metricsSample_srvEntity.Health);
-                        metricsSample_qs1.CPU_Usage = Math.Max(metricsSample_qs1.CPU_Usage, metricsSample_srvEntity.CPU_Usage);
-                        metricsSample_qs1.Memory_Usage = Math.Max(metricsSample_qs1.Memory_Usage, metricsSample_srvEntity.Memory_Usage);
-                        metricsSample_qs1.Memory_Used_MB = Math.Max(metricsSample_qs1.Memory_Used_MB, metricsSample_srvEntity.Memory_Used_MB);
-                        metricsSample_qs1.Disk_Free = Math.Min(metricsSample_qs1.Disk_Free, metricsSample_srvEntity.Disk_Free);
-                        metricsSample_qs1.Disk_Usage = Math.Max(metricsSample_qs1.Disk_Usage, metricsSample_srvEntity.Disk_Usage);
-                        metricsSample_qs1.RequestCount += metricsSample_srvEntity.RequestCount;
-                        metricsSample_qs1.RequestDuration = metricsSample_qs1.RequestDuration.Max(metricsSample_srvEntity.RequestDuration);
-                        metricsSample_qs1.ResponseStatusCodes_000 += metricsSample_srvEntity.ResponseStatusCodes_000;
-                        metricsSample_qs1.ResponseStatusCodes_2xx += metricsSample_srvEntity.ResponseStatusCodes_2xx;
-                        metricsSample_qs1.ResponseStatusCodes_4xx += metricsSample_srvEntity.ResponseStatusCodes_4xx;
-                        metricsSample_qs1.ResponseStatusCodes_5xx += metricsSample_srvEntity.ResponseStatusCodes_5xx;
+                        metricsSample_qSpace.Timestamp = metricsSample_qSpace.Timestamp > metricsSample_srvEntity.Timestamp ? metricsSample_qSpace.Timestamp : metricsSample_srvEntity.Timestamp;
+                        metricsSample_qSpace.Health = Math.Min(metricsSample_qSpace.Health, metricsSample_srvEntity.Health);
+                        metricsSample_qSpace.CPU_Usage = Math.Max(metricsSample_qSpace.CPU_Usage, metricsSample_srvEntity.CPU_Usage);
+                        metricsSample_qSpace.Memory_Usage = Math.Max(metricsSample_qSpace.Memory_Usage, metricsSample_srvEntity.Memory_Usage);
+                        metricsSample_qSpace.Memory_Used_MB = Math.Max(metricsSample_qSpace.Memory_Used_MB, metricsSample_srvEntity.Memory_Used_MB);
+                        metricsSample_qSpace.Disk_Free = Math.Min(metricsSample_qSpace.Disk_Free, metricsSample_srvEntity.Disk_Free);
+                        metricsSample_qSpace.Disk_Usage = Math.Max(metricsSample_qSpace.Disk_Usage, metricsSample_srvEntity.Disk_Usage);
+                        metricsSample_qSpace.RequestCount += metricsSample_srvEntity.RequestCount;
+                        metricsSample_qSpace.RequestDuration = metricsSample_qSpace.RequestDuration.Max(metricsSample_srvEntity.RequestDuration);
+                        metricsSample_qSpace.ResponseStatusCodes_000 += metricsSample_srvEntity.ResponseStatusCodes_000;
+                        metricsSample_qSpace.ResponseStatusCodes_2xx += metricsSample_srvEntity.ResponseStatusCodes_2xx;
+                        metricsSample_qSpace.ResponseStatusCodes_4xx += metricsSample_srvEntity.ResponseStatusCodes_4xx;
+                        metricsSample_qSpace.ResponseStatusCodes_5xx += metricsSample_srvEntity.ResponseStatusCodes_5xx;
                         if (isService)
-                            metricsSample_qs1.DBQueryDuration = metricsSample_qs1.DBQueryDuration.Max(metricsSample_srvEntity.DBQueryDuration);
-                        metricsSample_qs1.NetworkTx += metricsSample_srvEntity.NetworkTx;
-                        metricsSample_qs1.NetworkRx += metricsSample_srvEntity.NetworkRx;
+                            metricsSample_qSpace.DBQueryDuration = metricsSample_qSpace.DBQueryDuration.Max(metricsSample_srvEntity.DBQueryDuration);
+                        metricsSample_qSpace.NetworkTx += metricsSample_srvEntity.NetworkTx;
+                        metricsSample_qSpace.NetworkRx += metricsSample_srvEntity.NetworkRx;
                         // Here, entity into quantum space, client counts take the larger value.
                         // Service counts further down are added.
-                        metricsSample_qs1.ConnectedClients = Math.Max(metricsSample_qs1.ConnectedClients, metricsSample_srvEntity.ConnectedClients);
-                        metricsSample_qs1.ConnectedPushHubClients = Math.Max(metricsSample_qs1.ConnectedPushHubClients, metricsSample_srvEntity.ConnectedPushHubClients);
-                        metricsSample_qs1.IsValid |= metricsSample_srvEntity.IsValid;
+                        metricsSample_qSpace.ConnectedClients = Math.Max(metricsSample_qSpace.ConnectedClients, metricsSample_srvEntity.ConnectedClients);
+                        metricsSample_qSpace.ConnectedPushHubClients = Math.Max(metricsSample_qSpace.ConnectedPushHubClients, metricsSample_srvEntity.ConnectedPushHubClients);
+                        metricsSample_qSpace.IsValid |= metricsSample_srvEntity.IsValid;
                     }
 
 
@@ -1093,10 +1093,10 @@ internal sealed class EntityManager
                         // rented buffer.
                         using var srv_rq = srv.AccumulatedPeriodSamples.RentAndClear(out var srv_q);
 
-                        var hasSample2 = srv_q.Count > 0;
-                        if (!hasSample2)   //no samples in memory; check in database that the service is still assigned to this entity
+                        var hasServiceSample = srv_q.Count > 0;
+                        if (!hasServiceSample)   //no samples in memory; check in database that the service is still assigned to this entity
                         {
-                            srv_q = noop_samples2;
+                            srv_q = noop_metricsSamples;
 
                             var _eId = e.Id;
                             var _qsId = qs.Id;
@@ -1124,7 +1124,7 @@ internal sealed class EntityManager
 
 
 
-                        var metricsSample_qss1 = new MetricsSample
+                        var metricsSample_qSpaceService = new MetricsSample
                         {
                             Timestamp = srv_q.AverageEx(i => i.Timestamp, default),
 
@@ -1150,44 +1150,44 @@ internal sealed class EntityManager
                             NetworkRx = srv_q.SumEx(i => i.NetworkRx)
                         };
 
-                        metricsSample_qss1.IsValid = hasSample2;
+                        metricsSample_qSpaceService.IsValid = hasServiceSample;
                         // A quantum space or service that was not found is reported as healthy and
                         // valid, and its missed counter is left unchanged.
                         if (!qsFound || !srvFound)  //quantum space or service was not found
                         {
-                            metricsSample_qss1.Health = 1;
-                            metricsSample_qss1.IsValid = true;
+                            metricsSample_qSpaceService.Health = 1;
+                            metricsSample_qSpaceService.IsValid = true;
                         }
-                        else if (hasSample2)
+                        else if (hasServiceSample)
                             srv.ConsecutiveMissedSamples = 0;
                         else
                         {
                             srv.ConsecutiveMissedSamples++;
-                            metricsSample_qss1.Health = 1 - Extensions.Saturate(Extensions.Clamp(srv.ConsecutiveMissedSamples, 0, MaxConsecutiveMissedSamples) * invMaxConsecutiveMissedSamples);
+                            metricsSample_qSpaceService.Health = 1 - Extensions.Saturate(Extensions.Clamp(srv.ConsecutiveMissedSamples, 0, MaxConsecutiveMissedSamples) * invMaxConsecutiveMissedSamples);
                         }
 
 
                         //merge service metrics into qs metrics
-                        metricsSample_qs1.Timestamp = metricsSample_qs1.Timestamp > metricsSample_qss1.Timestamp ? metricsSample_qs1.Timestamp : metricsSample_qss1.Timestamp;
-                        metricsSample_qs1.Health = Math.Min(metricsSample_qs1.Health, metricsSample_qss1.Health);
-                        metricsSample_qs1.CPU_Usage = Math.Max(metricsSample_qs1.CPU_Usage, metricsSample_qss1.CPU_Usage);
-                        metricsSample_qs1.Memory_Usage = Math.Max(metricsSample_qs1.Memory_Usage, metricsSample_qss1.Memory_Usage);
-                        metricsSample_qs1.Memory_Used_MB = Math.Max(metricsSample_qs1.Memory_Used_MB, metricsSample_qss1.Memory_Used_MB);
-                        metricsSample_qs1.Disk_Free = Math.Min(metricsSample_qs1.Disk_Free, metricsSample_qss1.Disk_Free);
-                        metricsSample_qs1.Disk_Usage = Math.Max(metricsSample_qs1.Disk_Usage, metricsSample_qss1.Disk_Usage);
-                        metricsSample_qs1.RequestCount += metricsSample_qss1.RequestCount;
-                        metricsSample_qs1.RequestDuration = metricsSample_qs1.RequestDuration.Max(metricsSample_qss1.RequestDuration);
-                        metricsSample_qs1.ResponseStatusCodes_000 += metricsSample_qss1.ResponseStatusCodes_000;
-                        metricsSample_qs1.ResponseStatusCodes_2xx += metricsSample_qss1.ResponseStatusCodes_2xx;
-                        metricsSample_qs1.ResponseStatusCodes_4xx += metricsSample_qss1.ResponseStatusCodes_4xx;
-                        metricsSample_qs1.ResponseStatusCodes_5xx += metricsSample_qss1.ResponseStatusCodes_5xx;
+                        metricsSample_qSpace.Timestamp = metricsSample_qSpace.Timestamp > metricsSample_qSpaceService.Timestamp ? metricsSample_qSpace.Timestamp : metricsSample_qSpaceService.Timestamp;
+                        metricsSample_qSpace.Health = Math.Min(metricsSample_qSpace.Health, metricsSample_qSpaceService.Health);
+                        metricsSample_qSpace.CPU_Usage = Math.Max(metricsSample_qSpace.CPU_Usage, metricsSample_qSpaceService.CPU_Usage);
+                        metricsSample_qSpace.Memory_Usage = Math.Max(metricsSample_qSpace.Memory_Usage, metricsSample_qSpaceService.Memory_Usage);
+                        metricsSample_qSpace.Memory_Used_MB = Math.Max(metricsSample_qSpace.Memory_Used_MB, metricsSample_qSpaceService.Memory_Used_MB);
+                        metricsSample_qSpace.Disk_Free = Math.Min(metricsSample_qSpace.Disk_Free, metricsSample_qSpaceService.Disk_Free);
+                        metricsSample_qSpace.Disk_Usage = Math.Max(metricsSample_qSpace.Disk_Usage, metricsSample_qSpaceService.Disk_Usage);
+                        metricsSample_qSpace.RequestCount += metricsSample_qSpaceService.RequestCount;
+                        metricsSample_qSpace.RequestDuration = metricsSample_qSpace.RequestDuration.Max(metricsSample_qSpaceService.RequestDuration);
+                        metricsSample_qSpace.ResponseStatusCodes_000 += metricsSample_qSpaceService.ResponseStatusCodes_000;
+                        metricsSample_qSpace.ResponseStatusCodes_2xx += metricsSample_qSpaceService.ResponseStatusCodes_2xx;
+                        metricsSample_qSpace.ResponseStatusCodes_4xx += metricsSample_qSpaceService.ResponseStatusCodes_4xx;
+                        metricsSample_qSpace.ResponseStatusCodes_5xx += metricsSample_qSpaceService.ResponseStatusCodes_5xx;
                         if (isService)
-                            metricsSample_qs1.DBQueryDuration = metricsSample_qs1.DBQueryDuration.Max(metricsSample_qss1.DBQueryDuration);
-                        metricsSample_qs1.NetworkTx += metricsSample_qss1.NetworkTx;
-                        metricsSample_qs1.NetworkRx += metricsSample_qss1.NetworkRx;
-                        metricsSample_qs1.ConnectedClients += metricsSample_qss1.ConnectedClients;
-                        metricsSample_qs1.ConnectedPushHubClients += metricsSample_qss1.ConnectedPushHubClients;
-                        metricsSample_qs1.IsValid |= metricsSample_qss1.IsValid;
+                            metricsSample_qSpace.DBQueryDuration = metricsSample_qSpace.DBQueryDuration.Max(metricsSample_qSpaceService.DBQueryDuration);
+                        metricsSample_qSpace.NetworkTx += metricsSample_qSpaceService.NetworkTx;
+                        metricsSample_qSpace.NetworkRx += metricsSample_qSpaceService.NetworkRx;
+                        metricsSample_qSpace.ConnectedClients += metricsSample_qSpaceService.ConnectedClients;
+                        metricsSample_qSpace.ConnectedPushHubClients += metricsSample_qSpaceService.ConnectedPushHubClients;
+                        metricsSample_qSpace.IsValid |= metricsSample_qSpaceService.IsValid;
 
 
 
@@ -1207,7 +1207,7 @@ internal sealed class EntityManager
                                 // per snapshot.
                                 var hasSample = srv_input_samples.Count > 0;
                                 if (!hasSample)
-                                    srv_input_samples = noop_samples3;
+                                    srv_input_samples = noop_endpointSamples;
 
 
 
@@ -1249,64 +1249,64 @@ internal sealed class EntityManager
                         }
 
 
-                        srv.MetricsLog.PushFront(metricsSample_qss1);
+                        srv.MetricsLog.PushFront(metricsSample_qSpaceService);
                     }
 
 
-                    qs.MetricsLog.PushFront(new() { System = sMemUsed_Snapshot, Entity = metricsSample_qs1 });
+                    qs.MetricsLog.PushFront(new() { System = sMemUsed_Snapshot, Entity = metricsSample_qSpace });
 
 
                     //combine qs metrics with entity metrics
-                    var metricsSample_qss3 = metricsSample_srvEntity;
-                    metricsSample_qss3.Health = Math.Min(metricsSample_qss3.Health, metricsSample_qs1.Health);
-                    metricsSample_qss3.CPU_Usage = Math.Max(metricsSample_qss3.CPU_Usage, metricsSample_qs1.CPU_Usage);
-                    metricsSample_qss3.Memory_Usage = Math.Max(metricsSample_qss3.Memory_Usage, metricsSample_qs1.Memory_Usage);
-                    metricsSample_qss3.Memory_Used_MB = Math.Max(metricsSample_qss3.Memory_Used_MB, metricsSample_qs1.Memory_Used_MB);
-                    metricsSample_qss3.Disk_Free = Math.Min(metricsSample_qss3.Disk_Free, metricsSample_qs1.Disk_Free);
-                    metricsSample_qss3.Disk_Usage = Math.Max(metricsSample_qss3.Disk_Usage, metricsSample_qs1.Disk_Usage);
-                    metricsSample_qss3.RequestCount += metricsSample_qs1.RequestCount;
-                    metricsSample_qss3.RequestDuration = metricsSample_qss3.RequestDuration.Max(metricsSample_qs1.RequestDuration);
-                    metricsSample_qss3.ResponseStatusCodes_000 += metricsSample_qs1.ResponseStatusCodes_000;
-                    metricsSample_qss3.ResponseStatusCodes_2xx += metricsSample_qs1.ResponseStatusCodes_2xx;
-                    metricsSample_qss3.ResponseStatusCodes_4xx += metricsSample_qs1.ResponseStatusCodes_4xx;
-                    metricsSample_qss3.ResponseStatusCodes_5xx += metricsSample_qs1.ResponseStatusCodes_5xx;
+                    var metricsSample_qSpaceWithEntity = metricsSample_srvEntity;
+                    metricsSample_qSpaceWithEntity.Health = Math.Min(metricsSample_qSpaceWithEntity.Health, metricsSample_qSpace.Health);
+                    metricsSample_qSpaceWithEntity.CPU_Usage = Math.Max(metricsSample_qSpaceWithEntity.CPU_Usage, metricsSample_qSpace.CPU_Usage);
+                    metricsSample_qSpaceWithEntity.Memory_Usage = Math.Max(metricsSample_qSpaceWithEntity.Memory_Usage, metricsSample_qSpace.Memory_Usage);
+                    metricsSample_qSpaceWithEntity.Memory_Used_MB = Math.Max(metricsSample_qSpaceWithEntity.Memory_Used_MB, metricsSample_qSpace.Memory_Used_MB);
+                    metricsSample_qSpaceWithEntity.Disk_Free = Math.Min(metricsSample_qSpaceWithEntity.Disk_Free, metricsSample_qSpace.Disk_Free);
+                    metricsSample_qSpaceWithEntity.Disk_Usage = Math.Max(metricsSample_qSpaceWithEntity.Disk_Usage, metricsSample_qSpace.Disk_Usage);
+                    metricsSample_qSpaceWithEntity.RequestCount += metricsSample_qSpace.RequestCount;
+                    metricsSample_qSpaceWithEntity.RequestDuration = metricsSample_qSpaceWithEntity.RequestDuration.Max(metricsSample_qSpace.RequestDuration);
+                    metricsSample_qSpaceWithEntity.ResponseStatusCodes_000 += metricsSample_qSpace.ResponseStatusCodes_000;
+                    metricsSample_qSpaceWithEntity.ResponseStatusCodes_2xx += metricsSample_qSpace.ResponseStatusCodes_2xx;
+                    metricsSample_qSpaceWithEntity.ResponseStatusCodes_4xx += metricsSample_qSpace.ResponseStatusCodes_4xx;
+                    metricsSample_qSpaceWithEntity.ResponseStatusCodes_5xx += metricsSample_qSpace.ResponseStatusCodes_5xx;
                     if (isService)
-                        metricsSample_qss3.DBQueryDuration = metricsSample_qss3.DBQueryDuration.Max(metricsSample_qs1.DBQueryDuration);
-                    metricsSample_qss3.NetworkTx += metricsSample_qs1.NetworkTx;
-                    metricsSample_qss3.NetworkRx += metricsSample_qs1.NetworkRx;
-                    metricsSample_qss3.ConnectedClients += metricsSample_qs1.ConnectedClients;
-                    metricsSample_qss3.ConnectedPushHubClients += metricsSample_qs1.ConnectedPushHubClients;
-                    metricsSample_qss3.IsValid |= metricsSample_qs1.IsValid;
-                    qs.MetricsLogWithEntity.PushFront(new() { System = sMemUsed_Snapshot, Entity = metricsSample_qss3 });
+                        metricsSample_qSpaceWithEntity.DBQueryDuration = metricsSample_qSpaceWithEntity.DBQueryDuration.Max(metricsSample_qSpace.DBQueryDuration);
+                    metricsSample_qSpaceWithEntity.NetworkTx += metricsSample_qSpace.NetworkTx;
+                    metricsSample_qSpaceWithEntity.NetworkRx += metricsSample_qSpace.NetworkRx;
+                    metricsSample_qSpaceWithEntity.ConnectedClients += metricsSample_qSpace.ConnectedClients;
+                    metricsSample_qSpaceWithEntity.ConnectedPushHubClients += metricsSample_qSpace.ConnectedPushHubClients;
+                    metricsSample_qSpaceWithEntity.IsValid |= metricsSample_qSpace.IsValid;
+                    qs.MetricsLogWithEntity.PushFront(new() { System = sMemUsed_Snapshot, Entity = metricsSample_qSpaceWithEntity });
 
 
                     //copy qs metrics to global entity metrics
-                    metricsSample_srvGlobal.Health = Math.Min(metricsSample_srvGlobal.Health, metricsSample_qs1.Health);
-                    metricsSample_srvGlobal.CPU_Usage = Math.Max(metricsSample_srvGlobal.CPU_Usage, metricsSample_qs1.CPU_Usage);
-                    metricsSample_srvGlobal.Memory_Usage = Math.Max(metricsSample_srvGlobal.Memory_Usage, metricsSample_qs1.Memory_Usage);
-                    metricsSample_srvGlobal.Memory_Used_MB = Math.Max(metricsSample_srvGlobal.Memory_Used_MB, metricsSample_qs1.Memory_Used_MB);
-                    metricsSample_srvGlobal.Disk_Free = Math.Min(metricsSample_srvGlobal.Disk_Free, metricsSample_qs1.Disk_Free);
-                    metricsSample_srvGlobal.Disk_Usage = Math.Max(metricsSample_srvGlobal.Disk_Usage, metricsSample_qs1.Disk_Usage);
+                    metricsSample_srvGlobal.Health = Math.Min(metricsSample_srvGlobal.Health, metricsSample_qSpace.Health);
+                    metricsSample_srvGlobal.CPU_Usage = Math.Max(metricsSample_srvGlobal.CPU_Usage, metricsSample_qSpace.CPU_Usage);
+                    metricsSample_srvGlobal.Memory_Usage = Math.Max(metricsSample_srvGlobal.Memory_Usage, metricsSample_qSpace.Memory_Usage);
+                    metricsSample_srvGlobal.Memory_Used_MB = Math.Max(metricsSample_srvGlobal.Memory_Used_MB, metricsSample_qSpace.Memory_Used_MB);
+                    metricsSample_srvGlobal.Disk_Free = Math.Min(metricsSample_srvGlobal.Disk_Free, metricsSample_qSpace.Disk_Free);
+                    metricsSample_srvGlobal.Disk_Usage = Math.Max(metricsSample_srvGlobal.Disk_Usage, metricsSample_qSpace.Disk_Usage);
 
-                    metricsSample_srvGlobal.RequestCount += metricsSample_qs1.RequestCount;
-                    metricsSample_srvGlobal.RequestDuration = metricsSample_srvGlobal.RequestDuration.Max(metricsSample_qs1.RequestDuration);
+                    metricsSample_srvGlobal.RequestCount += metricsSample_qSpace.RequestCount;
+                    metricsSample_srvGlobal.RequestDuration = metricsSample_srvGlobal.RequestDuration.Max(metricsSample_qSpace.RequestDuration);
 
-                    metricsSample_srvGlobal.ResponseStatusCodes_000 += metricsSample_qs1.ResponseStatusCodes_000;
-                    metricsSample_srvGlobal.ResponseStatusCodes_2xx += metricsSample_qs1.ResponseStatusCodes_2xx;
-                    metricsSample_srvGlobal.ResponseStatusCodes_4xx += metricsSample_qs1.ResponseStatusCodes_4xx;
-                    metricsSample_srvGlobal.ResponseStatusCodes_5xx += metricsSample_qs1.ResponseStatusCodes_5xx;
+                    metricsSample_srvGlobal.ResponseStatusCodes_000 += metricsSample_qSpace.ResponseStatusCodes_000;
+                    metricsSample_srvGlobal.ResponseStatusCodes_2xx += metricsSample_qSpace.ResponseStatusCodes_2xx;
+                    metricsSample_srvGlobal.ResponseStatusCodes_4xx += metricsSample_qSpace.ResponseStatusCodes_4xx;
+                    metricsSample_srvGlobal.ResponseStatusCodes_5xx += metricsSample_qSpace.ResponseStatusCodes_5xx;
 
                     // Unlike the per-quantum-space merges, the global sample merges
                     // DBQueryDuration for every entity type, not only services.
-                    metricsSample_srvGlobal.DBQueryDuration = metricsSample_srvGlobal.DBQueryDuration.Max(metricsSample_qs1.DBQueryDuration);
+                    metricsSample_srvGlobal.DBQueryDuration = metricsSample_srvGlobal.DBQueryDuration.Max(metricsSample_qSpace.DBQueryDuration);
 
-                    metricsSample_srvGlobal.NetworkTx += metricsSample_qs1.NetworkTx;
-                    metricsSample_srvGlobal.NetworkRx += metricsSample_qs1.NetworkRx;
+                    metricsSample_srvGlobal.NetworkTx += metricsSample_qSpace.NetworkTx;
+                    metricsSample_srvGlobal.NetworkRx += metricsSample_qSpace.NetworkRx;
 
-                    metricsSample_srvGlobal.ConnectedClients += metricsSample_qs1.ConnectedClients;
-                    metricsSample_srvGlobal.ConnectedPushHubClients += metricsSample_qs1.ConnectedPushHubClients;
+                    metricsSample_srvGlobal.ConnectedClients += metricsSample_qSpace.ConnectedClients;
+                    metricsSample_srvGlobal.ConnectedPushHubClients += metricsSample_qSpace.ConnectedPushHubClients;
 
-                    metricsSample_srvGlobal.IsValid |= metricsSample_qs1.IsValid;
+                    metricsSample_srvGlobal.IsValid |= metricsSample_qSpace.IsValid;
                 }
 
 
@@ -1332,9 +1332,9 @@ internal sealed class EntityManager
     /// These single default-valued samples replace empty periods. They are shared by every entity
     /// and every pass, so aggregation must only read them.
     /// </summary>
-    private static readonly CompositeMetricsSample[] noop_samples1 = [new()];
-    private static readonly MetricsSample[] noop_samples2 = [new()];
-    private static readonly EndpointMetricsSample[] noop_samples3 = [new()];
+    private static readonly CompositeMetricsSample[] noop_compositeSamples = [new()];
+    private static readonly MetricsSample[] noop_metricsSamples = [new()];
+    private static readonly EndpointMetricsSample[] noop_endpointSamples = [new()];
 
 
 
