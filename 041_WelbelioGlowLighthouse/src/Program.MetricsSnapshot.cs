@@ -292,7 +292,7 @@ namespace Welbelio.Glow.Lighthouse
 									using var _job = endpointInfo.AccumulatedPeriodSamples.RentAndClear(out var sample);
 
 									if (!(sample.Count > 0))
-										sample = nonSample2; // metrics should not be NULL, ever. fake a sample with 0 values
+										sample = nonActionSample; // metrics should not be NULL, ever. fake a sample with 0 values
 
 									// The service-level calculators also receive endpoint samples.
 									// The endpoint record's percentiles are read from them below.

@@ -428,7 +428,7 @@ namespace Welbelio.Glow.Lighthouse
 		private static bool qSpaceMetricsSnapshotHandlerBusy = false;
         private static object qSpaceMetricsSnapshotHandlerLocker = new ();
 		private static QuantumSpaceInfo.TempMetricsSample[] nonSample = new QuantumSpaceInfo.TempMetricsSample[1];
-		private static QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample[] nonSample2 = new QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample[1];
+		private static QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample[] nonActionSample = new QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample[1];
         #endregion
         #region metrics
         private static readonly Process myProcess = Process.GetCurrentProcess();
