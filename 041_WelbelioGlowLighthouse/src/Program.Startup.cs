@@ -110,7 +110,7 @@ namespace Welbelio.Glow.Lighthouse
 
                 var applicationDataPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
                 var userConfigFilePath = EnvironmentEx.PathCombineSafe(applicationDataPath, "Welbelio", "Glow", Registry.EntityType, "configs.json");
-                var userConfigFilePath2 = EnvironmentEx.PathCombineSafe(applicationDataPath, "welbelio", "glow", Registry.EntityType?.ToLowerInvariant(), "configs.json");
+                var userConfigFilePathLowerCase = EnvironmentEx.PathCombineSafe(applicationDataPath, "welbelio", "glow", Registry.EntityType?.ToLowerInvariant(), "configs.json");
                 if (File.Exists(userConfigFilePath))
                 {
                     try
@@ -124,17 +124,17 @@ namespace Welbelio.Glow.Lighthouse
                         ConsoleEx.WriteLine($"Loading config from '{userConfigFilePath}' failed ({ex.Message})");
                     }
                 }
-                else if (File.Exists(userConfigFilePath2))
+                else if (File.Exists(userConfigFilePathLowerCase))
                 {
                     try
                     {
-                        ConsoleEx.WriteLine($"Loading config from '{userConfigFilePath2}'");
-                        configBuilder.AddJsonFile(userConfigFilePath2, optional: true);
+                        ConsoleEx.WriteLine($"Loading config from '{userConfigFilePathLowerCase}'");
+                        configBuilder.AddJsonFile(userConfigFilePathLowerCase, optional: true);
                     }
                     catch (Exception ex)
                     {
                         DebugEx.Assert(ex, "Could not load user configs (invalid json?)");
-                        ConsoleEx.WriteLine($"Loading config from '{userConfigFilePath2}' failed ({ex.Message})");
+                        ConsoleEx.WriteLine($"Loading config from '{userConfigFilePathLowerCase}' failed ({ex.Message})");
                     }
                 }
 

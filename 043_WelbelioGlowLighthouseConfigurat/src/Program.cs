@@ -69,13 +69,13 @@ internal static class Program
             {
                 var appdata = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
                 var userWelbelioPath = EnvironmentEx.PathCombineSafe(appdata, "Welbelio", "Glow", Registry.EntityType, "configs.json");
-                var userWelbelioPath2 = EnvironmentEx.PathCombineSafe(appdata, "welbelio", "glow", Registry.EntityTypeLower, "configs.json");
+                var userWelbelioPathLowerCase = EnvironmentEx.PathCombineSafe(appdata, "welbelio", "glow", Registry.EntityTypeLower, "configs.json");
                 var globalWelbelioPath = EnvironmentEx.PathCombineSafe("/etc/welbelio/glow/" + Registry.EntityTypeLower + "/configs.json");
 
                 if (File.Exists(userWelbelioPath))
                     configPath = userWelbelioPath;
-                else if (File.Exists(userWelbelioPath2))
-                    configPath = userWelbelioPath2;
+                else if (File.Exists(userWelbelioPathLowerCase))
+                    configPath = userWelbelioPathLowerCase;
 
                 if (string.IsNullOrWhiteSpace(configPath))
                 {
