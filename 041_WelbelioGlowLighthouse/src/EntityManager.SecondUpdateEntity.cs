@@ -361,7 +361,7 @@ namespace Welbelio.Glow.Lighthouse
                                                         {
                                                             foreach(var actDescr in mdDescr.Actions)
                                                             {
-                                                                var esd = getOrCreateEntityServiceModuleInfo(msi, actDescr.Name);
+                                                                var esd = getOrCreateEntityServiceModuleEndpointInfo(msi, actDescr.Name);
                                                                 if(esd != null)
                                                                 {
                                                                     var metricSamples3 = esd.AccumulatedPeriodSamples;

@@ -232,7 +232,7 @@ internal sealed class EntityManager
 
 
 
-    private EntityServiceModuleEndpointRuntimeInfo getOrCreateEntityServiceModuleInfo(EntityServiceModuleRuntimeInfo moduleInfo, string actionName)
+    private EntityServiceModuleEndpointRuntimeInfo getOrCreateEntityServiceModuleEndpointInfo(EntityServiceModuleRuntimeInfo moduleInfo, string actionName)
     {
         if (moduleInfo is null || string.IsNullOrWhiteSpace(actionName))
             return null;
@@ -428,20 +428,20 @@ internal sealed class EntityManager
         if (req.Modules != null)
             foreach (var mdc in req.Modules)
             {
-                var m1 = getOrCreateEntityServiceModuleInfo(j, mdc?.Name);
-                if (m1 is null || mdc.Actions is null) continue;
+                var entityModule = getOrCreateEntityServiceModuleInfo(j, mdc?.Name);
+                if (entityModule is null || mdc.Actions is null) continue;
 
-                QuantumSpaceInfo.ServiceModuleMetricsInfo m2 = null;
+                QuantumSpaceInfo.ServiceModuleMetricsInfo spaceModule = null;
                 if (serviceInfo != null)
                     lock (serviceInfo)
                     {
-                        if (!serviceInfo.Modules.TryGetValue(mdc.Name, out m2))
-                            serviceInfo.Modules[mdc.Name] = m2 = new QuantumSpaceInfo.ServiceModuleMetricsInfo();
+                        if (!serviceInfo.Modules.TryGetValue(mdc.Name, out spaceModule))
+                            serviceInfo.Modules[mdc.Name] = spaceModule = new QuantumSpaceInfo.ServiceModuleMetricsInfo();
                     }
 
                 foreach (var acdc in mdc.Actions)
                 {
-                    var a = getOrCreateEntityServiceModuleInfo(m1, acdc?.Name);
+                    var a = getOrCreateEntityServiceModuleEndpointInfo(entityModule, acdc?.Name);
                     if (a is null) continue;
 
                     a.AccumulatedPeriodSamples.Add(new EndpointMetricsSample { Timestamp = now, RequestCount = acdc.RequestCount, RequestDuration = acdc.RequestDuration, ResponseStatusCodes_000 = acdc.ResponseStatusCodes_000, ResponseStatusCodes_2xx = acdc.ResponseStatusCodes_2xx, ResponseStatusCodes_4xx = acdc.ResponseStatusCodes_4xx, ResponseStatusCodes_5xx = acdc.ResponseStatusCodes_5xx });
@@ -460,15 +460,15 @@ internal sealed class EntityManager
                             EntityId = entityId
                         });
 
-                    if (m2 != null)
+                    if (spaceModule != null)
                     {
-                        QuantumSpaceInfo.ServiceModuleActionMetricsInfo m3;
-                        lock (m2)
+                        QuantumSpaceInfo.ServiceModuleActionMetricsInfo spaceAction;
+                        lock (spaceModule)
                         {
-                            if (!m2.Endpoints.TryGetValue(acdc.Name, out m3))
-                                m2.Endpoints[acdc.Name] = m3 = new QuantumSpaceInfo.ServiceModuleActionMetricsInfo();
+                            if (!spaceModule.Endpoints.TryGetValue(acdc.Name, out spaceAction))
+                                spaceModule.Endpoints[acdc.Name] = spaceAction = new QuantumSpaceInfo.ServiceModuleActionMetricsInfo();
                         }
-                        m3.AccumulatedPeriodSamples.Add(new QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample
+                        spaceAction.AccumulatedPeriodSamples.Add(new QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample
                         {
                             RequestCount = acdc.RequestCount,
                             RequestDuration = acdc.RequestDuration,
@@ -778,23 +778,23 @@ internal sealed class EntityManager
                         {
                             foreach (var mdc in srv.Modules)
                             {
-                                var m1 = getOrCreateEntityServiceModuleInfo(j, mdc.Name);
-                                if (m1 is null) continue;
+                                var entityModule = getOrCreateEntityServiceModuleInfo(j, mdc.Name);
+                                if (entityModule is null) continue;
 
 
                                 //fetch in-memory;
-                                QuantumSpaceInfo.ServiceModuleMetricsInfo m2 = serviceInfo != null ?
+                                QuantumSpaceInfo.ServiceModuleMetricsInfo spaceModule = serviceInfo != null ?
                                     serviceInfo.Modules?.TryGetOrDefault(mdc.Name) :
                                     null;
 
                                 // Created under a lock on serviceInfo and re-checked inside, as
                                 // with the other lazily created maps.
-                                if (m2 is null && serviceInfo != null)
+                                if (spaceModule is null && serviceInfo != null)
                                 {
                                     lock(serviceInfo)
                                     {
-                                        if (!serviceInfo.Modules.TryGetValue(mdc.Name, out m2))
-                                            serviceInfo.Modules[mdc.Name] = m2 = new QuantumSpaceInfo.ServiceModuleMetricsInfo();
+                                        if (!serviceInfo.Modules.TryGetValue(mdc.Name, out spaceModule))
+                                            serviceInfo.Modules[mdc.Name] = spaceModule = new QuantumSpaceInfo.ServiceModuleMetricsInfo();
                                     }
                                 }
 
@@ -802,7 +802,7 @@ internal sealed class EntityManager
                                 if (mdc.Actions != null)
                                     foreach (var acdc in mdc.Actions)
                                     {
-                                        var a = getOrCreateEntityServiceModuleInfo(m1, acdc.Name);
+                                        var a = getOrCreateEntityServiceModuleEndpointInfo(entityModule, acdc.Name);
                                         if (a is null) continue;
 
 
@@ -829,19 +829,19 @@ internal sealed class EntityManager
 
 
 
-                                        if (m2 != null)     //add to quantumspace Info
+                                        if (spaceModule != null)     //add to quantumspace Info
                                         {
-                                            var m3 = m2.Endpoints.TryGetOrDefault(acdc.Name);
-                                            if (m3 == null)
+                                            var spaceAction = spaceModule.Endpoints.TryGetOrDefault(acdc.Name);
+                                            if (spaceAction == null)
                                             {
-                                                lock(m2)
+                                                lock(spaceModule)
                                                 {
-                                                    if (!m2.Endpoints.TryGetValue(acdc.Name, out m3))
-                                                        m2.Endpoints[acdc.Name] = m3 = new QuantumSpaceInfo.ServiceModuleActionMetricsInfo();
+                                                    if (!spaceModule.Endpoints.TryGetValue(acdc.Name, out spaceAction))
+                                                        spaceModule.Endpoints[acdc.Name] = spaceAction = new QuantumSpaceInfo.ServiceModuleActionMetricsInfo();
                                                 }
                                             }
 
-                                            m3.AccumulatedPeriodSamples.Add(new QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample
+                                            spaceAction.AccumulatedPeriodSamples.Add(new QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample
                                             {
                                                 RequestCount = edpSmpl.RequestCount,
                                                 RequestDuration = edpSmpl.RequestDuration,
