@@ -613,9 +613,9 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
                                                 var rayIdsToProcess = processingSetsLease.Object.rayCreator_NewRaysIds;
                                                 rayIdsToProcess.Clear();
 
-                                                foreach (var kz in rayRequestsByRay)
+                                                foreach (var rayRequest in rayRequestsByRay)
                                                 {
-                                                    (var ray, _) = kz;
+                                                    (var ray, _) = rayRequest;
                                                     rayIdsToProcess.Add(ray.RayId);
                                                 }
 
