@@ -512,8 +512,8 @@ internal sealed class EntityManager
         // Memory shares are relative to the host's total, and a zero total gives 0 instead of
         // dividing by zero. Example: 2048 MB used of 8192 MB gives 0.25; usage above the total
         // saturates to 1.
-        var entityMemUsedP = totMemMB == 0 ? 0 : Extensions.Saturate((float)req.Entity_MemoryUsed_MB / (float)totMemMB);
-        var machineMemUsedP = totMemMB == 0 ? 0 : Extensions.Saturate((float)req.HostMachine_MemoryUsed_MB / (float)totMemMB);
+        var entityMemUsedP = totMemMB == 0 ? 0 : Extensions.Saturate((float)req.Entity_MemoryUsed_MB / totMemMB);
+        var machineMemUsedP = totMemMB == 0 ? 0 : Extensions.Saturate((float)req.HostMachine_MemoryUsed_MB / totMemMB);
 
         // Each ping sets the ephemeral flag anew, so the latest ping decides whether the entity
         // can be expired.

@@ -356,10 +356,10 @@ internal sealed class MetricsManager
                             // Only samples that are themselves endpoint samples add to the
                             // incoming and blocked counters and to the status code buckets below.
                             // RequestCount above takes every sample.
-                            commonEntry.IncomingRequestCount += (uint)(isEndpointMetrics ? req.RequestCount : 0);
+                            commonEntry.IncomingRequestCount += isEndpointMetrics ? req.RequestCount : 0;
                             if (metricEntry != null)
                             {
-                                metricEntry.BlockedRequestCount += (uint)(isEndpointMetrics ? req.BlockedRequestCount : 0);
+                                metricEntry.BlockedRequestCount += isEndpointMetrics ? req.BlockedRequestCount : 0;
                             }
 
                             calculator_RequestDuration.AddSample(req.RequestDuration);

@@ -103,9 +103,9 @@ public static partial class Program
             try
             {
                 // Bytes to MiB, so 17179869184 bytes gives 16384.
-                memTotal = (uint)((float)EnvironmentEx.TotalPhysicalMemory / 1048576.0f).Clamp(0f, (float)uint.MaxValue);
+                memTotal = (uint)(EnvironmentEx.TotalPhysicalMemory / 1048576.0f).Clamp(0f, uint.MaxValue);
                 var usedMem = (EnvironmentEx.TotalPhysicalMemory - EnvironmentEx.TotalAvailableMemory).ClampFloor(0UL);
-                memUsed = (uint)(usedMem / 1048576UL).Clamp(0UL, (ulong)uint.MaxValue);
+                memUsed = (uint)(usedMem / 1048576UL).Clamp(0UL, uint.MaxValue);
             }
             catch { }
 
@@ -114,7 +114,7 @@ public static partial class Program
             try
             {
                 ulong usage = (ulong)await EnvironmentEx.GetProcessMemoryUsageAsync();
-                procMemUsed = (uint)(usage / 1048576UL).Clamp(0UL, (ulong)uint.MaxValue);
+                procMemUsed = (uint)(usage / 1048576UL).Clamp(0UL, uint.MaxValue);
             }
             catch { }
 
@@ -124,7 +124,7 @@ public static partial class Program
             {
                 DriveInfo driveInfo = new DriveInfo(Registry.Configs.DataPath);
                 // The free fraction is scaled to 0..255, so 25% free gives 63.
-                diskFree = (byte)((((double)driveInfo.TotalFreeSpace / (double)driveInfo.TotalSize)).Saturate() * 255);
+                diskFree = (byte)((((double)driveInfo.TotalFreeSpace / driveInfo.TotalSize)).Saturate() * 255);
             }
             catch { }
 

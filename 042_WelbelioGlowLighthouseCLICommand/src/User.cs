@@ -60,9 +60,7 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
                 UserName = username
             };
 
-            // mainChannel is cast to CommonRPCChannelBase. Any other channel type would throw an
-            // InvalidCastException here, as in each request below.
-            Delete.Response? response = await ((CommonRPCChannelBase)mainChannel).SendRequestAsync<Delete.Response>(
+            Delete.Response? response = await mainChannel.SendRequestAsync<Delete.Response>(
                 Request: request,
                 priority: MessagePriority.HighPriority).ConfigureAwait(false);
 
@@ -238,7 +236,7 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
 
             // Roles are fetched after authentication is chosen. If they cannot be loaded, the
             // command ends and the password or key entered so far is discarded.
-            ListRoles.Response? availableRoles = await ((CommonRPCChannelBase)mainChannel).SendRequestAsync<ListRoles.Response>(
+            ListRoles.Response? availableRoles = await mainChannel.SendRequestAsync<ListRoles.Response>(
                 new ListRoles.Request(),
                 MessagePriority.HighPriority
             ).ConfigureAwait(false);
@@ -342,7 +340,7 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
                 AllowedIP = allow_ip
             };
 
-            Create.Response? response = await ((CommonRPCChannelBase)mainChannel).SendRequestAsync<Create.Response>(
+            Create.Response? response = await mainChannel.SendRequestAsync<Create.Response>(
                 Request: request,
                 priority: MessagePriority.HighPriority).ConfigureAwait(false);
 
@@ -420,7 +418,7 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
             };
 
             // Unlike the other requests here, this await has no ConfigureAwait(false).
-            Add.Response? response = await ((CommonRPCChannelBase)mainChannel).SendRequestAsync<Add.Response>(
+            Add.Response? response = await mainChannel.SendRequestAsync<Add.Response>(
                 Request: request,
                 priority: MessagePriority.HighPriority);
 
@@ -481,7 +479,7 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
                 NewState = newState
             };
 
-            EnableDisable.Response? response = await ((CommonRPCChannelBase)mainChannel).SendRequestAsync<EnableDisable.Response>(
+            EnableDisable.Response? response = await mainChannel.SendRequestAsync<EnableDisable.Response>(
                 Request: request,
                 priority: MessagePriority.HighPriority).ConfigureAwait(false);
 
@@ -559,7 +557,7 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
                 NewPasswordHash = password,
             };
 
-            ResetPassword.Response? response = await ((CommonRPCChannelBase)mainChannel).SendRequestAsync<ResetPassword.Response>(
+            ResetPassword.Response? response = await mainChannel.SendRequestAsync<ResetPassword.Response>(
                 Request: request,
                 priority: MessagePriority.HighPriority).ConfigureAwait(false);
 
@@ -592,7 +590,7 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
             {
             };
 
-            List.Response? response = await ((CommonRPCChannelBase)mainChannel).SendRequestAsync<List.Response>(
+            List.Response? response = await mainChannel.SendRequestAsync<List.Response>(
                 Request: request,
                 priority: MessagePriority.HighPriority).ConfigureAwait(false);
 

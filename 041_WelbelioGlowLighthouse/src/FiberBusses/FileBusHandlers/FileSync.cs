@@ -194,7 +194,7 @@ public static class FileSync
 				// The handler returns at once and the copy runs on a background task. The stream
 				// is disposed when the copy ends or fails. The file is opened again here with
 				// FileShare.Read, so concurrent readers do not block each other.
-				streamInfo = (fiber as Fiber.Kaleidoscope.Fiber)!.AcceptStream(
+				streamInfo = fiber!.AcceptStream(
 					Response: null,
 					Direction: StreamingDirection.Out,
 					Context: fPath,

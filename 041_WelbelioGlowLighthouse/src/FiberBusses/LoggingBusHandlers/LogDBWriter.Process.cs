@@ -46,7 +46,7 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
                 // finds no types.
                 if (LoggingSlotId == -1)
                 {
-                    LoggingSlotId = (int)qSpace.SlotId.Value;
+                    LoggingSlotId = qSpace.SlotId.Value;
                     
                     var slotId = LoggingSlotId;
                     var log = dbLoggingSchemaContext.GetLogRayType(slotId);

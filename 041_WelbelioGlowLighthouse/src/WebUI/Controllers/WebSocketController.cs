@@ -53,7 +53,7 @@ namespace Welbelio.Glow.Lighthouse.WebUI.Controllers
             var loginReq = WebUITools.CreateBrowserLoginRequest(user, HttpContext, false);
 
 
-            using var client = await HttpContext.WebSockets.AcceptWebSocketAsync() as WebSocket;
+            using var client = await HttpContext.WebSockets.AcceptWebSocketAsync();
             using var session = Registry.SPChannelServer.StartOnWebSocketAsync(client, user, loginReq, remoteIp, loginTsc);
 
             // The request stays open until login completes. The socket and session are disposed

@@ -658,7 +658,7 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.App.DistributedFSM
                         // ExecuteDeleteAsync runs directly in the database and ignores tracked
                         // changes, so the result is saved first. The early return keeps the
                         // deleted rows from being saved again below.
-                        if (((AppStateMachineFlags)dbFsm.FSM.Flags).HasFlag(AppStateMachineFlags.DeleteOnComplete))
+                        if (dbFsm.FSM.Flags.HasFlag(AppStateMachineFlags.DeleteOnComplete))
                         {
                             try
                             {
@@ -702,7 +702,7 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.App.DistributedFSM
                         dbFsm.FailureException = req.Exception;
                     dbFsm.ExecutionTimeMS = req.ExecutionTimeMilliseconds;
 
-                    if (!((AppStateMachineFlags)dbFsm.FSM.Flags).HasFlag(AppStateMachineFlags.DisableFaultReporting))
+                    if (!dbFsm.FSM.Flags.HasFlag(AppStateMachineFlags.DisableFaultReporting))
                     {
                         // The incident report is not awaited, so the save below does not wait for
                         // it.

@@ -57,7 +57,7 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.Jobs.Handlers.Logs
                         // With ByDate, the cutoff is now minus Date_OlderThan days. For example,
                         // 30 deletes rays stamped at or before 30 days ago. With ByVolume, only
                         // rays beyond the newest Volume_KeepLatest are deleted.
-                        deletedInQSpace = await PurgeAsync(isDryRun: false, qSpace, metadata.RayTag, Filter_Timestamp_NewerThan: null, Filter_Timestamp_OlderThan: metadata.ByDate ? DateTime.UtcNow.AddDays(-metadata.Date_OlderThan) : (DateTime?)null, Filter_Volume_DeleteOlder: null, Filter_Volume_KeepLatest: metadata.ByVolume ? metadata.Volume_KeepLatest : (int?)null, metadata.MinLogLevel, metadata.MaxLogLevel, metadata.ServiceName, metadata.ModuleName, metadata.ActionName, metadata.Category, metadata.LogMessage, cancellationToken);
+                        deletedInQSpace = await PurgeAsync(isDryRun: false, qSpace, metadata.RayTag, Filter_Timestamp_NewerThan: null, Filter_Timestamp_OlderThan: metadata.ByDate ? DateTime.UtcNow.AddDays(-metadata.Date_OlderThan) : null, Filter_Volume_DeleteOlder: null, Filter_Volume_KeepLatest: metadata.ByVolume ? metadata.Volume_KeepLatest : null, metadata.MinLogLevel, metadata.MaxLogLevel, metadata.ServiceName, metadata.ModuleName, metadata.ActionName, metadata.Category, metadata.LogMessage, cancellationToken);
                     }
                     catch (Exception otherEx)
                     {
