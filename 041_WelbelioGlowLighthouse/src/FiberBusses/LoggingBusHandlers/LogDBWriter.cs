@@ -526,9 +526,9 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
       entry.Scope_ParentId = e.Scope.ParentId;
       // Over-long text is cut to fit the column: Scope_Value to 512 characters and Event_Name to
       // 128, with "..." passed to Clamp.
-      entry.Scope_Value = e.Scope.Value.Clamp(512, "...");
+      entry.Scope_Value = e.Scope.Value.Clamp(LogEntry.MaxLength_ScopeValue, "...");
       entry.Event_Id = e.EventId.Id;
-      entry.Event_Name = e.EventId.Name.Clamp(128, "...");
+      entry.Event_Name = e.EventId.Name.Clamp(LogEntry.MaxLength_EventName, "...");
 
       return entry;
     }

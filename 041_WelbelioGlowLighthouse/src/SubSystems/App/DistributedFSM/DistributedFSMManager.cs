@@ -211,7 +211,7 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.App.DistributedFSM
                         var dbTag = db.CreateAppFSMMachineTag(bucket.SlotId);
                         dbTag.FSM = dbFSM;
                         dbTag.TagId = tagId;
-                        dbTag.Value = tag.Value?.TrimOrNull()?.Clamp(16384, null);
+                        dbTag.Value = tag.Value?.TrimOrNull()?.Clamp(AppFSMMachineTag.MaxLenth_Value, null);
                         tags.Add(dbTag);
                     }
                 }
