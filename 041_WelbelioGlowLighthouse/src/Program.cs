@@ -118,13 +118,13 @@ namespace Welbelio.Glow.Lighthouse
 				await Task.Delay(5000); // to properly report errors to logs in systemd
 
 				// An exception during startup always ends the process with exit code 1.
-				return (int)(Environment.ExitCode = 1);
+				return Environment.ExitCode = 1;
 			}
 
 			if (exitCode == LighthouseExitCodes.Normal)
 				await host.WaitForShutdownAsync();
 
-			return (int)(Environment.ExitCode = (int)exitCode);
+			return Environment.ExitCode = (int)exitCode;
 		}
 
 		// Services configuration
@@ -428,7 +428,7 @@ namespace Welbelio.Glow.Lighthouse
 		private static bool qSpaceMetricsSnapshotHandlerBusy = false;
         private static object qSpaceMetricsSnapshotHandlerLocker = new ();
 		private static QuantumSpaceInfo.TempMetricsSample[] nonSample = new QuantumSpaceInfo.TempMetricsSample[1];
-		private static QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample[] nonSample2 = new QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample[1];
+		private static QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample[] nonActionSample = new QuantumSpaceInfo.ServiceModuleActionMetricsInfo.TempMetricsSample[1];
         #endregion
         #region metrics
         private static readonly Process myProcess = Process.GetCurrentProcess();

@@ -46,7 +46,7 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
                 // finds no types.
                 if (LoggingSlotId == -1)
                 {
-                    LoggingSlotId = (int)qSpace.SlotId.Value;
+                    LoggingSlotId = qSpace.SlotId.Value;
                     
                     var slotId = LoggingSlotId;
                     var log = dbLoggingSchemaContext.GetLogRayType(slotId);
@@ -613,9 +613,9 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
                                                 var rayIdsToProcess = processingSetsLease.Object.rayCreator_NewRaysIds;
                                                 rayIdsToProcess.Clear();
 
-                                                foreach (var kz in rayRequestsByRay)
+                                                foreach (var rayRequest in rayRequestsByRay)
                                                 {
-                                                    (var ray, _) = kz;
+                                                    (var ray, _) = rayRequest;
                                                     rayIdsToProcess.Add(ray.RayId);
                                                 }
 

@@ -526,9 +526,9 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
       entry.Scope_ParentId = e.Scope.ParentId;
       // Over-long text is cut to fit the column: Scope_Value to 512 characters and Event_Name to
       // 128, with "..." passed to Clamp.
-      entry.Scope_Value = e.Scope.Value.Clamp(512, "...");
+      entry.Scope_Value = e.Scope.Value.Clamp(LogEntry.MaxLength_ScopeValue, "...");
       entry.Event_Id = e.EventId.Id;
-      entry.Event_Name = e.EventId.Name.Clamp(128, "...");
+      entry.Event_Name = e.EventId.Name.Clamp(LogEntry.MaxLength_EventName, "...");
 
       return entry;
     }
@@ -550,7 +550,7 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
       log.DeploymentId = deploymentId;
       log.TagId = info.tagId;
       // A null source IP stays null. Any other value is limited to 64 characters.
-      log.SourceIP = info.sourceip?.Clamp(64);
+      log.SourceIP = info.sourceip?.Clamp(LogRay.MaxLength_SourceIP);
       log.LogEntriesCount = info.count;
       log.App_UserIdId = info.app_UserId;
       log.App_UserNameId = info.app_UserName;

@@ -179,7 +179,7 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.App.DistributedFSM
                 dbFSM.ParentRayId = req.ParentRayId?.ToString();
                 dbFSM.RayId = req.RayId.ToString();
                 dbFSM.State = AppStateMachineStates.Pending;
-                dbFSM.Description = req.Description?.Clamp(4096);
+                dbFSM.Description = req.Description?.Clamp(AppFSMMachine.MaxLength_Description);
                 dbFSM.AddedAtTicks = now.Ticks;
                 dbFSM.EditAtTicks = now.Ticks;
                 dbFSM.UserStatesJson = req.FSMStates?.ToJSON(false, false, true, false);
@@ -211,7 +211,7 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.App.DistributedFSM
                         var dbTag = db.CreateAppFSMMachineTag(bucket.SlotId);
                         dbTag.FSM = dbFSM;
                         dbTag.TagId = tagId;
-                        dbTag.Value = tag.Value?.TrimOrNull()?.Clamp(16384, null);
+                        dbTag.Value = tag.Value?.TrimOrNull()?.Clamp(AppFSMMachineTag.MaxLenth_Value, null);
                         tags.Add(dbTag);
                     }
                 }
@@ -658,7 +658,7 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.App.DistributedFSM
                         // ExecuteDeleteAsync runs directly in the database and ignores tracked
                         // changes, so the result is saved first. The early return keeps the
                         // deleted rows from being saved again below.
-                        if (((AppStateMachineFlags)dbFsm.FSM.Flags).HasFlag(AppStateMachineFlags.DeleteOnComplete))
+                        if (dbFsm.FSM.Flags.HasFlag(AppStateMachineFlags.DeleteOnComplete))
                         {
                             try
                             {
@@ -702,7 +702,7 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.App.DistributedFSM
                         dbFsm.FailureException = req.Exception;
                     dbFsm.ExecutionTimeMS = req.ExecutionTimeMilliseconds;
 
-                    if (!((AppStateMachineFlags)dbFsm.FSM.Flags).HasFlag(AppStateMachineFlags.DisableFaultReporting))
+                    if (!dbFsm.FSM.Flags.HasFlag(AppStateMachineFlags.DisableFaultReporting))
                     {
                         // The incident report is not awaited, so the save below does not wait for
                         // it.
@@ -804,7 +804,7 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.App.DistributedFSM
                 // keeps the previous message.
                 dbFsm.StatusPercentage = req.ProgressPercentage.Clamp(0, 100);
                 if (req.Status != null)
-                    dbFsm.StatusMessage = req.Status.Clamp(1024);
+                    dbFsm.StatusMessage = req.Status.Clamp(AppFSMMachineState.MaxLength_StatusMessage);
 
                 // Each status report pushes the claim deadline 80 s past now, which keeps a long
                 // step from being reclaimed by the timeout detector.
