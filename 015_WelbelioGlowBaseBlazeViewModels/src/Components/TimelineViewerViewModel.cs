@@ -149,13 +149,13 @@ public sealed class TimelineViewerViewModel : ViewModelBase
 						if (token.Type == Welbelio.Glow.API.Internal.Lighthouse.Timeline.Constants.TokenType.Text)
 						{
 							sb.Append(token.Token);
-							List.Add(pz(token.Token, TextRunColor.White));
+							List.Add(CreateTextRun(token.Token, TextRunColor.White));
 						}
 						else if (token.Type == Welbelio.Glow.API.Internal.Lighthouse.Timeline.Constants.TokenType.Action)
 						{
 							string valueStr = token.Token ?? msgEntry.Action.ToString();
 							sb.Append(valueStr);
-							var run = pz(valueStr, ActionColors.TryGetOrDefault(msgEntry.Action, ActionColors[Welbelio.Glow.API.Internal.Lighthouse.Timeline.TimelineEventAction.Unknown]), HighlightBackground: true, Tooltip: evt.ActionContext);
+							var run = CreateTextRun(valueStr, ActionColors.TryGetOrDefault(msgEntry.Action, ActionColors[Welbelio.Glow.API.Internal.Lighthouse.Timeline.TimelineEventAction.Unknown]), HighlightBackground: true, Tooltip: evt.ActionContext);
 							List.Add(run);
 						}
 						else if (token.Type == Welbelio.Glow.API.Internal.Lighthouse.Timeline.Constants.TokenType.Highlight)
@@ -164,7 +164,7 @@ public sealed class TimelineViewerViewModel : ViewModelBase
 
 							sb.Append(valueStr);
 
-							var run = pz(valueStr, TextHighlightColor, HighlightBackground: true);
+							var run = CreateTextRun(valueStr, TextHighlightColor, HighlightBackground: true);
 							List.Add(run);
 						}
 						else if (NamedArgs?.TryGetOrDefault(token.Token, null) is var arg)
@@ -172,7 +172,7 @@ public sealed class TimelineViewerViewModel : ViewModelBase
 							if (arg == null)
 							{
 								sb.Append(arg?.Value ?? "[missing value]");
-								List.Add(pz("[missing value]", TextRunColor.Gray));
+								List.Add(CreateTextRun("[missing value]", TextRunColor.Gray));
 							}
 							else if (token.Parameter != null)
 							{
@@ -184,13 +184,13 @@ public sealed class TimelineViewerViewModel : ViewModelBase
 								{
 									var str = value.ToString().Clamp(length, "...");
 									sb.Append(str);
-									var run = pz(str, ArgumentTypeColors.TryGetOrDefault(arg.Type, ArgumentTypeColors[Welbelio.Glow.API.Internal.Lighthouse.Timeline.TimelineEventValueType.Unknown]));
+									var run = CreateTextRun(str, ArgumentTypeColors.TryGetOrDefault(arg.Type, ArgumentTypeColors[Welbelio.Glow.API.Internal.Lighthouse.Timeline.TimelineEventValueType.Unknown]));
 									List.Add(run);
 								}
 								else
 								{
 									sb.Append("[missing value]");
-									List.Add(pz("[missing value]", TextRunColor.Gray));
+									List.Add(CreateTextRun("[missing value]", TextRunColor.Gray));
 								}
 							}
 							else
@@ -204,7 +204,7 @@ public sealed class TimelineViewerViewModel : ViewModelBase
 								else
 									hint += "Metadata : null";
 
-								var run = pz(arg?.Value ?? "[missing]", ArgumentTypeColors.TryGetOrDefault(arg.Type, ArgumentTypeColors[Welbelio.Glow.API.Internal.Lighthouse.Timeline.TimelineEventValueType.Unknown]), HighlightBackground: true, Tooltip: hint);
+								var run = CreateTextRun(arg?.Value ?? "[missing]", ArgumentTypeColors.TryGetOrDefault(arg.Type, ArgumentTypeColors[Welbelio.Glow.API.Internal.Lighthouse.Timeline.TimelineEventValueType.Unknown]), HighlightBackground: true, Tooltip: hint);
 								List.Add(run);
 							}
 
@@ -330,11 +330,11 @@ public sealed class TimelineViewerViewModel : ViewModelBase
 		HighlightBackground,
 	}
 
-	internal static TextRun pz(string Text, TextRunColor? Foreground, bool HighlightBackground = false, string? Tooltip = null) => new()
+	internal static TextRun CreateTextRun(string Text, TextRunColor? Foreground, bool HighlightBackground = false, string? Tooltip = null) => new()
 	{
 		Text = Text,
 		Foreground = Foreground ?? TextRunColor.Default,
 		HighlightBackground = HighlightBackground ? TextRunColor.HighlightBackground : TextRunColor.None,
-		Tooltip = Tooltip?.ToString(),
+		Tooltip = Tooltip,
 	};
 }

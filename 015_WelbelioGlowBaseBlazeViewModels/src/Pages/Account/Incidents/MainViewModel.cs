@@ -5,7 +5,7 @@ using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
 
-using Lhhaz = Welbelio.Glow.API.Internal.Lighthouse;
+using Lighthouse = Welbelio.Glow.API.Internal.Lighthouse;
 
 namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Account.Incidents
 {
@@ -31,12 +31,12 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Account.Incidents
                 if (await ShowOperationOkCancel("Are you sure you want to delete all archived incidents ?", OperationIcons.Question, "Cancel", "Delete!"))
                 {
                     BusyOperationIcon = OperationIcons.Delete;
-                    var Request = new Lhhaz.SPChannelMessages.qSpace.Incidents.Delete.Request()
+                    var Request = new Lighthouse.SPChannelMessages.qSpace.Incidents.Delete.Request()
                     {
                         SystemIncidents = false,
                         PurgeArchived = true
                     };
-                    var Response = await Channel.SendSystemRequestAsync<Lhhaz.SPChannelMessages.qSpace.Incidents.Delete.Response>(Request);
+                    var Response = await Channel.SendSystemRequestAsync<Lighthouse.SPChannelMessages.qSpace.Incidents.Delete.Response>(Request);
                     // A null response counts as a failure, the same as one with IsSuccess false.
                     if (Response is null || Response.IsSuccess is false)
                     {

@@ -94,7 +94,7 @@ public sealed class MainViewModel : ViewModelBase
             await LoadAsync();
             await ShowOperationSuccess($"Filter deleted successfully!");
         }
-        catch (Exception ertur) { DebugEx.Assert(ertur); }
+        catch (Exception ex) { DebugEx.Assert(ex); }
         finally
         {
             await EndOperation();
