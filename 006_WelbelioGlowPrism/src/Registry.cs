@@ -41,8 +41,8 @@ namespace Welbelio.Glow.Prism
         public readonly static DictionaryTS<long, Fiber.Kaleidoscope.Fiber> FibersMQ = new(true);
         public static long? DefaultQuantumSpaceId = null;
         public static Configs Configs;
-        public static int[] HTTP_PORT = [80, 16000];
-        public static int[] HTTPS_PORT = [443, 16001];
+        public static int[] HTTP_PORT = [80, API.Internal.Constants.ProductPort_Prism_WebServer_Http];
+        public static int[] HTTPS_PORT = [443, API.Internal.Constants.ProductPort_Prism_WebServer_Https];
         // --
         public readonly static DictionaryTS<long, QuantumSpaceInfo> QuantumSpaces = new(true);
         /// <summary>

@@ -409,7 +409,7 @@ namespace Welbelio.Glow.Firefly
 				{
 					try
 					{
-						Registry.ErrorReporting = new(Registry.EntityType, Registry.VersionStr, productId: 10, licenseType: 0, userId: 0, traceTypesToReport: DebugEx.eTraceType.Assert | DebugEx.eTraceType.Critical) { ReportErrors = configs.Telemetry };
+						Registry.ErrorReporting = new(Registry.EntityType, Registry.VersionStr, productId: Registry.ProductID, licenseType: 0, userId: 0, traceTypesToReport: DebugEx.eTraceType.Assert | DebugEx.eTraceType.Critical) { ReportErrors = configs.Telemetry };
 						await Registry.ErrorReporting.GetVersionAsync().AwaitEx(TimespanEx.FromSeconds(10), null);
 					}
 					catch (Exception exxx)

@@ -263,11 +263,11 @@ namespace Welbelio.Glow.Reactor
             // register error reporting
             try
             {
-                // productId is 60 (Registry.ProductID). licenseType and userId are both 0.
+                // licenseType and userId are both 0.
                 Registry.ErrorReporting = new ErrorReporting(
                         source: "Reactor",
                         version: Registry.VersionStr,
-                        productId: 60,
+                        productId: Registry.ProductID,
                         licenseType: 0,
                         userId: 0,
                         traceTypesToReport: DebugEx.eTraceType.Error

@@ -308,7 +308,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.QuantumSpaces
 					txt_XFrameOptions = "SAMEORIGIN";
 					// Used only when there is no source space. These are the Lively-style
 					// defaults: Debug levels and server timings on.
-					txt_GlobalRateLimit = 90000;
+					txt_GlobalRateLimit = Lighthouse.Constants.QuantumSpaceDefaultGlobalRateLimit;
 					chk_ServerTimings = true;
 					chk_ResponseCompression = true;
 					chk_ResponseCompressionForHttps = true;

@@ -29,7 +29,7 @@ public class CreateConnectionViewModel : ViewModelBase
     public string txt_ConnectionName { get; set; }
     public string txt_Description { get; set; }
     public string txt_HostName { get; set; }
-    public string txt_Port { get; set; } = 15000.ToString();
+    public string txt_Port { get; set; } = Constants.ProductPort_Lighthouse.ToString();
     public string txt_qSpace { get; set; }
     public string txt_Username { get; set; }
     public string txt_ServerKeyFingerprint { get; set; } = null;
