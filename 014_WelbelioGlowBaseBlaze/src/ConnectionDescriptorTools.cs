@@ -49,7 +49,7 @@ public static class ConnectionDescriptorTools
 	[EditorBrowsable(EditorBrowsableState.Never)]
 	private static ExportedConnection exportData(this ConnectionDescriptor desc, string? dirRoot, bool resetDir = true)
 	{
-		var exp = new ExportedConnection()
+		return new ExportedConnection()
 		{
 			Name = desc.Name,
 			Description = desc.Description,
@@ -63,7 +63,6 @@ public static class ConnectionDescriptorTools
 			IsDirectory = desc.IsDirectory,
 			Directory = (resetDir || (!(desc.Directory ?? "/").StartsWith(dirRoot?.TrimEnd('/') + "/")) ? "/": "/" + ((desc.Directory ?? "/").Substring((dirRoot?.TrimEnd('/') + "/")?.Length ?? 0)))
 		};
-		return exp;
 	}
 
 	[EditorBrowsable(EditorBrowsableState.Never)]

@@ -64,7 +64,7 @@ public static class Bus
   #endregion
 
   #region LetsEncryptChallenge
-  if (_req is LetsEncryptChallenge.Request letsEnchryptLetsEnchryptChallenge)
+  if (_req is LetsEncryptChallenge.Request letsEncryptChallenge)
   {
    if (_req.GetEntityType() != "Lighthouse")
    {
@@ -73,13 +73,13 @@ public static class Bus
    //remove expired
    REST.Server.letsencrypt_challenges.RemoveWhere(a => DateTime.UtcNow > a.Value.Item2);
    // A blank domain or key stores nothing, yet the reply still reports success.
-   if (!string.IsNullOrWhiteSpace(letsEnchryptLetsEnchryptChallenge?.Domain) && !string.IsNullOrWhiteSpace(letsEnchryptLetsEnchryptChallenge?.AuthKey))
+   if (!string.IsNullOrWhiteSpace(letsEncryptChallenge?.Domain) && !string.IsNullOrWhiteSpace(letsEncryptChallenge?.AuthKey))
    {
     // With TimeoutSeconds 300 at 12:00:00 UTC, the answer is valid until 12:05:00 UTC.
-    var validUntil = DateTime.UtcNow + TimeSpan.FromSeconds(letsEnchryptLetsEnchryptChallenge.TimeoutSeconds);
+    var validUntil = DateTime.UtcNow + TimeSpan.FromSeconds(letsEncryptChallenge.TimeoutSeconds);
     // Keyed by domain and token, so a repeat of the same pair overwrites the earlier answer and
     // expiry.
-    REST.Server.letsencrypt_challenges[(letsEnchryptLetsEnchryptChallenge.Domain, letsEnchryptLetsEnchryptChallenge.Token)] = (letsEnchryptLetsEnchryptChallenge.AuthKey, validUntil);
+    REST.Server.letsencrypt_challenges[(letsEncryptChallenge.Domain, letsEncryptChallenge.Token)] = (letsEncryptChallenge.AuthKey, validUntil);
    }
    var response = new LetsEncryptChallenge.Response();
    response.IsSuccess = true;
@@ -90,24 +90,21 @@ public static class Bus
   #region DebuggerAttachDettach
   if (_req is Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.DebuggerAttachDettach.Request debuggerAttachDettachReq)
   {
-   var debuggerResponse = await BusDebuggerAttachDettach.Handle(fiber!, debuggerAttachDettachReq, cancellationToken).ConfigureAwait(false);
-   return debuggerResponse;
+   return await BusDebuggerAttachDettach.Handle(fiber!, debuggerAttachDettachReq, cancellationToken).ConfigureAwait(false);
   }
   #endregion
 
   #region EntityRestart
   if (_req is Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.EntityRestart.Request entityRestartReq)
   {
-   var entityResponse = await Welbelio.Glow.Prism.EntityBusHandlers.EntityRestart.Handle(fiber!, entityRestartReq, cancellationToken).ConfigureAwait(false);
-   return entityResponse;
+   return await Welbelio.Glow.Prism.EntityBusHandlers.EntityRestart.Handle(fiber!, entityRestartReq, cancellationToken).ConfigureAwait(false);
   }
   #endregion
 
   #region ConnectivityInfo
   if (_req is Welbelio.Glow.API.Internal.Fiber.EntityBus.Messages.ConnectivityInfo.Request connectivityInfoReq)
   {
-   var connectivityInfoResponse = await Welbelio.Glow.Prism.EntityBusHandlers.ConnectivityInfo.Handle(fiber!, connectivityInfoReq, cancellationToken).ConfigureAwait(false);
-   return connectivityInfoResponse;
+   return await Welbelio.Glow.Prism.EntityBusHandlers.ConnectivityInfo.Handle(fiber!, connectivityInfoReq, cancellationToken).ConfigureAwait(false);
   }
   #endregion
 

@@ -33,10 +33,9 @@ public static class EntityRestart
    Environment.Exit(123);
   });
 
-  var res = new EntityRestartMsg.Response()
+  return new EntityRestartMsg.Response()
   {
    IsSuccess = true,
   };
-  return res;
  }
 }

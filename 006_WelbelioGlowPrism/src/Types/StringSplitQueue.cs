@@ -139,12 +139,12 @@ internal sealed class StringSplitQueue
             }
             int i = 0;
 
-            var ICF = Count - 1;
+            var lastIndex = Count - 1;
 
             for (int j = index; j < len; j++)
             {
                 str.Append(args[j]);
-                if (i != ICF)
+                if (i != lastIndex)
                 {
                     str.Append(separator);
                 }

@@ -84,8 +84,7 @@ public class ExceptionViewer : ComponentBase
         if (exception == null) { return null; }
 
 
-        var exm = toMV(exception);
-        return exm;
+        return toMV(exception);
     }
 
     public static string CreateRawExceptionData(string json)

@@ -104,7 +104,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.App.AppJobs
 		/// </summary>
 		private qSpace.App.AppJobs.Purge.Request buildPurgeRequest(bool isDryRun)
 		{
-			var request = new qSpace.App.AppJobs.Purge.Request()
+			return new qSpace.App.AppJobs.Purge.Request()
 			{
 				QueueId = this.QueueId,
 
@@ -127,7 +127,6 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.App.AppJobs
 
 				DryRun = isDryRun
 			};
-			return request;
 		}
 
 
