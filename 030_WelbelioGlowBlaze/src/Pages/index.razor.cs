@@ -361,7 +361,7 @@ public class Index : PageBase<QSpaceSelectorViewModel>
                 card.AddComponentParameter(180, "MenuId", QuantumSpaceMenuId);
                 // This Data value is the object that renderContextMenu and the ctx_ handlers read
                 // back from the menu event.
-                card.AddComponentParameter(181, "Data", (object)qspace);
+                card.AddComponentParameter(181, "Data", qspace);
                 card.AddAttribute(182, "ChildContent", (RenderFragment)(trigger =>
                 {
                     trigger.OpenComponent<MudBlazor.MudButton>(183);

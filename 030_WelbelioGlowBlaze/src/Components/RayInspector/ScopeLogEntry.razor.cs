@@ -14,7 +14,7 @@ public class ScopeLogEntry : ComponentBase
         __builder.AddAttribute(1, "style", "margin: 4px 0px; border-color: #666; border-width:1px;");
         __builder.OpenComponent<global::MudBlazor.MudExpansionPanel>(2);
         // Passed on every render, so the panel opens expanded.
-        __builder.AddComponentParameter(3, "Expanded", (object)(true));
+        __builder.AddComponentParameter(3, "Expanded", true);
         __builder.AddComponentParameter(4, "TitleContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
             __builder2.OpenElement(5, "div");
             __builder2.AddAttribute(6, "style", "display:flex;");
@@ -31,7 +31,7 @@ public class ScopeLogEntry : ComponentBase
             if (Model.Entries != null)
             {
                 __builder2.OpenComponent<LogEntries>(11);
-                __builder2.AddComponentParameter(12, "Entries", (object)Model.Entries);
+                __builder2.AddComponentParameter(12, "Entries", Model.Entries);
                 __builder2.CloseComponent();
             }
         }

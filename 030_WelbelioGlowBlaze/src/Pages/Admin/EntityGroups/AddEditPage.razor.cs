@@ -132,7 +132,7 @@ namespace Welbelio.Glow.Blaze.Pages.Admin.EntityGroups
 			builder.AddAttribute(5, "style", "width:500px;");
 			builder.AddAttribute(6, CssScope);
 			builder.OpenComponent<EditForm>(7);
-			builder.AddComponentParameter(8, "Model", (object)ViewModel);
+			builder.AddComponentParameter(8, "Model", ViewModel);
 			// Save is bound to OnValidSubmit, so the submit button first runs the data-annotation
 			// checks. Invalid input never reaches the view model.
 			builder.AddComponentParameter(9, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, Save));

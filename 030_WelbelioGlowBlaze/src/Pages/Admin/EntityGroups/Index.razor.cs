@@ -154,7 +154,7 @@ namespace Welbelio.Glow.Blaze.Pages.Admin.EntityGroups
                 builder.AddComponentParameter(28, "MenuId", "ctx_Certificate");
                 // The handlers read this back through ItemClickEventArgs.Data. Anything that isn't
                 // an EntityGroupMV arrives there as a null group.
-                builder.AddComponentParameter(29, "Data", (object)group);
+                builder.AddComponentParameter(29, "Data", group);
                 builder.AddAttribute(30, "ChildContent", (RenderFragment)(trigger =>
                 {
                     trigger.OpenComponent<MudButton>(31);

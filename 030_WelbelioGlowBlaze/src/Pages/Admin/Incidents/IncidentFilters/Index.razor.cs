@@ -196,7 +196,7 @@ namespace Welbelio.Glow.Blaze.Pages.Admin.Incidents.IncidentFilters
 				builder.AddComponentParameter(43, "MenuId", MenuId);
 				// This filter object comes back as ItemClickEventArgs.Data to the Edit and Delete
 				// handlers.
-				builder.AddComponentParameter(44, "Data", (object)filter);
+				builder.AddComponentParameter(44, "Data", filter);
 				builder.AddAttribute(45, "ChildContent", (RenderFragment)(triggerBuilder =>
 				{
 					triggerBuilder.OpenComponent<MudButton>(46);

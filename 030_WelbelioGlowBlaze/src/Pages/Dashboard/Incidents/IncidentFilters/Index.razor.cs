@@ -182,7 +182,7 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard.Incidents.IncidentFilters
                 builder.AddComponentParameter(43, "MenuId", ContextMenuId);
                 // The handlers cast this back to MainViewModel.FilterMV, so it must stay that
                 // type.
-                builder.AddComponentParameter(44, "Data", (object)filter);
+                builder.AddComponentParameter(44, "Data", filter);
                 // The foreach variable is fresh on each pass, so each row's fragment captures its
                 // own filter.
                 builder.AddAttribute(45, "ChildContent", (RenderFragment)(trigger => RenderFilterButton(trigger, filter)));

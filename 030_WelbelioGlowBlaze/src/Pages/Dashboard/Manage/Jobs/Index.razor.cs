@@ -187,7 +187,7 @@ public class Index : PageBase<MainViewModel>
             builder.OpenComponent<BlazorContextMenu.ContextMenuTrigger>(42);
             builder.AddComponentParameter(43, "MenuId", "ctx_menu_Job");
             // This object comes back as e.Data in the Edit and Delete handlers.
-            builder.AddComponentParameter(44, "Data", (object)job);
+            builder.AddComponentParameter(44, "Data", job);
             builder.AddAttribute(45, "ChildContent", (RenderFragment)(trigger =>
             {
                 trigger.OpenComponent<MudButton>(46);

@@ -180,7 +180,7 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard.Manage.ServiceAuthKeys
 				builder.AddComponentParameter(32, "MenuId", "ctx_AuthKey");
 				// The entry is passed as object; the menu handlers cast it back to AuthKeyMV with
 				// 'as', so any other type reaches them as null.
-				builder.AddComponentParameter(33, "Data", (object)key);
+				builder.AddComponentParameter(33, "Data", key);
 				builder.AddComponentParameter(34, "ChildContent", (RenderFragment)(entry =>
 				{
 					entry.OpenElement(35, "div");

@@ -110,7 +110,7 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard.Manage.Users
             builder.OpenElement(3, "div");
             builder.AddAttribute(4, "style", "width:500px;");
             builder.OpenComponent<EditForm>(6);
-            builder.AddComponentParameter(7, "Model", (object)ViewModel);
+            builder.AddComponentParameter(7, "Model", ViewModel);
             // EditForm calls Save only after the DataAnnotationsValidator below finds no errors.
             builder.AddComponentParameter(8, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, Save));
             builder.AddComponentParameter(9, "ChildContent", (RenderFragment<EditContext>)(context => formBuilder =>
