@@ -347,7 +347,7 @@ public sealed class EntityDashboardViewModel : ViewModelBase
 
                         object _id3 = null;
                         entity.AddDataPoint_RequestCount?.Add(dt, (e.RequestCount, _id3));
-                        entity.Logs_RequestCount.PushFront((dt, ((ulong)e.RequestCount, _id3)));
+                        entity.Logs_RequestCount.PushFront((dt, (e.RequestCount, _id3)));
 
                         object _id4 = null;
                         entity.AddDataPoint_RequestDuration.Add(dt, (e.RequestDuration.P0, _id4), (e.RequestDuration.P50, _id4), (e.RequestDuration.P75, _id4), (e.RequestDuration.P95, _id4), (e.RequestDuration.P100, _id4));
@@ -355,14 +355,14 @@ public sealed class EntityDashboardViewModel : ViewModelBase
 
                         object _id5 = null;
                         entity.AddDataPoint_ResponseStatusCodes.Add(dt, (e.ResponseStatusCodes_000, _id5), (e.ResponseStatusCodes_2xx, _id5), (e.ResponseStatusCodes_4xx, _id5), (e.ResponseStatusCodes_5xx, _id5));
-                        entity.Logs_ResponseStatusCodes.PushFront((dt, ((ulong)e.ResponseStatusCodes_000, _id5), ((ulong)e.ResponseStatusCodes_2xx, _id5), ((ulong)e.ResponseStatusCodes_4xx, _id5), ((ulong)e.ResponseStatusCodes_5xx, _id5)));
+                        entity.Logs_ResponseStatusCodes.PushFront((dt, (e.ResponseStatusCodes_000, _id5), (e.ResponseStatusCodes_2xx, _id5), (e.ResponseStatusCodes_4xx, _id5), (e.ResponseStatusCodes_5xx, _id5)));
 
                         object _id6 = null;
                         entity.AddDataPoint_DBQueryDuration.Add(dt, (e.DBQueryDuration.P0, _id6), (e.DBQueryDuration.P50, _id6), (e.DBQueryDuration.P75, _id6), (e.DBQueryDuration.P95, _id6), (e.DBQueryDuration.P100, _id6));
                         entity.Logs_DBQueryDuration.PushFront((dt, (e.DBQueryDuration.P0, _id6), (e.DBQueryDuration.P50, _id6), (e.DBQueryDuration.P75, _id6), (e.DBQueryDuration.P95, _id6), (e.DBQueryDuration.P100, _id6)));
                         object _id7 = null;
                         entity.AddDataPoint_Network?.Add(dt, (e.NetworkTx, _id7), (e.NetworkRx, _id7));
-                        entity.Logs_Network.PushFront((dt, ((ulong)e.NetworkTx, _id7), ((ulong)e.NetworkRx, _id7)));
+                        entity.Logs_Network.PushFront((dt, (e.NetworkTx, _id7), (e.NetworkRx, _id7)));
 
                     }
                 }
@@ -527,12 +527,12 @@ public sealed class EntityDashboardViewModel : ViewModelBase
             // with their timestamps. A null target is ignored.
             this.AddDataPoint_Health.FlushToNewOwner = (c) => c?.AddRange(Logs_Health.Select(e => ((object)e.timestamp, new (float, object)[] { e.Item2 })).ToList());
             this.AddDataPoint_CPU.FlushToNewOwner    = (c) => c?.AddRange(Logs_CPU_Usage.Select(e => ((object)e.timestamp, new (float, object)[] { e.Item2, e.Item3 })).ToList());
-            this.AddDataPoint_Memory.FlushToNewOwner = (c) => c?.AddRange(Logs_MemoryUsed_MB.Select(e => ((object)e.timestamp, new (float, object)[] { ((float)e.Item2.hostMem, e.Item2.id), ((float)e.Item3.entityMem, e.Item3.id) })).ToList());
-            this.AddDataPoint_RequestCount.FlushToNewOwner     = (c) => c?.AddRange(Logs_RequestCount.Select(e => ((object)e.timestamp, new (float, object)[] { ((float)e.Item2.count, e.Item2._Id3) })).ToList());
-            this.AddDataPoint_RequestDuration.FlushToNewOwner  = (c) => c?.AddRange(Logs_RequestDuration.Select(e => ((object)e.timestamp, new (float, object)[] { ((float)e.Item2.P0, e.Item2.id2), ((float)e.Item3.P50, e.Item3.id2), ((float)e.Item4.P75, e.Item4.id2), ((float)e.Item5.P95, e.Item5.id2), ((float)e.Item6.P100, e.Item6.id2) })).ToList());
-            this.AddDataPoint_ResponseStatusCodes.FlushToNewOwner = (c) => c?.AddRange(Logs_ResponseStatusCodes.Select(e => ((object)e.timestamp, new (float, object)[] { ((float)e.Item2._000, e.Item2.id4), ((float)e.Item3._2xx, e.Item3.id4), ((float)e.Item4._4xx, e.Item4.id4), ((float)e.Item5._5xx, e.Item5.id4) })).ToList());
-            this.AddDataPoint_DBQueryDuration.FlushToNewOwner = (c) => c?.AddRange(Logs_DBQueryDuration.Select(e => ((object)e.timestamp, new (float, object)[] { ((float)e.Item2.P0, e.Item2.id5), ((float)e.Item3.P50, e.Item3.id5), ((float)e.Item4.P75, e.Item4.id5), ((float)e.Item5.P95, e.Item5.id5), ((float)e.Item6.P100, e.Item6.id5) })).ToList());
-            this.AddDataPoint_Network.FlushToNewOwner          = (c) => c?.AddRange(Logs_Network.Select(e => ((object)e.timestamp, new (float, object)[] { ((float)e.Item2.tx, e.Item2.id6), ((float)e.Item3.rx, e.Item3.id6) })).ToList());
+            this.AddDataPoint_Memory.FlushToNewOwner = (c) => c?.AddRange(Logs_MemoryUsed_MB.Select(e => ((object)e.timestamp, new (float, object)[] { (e.Item2.hostMem, e.Item2.id), (e.Item3.entityMem, e.Item3.id) })).ToList());
+            this.AddDataPoint_RequestCount.FlushToNewOwner     = (c) => c?.AddRange(Logs_RequestCount.Select(e => ((object)e.timestamp, new (float, object)[] { (e.Item2.count, e.Item2._Id3) })).ToList());
+            this.AddDataPoint_RequestDuration.FlushToNewOwner  = (c) => c?.AddRange(Logs_RequestDuration.Select(e => ((object)e.timestamp, new (float, object)[] { (e.Item2.P0, e.Item2.id2), (e.Item3.P50, e.Item3.id2), (e.Item4.P75, e.Item4.id2), (e.Item5.P95, e.Item5.id2), (e.Item6.P100, e.Item6.id2) })).ToList());
+            this.AddDataPoint_ResponseStatusCodes.FlushToNewOwner = (c) => c?.AddRange(Logs_ResponseStatusCodes.Select(e => ((object)e.timestamp, new (float, object)[] { (e.Item2._000, e.Item2.id4), (e.Item3._2xx, e.Item3.id4), (e.Item4._4xx, e.Item4.id4), (e.Item5._5xx, e.Item5.id4) })).ToList());
+            this.AddDataPoint_DBQueryDuration.FlushToNewOwner = (c) => c?.AddRange(Logs_DBQueryDuration.Select(e => ((object)e.timestamp, new (float, object)[] { (e.Item2.P0, e.Item2.id5), (e.Item3.P50, e.Item3.id5), (e.Item4.P75, e.Item4.id5), (e.Item5.P95, e.Item5.id5), (e.Item6.P100, e.Item6.id5) })).ToList());
+            this.AddDataPoint_Network.FlushToNewOwner          = (c) => c?.AddRange(Logs_Network.Select(e => ((object)e.timestamp, new (float, object)[] { (e.Item2.tx, e.Item2.id6), (e.Item3.rx, e.Item3.id6) })).ToList());
         }
     }
 }

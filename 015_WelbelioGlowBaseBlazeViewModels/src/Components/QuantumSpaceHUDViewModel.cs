@@ -32,12 +32,12 @@ public sealed class QuantumSpaceHUDViewModel : ViewModelBase
     public uint MemoryMB { get; set; } = 0;
     public float MemoryFactor { get; set; }
     public string MemoryFactorLabel { get; set; }
-    public string MemoryStr => $"{((float)MemoryMB * MemoryFactor).ToStringInvariant("0.##")} {MemoryFactorLabel}";
+    public string MemoryStr => $"{(MemoryMB * MemoryFactor).ToStringInvariant("0.##")} {MemoryFactorLabel}";
 
     public uint MemoryTotalMB { get; set; } = 0;
     public float MemoryTotalFactor { get; set; }
     public string MemoryTotalFactorLabel { get; set; }
-    public string MemoryTotalStr => $"{((float)MemoryTotalMB * MemoryTotalFactor).ToStringInvariant("0.##")} {MemoryTotalFactorLabel}";
+    public string MemoryTotalStr => $"{(MemoryTotalMB * MemoryTotalFactor).ToStringInvariant("0.##")} {MemoryTotalFactorLabel}";
 
     public ulong Requests { get; set; } = 0;
     public ulong ConnectedClients { get; set; } = 0;
@@ -48,7 +48,7 @@ public sealed class QuantumSpaceHUDViewModel : ViewModelBase
     /// <summary>
     /// The scaled values are truncated to whole units. For example, 2.9 shows as 2.
     /// </summary>
-    public string NetworkStr => $"{(int)((float)NetworkRx * NetworkFactor)} {NetworkFactorLabel} / {(int)((float)NetworkTx * NetworkFactor)} {NetworkFactorLabel}";
+    public string NetworkStr => $"{(int)(NetworkRx * NetworkFactor)} {NetworkFactorLabel} / {(int)(NetworkTx * NetworkFactor)} {NetworkFactorLabel}";
 
     public DateTime LastMetricsTimestamp { get; set; } = DateTime.MinValue;
 
@@ -148,7 +148,7 @@ public sealed class QuantumSpaceHUDViewModel : ViewModelBase
           return;
         LastMetricsTimestamp = resp.Timestamp;
 
-        (MemoryFactor, MemoryFactorLabel) = MemoryValueFactorizer((float)resp.MemoryUsed_MB.P100);
+        (MemoryFactor, MemoryFactorLabel) = MemoryValueFactorizer(resp.MemoryUsed_MB.P100);
         (MemoryTotalFactor, MemoryTotalFactorLabel) = MemoryValueFactorizer(resp.MemoryUsedTotal_MB);
         (NetworkFactor, NetworkFactorLabel) = NetworkValueFactorizer(Math.Max(resp.NetworkRx, resp.NetworkTx));
 

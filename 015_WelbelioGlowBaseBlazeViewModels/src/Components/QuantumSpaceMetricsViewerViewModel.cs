@@ -197,11 +197,11 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Components
 					
 					memory_dataPoints.Add( (timestamp,
 					  new (float value, object userData)[]{
-						((float)qSpaceMetricsData.MemoryUsed_MB.P0, null),
-						((float)qSpaceMetricsData.MemoryUsed_MB.P50, null),
-						((float)qSpaceMetricsData.MemoryUsed_MB.P75, null),
-						((float)qSpaceMetricsData.MemoryUsed_MB.P95, null),
-						((float)qSpaceMetricsData.MemoryUsed_MB.P100, null)
+						(qSpaceMetricsData.MemoryUsed_MB.P0, null),
+						(qSpaceMetricsData.MemoryUsed_MB.P50, null),
+						(qSpaceMetricsData.MemoryUsed_MB.P75, null),
+						(qSpaceMetricsData.MemoryUsed_MB.P95, null),
+						(qSpaceMetricsData.MemoryUsed_MB.P100, null)
 					  }
 					) );
 
@@ -219,29 +219,29 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Components
 					
 					requestCount_dataPoints.Add( (timestamp,
 					  new (float value, object userData)[]{
-						((float)qSpaceMetricsData.RequestCount, null),
-						((float)qSpaceMetricsData.IncomingRequestCount, null),
-						((float)qSpaceMetricsData.BlockedRequestCount, null)
+						(qSpaceMetricsData.RequestCount, null),
+						(qSpaceMetricsData.IncomingRequestCount, null),
+						(qSpaceMetricsData.BlockedRequestCount, null)
 					  }
 					) );
 					
 					requestDuration_dataPoints.Add( (timestamp,
 					  new (float value, object userData)[]{
-						((float)qSpaceMetricsData.RequestDuration.P0, null),
-						((float)qSpaceMetricsData.RequestDuration.P50, null),
-						((float)qSpaceMetricsData.RequestDuration.P75, null),
-						((float)qSpaceMetricsData.RequestDuration.P95, null),
-						((float)qSpaceMetricsData.RequestDuration.P100, null)
+						(qSpaceMetricsData.RequestDuration.P0, null),
+						(qSpaceMetricsData.RequestDuration.P50, null),
+						(qSpaceMetricsData.RequestDuration.P75, null),
+						(qSpaceMetricsData.RequestDuration.P95, null),
+						(qSpaceMetricsData.RequestDuration.P100, null)
 					  }
 					) );
 					
 					// Four values per point, in the order 000, 2xx, 4xx, 5xx.
 					responseStatusCodes_dataPoints.Add( (timestamp,
 					  new (float value, object userData)[]{
-						((float)qSpaceMetricsData.ResponseStatusCodes_000, null),
-						((float)qSpaceMetricsData.ResponseStatusCodes_2xx, null),
-						((float)qSpaceMetricsData.ResponseStatusCodes_4xx, null),
-						((float)qSpaceMetricsData.ResponseStatusCodes_5xx, null)
+						(qSpaceMetricsData.ResponseStatusCodes_000, null),
+						(qSpaceMetricsData.ResponseStatusCodes_2xx, null),
+						(qSpaceMetricsData.ResponseStatusCodes_4xx, null),
+						(qSpaceMetricsData.ResponseStatusCodes_5xx, null)
 					  }
 					) );
 					
@@ -249,11 +249,11 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Components
 					
 					dbQueryDuration_dataPoints.Add( (timestamp,
 					  new (float value, object userData)[]{
-						((float)qSpaceMetricsData.DBQueryDuration.P0, null),
-						((float)qSpaceMetricsData.DBQueryDuration.P50, null),
-						((float)qSpaceMetricsData.DBQueryDuration.P75, null),
-						((float)qSpaceMetricsData.DBQueryDuration.P95, null),
-						((float)qSpaceMetricsData.DBQueryDuration.P100, null)
+						(qSpaceMetricsData.DBQueryDuration.P0, null),
+						(qSpaceMetricsData.DBQueryDuration.P50, null),
+						(qSpaceMetricsData.DBQueryDuration.P75, null),
+						(qSpaceMetricsData.DBQueryDuration.P95, null),
+						(qSpaceMetricsData.DBQueryDuration.P100, null)
 					  }
 					) );
 
@@ -261,16 +261,16 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Components
 					
 					network_dataPoints.Add( (timestamp,
 					  new (float value, object userData)[]{
-						((float)qSpaceMetricsData.NetworkTx, null),
-						((float)qSpaceMetricsData.NetworkRx, null)
+						(qSpaceMetricsData.NetworkTx, null),
+						(qSpaceMetricsData.NetworkRx, null)
 					  }
 					) );
 
 					// Two values per point, connected clients then push hub clients.
 					clients_dataPoints.Add( (timestamp,
 					  new (float value, object userData)[]{
-						((float)qSpaceMetricsData.ConnectedClients, null),
-						((float)qSpaceMetricsData.ConnectedPushHubClients, null)
+						(qSpaceMetricsData.ConnectedClients, null),
+						(qSpaceMetricsData.ConnectedPushHubClients, null)
 					  }
 					) );
 				}
@@ -371,11 +371,11 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Components
 					] );
 					
 					AddDataPoint_Memory.Add(qSpaceMetricsData.Timestamp, [
-						((float)qSpaceMetricsData.MemoryUsed_MB.P0, null),
-						((float)qSpaceMetricsData.MemoryUsed_MB.P50, null),
-						((float)qSpaceMetricsData.MemoryUsed_MB.P75, null),
-						((float)qSpaceMetricsData.MemoryUsed_MB.P95, null),
-						((float)qSpaceMetricsData.MemoryUsed_MB.P100, null)
+						(qSpaceMetricsData.MemoryUsed_MB.P0, null),
+						(qSpaceMetricsData.MemoryUsed_MB.P50, null),
+						(qSpaceMetricsData.MemoryUsed_MB.P75, null),
+						(qSpaceMetricsData.MemoryUsed_MB.P95, null),
+						(qSpaceMetricsData.MemoryUsed_MB.P100, null)
 					] );
 
 					AddDataPoint_Disk_Free.Add(qSpaceMetricsData.Timestamp, [
@@ -387,42 +387,42 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Components
 					] );
 					
 					AddDataPoint_RequestCount.Add(qSpaceMetricsData.Timestamp, [
-						((float)qSpaceMetricsData.RequestCount, null),
-						((float)qSpaceMetricsData.IncomingRequestCount, null),
-						((float)qSpaceMetricsData.BlockedRequestCount, null)
+						(qSpaceMetricsData.RequestCount, null),
+						(qSpaceMetricsData.IncomingRequestCount, null),
+						(qSpaceMetricsData.BlockedRequestCount, null)
 					] );
 					
 					AddDataPoint_RequestDuration.Add(qSpaceMetricsData.Timestamp, [
-						((float)qSpaceMetricsData.RequestDuration.P0, null),
-						((float)qSpaceMetricsData.RequestDuration.P50, null),
-						((float)qSpaceMetricsData.RequestDuration.P75, null),
-						((float)qSpaceMetricsData.RequestDuration.P95, null),
-						((float)qSpaceMetricsData.RequestDuration.P100, null)
+						(qSpaceMetricsData.RequestDuration.P0, null),
+						(qSpaceMetricsData.RequestDuration.P50, null),
+						(qSpaceMetricsData.RequestDuration.P75, null),
+						(qSpaceMetricsData.RequestDuration.P95, null),
+						(qSpaceMetricsData.RequestDuration.P100, null)
 					] );
 					
 					AddDataPoint_ResponseStatusCodes.Add(qSpaceMetricsData.Timestamp, [
-						((float)qSpaceMetricsData.ResponseStatusCodes_000, null),
-						((float)qSpaceMetricsData.ResponseStatusCodes_2xx, null),
-						((float)qSpaceMetricsData.ResponseStatusCodes_4xx, null),
-						((float)qSpaceMetricsData.ResponseStatusCodes_5xx, null)
+						(qSpaceMetricsData.ResponseStatusCodes_000, null),
+						(qSpaceMetricsData.ResponseStatusCodes_2xx, null),
+						(qSpaceMetricsData.ResponseStatusCodes_4xx, null),
+						(qSpaceMetricsData.ResponseStatusCodes_5xx, null)
 					] );
 					
 					AddDataPoint_DBQueryDuration.Add(qSpaceMetricsData.Timestamp, [
-						((float)qSpaceMetricsData.DBQueryDuration.P0, null),
-						((float)qSpaceMetricsData.DBQueryDuration.P50, null),
-						((float)qSpaceMetricsData.DBQueryDuration.P75, null),
-						((float)qSpaceMetricsData.DBQueryDuration.P95, null),
-						((float)qSpaceMetricsData.DBQueryDuration.P100, null)
+						(qSpaceMetricsData.DBQueryDuration.P0, null),
+						(qSpaceMetricsData.DBQueryDuration.P50, null),
+						(qSpaceMetricsData.DBQueryDuration.P75, null),
+						(qSpaceMetricsData.DBQueryDuration.P95, null),
+						(qSpaceMetricsData.DBQueryDuration.P100, null)
 					] );
 
 					AddDataPoint_Network.Add(qSpaceMetricsData.Timestamp, [
-						((float)qSpaceMetricsData.NetworkTx, null),
-						((float)qSpaceMetricsData.NetworkRx, null)
+						(qSpaceMetricsData.NetworkTx, null),
+						(qSpaceMetricsData.NetworkRx, null)
 					] );
 
 					AddDataPoint_ConnectedClients.Add(qSpaceMetricsData.Timestamp, [
-						((float)qSpaceMetricsData.ConnectedClients, null),
-						((float)qSpaceMetricsData.ConnectedPushHubClients, null)
+						(qSpaceMetricsData.ConnectedClients, null),
+						(qSpaceMetricsData.ConnectedPushHubClients, null)
 					] );
 				}
 

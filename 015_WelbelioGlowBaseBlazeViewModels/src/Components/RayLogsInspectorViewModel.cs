@@ -48,9 +48,9 @@ public sealed class RayLogsInspectorViewModel : ViewModelBase
 	/// The 25/50/75% labels mark the quarter points of the total duration. For example, 1000 ms
 	/// gives 250, 500 and 750 ms.
 	/// </summary>
-	public string TotalDuration25Str => $"{((float)TotalDuration * 0.25f).ToStringInvariant("0.##")} ms";
-	public string TotalDuration50Str => $"{((float)TotalDuration * 0.50f).ToStringInvariant("0.##")} ms";
-	public string TotalDuration75Str => $"{((float)TotalDuration * 0.75f).ToStringInvariant("0.##")} ms";
+	public string TotalDuration25Str => $"{(TotalDuration * 0.25f).ToStringInvariant("0.##")} ms";
+	public string TotalDuration50Str => $"{(TotalDuration * 0.50f).ToStringInvariant("0.##")} ms";
+	public string TotalDuration75Str => $"{(TotalDuration * 0.75f).ToStringInvariant("0.##")} ms";
 
 	public bool IsUpdatingList { get; set; }
 

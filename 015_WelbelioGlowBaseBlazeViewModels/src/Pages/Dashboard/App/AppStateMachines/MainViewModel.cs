@@ -337,8 +337,8 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.App.AppStateMachin
                                 (object)e.timestamp,
                                 new (float, object?)[]
                                 {
-                                    ((float)e.Item2.SampleValue, e.Item2.label),
-                                    ((float)e.Item3.SampleValue, e.Item3.label)
+                                    (e.Item2.SampleValue, e.Item2.label),
+                                    (e.Item3.SampleValue, e.Item3.label)
                                 }
                              ))
                         .ToList());
@@ -350,8 +350,8 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.App.AppStateMachin
                                 (object)e.timestamp,
                                 new (float, object?)[]
                                 {
-                                    ((float)e.Item2.SampleValue, e.Item2.label),
-                                    ((float)e.Item3.SampleValue, e.Item3.label)
+                                    (e.Item2.SampleValue, e.Item2.label),
+                                    (e.Item3.SampleValue, e.Item3.label)
                                 }
                              ))
                         .ToList());
@@ -434,8 +434,8 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.App.AppStateMachin
                             // point goes into the ring buffer. A chart attached later can then
                             // replay it through FlushToNewOwner.
                             bucket.AddDataPoint_EnqueueDequeueCount?.Add(timestamp,
-                                ((float)sample.Enqueues, label),
-                                ((float)sample.Dequeues, label));
+                                (sample.Enqueues, label),
+                                (sample.Dequeues, label));
 
                             bucket.Logs_EnqueueDequeueCount.PushFront(
                                 (timestamp,
@@ -444,8 +444,8 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.App.AppStateMachin
 
                             object? label2 = null;
                             bucket.AddDataPoint_DataReadWrite?.Add(timestamp,
-                                ((float)sample.DataWrite, label2),
-                                ((float)sample.DataRead, label2));
+                                (sample.DataWrite, label2),
+                                (sample.DataRead, label2));
 
                             bucket.Logs_DataReadWrite.PushFront(
                                 (timestamp,
