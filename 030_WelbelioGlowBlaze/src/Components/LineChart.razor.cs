@@ -250,7 +250,7 @@ public class LineChart : ComponentBase, ILineChart, IDisposable
 
         // Spacing between adjacent points in pixels; DataPointsCount must be above 1 or this
         // divides by zero.
-        float step = GraphWidth / ((float)DataPointsCount - 1f);
+        float step = GraphWidth / (DataPointsCount - 1f);
 
         CanvasCursorPointLeft = (int)(index * step);
 
@@ -377,7 +377,7 @@ public class LineChart : ComponentBase, ILineChart, IDisposable
             // Guards against Add and AddRange changing Data while the polylines are built from it.
             lock (this)
             {
-                var step = GraphWidth / ((float)DataPointsCount - 1f);
+                var step = GraphWidth / (DataPointsCount - 1f);
 
                 var linesEx = LinesEx;
                 var sData = ensureDataArray();

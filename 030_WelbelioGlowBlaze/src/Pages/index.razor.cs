@@ -568,7 +568,7 @@ public class Index : PageBase<QSpaceSelectorViewModel>
     {
         tooltip.OpenElement(139, "span");
         tooltip.AddContent(141, "[ ");
-        tooltip.AddContent(142, (object)qspace.Type);
+        tooltip.AddContent(142, qspace.Type);
         tooltip.AddContent(143, " ]");
         tooltip.CloseElement();
         tooltip.AddMarkupContent(144, "<br>");

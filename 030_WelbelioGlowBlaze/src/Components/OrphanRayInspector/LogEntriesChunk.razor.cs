@@ -37,7 +37,7 @@ namespace Welbelio.Glow.Blaze.Components.OrphanRayInspector
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             builder.OpenComponent<LogEntries>(0);
-            builder.AddComponentParameter(1, "Entries", (IList<OrphanRayInspectorViewModel.LogEntryMV>)Chunk.Entries);
+            builder.AddComponentParameter(1, "Entries", Chunk.Entries);
             builder.CloseComponent();
         }
 

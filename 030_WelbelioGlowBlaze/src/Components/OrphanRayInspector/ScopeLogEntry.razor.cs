@@ -47,7 +47,7 @@ namespace Welbelio.Glow.Blaze.Components.OrphanRayInspector
                 if (Model.Entries != null)
                 {
                     contentBuilder.OpenComponent<LogEntries>(14);
-                    contentBuilder.AddComponentParameter(15, "Entries", (IList<OrphanRayInspectorViewModel.LogEntryMV>)Model.Entries);
+                    contentBuilder.AddComponentParameter(15, "Entries", Model.Entries);
                     contentBuilder.CloseComponent();
                 }
             }));

@@ -134,8 +134,8 @@ public class Index : Base.GUI.PageBase<MainViewModel>
                 itemBuilder.OpenComponent<TimelineViewer>(0);
                 // The timeline reports busy state through this page and reads over the same
                 // connection.
-                itemBuilder.AddComponentParameter(1, "BusyPage", (IBusyPage)this);
-                itemBuilder.AddComponentParameter(2, "Channel", (IChannel)ConnectionManager);
+                itemBuilder.AddComponentParameter(1, "BusyPage", this);
+                itemBuilder.AddComponentParameter(2, "Channel", ConnectionManager);
                 itemBuilder.CloseComponent();
             }));
             gridBuilder.CloseComponent();

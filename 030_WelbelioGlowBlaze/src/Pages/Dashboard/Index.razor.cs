@@ -284,7 +284,7 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard
                 // The casts give the parameters the nullable type the viewer expects. UserId is
                 // passed as null explicitly.
                 content.AddComponentParameter(3, "QuantumSpaceId", (long?)QuantumSpace);
-                content.AddComponentParameter(4, "UserId", (long?)null);
+                content.AddComponentParameter(4, "UserId", null);
                 content.CloseComponent();
             }));
             builder.CloseComponent();

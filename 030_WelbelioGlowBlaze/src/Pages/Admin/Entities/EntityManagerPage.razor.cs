@@ -244,8 +244,8 @@ namespace Welbelio.Glow.Blaze.Pages.Admin.Entities {
                     // The metrics viewer gets this page as its busy host and the connection
                     // manager as its channel. It loads its own data rather than going through this
                     // page's view model.
-                    panel.AddComponentParameter(17, "BusyPage", (IBusyPage)this);
-                    panel.AddComponentParameter(18, "Channel", (IChannel)ConnectionManager);
+                    panel.AddComponentParameter(17, "BusyPage", this);
+                    panel.AddComponentParameter(18, "Channel", ConnectionManager);
                     // QuantumSpace defaults to 0 and is always passed as a non-null value here.
                     panel.AddComponentParameter(19, "QuantumSpaceId", (long?)QuantumSpace);
                     panel.AddComponentParameter(20, "EntityId", EntityId);

@@ -42,7 +42,7 @@ public class Index : PageBase<MainViewModel>
         builder.OpenComponent<EntityDashboard>(3);
         builder.AddComponentParameter(4, "BusyPage", this);
         builder.AddComponentParameter(5, "Channel", ConnectionManager);
-        builder.AddComponentParameter(6, "QuantumSpaceId", (long?)null);
+        builder.AddComponentParameter(6, "QuantumSpaceId", null);
         builder.AddComponentParameter(7, "OnClick", EventCallback.Factory.Create<EntityClickArgs>(this, OnEntityClick));
         builder.CloseComponent();
     }

@@ -87,8 +87,8 @@ public class Index : PageBase<MainViewModel> {
         builder.AddMarkupContent(3, "\r\n\r\n\r\n<div class=\"page_toolbar_w_padding\"></div>\r\n\r\n\r\n");
 
         builder.OpenComponent<EntityDashboard>(4);
-        builder.AddComponentParameter(5, "BusyPage", (IBusyPage)this);
-        builder.AddComponentParameter(6, "Channel", (IChannel)ConnectionManager);
+        builder.AddComponentParameter(5, "BusyPage", this);
+        builder.AddComponentParameter(6, "Channel", ConnectionManager);
         // The dashboard takes a nullable id; the route value is always supplied here, so it is
         // never null.
         builder.AddComponentParameter(7, "QuantumSpaceId", (long?)QuantumSpace);

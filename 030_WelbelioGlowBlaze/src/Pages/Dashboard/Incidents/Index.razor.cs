@@ -101,8 +101,8 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard.Incidents
             builder.CloseComponent();
 
             builder.OpenComponent<Welbelio.Glow.Blaze.Components.Incidents.IncidentViewer>(7);
-            builder.AddComponentParameter(8, "BusyPage", (IBusyPage)this);
-            builder.AddComponentParameter(9, "Channel", (IChannel)this.ConnectionManager);
+            builder.AddComponentParameter(8, "BusyPage", this);
+            builder.AddComponentParameter(9, "Channel", this.ConnectionManager);
             // The viewer gets the filter page's address for this same space, not a fixed path.
             builder.AddComponentParameter(10, "IncidentFiltersURI", IncidentFilters.Index.BuildURI(QuantumSpace));
             builder.AddComponentParameter(11, "IncidentSource", IncidentViewerViewModel.eIncidentSource.QuantumSpace);

@@ -254,7 +254,7 @@ public class AddEditPage : PageBase<AddEditViewModel>
         builder.OpenComponent<EditForm>(5);
         // EditForm validates the view model itself through the DataAnnotationsValidator rendered
         // in the form content.
-        builder.AddAttribute(6, "Model", (object)ViewModel);
+        builder.AddAttribute(6, "Model", ViewModel);
         builder.AddAttribute(7, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, Save));
         // The EditContext passed in is not used. The form content reads the view model directly.
         builder.AddAttribute(8, "ChildContent", (RenderFragment<EditContext>)(context => RenderFormContent));

@@ -186,7 +186,7 @@ public class ViewPage : PageBase<ViewViewModel>
                 builder.OpenElement(33, "span");
                 builder.AddAttribute(34, "class", "result");
                 builder.AddAttribute(35, "b-v7rb9zeykn");
-                builder.AddContent(36, (object)log.ResultCode);
+                builder.AddContent(36, log.ResultCode);
                 builder.AddContent(37, " (");
                 // Only code 0 is labelled success. Every other value, negative ones included, is
                 // labelled error.
@@ -215,7 +215,7 @@ public class ViewPage : PageBase<ViewViewModel>
                 builder.AddContent(51, "~");
                 // The "seconds" label assumes Duration is already in seconds. It is printed
                 // exactly as stored.
-                builder.AddContent(52, (object)log.Duration);
+                builder.AddContent(52, log.Duration);
                 builder.AddContent(53, " seconds. ");
                 builder.CloseElement();
 

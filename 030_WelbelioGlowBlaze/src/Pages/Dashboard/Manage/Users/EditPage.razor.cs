@@ -223,7 +223,7 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard.Manage.Users
             builder.AddComponentParameter(70, "Value", role.Role);
             // Selecting a role writes straight into the entry, so the change exists only in memory
             // until Save.
-            builder.AddComponentParameter(71, "ValueChanged", EventCallback.Factory.Create<EditViewModel.RoleMV>(this, (Action<EditViewModel.RoleMV>)(value => role.Role = value)));
+            builder.AddComponentParameter(71, "ValueChanged", EventCallback.Factory.Create<EditViewModel.RoleMV>(this, value => role.Role = value));
             builder.AddComponentParameter(72, "ChildContent", (RenderFragment)(selectBuilder =>
             {
                 foreach (var e in ViewModel.AvailableRoles)
