@@ -66,7 +66,7 @@ internal static class LighthousePing
         }
         catch { }
 
-        req.RequestCount = (uint)req.QuantumSpaces.Sum(q => (long)q.RequestCount);
+        req.RequestCount = (uint)req.QuantumSpaces.Sum(q => q.RequestCount);
 
         try
         {

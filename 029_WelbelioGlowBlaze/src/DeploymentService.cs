@@ -73,7 +73,7 @@ namespace Welbelio.Glow.Blaze
                 }
                 // The cast makes the lambda's result type nullable, so the failure path can return
                 // null.
-                return (DeploymentLocalInfoDescriptor?)null;
+                return null;
             });
         }
 

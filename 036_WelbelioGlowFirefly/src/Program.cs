@@ -398,7 +398,7 @@ namespace Welbelio.Glow.Firefly
 				}
 				try
 				{
-					Registry.MySdkCompatibilityVersion = (uint)(typeof(FireflyService).Assembly.GetCustomAttribute<SDK_Compatibility>()?.Version ?? 0);
+					Registry.MySdkCompatibilityVersion = typeof(FireflyService).Assembly.GetCustomAttribute<SDK_Compatibility>()?.Version ?? 0;
 				}
 				catch { }
 
@@ -890,12 +890,12 @@ namespace Welbelio.Glow.Firefly
 				{
 					// Bytes are converted to MB and clamped to the uint range; for example,
 					// 17179869184 bytes gives 16384 MB.
-					req.HostMachine_TotalPhysicalMemory_MB = (uint)(EnvironmentEx.TotalPhysicalMemory / 1048576f).Clamp(0f, (float)uint.MaxValue);
+					req.HostMachine_TotalPhysicalMemory_MB = (uint)(EnvironmentEx.TotalPhysicalMemory / 1048576f).Clamp(0f, uint.MaxValue);
 					// Used memory is total physical memory minus available memory. The floor of
 					// zero only matters if the subtraction does not wrap first, which depends on
 					// the type EnvironmentEx returns.
-					var vmBytes = (ulong)(EnvironmentEx.TotalPhysicalMemory - EnvironmentEx.TotalAvailableMemory).ClampFloor(0ul);
-					req.HostMachine_MemoryUsed_MB = (uint)((vmBytes / 1048576UL).Clamp(0UL, (ulong)uint.MaxValue));
+					var vmBytes = (EnvironmentEx.TotalPhysicalMemory - EnvironmentEx.TotalAvailableMemory).ClampFloor(0ul);
+					req.HostMachine_MemoryUsed_MB = (uint)((vmBytes / 1048576UL).Clamp(0UL, uint.MaxValue));
 				}
 				catch { /* ignore */ }
 
@@ -905,8 +905,8 @@ namespace Welbelio.Glow.Firefly
 				try
 				{
 					var mem = (ulong)await EnvironmentEx.GetProcessMemoryUsageAsync();
-					var vmBytes = (ulong)mem;
-					req.Entity_MemoryUsed_MB = (uint)((vmBytes / 1048576UL).Clamp(0UL, (ulong)uint.MaxValue));
+					var vmBytes = mem;
+					req.Entity_MemoryUsed_MB = (uint)((vmBytes / 1048576UL).Clamp(0UL, uint.MaxValue));
 				}
 				catch { /* ignore */ }
 

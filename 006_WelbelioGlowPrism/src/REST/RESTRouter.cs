@@ -788,7 +788,7 @@ namespace Welbelio.Glow.Prism.REST {
 
                             ResourceNotFoundFallbackPolicy = mdt.ResourceNotFoundFallbackPolicy,
 
-                            TopicSharedRoutingKey = ( (Welbelio.Glow.Fiber.Fiber)Registry.SystemFiberMQ ).BuildRoutingKey( this.currentDeploymentVersion, global::Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicSharedToken, false ),
+                            TopicSharedRoutingKey = Registry.SystemFiberMQ.BuildRoutingKey( this.currentDeploymentVersion, global::Welbelio.Glow.API.Internal.Fiber.Common.Constants.TopicSharedToken, false ),
 
                             LoggingFilters = mdt.LoggingFilters,
 

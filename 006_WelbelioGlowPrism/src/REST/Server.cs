@@ -1191,7 +1191,7 @@ namespace Welbelio.Glow.Prism.REST
 		private static readonly StrongObjectRecycler<AsyncRef<uint>> cache_AsyncRef_uint =
 			StrongObjectRecycler.Create<AsyncRef<uint>>
 			(
-				(Action<AsyncRef<uint>>?)null,
+				null,
 				24
 			);
 

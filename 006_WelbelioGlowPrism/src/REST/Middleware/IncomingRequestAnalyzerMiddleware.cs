@@ -745,7 +745,7 @@ internal static class IncomingRequestAnalyzerMiddleware
         {
 
             var inspect = data.Inspecting;
-            var logLevel = (LogLevel)(data.ActionInfo?.HookExtra.LogLevel ?? LogLevel.Information);
+            var logLevel = data.ActionInfo?.HookExtra.LogLevel ?? LogLevel.Information;
 
             if (inspect || data.LoggingEmitted || logLevel <= LogLevel.Information)
             {
