@@ -361,7 +361,7 @@ public class Index : PageBase<QSpaceSelectorViewModel>
                 card.AddComponentParameter(180, "MenuId", QuantumSpaceMenuId);
                 // This Data value is the object that renderContextMenu and the ctx_ handlers read
                 // back from the menu event.
-                card.AddComponentParameter(181, "Data", (object)qspace);
+                card.AddComponentParameter(181, "Data", qspace);
                 card.AddAttribute(182, "ChildContent", (RenderFragment)(trigger =>
                 {
                     trigger.OpenComponent<MudBlazor.MudButton>(183);
@@ -568,7 +568,7 @@ public class Index : PageBase<QSpaceSelectorViewModel>
     {
         tooltip.OpenElement(139, "span");
         tooltip.AddContent(141, "[ ");
-        tooltip.AddContent(142, (object)qspace.Type);
+        tooltip.AddContent(142, qspace.Type);
         tooltip.AddContent(143, " ]");
         tooltip.CloseElement();
         tooltip.AddMarkupContent(144, "<br>");
