@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 
 namespace Welbelio.Glow.Base;
 
-// Written for the servers (036 Firefly and 041 Lighthouse call EntityHelpers.GetOrGenerateEntitySeed when no
+// Written for the servers (Firefly and Lighthouse call EntityHelpers.GetOrGenerateEntitySeed when no
 // EntitySeed is configured, which nothing declared); only the member they call.
 public static class EntityHelpers
 {

@@ -20,7 +20,7 @@ namespace Welbelio.Glow.Reactor.Debugger
 {
   /// <summary>
   /// Runs one service in-process against the local Reactor's space, as the FireflySrv debugger
-  /// (032) does against a remote one: it compiles the service's partial hologram from its
+  /// does against a remote one: it compiles the service's partial hologram from its
   /// assembly, connects a system fiber to the Reactor's Kaleidoscope, serves the hologram on the
   /// entity bus (GetPartialHologram, asked by Lighthouse) and the service's files on the file bus
   /// (FileSync, asked by Prism), attaches the service to the space's Prism as a Reactor debugger

@@ -3,7 +3,7 @@ using System.Text.Json;
 
 namespace Welbelio;
 
-// Small helpers asked for by the Deployer (033).
+// Small helpers asked for by the Deployer.
 public static partial class Extensions
 {
 	/// <summary>

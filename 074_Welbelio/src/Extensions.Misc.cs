@@ -17,7 +17,7 @@ public static partial class Extensions
 	public static string AssemblyQualifiedName_Portable(this Type type)
 		=> type is null ? null! : $"{type.FullName}, {type.Assembly.GetName().Name}";
 
-	/// <summary>A new instance of type through its parameterless constructor, public or not (068 Helpers).</summary>
+	/// <summary>A new instance of type through its parameterless constructor, public or not (SwaggerGenCli's Helpers).</summary>
 	public static object? GetInstance(Type type) => Welbelio.Tools.InstanceFactory.GetInstance(type);
 	#endregion
 

@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 
 namespace Welbelio;
 
-// Small helpers asked for by Prism (006); each is the plain operation its name says.
+// Small helpers asked for by Prism; each is the plain operation its name says.
 public static partial class Extensions
 {
 	/// <summary>Ordinal (or ordinal case-insensitive) EndsWith.</summary>

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace Welbelio;
 
-// Small helpers asked for by the Firefly service host (060); each is the plain BCL operation its
+// Small helpers asked for by the Firefly service host; each is the plain BCL operation its
 // name says.
 public static partial class Extensions
 {

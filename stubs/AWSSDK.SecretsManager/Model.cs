@@ -1,5 +1,5 @@
 // Stand-in for the request/response types of AWSSDK.SecretsManager (the package is not served
-// here): only the members the tree uses (019 EntityConfigurationSecretsBuilder.cs). See
+// here): only the members the tree uses (EntityConfigurationSecretsBuilder.cs). See
 // AmazonSecretsManagerClient.cs for where the secrets come from.
 using Amazon.Runtime;
 

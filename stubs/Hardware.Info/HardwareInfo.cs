@@ -1,5 +1,5 @@
 // Stand-in for the Hardware.Info package (not served by NuGet here): HardwareInfo with only the
-// refresh calls and lists the tree uses (004 HardwareInformation.cs). On Linux it reads
+// refresh calls and lists the tree uses (HardwareInformation.cs). On Linux it reads
 // /etc/os-release, /proc/meminfo, /proc/cpuinfo, /sys/devices/system/cpu and /sys/block; network
 // adapters come from System.Net.NetworkInformation; elsewhere only what the runtime tells is filled.
 using System.Globalization;

@@ -1,5 +1,5 @@
 // Stand-in for the Hardware.Info package (not served by NuGet here): the data classes that
-// HardwareInfo fills, with only the members the tree reads (004 HardwareInformation.cs).
+// HardwareInfo fills, with only the members the tree reads (HardwareInformation.cs).
 // A value the machine does not expose stays at its default (empty string, 0, IPAddress.None).
 using System.Net;
 

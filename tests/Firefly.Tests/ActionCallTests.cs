@@ -35,7 +35,7 @@ public sealed class ActionCallTests(ServiceFixture fx, ITestOutputHelper output)
     }
 
     /// <summary>
-    /// An action that fails answers with a PhotonExceptionPacked (060 Program.OnRx's catch), not with a
+    /// An action that fails answers with a PhotonExceptionPacked (the service host's Program.OnRx catch), not with a
     /// PhotonActionResponse.
     /// </summary>
     async Task<PhotonExceptionPacked> CallErrorAsync(Methods method, string action, string? jsonBody = null, Dictionary<string, Microsoft.Extensions.Primitives.StringValues>? query = null)

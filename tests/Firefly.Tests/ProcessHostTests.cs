@@ -6,7 +6,7 @@ using Xunit.Abstractions;
 namespace Firefly.Tests;
 
 /// <summary>
-/// Firefly's ProcessDotnetHost (036) starting the SrvHost (008 → 060) for the example service,
+/// Firefly's ProcessDotnetHost starting the SrvHost for the example service,
 /// stopping it, and starting it again (a kill followed by a new host, as the supervisor's restart
 /// does). Calls are addressed to the host's own entity topic so that the shared action host of the
 /// other tests cannot answer for it.

@@ -18,7 +18,7 @@ namespace Firefly.Tests;
 /// <summary>
 /// One Kaleidoscope started in-process (as in Kaleidoscope.Tests) on a free loopback port with a
 /// temporary data folder, and the example service's hologram compiled once with the Hologram
-/// compiler (038). Tests start SrvHost processes against it the way Firefly does (036's
+/// compiler. Tests start SrvHost processes against it the way Firefly does (its
 /// ProcessDotnetHost, which runs the Welbelio.Glow.Firefly.SrvHost shipped beside Firefly).
 /// </summary>
 public sealed class ServiceFixture : IAsyncLifetime
@@ -93,7 +93,7 @@ public sealed class ServiceFixture : IAsyncLifetime
         };
     }
 
-    /// <summary>Firefly's ProcessDotnetHost (internal to 036) for the example service.</summary>
+    /// <summary>Firefly's ProcessDotnetHost (internal to Firefly) for the example service.</summary>
     public IServiceProcessHost NewProcessHost(string entityId)
     {
         var type = typeof(IServiceProcessHost).Assembly.GetType("Welbelio.Glow.Firefly.ServiceProcessHosts.ProcessDotnetHost", true)!;

@@ -8,7 +8,7 @@ using CliProgram = Welbelio.Glow.Lighthouse.CLI.Program;
 namespace Lighthouse.Tests;
 
 /// <summary>
-/// The Lighthouse CLI (042) in script mode, run through its own Program.Main (log in, dispatch the
+/// The Lighthouse CLI in script mode, run through its own Program.Main (log in, dispatch the
 /// command in the arguments, answer the handler's questions from standard input, exit code)
 /// against the fixture's Lighthouse on 127.0.0.1:15000.
 /// </summary>

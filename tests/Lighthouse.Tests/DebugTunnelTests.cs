@@ -11,7 +11,7 @@ using Ping = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Ping;
 namespace Lighthouse.Tests;
 
 /// <summary>
-/// The FireflySrv debugger's (032) path to the bus: a Debugging tunnel opened on a quantum space's
+/// The FireflySrv debugger's path to the bus: a Debugging tunnel opened on a quantum space's
 /// channel, connected by its owner before the fiber over it exists, carries that fiber's consumer.
 /// </summary>
 [Collection(LighthouseCollection.Name)]

@@ -12,9 +12,9 @@ using KFiber = Welbelio.Glow.Fiber.Kaleidoscope.Fiber;
 namespace Lighthouse.Tests;
 
 /// <summary>
-/// The Deployer (033) pushing the example service's hologram (compiled by 038 from the example's
+/// The Deployer pushing the example service's hologram (compiled by the Hologram compiler from the example's
 /// .pgproject) through Lighthouse's deploy channel, then a Firefly's side of the deployment as
-/// Firefly (036) and its SrvHost (060) take it over the bus: the hail flags the new hologram,
+/// Firefly and its SrvHost take it over the bus: the hail flags the new hologram,
 /// GetHologram hands it out, and the file bus serves every file of its build (small files inline,
 /// large ones as a stream).
 /// </summary>

@@ -84,7 +84,7 @@ public sealed class DeploymentAlertTests(LighthouseFixture fx)
         return smtp;
     }
 
-    /// <summary>The example service compiled by 038 and pushed by the Deployer (033) to a new space, as DeployTests does.</summary>
+    /// <summary>The example service compiled by the Hologram compiler and pushed by the Deployer to a new space, as DeployTests does.</summary>
     internal static async Task<QuantumSpaceInfo> DeployExampleAsync(LighthouseFixture fx)
     {
         var space = "alerts" + Guid.NewGuid().ToString("N")[..8];

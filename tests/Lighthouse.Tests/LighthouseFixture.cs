@@ -18,7 +18,7 @@ namespace Lighthouse.Tests;
 
 /// <summary>
 /// One Kaleidoscope and one Lighthouse for the whole test run (both Programs are static), started
-/// in-process the way Reactor (045) starts them: Kaleidoscope on a free loopback port (as in
+/// in-process the way Reactor starts them: Kaleidoscope on a free loopback port (as in
 /// Kaleidoscope.Tests), then Lighthouse through Program.StartAsync(services, true, configs, null)
 /// with the shipped configs.json's settings, a temporary data folder, free web UI ports and the
 /// test Kaleidoscope. The login/RPC channel listens on the fixed port 15000 (Program.Startup.cs), so run

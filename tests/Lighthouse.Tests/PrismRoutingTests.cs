@@ -67,8 +67,8 @@ public sealed class PrismFireflyFixture : IAsyncLifetime
 }
 
 /// <summary>
-/// Prism (006) next to a Firefly (036), both against the fixture's Kaleidoscope and Lighthouse: the
-/// example service is deployed to a new quantum space with the Deployer (033), Firefly runs it, and
+/// Prism next to a Firefly, both against the fixture's Kaleidoscope and Lighthouse: the
+/// example service is deployed to a new quantum space with the Deployer, Firefly runs it, and
 /// HTTP requests to Prism (naming the space in the header of its ResolveQuantumSpaceFromHeader
 /// setting) reach the service's actions and carry back their results computed from the request.
 /// Prism also takes the spaces' domains and certificates from Lighthouse's hail: the 'Default'

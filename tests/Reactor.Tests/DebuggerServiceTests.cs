@@ -6,7 +6,7 @@ using Xunit;
 namespace Reactor.Tests;
 
 /// <summary>
-/// The Reactor Debugger (047) runs a service's assembly against the Reactor's space: started as
+/// The Reactor Debugger runs a service's assembly against the Reactor's space: started as
 /// README starts it (the example service's assembly) beside ReactorFixture's Reactor, it attaches
 /// the service to the Reactor's Prism, so a call through Prism is answered by the service it runs,
 /// whose output shows under its name; Lighthouse gets the service's hologram from it (Blaze's

@@ -7,7 +7,7 @@ using DRegistry = Welbelio.Glow.Reactor.Debugger.Registry;
 namespace Reactor.Tests;
 
 /// <summary>
-/// The Reactor Debugger (047) serves a service's files to the Reactor's Prism on its file bus:
+/// The Reactor Debugger serves a service's files to the Reactor's Prism on its file bus:
 /// Program maps the service's folder ("wwwroot\\index.html" keys, as the hologram names them) and
 /// the file-bus entry point answers a FileSync request with the file's bytes, only to Prism.
 /// </summary>

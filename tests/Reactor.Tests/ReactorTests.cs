@@ -7,7 +7,7 @@ using Xunit;
 namespace Reactor.Tests;
 
 /// <summary>
-/// Reactor (045) runs Kaleidoscope, Lighthouse, Prism and Firefly in one process (ReactorFixture
+/// Reactor runs Kaleidoscope, Lighthouse, Prism and Firefly in one process (ReactorFixture
 /// starts it and, at the end, stops all four through Program.StopAsync): the four run, Lighthouse
 /// takes the DefaultUser's login on 15000, and Prism answers HTTP.
 /// </summary>

@@ -5,7 +5,7 @@ using KaleidoscopeAuthKey = Welbelio.Glow.API.Internal.Kaleidoscope.AuthKey;
 namespace Glow.Tests;
 
 /// <summary>
-/// Keys as Blaze's Entity AuthKey generator makes them (029 Pages/Tools/EntityAuthKeygen and
+/// Keys as Blaze's Entity AuthKey generator makes them (Blaze's Pages/Tools/EntityAuthKeygen and
 /// Kaleidoscope/KeyGen): a Kaleidoscope key (its key pair, a salt, the entity master key) and entity
 /// keys whose signature is the Kaleidoscope key's signature of "EntityType:KeyId:Salt".
 /// </summary>

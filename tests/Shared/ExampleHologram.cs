@@ -9,7 +9,7 @@ namespace Glow.Tests;
 /// <summary>
 /// The example service (examples/ExampleService) as the tests deploy it: its .pgproject with the
 /// build pointed at the example assembly built beside the tests (copied to &lt;tmp&gt;/bin), compiled
-/// by 038 to &lt;tmp&gt;/ExampleService.pghologram.
+/// by the Hologram compiler to &lt;tmp&gt;/ExampleService.pghologram.
 /// </summary>
 internal static class ExampleHologram
 {

@@ -5,7 +5,7 @@ using Xunit;
 namespace Tools.Tests;
 
 /// <summary>
-/// The Lighthouse configurator (043) as an operator runs it: its answers are read key by key
+/// The Lighthouse configurator as an operator runs it: its answers are read key by key
 /// (ReadLine package, Console.ReadKey), so it runs in a pseudo-terminal (util-linux `script`) with
 /// the typed keys piped in.
 /// </summary>

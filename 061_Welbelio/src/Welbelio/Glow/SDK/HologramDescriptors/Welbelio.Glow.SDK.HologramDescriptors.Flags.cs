@@ -7,7 +7,7 @@ namespace Welbelio.Glow.SDK.HologramDescriptors
 
         TrimmedAppSettings = 1 << 0,
         /// <summary>
-        /// Set when a compiled hologram's file list was changed afterwards (012 HologramTools).
+        /// Set when a compiled hologram's file list was changed afterwards (HologramTools).
         /// </summary>
         Modified = 1 << 1,
     }

@@ -27,7 +27,7 @@ namespace Welbelio.Glow.SDK.HologramDescriptors.Firefly
         Browser_Wasm = 9,
 
         // Build channels: Lighthouse keeps a service's files per channel ("release:file.dll")
-        // and falls back along a chain that ends at Release (012 ServiceBuildChain). Numbered
+        // and falls back along a chain that ends at Release (ServiceBuildChain). Numbered
         // from 100 so the platform values above keep their wire values.
         Release = 100,
         Staging = 101,
