@@ -88,8 +88,8 @@ internal sealed partial class mainChannel : IDisposable
         // qSpaceManagement is a separate namespace from the qSpace messages above. Matching by
         // full name keeps its List, Delete and other requests apart from any identically named
         // classes there.
-        if (_req is Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.List.Request qSpaceManagement_ListRequest) return await Handle(qSpaceManagement_ListRequest).ConfigureAwait(false);
-        if (_req is Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.GetInfo.Request qSpaceManagement_GetInfoRequest) return await DoTask(qSpaceManagement_GetInfoRequest).ConfigureAwait(false);
+        if (_req is Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.List.Request qSpaceManagement_ListRequest) return await handle_qSpaceManagement_List(qSpaceManagement_ListRequest).ConfigureAwait(false);
+        if (_req is Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.GetInfo.Request qSpaceManagement_GetInfoRequest) return await handle_qSpaceManagement_GetInfo(qSpaceManagement_GetInfoRequest).ConfigureAwait(false);
         if (_req is Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.Delete.Request qSpaceManagement_DeleteRequest) return await handle_qSpaceManagement_Delete(qSpaceManagement_DeleteRequest, cancellationToken).ConfigureAwait(false);
         if (_req is Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.Restart.Request qSpaceManagement_RestartRequest) return await handle_qSpaceManagement_Restart(qSpaceManagement_RestartRequest, cancellationToken).ConfigureAwait(false);
         if (_req is Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.Create.Request qSpaceManagement_CreateRequest) return await handle_qSpaceManagement_Create(qSpaceManagement_CreateRequest, cancellationToken).ConfigureAwait(false);
@@ -99,7 +99,7 @@ internal sealed partial class mainChannel : IDisposable
         if (_req is Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetMaintenance.Request qSpaceManagement_SetMaintenanceRequest) return await handle_qSpaceManagement_SetMaintenance(qSpaceManagement_SetMaintenanceRequest, cancellationToken).ConfigureAwait(false);
         if (_req is Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetInspectMode.Request qSpaceManagement_SetInspectModeRequest) return await handle_qSpaceManagement_SetInspectMode(qSpaceManagement_SetInspectModeRequest, cancellationToken).ConfigureAwait(false);
         if (_req is Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.SetDeployments.Request qSpaceManagement_SetDeploymentsRequest) return await handle_qSpaceManagement_SetDeployments(qSpaceManagement_SetDeploymentsRequest, cancellationToken).ConfigureAwait(false);
-        if (_req is Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.TransferBindings.Request qSpaceManagement_TransferBindingsRequest) return await qSpaceManagementTransferBindingsOp(qSpaceManagement_TransferBindingsRequest).ConfigureAwait(false);
+        if (_req is Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.TransferBindings.Request qSpaceManagement_TransferBindingsRequest) return await handle_qSpaceManagement_TransferBindings(qSpaceManagement_TransferBindingsRequest).ConfigureAwait(false);
 
         // User Management
         if (_req is Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.GetUserInfo.Request userManagement_GetUserInfoRequest) return await handle_userManagement_GetUserInfo(userManagement_GetUserInfoRequest, cancellationToken).ConfigureAwait(false);

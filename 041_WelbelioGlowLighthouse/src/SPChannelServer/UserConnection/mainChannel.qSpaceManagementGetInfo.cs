@@ -13,7 +13,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 {
     internal sealed partial class mainChannel : IDisposable
     {
-        public async Task<Response> DoTask(Request req)
+        public async Task<Response> handle_qSpaceManagement_GetInfo(Request req)
         {
             try
             {

@@ -14,7 +14,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
     using IncidentStates = Welbelio.Glow.API.Internal.IncidentStates;
    internal sealed partial class mainChannel : IDisposable
    {
-       public async Task<qSpaceManagement.List.Response> Handle(qSpaceManagement.List.Request message)
+       public async Task<qSpaceManagement.List.Response> handle_qSpaceManagement_List(qSpaceManagement.List.Request message)
       {
          try
          {

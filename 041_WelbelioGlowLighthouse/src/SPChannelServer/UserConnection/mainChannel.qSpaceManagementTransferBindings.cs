@@ -35,7 +35,7 @@ internal sealed partial class mainChannel : IDisposable
     /// in both timelines and broadcasts it. Every failure comes back as an unsuccessful response
     /// rather than an exception.
     /// </summary>
-    public async Task<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.TransferBindings.Response> qSpaceManagementTransferBindingsOp(Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.TransferBindings.Request req)
+    public async Task<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.TransferBindings.Response> handle_qSpaceManagement_TransferBindings(Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.TransferBindings.Request req)
     {
         Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement.TransferBindings.Response resp;
         try
