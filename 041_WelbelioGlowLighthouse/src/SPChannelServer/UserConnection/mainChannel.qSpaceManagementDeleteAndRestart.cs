@@ -136,8 +136,7 @@ internal sealed partial class mainChannel
                     if (domain is { Certificate.AddedBy: "_system_" })
                         try
                         {
-                            var db2 = db.QuantumSpaceDomains;
-                            var count = await db2.CountAsync(b => b.CertificateId == domain.Certificate.Id);
+                            var count = await db.QuantumSpaceDomains.CountAsync(b => b.CertificateId == domain.Certificate.Id);
 
                             // A count of one or zero means no other domain still uses this
                             // certificate. Shared certificates are kept, and only ones added by
@@ -227,15 +226,15 @@ internal sealed partial class mainChannel
             // The request runs through a channel acting as this user, and the channel is disposed
             // when the method exits.
             await using var impersonationChannel = await qSpaceChannel.CreateImpersonationChannel(spaceInfo, user);
-            var res2 = await impersonationChannel.handle_qSpace_Manage_Restart(req, cancellationToken);
+            var internalResponse = await impersonationChannel.handle_qSpace_Manage_Restart(req, cancellationToken);
             // A null internal reply becomes a failure response through the catch below.
-            if (res2 == null)
+            if (internalResponse == null)
                 throw new Exception($"Null internal response");
 
             return new qSpaceManagement.Restart.Response
             {
-                IsSuccess = res2.IsSuccess,
-                Message = res2.Message
+                IsSuccess = internalResponse.IsSuccess,
+                Message = internalResponse.Message
             };
         }
         catch (Exception e)

@@ -24,16 +24,16 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             // Each count below runs on its own context while the main query runs on ctx, because
             // one EF Core DbContext does not allow overlapping async operations. They start here
             // and are awaited only when the response is built.
-            await using var ctx2 = Registry.DB_Master.GetDB();
-            await using var ctx3 = Registry.DB_Master.GetDB();
+            await using var adminIncidentsCtx = Registry.DB_Master.GetDB();
+            await using var userIncidentsCtx = Registry.DB_Master.GetDB();
             // Plain values are captured so the query parameterizes the id and admin flag instead
             // of translating the user object.
             var userMinimal = new { userId = user.Id, isAdmin = user.IsAdmin };
             var DefaultQuantumSpace = await Registry.DefaultQuantumSpace.ConfigureAwait(false);
             // Non-admins never query administrator incidents; the count is a finished task
             // yielding 0.
-            var AdminIncidents = !user.IsAdmin ? Task.FromResult(0) : ctx2.Incidents.Where(i => i.QuantumSpaceId == null && i.UserId == null && (int)i.State == (int)IncidentStates.Active).CountAsync();
-            var UserIncidents = ctx3.Incidents.Where(i => i.QuantumSpaceId == null && i.UserId == userMinimal.userId && (int)i.State == (int)IncidentStates.Active).CountAsync();
+            var AdminIncidents = !user.IsAdmin ? Task.FromResult(0) : adminIncidentsCtx.Incidents.Where(i => i.QuantumSpaceId == null && i.UserId == null && (int)i.State == (int)IncidentStates.Active).CountAsync();
+            var UserIncidents = userIncidentsCtx.Incidents.Where(i => i.QuantumSpaceId == null && i.UserId == userMinimal.userId && (int)i.State == (int)IncidentStates.Active).CountAsync();
             // Ordered by Id so the list order is stable between calls.
             data = await ctx.QuantumSpaces.OrderBy(k => k.Id).Select(r => new qSpaceManagement.GetInfo.qSpaceInfo
             {

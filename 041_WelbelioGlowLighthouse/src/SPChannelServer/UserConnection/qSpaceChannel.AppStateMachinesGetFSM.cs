@@ -98,17 +98,17 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                         var _e = f.Entry.Tags.OrderBy(t => t.TagId);
                         foreach (var entry in _e)
                         {
-                            var q2 = appData.GetAppFSMBucketTags(slotId)
+                            var tagNameQuery = appData.GetAppFSMBucketTags(slotId)
                                 .Where(t => t.Id == entry.TagId)
                                 .Select(t => t.Name)
                                 .Cacheable();
 
-                            var f2 = await q2.FirstOrDefaultAsync();
+                            var tagName = await tagNameQuery.FirstOrDefaultAsync();
                             // A tag whose id has no name in the bucket tags is left out of the
                             // result without an error.
-                            if(f2 != null)
+                            if(tagName != null)
                             {
-                                tags[f2] = entry.Value;
+                                tags[tagName] = entry.Value;
                             }
                         }
                     }
