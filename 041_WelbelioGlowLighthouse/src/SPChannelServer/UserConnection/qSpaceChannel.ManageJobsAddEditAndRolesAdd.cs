@@ -169,7 +169,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
         {
             try
             {
-                await CheckPermission((QuantumSpacePermissions.ManagementRolesPermissions)4L);
+                await CheckPermission(QuantumSpacePermissions.ManagementRolesPermissions.Add);
                 long _qSpaceId = this.qSpaceId;
                 dbMasterSchemaContext dbMasterSchemaContext = Registry.DB_Master.GetDB();
                 try

@@ -13,9 +13,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             QuantumSpace c;
             try
             {
-                await CheckPermission((Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions)1L);
+                await CheckPermission(Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.Edit);
                 long _qSpaceId = qSpaceId;
-                _ = Registry.SystemFiberMQ;
                 bool newState = req.AllowDeployments;
                 dbMasterSchemaContext db = Registry.DB_Master.GetDB();
                 try
@@ -23,9 +22,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                     c = await Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.FirstOrDefaultAsync(System.Linq.Queryable.Where(db.QuantumSpaces, (q => q.Id == _qSpaceId)));
                     if (c == null)
                     {
-                        Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.SetDeployments.Response response = new(){IsSuccess = false, Message = "Quantum Space not found"};
-                        Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.SetDeployments.Response result = response;
-                        return result;
+                        return new(){IsSuccess = false, Message = "Quantum Space not found"};
                     }
                     // The stored flag is the inverse of the request: AllowDeployments true clears
                     // DisableDeployments, and false sets it.
@@ -35,9 +32,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                     // leaves no entry. If this call throws, the change stays saved but the caller
                     // still gets a failure response.
                     await Helpers.SubmitTimelineEntry(_qSpaceId, User.Id, newState ? Welbelio.Glow.API.Internal.Lighthouse.Timeline.eMessages.user_enabled_deployments_on_quantum_space : Welbelio.Glow.API.Internal.Lighthouse.Timeline.eMessages.user_disabled_deployments_on_quantum_space).WithValue_User("user", User).WithValue_QuantumSpace("qspace", qSpace).SubmitAsync(Registry.DB_Master);
-                    Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.SetDeployments.Response response2 = new(){IsSuccess = true};
-                    Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.SetDeployments.Response result2 = response2;
-                    return result2;
+                    return new(){IsSuccess = true};
                 }
                 finally
                 {
@@ -58,8 +53,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 // Permission denials are flagged by IsPermissionDenied and are not asserted. Any
                 // other exception is asserted first. The message uses the inner exception's text
                 // when there is one.
-                Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.SetDeployments.Response response3 = new(){IsSuccess = false, IsPermissionDenied = exception is PermissionDeniedException, Message = exception.InnerException?.Message ?? exception.Message};
-                o = response3;
+                o = new(){IsSuccess = false, IsPermissionDenied = exception is PermissionDeniedException, Message = exception.InnerException?.Message ?? exception.Message};
             }
             return o;
         }
@@ -73,8 +67,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Diagnostics.CollectThreadStack.Response response;
             try
             {
-                await CheckPermission((Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.ServicePermissions)8L);
-                _ = this.qSpaceId;
+                await CheckPermission(Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.ServicePermissions.Diagnostics);
                 Welbelio.Glow.Fiber.Kaleidoscope.Fiber fb = Registry.SystemFiberMQ;
                 long? quantumSpace = req.QuantumSpace;
                 long qSpaceId = this.qSpaceId;
@@ -110,9 +103,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 {
                     throw new System.Exception("Target service failed : " + fb_res.Message);
                 }
-                Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Diagnostics.CollectThreadStack.Response response2 = new(){IsSuccess = true, Threads = fb_res.Threads};
-                Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Diagnostics.CollectThreadStack.Response result = response2;
-                return result;
+                return new(){IsSuccess = true, Threads = fb_res.Threads};
             }
             catch (System.Exception exception)
             {
@@ -120,8 +111,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 {
                     Welbelio.DebugEx.Assert(exception, desc: "Unhandled exception");
                 }
-                Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Diagnostics.CollectThreadStack.Response response3 = new(){IsSuccess = false, IsPermissionDenied = exception is PermissionDeniedException, Message = exception.InnerException?.Message ?? exception.Message};
-                response = response3;
+                response = new(){IsSuccess = false, IsPermissionDenied = exception is PermissionDeniedException, Message = exception.InnerException?.Message ?? exception.Message};
             }
             return response;
         }
