@@ -39,11 +39,11 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 var slotId = qSpace.SlotId.Value;
                 // Both the workspace and the entry id must match, so an entry id from another
                 // workspace in the same slot gives "Not found".
-                var q3 = db.GetAppCacheEntries(slotId).Where(e => e.Cache.QuantumSpaceId == qSpaceId && e.Id == entryId);
+                var entryQuery = db.GetAppCacheEntries(slotId).Where(e => e.Cache.QuantumSpaceId == qSpaceId && e.Id == entryId);
                 // Results are served from the second-level cache for 25 ms (absolute), so a change
                 // made within that window may not show yet. Tag names and scope are loaded in the
                 // same query.
-                var res = await q3
+                var res = await entryQuery
                     .Cacheable(CacheExpirationMode.Absolute, TimeSpan.FromMilliseconds(25))
                     .Select(e => new
                     {

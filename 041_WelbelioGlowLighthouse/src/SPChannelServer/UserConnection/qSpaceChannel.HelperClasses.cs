@@ -515,7 +515,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
         public long? routeLookupId;
     }
 
-    private sealed class ServiceNameFilter2
+    private sealed class RayServiceNameFilter
     {
         public string stripped;
     }

@@ -8,7 +8,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection;
 
 internal sealed partial class qSpaceChannel : CustomAsyncChannel
 {
-    private sealed partial class ConfiguredAwaiter
+    private sealed partial class ListOrphanRayEntriesState
     {
         #region Rays
         #region Logging
@@ -36,7 +36,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
                     Value = p.Value.String,
                     ValueCompressed = p.Value.CompressedString,
                 })
-                .ToListAsync(Request2.cancellationToken);
+                .ToListAsync(requestContext.cancellationToken);
 
             // Keyed by log entry id, then by property key.
             var dict = new Dictionary<long, Dictionary<string, string>>();
@@ -64,7 +64,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
             var d = await logdb.StringsState
                 .AsNoTracking()
                 .Where(g => _ids.Contains(g.Id))
-                .ToListAsync(Request2.cancellationToken);
+                .ToListAsync(requestContext.cancellationToken);
 
             // When a compressed form is stored it is used instead of the plain String column.
             return d?.ToDictionaryEx(kv => kv.Id, kv => (kv.CompressedString != null) ? kv.CompressedString.DecompressString(50) : kv.String);
@@ -77,7 +77,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
             var d = await logdb.StringsStateType
                 .AsNoTracking()
                 .Where(g => _ids.Contains(g.Id))
-                .ToListAsync(Request2.cancellationToken);
+                .ToListAsync(requestContext.cancellationToken);
 
             return d?.ToDictionaryEx(kv => kv.Id, kv => kv.String);
         }
@@ -89,7 +89,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
             var d = await logdb.StringsException
                 .AsNoTracking()
                 .Where(g => _ids.Contains(g.Id))
-                .ToListAsync(Request2.cancellationToken);
+                .ToListAsync(requestContext.cancellationToken);
 
             return d?.ToDictionaryEx(kv => kv.Id, kv => (kv.CompressedString != null) ? kv.CompressedString.DecompressString(50) : kv.String);
         }
@@ -101,7 +101,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
             var d = await logdb.StringsMessage
                 .AsNoTracking()
                 .Where(g => _ids.Contains(g.Id))
-                .ToListAsync(Request2.cancellationToken);
+                .ToListAsync(requestContext.cancellationToken);
 
             return d?.ToDictionaryEx(kv => kv.Id, kv => (kv.CompressedString != null) ? kv.CompressedString.DecompressString(50) : kv.String);
         }

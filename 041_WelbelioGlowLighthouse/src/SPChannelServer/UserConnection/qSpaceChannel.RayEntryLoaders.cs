@@ -153,7 +153,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             }
         }
 
-        private sealed class RayIdFilter2
+        private sealed class NormalizedRayIdFilter
         {
             public string normaRayId_String;
         }
@@ -164,7 +164,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             public CancellationToken cancellationToken;
         }
 
-        private sealed partial class ConfiguredAwaiter
+        private sealed partial class ListOrphanRayEntriesState
         {
             public List<int> metadataIds;
             public List<LogEntry> logs;
@@ -176,17 +176,17 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             public Dictionary<int, string> stringStateTypeLookup;
             public Dictionary<long, string> stringExceptionLookup;
             public Dictionary<int, LogEntryMetadata> metadata;
-            public RequestContext Request2;
+            public RequestContext requestContext;
 
             internal async Task<Dictionary<int, string>> LoadCategoryStrings()
             {
                 var _ids = logs.Select(e => e.CategoryId).ToHashSet();
 
                 await using var logdb = Registry.DB_Logging.GetDB();
-                // This loader takes its cancellation token from Request2.
+                // This loader takes its cancellation token from requestContext.
                 return (await logdb.StringsCategory.AsNoTracking()
                     .Where(g => _ids.Contains(g.Id))
-                    .ToListAsync(Request2.cancellationToken))?
+                    .ToListAsync(requestContext.cancellationToken))?
                     .ToDictionaryEx(kv => kv.Id, kv => kv.String);
             }
         }
