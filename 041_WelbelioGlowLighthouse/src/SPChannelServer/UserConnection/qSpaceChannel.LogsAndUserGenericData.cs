@@ -242,7 +242,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
                 .Select(m => m.Id)
                 .ToList();
 
-                if (orphanMetadataIds is null || (bool)(orphanMetadataIds?.Count == 0))
+                if (orphanMetadataIds is null || orphanMetadataIds?.Count == 0)
                     return new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Logs.DeleteOrphans.Response()
                     {
                         IsSuccess = true

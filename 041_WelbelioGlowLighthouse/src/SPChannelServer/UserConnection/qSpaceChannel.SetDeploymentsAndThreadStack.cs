@@ -9,8 +9,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
         /// </summary>
         public async System.Threading.Tasks.Task<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.SetDeployments.Response> handle_qSpace_Manage_SetDeployments(Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.SetDeployments.Request req, System.Threading.CancellationToken cancellationToken)
         {
-            Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.SetDeployments.Response o;
-            QuantumSpace c;
+            Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.SetDeployments.Response response;
+            QuantumSpace qs;
             try
             {
                 await CheckPermission(Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.Edit);
@@ -19,14 +19,14 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 dbMasterSchemaContext db = Registry.DB_Master.GetDB();
                 try
                 {
-                    c = await Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.FirstOrDefaultAsync(System.Linq.Queryable.Where(db.QuantumSpaces, (q => q.Id == _qSpaceId)));
-                    if (c == null)
+                    qs = await Microsoft.EntityFrameworkCore.EntityFrameworkQueryableExtensions.FirstOrDefaultAsync(System.Linq.Queryable.Where(db.QuantumSpaces, (q => q.Id == _qSpaceId)));
+                    if (qs == null)
                     {
                         return new(){IsSuccess = false, Message = "Quantum Space not found"};
                     }
                     // The stored flag is the inverse of the request: AllowDeployments true clears
                     // DisableDeployments, and false sets it.
-                    c.DisableDeployments = !newState;
+                    qs.DisableDeployments = !newState;
                     await db.SaveChangesAsync();
                     // The timeline entry is written only after the save succeeds, so a failed save
                     // leaves no entry. If this call throws, the change stays saved but the caller
@@ -53,9 +53,9 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 // Permission denials are flagged by IsPermissionDenied and are not asserted. Any
                 // other exception is asserted first. The message uses the inner exception's text
                 // when there is one.
-                o = new(){IsSuccess = false, IsPermissionDenied = exception is PermissionDeniedException, Message = exception.InnerException?.Message ?? exception.Message};
+                response = new(){IsSuccess = false, IsPermissionDenied = exception is PermissionDeniedException, Message = exception.InnerException?.Message ?? exception.Message};
             }
-            return o;
+            return response;
         }
 
         /// <summary>
