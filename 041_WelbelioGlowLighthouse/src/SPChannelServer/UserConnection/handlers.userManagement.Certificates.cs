@@ -170,10 +170,10 @@ internal sealed partial class mainChannel : IDisposable {
 	private async Task<CertList.Response> handle_userManagement_Certificates_List(CertList.Request req, CancellationToken cancellationToken) {
 		try {
 			var db_master = Registry.DB_Master;
-			var rsp = new CertList.Response {
+			return new CertList.Response {
 				IsSuccess = true,
 				Certificates = await db_master.ExecuteQueryAsync(static async db => {
-					var cert_list = await db.Certificates.Select(cert => new CertList.Response.CertificateInfo {
+					return await db.Certificates.Select(cert => new CertList.Response.CertificateInfo {
 						Id = cert.Id,
 						Fingerprint = cert.Fingerprint,
 						NotAfter = cert.NotAfter,
@@ -193,10 +193,8 @@ internal sealed partial class mainChannel : IDisposable {
 						SubjectName = cert.SubjectName,
 						SignatureAlgorithm = cert.SignatureAlgorithm
 					}).ToListAsync();
-					return cert_list;
 				})
 			};
-			return rsp;
 		}
 		catch (Exception e) {
 			ConsoleEx.WriteLine($"*** ERROR : Unhandled exception occurred while removing certificate ({e.Message})");
@@ -258,8 +256,7 @@ internal sealed partial class mainChannel : IDisposable {
 	private async Task<AccountInfo.Response> handle_userManagement_Account_Info(AccountInfo.Request req, CancellationToken cancellationToken) {
 		try {
 			var userId = this.user.Id;
-			var rsp = new AccountInfo.Response { IsSuccess = true, AuthKeys = (await Registry.DB_Master.ExecuteQueryAsync(db => db.UserAuthKeys.Where(k => k.UserId == userId).ToListAsync()).ConfigureAwait(false))?.Select(ak => new AccountInfo.Response.AuthKey() { KeyName = ak.Name, PublicKey = ak.PublicKey, Fingerprint = ak.Fingerprint, Comment = ak.Comment }).ToList() };
-			return rsp;
+			return new AccountInfo.Response { IsSuccess = true, AuthKeys = (await Registry.DB_Master.ExecuteQueryAsync(db => db.UserAuthKeys.Where(k => k.UserId == userId).ToListAsync()).ConfigureAwait(false))?.Select(ak => new AccountInfo.Response.AuthKey() { KeyName = ak.Name, PublicKey = ak.PublicKey, Fingerprint = ak.Fingerprint, Comment = ak.Comment }).ToList() };
 		}
 		catch (Exception e) {
 			ConsoleEx.WriteLine($"*** ERROR : Unhandled exception occurred while getting info for user({e.Message})");

@@ -155,14 +155,12 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
 					// A null navigation collection becomes a null list in the response rather than
 					// an empty one.
-					var result = entityGroups.Select(g => new
+					return entityGroups.Select(g => new
 					{
 						Group = g,
 						GroupEntities = g.Entities?.Select(e => e.Id),
 						GroupQSpaces = g.QuantumSpaces?.Select(q => q.Id),
 					}).ToList();
-
-					return result;
 				}).ConfigureAwait(false);
 
 				if (tableOfEntityGroups == null)
@@ -276,9 +274,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 						.SubmitAsync(Registry.DB_Master);
 
 					// SaveChangesAsync has filled in the generated Id by this point.
-					var resp = new SPChannelMessages.EntityGroups.Create.Response() { IsSuccess = true, GroupId = group.Id };
-
-					return resp;
+					return new SPChannelMessages.EntityGroups.Create.Response() { IsSuccess = true, GroupId = group.Id };
 				}
 			}
 			catch (Exception exc)

@@ -320,12 +320,11 @@ internal sealed partial class mainChannel : IDisposable
                     {
                         // The service groups the entity belongs to (ServiceGroup.Entities), by
                         // name.
-                        var serviceGroups = await db.ServiceGroups
+                        return await db.ServiceGroups
                             .Where(sg => sg.Entities!.Any(x => x.Id == e.Id))
                             .Select(sg => sg.Name)
                             .Distinct()
                             .ToListAsync();
-                        return serviceGroups;
                     });
 
                     // An empty list is sent as null, so clients see no dependencies rather than an
@@ -343,12 +342,11 @@ internal sealed partial class mainChannel : IDisposable
             // Any failure yields IsSuccess = false, preferring the inner exception's message when
             // there is one.
             DebugEx.Assert(ct, "Unhandled exception in handle_qSpace_GetEntities");
-            var r = new GetEntities.Response()
+            return new GetEntities.Response()
             {
                 IsSuccess = false,
                 Message = ct.InnerException?.Message ?? ct.Message
             };
-            return r;
         }
     }
     #endregion message handlers : Entities/GetEntities

@@ -271,11 +271,10 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 rsp.IncidentsCount = await Registry.DB_Master.ExecuteQueryAsync(async (dbSchema) =>
                 {
                     // Only active incidents count as unsolved.
-                    var incidents = await (dbSchema.Incidents
+                    return await (dbSchema.Incidents
                         .AsNoTracking()
                         .Where(a => a.QuantumSpaceId == targetQSpace && a.State == IncidentStates.Active)
                         .CountAsync());
-                    return incidents;
                 });
 
                 // Aggregate log counts across all HUD samples (information, warnings, errors)
@@ -288,10 +287,9 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 {
                     // The whole Entities table is loaded here. Which entities run on this space is
                     // decided in memory against EntityManager.
-                    var es = await (dbSchema.Entities
+                    return await (dbSchema.Entities
                         .AsNoTracking()
                         .ToListAsync());
-                    return es;
                 });
                 foreach (var entity in entities)
                 {

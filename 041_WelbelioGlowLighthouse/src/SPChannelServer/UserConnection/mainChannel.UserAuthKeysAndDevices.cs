@@ -174,7 +174,7 @@ internal sealed partial class mainChannel : IDisposable
                                                                 .AsNoTracking()
                                                                 .ToListAsync();
 
-                Device.List.Response resp = new()
+                return new Device.List.Response()
                 {
                     IsSuccess = true,
                     Devices = [.. devices.Select(d => new Device.List.Response.DeviceInfo
@@ -195,8 +195,6 @@ internal sealed partial class mainChannel : IDisposable
                     }
                     )],
                 };
-
-                return resp;
             }
         }
         catch (Exception ex)

@@ -379,14 +379,12 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
                 // The inner exception's message is preferred when there is one, and
                 // IsPermissionDenied lets callers tell refusals apart from other failures.
-                var response = new GetStatistics.Response()
+                return new GetStatistics.Response()
                 {
                     IsSuccess = false,
                     IsPermissionDenied = ex is PermissionDeniedException,
                     Message = ex.InnerException?.Message ?? ex.Message,
                 };
-
-                return response;
             }
         }
     }

@@ -59,7 +59,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                     return new() { IsSuccess = false, Message = "Not found" };
 
                 var entry = res.Entry;
-                var ret = new SPChannelMessages.qSpace.App.AppCaches.GetEntry.Response()
+                return new SPChannelMessages.qSpace.App.AppCaches.GetEntry.Response()
                 {
                     IsSuccess = true,
                     CacheId = entry.CacheId,
@@ -80,7 +80,6 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                     DeploymentId = entry.DeploymentId,
                     Tags = res?.Tags
                 };
-                return ret;
             }
             catch (Exception ex)
             {

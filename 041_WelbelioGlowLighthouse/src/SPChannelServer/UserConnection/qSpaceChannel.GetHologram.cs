@@ -190,7 +190,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 string[]? appUserEmails = this.qSpace.RayLogDBWriter?.LatestSet_AppUserEmail?.GetItems();
 
 
-                Logs.AutoCompleteSuggestions.Response response = new Logs.AutoCompleteSuggestions.Response()
+                return new Logs.AutoCompleteSuggestions.Response()
                 {
                     IsSuccess = true,
                     CurrentDeploymentId = this.qSpace.DeploymentId ?? 0,
@@ -207,8 +207,6 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                     AppUserNames = appUserNames,
                     AppUserEmails = appUserEmails
                 };
-
-                return response;
             }
             catch (Exception ex)
             {
