@@ -337,15 +337,15 @@ internal sealed partial class mainChannel : IDisposable
 
             return response;
         }
-        catch (Exception ct)
+        catch (Exception ex)
         {
             // Any failure yields IsSuccess = false, preferring the inner exception's message when
             // there is one.
-            DebugEx.Assert(ct, "Unhandled exception in handle_qSpace_GetEntities");
+            DebugEx.Assert(ex, "Unhandled exception in handle_qSpace_GetEntities");
             return new GetEntities.Response()
             {
                 IsSuccess = false,
-                Message = ct.InnerException?.Message ?? ct.Message
+                Message = ex.InnerException?.Message ?? ex.Message
             };
         }
     }

@@ -95,8 +95,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                         tags = new Dictionary<string, string>();
                         // Tags are resolved in TagId order, so if two tags resolve to the same
                         // name, the one with the higher TagId wins.
-                        var _e = f.Entry.Tags.OrderBy(t => t.TagId);
-                        foreach (var entry in _e)
+                        var orderedTags = f.Entry.Tags.OrderBy(t => t.TagId);
+                        foreach (var entry in orderedTags)
                         {
                             var tagNameQuery = appData.GetAppFSMBucketTags(slotId)
                                 .Where(t => t.Id == entry.TagId)
