@@ -20,7 +20,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
         /// The lookup matches both the space id and the queue id, so an id that belongs to another
         /// space reports "Queue not found". SlotId must be set, or reading Value throws.
         /// </summary>
-        internal static async System.Threading.Tasks.Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppJobs.Delete.Response> Delete(QuantumSpaceInfo qSpace, User User, dbAppDataSchemaContext db, long queueId, System.Threading.CancellationToken cancellationToken)
+        internal static async System.Threading.Tasks.Task<API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppJobs.Delete.Response> DeleteQueueAsync(QuantumSpaceInfo qSpace, User User, dbAppDataSchemaContext db, long queueId, System.Threading.CancellationToken cancellationToken)
         {
             var qSpaceId = qSpace.Id;
 
