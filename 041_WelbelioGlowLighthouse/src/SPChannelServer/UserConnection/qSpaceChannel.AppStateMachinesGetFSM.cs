@@ -95,20 +95,20 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                         tags = new Dictionary<string, string>();
                         // Tags are resolved in TagId order, so if two tags resolve to the same
                         // name, the one with the higher TagId wins.
-                        var _e = f.Entry.Tags.OrderBy(t => t.TagId);
-                        foreach (var entry in _e)
+                        var orderedTags = f.Entry.Tags.OrderBy(t => t.TagId);
+                        foreach (var entry in orderedTags)
                         {
-                            var q2 = appData.GetAppFSMBucketTags(slotId)
+                            var tagNameQuery = appData.GetAppFSMBucketTags(slotId)
                                 .Where(t => t.Id == entry.TagId)
                                 .Select(t => t.Name)
                                 .Cacheable();
 
-                            var f2 = await q2.FirstOrDefaultAsync();
+                            var tagName = await tagNameQuery.FirstOrDefaultAsync();
                             // A tag whose id has no name in the bucket tags is left out of the
                             // result without an error.
-                            if(f2 != null)
+                            if(tagName != null)
                             {
-                                tags[f2] = entry.Value;
+                                tags[tagName] = entry.Value;
                             }
                         }
                     }
