@@ -81,7 +81,7 @@ public sealed class LighthouseFixture : IAsyncLifetime
         var started = await KProgram.StartAsync(false, KaleidoscopePort.ToString(), kaleidoscopeConfigs, null, false, false).WaitAsync(TimeSpan.FromSeconds(30));
         Assert.True(started, "Kaleidoscope did not start");
 
-        // lighthouse (the shipped 041_WelbelioGlowLighthouse/configs.json, with test paths and ports)
+        // lighthouse (the shipped src/Welbelio.Glow.Lighthouse/configs.json, with test paths and ports)
         WebUIHttpPort = GetFreePort();
         WebUIHttpsPort = GetFreePort();
         Configs = new LConfigs()
