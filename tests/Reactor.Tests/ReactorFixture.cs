@@ -25,7 +25,7 @@ public sealed class ReactorFixture : IAsyncLifetime
 
     public async Task InitializeAsync()
     {
-        portLock = await Glow.Tests.PortLock.AcquireAsync(TimeSpan.FromMinutes(5));
+        portLock = await Glow.Tests.PortLock.AcquireAsync(TimeSpan.FromMinutes(15));
         Welbelio.Glow.Reactor.Registry.Configs = new RConfigs
         {
             DataPath = temp,
