@@ -7,7 +7,7 @@ namespace Welbelio.Glow.SDK.Firefly;
 public class BufferWithMetadata : IHasContentType
 {
 
-    public BufferWithMetadata(string contentType) : this((byte[])null, contentType) { }
+    public BufferWithMetadata(string contentType) : this(null, contentType) { }
 
     public byte[] Content { get; set; }
     public string ContentType { get; set; } = "application/octet-stream";

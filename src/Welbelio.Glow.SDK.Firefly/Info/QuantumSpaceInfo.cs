@@ -27,7 +27,7 @@ namespace Welbelio.Glow.SDK.Firefly.Info {
       (this.Name)=(Name);
       (this.Id)=(Id);
       (this.Type)=(Type);
-      (this.DataSeed)=((((((DataSeed)==(null))?((byte[])(null)):(((IEnumerable<System.Byte>)(DataSeed))?.ToArray<byte>()))))??(((byte[])(new byte[4096]))));
+      (this.DataSeed)=((((((DataSeed)==(null))?((null)):(((IEnumerable<System.Byte>)(DataSeed))?.ToArray<byte>()))))??(((new byte[4096]))));
     }
 
     /// <summary>

@@ -25,7 +25,7 @@ namespace Welbelio.Glow.SDK.Firefly.Info {
     public ServiceInfo(string Name,IHostEnvironment Environment,byte[] DataSeed,Welbelio.Glow.SDK.Firefly.Info.GitInfo Git){
       (this.Name)=(Name);
       (this.Environment)=(Environment);
-      (this.DataSeed)=((((((DataSeed)==(null))?((byte[])(null)):(((IEnumerable<System.Byte>)(DataSeed))?.ToArray<byte>()))))??(((byte[])(new byte[4096]))));
+      (this.DataSeed)=((((((DataSeed)==(null))?((null)):(((IEnumerable<System.Byte>)(DataSeed))?.ToArray<byte>()))))??(((new byte[4096]))));
       (this.Git)=(Git);
     }
     /// <summary>

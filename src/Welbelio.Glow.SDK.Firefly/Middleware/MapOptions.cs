@@ -28,7 +28,7 @@ namespace Welbelio.Glow.SDK.Firefly.Middleware {
       // keeps one trailing slash only when the input had one. For example, "api\\v1\\" becomes
       // "/api/v1/", and "" becomes "/".
       bool endsWithSlashes=((((((value)?.EndsWith(("/"))))==(true))||(((((value)?.EndsWith(("\\"))))??(false)))));
-      System.String val=(("/")+(string.Join(("/"),(((((((value)?.Replace(('\\'),('/'))))?.Split(['/'],System.StringSplitOptions.RemoveEmptyEntries))))??(((System.String[])(null))!)))));
+      System.String val=(("/")+(string.Join(("/"),(((((((value)?.Replace(('\\'),('/'))))?.Split(['/'],System.StringSplitOptions.RemoveEmptyEntries))))??(((null))!)))));
       {
         if((((val.Length)>((1)))&(endsWithSlashes))){
           (val)+=("/");
