@@ -34,7 +34,7 @@ public sealed class FormFile : IFormFile
    /// Replaceable hook that opens the stream for a StreamInfo. By default it yields an empty
    /// stream.
    /// </summary>
-   internal static Func<StreamInfo, Task<Stream>> s_OpenStreamCB = p => Task.FromResult((Stream)Stream.Null);
+   internal static Func<StreamInfo, Task<Stream>> s_OpenStreamCB = p => Task.FromResult(Stream.Null);
 
    public async Task CopyToAsync(Stream target, CancellationToken cancellationToken = default)
    {
@@ -46,7 +46,7 @@ public sealed class FormFile : IFormFile
       {
          // The stream reference is cleared before copying, so content read via the stream can be
          // consumed once only. A second call writes nothing.
-         using (var source = await (s_OpenStreamCB?.Invoke(FileDataStreamInfo) ?? Task.FromResult((Stream)Stream.Null)))
+         using (var source = await (s_OpenStreamCB?.Invoke(FileDataStreamInfo) ?? Task.FromResult(Stream.Null)))
          {
             FileData = null;
             FileDataStreamInfo = null;
@@ -66,7 +66,7 @@ public sealed class FormFile : IFormFile
       {
          // The caller owns and must dispose the returned stream. The info is cleared, so later
          // reads return Stream.Null.
-         var source = await (s_OpenStreamCB?.Invoke(FileDataStreamInfo) ?? Task.FromResult((Stream)Stream.Null));
+         var source = await (s_OpenStreamCB?.Invoke(FileDataStreamInfo) ?? Task.FromResult(Stream.Null));
 
          FileData = null;
          FileDataStreamInfo = null;

@@ -128,7 +128,7 @@ public class PhotonRemoteException : PhotonException
     }
 
     public PhotonRemoteException(string? EntityId, string? EntityType, HttpStatusCode statusCode, string? Message, PhotonException? InnerException = null)
-        : base(statusCode, Message, (Exception?)InnerException)
+        : base(statusCode, Message, InnerException)
     {
         this.EntityId = EntityId;
         this.EntityType = EntityType;

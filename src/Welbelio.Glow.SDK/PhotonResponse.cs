@@ -45,7 +45,7 @@ public abstract class PhotonResponse
         ResponseFlags = PhotonResponseFlags.None;
         // Reset leaves status 0 rather than the 500 default, so a recycled response shows no
         // status until one is assigned.
-        StatusCode = (HttpStatusCode)0;
+        StatusCode = 0;
         HiddenMethodRet = null;
     }
 }

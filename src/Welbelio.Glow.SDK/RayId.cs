@@ -15,7 +15,7 @@ public struct RayId : IEquatable<RayId>
     public static readonly RayId MaxValue = new()
     {
         Nonce1 = ulong.MaxValue,
-        Nonce2 = (ulong)uint.MaxValue,
+        Nonce2 = uint.MaxValue,
     };
 
     // two nonces of 16 hex chars each = 32 chars
