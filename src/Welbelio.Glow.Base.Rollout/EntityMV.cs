@@ -35,12 +35,12 @@ public class EntityMV
     /// overall average down. For example, 3 of 4 upgraded plus SubProgress 0.125 gives 0.875 before
     /// Saturate.
     /// </summary>
-    public double Progress { get => ServicesToUpgrade == 0 ? 1.0f : ((double)ServicesUpgraded / (double)ServicesToUpgrade + SubProgress).Saturate(); }
+    public double Progress { get => ServicesToUpgrade == 0 ? 1.0f : ((double)ServicesUpgraded / ServicesToUpgrade + SubProgress).Saturate(); }
 
     /// <summary>
     /// Unlike Progress, the bar shows 0 rather than full when there is nothing to upgrade.
     /// </summary>
-    public double ProgressBarValue { get => ServicesToUpgrade == 0 ? 0.0f : ((double)ServicesUpgraded / (double)ServicesToUpgrade + SubProgress).Saturate(); }
+    public double ProgressBarValue { get => ServicesToUpgrade == 0 ? 0.0f : ((double)ServicesUpgraded / ServicesToUpgrade + SubProgress).Saturate(); }
 
     public double  SubProgress { get; set; }
 
