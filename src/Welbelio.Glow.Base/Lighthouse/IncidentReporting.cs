@@ -42,18 +42,18 @@ namespace Welbelio.Glow.Base.Lighthouse
 				// that differ only by swapping equal-hashing values collide; the entity id enters
 				// only for entity-specific reports.
 				var hash =
-					(ulong)(0ul
+					(0ul
 						^ (ulong)qSpaceId
 						^ (ulong)(TargetUserId ?? 0)
 						^ (ulong)((long?)type ?? 0)
-						^ (ulong)title.ComputeSimpleUHash64()
-						^ (ulong)description.ComputeSimpleUHash64()
-						^ (ulong)(data?.ToString()).ComputeSimpleUHash64()
-						^ (ulong)category.ComputeSimpleUHash64()
+						^ title.ComputeSimpleUHash64()
+						^ description.ComputeSimpleUHash64()
+						^ (data?.ToString()).ComputeSimpleUHash64()
+						^ category.ComputeSimpleUHash64()
 						^ (ulong)(TargetDeploymentId ?? 0)
-						^ (ulong)TargetService.ComputeSimpleUHash64()
-						^ (ulong)TargetModule.ComputeSimpleUHash64()
-						^ (ulong)TargetAction.ComputeSimpleUHash64()
+						^ TargetService.ComputeSimpleUHash64()
+						^ TargetModule.ComputeSimpleUHash64()
+						^ TargetAction.ComputeSimpleUHash64()
 						)
 						^ (IsEntitySpecific ? fiberMQ.EntityId : null).ComputeSimpleUHash64();
 				// Check and update must be atomic so that two concurrent identical reports cannot
