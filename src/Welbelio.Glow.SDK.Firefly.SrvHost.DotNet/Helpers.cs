@@ -77,7 +77,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet {
                         // Only the first action attribute found is read. An ActionAttribute method
                         // wins over an ActionBodyAttribute method.
                         if (actionMethod != null || actionBodyMethod != null) {
-                            Methods methodMethods = actionMethod?.Method ?? actionBodyMethod?.Method ?? (Methods)0;
+                            Methods methodMethods = actionMethod?.Method ?? actionBodyMethod?.Method ?? 0;
                             // One handler can be filed under several keys, one for each flag set.
                             // For example, flags A|B on Save give "A:save" and "B:save".
                             foreach (var sdkMethod in SDKMethodsValues) {

@@ -83,7 +83,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                     if (IsShuttingDown) return FiberMsg.RequeueMsg; // Requeue message
 
                     // Test message type
-                    photonReq = req as PhotonRequest;
+                    photonReq = req;
                     // This is reached only when the request is not a PhotonRequest. The parameter
                     // is already typed as PhotonRequest, so a non-null request always passes this
                     // check.

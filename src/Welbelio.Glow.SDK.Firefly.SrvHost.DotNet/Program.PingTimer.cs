@@ -82,10 +82,10 @@ public static partial class Program
 						try {
 							DriveInfo dataDir = new(Registry.Configs.ServicePersistentDataDir);
 							// Free space as a fraction of the drive size, from 0 to 1.
-							double serviceDataDirectoryFreeSpaceNormalized = (double)dataDir.TotalFreeSpace / (double)dataDir.TotalSize;
+							double serviceDataDirectoryFreeSpaceNormalized = (double)dataDir.TotalFreeSpace / dataDir.TotalSize;
 
 							DriveInfo tempDir = new(Path.GetTempPath());
-							double tempDirFreeSpaceRatio = (double)tempDir.TotalFreeSpace / (double)tempDir.TotalSize;
+							double tempDirFreeSpaceRatio = (double)tempDir.TotalFreeSpace / tempDir.TotalSize;
 
 							// Reports the fuller of the two drives, scaled from 0..1 to 0..255.
 							double diskFreeSpaceNormalized = Math.Min(serviceDataDirectoryFreeSpaceNormalized, tempDirFreeSpaceRatio).Saturate();

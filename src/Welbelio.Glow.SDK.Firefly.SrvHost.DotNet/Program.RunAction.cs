@@ -562,7 +562,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                     if (!actionInfo.ResultOf_DoNotCollapse)
                     {
                         RET = rsOf.Get();
-                        ((IPhoton)actionContext.Response!).Headers!["X-ResultOf-Id"] = rsOf!.Type.ToString();
+                        actionContext.Response!.Headers!["X-ResultOf-Id"] = rsOf!.Type.ToString();
                     }
 
             if (actionInfo.IsOneOf && rsOf is null)
@@ -571,7 +571,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                     {
                         RET = oneOf.Get();
 
-                        ((IPhoton)actionContext.Response!).Headers!["X-OneOf-Id"] = oneOf!.Type.ToString();
+                        actionContext.Response!.Headers!["X-OneOf-Id"] = oneOf!.Type.ToString();
                     }
 
             Exception? RETEx = RET as Exception;
@@ -775,7 +775,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                                 ).WithSlidingExpiration(actionInfo?.IdempotencySlidingExpiration ?? TimeSpan.FromHours(1))
                                 .WithAbsoluteExpiration(actionInfo?.IdempotencyAbsoluteExpiration ?? TimeSpan.FromHours(24))
                                 .WithSerializer(default, null);
-                            (actionContext.Logger as ILogger).Debug("Cached response using idempotency key {idempotency_key}", idempotencyKey);
+                            actionContext.Logger.Debug("Cached response using idempotency key {idempotency_key}", idempotencyKey);
                         }
                         catch (Exception ex)
                         {

@@ -178,7 +178,7 @@ public static partial class Program
             var destinationPhoId = PhotonId.Generate(ref requestRayId);
             
             fiberReq.PhotonId            = destinationPhoId;
-            fiberReq.ParentPhotonIdNonce = (uint)(parentPhotonId?.Nonce ?? 0);
+            fiberReq.ParentPhotonIdNonce = parentPhotonId?.Nonce ?? 0;
         }
 
         List<(string Key, string Value)>? serviceTags = null;
@@ -254,15 +254,15 @@ public static partial class Program
         }
 
 
-        ((PhotonRequest)fiberReq).RoutingKey = "api:" + apiRoutingKey;
-        ((PhotonRequest)fiberReq).ActionName = ActionInfo.Name;
+        fiberReq.RoutingKey = "api:" + apiRoutingKey;
+        fiberReq.ActionName = ActionInfo.Name;
         
 
         // Fire-and-forget calls with a handler in this process run that handler on the thread pool
         // and always return true without touching the bus.
         if (!isRPC)
         {
-            var hasInlineHandler = InteropLookup.ContainsKey(((PhotonRequest)fiberReq).RoutingKey!);
+            var hasInlineHandler = InteropLookup.ContainsKey(fiberReq.RoutingKey!);
             
             if (hasInlineHandler)
             {
@@ -383,7 +383,7 @@ public static partial class Program
 
                     // A local handler takes priority over the bus even for RPCs; progress is
                     // passed to it only through the inline context.
-                    var hasInlineHandler = InteropLookup.ContainsKey(((PhotonRequest)fiberReq).RoutingKey!);
+                    var hasInlineHandler = InteropLookup.ContainsKey(fiberReq.RoutingKey!);
 
                     if (hasInlineHandler)
                     {

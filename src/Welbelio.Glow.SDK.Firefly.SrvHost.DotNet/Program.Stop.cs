@@ -38,7 +38,7 @@ public static partial class Program
             // the service reports Started.
             if (GlobalSingletonLockHandler == null && GlobalSingletonLockCancellationTokenSource != null)
             {
-                var cts = GlobalSingletonLockCancellationTokenSource as CancellationTokenSource;
+                var cts = GlobalSingletonLockCancellationTokenSource;
                 if (cts != null)
                 {
                     // The cancel runs on a separate task capped at 5 seconds and is not awaited,

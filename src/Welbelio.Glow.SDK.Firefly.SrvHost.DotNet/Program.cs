@@ -102,7 +102,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
 					}
 					else if (p.BindingSource == ModelBindingSources.Header)
 					{
-						if (p.BindingSourceKey != null && ((Photon)photonReqInterop).Headers?.TryGetValue(p.BindingSourceKey, out StringValues hv) == true)
+						if (p.BindingSourceKey != null && photonReqInterop.Headers?.TryGetValue(p.BindingSourceKey, out StringValues hv) == true)
 						{
 							if (p.Type == typeof(StringValues))
 							{

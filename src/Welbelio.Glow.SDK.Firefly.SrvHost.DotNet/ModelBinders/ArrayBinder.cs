@@ -20,7 +20,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet.ModelBinders
 			for (var i = 0; i < length; i++)
 			{
 				object val = null;
-				if (((IModelBinder)this.elementBinder).TryGetModelFromString(context, null, value[i], ref val))
+				if (this.elementBinder.TryGetModelFromString(context, null, value[i], ref val))
 					array.SetValue(val, i);
 			}
 

@@ -23,7 +23,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet.ModelBinders
 				return false;
 			}
 
-			if (((IModelBinder)this.elementBinder).TryGetModelFromString(context, paramInfo, value, ref result))
+			if (this.elementBinder.TryGetModelFromString(context, paramInfo, value, ref result))
 			{
 				return true;
 			}

@@ -54,7 +54,7 @@ public static class CollectThreadStack
           {
             // A thread with no matching Thread object on the heap keeps a null name and is
             // reported as "Unknown".
-            threadNames.TryGetValue((int)thread.ManagedThreadId, out string? threadName);
+            threadNames.TryGetValue(thread.ManagedThreadId, out string? threadName);
             CollectThreadStackMsg.ThreadInfo threadInfo = new CollectThreadStackMsg.ThreadInfo()
             {
               Name = threadName ?? "Unknown",

@@ -21,7 +21,7 @@ public static class ConnectivityInfo
 
     // The cast assumes the registered system fiber is the concrete Fiber type; any other type
     // throws here.
-    Welbelio.Glow.Fiber.ConnectionInfo systemFiberConInf = ((Welbelio.Glow.Fiber.Fiber)Registry.SystemFiberMQ!).GetConnectionInfo(req.IgnoreSelfConnections);
+    Welbelio.Glow.Fiber.ConnectionInfo systemFiberConInf = Registry.SystemFiberMQ!.GetConnectionInfo(req.IgnoreSelfConnections);
 
     AddFiberConnections(fibers, systemFiberConInf);
 

@@ -475,7 +475,7 @@ sealed class AppFeatureFlagsService : IAppFeatureFlagsService
   {
     public int Default;
     public AppFeatureFlagInt AppFeatureFlag;
-    public new int Value { get => ((AppFeatureFlag<int, int>)this.AppFeatureFlag)._Value; set => ((AppFeatureFlag<int, int>)this.AppFeatureFlag)._Value = value; }
+    public new int Value { get => this.AppFeatureFlag._Value; set => this.AppFeatureFlag._Value = value; }
 
     public async override ValueTask SetValue(string value)
     {
@@ -484,7 +484,7 @@ sealed class AppFeatureFlagsService : IAppFeatureFlagsService
       // change handler runs only when the stored value really differs.
       var v = this.Value = value?.ParseToInt32(this.Default) ?? this.Default;
       if (old != v)
-        await ((AppFeatureFlag<int, int>)this.AppFeatureFlag).OnValueChangedAsync(old, v);
+        await this.AppFeatureFlag.OnValueChangedAsync(old, v);
     }
   }
 
@@ -492,14 +492,14 @@ sealed class AppFeatureFlagsService : IAppFeatureFlagsService
   {
     public bool Default;
     public AppFeatureFlagBool AppFeature;
-    public new bool Value { get => ((AppFeatureFlag<bool, bool>)this.AppFeature)._Value; set => ((AppFeatureFlag<bool, bool>)this.AppFeature)._Value = value; }
+    public new bool Value { get => this.AppFeature._Value; set => this.AppFeature._Value = value; }
 
     public async override ValueTask SetValue(string value)
     {
       var old = this.Value;
       var v = this.Value = value?.ParseToBool(this.Default) ?? this.Default;
       if (old != v)
-        await ((AppFeatureFlag<bool, bool>)this.AppFeature).OnValueChangedAsync(old, v);
+        await this.AppFeature.OnValueChangedAsync(old, v);
     }
   }
 
@@ -507,14 +507,14 @@ sealed class AppFeatureFlagsService : IAppFeatureFlagsService
   {
     public float Default;
     public AppFeatureFlagFloat AppFeature;
-    public new float Value { get => ((AppFeatureFlag<float, float>)this.AppFeature)._Value; set => ((AppFeatureFlag<float, float>)this.AppFeature)._Value = value; }
+    public new float Value { get => this.AppFeature._Value; set => this.AppFeature._Value = value; }
 
     public async override ValueTask SetValue(string value)
     {
       var old = this.Value;
       var v = this.Value = value?.ParseToFloat(this.Default) ?? this.Default;
       if (old != v)
-        await ((AppFeatureFlag<float, float>)this.AppFeature).OnValueChangedAsync(old, v);
+        await this.AppFeature.OnValueChangedAsync(old, v);
     }
   }
 
@@ -522,7 +522,7 @@ sealed class AppFeatureFlagsService : IAppFeatureFlagsService
   {
     public string Default;
     public AppFeatureFlagString AppFeature;
-    public new string Value { get => ((AppFeatureFlag<string, string>)this.AppFeature)._Value; set => ((AppFeatureFlag<string, string>)this.AppFeature)._Value = value; }
+    public new string Value { get => this.AppFeature._Value; set => this.AppFeature._Value = value; }
 
     public async override ValueTask SetValue(string value)
     {
@@ -530,7 +530,7 @@ sealed class AppFeatureFlagsService : IAppFeatureFlagsService
       // Strings are compared by content, so resending identical text raises no change event.
       var v = this.Value = value ?? this.Default;
       if (old != v)
-        await ((AppFeatureFlag<string, string>)this.AppFeature).OnValueChangedAsync(old, v);
+        await this.AppFeature.OnValueChangedAsync(old, v);
     }
   }
 
@@ -538,7 +538,7 @@ sealed class AppFeatureFlagsService : IAppFeatureFlagsService
   {
     public IReadOnlyList<IPAddress> Default;
     public AppFeatureFlagIPAddress AppFeature;
-    new public IReadOnlyList<IPAddress> Value { get => ((AppFeatureFlag<IReadOnlyList<IPAddress>, IReadOnlyList<IPAddress>>)this.AppFeature)._Value; set => ((AppFeatureFlag<IReadOnlyList<IPAddress>, IReadOnlyList<IPAddress>>)this.AppFeature)._Value = value; }
+    new public IReadOnlyList<IPAddress> Value { get => this.AppFeature._Value; set => this.AppFeature._Value = value; }
 
     public async override ValueTask SetValue(string value)
     {
@@ -550,7 +550,7 @@ sealed class AppFeatureFlagsService : IAppFeatureFlagsService
       // Lists are compared by reference. Each non-blank parse produces a new list, so such an
       // update always raises the change handler, even with the same addresses.
       if (old != this.Value)
-        await ((AppFeatureFlag<IReadOnlyList<IPAddress>, IReadOnlyList<IPAddress>>)this.AppFeature).OnValueChangedAsync(old, this.Value);
+        await this.AppFeature.OnValueChangedAsync(old, this.Value);
     }
 
     public static IReadOnlyList<IPAddress> GetIPAddressesFromString(string value)
@@ -579,7 +579,7 @@ sealed class AppFeatureFlagsService : IAppFeatureFlagsService
   {
     public IReadOnlyList<IPAddress> Default;
     public AppFeatureFlagIPAddressAllow AppFeature;
-    new public IReadOnlyList<IPAddress> Value { get => ((AppFeatureFlag<IReadOnlyList<IPAddress>, bool>)this.AppFeature)._Value; set => ((AppFeatureFlag<IReadOnlyList<IPAddress>, bool>)this.AppFeature)._Value = value; }
+    new public IReadOnlyList<IPAddress> Value { get => this.AppFeature._Value; set => this.AppFeature._Value = value; }
 
     public async override ValueTask SetValue(string value)
     {
@@ -590,7 +590,7 @@ sealed class AppFeatureFlagsService : IAppFeatureFlagsService
 
 
       if (old != this.Value)
-        await ((AppFeatureFlag<IReadOnlyList<IPAddress>, bool>)this.AppFeature).OnValueChangedAsync(old, this.Value);
+        await this.AppFeature.OnValueChangedAsync(old, this.Value);
     }
   }
 
@@ -598,14 +598,14 @@ sealed class AppFeatureFlagsService : IAppFeatureFlagsService
   {
     public string Default;
     public AppFeatureFlagJson AppFeature;
-    public new string Value { get => ((AppFeatureFlag<string, string>)this.AppFeature)._Value; set => ((AppFeatureFlag<string, string>)this.AppFeature)._Value = value; }
+    public new string Value { get => this.AppFeature._Value; set => this.AppFeature._Value = value; }
 
     public async override ValueTask SetValue(string value)
     {
       var old = this.Value;
       var v = this.Value = value ?? this.Default;
       if (old != v)
-        await ((AppFeatureFlag<string, string>)this.AppFeature).OnValueChangedAsync(old, v);
+        await this.AppFeature.OnValueChangedAsync(old, v);
     }
   }
 
@@ -613,7 +613,7 @@ sealed class AppFeatureFlagsService : IAppFeatureFlagsService
   {
     public int Default;
     public AppFeatureFlagPercentage AppFeature;
-    public new int Value { get => ((AppFeatureFlag<int, bool>)this.AppFeature)._Value; set => ((AppFeatureFlag<int, bool>)this.AppFeature)._Value = value; }
+    public new int Value { get => this.AppFeature._Value; set => this.AppFeature._Value = value; }
 
     public async override ValueTask SetValue(string value)
     {
@@ -621,14 +621,14 @@ sealed class AppFeatureFlagsService : IAppFeatureFlagsService
       // The percentage is stored as parsed, with no range check here.
       var v = this.Value = value?.ParseToInt32(this.Default) ?? this.Default;
       if (old != v)
-        await ((AppFeatureFlag<int, bool>)this.AppFeature).OnValueChangedAsync(old, v);
+        await this.AppFeature.OnValueChangedAsync(old, v);
     }
   }
 
   private class AppFeatureFlagInfoTrigger : AppFeatureFlagInfo
   {
     public AppFeatureFlagTrigger AppFeature;
-    public new DateTimeOffset Value { get => ((AppFeatureFlag<DateTimeOffset, DateTimeOffset>)this.AppFeature)._Value; set => ((AppFeatureFlag<DateTimeOffset, DateTimeOffset>)this.AppFeature)._Value = value; }
+    public new DateTimeOffset Value { get => this.AppFeature._Value; set => this.AppFeature._Value = value; }
 
     public async override ValueTask SetValue(string value)
     {
@@ -637,7 +637,7 @@ sealed class AppFeatureFlagsService : IAppFeatureFlagsService
       // ParseToDateTimeOffset returns for a null default.
       var v = this.Value = value.ParseToDateTimeOffset(null) ?? default;
       if (old != v)
-        await ((AppFeatureFlag<DateTimeOffset, DateTimeOffset>)this.AppFeature).OnValueChangedAsync(old, v);
+        await this.AppFeature.OnValueChangedAsync(old, v);
     }
   }
 }

@@ -66,7 +66,7 @@ internal sealed class SelfSupervisor
             bool tooMuch = false;
             // Percentage is truncated to an int before comparing, so 80.9% against a limit of 80
             // does not count as too much.
-            if (policy.MaxMemoryUsage > 0 && ((int)(((double)usage / (double)total) * 100)) > policy.MaxMemoryUsage)
+            if (policy.MaxMemoryUsage > 0 && ((int)(((double)usage / total) * 100)) > policy.MaxMemoryUsage)
                 tooMuch |= true;
             if (maxMemoryUsageAbsoluteSize.HasValue && maxMemoryUsageAbsoluteSize.Value > 0 && usage >= maxMemoryUsageAbsoluteSize.Value)
                 tooMuch |= true;
