@@ -194,6 +194,6 @@ public static class Helpers
     /// The zero value is excluded because HasFlag with zero is always true and would add a key for
     /// every action.
     /// </summary>
-    private static readonly Methods[] SDKMethodsValues = Enum.GetValues<Methods>().Where(m => (ulong)m != 0).ToArray();
+    private static readonly Methods[] SDKMethodsValues = Enum.GetValues<Methods>().Where(m => m != 0).ToArray();
 
 }
