@@ -164,7 +164,7 @@ namespace Welbelio.Glow.Base.Entities
                 {
                     flags |= CacheEntry.eFlags.ValueType_Number_Decimal;
                     BitcastNumber tmp = new BitcastNumber();
-                    tmp.DoubleValue = (double)valFloat;
+                    tmp.DoubleValue = valFloat;
                     ret.Value_Number = tmp.Int64Value;
                 }
                 else if (Value is double valDouble)
@@ -947,9 +947,9 @@ namespace Welbelio.Glow.Base.Entities
                 else if (typeof(TValue) == typeof(uint?))
                     return (TValue)(object?)(uint?)entry.Value_Number;
                 else if (typeof(TValue) == typeof(long))
-                    return (TValue)(object)(long)entry.Value_Number.Value;
+                    return (TValue)(object)entry.Value_Number.Value;
                 else if (typeof(TValue) == typeof(long?))
-                    return (TValue)(object?)(long?)entry.Value_Number;
+                    return (TValue)(object?)entry.Value_Number;
                 else if (typeof(TValue) == typeof(ulong))
                     return (TValue)(object)(ulong)entry.Value_Number.Value;
                 else if (typeof(TValue) == typeof(ulong?))
@@ -1199,7 +1199,7 @@ namespace Welbelio.Glow.Base.Entities
                 {
                     // Removes only if the cache still holds the exact object checked above; a
                     // newer entry written meanwhile is kept.
-                    if (localCache.TryGetValue(key, out var tmp) && (object)tmp == (object)entryObj)
+                    if (localCache.TryGetValue(key, out var tmp) && tmp == entryObj)
                     {
                         localCache.Remove(key);
                         AliveEntries.Remove(entry);
