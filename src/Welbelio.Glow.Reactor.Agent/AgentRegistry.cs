@@ -15,7 +15,7 @@ internal static class AgentRegistry
   /// active space.
   /// </summary>
   public static AgentRegistry.QuantumSpaceInfo ActiveQuantumSpace =>
-    AgentRegistry.QuantumSpaces.TryGetOrDefault(qSpaceId, (AgentRegistry.QuantumSpaceInfo) null);
+    AgentRegistry.QuantumSpaces.TryGetOrDefault(qSpaceId, null);
   public static readonly DictionaryTS<long, AgentRegistry.QuantumSpaceInfo> QuantumSpaces = new DictionaryTS<long, AgentRegistry.QuantumSpaceInfo>(true);
   public static readonly DictionaryTS<string, AgentRegistry.QuantumSpaceInfo> QuantumSpaces2 = new DictionaryTS<string, AgentRegistry.QuantumSpaceInfo>(true);
   public static long? SelectedQSpaceId = new long?();

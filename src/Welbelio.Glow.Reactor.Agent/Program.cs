@@ -208,8 +208,8 @@ internal sealed class Program
         var w = app.MainWindow;
         var m = w.MainMonitor;
         // 85% of the monitor work area, at least 350; e.g. 1920x1040 gives 1632x884.
-        var width = ((float) m.WorkArea.Width * 0.85f).ClampFloor(350);
-        var height = ((float) m.WorkArea.Height * 0.85f).ClampFloor(350);
+        var width = (m.WorkArea.Width * 0.85f).ClampFloor(350);
+        var height = (m.WorkArea.Height * 0.85f).ClampFloor(350);
 
         w.SetSize((int) width, (int) height).Center();
 
