@@ -56,7 +56,7 @@ namespace Welbelio.Glow.Reactor.Debugger
 
             IEnumerator<IFileInfo> IEnumerable<IFileInfo>.GetEnumerator()
             {
-                return ((IList<IFileInfo>)Array.Empty<IFileInfo>()).AsEnumerable()
+                return Array.Empty<IFileInfo>().AsEnumerable()
                 .GetEnumerator();
             }
 

@@ -104,7 +104,7 @@ namespace Welbelio.Glow.Reactor.Debugger
                         {
                             ConsoleWindowPtr = WindowsNativeConsole.GetConsoleWindow();
                             WindowsNativeConsole.ShowWindow(
-                                (IntPtr)ConsoleWindowPtr,
+                                ConsoleWindowPtr,
                                 WindowsNativeConsole.SW_HIDE
                             );
 
@@ -133,7 +133,7 @@ namespace Welbelio.Glow.Reactor.Debugger
                 try
                 {
                     WindowsNativeConsole.ShowWindow(
-                        (IntPtr)ConsoleWindowPtr,
+                        ConsoleWindowPtr,
                         WindowsNativeConsole.SW_SHOW
                     );
 
