@@ -904,8 +904,7 @@ namespace Welbelio.Glow.Firefly
 				//
 				try
 				{
-					var mem = (ulong)await EnvironmentEx.GetProcessMemoryUsageAsync();
-					var vmBytes = mem;
+					var vmBytes = (ulong)await EnvironmentEx.GetProcessMemoryUsageAsync();
 					req.Entity_MemoryUsed_MB = (uint)((vmBytes / 1048576UL).Clamp(0UL, uint.MaxValue));
 				}
 				catch { /* ignore */ }
