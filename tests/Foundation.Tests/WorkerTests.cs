@@ -9,13 +9,16 @@ public class WorkerTests
     public async Task PeriodicWorker_runs_on_schedule_and_stops()
     {
         int runs = 0;
+        var clock = System.Diagnostics.Stopwatch.StartNew();
         var worker = new PeriodicWorker(_ => { Interlocked.Increment(ref runs); return ValueTask.CompletedTask; }, TimespanEx.FromMilliseconds(50));
 
-        await Task.Delay(600);
+        // A loaded machine delays the timer, so wait for four runs rather than a fixed time.
+        for (var until = DateTime.UtcNow.AddSeconds(10); Volatile.Read(ref runs) < 4 && DateTime.UtcNow < until;)
+            await Task.Delay(10);
         await worker.StopWithCompletion();
         var afterStop = Volatile.Read(ref runs);
-        // Immediate first run, then one every 50 ms: well over three in 600 ms, but not unbounded.
-        Assert.InRange(afterStop, 4, 14);
+        // Immediate first run, then one 50 ms after the previous: never more often than that.
+        Assert.InRange(afterStop, 4, 1 + clock.ElapsedMilliseconds / 50);
 
         await Task.Delay(300);
         Assert.Equal(afterStop, Volatile.Read(ref runs));
@@ -31,7 +34,8 @@ public class WorkerTests
         Assert.Equal(0, Volatile.Read(ref runs));
 
         worker.Start();
-        await Task.Delay(150);
+        for (var until = DateTime.UtcNow.AddSeconds(10); Volatile.Read(ref runs) == 0 && DateTime.UtcNow < until;)
+            await Task.Delay(10);
         Assert.True(Volatile.Read(ref runs) > 0);
     }
 

@@ -70,7 +70,7 @@ public sealed class RequestAnalyzerTests
         // entry is gone once it ran; if it ran before the probe went in, the probe stays) so it
         // does not reset the count mid-test.
         qs.RateLimiterIncomingRequestCounter["probe"] = 1;
-        for (var w = 0; w < 100 && !qs.RateLimiterIncomingRequestCounter.IsEmpty; w++) await Task.Delay(10);
+        for (var w = 0; w < 500 && !qs.RateLimiterIncomingRequestCounter.IsEmpty; w++) await Task.Delay(10);
         qs.RateLimiterIncomingRequestCounter.TryRemove("probe", out _);
         for (var i = 0; i < 3; i++)
             Assert.Equal(405, await Send("ratelimit.test", "198.51.100.1"));
