@@ -101,9 +101,9 @@ public sealed class ClientRequestTests(BrokerFixture broker)
         var protocol = new Welbelio.SPChannel.Protocol(Protocol.Name, Protocol.Version, Protocol.Types);
         using var inner = new ClientConnection("tests", BrokerFixture.QuantumSpaceId, null, new TunnelConnection(false, tunnel, protocol), "inner-" + id, "Test");
         Assert.True(await inner.StartConnection().WaitAsync(Wait), inner.LastConnectionErrorMessage);
-        // both ends leave the negotiation about 100 ms after its last message (later on a loaded machine); a request sent over
-        // the tunnel before the broker's end is open is dropped (the consumer would only recover on
-        // its next periodic restore, seconds later)
+        // both ends leave the negotiation about 100 ms after its last message (later on a loaded
+        // machine); a request sent over the tunnel before the broker's end is open is dropped (the
+        // consumer would only recover on its next periodic restore, seconds later)
         await Task.Delay(1000);
 
         // the client behind the tunnel consumes what a socket client publishes
