@@ -1,4 +1,6 @@
+using System.Diagnostics;
 using Welbelio;
+using Welbelio.Glow.API.Internal.Lighthouse.Timeline;
 using Welbelio.Glow.Base.Entities.Firefly;
 using Welbelio.Glow.SDK.HologramDescriptors;
 using Welbelio.SPChannel;
@@ -7,14 +9,15 @@ using Xunit;
 using qSpaceManagement = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement;
 using Hail = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Hail;
 using GetHologram = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.GetHologram;
+using GetEvents = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Timeline.GetEvents;
 using KFiber = Welbelio.Glow.Fiber.Kaleidoscope.Fiber;
 
 namespace Lighthouse.Tests;
 
 /// <summary>
 /// The Deployer pushing the example service's hologram (compiled by the Hologram compiler from the example's
-/// .pgproject) through Lighthouse's deploy channel, then a Firefly's side of the deployment as
-/// Firefly and its SrvHost take it over the bus: the hail flags the new hologram,
+/// .pgproject in a git checkout) through Lighthouse's deploy channel, its entry in the space's timeline, then a
+/// Firefly's side of the deployment as Firefly and its SrvHost take it over the bus: the hail flags the new hologram,
 /// GetHologram hands it out, and the file bus serves every file of its build (small files inline,
 /// large ones as a stream).
 /// </summary>
@@ -32,9 +35,11 @@ public sealed class DeployTests(LighthouseFixture fx)
         var created = await ((CommonRPCChannelBase)admin.MainChannel).SendRequestAsync<qSpaceManagement.Create.Response>(
             new qSpaceManagement.Create.Request { qSpaceName = space, Type = Welbelio.Glow.SDK.QuantumSpaceTypes.Development }, MessagePriority.HighPriority).AsTask().WaitAsync(TimeSpan.FromSeconds(30));
         Assert.True(created.IsSuccess, created.Message);
-        admin.Dispose();
 
-        // the example's .pgproject, its build pointed at the example assembly built beside the tests
+        // the example's .pgproject, its build pointed at the example assembly built beside the tests, in a git checkout
+        Git(tmp, "init -q -b main");
+        Git(tmp, "-c user.name=tests -c user.email=tests@test.local commit -q --allow-empty -m deploy");
+        var commit = Git(tmp, "rev-parse HEAD");
         var hologramFile = await Glow.Tests.ExampleHologram.CompileAsync(tmp);
         var binDir = Path.Combine(tmp, "bin");
 
@@ -44,6 +49,15 @@ public sealed class DeployTests(LighthouseFixture fx)
         Assert.Equal(0, code);
         var deployed = Welbelio.Glow.Lighthouse.Registry.QuantumSpaces.Values.Single(q => q.Name == space);
         Assert.NotEqual(0, deployed.DeploymentId ?? 0);
+
+        // the deployment's entry in the space's timeline, as Blaze asks for it, carries the branch and
+        // commit its text names ({meta:holoId.Git_Branch}, {meta:holoId.Git_CommitId^16})
+        var timeline = await ((CommonRPCChannelBase)admin.MainChannel).SendRequestAsync<GetEvents.Response>(
+            new GetEvents.Request { QuantumSpaceId = deployed.Id, Count = 50 }, MessagePriority.HighPriority).AsTask().WaitAsync(TimeSpan.FromSeconds(30));
+        admin.Dispose();
+        var holoId = timeline.TimelineEvents.Single(e => e.Message == eMessages.user_deployed_hologram_to_quantum_space_v2).Values.Single(v => v.k == "holoId");
+        var git = holoId.d?.FromJSON<Dictionary<string, string>>();
+        Assert.Equal(("main", commit), (git?["Git_Branch"], git?["Git_CommitId"]));
 
         // a Firefly that holds no deployment of the space yet
         using var fiber = new KFiber("Glow.System", 0, Welbelio.Glow.API.Internal.Fiber.FiberProtocol.Types, "FF-deploytests-" + space, "Firefly",
@@ -72,5 +86,14 @@ public sealed class DeployTests(LighthouseFixture fx)
             .WaitAsync(TimeSpan.FromSeconds(60)), "file sync failed");
         foreach (var name in Directory.GetFiles(binDir).Select(Path.GetFileName))
             Assert.Equal(await File.ReadAllBytesAsync(Path.Combine(binDir, name!)), await File.ReadAllBytesAsync(Path.Combine(filesDir, name!)));
+    }
+
+    static string Git(string dir, string arguments)
+    {
+        using var git = Process.Start(new ProcessStartInfo("git", arguments) { WorkingDirectory = dir, RedirectStandardOutput = true })!;
+        var output = git.StandardOutput.ReadToEnd();
+        git.WaitForExit();
+        Assert.Equal(0, git.ExitCode);
+        return output.Trim();
     }
 }

@@ -126,7 +126,7 @@ internal sealed partial class mainChannel : IDisposable {
 				msg = eMessages.certificate_renewed;
 			await Helpers.SubmitTimelineEntry(null, user.Id, msg)
 				.WithValue_User(nameof(user), user)
-				.WithValue("cert", req.Name, new { cert.IsLetsEncrypt, cert.Fingerprint, Expires = cert.NotAfter }.ToJSON(removeNulls: false, removeEmpty: true, indent: true, ignoreDefault: false))
+				.WithValue("cert", req.Name, new { cert.Domains, cert.IsLetsEncrypt, cert.Fingerprint, Expires = cert.NotAfter }.ToJSON(removeNulls: false, removeEmpty: true, indent: true, ignoreDefault: false))
 				.WithChangeSet(changeset_Before, cert)
 				.SubmitAsync(Registry.DB_Master);
 			return new CertAddEdit.Response { IsSuccess = true };

@@ -215,7 +215,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                     .WithValue_QuantumSpace("qspace", qSpace)
                     .WithValue("scheduleId", scheduleId.ToStringInvariant())
                     .WithValue("bucket", $"{(queue.ServiceName != null ? queue.ServiceName + ":" : null)}{queue.QueueName}")
-                    .WithValue("id", req.FSMId.ToStringInvariant())
+                    .WithValue("fsmId", req.FSMId.ToStringInvariant())
                     .ForDeploymentId(qSpace.DeploymentId)
                     .SubmitAsync(Registry.DB_Master);
 

@@ -299,7 +299,7 @@ internal sealed partial class qSpaceChannel
                 .WithValue_User("user", User)
                 .WithValue_QuantumSpace("qspace", qSpace)
                 .WithValue("depId", deployment.Id.ToStringInvariant())
-                .WithValue("holoId", holoRow.Id.ToStringInvariant())
+                .WithValue("holoId", holoRow.Id.ToStringInvariant(), new { holoRow.Git_Branch, holoRow.Git_CommitId }.ToJSON())
                 .ForHologram(holoRow.Id)
                 .ForDeploymentId(deployment.Id)
                 .SubmitAsync(Registry.DB_Master).ConfigureAwait(false);

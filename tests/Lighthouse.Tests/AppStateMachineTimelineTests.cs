@@ -1,0 +1,64 @@
+using Welbelio;
+using Welbelio.Glow.API.Internal.Lighthouse.Timeline;
+using Welbelio.Glow.Base.Blaze.ViewModels;
+using Welbelio.Glow.Base.Blaze.ViewModels.Components;
+using Welbelio.Glow.Base.Blaze.ViewModels.Components.AppStateMachines;
+using Welbelio.SPChannel;
+using Welbelio.SPChannel.Channels;
+using Xunit;
+using CancelFSM = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.CancelFSM;
+using DeleteFSM = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.DeleteFSM;
+
+namespace Lighthouse.Tests;
+
+public sealed partial class PrismRoutingTests
+{
+    [Fact]
+    public async Task AppStateMachine_cancel_and_delete_name_the_machine_in_Blazes_timeline()
+    {
+        // two machines of the service, run to their end (cancelling a completed machine is accepted, as a no-op)
+        var cancelled = await AppsAsync<Guid>("CreateMachine");
+        var deleted = await AppsAsync<Guid>("CreateMachine");
+        foreach (var id in new[] { cancelled, deleted })
+            for (var until = DateTime.UtcNow.AddSeconds(30); await AppsAsync<string>("MachineState?id=" + id) != "Done"; await Task.Delay(500))
+                Assert.True(DateTime.UtcNow < until, $"machine {id} did not finish");
+
+        var (space, _) = await appsSpace!;
+        var qs = Welbelio.Glow.Lighthouse.Registry.QuantumSpaces2.TryGetOrDefault(space, null)!;
+        await using var admin = await fx.LoginAsAdminAsync();
+        var blaze = new BlazeChannel(admin.MainChannel, await BusTests.OpenQuantumSpaceChannelAsync(admin, qs.Id));
+
+        // as Blaze's state machine inspector does: it loads the machine, and so its bucket, then cancels or deletes it
+        async Task<long> bucketOf(Guid id)
+        {
+            var inspector = new AppStateMachineInspectorViewModel(null!, blaze, qs.Id) { FSMId = id };
+            await inspector.Load();
+            return inspector.BucketId;
+        }
+        var cancel = await blaze.SendRequestAsync<CancelFSM.Response>(new CancelFSM.Request { BucketId = await bucketOf(cancelled), FSMId = cancelled });
+        Assert.True(cancel.IsSuccess, cancel.Message);
+        var delete = await blaze.SendRequestAsync<DeleteFSM.Response>(new DeleteFSM.Request { BucketId = await bucketOf(deleted), FSMId = deleted });
+        Assert.True(delete.IsSuccess, delete.Message);
+
+        // the space's timeline in Blaze names each machine by its id
+        var timeline = new TimelineViewerViewModel(null!, blaze) { QuantumSpaceId = qs.Id };
+        await timeline.Reload();
+        Assert.Contains(timeline.Items_Filtered, e => e.Action == TimelineEventAction.Canceled && e.Text!.Contains($"#{cancelled} from bucket"));
+        Assert.Contains(timeline.Items_Filtered, e => e.Action == TimelineEventAction.Removed && e.Text!.Contains($"#{deleted} from bucket"));
+    }
+
+    /// <summary>Blaze's channel as its ConnectionManager is one: requests go to the space's channel, system requests to the main one.</summary>
+    sealed class BlazeChannel(CommonRPCChannel main, CommonRPCChannel space) : IChannel
+    {
+        public ValueTask<T> SendRequestAsync<T>(object request, TimespanEx? Timeout = null, CancellationToken cancellationToken = default, CommonRPCChannel.OnRequestProgressReceivedDelegate? progressReportCB = null) where T : class
+            => space.SendRequestAsync<T>(request, Timeout ?? TimespanEx.FromSeconds(30), cancellationToken, progressReportCB: progressReportCB)!;
+        public ValueTask<T> SendSystemRequestAsync<T>(object request, TimespanEx? Timeout = null, CancellationToken cancellationToken = default, CommonRPCChannel.OnRequestProgressReceivedDelegate? progressReportCB = null) where T : class
+            => main.SendRequestAsync<T>(request, Timeout ?? TimespanEx.FromSeconds(30), cancellationToken, progressReportCB: progressReportCB)!;
+        public Task<C> CreateNewChannelAsync<C>(object Request, TimespanEx? Timeout = null, CancellationToken cancellationToken = default, ISerializer? NewChannelSerializer = null, AsyncRef<int> ErrorCode = null!, AsyncRef<string> ErrorMessage = null!) where C : Channel, new()
+            => throw new NotSupportedException();
+        public Task<C> CreateNewSystemChannelAsync<C>(object Request, TimespanEx? Timeout = null, CancellationToken cancellationToken = default, ISerializer? NewChannelSerializer = null, AsyncRef<int> ErrorCode = null!, AsyncRef<string> ErrorMessage = null!) where C : Channel, new()
+            => throw new NotSupportedException();
+        public void AddListener(IChannelEventListener listener) { }
+        public void RemoveListener(IChannelEventListener listener) { }
+    }
+}
