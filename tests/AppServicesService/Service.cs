@@ -4,15 +4,17 @@ using Welbelio.Glow.SDK.Firefly;
 
 namespace AppServicesService;
 
-public enum Flow { Start, Done }
+public enum Flow { Start, Done, Wait }
 
-/// <summary>Moves a machine from Start to Done.</summary>
+/// <summary>Moves a machine from Start to Done; a Wait step runs until the service stops.</summary>
 public sealed class FlowWorker : IAppStateMachineWorker<Flow>
 {
     public async Task Run(IAppStateMachineExecutionContext<Flow> context, Flow state, Flow fromState, CancellationToken cancellationToken)
     {
         if (state == Flow.Start)
             await context.CompleteAsync(Flow.Done, cancellationToken);
+        else if (state == Flow.Wait)
+            await Task.Delay(Timeout.Infinite, cancellationToken);
     }
 }
 
@@ -45,6 +47,10 @@ public sealed class AppsModule : FireflyModule
     [Action(Methods.GET)]
     public async Task<Guid> CreateMachine()
         => (await AppStateMachineService.CreateAsync(Flow.Start, CancellationToken.None)).StateMachineId;
+
+    [Action(Methods.GET)]
+    public async Task<Guid> CreateWaitingMachine()
+        => (await AppStateMachineService.CreateAsync(Flow.Wait, CancellationToken.None)).StateMachineId;
 
     [Action(Methods.GET)]
     public async Task<string?> MachineState(Guid id)

@@ -3,11 +3,13 @@ using Welbelio.Glow.API.Internal.Lighthouse.Timeline;
 using Welbelio.Glow.Base.Blaze.ViewModels;
 using Welbelio.Glow.Base.Blaze.ViewModels.Components;
 using Welbelio.Glow.Base.Blaze.ViewModels.Components.AppStateMachines;
+using Welbelio.Glow.SDK;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
 using Xunit;
 using CancelFSM = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.CancelFSM;
 using DeleteFSM = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.DeleteFSM;
+using PurgeFSMs = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.Purge;
 
 namespace Lighthouse.Tests;
 
@@ -45,6 +47,25 @@ public sealed partial class PrismRoutingTests
         await timeline.Reload();
         Assert.Contains(timeline.Items_Filtered, e => e.Action == TimelineEventAction.Canceled && e.Text!.Contains($"#{cancelled} from bucket"));
         Assert.Contains(timeline.Items_Filtered, e => e.Action == TimelineEventAction.Removed && e.Text!.Contains($"#{deleted} from bucket"));
+    }
+
+    [Fact]
+    public async Task AppStateMachine_that_has_not_ended_is_Running_and_kept_by_a_purge_that_leaves_Running_out()
+    {
+        var live = await AppsAsync<Guid>("CreateWaitingMachine");
+        var (space, _) = await appsSpace!;
+        var qs = Welbelio.Glow.Lighthouse.Registry.QuantumSpaces2.TryGetOrDefault(space, null)!;
+        await using var admin = await fx.LoginAsAdminAsync();
+        var blaze = new BlazeChannel(admin.MainChannel, await BusTests.OpenQuantumSpaceChannelAsync(admin, qs.Id));
+        var inspector = new AppStateMachineInspectorViewModel(null!, blaze, qs.Id) { FSMId = live };
+        await inspector.Load();
+
+        // the purge page's default rules: Completed, Faulted and Canceled, Running left out
+        var purge = await blaze.SendRequestAsync<PurgeFSMs.Response>(new PurgeFSMs.Request { BucketId = inspector.BucketId, Filter_Completed = true, Filter_Faulted = true, Filter_Canceled = true });
+        Assert.True(purge.IsSuccess, purge.Message);
+
+        await inspector.Load();
+        Assert.Equal(AppStateMachineStates.Running, inspector.State);
     }
 
     /// <summary>Blaze's channel as its ConnectionManager is one: requests go to the space's channel, system requests to the main one.</summary>

@@ -178,7 +178,7 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.App.DistributedFSM
 
                 dbFSM.ParentRayId = req.ParentRayId?.ToString();
                 dbFSM.RayId = req.RayId.ToString();
-                dbFSM.State = AppStateMachineStates.Pending;
+                dbFSM.State = AppStateMachineStates.Running;
                 dbFSM.Description = req.Description?.Clamp(AppFSMMachine.MaxLength_Description);
                 dbFSM.AddedAtTicks = now.Ticks;
                 dbFSM.EditAtTicks = now.Ticks;
