@@ -40,15 +40,13 @@ public sealed class ServiceFixture : IAsyncLifetime
         Directory.CreateDirectory(TempPath);
         Welbelio.Glow.Base.MsgPack.Resolvers.RegisterResolvers();
 
-        // hologram (builds the example into its bin/Release/glow through the .pgproject's build command)
-        var exampleDir = FindExampleDir();
+        // hologram (the example built beside the tests, copied to <tmp>/bin: Lighthouse.Tests' Deployer builds the example's own folder at the same time)
         var compilerDll = Path.Combine(AppContext.BaseDirectory, "Welbelio.Glow.Hologram.Compiler.dll");
-        var (code, output) = await RunAsync("dotnet", [compilerDll, Path.Combine(exampleDir, "ExampleService.pgproject"), HologramPath, "Release"], exampleDir, TimeSpan.FromMinutes(4));
+        var (code, output) = await RunAsync("dotnet", [compilerDll, await Glow.Tests.ExampleHologram.WriteProjectAsync(TempPath), HologramPath, "Release"], TempPath, TimeSpan.FromMinutes(4));
         Assert.True(code == 0 && File.Exists(HologramPath), $"Hologram compiler failed ({code}):\n{output}");
         HologramBytes = await File.ReadAllBytesAsync(HologramPath);
         Hologram = (await HologramTools.DeserializeAsync(HologramBytes, null, null, true))!;
-        ServiceFilesDir = Path.Combine(exampleDir, "bin", "Release", "glow");
-        Assert.True(File.Exists(Path.Combine(ServiceFilesDir, "ExampleService.dll")), "example service was not built into " + ServiceFilesDir);
+        ServiceFilesDir = Path.Combine(TempPath, "bin");
 
         // kaleidoscope
         Port = GetFreePortPair();
@@ -243,21 +241,6 @@ public sealed class ServiceFixture : IAsyncLifetime
             cts.Cancel();
         }
     }
-
-    static string FindExampleDir()
-    {
-        for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
-        {
-            var candidate = Path.Combine(dir.FullName, "examples", "ExampleService");
-            if (File.Exists(Path.Combine(candidate, "ExampleService.pgproject"))) return candidate;
-        }
-        // artifacts output (WB_SLOT) lives outside the tree
-        var fromSource = Path.GetFullPath(Path.Combine(SourceDir(), "..", "..", "examples", "ExampleService"));
-        Assert.True(Directory.Exists(fromSource), "examples/ExampleService not found");
-        return fromSource;
-    }
-
-    static string SourceDir([System.Runtime.CompilerServices.CallerFilePath] string path = "") => Path.GetDirectoryName(path)!;
 
     public static async Task<(int code, string output)> RunAsync(string file, string[] args, string workDir, TimeSpan timeout)
     {

@@ -9,6 +9,7 @@ using Welbelio.SPChannel.Channels;
 using Xunit;
 using CancelFSM = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.CancelFSM;
 using DeleteFSM = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.DeleteFSM;
+using AppOverviewViewModel = Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.App.MainViewModel;
 using PurgeFSMs = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.App.AppStateMachines.Purge;
 
 namespace Lighthouse.Tests;
@@ -66,6 +67,22 @@ public sealed partial class PrismRoutingTests
 
         await inspector.Load();
         Assert.Equal(AppStateMachineStates.Running, inspector.State);
+    }
+
+    [Fact]
+    public async Task App_overview_counts_the_spaces_state_machine_buckets_not_their_machines()
+    {
+        // two machines in the service's one bucket, run to their end
+        foreach (var id in new[] { await AppsAsync<Guid>("CreateMachine"), await AppsAsync<Guid>("CreateMachine") })
+            for (var until = DateTime.UtcNow.AddSeconds(30); await AppsAsync<string>("MachineState?id=" + id) != "Done"; await Task.Delay(500))
+                Assert.True(DateTime.UtcNow < until, $"machine {id} did not finish");
+
+        var (space, _) = await appsSpace!;
+        var qs = Welbelio.Glow.Lighthouse.Registry.QuantumSpaces2.TryGetOrDefault(space, null)!;
+        await using var admin = await fx.LoginAsAdminAsync();
+        var overview = new AppOverviewViewModel(null!, new BlazeChannel(admin.MainChannel, await BusTests.OpenQuantumSpaceChannelAsync(admin, qs.Id)), qs.Id);
+        await overview.LoadDashboardDataAsync();
+        Assert.Equal("State-Machine Buckets (1)", overview.mainChart_labels[4]);
     }
 
     /// <summary>Blaze's channel as its ConnectionManager is one: requests go to the space's channel, system requests to the main one.</summary>

@@ -292,7 +292,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 
             var mutexCountTask = CountAppMutexesAsync(_qSpaceId);
             var featureFlagCountTask = CountAppFeatureFlagsAsync(_qSpaceId);
-            var fsmCountTask = CountAppFSMMachineStatesAsync(slotId);
+            var fsmCountTask = CountAppFSMBucketsAsync(slotId);
 
             var jobStateCountTask_Pending  = CountAppJobsInStateAsync(slotId, AppJobStates.Pending);
             var jobStateCountTask_Faulted  = CountAppJobsInStateAsync(slotId, AppJobStates.Faulted);

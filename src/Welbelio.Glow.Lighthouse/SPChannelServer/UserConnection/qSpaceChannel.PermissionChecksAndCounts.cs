@@ -459,6 +459,15 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
         return await q.CountAsync();
     }
 
+    internal static async Task<int> CountAppFSMBucketsAsync(int slotId)
+    {
+        await using var db = Registry.DB_AppData.GetDB();
+
+        var q = db.GetAppFSMBuckets(slotId).Take(999).Cacheable();
+
+        return await q.CountAsync();
+    }
+
     internal static async Task<int> CountAppFSMMachineStatesAsync(int slotId)
     {
         await using var db = Registry.DB_AppData.GetDB();
