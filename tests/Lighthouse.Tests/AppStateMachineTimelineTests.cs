@@ -22,9 +22,7 @@ public sealed partial class PrismRoutingTests
         // two machines of the service, run to their end (cancelling a completed machine is accepted, as a no-op)
         var cancelled = await AppsAsync<Guid>("CreateMachine");
         var deleted = await AppsAsync<Guid>("CreateMachine");
-        foreach (var id in new[] { cancelled, deleted })
-            for (var until = DateTime.UtcNow.AddSeconds(30); await AppsAsync<string>("MachineState?id=" + id) != "Done"; await Task.Delay(500))
-                Assert.True(DateTime.UtcNow < until, $"machine {id} did not finish");
+        await RunToDoneAsync(cancelled, deleted);
 
         var (space, _) = await appsSpace!;
         var qs = Welbelio.Glow.Lighthouse.Registry.QuantumSpaces2.TryGetOrDefault(space, null)!;
@@ -73,9 +71,7 @@ public sealed partial class PrismRoutingTests
     public async Task App_overview_counts_the_spaces_state_machine_buckets_not_their_machines()
     {
         // two machines in the service's one bucket, run to their end
-        foreach (var id in new[] { await AppsAsync<Guid>("CreateMachine"), await AppsAsync<Guid>("CreateMachine") })
-            for (var until = DateTime.UtcNow.AddSeconds(30); await AppsAsync<string>("MachineState?id=" + id) != "Done"; await Task.Delay(500))
-                Assert.True(DateTime.UtcNow < until, $"machine {id} did not finish");
+        await RunToDoneAsync(await AppsAsync<Guid>("CreateMachine"), await AppsAsync<Guid>("CreateMachine"));
 
         var (space, _) = await appsSpace!;
         var qs = Welbelio.Glow.Lighthouse.Registry.QuantumSpaces2.TryGetOrDefault(space, null)!;
@@ -83,6 +79,14 @@ public sealed partial class PrismRoutingTests
         var overview = new AppOverviewViewModel(null!, new BlazeChannel(admin.MainChannel, await BusTests.OpenQuantumSpaceChannelAsync(admin, qs.Id)), qs.Id);
         await overview.LoadDashboardDataAsync();
         Assert.Equal("State-Machine Buckets (1)", overview.mainChart_labels[4]);
+    }
+
+    /// <summary>Waits until each machine's state is Done.</summary>
+    async Task RunToDoneAsync(params Guid[] ids)
+    {
+        foreach (var id in ids)
+            for (var until = DateTime.UtcNow.AddSeconds(30); await AppsAsync<string>("MachineState?id=" + id) != "Done"; await Task.Delay(500))
+                Assert.True(DateTime.UtcNow < until, $"machine {id} did not finish");
     }
 
     /// <summary>Blaze's channel as its ConnectionManager is one: requests go to the space's channel, system requests to the main one.</summary>
