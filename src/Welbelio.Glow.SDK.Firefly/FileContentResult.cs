@@ -70,7 +70,7 @@ namespace Welbelio.Glow.SDK.Firefly
         /// <param name="contentType">The content type (MIME type).</param>
         /// <param name="fileName">The file name.</param>
         public FileContentResult(byte[] buffer, string? contentType, string fileName)
-            : base(buffer, contentType)
+            : base(buffer, contentType ?? (fileName != null ? MimeTypes.GetMimeType(fileName, "application/octet-stream") : null))
         {
             // A null file name still yields a bare "attachment" disposition.
             this.WithFileName(fileName);
@@ -79,7 +79,7 @@ namespace Welbelio.Glow.SDK.Firefly
         /// <summary>Initializes a new instance of the <see cref="FileContentResult"/> using specified file path, with automatic content type calculation.</summary>
         /// <param name="FilePath">The path to the file to use for response.</param>
         public static explicit operator FileContentResult(string FilePath)
-            => new(FilePath, null);
+            => new(FilePath);
 
         /// <summary>Initializes a new instance of the <see cref="FileContentResult"/> using a content tuple (file path, content type).</summary>
         /// <param name="tuple">A <see cref="ValueTuple{string,string}"/> containing the <paramref name="filePath"/>, and <paramref name="contentType"/>.</param>
