@@ -19,7 +19,7 @@ namespace Welbelio.Glow.SDK.Firefly
         /// The file is opened only on first access and the same stream is reused afterwards; shared
         /// read lets other readers open the file meanwhile.
         /// </summary>
-        public override Stream Stream => fs ??= new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
+        public override Stream Stream => FilePath == null ? base.Stream : (fs ??= new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read));
 
         //---
 
@@ -76,7 +76,7 @@ namespace Welbelio.Glow.SDK.Firefly
         /// <summary>Initializes a new instance of the <see cref="FileStreamResult"/> using specified file path, with automatic content type calculation.</summary>
         /// <param name="FilePath">The path to the file to use for response.</param>
         public static explicit operator FileStreamResult(string FilePath)
-            => new(FilePath, null);
+            => new(FilePath);
 
         /// <summary>Initializes a new instance of the <see cref="FileStreamResult"/> using a content tuple (file path, content type).</summary>
         /// <param name="tuple">A <see cref="ValueTuple{string,string}"/> containing the <paramref name="filePath"/>, and <paramref name="contentType"/>.</param>
