@@ -235,11 +235,11 @@ namespace Welbelio.Glow.SDK.Firefly
         /// Starts a trace activity.
         /// </summary>
         public Activity? StartTraceActivity(string name)
-            => _StartActivity!(name, ActivityKind.Internal, _PhotonId);
+            => _StartActivity?.Invoke(name, ActivityKind.Internal, _PhotonId);
         /// <summary>
         /// Starts a trace activity.
         /// </summary>
         public Activity? StartTraceActivity(string name, ActivityKind kind)
-            => _StartActivity!(name, kind, _PhotonId);
+            => _StartActivity?.Invoke(name, kind, _PhotonId);
     }
 }
