@@ -1494,7 +1494,7 @@ namespace Welbelio.Glow.Base.Entities
         Task IDistributedCache.SetAsync(string key, byte[] value, DistributedCacheEntryOptions options, CancellationToken token)
         {
             return AddOrUpdate("default", key, value, token, GlowAppScope.QuantumSpaceScope)
-                .WithAbsoluteExpiration(options?.AbsoluteExpirationRelativeToNow)
+                .WithAbsoluteExpiration(options?.AbsoluteExpirationRelativeToNow ?? (options?.AbsoluteExpiration - DateTimeOffset.UtcNow))
                 .WithSlidingExpiration(options?.SlidingExpiration)
                 .ApplyAsync();
         }
