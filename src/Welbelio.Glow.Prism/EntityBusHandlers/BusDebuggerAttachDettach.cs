@@ -95,9 +95,20 @@ public static class BusDebuggerAttachDettach
   else
   {
    // Detaching an unknown service still succeeds, and its schema is cleared either way.
-   qspace.AttachedDebuggerServices?.Remove(serviceName);
+   var detachList = qspace.AttachedDebuggerServices;
+   if (detachList is not null)
+   {
+    lock (detachList)
+    {
+     detachList.Remove(serviceName);
+     qspace.HasAttachedDebuggerServices = detachList.Count > 0;
+    }
+   }
+   else
+   {
+    qspace.HasAttachedDebuggerServices = false;
+   }
    qspace.RESTHookRouter?.SetSchema(serviceName, 0, 0, null);
-   qspace.HasAttachedDebuggerServices = qspace.AttachedDebuggerServices?.Count > 0;
    return new DebuggerAttachDettach.Response()
    {
     IsSuccess = true,
