@@ -154,7 +154,7 @@ internal static class LighthouseHail {
                     }
                     rsp.QuantumSpaces ??= [];
 
-                    // Set before any space is touched. Nothing in this method clears it again.
+                    // Set before any space is touched. Cleared again when the run ends.
                     IsDeployingNewVersion = true;
 
                     ApplyAnomalyDetectorSettings(Registry.AnomalyDetection_CPU, rsp.MaLi_AnomalyDetector_CPU_Threshold, rsp.MaLi_AnomalyDetector_CPU_Sensitivity);
@@ -445,6 +445,7 @@ internal static class LighthouseHail {
             // Runs on every exit path and completes each waiter with true whether or not the hail
             // applied anything. A HailAsync result tells the caller that a run ended, not that it
             // succeeded. Entries from Hail carry no completion source and are skipped.
+            IsDeployingNewVersion = false;
             requests.ForEach(req => req.responseTCS?.TrySetResult(true));
         }
     }
