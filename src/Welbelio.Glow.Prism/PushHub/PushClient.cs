@@ -160,6 +160,8 @@ namespace Welbelio.Glow.Prism.PushHub
         {
             var QuantumSpace = this.QuantumSpace;
 
+            IsRegistered = false;
+
             QuantumSpace.RemovePushHubConnectedClient(this.ClientId);
 
             PushClientGroupKey key = new(Registered_Service,null);
