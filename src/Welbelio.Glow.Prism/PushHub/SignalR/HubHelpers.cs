@@ -100,6 +100,7 @@ namespace Welbelio.Glow.Prism.PushHub.SignalR
                     Task.Run(async () =>
                     {
                         var pr_writer = channelRet.Writer;
+                        Exception? error = null;
                         try
                         {
                             var buffer = new byte[32 * 1024];
@@ -109,7 +110,7 @@ namespace Welbelio.Glow.Prism.PushHub.SignalR
                                 {
                                     // Stop once cancellation is requested, even if the stream
                                     // still has data.
-                                    if (cancellationToken.IsCancellationRequested) break;
+                                    cancellationToken.ThrowIfCancellationRequested();
                                     var read = await stream.ReadAsync(buffer, 0, buffer.Length, cancellationToken);
                                     if (read <= 0) break;
 
@@ -123,14 +124,22 @@ namespace Welbelio.Glow.Prism.PushHub.SignalR
                                 }
                             }
                         }
+                        catch (Exception ex)
+                        {
+                            error = ex;
+                        }
                         finally
                         {
                             // Completing here ends the reader's enumeration, also after a failed
                             // read.
-                            pr_writer.Complete();
+                            pr_writer.Complete(error);
                         }
                     }).IgnoreWarning();
                 }
+            }
+            else
+            {
+                channelRet.Writer.Complete();
             }
 
             return channelRet.Reader;
