@@ -55,6 +55,10 @@ namespace Welbelio.Glow.Prism.PushHub.SignalR
                 }
 
             }
+            catch (OperationCanceledException) when (cancellationToken.IsCancellationRequested)
+            {
+                return false;
+            }
             catch (Exception ex)
             {
                 if (QuantumSpace != null && QuantumSpace.LogLevel <= LogLevel.Debug)
