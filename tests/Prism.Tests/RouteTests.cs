@@ -84,4 +84,103 @@ public sealed class RouteTests
         Assert.Null(srv);
         Assert.Equal(HttpStatusCode.NotFound, code);
     }
+
+    [Fact]
+    public void Service_name_takes_only_its_own_segments()
+    {
+        // "Shop" and "Shop/Admin/Deep" share the service-name tree: "/shop/admin/..." passes the
+        // "admin" node, but only "/shop/admin/deep/..." names the deeper service.
+        var qs = PrismEnv.NewQuantumSpace(7002, "route2.test");
+        var schema = new Schema
+        {
+            Services =
+            [
+                new ServiceDescriptor
+                {
+                    Name = "Shop",
+                    Modules = [new ModuleDescriptor { Name = "Admin" }],
+                    RestRoutes = [new RestRoute { ServiceName = "Shop", ModuleName = "Admin", ActionName = "List", Method = Methods.GET }],
+                },
+                new ServiceDescriptor
+                {
+                    Name = "Shop/Admin/Deep",
+                    Modules = [new ModuleDescriptor { Name = "Orders" }],
+                    RestRoutes = [new RestRoute { ServiceName = "Shop/Admin/Deep", ModuleName = "Orders", ActionName = "List", Method = Methods.GET }],
+                },
+            ],
+        };
+        Assert.True(qs.RESTHookRouter.SetSchema("Shop", 1, 1, schema));
+
+        var hook = Route(qs, "/shop/admin/list", Methods.GET, out var srv, out _, out _, out _);
+        Assert.Equal("Shop", srv?.Name);
+        Assert.Equal("Admin", hook?.ModuleName);
+        Assert.Equal("List", hook?.ActionName);
+
+        hook = Route(qs, "/shop/admin/deep/orders/list", Methods.GET, out srv, out _, out _, out _);
+        Assert.Equal("Shop/Admin/Deep", srv?.Name);
+        Assert.Equal("Orders", hook?.ModuleName);
+    }
+
+    [Fact]
+    public void Dynamic_routing_rule_of_only_an_asterisk_covers_the_whole_service()
+    {
+        var qs = PrismEnv.NewQuantumSpace(7003, "route3.test");
+        var schema = new Schema
+        {
+            Services =
+            [
+                new ServiceDescriptor
+                {
+                    Name = "Shop",
+                    Modules = [new ModuleDescriptor { Name = "Orders" }],
+                    RestRoutes = [new RestRoute { ServiceName = "Shop", ModuleName = "Orders", ActionName = "List", Method = Methods.GET }],
+                    DynamicRoutingRules = ["*"],
+                },
+            ],
+        };
+        Assert.True(qs.RESTHookRouter.SetSchema("Shop", 1, 1, schema));
+
+        var srv = qs.RESTHookRouter.GetServiceInfo("shop");
+        Assert.NotNull(srv);
+        Assert.True(qs.RESTHookRouter.MatchesDynamicRule(srv, "/shop/any/page"));
+        Assert.NotNull(Route(qs, "/shop/orders/list", Methods.GET, out _, out _, out _, out _));
+    }
+
+    [Fact]
+    public void Static_file_outside_wwwroot_is_found_only_under_its_own_path()
+    {
+        var qs = PrismEnv.NewQuantumSpace(7004, "route4.test");
+        var schema = new Schema
+        {
+            Services =
+            [
+                new ServiceDescriptor
+                {
+                    Name = "Shop",
+                    Modules = [new ModuleDescriptor { Name = "Orders" }],
+                    RestRoutes = [new RestRoute { ServiceName = "Shop", ModuleName = "Orders", ActionName = "List", Method = Methods.GET }],
+                    Files =
+                    [
+                        new Welbelio.Glow.SDK.HologramDescriptors.FileInfo { Filename = "wwwroot/app.js", FileSize = 1, Hash = "h1" },
+                        new Welbelio.Glow.SDK.HologramDescriptors.FileInfo { Filename = "content/app.css", FileSize = 1, Hash = "h2" },
+                    ],
+                },
+            ],
+        };
+        Assert.True(qs.RESTHookRouter.SetSchema("Shop", 1, 1, schema));
+
+        string? FileAt(string path)
+        {
+            var url = new Uri2("http", "route4.test", 80, path, null);
+            StringSplitQueue.Reader args = default;
+            Helpers.GetHookFromUri(ref qs, ref url, Methods.GET, Methods.NONE, null, ref args,
+                new Microsoft.AspNetCore.Http.HeaderDictionary(),
+                out _, out _, out _, out var file, out _, out _, out _, out _, out _);
+            return file.FilePath;
+        }
+
+        Assert.EndsWith("app.js", FileAt("/shop/app.js"));            // wwwroot/app.js without its prefix
+        Assert.EndsWith("app.css", FileAt("/shop/content/app.css"));
+        Assert.Null(FileAt("/shop/app.css"));                         // no such file
+    }
 }

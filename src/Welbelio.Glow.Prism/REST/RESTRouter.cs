@@ -106,13 +106,13 @@ namespace Welbelio.Glow.Prism.REST {
 
             if ( args.TryPeek( index, out var item ) && node.Children.TryGetValue( item, out var next ) ) {
                 var resOfDeeperInvocation = ConsumeServiceNameFromArgs_R( next, ref args, index + 1 );
-                // Neither the deeper path nor this node names a service, so return null without
-                // dequeuing. The caller can then fall back to its own name.
-                if ( resOfDeeperInvocation == null && node.ServiceName == null ) {
-                    return null;
+                // The deeper path names no service, so return this node's name without
+                // dequeuing. The caller can then fall back to its own name when this is null.
+                if ( resOfDeeperInvocation == null ) {
+                    return node.ServiceName;
                 }
                 args.DequeueOrDefault();
-                return resOfDeeperInvocation ?? node.ServiceName;
+                return resOfDeeperInvocation;
             }
             else {
                 return node.ServiceName;
@@ -817,7 +817,7 @@ namespace Welbelio.Glow.Prism.REST {
                                 // matching is by prefix only.
                                 var rule = mdt.DynamicRoutingRules[i]?.ToLowerInvariant()?.Trim()?.Replace( '\\', '/' )?.TrimEnd( '*' );
                                 if ( rule != null ) {
-                                    if ( rule[0] != '/' ) {
+                                    if ( rule.Length == 0 || rule[0] != '/' ) {
                                         rule = "/" + rule;
                                     }
 
@@ -1138,12 +1138,12 @@ namespace Welbelio.Glow.Prism.REST {
                                     srvFiles[Helpers.WeakInternSafe( relativeFilename )] = fileInfo;
                                 }
                                 lock ( srvFiles ) {
-                                    // Every file is stored under two keys: its full lowercased
-                                    // relative path and that path minus its first eight
-                                    // characters, the length of "wwwroot/". This second key is
-                                    // taken whether or not the path starts with that prefix, so
-                                    // "wwwroot/app.js" is also found as "app.js".
-                                    srvFiles[Helpers.WeakInternSafe( relativeFilename[( "wwwroot/".Length ).. ] )] = fileInfo;
+                                    // A file under "wwwroot/" is also stored under its lowercased
+                                    // relative path minus that prefix, so "wwwroot/app.js" is also
+                                    // found as "app.js".
+                                    if ( relativeFilename.StartsWith( "wwwroot/", StringComparison.Ordinal ) ) {
+                                        srvFiles[Helpers.WeakInternSafe( relativeFilename[( "wwwroot/".Length ).. ] )] = fileInfo;
+                                    }
                                 }
                             } );
                         }
