@@ -105,7 +105,10 @@ namespace Welbelio.Glow.Prism.SubSystems
             if (!handled)
             {
                 if (next_notHandled != null)
+                {
+                    context.Response.StatusCode = StatusCodes.Status200OK;
                     await next_notHandled(context);
+                }
 
                 return;
             }
