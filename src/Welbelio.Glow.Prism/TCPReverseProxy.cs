@@ -68,10 +68,22 @@ namespace Welbelio.Glow.Prism
                             await Task.Delay(500);
                     }
 
-                    var newSocket = await listener.AcceptAsync(cancellationToken);
-                    // The source address is compared as a string, so allow-list entries must match
-                    // the textual form produced here exactly.
-                    sIP = newSocket.RemoteEndPoint!.GetIPAddress().ToString();
+                    Socket? accepted = null;
+                    try
+                    {
+                        accepted = await listener.AcceptAsync(cancellationToken);
+                        // The source address is compared as a string, so allow-list entries must match
+                        // the textual form produced here exactly.
+                        sIP = accepted.RemoteEndPoint!.GetIPAddress().ToString();
+                    }
+                    catch (Exception ex) when (ex is not OperationCanceledException && !cancellationToken.IsCancellationRequested)
+                    {
+                        try { accepted?.Dispose(); } catch { }
+                        DebugEx.TraceError(ex, $"Error accepting connection in tcp reverse proxy '{configs.Name}' listener heartbeat.");
+                        await Task.Delay(150);
+                        continue;
+                    }
+                    var newSocket = accepted;
 
                     if ((allowedIPs != null) && !allowedIPs.Contains(sIP))
                     {
