@@ -197,6 +197,11 @@ namespace Welbelio.Glow.Hologram.Viewer.Desktop.Pages
                 foreach (var file in files)
                 {
                     string dstFile = EnvironmentEx.FixDirectorySeparator(Path.Combine(destPath, file.Filename));
+                    string destRoot = Path.GetFullPath(destPath + Path.DirectorySeparatorChar);
+                    if (!Path.GetFullPath(dstFile).StartsWith(destRoot, StringComparison.Ordinal))
+                    {
+                        throw new Exception($"Could not export file '{file.Filename}', the file name points outside the destination folder.");
+                    }
                     if (!Directory.Exists(Path.GetDirectoryName(dstFile)))
                     {
                         Directory.CreateDirectory(Path.GetDirectoryName(dstFile)!);
