@@ -27,6 +27,7 @@ namespace Welbelio.Glow.API.Internal.Helpers
 			{ ServiceBuilds.Debug, [ ServiceBuilds.Debug, ServiceBuilds.Release ] },
 			{ ServiceBuilds.DebugLocal, [ ServiceBuilds.DebugLocal, ServiceBuilds.Debug, ServiceBuilds.Release ] },
 			{ ServiceBuilds.DebugRemote, [ ServiceBuilds.DebugRemote, ServiceBuilds.Debug, ServiceBuilds.Release ] },
+			{ ServiceBuilds.Testing, [ ServiceBuilds.Testing, ServiceBuilds.Release ] },
 			{ ServiceBuilds.TestingIntegration, [ ServiceBuilds.TestingIntegration, ServiceBuilds.Testing, ServiceBuilds.Release ] },
 		};
 
