@@ -438,7 +438,10 @@ public static class HologramTools
 
 			using FileStream memStream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read);
 
-			// Reads the header without the fixed 24-byte prefix that Serialize writes before it.
+			// Skips the fixed magic, size and checksum fields that Serialize writes before the header.
+			memStream.ReadUInt64();
+			memStream.ReadInt64();
+			memStream.ReadUInt64();
 			var buffer = await memStream.ReadBufferAsync(1024 * 1024 * 1);
 			var header = buffer.FromMsgPack<Hologram.PackedHologramHeader>();
 			return header?.DeploymentId;
@@ -456,6 +459,9 @@ public static class HologramTools
 		try
 		{
 			using MemoryStream memStream = new MemoryStream(buffer);
+			memStream.ReadUInt64();
+			memStream.ReadInt64();
+			memStream.ReadUInt64();
 			var header = memStream.ReadBuffer(10 * 1024 * 1024).FromMsgPack<Hologram.PackedHologramHeader>();
 			return header?.DeploymentId;
 		}
