@@ -689,10 +689,12 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Components;
             // dropped instead of queued.
             if (_entitiesRefreshing || IsViewingHistoricalData) return;
 
-            await locker.GetLockAsync();
             _entitiesRefreshing = true;
+            await locker.GetLockAsync();
             try
             {
+                if (IsViewingHistoricalData) return;
+
                 // Only the entity's health snapshot and its services' current values are asked
                 // for, not a log.
                 var response = await Channel.SendSystemRequestAsync<Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Monitoring.Entities.GetEntitiesHealth.Response>(new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.Monitoring.Entities.GetEntitiesHealth.Request()
@@ -726,9 +728,11 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Components;
                     // This uses the Health just assigned above, so the chart and the indicator
                     // agree.
                     AddDataPoint_Health.Add(ts, [(Health, obj)]);
+                    Logs_Health.PushFront((ts, (Health, obj)));
 
                     obj = null;
                     AddDataPoint_CPU.Add(ts, [(entity.HostMachine_CPU_Usage, obj), (entity.CPU_Usage, obj)]);
+                    Logs_CPU_Usage.PushFront((ts, ((float)entity.HostMachine_CPU_Usage, obj), ((float)entity.CPU_Usage, obj)));
 
                     obj = null;
                     // Both memory values are capped at the total from the last Reload. Before any
@@ -737,24 +741,31 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Components;
                     var hostMemUsed = Math.Min(entity.HostMachine_MemoryUsed_MB, HostMachine_TotalPhysicalMemory_MB);
                     // Host first, then entity. This matches the replay order in the constructor.
                     AddDataPoint_Memory.Add(ts, [((float)hostMemUsed, obj), ((float)memUsed, obj)]);
+                    Logs_MemoryUsed_MB.PushFront((ts, ((uint)hostMemUsed, obj), ((uint)memUsed, obj)));
 
                     obj = null;
                     AddDataPoint_Disk?.Add(ts, [(entity.Disk_Free, obj), (entity.Disk_Usage, obj)]);
+                    Logs_Disk_Usage.PushFront((ts, ((float)entity.Disk_Free, obj), ((float)entity.Disk_Usage, obj)));
 
                     obj = null;
                     AddDataPoint_RequestCount.Add(ts, [((float)entity.RequestCount, obj)]);
+                    Logs_RequestCount.PushFront((ts, ((ulong)entity.RequestCount, obj)));
 
                     obj = null;
                     AddDataPoint_RequestDuration.Add(ts, [((float)entity.RequestDuration.P0, obj), ((float)entity.RequestDuration.P50, obj), ((float)entity.RequestDuration.P75, obj), ((float)entity.RequestDuration.P95, obj), ((float)entity.RequestDuration.P100, obj)]);
+                    Logs_RequestDuration.PushFront((ts, ((uint)entity.RequestDuration.P0, obj), ((uint)entity.RequestDuration.P50, obj), ((uint)entity.RequestDuration.P75, obj), ((uint)entity.RequestDuration.P95, obj), ((uint)entity.RequestDuration.P100, obj)));
 
                     obj = null;
                     AddDataPoint_ResponseStatusCodes.Add(ts, [((float)entity.ResponseStatusCodes_000, obj), ((float)entity.ResponseStatusCodes_2xx, obj), ((float)entity.ResponseStatusCodes_4xx, obj), ((float)entity.ResponseStatusCodes_5xx, obj)]);
+                    Logs_ResponseStatusCodes.PushFront((ts, ((ulong)entity.ResponseStatusCodes_000, obj), ((ulong)entity.ResponseStatusCodes_2xx, obj), ((ulong)entity.ResponseStatusCodes_4xx, obj), ((ulong)entity.ResponseStatusCodes_5xx, obj)));
 
                     obj = null;
                     AddDataPoint_DBQueryDuration.Add(ts, [((float)entity.DBQueryDuration.P0, obj), ((float)entity.DBQueryDuration.P50, obj), ((float)entity.DBQueryDuration.P75, obj), ((float)entity.DBQueryDuration.P95, obj), ((float)entity.DBQueryDuration.P100, obj)]);
+                    Logs_DBQueryDuration.PushFront((ts, ((uint)entity.DBQueryDuration.P0, obj), ((uint)entity.DBQueryDuration.P50, obj), ((uint)entity.DBQueryDuration.P75, obj), ((uint)entity.DBQueryDuration.P95, obj), ((uint)entity.DBQueryDuration.P100, obj)));
 
                     obj = null;
                     AddDataPoint_Network.Add(ts, [((float)entity.NetworkTx, obj), ((float)entity.NetworkRx, obj)]);
+                    Logs_Network.PushFront((ts, ((ulong)entity.NetworkTx, obj), ((ulong)entity.NetworkRx, obj)));
                 }
 
                 // Same lock as Reload's service rebuild, so the dictionary and list never change
