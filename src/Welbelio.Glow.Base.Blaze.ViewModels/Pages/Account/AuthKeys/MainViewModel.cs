@@ -88,6 +88,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Account.AuthKeys
 			catch (Exception ex)
 			{
 				DebugEx.Assert(ex, "Unhandled exception");
+				await ShowOperationError(ex.Message);
 			}
 			finally
 			{

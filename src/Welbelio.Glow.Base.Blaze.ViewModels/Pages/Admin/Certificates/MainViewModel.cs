@@ -88,6 +88,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Certificates
             catch (Exception ex)
             {
                 DebugEx.Assert(ex, "Unhandled exception");
+                await ShowOperationError(ex.Message);
             }
             finally
             {

@@ -117,7 +117,7 @@ public sealed class MainViewModel : ViewModelBase
                     else
                     {
                         // Reloads from the server instead of removing the row locally. If this
-                        // throws, the catch below swallows it and no success message is shown.
+                        // throws, the catch below shows the error and no success message is shown.
                         await UpdateUsers();
                         await ShowOperationSuccess("User deleted successfully!");
                     }
@@ -127,6 +127,7 @@ public sealed class MainViewModel : ViewModelBase
         catch (Exception ex)
         {
             DebugEx.Assert(ex, "Unhandled exception");
+            await ShowOperationError(ex.Message);
         }
         finally
         {

@@ -124,6 +124,7 @@ public sealed class MainViewModel : ViewModelBase
         catch (Exception ex)
         {
             DebugEx.Assert(ex, "Unhandled exception");
+            await ShowOperationError(ex.Message);
         }
         finally
         {
