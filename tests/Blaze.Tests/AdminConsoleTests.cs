@@ -86,6 +86,39 @@ public sealed class AdminConsoleTests
         Assert.Equal(("edited comment", selfSigned.Thumbprint), (cert.Comment, cert.Fingerprint));
     }
 
+    /// <summary>A PFX picked on a certificate's edit page gives the domains of all its alternative names.</summary>
+    [Fact]
+    public async Task CertificateEdit_NewPfxGivesAllItsDomains()
+    {
+        var page = new TestPage();
+        var manager = await loginAsync(LighthouseFixture.AdminUsername, LighthouseFixture.AdminPassword);
+        var name = "cert" + Guid.NewGuid().ToString("N")[..8];
+
+        static X509Certificate2 pfx(params string[] domains)
+        {
+            using var rsa = RSA.Create(2048);
+            var request = new CertificateRequest("CN=" + domains[0], rsa, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+            var san = new SubjectAlternativeNameBuilder();
+            foreach (var d in domains) san.AddDnsName(d);
+            request.CertificateExtensions.Add(san.Build());
+            using var selfSigned = request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddDays(30));
+            return X509CertificateLoader.LoadPkcs12(selfSigned.Export(X509ContentType.Pkcs12, ""), "");
+        }
+
+        var add = new Certificates.AddEditCertificateViewModel(page, manager, true, null);
+        var first = pfx("one.example.com");
+        await add.SelectPfxFile(name + ".pfx", first, first.Export(X509ContentType.Pkcs12, ""), "");
+        Assert.True(await add.btn_Save_Click(0, _ => { }), string.Join(" / ", page.Errors));
+
+        var list = new Certificates.MainViewModel(page, manager);
+        await list.UpdateCertificates();
+        var edit = new Certificates.AddEditCertificateViewModel(page, manager, false, list.Certificates.Single(c => c.Model.Name == name).Model.Id);
+        await edit.Load();
+        var second = pfx("one.example.com", "two.example.com");
+        await edit.SelectPfxFile(name + ".pfx", second, second.Export(X509ContentType.Pkcs12, ""), "");
+        Assert.Equal("one.example.com, two.example.com", edit.CertDomains);
+    }
+
     [Fact]
     public async Task MaLiSettings_AreReadBackAndKeptBySaves()
     {

@@ -256,9 +256,9 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Certificates
                         if (ext != null)
                         {
                             AsnEncodedData asnData = new AsnEncodedData(ext.Oid, ext.RawData);
-                            if (asnData.Oid.Value == "2.5.29.17" && string.IsNullOrWhiteSpace(this.CertDomains))
+                            if (asnData.Oid.Value == "2.5.29.17")
                             {
-                                var sans = asnData.Format(true)?.Split("DNS Name=")?.Select (e => 
+                                var sans = asnData.Format(true)?.Split(new[] { "DNS Name=", "DNS:" }, StringSplitOptions.None)?.Select (e => 
                                 {
                                     if (e == null) return null;
                                     e = e.Trim('\r','\n', ',', ' ');
