@@ -146,6 +146,7 @@ public sealed class ConnectivityMapViewModel : ViewModelBase
         this.slots_firefly.ForEach(_s => _s.IsOccupied = false);
         this.slots_kaleidoscope.ForEach(_s => _s.IsOccupied = false);
         this.slots_lighthouse.ForEach(_s => _s.IsOccupied = false);
+        this.slots_firefly_services.ForEach(_s => _s.IsOccupied = false);
 
         this.SelectedConnection = null;
         this.SelectedEntity = null;
@@ -343,6 +344,7 @@ public sealed class ConnectivityMapViewModel : ViewModelBase
                                             // point at the removed entity. Those connections are
                                             // taken out of the fiber lists here.
                                             __f.Connections.RemoveFromSource(__f.Connections.Where(_c => _c.RemoteEntity == eMV).ToArray());
+                                            foreach ((var __cid, var __c) in __f.ConnectionLookup) if (__c.RemoteEntity == eMV) __f.ConnectionLookup.Remove(__cid);
                                         }
                                     }
                                 }
