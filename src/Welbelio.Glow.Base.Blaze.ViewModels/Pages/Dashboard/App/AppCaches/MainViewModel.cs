@@ -151,6 +151,8 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.App.AppCaches
                     {
                         foreach (var m in c.MetricsLog)
                         {
+                            if (m.Timestamp > entry.LastMetricsTimestamp)
+                                entry.LastMetricsTimestamp = m.Timestamp;
                             // Each sample is pushed to the front, so the buffer order is the
                             // reverse of the order the server sent.
                             entry.Logs_ReadWriteCount.PushFront((m.Timestamp, (m.Writes, null), (m.Reads, null)));

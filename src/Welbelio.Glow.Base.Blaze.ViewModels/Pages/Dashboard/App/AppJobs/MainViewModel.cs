@@ -144,6 +144,8 @@ public sealed class MainViewModel : ViewModelBase
 						foreach ( Response.AppQueueDescriptor.MetricsSample ml in qd.MetricsLog )
 						{
 							DateTime dt = ml.Timestamp;
+							if ( dt > q.LastMetricsTimestamp )
+								q.LastMetricsTimestamp = dt;
 							object _color = null;
 							// PushFront puts each sample ahead of those already stored, so the
 							// order in the buffer depends on the order the server returns the

@@ -147,6 +147,8 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.App.AppStateMachin
 						var ctx = q.MetricsLog;
 						foreach (var entry in ctx)
 						{
+                            if (entry.Timestamp > bucket.LastMetricsTimestamp)
+                                bucket.LastMetricsTimestamp = entry.Timestamp;
                             object? datapointLabelFormatConverterParameter = null;
                             {
                                 var timestamp = entry.Timestamp;
