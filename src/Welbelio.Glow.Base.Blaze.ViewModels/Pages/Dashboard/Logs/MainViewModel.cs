@@ -206,9 +206,10 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Logs
 			}
 			catch (System.Exception ex)
 			{
-				// Failures are only asserted, and IsUpdatingList is still cleared in finally, so a
-				// failed load does not block later ones.
+				// Failures are asserted and shown as an error, and IsUpdatingList is still cleared
+				// in finally, so a failed load does not block later ones.
 				Welbelio.DebugEx.Assert(ex);
+				await ShowOperationError("Could not load logs" + System.Environment.NewLine + ex.Message);
 			}
 			finally
 			{
@@ -270,7 +271,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Logs
 		{
 			try
 			{
-				CurrentPage = (CurrentPage + 1).Clamp(0, PageCount);
+				CurrentPage = (CurrentPage + 1).Clamp(0, System.Math.Max(0, PageCount - 1));
 				await filter_applied_refresh(false);
 			}
 			catch { }
