@@ -11,6 +11,7 @@ using Welbelio.Glow.Blaze.Transports;
 using Xunit;
 using AdminUsers = Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Users;
 using QuantumSpaces = Welbelio.Glow.Base.Blaze.ViewModels.Pages.QuantumSpaces;
+using Roles = Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Manage.Roles;
 
 namespace Lighthouse.Tests;
 
@@ -86,6 +87,33 @@ public sealed class BlazeTests
         var reloaded = new QuantumSpaces.CreateEditViewModel(page, manager, false, false);
         await reloaded.LoadAsync(id);
         Assert.Equal("edited by a test", reloaded.txt_qSpaceDescription);
+    }
+
+    /// <summary>A quantum space role saved from its edit page keeps its state machine permissions.</summary>
+    [Fact]
+    public async Task QuantumSpaceRole_EditKeepsStateMachinePermissions()
+    {
+        var page = new TestPage();
+        var manager = await loginAsync(LighthouseFixture.AdminUsername, LighthouseFixture.AdminPassword);
+        var qs = Welbelio.Glow.Lighthouse.Registry.QuantumSpaces2.TryGetOrDefault("default", null)!;
+        Assert.True(await manager.OpenQuantumSpace(qs.Id, CancellationToken.None));
+
+        var name = "role" + Guid.NewGuid().ToString("N")[..8];
+        var add = new Roles.AddViewModel(page, manager) { Name = name };
+        Assert.True(await add.btn_Save_Click(), string.Join(" / ", page.Errors));
+        var list = new Roles.MainViewModel(page, manager);
+        await list.LoadAsync();
+        var id = list.Roles_Filtered.Single(r => r.Name == name).Id;
+
+        var edit = new Roles.EditViewModel(page, manager, id);
+        await edit.LoadAsync();
+        edit.chk_App_AppStateMachine_List = edit.chk_App_AppStateMachine_View = true;
+        edit.chk_App_AppStateMachine_Delete = false;
+        Assert.True(await edit.btn_Save_Click(), string.Join(" / ", page.Errors));
+
+        var reloaded = new Roles.EditViewModel(page, manager, id);
+        await reloaded.LoadAsync();
+        Assert.Equal((true, true, false), (reloaded.chk_App_AppStateMachine_List, reloaded.chk_App_AppStateMachine_View, reloaded.chk_App_AppStateMachine_Delete));
     }
 
     /// <summary>The login page's Connect: the profile's transport connects, the manager takes it.</summary>

@@ -840,6 +840,7 @@ public sealed class EditViewModel
                 App_AppFeatureFlags = app_appFeatureFlags,
                 App_AppCaches = app_appCaches,
                 App_AppJobs = app_appJobs,
+                App_AppStateMachine = app_appStateMachine,
             };
 
             // The same failure test as LoadAsync. Here the thrown exception is caught just below,
