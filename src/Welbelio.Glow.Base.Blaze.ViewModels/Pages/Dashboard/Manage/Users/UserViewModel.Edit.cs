@@ -67,7 +67,7 @@ namespace Welbelio.Glow.Base.Blaze.ViewModels.Pages.Dashboard.Manage.Users
                 }
             }
 
-            foreach( Response.User.RoleInfo? roleInfo in UserRoles )
+            foreach( Response.User.RoleInfo? roleInfo in UserRoles ?? new List< Response.User.RoleInfo >() )
             {
                 if( roleInfo is null )
                 {
