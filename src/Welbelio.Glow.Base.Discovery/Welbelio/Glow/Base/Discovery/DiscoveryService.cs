@@ -121,6 +121,7 @@ namespace Welbelio.Glow.Base.Discovery
                  * then enable it now and send discovery message
                  */
                 if (LANDiscoverer != null && 
+                    LANGroupKey != null &&
                     startHeartbeat)
                 {
                     _lanDiscoveryMsg.Port = port;
