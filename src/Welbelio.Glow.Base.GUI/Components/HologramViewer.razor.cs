@@ -35,13 +35,15 @@ public partial class HologramViewer : ComponentBase
     [Parameter]
     public Welbelio.Glow.SDK.Hologram Hologram
     {
-        get => ViewModel?.Hologram;
+        get => ViewModel?.Hologram ?? _initialHologram;
         set
         {
+            _initialHologram = value;
             if (ViewModel != null) ViewModel.Hologram = value;
 
         }
     }
+    private Welbelio.Glow.SDK.Hologram _initialHologram;
     [Parameter] public string Domain { get; set; }
     /// <summary>
     /// Defaults to a no-op so the export handlers can call it without a null check when the host
@@ -66,6 +68,7 @@ public partial class HologramViewer : ComponentBase
     protected override void OnInitialized()
     {
         ViewModel = new HologramViewerViewModel(BusyPage, Channel);
+        if (_initialHologram != null) ViewModel.Hologram = _initialHologram;
     }
     /// <summary>
     /// Waits for the busy page before choosing the domain, and then overwrites any Domain value
@@ -123,7 +126,7 @@ public partial class HologramViewer : ComponentBase
     {
         var holo = this.Hologram;
         if (holo == null || !this.CanDownloadFiles) return;
-        var files = holo.Services?.ExpandAs(s => s.Builds.ExpandAs(b => b.Files.Select(f => CloneWithPrefix(s.Name, b.Build.ToString(), f)))).ToList();
+        var files = holo.Services?.Where(s => s.Builds != null).ExpandAs(s => s.Builds.ExpandAs(b => b.Files.Select(f => CloneWithPrefix(s.Name, b.Build.ToString(), f)))).ToList();
         await FileDownloadHandler(holo.Id, files);
     }
 
