@@ -350,10 +350,11 @@ namespace Welbelio.Glow.Base.GUI
         }
 
         /// <summary>
-        /// This path does not remove the channel listener, unlike Dispose.
+        /// This path removes the channel listener first, like Dispose.
         /// </summary>
         public async ValueTask DisposeAsync()
         {
+            ((IChannel)ConnectionManager)?.RemoveListener(this);
             try { OnDispose(); } catch { }
             try { await OnDisposeAsync(); } catch { }
             Task.Run(async () =>
