@@ -271,7 +271,7 @@ namespace Welbelio.Glow.Base.GUI.Dekstop.Blazor
             {
                 try
                 {
-                    Settings.Properties.Remove(key);
+                    Settings[key] = null;
                     Settings.Save();
                 }
                 catch { }
