@@ -67,6 +67,7 @@ public static class CertificateInstaller
                     }
                     catch
                     {
+                        throw;
                     }
                     finally
                     {
