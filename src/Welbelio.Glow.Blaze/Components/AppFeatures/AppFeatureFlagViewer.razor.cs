@@ -42,7 +42,14 @@ namespace Welbelio.Glow.Blaze.Components.AppFeatures
 			await BusyPage.Initialized;
 			// Load runs again on every parameter change, and only once the busy page has finished
 			// initializing, so the view model never loads before the page is ready.
-			await (ViewModel?.Load()??Task.CompletedTask);
+			try
+			{
+				await (ViewModel?.Load()??Task.CompletedTask);
+			}
+			catch (Exception ex)
+			{
+				await BusyPage.ShowOperationError(ex);
+			}
 		}
 
 		async Task btn_Edit_Click()
