@@ -81,6 +81,8 @@ public partial class EndpointViewer : ComponentBase
     protected override async Task OnInitializedAsync()
     {
         await BusyPage.Initialized;
+        if (ViewModel != null)
+            ViewModel.ServiceName = ServiceName;
         // Waits for the busy page first so Load never runs before the page is ready.
         await (ViewModel?.Load() ?? Task.CompletedTask);
         initializing = false;
