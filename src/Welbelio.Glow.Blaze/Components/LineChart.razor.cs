@@ -581,7 +581,7 @@ public class LineChart : ComponentBase, ILineChart, IDisposable
                         arr[offset + i] = temp[i];
                     }
                 }
-                else if (cnt < Data.Length)
+                else if (cnt < arr.Length)
                 {
                     // Keeps only the newest DataPointsCount items when the window shrinks.
                     arr = arr.TakeLast(DataPointsCount).ToArray();
