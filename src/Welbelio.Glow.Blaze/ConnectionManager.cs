@@ -217,7 +217,7 @@ namespace Welbelio.Glow.Blaze
                         throw new Exception($"Could not open qSpace {Environment.NewLine}{ErrorMessage}");
 
                     var sp_result = await openqSpace.SendRequestAsync<GetSpaceInfo.Response>(new GetSpaceInfo.Request(), cancellationToken: cancellationToken);
-                    if (sp_result is null)
+                    if (sp_result is null || !sp_result.IsSuccess)
                         throw new Exception($"Could not get qSpace info{Environment.NewLine}{ErrorMessage}");
 
                     // The new channel gets its handlers before it is published to
