@@ -199,6 +199,7 @@ public partial class PurgePage
             catch(Exception e)
             {
                 await ShowOperationError("Could not purge jobs" + Environment.NewLine + e.Message);
+                return false;
             }
             finally { await EndOperation(); }
 
