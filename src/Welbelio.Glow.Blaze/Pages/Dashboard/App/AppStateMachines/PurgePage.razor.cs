@@ -230,9 +230,10 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard.App.AppStateMachines
 					}
 					catch (Exception ex)
 					{
-						// If the confirmation dialog throws, the error is shown but the method
-						// carries on past the finally block and still starts the purge.
+						// If the confirmation dialog throws, the error is shown and the wizard
+						// stays on this step without starting the purge.
 						await ShowOperationError("Could not purge State-Machines" + Environment.NewLine + ex.Message);
+						return false;
 					}
 					finally
 					{
