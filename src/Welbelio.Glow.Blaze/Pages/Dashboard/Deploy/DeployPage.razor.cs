@@ -91,6 +91,7 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard.Deploy
                 }
                 catch (Exception ex)
                 {
+                    DeployedHologram = null;
                     await ShowOperationError($"Could not deserialize deployed hologram!{Environment.NewLine}{ex.Message}");
                 }
                 // The new deployment is numbered one past the fetched hologram. When none was
