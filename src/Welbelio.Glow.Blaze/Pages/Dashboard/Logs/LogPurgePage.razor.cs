@@ -154,6 +154,7 @@ public class LogPurgePage : Glow.Base.GUI.PageBase<LogPurgeViewModel>
 				{
 					await ShowOperationError("Could not purge logs" + 
 						Environment.NewLine + e.Message);
+					return false;
 				}
 				finally
 				{
