@@ -57,10 +57,13 @@ namespace Welbelio.Glow.Blaze.Pages.Dashboard.Logs
 
                 BusyStatusMsg = $"Computing logging database statistics...";
                 // The token is cancelled in OnDispose, so leaving the page mid-load stops the
-                // query and the resulting exception goes to the error path.
+                // query without showing an error or navigating back.
                 await ViewModel.LoadStatistics(cancellationTokenSource.Token);
 
                 MarkInitialized();
+            }
+            catch (OperationCanceledException) when (cancellationTokenSource?.IsCancellationRequested == true)
+            {
             }
             catch (Exception ex)
             {
