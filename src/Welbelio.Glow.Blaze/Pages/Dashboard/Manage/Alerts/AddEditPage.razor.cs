@@ -115,6 +115,7 @@ public class AddEditPage : PageBase<AddEditViewModel>
         {
             ActivationValidation_IsValid = false;
             ActivationValidation_Result = "Invalid evaluation data json : " + ex.Message;
+            return;
         }
 
         try
@@ -155,6 +156,7 @@ public class AddEditPage : PageBase<AddEditViewModel>
         {
             DeactivationValidation_IsValid = false;
             DeactivationValidation_Result = "Invalid evaluation data json : " + ex.Message;
+            return;
         }
 
         try
@@ -195,6 +197,7 @@ public class AddEditPage : PageBase<AddEditViewModel>
         {
             ActionValidation_IsValid = false;
             ActionValidation_Results.Add("Invalid evaluation data json : " + ex.Message);
+            return;
         }
 
         try
