@@ -1,3 +1,4 @@
+using Welbelio;
 using System.Net.Http;
 using System.Net.WebSockets;
 using System.Text.Json;
@@ -62,6 +63,46 @@ public sealed class BlazeBrowserTests
         Assert.True(await blaze.Page.WaitForTextAsync("FIXTURE (ADMIN@127.0.0.1)", TimeSpan.FromSeconds(10)), "no login page after Log Out:\n" + await blaze.DumpAsync());
         await Task.Delay(TimeSpan.FromSeconds(6));
         Assert.False(await blaze.CircuitBrokenAsync(), "Log Out ended in an error:\n" + await blaze.DumpAsync());
+    }
+
+    [ChromiumFact]
+    public async Task EditProfile_WithAuthAgent_OffWindows_ChoosesPassword()
+    {
+        // a profile stored with the key agent (Windows only), edited here: the page switches it to password
+        await using var blaze = await DashboardPagesTests.BlazeSession.StartAsync(fx, new(), login: false);
+        var profile = new Welbelio.Glow.Base.Blaze.ConnectionDescriptor
+        {
+            Name = "agent", Hostname = "127.0.0.1", Port = LighthouseFixture.ChannelPort, Username = LighthouseFixture.AdminUsername,
+            UseAuthAgent = true, Directory = "/", NotificationChannelToken = Guid.CreateVersion7(),
+        };
+        await Welbelio.Glow.Base.Blaze.ViewModels.Pages.Login.CreateConnectionViewModel.CreateOrUpdate(profile);
+        await blaze.Page.EvaluateAsync($"Blazor.navigateTo('/Login/Edit/{profile.Id}')");
+        Assert.True(await blaze.Page.WaitForTextAsync("SSH AuthKey Agent", TimeSpan.FromSeconds(30)), "no edit page:\n" + await blaze.DumpAsync());
+        var checkedRadio = await blaze.Page.EvaluateAsync("[...document.querySelectorAll('input[type=radio]')].filter(i => i.checked).map(i => i.closest('label').innerText.trim()).join('|')");
+        Assert.True(checkedRadio.GetString()!.StartsWith("Password"), $"checked: '{checkedRadio}':\n" + await blaze.DumpAsync());
+    }
+
+    [ChromiumFact]
+    public async Task AlertRule_AllServicesOfAllEntities_Evaluates()
+    {
+        // Manage › Alerts › Add: a rule naming all services of all entities evaluates on the test data
+        await using var blaze = await DashboardPagesTests.BlazeSession.StartAsync(fx, new());
+        var page = blaze.Page;
+        var defaultId = Welbelio.Glow.Lighthouse.Registry.QuantumSpaces2.TryGetOrDefault("default", null)!.Id;
+        await page.EvaluateAsync($"Blazor.navigateTo('/QuantumSpace/{defaultId}/Dashboard/Manage/Alerts/Add')");
+        Assert.True(await page.WaitForTextAsync("Test activation expression", TimeSpan.FromSeconds(30)), "no alert form:\n" + await blaze.DumpAsync());
+        await page.EvaluateAsync(@"(() => {
+            const field = [...document.querySelectorAll('.mud-input-control')].find(c => c.querySelector('label')?.innerText.trim() == 'Activation Rule');
+            const input = field.querySelector('textarea');
+            input.focus(); input.value = 'entity(all)->service(all)->name()';
+            input.dispatchEvent(new Event('input', { bubbles: true }));
+            input.dispatchEvent(new Event('change', { bubbles: true }));
+            input.blur(); })()");
+        await Task.Delay(300);
+        await page.EvaluateAsync("[...document.querySelectorAll('.mud-expand-panel-header')].find(h => h.innerText.includes('Test activation expression')).click()");
+        Assert.True(await page.WaitForAsync("[...document.querySelectorAll('button')].some(b => b.innerText.toUpperCase().includes('EVALUATE EXPRESSION'))", TimeSpan.FromSeconds(10)), "no evaluate button:\n" + await blaze.DumpAsync());
+        await page.EvaluateAsync("[...document.querySelectorAll('button')].find(b => b.innerText.toUpperCase().includes('EVALUATE EXPRESSION')).click()");
+        Assert.True(await page.WaitForTextAsync("Evaluation Result : True", TimeSpan.FromSeconds(10)), "the rule did not evaluate:\n" + await blaze.DumpAsync());
     }
 
     /// <summary>The first page of a Chromium started with --remote-debugging-port, over the DevTools protocol.</summary>

@@ -3,6 +3,7 @@ using Welbelio.ExpressionParser;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace Welbelio.Glow.Lighthouse.SubSystems.Alerts;
@@ -160,7 +161,7 @@ internal static class ActivationRuleEvaluator {
             {
                 if ((name == "all") || (name == "*")) 
                 {
-                    var services = many_qspaces.Select(q => q.Services.Values);
+                    var services = many_qspaces.SelectMany(q => q.Services.Values);
                     return new ExpressionToken("service") { Tag = services };
                 } else 
                 {
@@ -187,7 +188,7 @@ internal static class ActivationRuleEvaluator {
             {
                 if ((name == "all") || (name == "*")) 
                 {
-                    var services = many_entities.Select(e => e.QuantumSpaces.Values.SelectMany(q => q.Services.Values));
+                    var services = many_entities.SelectMany(e => e.QuantumSpaces.Values.SelectMany(q => q.Services.Values));
                     return new ExpressionToken("service") { Tag = services };
                 } else 
                 {
@@ -849,7 +850,7 @@ internal static class ActivationRuleEvaluator {
                 }
                 else if (from is IEnumerable<uint> u)
                 {
-                    return new ExpressionToken(u.Select(u => (int)u).Sum().ToStringInvariant()) { Tag = u.Select(u => (int)u).Sum() };
+                    return new ExpressionToken(u.Sum(u => (long)u).ToStringInvariant()) { Tag = u.Sum(u => (long)u) };
                 }
                 else 
                 {   
@@ -893,7 +894,7 @@ internal static class ActivationRuleEvaluator {
             }
             else 
             {
-                if (float.TryParse(p0, out float value1) && float.TryParse(p1, out float value2))
+                if (float.TryParse(p0, NumberStyles.Float, CultureInfo.InvariantCulture, out float value1) && float.TryParse(p1, NumberStyles.Float, CultureInfo.InvariantCulture, out float value2))
                 {
                     // With no chained source, min() compares exactly two parameters, and both must
                     // parse as floats. The token carries only text, with no Tag.
@@ -937,7 +938,7 @@ internal static class ActivationRuleEvaluator {
             }
             else 
             {
-                if (float.TryParse(p0, out float value1) && float.TryParse(p1, out float value2))
+                if (float.TryParse(p0, NumberStyles.Float, CultureInfo.InvariantCulture, out float value1) && float.TryParse(p1, NumberStyles.Float, CultureInfo.InvariantCulture, out float value2))
                 {
                     // With no chained source, max() compares exactly two parameters, and both must
                     // parse as floats. The token carries only text, with no Tag.
@@ -973,7 +974,7 @@ internal static class ActivationRuleEvaluator {
                 }
                 else if (from is IEnumerable<uint> u)
                 {
-                    return new ExpressionToken(u.Select(u => (int)u).Average().ToStringInvariant()) { Tag = u.Select(u => (int)u).Average() };
+                    return new ExpressionToken(u.Average(u => (long)u).ToStringInvariant()) { Tag = u.Average(u => (long)u) };
                 }
                 else 
                 {   
@@ -982,7 +983,7 @@ internal static class ActivationRuleEvaluator {
             }
             else 
             { 
-                if (float.TryParse(p0, out float value1) && float.TryParse(p1, out float value2))
+                if (float.TryParse(p0, NumberStyles.Float, CultureInfo.InvariantCulture, out float value1) && float.TryParse(p1, NumberStyles.Float, CultureInfo.InvariantCulture, out float value2))
                 {
                     // With no chained source, the two parameters are averaged as floats. For
                     // example, avg(3, 4) gives 3.5.
@@ -1072,13 +1073,13 @@ internal static class ActivationRuleEvaluator {
                 // In the chained form, the first parameter is the comparator and the optional
                 // second one is the tolerance. The tolerance defaults to 0, and a tolerance that
                 // is present but does not parse is rejected.
-                if (p0 == null || !float.TryParse(p0, out float comparator))
+                if (p0 == null || !float.TryParse(p0, NumberStyles.Float, CultureInfo.InvariantCulture, out float comparator))
                 {
                     throw new Exception("invalid comparator for math.equals()");
                 }
                 
                 float error = 0;
-                if (p1 != null && !float.TryParse(p1, out error))
+                if (p1 != null && !float.TryParse(p1, NumberStyles.Float, CultureInfo.InvariantCulture, out error))
                 {
                     throw new Exception("invalid error for math.equals()");
                 }
@@ -1097,6 +1098,10 @@ internal static class ActivationRuleEvaluator {
                 else if (from is uint u)
                 {
                     return new ExpressionToken(u.AlmostEqual((uint)comparator, (uint)error) ? "1" : "0");
+                }
+                else if (from is long l)
+                {
+                    return new ExpressionToken(Math.Abs(l - (long)comparator) <= Math.Abs((long)error) ? "1" : "0");
                 }
                 else if (from is IEnumerable<float> fe)
                 {
@@ -1122,17 +1127,17 @@ internal static class ActivationRuleEvaluator {
             { 
                 // With no chained source, the parameters shift by one: the value, then the
                 // comparator, then an optional tolerance that defaults to 0.
-                if (!float.TryParse(p0, out float p0f)) 
+                if (!float.TryParse(p0, NumberStyles.Float, CultureInfo.InvariantCulture, out float p0f)) 
                 {
                     throw new Exception("invalid value for math.equals()");
                 }
-                if (!float.TryParse(p1, out float p1f))
+                if (!float.TryParse(p1, NumberStyles.Float, CultureInfo.InvariantCulture, out float p1f))
                 {
                     throw new Exception("invalid comparator for math.equals()");
                 }
                 
                 float error = 0;
-                if (p2 != null && !float.TryParse(p2, out error))
+                if (p2 != null && !float.TryParse(p2, NumberStyles.Float, CultureInfo.InvariantCulture, out error))
                 {
                     throw new Exception("invalid error for math.equals()");
                 }

@@ -1,6 +1,7 @@
 using Welbelio.ExpressionParser;
 using Welbelio.Glow.Base;
 using System.Collections;
+using System.Globalization;
 
 namespace Welbelio.Glow.Blaze.Pages.Dashboard.Manage.Alerts.Validation;
 
@@ -113,7 +114,7 @@ internal static class ActivationRuleEvaluator
         });
     /// <summary>
     /// Branches on the type of the carried value. A single space gives either one service or all of
-    /// its services. A set of spaces gives one collection per space for "all"; for a name, it gives
+    /// its services. A set of spaces gives all their services in one flat sequence for "all"; for a name, it gives
     /// the matching services with spaces lacking one dropped. Entities accept only "all".
     /// </summary>
     public static readonly FunctionRoutine func_service = new FunctionRoutine(
@@ -148,10 +149,9 @@ internal static class ActivationRuleEvaluator
             {
                 if (serviceName == "all" || serviceName == "*")
                 {
-                    // Select rather than SelectMany, so with "all" Tag is a sequence of
-                    // collections. It matches neither the IEnumerable<ServiceInfo> branches of
-                    // name() or metrics.now, so those calls throw.
-                    var services = qspaces.Select(q => q.Services.Values);
+                    // SelectMany flattens the services of every space into one sequence, so it
+                    // matches the IEnumerable<ServiceInfo> branches of name() and metrics.now.
+                    var services = qspaces.SelectMany(q => q.Services.Values);
                     return new ExpressionToken("service")
                     {
                         Tag = services,
@@ -185,9 +185,8 @@ internal static class ActivationRuleEvaluator
             {
                 if (serviceName == "all" || serviceName == "*")
                 {
-                    // For the same reason, "all" on several entities gives nested sequences and
-                    // not a flat list of services.
-                    var services = entities.Select(e => e.QuantumSpaces.Values.SelectMany(q => q.Services.Values));
+                    // Likewise, "all" on several entities gives one flat list of services.
+                    var services = entities.SelectMany(e => e.QuantumSpaces.Values.SelectMany(q => q.Services.Values));
                     return new ExpressionToken("service")
                     {
                         Tag = services,
@@ -1253,8 +1252,8 @@ internal static class ActivationRuleEvaluator
         });
 
     /// <summary>
-    /// Sums the carried sequence of float, int or uint. uint values are converted to int first, so
-    /// values above int.MaxValue wrap around to negative numbers. Sum() on int throws on overflow,
+    /// Sums the carried sequence of float, int or uint. uint values are summed as long, so they
+    /// neither wrap nor overflow the int range. Sum() on int throws on overflow,
     /// and an empty sequence sums to 0.
     /// </summary>
     public static readonly FunctionRoutine func_sum = new FunctionRoutine(
@@ -1282,9 +1281,9 @@ internal static class ActivationRuleEvaluator
                 }
                 else if (oCarry is IEnumerable<uint> f_uint)
                 {
-                    return new ExpressionToken(f_uint.Select(u => (int)u).Sum().ToStringInvariant())
+                    return new ExpressionToken(f_uint.Sum(u => (long)u).ToStringInvariant())
                     {
-                        Tag = f_uint.Select(u => (int)u).Sum(),
+                        Tag = f_uint.Sum(u => (long)u),
                     };
                 }
                 else
@@ -1337,8 +1336,8 @@ internal static class ActivationRuleEvaluator
                     throw new Exception($"Could not get min() from enumerable");
                 }
             }
-            else if (float.TryParse(arg0, out var float0)
-                && float.TryParse(arg1, out var float1))
+            else if (float.TryParse(arg0, NumberStyles.Float, CultureInfo.InvariantCulture, out var float0)
+                && float.TryParse(arg1, NumberStyles.Float, CultureInfo.InvariantCulture, out var float1))
             {
                 return new ExpressionToken(Math.Min(float0, float1).ToStringInvariant());
             }
@@ -1387,8 +1386,8 @@ internal static class ActivationRuleEvaluator
                     throw new Exception($"Could not get max() from enumerable");
                 }
             }
-            else if (float.TryParse(arg0, out var float0)
-                && float.TryParse(arg1, out var float1))
+            else if (float.TryParse(arg0, NumberStyles.Float, CultureInfo.InvariantCulture, out var float0)
+                && float.TryParse(arg1, NumberStyles.Float, CultureInfo.InvariantCulture, out var float1))
             {
                 return new ExpressionToken(Math.Max(float0, float1).ToStringInvariant());
             }
@@ -1399,8 +1398,8 @@ internal static class ActivationRuleEvaluator
         });
     /// <summary>
     /// Average() throws on an empty sequence. Averages over int or uint come back as double, while
-    /// the two-argument form returns a float. uint values are converted to int before averaging,
-    /// with the same wrap-around as in sum().
+    /// the two-argument form returns a float. uint values are averaged as long, so values above
+    /// int.MaxValue do not wrap around.
     /// </summary>
     public static readonly FunctionRoutine func_avg = new FunctionRoutine(
         (ctx, parameters, carry) =>
@@ -1427,9 +1426,9 @@ internal static class ActivationRuleEvaluator
                 }
                 else if (oCarry is IEnumerable<uint> f_uint)
                 {
-                    return new ExpressionToken(f_uint.Select(u => (int)u).Average().ToStringInvariant())
+                    return new ExpressionToken(f_uint.Average(u => (long)u).ToStringInvariant())
                     {
-                        Tag = f_uint.Select(u => (int)u).Average(),
+                        Tag = f_uint.Average(u => (long)u),
                     };
                 }
                 else
@@ -1437,8 +1436,8 @@ internal static class ActivationRuleEvaluator
                     throw new Exception($"Could not get avg() from enumerable");
                 }
             }
-            else if (float.TryParse(arg0, out var float0)
-                && float.TryParse(arg1, out var float1))
+            else if (float.TryParse(arg0, NumberStyles.Float, CultureInfo.InvariantCulture, out var float0)
+                && float.TryParse(arg1, NumberStyles.Float, CultureInfo.InvariantCulture, out var float1))
             {
                 // The two-argument form returns only text and sets no Tag.
                 return new ExpressionToken(((float0 + float1) / 2f).ToStringInvariant());
@@ -1550,7 +1549,7 @@ internal static class ActivationRuleEvaluator
             {
                 // The comparator is checked before the carried type, so an invalid comparator
                 // throws even when the carry is a type this routine could not handle anyway.
-                if (!float.TryParse(arg0, out var arg_comparator))
+                if (!float.TryParse(arg0, NumberStyles.Float, CultureInfo.InvariantCulture, out var arg_comparator))
                 {
                     throw new Exception($"invalid comparator for math.equals()");
                 }
@@ -1558,7 +1557,7 @@ internal static class ActivationRuleEvaluator
                 var arg_error = 0f;
                 // A null tolerance means it was left out and 0 is used; any other text that does
                 // not parse throws.
-                if (arg1 is not null && !float.TryParse(arg1, out arg_error))
+                if (arg1 is not null && !float.TryParse(arg1, NumberStyles.Float, CultureInfo.InvariantCulture, out arg_error))
                 {
                     throw new Exception($"invalid error for math.equals()");
                 }
@@ -1577,6 +1576,10 @@ internal static class ActivationRuleEvaluator
                 else if (oCarry is uint f_uint)
                 {
                     return new ExpressionToken($"{(f_uint.AlmostEqual((uint)arg_comparator, (uint)arg_error) ? "1" : "0")}");
+                }
+                else if (oCarry is long f_long)
+                {
+                    return new ExpressionToken($"{(Math.Abs(f_long - (long)arg_comparator) <= Math.Abs((long)arg_error) ? "1" : "0")}");
                 }
                 else if (oCarry is IEnumerable<float> f_floats)
                 {
@@ -1600,17 +1603,17 @@ internal static class ActivationRuleEvaluator
             }
             else
             {
-                if (!float.TryParse(arg0, out var float0))
+                if (!float.TryParse(arg0, NumberStyles.Float, CultureInfo.InvariantCulture, out var float0))
                 {
                     throw new Exception($"invalid value for math.equals()");
                 }
-                if (!float.TryParse(arg1, out var float1))
+                if (!float.TryParse(arg1, NumberStyles.Float, CultureInfo.InvariantCulture, out var float1))
                 {
                     throw new Exception($"invalid comparator for math.equals()");
                 }
 
                 var arg_error = 0f;
-                if (arg2 is not null && !float.TryParse(arg2, out arg_error))
+                if (arg2 is not null && !float.TryParse(arg2, NumberStyles.Float, CultureInfo.InvariantCulture, out arg_error))
                 {
                     throw new Exception($"invalid error for math.equals()");
                 }
