@@ -122,7 +122,7 @@ namespace Welbelio.Glow.Blaze.Pages.Login
                     if( PlatformServices.PlatformType != Base.GUI.PlatformTypes.Windows )
                     {
                         if( ViewModel.rbtn_auth_key )
-                            ViewModel.rbtn_auth_pass = true;
+                            rbtn_auth = 2;
                     }
                 }
 
