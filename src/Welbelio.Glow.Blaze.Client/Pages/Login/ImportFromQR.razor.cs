@@ -119,8 +119,8 @@ public class ImportFromQR : PageBase<MainViewModel> {
                 return;
             }
 
-            // From here on, every later scan returns early, even if the import below yields null
-            // or throws.
+            // From here on, every later scan returns early, even if the import below yields null.
+            // If it throws, the error is shown and scanning resumes.
             done = true;
         }
 
@@ -138,7 +138,11 @@ public class ImportFromQR : PageBase<MainViewModel> {
 
             await GoBack();
         }
-        catch {
+        catch( Exception ex ) {
+            await ShowOperationError(ex.Message);
+            lock( this ) {
+                done = false;
+            }
         }
     }
 
