@@ -831,7 +831,7 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 			return n;
 
 		n = buildWithId(DeploymentVersion, BuildRoutingKey(arg1, cacheIt));
-		cache_RoutingKeyWithId_ArgCount1[q] = n.ToLowerInvariant();
+		cache_RoutingKeyWithId_ArgCount1[q] = n = n.ToLowerInvariant();
 		return n;
 	}
 
@@ -844,7 +844,7 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 			return n;
 
 		n = escapeRoutingKeyArgument(arg1);
-		cache_RoutingKey_ArgCount1[arg1] = n.ToLowerInvariant();
+		cache_RoutingKey_ArgCount1[arg1] = n = n.ToLowerInvariant();
 		return n;
 	}
 
@@ -859,7 +859,7 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 			return n;
 
 		n = buildWithId(DeploymentVersion, BuildRoutingKey(arg1, arg2, cacheIt));
-		cache_RoutingKeywithId_ArgCount2[q] = n.ToLowerInvariant();
+		cache_RoutingKeywithId_ArgCount2[q] = n = n.ToLowerInvariant();
 		return n;
 	}
 
@@ -874,7 +874,7 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 			return n;
 
 		n = escapeRoutingKeyArgument(arg1) + "." + escapeRoutingKeyArgument(arg2);
-		cache_RoutingKey_ArgCount2[q] = n.ToLowerInvariant();
+		cache_RoutingKey_ArgCount2[q] = n = n.ToLowerInvariant();
 		return n;
 	}
 
@@ -889,7 +889,7 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 			return n;
 
 		n = buildWithId(DeploymentVersion, BuildRoutingKey(arg1, arg2, arg3, cacheIt));
-		cache_RoutingKeywithId_ArgCount3[q] = n.ToLowerInvariant();
+		cache_RoutingKeywithId_ArgCount3[q] = n = n.ToLowerInvariant();
 		return n;
 	}
 
@@ -904,7 +904,7 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 			return n;
 
 		n = escapeRoutingKeyArgument(arg1) + "." + escapeRoutingKeyArgument(arg2) + "." + escapeRoutingKeyArgument(arg3);
-		cache_RoutingKey_ArgCount3[q] = n.ToLowerInvariant();
+		cache_RoutingKey_ArgCount3[q] = n = n.ToLowerInvariant();
 		return n;
 	}
 
@@ -928,7 +928,7 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 			return n;
 
 		n = escapeRoutingKeyArgument(arg1) + "." + escapeRoutingKeyArgument(arg2) + "." + escapeRoutingKeyArgument(arg3) + "." + escapeRoutingKeyArgument(arg4);
-		cache_RoutingKey_ArgCount4[q] = n.ToLowerInvariant();
+		cache_RoutingKey_ArgCount4[q] = n = n.ToLowerInvariant();
 		return n;
 	}
 
@@ -1158,9 +1158,9 @@ public sealed class Fiber : Welbelio.Glow.Fiber.Fiber
 		);
 
 
-		// Stream answers arrive in the same OpenTunnelAnswer wrapper as tunnels, but the inner
+		// Stream answers arrive in the OpenStreamAnswer wrapper, and the inner
 		// answer must be an OpenStreamChannelAnswer.
-		if (z is not IntrinsicMessages.OpenTunnelAnswer r)
+		if (z is not IntrinsicMessages.OpenStreamAnswer r)
 			return null;
 
 		if

@@ -119,4 +119,45 @@ public sealed class ClientRequestTests(BrokerFixture broker)
         Assert.True(d.IsSuccess, d.Message);
         Assert.Equal(5, await got.Task.WaitAsync(Wait));
     }
+    [Fact]
+    public async Task FiberStream_OpenedByRequest_CarriesTheAcceptorsBytes()
+    {
+        var id = Guid.NewGuid().ToString("N");
+        string exchange = "ex." + id, queue = "q." + id, key = "stream";
+        var data = Enumerable.Range(0, 1000).Select(i => (byte)i).ToArray();
+        string cs = $"Host=127.0.0.1;Port={broker.Port};p2p=false;";
+
+        using var acceptor = new Welbelio.Glow.Fiber.Kaleidoscope.Fiber("tests", BrokerFixture.QuantumSpaceId, Welbelio.Glow.API.Internal.Fiber.FiberProtocol.Types,
+                                                                         "acceptor-" + id, Welbelio.Glow.API.Internal.EntityNames.Prism, cs, null, null, null, null);
+        using var requester = new Welbelio.Glow.Fiber.Kaleidoscope.Fiber("tests", BrokerFixture.QuantumSpaceId, Welbelio.Glow.API.Internal.Fiber.FiberProtocol.Types,
+                                                                          "requester-" + id, Welbelio.Glow.API.Internal.EntityNames.Prism, cs, null, null, null, null);
+        await acceptor.StartAsync().WaitAsync(Wait);
+        await requester.StartAsync().WaitAsync(Wait);
+
+        // the acceptor answers each request with a stream it writes the data to
+        Assert.NotNull(acceptor.RegisterConsumer(exchange, queue, [key], true, Welbelio.Glow.SDK.Fiber.QueueTypes.OrderedQueue, (f, _, _, _) =>
+            Task.FromResult(acceptor.AcceptStream(null, Welbelio.Glow.SDK.Fiber.StreamingDirection.Out, null, (_, s, _) =>
+            {
+                _ = Task.Run(async () => { await using (s) await s.WriteAsync(data); });
+                return Task.CompletedTask;
+            }))));
+
+        // the consumer binds in the background; ask until the request reaches it
+        Stream? stream = null;
+        var until = DateTime.UtcNow + Wait;
+        do
+        {
+            stream = await requester.CreateStream(exchange, key, new Welbelio.Glow.API.Internal.Fiber.FileBus.Messages.FileSync.GetFileSimpleRequest(),
+                                                  Welbelio.Glow.SDK.Fiber.StreamingDirection.In, CancellationToken.None, Welbelio.TimespanEx.FromSeconds(5), data.Length).WaitAsync(Wait);
+            if (stream == null) await Task.Delay(200);
+        } while (stream == null && DateTime.UtcNow < until);
+        Assert.NotNull(stream);
+
+        await using (stream)
+        {
+            var got = new MemoryStream();
+            await stream.CopyToAsync(got).WaitAsync(Wait);
+            Assert.Equal(data, got.ToArray());
+        }
+    }
 }
