@@ -47,7 +47,7 @@ internal static class Secrets
             if (oldValue != null)
                 ReadLine.AddHistory(oldValue);
             var newValue = ReadLine.Read($"KeyVault (current={oldValue}) : ", string.Empty)?.Trim('\0').TrimOrNull();
-            configs.SecretsProvider.KeyVault = Program.FixValue(newValue);
+            configs.SecretsProvider.KeyVault = newValue == null ? oldValue : Program.FixValue(newValue);
         }
 
         if (configs.SecretsProvider.Provider == SecretsProviders.AWS)
@@ -60,7 +60,7 @@ internal static class Secrets
             if (oldValue != null)
                 ReadLine.AddHistory(oldValue);
             var newValue = ReadLine.Read($"Region (current={oldValue}) : ", string.Empty)?.Trim('\0').TrimOrNull();
-            configs.SecretsProvider.Region = Program.FixValue(newValue);
+            configs.SecretsProvider.Region = newValue == null ? oldValue : Program.FixValue(newValue);
         }
 
         Console.WriteLine();
@@ -71,7 +71,7 @@ internal static class Secrets
         if (oldvalueprefix != null)
             ReadLine.AddHistory(oldvalueprefix);
         var prefix = ReadLine.Read($"Prefix (current={oldvalueprefix}) : ", string.Empty)?.Trim('\0').TrimOrNull();
-        configs.SecretsProvider.Prefix = Program.FixValue(prefix);
+        configs.SecretsProvider.Prefix = prefix == null ? oldvalueprefix : Program.FixValue(prefix);
 
         Console.WriteLine();
 
@@ -81,7 +81,7 @@ internal static class Secrets
         if (oldvaluesecret != null)
             ReadLine.AddHistory(oldvaluesecret);
         var secret = ReadLine.Read($"SecretName (current={oldvaluesecret}) : ", string.Empty)?.Trim('\0').TrimOrNull();
-        configs.SecretsProvider.SecretName = Program.FixValue(secret);
+        configs.SecretsProvider.SecretName = secret == null ? oldvaluesecret : Program.FixValue(secret);
 
         Console.WriteLine();
 

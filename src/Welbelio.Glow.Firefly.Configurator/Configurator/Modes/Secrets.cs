@@ -45,9 +45,8 @@ internal static class Secrets
 			ReadLine.ClearHistory();
 			if (previousKeyVault != null) ReadLine.AddHistory(previousKeyVault);
 			var newKeyVault = ReadLine.Read($"KeyVault (current={previousKeyVault}) : ")?.Trim('\0')?.TrimOrNull();
-			// Blank input gives null, so leaving this empty clears the stored value instead of
-			// keeping it.
-			configs.SecretsProvider.KeyVault = Program.FixValue(newKeyVault);
+			// Blank input gives null, so leaving this empty keeps the stored value.
+			configs.SecretsProvider.KeyVault = newKeyVault == null ? previousKeyVault : Program.FixValue(newKeyVault);
 		}
 
 		if (configs.SecretsProvider.Provider == SecretsProviders.AWS)
@@ -57,7 +56,7 @@ internal static class Secrets
 			ReadLine.ClearHistory();
 			if (previousRegion != null) ReadLine.AddHistory(previousRegion);
 			var newRegion = ReadLine.Read($"Region (current={previousRegion}) : ")?.Trim('\0')?.TrimOrNull();
-			configs.SecretsProvider.Region = Program.FixValue(newRegion);
+			configs.SecretsProvider.Region = newRegion == null ? previousRegion : Program.FixValue(newRegion);
 		}
 
 		#endregion
@@ -69,7 +68,7 @@ internal static class Secrets
 		ReadLine.ClearHistory();
 		if (previousPrefix != null) ReadLine.AddHistory(previousPrefix);
 		var newPrefix = ReadLine.Read($"Prefix (current={previousPrefix}) : ")?.Trim('\0')?.TrimOrNull();
-		configs.SecretsProvider.Prefix = Program.FixValue(newPrefix);
+		configs.SecretsProvider.Prefix = newPrefix == null ? previousPrefix : Program.FixValue(newPrefix);
 
 		#endregion
 
@@ -80,7 +79,7 @@ internal static class Secrets
 		ReadLine.ClearHistory();
 		if (previousSecretName != null) ReadLine.AddHistory(previousSecretName);
 		var newSecretName = ReadLine.Read($"SecretName (current={previousSecretName}) : ")?.Trim('\0')?.TrimOrNull();
-		configs.SecretsProvider.SecretName = Program.FixValue(newSecretName);
+		configs.SecretsProvider.SecretName = newSecretName == null ? previousSecretName : Program.FixValue(newSecretName);
 
 		#endregion
 
