@@ -144,8 +144,8 @@ public partial class HologramCompiler
         {
             var monitor = new OutputMonitor { keepMonitorTaskAlive = true, stdIO_Output = process.StandardOutput, stdIO_Error = process.StandardError, service = service };
             var outputTask = Task.Run(monitor.MonitorOutput);
-            // What follows a blank error line is not relayed, but still read so the program never
-            // blocks on a full pipe.
+            // What is left unread once relaying stops is still read so the program never blocks on
+            // a full pipe.
             var errorTask = Task.Run(async () =>
             {
                 await monitor.MonitorError();

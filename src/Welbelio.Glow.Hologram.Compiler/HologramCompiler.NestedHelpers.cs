@@ -123,11 +123,12 @@ namespace Welbelio.Glow.Hologram.Compiler
                 try
                 {
                     string line;
-                    // Stops at the first empty or whitespace-only stderr line as well as at end of
-                    // stream or when the flag is cleared, so anything written after a blank line
-                    // is never relayed.
-                    while ((line = stdIO_Error?.ReadLine()) != null & keepMonitorTaskAlive && !string.IsNullOrWhiteSpace(line))
+                    // Skips empty or whitespace-only stderr lines and stops at end of stream or
+                    // when the flag is cleared.
+                    while ((line = stdIO_Error?.ReadLine()) != null & keepMonitorTaskAlive)
                     {
+                        if (string.IsNullOrWhiteSpace(line))
+                            continue;
                         service.compilation.log.AddOutput("ERROR (std.err) *** " + line);
                         // Channel 1 marks standard error; the log gets a prefix but the callback
                         // receives the raw line.
