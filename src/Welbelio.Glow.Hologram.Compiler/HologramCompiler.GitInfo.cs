@@ -40,8 +40,8 @@ namespace Welbelio.Glow.Hologram.Compiler
 						var origin = output?.Trim()?.Trim('\r', '\n');
 						origin = origin?.RightOf("@") ?? origin;
 						info.Origin = origin;
-						// Takes the part after the last "." in origin and drops its extension.
-						info.RepositoryName = Path.GetFileNameWithoutExtension(origin.RightOf(".", 1, true, true)).TrimOrNull();
+						// Takes the last path segment of origin and drops its extension.
+						info.RepositoryName = Path.GetFileNameWithoutExtension(origin).TrimOrNull();
 					}
 				}
 
