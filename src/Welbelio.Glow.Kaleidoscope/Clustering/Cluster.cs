@@ -307,6 +307,7 @@ internal static class Cluster
 							await nkv.Value.DisposeAsync();
 						}
 						discoverySPClients.Remove(nkv.Key);
+						spClients.RemoveWhere(kv => kv.Value == nkv.Value);
 					}
 				}
 
