@@ -30,9 +30,8 @@ namespace Welbelio.Glow.Kaleidoscope.EntityBusHandlers
                 return null;
             }
 
-            // Debugger attach/detach requests return null here, so the branch below is never
-            // reached for them.
-            if (_req is GetDeploymentInfo.Request || _req is DebuggerAttachDettach.Request)
+            // Deployment info requests return null here; this node does not answer them.
+            if (_req is GetDeploymentInfo.Request)
             {
                 return null;
             }
