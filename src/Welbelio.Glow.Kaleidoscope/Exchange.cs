@@ -115,8 +115,8 @@ namespace Welbelio.Glow.Kaleidoscope
                         // queue later XORs it back out.
                         RoutingKeySetHashCode ^= Welbelio.Extensions.ComputeSimpleUHash(k);
                     }
-                    // The hashes are XOR-ed even if the queue was already bound, so a repeated
-                    // bind toggles the code back out although the set still holds the queue.
+                    // The hashes are XOR-ed only when the queue was not already bound.
+                    if (rkInfo.Queues.Contains(qname)) continue;
                     rkInfo.Queues.Add(qname);
                     var code = Welbelio.Extensions.ComputeSimpleUHash(qname);
                     rkInfo.QueueSetHashCode ^= code;
@@ -141,8 +141,8 @@ namespace Welbelio.Glow.Kaleidoscope
                 {
                     if (_RoutingKeys.TryGetValue(k, out var rkInfo))
                     {
-                        // The code is XOR-ed whether or not the queue was bound, so unbinding an
-                        // unbound queue alters both hashes.
+                        // The code is XOR-ed only when the queue was bound.
+                        if (!rkInfo.Queues.Contains(qname)) continue;
                         rkInfo.Queues.Remove(qname);
                         var code = Welbelio.Extensions.ComputeSimpleUHash(qname);
                         rkInfo.QueueSetHashCode ^= code;
