@@ -195,9 +195,9 @@ namespace Welbelio.Glow.Kaleidoscope
                 ClientId = clientId,
             };
 
-            // The broadcast is skipped when this space knows zero or one node, so with a single
-            // peer that peer is not told of the disconnect.
-            if (_Nodes.Count > 1)
+            // The broadcast is skipped when this space knows no node, so every peer is told of
+            // the disconnect.
+            if (_Nodes.Count > 0)
             {
                 await _Nodes.Values.AsyncConsumption(16, node => node.SendRequest<GenericResponse>(req).AsTask()).ConfigureAwait(false); //We don't care about the result of this request.
             }
@@ -535,10 +535,9 @@ namespace Welbelio.Glow.Kaleidoscope
                         IsDebugger = client.IsDebugger
                     })
                     .ToList();
-                // The sync carries exchanges and queues as well, but it is sent only when at least
-                // one local client is connected. A space with no local clients sends no exchange
-                // or queue state to the new node.
-                if (initReqs != null && initReqs.Count > 0)
+                // The sync carries exchanges and queues as well, and it is sent when there is at
+                // least one local client, exchange or queue to report.
+                if (initReqs != null && (initReqs.Count > 0 || _Exchanges.Count > 0 || _Queues.Count > 0))
                 {
                     var res1 = await node.SendRequest<GenericResponse>(
                         new QuantumSpace.NodeSync()

@@ -28,8 +28,11 @@ public sealed class ClusterTests(BrokerFixture broker, ITestOutputHelper output)
         catch (SocketException) { return false; }
     }
 
-    [Fact]
-    public async Task SecondNode_JoinsCluster_AndRoutesMessages()
+    /// <summary>
+    /// Starts the second node, runs body once it is up and stops the node again; does nothing when
+    /// the node's ports are taken.
+    /// </summary>
+    private async Task WithSecondNode(Func<System.Collections.Concurrent.ConcurrentQueue<string>, Task> body)
     {
         if (!PortFree(Program.DefaultPort) || !PortFree(Program.DefaultClusterPort))
         {
@@ -69,6 +72,20 @@ public sealed class ClusterTests(BrokerFixture broker, ITestOutputHelper output)
                 await Task.Delay(100);
             }
 
+            await body(log);
+        }
+        finally
+        {
+            try { node2.Kill(true); } catch { }
+            try { await node2.WaitForExitAsync().WaitAsync(TimeSpan.FromSeconds(10)); } catch { }
+            foreach (var l in log) output.WriteLine(l);
+            try { Directory.Delete(dataPath, true); } catch { }
+        }
+    }
+
+    [Fact]
+    public Task SecondNode_JoinsCluster_AndRoutesMessages() => WithSecondNode(async log =>
+    {
             var id = Guid.NewGuid().ToString("N");
             string exchange = "ex." + id, queue = "q." + id, key = "cluster";
 
@@ -98,13 +115,42 @@ public sealed class ClusterTests(BrokerFixture broker, ITestOutputHelper output)
             Assert.True(d.IsSuccess && d.DeliveredToQueuesCount > 0, $"message never routed across the cluster ({d.ErrorCode} {d.Message}):\n" + string.Join("\n", log));
 
             Assert.Equal(11, await got.Task.WaitAsync(TimeSpan.FromSeconds(10)));
-        }
-        finally
+    });
+
+    /// <summary>
+    /// A client of node 2 is known on node 1 while it is connected and is forgotten there once it
+    /// leaves, though node 2 has no other node: a reply sent to it on node 1 is then refused.
+    /// </summary>
+    [Fact]
+    public Task ClientLeavingSecondNode_IsForgottenOnTheFirst() => WithSecondNode(async log =>
+    {
+        var id = Guid.NewGuid().ToString("N");
+        var leaving = new ClientConnection("tests", BrokerFixture.QuantumSpaceId, null, "127.0.0.1", Program.DefaultPort.ToString(), "leaving-" + id, "Test",
+                                           null, null, null, null, null, null, Transports.Sockets, false);
+        Assert.True(await leaving.StartConnection().WaitAsync(TimeSpan.FromSeconds(10)), leaving.LastConnectionErrorMessage);
+        using var producerClient = await broker.ConnectAsync("producer-" + id);
+        var replyTo = new ReplyInfo() { ClientId = leaving.ClientId, ComponentId = 1, CorrelationId = 1 };
+
+        async Task<DeliveryInformation> replyUntil(Func<DeliveryInformation, bool> done)
         {
-            try { node2.Kill(true); } catch { }
-            try { await node2.WaitForExitAsync().WaitAsync(TimeSpan.FromSeconds(10)); } catch { }
-            foreach (var l in log) output.WriteLine(l);
-            try { Directory.Delete(dataPath, true); } catch { }
+            var until = DateTime.UtcNow + TimeSpan.FromSeconds(20);
+            DeliveryInformation d;
+            do
+            {
+                d = await producerClient.SendMessageExAsync(null, null, BitConverter.GetBytes(1), typeof(byte[]), replyTo: replyTo).AsTask().WaitAsync(TimeSpan.FromSeconds(10));
+                if (done(d)) break;
+                await Task.Delay(200);
+            } while (DateTime.UtcNow < until);
+            return d;
         }
-    }
+
+        // the nodes link up and node 1 learns of the client
+        var known = await replyUntil(d => d.IsSuccess);
+        Assert.True(known.IsSuccess, $"the client never became known on node 1 ({known.ErrorCode} {known.Message}):\n" + string.Join("\n", log));
+
+        leaving.Dispose();
+
+        var gone = await replyUntil(d => !d.IsSuccess);
+        Assert.Equal(Welbelio.Glow.Kaleidoscope.Messages.ExchangeMsgAck.ErrorCodes.ClientNotFound, gone.ErrorCode);
+    });
 }
