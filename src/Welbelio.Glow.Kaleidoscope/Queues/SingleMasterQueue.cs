@@ -19,7 +19,8 @@ internal sealed class SingleMasterQueue(QuantumSpaceInfo qSpace, string QueueNam
     protected sealed override SingleMasterQueueConsumerInfo? GetConsumer(QueueMsg formsg)
     {
         // The elected consumer is kept until it closes or freezes, then a new one is elected.
-        if (electedConsumer == null || !electedConsumer.IsOpen || electedConsumer.IsFrozen)
+        var current = electedConsumer;
+        if (current == null || !current.IsOpen || current.IsFrozen)
         {
             electedConsumer = null;
         }
