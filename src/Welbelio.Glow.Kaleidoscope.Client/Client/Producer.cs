@@ -967,10 +967,12 @@ namespace Welbelio.Glow.Kaleidoscope.Client
                                 foreach (var queue in broadcastQueues.Values)
                                 {
                                     // Once a list exists, a broadcast queue with at most one open
-                                    // client becomes singlePeer, replacing any earlier one. Later
-                                    // code adds singlePeer to the list.
+                                    // client becomes singlePeer, and any earlier one moves into the
+                                    // list. Later code adds singlePeer to the list.
                                     if (peers != null && queue.Clients.Values.Where(p => p.IsOpen).Count() <= 1)
                                     {
+                                        if (singlePeer != null)
+                                            peers.Add(singlePeer);
                                         singlePeer = queue.Clients.Values.Where(p => p.IsOpen).FirstOrDefault();
                                     }
                                     else
@@ -1288,7 +1290,7 @@ namespace Welbelio.Glow.Kaleidoscope.Client
                             throw new ExchangeNotFoundException(ExchangeName);
                         if (delivery.ErrorCode == ExchangeMsgAck.ErrorCodes.BindingNotFound)
                             throw new BindingNotFoundException(routingKey);
-                        if (delivery.ErrorCode == ExchangeMsgAck.ErrorCodes.BindingNotFound)
+                        if (delivery.ErrorCode == ExchangeMsgAck.ErrorCodes.QueueNotFound)
                             throw new QueueNotFoundException(routingKey);
 
                         // Zero queues means nothing is bound to handle the request, so null is
