@@ -93,12 +93,14 @@ public abstract partial class dbAppDataSchemaContext : DbContext
             // This index supports queries that filter or sort mutexes by when they expire.
             entity.HasIndex(e => e.AbsoluteExpirationAt);
 
-            // Only MySQL and SQL Server get TEXT columns. SQLite and PostgreSQL keep the
-            // provider's default string mapping.
+            // Only MySQL and SQL Server get TEXT columns. On SQL Server only Description does,
+            // because Name is in the unique index and is compared with equality. SQLite and
+            // PostgreSQL keep the provider's default string mapping.
             if (ProviderName == "MySql" || ProviderName == "MSSQL")
             {
-                entity.Property(p => p.Name)
-                      .HasColumnType("TEXT");
+                if (ProviderName == "MySql")
+                    entity.Property(p => p.Name)
+                          .HasColumnType("TEXT");
 
                 entity.Property(p => p.Description)
                       .HasColumnType("TEXT");

@@ -1546,7 +1546,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 {
                     Id = table.Column<long>(type: "bigint", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Name = table.Column<string>(type: "TEXT", maxLength: 1024, nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(1024)", maxLength: 1024, nullable: false),
                     Description = table.Column<string>(type: "TEXT", maxLength: 8192, nullable: true),
                     QuantumSpaceId = table.Column<long>(type: "bigint", nullable: false),
                     ServiceName = table.Column<string>(type: "nvarchar(1024)", maxLength: 1024, nullable: true),
