@@ -8,6 +8,7 @@ using KFiber = Welbelio.Glow.Fiber.Kaleidoscope.Fiber;
 using CommonConstants = Welbelio.Glow.API.Internal.Fiber.Common.Constants;
 using Ping = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.Ping;
 using ServicePing = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.ServicePing;
+using ResourceMetrics = Welbelio.Glow.API.Internal.Lighthouse.FiberMessages.GetFireflyResourceMetrics;
 using OpenChannel = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.OpenChannel;
 using IPFiltering = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.IPFiltering;
 
@@ -97,6 +98,26 @@ public sealed class MetricsChainTests(LighthouseFixture fx)
             lock (qs.Services)
                 qs.Services.Remove(service.ToLowerInvariant());
         }
+    }
+
+    [Fact]
+    public async Task FireflyResourceMetrics_ForAServiceWithNoMetricsRecordYet_AnswersZero()
+    {
+        var qs = Registry.QuantumSpaces2.TryGetOrDefault("default", null)!;
+        var service = "resmetricsvc" + Guid.NewGuid().ToString("N")[..6];
+        using var fiber = new KFiber("Glow.System", 0L, Registry.FiberProtocol, "FF-" + Guid.NewGuid().ToString("N")[..16].ToUpperInvariant(), "Firefly",
+                                     fx.KaleidoscopeConnectionString, null!, null!, null!, null!, QuantumSpaceFence: qs.Id, ServiceName: service);
+        await fiber.StartAsync().WaitAsync(TimeSpan.FromSeconds(15));
+
+        // the service has just started: pinged, but no period has made a record of it yet
+        Assert.True((await PingAsync<Ping.Response>(fiber, new Ping.Request())).IsSuccess);
+        Assert.True((await PingAsync<ServicePing.Response>(fiber, new ServicePing.Request { Health = 255, MemoryUsed_MB = 42 })).IsSuccess);
+
+        var rsp = await fiber.CallAsync(Welbelio.Glow.API.Internal.Fiber.EntityBus.Constants.ExchangeName, fiber.BuildRoutingKey(CommonConstants.TopicBroadcastToken, "Lighthouse"),
+                                        new ResourceMetrics.Request { QuantumSpace = qs.Id, ServiceName = service }, CancellationToken.None).AsTask().WaitAsync(TimeSpan.FromSeconds(30));
+        var metrics = Assert.IsType<ResourceMetrics.Response>(rsp);
+        Assert.True(metrics.IsSuccess);
+        Assert.Equal(0u, metrics.MaxMemoryMB);
     }
 
     static async Task<T> PingAsync<T>(KFiber fiber, Welbelio.Glow.SDK.Fiber.FiberMsg request) where T : Welbelio.Glow.SDK.Fiber.FiberMsg

@@ -37,7 +37,7 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.EntityBusHandlers
 				{
 					// Only the first 300 log entries per service count. For example, peaks of 400
 					// MB and 512 MB on two entities yield 512.
-					var serviceMaxMemoryMB = service.MetricsLog.Select(x => x.Memory_Used_MB).Take(300).Max();
+					var serviceMaxMemoryMB = service.MetricsLog.Select(x => x.Memory_Used_MB).Take(300).DefaultIfEmpty().Max();
 					maxMemoryMB = Math.Max(maxMemoryMB, serviceMaxMemoryMB);
 				}
 			}
