@@ -222,6 +222,7 @@ try{
                 .Select(d => new
                 {
                     CloudUserId = d.User.CloudUserId,
+                    UserId = d.UserId,
                     DeviceId = d.DeviceId,
                     NotificationChannelToken = d.NotificationChannelToken,
                     FirebaseRegistrationToken = d.FirebaseRegistrationToken,
@@ -233,16 +234,16 @@ try{
             if (ndevices.Count > 0)
             {
                 List<NotificationRequest.UserTargetDescriptor> targetUsers = new();
-                // One descriptor per CloudUserId. All rows without a CloudUserId form a single
-                // group whose UserId is null. The email and push flags are taken from the first
+                // One descriptor per CloudUserId. Rows without a CloudUserId are grouped per local
+                // user, each group with a null UserId. The email and push flags are taken from the first
                 // row of each group.
-                foreach (var u in ndevices.GroupBy(e => e.CloudUserId))
+                foreach (var u in ndevices.GroupBy(e => (e.CloudUserId, LocalUserId: e.CloudUserId.HasValue ? 0 : e.UserId)))
                 {
 
                     var targetDevice = u.First();
                     NotificationRequest.UserTargetDescriptor usr = new()
                     {
-                        UserId = u.Key,
+                        UserId = u.Key.CloudUserId,
                     };
                     if (targetDevice.EmailNotifications)
                         usr.Flags |= NotificationRequest.UserTargetDescriptor.eFlags.EmailNotificationsEnabled;
@@ -265,7 +266,7 @@ try{
 
                     // Only groups with a CloudUserId get a channel token: the first non-blank
                     // token among their devices.
-                    if (u.Key.HasValue)
+                    if (u.Key.CloudUserId.HasValue)
                         usr.NotificationChannelToken = u.Select(t => t.NotificationChannelToken).WhereNotNullOrWhitespace().FirstOrDefault();
 
                     targetUsers.Add(usr);
