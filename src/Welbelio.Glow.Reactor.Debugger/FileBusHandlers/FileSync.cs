@@ -57,13 +57,13 @@ namespace Welbelio.Glow.Reactor.Debugger.FileBusHandlers
         {
 
           // The copy runs in the background, so the callback returns at once. Disposing _stream
-          // afterwards ends the transfer. The copy observes the request's token, not _ct.
+          // afterwards ends the transfer. The copy observes the stream's token, _ct.
           _ = Task.Run(async () =>
           {
             await using (_stream)
             {
               await using var fs = fileInfo.CreateReadStream();
-              await fs.CopyToAsync(_stream, cancellationToken);
+              await fs.CopyToAsync(_stream, _ct);
             }
           });
           return Task.CompletedTask;

@@ -206,7 +206,7 @@ public static class FileSync
 							{
 								await using var file = new FileStream(_ctx_fPath as string, FileMode.Open, FileAccess.Read, FileShare.Read,
 									cacheCutOff, FileOptions.SequentialScan);
-								await file.CopyToAsync(_stream, cancellationToken);
+								await file.CopyToAsync(_stream, _ct);
 							}
 						});
 						return Task.CompletedTask;

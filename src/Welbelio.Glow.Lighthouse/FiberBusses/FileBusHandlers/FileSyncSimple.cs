@@ -122,7 +122,7 @@ public static class FileSyncSimple
 							{
 								await using var file = new FileStream(_ctx_fPath as string, FileMode.Open, FileAccess.Read, FileShare.Read,
 								FileSync.cacheCutOff, FileOptions.SequentialScan);
-								await file.CopyToAsync(_stream, cancellationToken);
+								await file.CopyToAsync(_stream, _ct);
 							}
 						});
 						return Task.CompletedTask;
