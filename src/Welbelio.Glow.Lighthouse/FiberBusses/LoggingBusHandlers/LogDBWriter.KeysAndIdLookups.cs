@@ -760,12 +760,12 @@ internal sealed partial class LogDBWriter
                 var tmp = input.ComputeSimpleUHash() & 0xFFFFFF;
                 return $"{tmp:x6}";
             case PIIHandlingModes.Custom30:
-                if (input.Length < 6) return $"{new string('*', 6)}";
+                if (input.Length < 8) return $"{new string('*', 6)}";
                 return $"{input[..3]}{new string('*', 6)}{input[^3..]}";
             case PIIHandlingModes.Custom20:
-                if (input.Length < 6) return $"{new string('*', 6)}";
-                // At exactly 6 chars the middle range is empty, so the hash part comes from an
-                // empty string.
+                if (input.Length < 8) return $"{new string('*', 6)}";
+                // At exactly 8 chars the middle range holds two chars, so the hash part comes from
+                // a short string.
                 return $"{input[..3]}-{input[3..^3].ComputeSimpleUHash() & 0xFFFF:X4}-{input[^3..]}";
             default:
                 return $"{new string('*', 6)}";

@@ -335,13 +335,13 @@ internal static class IncomingRequestAnalyzerMiddleware
         }
         else if (qSpaceInfo.LoggingHandlingMode_IP == PIIHandlingModes.Prefix3And5PlainText)
         {
-            loggingIp = ip.Length < 6
+            loggingIp = ip.Length < 8
                 ? "******"
                 : ip.Substring(0, 3) + "******" + ip.Substring(ip.Length - 3, ip.Length - (ip.Length - 3));
         }
         else if (qSpaceInfo.LoggingHandlingMode_IP == PIIHandlingModes.Prefix3Plus3PlusPrefix3Hashed)
         {
-            loggingIp = ip.Length < 6
+            loggingIp = ip.Length < 8
                 ? "******"
                 : $"{ip.Substring(0, 3)}-{(ip[3..^3].ComputeSimpleUHash() & 0xffff).ToString("x4")}-{ip[^3..]}";
         }
