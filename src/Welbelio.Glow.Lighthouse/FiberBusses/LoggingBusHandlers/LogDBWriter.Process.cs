@@ -597,7 +597,7 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
                                             }
 
                                             // Do not propagate this error.
-                                            await newRayWriteLocker.GetLockAsync();
+                                            if (!consumersStarted) await newRayWriteLocker.GetLockAsync();
                                             // The lock is held until the finally below.
                                             consumersStarted = true;
 
