@@ -52,7 +52,7 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
       BatchSize = 4096,
       BulkCopyTimeout = 600,
       SetOutputIdentity = true,
-      PreserveInsertOrder = false,
+      PreserveInsertOrder = true,
       UseTempDB = false,
     };
 
