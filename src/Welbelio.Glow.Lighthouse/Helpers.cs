@@ -1016,6 +1016,8 @@ static class Helpers
 			catch
 			{
 				freeSlot = null;
+				foreach (var entry in db.ChangeTracker.Entries<SlotReservation>().Where(e => e.State == EntityState.Added).ToList())
+					entry.State = EntityState.Detached;
 			}
 		}
 
@@ -1050,6 +1052,8 @@ static class Helpers
 					await db.SaveChangesAsync();
 				}
 				catch{}
+
+				freeSlot = null;
 			}
 		}
 
