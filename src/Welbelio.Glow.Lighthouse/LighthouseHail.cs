@@ -66,7 +66,7 @@ namespace Welbelio.Glow.Lighthouse
             return tcs.Task;
         }
 
-        private static ValueTask _doHailLighhouse(ArraySegment<(bool isPeriodic, TaskCompletionSource<bool> tcs)> requests)
+        private static async ValueTask _doHailLighhouse(ArraySegment<(bool isPeriodic, TaskCompletionSource<bool> tcs)> requests)
         {
             // A batch counts as periodic only when every request in it is; one manual request
             // makes the whole batch non-periodic, which turns on its console messages.
@@ -76,11 +76,11 @@ namespace Welbelio.Glow.Lighthouse
             {
                 if (Registry.LighthouseMode == API.Internal.Lighthouse.LighthouseMode.Primary)
                 {
-                    return _doHailLighhouse_Primary(isPeriodic);
+                    await _doHailLighhouse_Primary(isPeriodic);
                 }
                 else
                 {
-                    return _doHailLighhouse_Secondary(isPeriodic);
+                    await _doHailLighhouse_Secondary(isPeriodic);
                 }
             }
             finally

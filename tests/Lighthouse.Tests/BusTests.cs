@@ -271,6 +271,31 @@ public sealed class BusTests(LighthouseFixture fx)
         }
     }
 
+    /// <summary>
+    /// LighthouseHail.HailAsync (as Program's start waits on it) completes once the primary's hail of
+    /// itself has run: its entity row then holds what the hail wrote.
+    /// </summary>
+    [Fact]
+    public async Task LighthouseHail_HailAsync_CompletesAfterTheHailHasRecordedTheLighthouse()
+    {
+        for (var until = DateTime.UtcNow.AddSeconds(20); ; await Task.Delay(250))
+        {
+            await using var db = Registry.DB_Master.GetDB();
+            if (db.Entities.Any(e => e.Id == Registry.EntityId)) break;
+            Assert.True(DateTime.UtcNow < until, "the Lighthouse has not hailed itself");
+        }
+        await using (var db = Registry.DB_Master.GetDB())
+        {
+            db.Entities.Single(e => e.Id == Registry.EntityId).UserName = "before the hail";
+            await db.SaveChangesAsync();
+        }
+
+        Assert.True(await LighthouseHail.HailAsync().WaitAsync(TimeSpan.FromSeconds(30)));
+
+        await using (var db = Registry.DB_Master.GetDB())
+            Assert.Equal(Environment.UserName, db.Entities.Single(e => e.Id == Registry.EntityId).UserName);
+    }
+
     /// <summary>The ray's entries on the quantum space channel, waiting for the log writer's flush.</summary>
     internal async Task<RayEntries.Response> ReadRayAsync(long quantumSpaceId, string rayId, TimeSpan timeout)
     {
