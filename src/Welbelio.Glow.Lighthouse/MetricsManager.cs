@@ -577,9 +577,10 @@ internal sealed class MetricsManager
             // seconds of waiting per missing key.
             while (retry < MetricsManager.SlotMinutes)
             {
+                MetricsDatabase.MetricMetadata newMeta = null;
                 try
                 {
-                    var newMeta = new MetricsDatabase.MetricMetadata()
+                    newMeta = new MetricsDatabase.MetricMetadata()
                     {
                         QuantumSpaceId = QuantumSpace,
                         EntityId = EntityId,
@@ -595,7 +596,10 @@ internal sealed class MetricsManager
                 }
                 catch
                 {
+                    if (newMeta != null) db.Entry(newMeta).State = EntityState.Detached;
                     await Task.Delay(250);
+                    metadata = await _efcompiled_GetMetadata(db, QuantumSpace, EntityId, ServiceName, ModuleName, EndpointName);
+                    if (metadata != null) break;
                 }
                 retry += 1;
             }
