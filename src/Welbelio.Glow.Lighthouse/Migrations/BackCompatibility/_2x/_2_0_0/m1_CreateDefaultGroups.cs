@@ -28,6 +28,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.BackCompatibility._2x._2_0_0
 				};
 			}
 
+			_ = await db.SaveChangesAsync();
+
 			var qSpaces = await db.QuantumSpaces.Select(s => new { s.Id, Name = s.NameProper }).ToListAsync();
 
 			foreach (var qSpace in qSpaces)
@@ -54,7 +56,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.BackCompatibility._2x._2_0_0
 				var newServices = await db.Entities.Where(e => e.SdkType == SDK.EntityTypes.Firefly).ToListAsync();
 				group.Entities.AddFromSource(newServices);
 
-				// The first save also writes the SdkType changes made above.
+				// Writes the changes to this qspace's default group.
 				_ = await db.SaveChangesAsync();
 			}
 		}
