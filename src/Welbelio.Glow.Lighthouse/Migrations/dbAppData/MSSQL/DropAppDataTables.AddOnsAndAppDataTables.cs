@@ -69,7 +69,7 @@ public partial class DropAppDataTables : Migration
             {
                 SiteID = table.Column<int>(type: "int", nullable: false),
                 ApplicationID = table.Column<long>(type: "bigint", nullable: false),
-                AppName = table.Column<string>(type: "nvarchar(4096)", maxLength: 4096, nullable: true),
+                AppName = table.Column<string>(type: "nvarchar(max)", maxLength: 4096, nullable: true),
                 ImageData = table.Column<byte[]>(type: "varbinary(max)", maxLength: 16777216, nullable: true),
                 ProductMode = table.Column<int>(type: "int", nullable: false),
                 ImageHolderID = table.Column<int>(type: "int", nullable: false),

@@ -25,7 +25,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 var cacheId = table.Column<long>(type: "bigint", nullable: false);
                 // 16384 is 16 × 1024 characters.
                 var third = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true);
-                var fourth = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true);
+                var fourth = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true);
                 return new BuilderTuple4<ColumnOperation, ColumnOperation, ColumnOperation, ColumnOperation>(id, cacheId, third, fourth);
             }
 
@@ -53,7 +53,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 var column1 = table.Column<long>(type: "bigint", nullable: false)
                                    .Annotation("SqlServer:Identity", "1, 1");
                 var column2 = table.Column<long>(type: "bigint", nullable: false);
-                var column3 = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true);
+                var column3 = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true);
                 var column4 = table.Column<int>(type: "int", nullable: false);
                 var column5 = table.Column<int>(type: "int", nullable: false);
                 var column6 = table.Column<long>(type: "bigint", nullable: false);

@@ -22,7 +22,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                         .Annotation("SqlServer:Identity", "1, 1"),
                     CacheId = table.Column<long>(type: "bigint", nullable: false),
                     EntryTags = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
-                    Tag = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    Tag = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {

@@ -26,7 +26,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 // row gets 1, the next 2, and so on. Only the type string is emitted as the SQL
                 // Server column type; maxLength is kept as model metadata beside it.
                 BuilderTuple4 < Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.OperationBuilder < Microsoft.EntityFrameworkCore.Migrations.Operations.AddColumnOperation > , Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.OperationBuilder < Microsoft.EntityFrameworkCore.Migrations.Operations.AddColumnOperation > , Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.OperationBuilder < Microsoft.EntityFrameworkCore.Migrations.Operations.AddColumnOperation > , Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.OperationBuilder < Microsoft.EntityFrameworkCore.Migrations.Operations.AddColumnOperation >> columns = new(table.Column < long > (type: "bigint", nullable: false).Annotation("SqlServer:Identity", "1, 1"), table.Column < long > (type: "bigint", nullable: false), table.Column < string > (type: "nvarchar(max)", maxLength: 16384, nullable: true), table.Column < string > (
-                    type: "nvarchar(16384)", maxLength: 16384,
+                    type: "nvarchar(max)", maxLength: 16384,
                     nullable: true));
 
                 return columns;
@@ -111,7 +111,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.OperationBuilder<Microsoft.EntityFrameworkCore.Migrations.Operations.AddColumnOperation>,
                     Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.OperationBuilder<Microsoft.EntityFrameworkCore.Migrations.Operations.AddColumnOperation>,
                     Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.OperationBuilder<Microsoft.EntityFrameworkCore.Migrations.Operations.AddColumnOperation>,
-                    Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.OperationBuilder<Microsoft.EntityFrameworkCore.Migrations.Operations.AddColumnOperation>> columns = new(table.Column < long > (type: "bigint", nullable: false).Annotation("SqlServer:Identity", "1, 1"), table.Column < long > (type: "bigint", nullable: false), table.Column < string > (type: "nvarchar(16384)", maxLength: 16384, nullable: true),
+                    Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.OperationBuilder<Microsoft.EntityFrameworkCore.Migrations.Operations.AddColumnOperation>> columns = new(table.Column < long > (type: "bigint", nullable: false).Annotation("SqlServer:Identity", "1, 1"), table.Column < long > (type: "bigint", nullable: false), table.Column < string > (type: "nvarchar(max)", maxLength: 16384, nullable: true),
                 table.Column<int>(type: "int", nullable: false),
                 table.Column<int>(type: "int", nullable: false),
                 table.Column<long>(type: "bigint"),

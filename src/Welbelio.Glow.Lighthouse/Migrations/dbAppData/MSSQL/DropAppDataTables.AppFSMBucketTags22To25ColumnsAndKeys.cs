@@ -22,7 +22,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     table.Column<long>(type: "bigint", nullable: false).Annotation("SqlServer:Identity", "1, 1"),
                     table.Column<long>(type: "bigint", nullable: false),
                     table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
-                    table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                    table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
             }
             /// <summary>
             /// Meant for the table whose columns come from BuildBucketTagColumns22, since the keys
@@ -44,7 +44,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     table.Column<long>(type: "bigint", nullable: false).Annotation("SqlServer:Identity", "1, 1"),
                     table.Column<long>(type: "bigint", nullable: false),
                     table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
-                    table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                    table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
             }
             internal void AddBucketTagKeys23(CreateTableBuilder<BucketTagColumns> table)
             {
@@ -57,7 +57,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     table.Column<long>(type: "bigint", nullable: false).Annotation("SqlServer:Identity", "1, 1"),
                     table.Column<long>(type: "bigint", nullable: false),
                     table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
-                    table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                    table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
             }
             internal void AddBucketTagKeys24(CreateTableBuilder<BucketTagColumns> table)
             {
@@ -70,7 +70,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     table.Column<long>(type: "bigint", nullable: false).Annotation("SqlServer:Identity", "1, 1"),
                     table.Column<long>(type: "bigint", nullable: false),
                     table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
-                    table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                    table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
             }
             internal void AddBucketTagKeys25(CreateTableBuilder<BucketTagColumns> table)
             {

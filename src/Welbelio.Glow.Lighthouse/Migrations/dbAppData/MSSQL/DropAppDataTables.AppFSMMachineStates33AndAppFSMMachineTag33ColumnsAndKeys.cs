@@ -30,11 +30,11 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
             {
                 // The three columns are positional, so their order must match the parameters of
                 // the row type. The text column is nullable, so a row may have no value. Its
-                // maxLength must stay equal to the nvarchar length, here 16384.
+                // maxLength of 16384 is model metadata; the column itself is nvarchar(max).
                 return new MachineTagColumns(
                     table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     table.Column<long>(type: "bigint", nullable: false),
-                    table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                    table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
             }
 
             internal void DefineMachineTagKeys(CreateTableBuilder<MachineTagColumns> table)

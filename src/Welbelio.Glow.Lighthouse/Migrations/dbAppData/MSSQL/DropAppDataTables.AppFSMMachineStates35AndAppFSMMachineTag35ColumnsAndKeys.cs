@@ -50,7 +50,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 int? scale2 = default(int?);
                 OperationBuilder<AddColumnOperation> operationBuilder2 = columnsBuilder2.Column<long>(columnType2, unicode2, maxLength2, rowVersion2, null, nullable2, null, null, null, fixedLength2, null, null, precision2, scale2);
                 global::Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.ColumnsBuilder columnsBuilder3 = table;
-                string columnType3 = "nvarchar(16384)";
+                string columnType3 = "nvarchar(max)";
                 int? maxLength3 = 16384;
                 return new global::MachineTagRow<global::Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.OperationBuilder<global::Microsoft.EntityFrameworkCore.Migrations.Operations.AddColumnOperation>, global::Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.OperationBuilder<global::Microsoft.EntityFrameworkCore.Migrations.Operations.AddColumnOperation>, global::Microsoft.EntityFrameworkCore.Migrations.Operations.Builders.OperationBuilder<global::Microsoft.EntityFrameworkCore.Migrations.Operations.AddColumnOperation>>(operationBuilder, operationBuilder2, columnsBuilder3.Column<string>(columnType3, null, maxLength3, false, null, true, null, null, null, null, null, null, null, null));
             }

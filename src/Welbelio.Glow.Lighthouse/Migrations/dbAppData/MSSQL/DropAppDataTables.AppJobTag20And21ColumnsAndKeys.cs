@@ -24,7 +24,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 return new TagColumns(
                     table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     table.Column<long>(type: "bigint", nullable: false),
-                    table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                    table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
             }
 
             /// <summary>
@@ -63,7 +63,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 return new TagColumns(
                     table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     table.Column<long>(type: "bigint", nullable: false),
-                    table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                    table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
             }
 
             internal void AddAppJobTag21Keys(CreateTableBuilder<TagColumns> table)
@@ -88,7 +88,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 return new TagColumns(
                     table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     table.Column<long>(type: "bigint", nullable: false),
-                    table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                    table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
             }
         }
     }

@@ -21,7 +21,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 return new JobTagColumns(
                     table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     table.Column<long>(type: "bigint", nullable: false),
-                    table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                    table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
             }
 
             internal void AddJobTag39Keys(CreateTableBuilder<JobTagColumns> table)
@@ -54,7 +54,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 return new JobTagColumns(
                     table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     table.Column<long>(type: "bigint", nullable: false),
-                    table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                    table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
             }
 
             internal void AddJobTag4Keys(CreateTableBuilder<JobTagColumns> table)
@@ -80,7 +80,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 return new JobTagColumns(
                     table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     table.Column<long>(type: "bigint", nullable: false),
-                    table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                    table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
             }
         }
     }

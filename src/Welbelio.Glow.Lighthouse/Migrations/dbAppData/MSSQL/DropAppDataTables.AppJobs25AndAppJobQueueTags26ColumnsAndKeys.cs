@@ -36,7 +36,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 // The explicit store type decides the column, so the database does not apply the
                 // 16384 limit here.
                 var longText = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true);
-                var boundedText = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true);
+                var boundedText = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true);
                 return new OperationBuilderQuad2<AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder>(id, queueId, longText, boundedText);
             }
 

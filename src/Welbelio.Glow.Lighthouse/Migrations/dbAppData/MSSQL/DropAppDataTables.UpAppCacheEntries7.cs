@@ -26,7 +26,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     Id = table.Column<long>(type: "bigint", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
                     KeyHash = table.Column<long>(type: "bigint", nullable: false),
-                    Key = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true),
+                    Key = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
                     SetId = table.Column<int>(type: "int", nullable: false),
                     ParentSetId = table.Column<int>(type: "int", nullable: false),
                     CacheId = table.Column<long>(type: "bigint", nullable: false),

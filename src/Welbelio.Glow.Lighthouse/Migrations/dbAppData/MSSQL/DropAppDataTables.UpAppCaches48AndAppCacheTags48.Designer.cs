@@ -21,7 +21,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     Id = table.Column<long>(type: "bigint", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
                     dwID = table.Column<long>(type: "bigint", nullable: false),
-                    strCacheTag = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true),
+                    strCacheTag = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
                     bNotCompressed = table.Column<int>(type: "int", nullable: false),
                     bCompressed = table.Column<int>(type: "int", nullable: false),
                     dwDataLen = table.Column<long>(type: "bigint", nullable: false),
@@ -49,7 +49,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                         .Annotation("SqlServer:Identity", "1, 1"),
                     CacheId = table.Column<long>(type: "bigint", nullable: false),
                     strKey = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
-                    strTag = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    strTag = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {

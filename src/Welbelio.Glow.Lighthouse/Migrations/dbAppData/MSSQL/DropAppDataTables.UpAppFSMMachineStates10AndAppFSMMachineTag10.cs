@@ -19,7 +19,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     FSMId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     StateId = table.Column<long>(type: "bigint", nullable: false),
-                    Name = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: false),
                     StateData = table.Column<string>(type: "nvarchar(max)", nullable: false)
                 },
                 constraints: table =>
@@ -43,7 +43,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 {
                     FSMId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     TagId = table.Column<long>(type: "bigint", nullable: false),
-                    Data = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    Data = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {

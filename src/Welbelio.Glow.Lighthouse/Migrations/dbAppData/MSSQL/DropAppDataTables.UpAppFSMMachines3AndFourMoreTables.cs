@@ -35,7 +35,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     Id =
                         table.Column<Guid>("uniqueidentifier")!,
                     IsMemory =
-                        table.Column<string>("nvarchar(16384)", maxLength: 16384, nullable: true)!,
+                        table.Column<string>("nvarchar(max)", maxLength: 16384, nullable: true)!,
                     DateTimeCreated =
                         table.Column<long>("bigint")!
                 },
@@ -52,7 +52,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     Id =
                         table.Column<long>("bigint")!,
                     Name =
-                        table.Column<string>("nvarchar(16384)", maxLength: 16384, nullable: true)!
+                        table.Column<string>("nvarchar(max)", maxLength: 16384, nullable: true)!
                 },
                 constraints: table =>
                 {
@@ -87,11 +87,11 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     FSMId =
                         table.Column<Guid>("uniqueidentifier")!,
                     State =
-                        table.Column<string>("nvarchar(16384)", maxLength: 16384, nullable: true)!,
+                        table.Column<string>("nvarchar(max)", maxLength: 16384, nullable: true)!,
                     OnEnter =
-                        table.Column<string>("nvarchar(16384)", maxLength: 16384, nullable: true)!,
+                        table.Column<string>("nvarchar(max)", maxLength: 16384, nullable: true)!,
                     OnLeave =
-                        table.Column<string>("nvarchar(16384)", maxLength: 16384, nullable: true)!
+                        table.Column<string>("nvarchar(max)", maxLength: 16384, nullable: true)!
                 },
                 constraints: table =>
                 {
@@ -116,7 +116,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     TagId =
                         table.Column<long>("bigint")!,
                     Value =
-                        table.Column<string>("nvarchar(16384)", maxLength: 16384, nullable: true)!
+                        table.Column<string>("nvarchar(max)", maxLength: 16384, nullable: true)!
                 },
                 constraints: table =>
                 {

@@ -21,7 +21,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 {
                     JobId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     TagId = table.Column<long>(type: "bigint", nullable: false),
-                    Position = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    Position = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {
@@ -53,7 +53,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 {
                     JobId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     TagId = table.Column<long>(type: "bigint", nullable: false),
-                    Position = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    Position = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {
@@ -80,7 +80,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 {
                     JobId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     TagId = table.Column<long>(type: "bigint", nullable: false),
-                    Position = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    Position = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {

@@ -110,7 +110,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
             migrationBuilder.AddColumn<string>(
                 name: "Scheme",
                 table: "JsonCaches17",
-                type: "nvarchar(16384)",
+                type: "nvarchar(max)",
                 maxLength: 16384,
                 nullable: false,
                 defaultValue: "");
@@ -267,14 +267,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
             migrationBuilder.AddColumn<bool>(
                 name: "Deleted",
                 table: "Stacks17",
-                type: "tinyint(1)",
+                type: "bit",
                 nullable: false,
                 defaultValue: false);
 
             migrationBuilder.AddColumn<string>(
                 name: "Description",
                 table: "Stacks17",
-                type: "nvarchar(66000)",
+                type: "nvarchar(max)",
                 maxLength: 66000,
                 nullable: false,
                 defaultValue: "");
@@ -282,7 +282,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
             migrationBuilder.AddColumn<string>(
                 name: "ImageName",
                 table: "Stacks17",
-                type: "nvarchar(66000)",
+                type: "nvarchar(max)",
                 maxLength: 66000,
                 nullable: false,
                 defaultValue: "");
@@ -305,14 +305,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
             migrationBuilder.AddColumn<string>(
                 name: "Commands",
                 table: "Servers17",
-                type: "nvarchar(66000)",
+                type: "nvarchar(max)",
                 nullable: false,
                 defaultValue: "");
 
             migrationBuilder.AddColumn<string>(
                 name: "DockerHost",
                 table: "Servers17",
-                type: "nvarchar(66000)",
+                type: "nvarchar(max)",
                 maxLength: 66000,
                 nullable: false,
                 defaultValue: "");
@@ -320,14 +320,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
             migrationBuilder.AddColumn<bool>(
                 name: "Bridge",
                 table: "Screens17",
-                type: "tinyint(1)",
+                type: "bit",
                 nullable: false,
                 defaultValue: false);
 
             migrationBuilder.AddColumn<string>(
                 name: "HardwareFingerprint",
                 table: "Screens17",
-                type: "nvarchar(66000)",
+                type: "nvarchar(max)",
                 maxLength: 66000,
                 nullable: false,
                 defaultValue: "");
@@ -419,7 +419,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     ApiVersion = table.Column<int>(type: "int", nullable: false),
                     ApiVersionSubType = table.Column<int>(type: "int", nullable: false),
                     CreationDate = table.Column<DateTime>(type: "datetime2", nullable: false),
-                    Scheme = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: false)
+                    Scheme = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: false)
                 },
                 constraints: table =>
                 {
@@ -434,7 +434,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                         .Annotation("SqlServer:Identity", "1, 1"),
                     CacheId = table.Column<long>(type: "bigint", nullable: false),
                     Key = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
-                    Value = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    Value = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {
@@ -455,7 +455,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     Id = table.Column<long>(type: "bigint", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
                     OwnerId = table.Column<long>(type: "bigint", nullable: false),
-                    Name = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true),
+                    Name = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
                     ApiVersion = table.Column<int>(type: "int", nullable: false),
                     ApiVersionSubType = table.Column<int>(type: "int", nullable: false),
                     Size = table.Column<long>(type: "bigint", nullable: false),

@@ -24,7 +24,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                         .Annotation("SqlServer:Identity", "1, 1"),
                     CacheId = table.Column<long>(type: "bigint", nullable: false, defaultValue: 0L),
                     ValueTypeName = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: false).Annotation("Relational:ColumnType", "nvarchar(16384)"),
-                    ValueBinary = table.Column<byte[]>(type: "nvarchar(16384)", maxLength: 16384, nullable: false).Annotation("Relational:ColumnType", "nvarchar(16384)")
+                    ValueBinary = table.Column<byte[]>(type: "nvarchar(max)", maxLength: 16384, nullable: false).Annotation("Relational:ColumnType", "nvarchar(16384)")
                 },
                 constraints: table =>
                 {
@@ -48,7 +48,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                         .Annotation("SqlServer:Identity", "1, 1"),
                     CacheId = table.Column<long>(type: "bigint", nullable: false),
                     Key = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
-                    Tag = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    Tag = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {

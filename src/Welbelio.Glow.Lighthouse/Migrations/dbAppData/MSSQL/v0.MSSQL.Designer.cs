@@ -24,7 +24,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
             }
 
             internal MachineTagRow<OperationBuilder<AddColumnOperation>, OperationBuilder<AddColumnOperation>, OperationBuilder<AddColumnOperation>> DefineMachineStateColumns(ColumnsBuilder table)
-                => new MachineTagRow<OperationBuilder<AddColumnOperation>, OperationBuilder<AddColumnOperation>, OperationBuilder<AddColumnOperation>>(table.Column<Guid>(type: "uniqueidentifier", nullable: false), table.Column<long>(type: "bigint", nullable: false), table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                => new MachineTagRow<OperationBuilder<AddColumnOperation>, OperationBuilder<AddColumnOperation>, OperationBuilder<AddColumnOperation>>(table.Column<Guid>(type: "uniqueidentifier", nullable: false), table.Column<long>(type: "bigint", nullable: false), table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
 
             internal void BuildMachineTagTable(CreateTableBuilder<MachineTagRow<OperationBuilder<AddColumnOperation>, OperationBuilder<AddColumnOperation>, OperationBuilder<AddColumnOperation>>> table)
             {

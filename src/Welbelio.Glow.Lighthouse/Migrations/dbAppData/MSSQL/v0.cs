@@ -33,7 +33,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 return new JobTagColumns(
                     table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     table.Column<long>(type: "bigint", nullable: false),
-                    table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                    table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
             }
 
             internal void AddJobTagKeys25(CreateTableBuilder<JobTagColumns> table)
@@ -68,7 +68,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 return new JobTagColumns(
                     table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     table.Column<long>(type: "bigint", nullable: false),
-                    table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                    table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
             }
 
             /// <summary>
@@ -99,7 +99,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 return new JobTagColumns(
                     table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     table.Column<long>(type: "bigint", nullable: false),
-                    table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                    table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
             }
         }
     }
