@@ -214,6 +214,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         /// <inheritdoc />
         private void Down_f20240312115846_v0_dbAppData_MSSQL(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.DropForeignKey(
+                name: "FK_AppData_XKEntities_AppData_pluginAppDataRecordId",
+                table: "AppData_XKEntities");
+
             migrationBuilder.DropTable(
                 name: "AppData");
 
