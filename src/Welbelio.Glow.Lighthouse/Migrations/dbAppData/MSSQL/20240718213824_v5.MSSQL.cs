@@ -17,7 +17,7 @@ public partial class DropAppDataTables : Migration
             // Required, so every tag row must point at an existing cache row.
             var cacheId = table.Column<long>(type: "bigint", nullable: false);
             var third = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true);
-            var fourth = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true);
+            var fourth = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true);
             return new BuilderTuple4<ColumnOp, ColumnOp, ColumnOp, ColumnOp>(id, cacheId, third, fourth);
         }
 
@@ -47,7 +47,7 @@ public partial class DropAppDataTables : Migration
                 .Annotation("SqlServer:Identity", "1, 1");
             var c2 = table.Column<long>(type: "bigint", nullable: false);
             // 16384 is 16 × 1024 characters.
-            var c3 = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true);
+            var c3 = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true);
             var c4 = table.Column<int>(type: "int", nullable: false);
             var c5 = table.Column<int>(type: "int", nullable: false);
             var c6 = table.Column<long>(type: "bigint", nullable: false);
