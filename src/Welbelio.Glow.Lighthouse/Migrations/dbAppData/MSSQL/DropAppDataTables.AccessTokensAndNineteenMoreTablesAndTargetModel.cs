@@ -156,7 +156,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 name: "ClientSessions",
                 columns: table => new
                 {
-                    ID = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
+                    ID = table.Column<long>(type: "bigint", nullable: false)
+                        .Annotation("SqlServer:Identity", "1, 1"),
                     Instantiated = table.Column<long>(type: "bigint", nullable: false),
                     OSType = table.Column<int>(type: "int", nullable: false),
                     OSVersion = table.Column<int>(type: "int", nullable: false),
