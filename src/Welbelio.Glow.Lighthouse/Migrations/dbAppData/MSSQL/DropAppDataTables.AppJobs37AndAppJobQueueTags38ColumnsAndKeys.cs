@@ -38,7 +38,7 @@ public partial class DropAppDataTables : Migration
             // The store type, not maxLength, sets the SQL Server column, so this one is
             // nvarchar(max); the 16384 stays as model metadata.
             var maxText = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true);
-            var boundedText = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true);
+            var boundedText = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true);
             // Argument order fixes which slot holds each column; the table builders read Id and
             // QueueId from these slots.
             return new AppJobQueueTagColumns(id, queueId, maxText, boundedText);
