@@ -19,7 +19,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 {
                     JobId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     TagId = table.Column<long>(type: "bigint", nullable: false),
-                    FriendlyText = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    FriendlyText = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {
@@ -34,7 +34,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 {
                     JobId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     TagId = table.Column<long>(type: "bigint", nullable: false),
-                    FriendlyText = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    FriendlyText = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {
@@ -49,7 +49,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 {
                     JobId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     TagId = table.Column<long>(type: "bigint", nullable: false),
-                    FriendlyText = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    FriendlyText = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {
