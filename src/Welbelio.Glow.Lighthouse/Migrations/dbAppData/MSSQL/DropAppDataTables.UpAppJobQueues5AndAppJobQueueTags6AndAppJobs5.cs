@@ -20,13 +20,13 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     OwnerId = table.Column<long>(type: "bigint", nullable: false),
                     Order = table.Column<int>(type: "int", nullable: false),
                     Name = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: false),
-                    Description = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: false),
+                    Description = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: false),
                     IsEnabled = table.Column<bool>(type: "bit", nullable: false),
                     CreationDate = table.Column<long>(type: "bigint", nullable: false),
                     MaximumParallelExecutions = table.Column<int>(type: "int", nullable: true),
                     JobPriority = table.Column<int>(type: "int", nullable: false),
-                    FailedJobRetentionTime = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true),
-                    CompletedJobRetentionTime = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    FailedJobRetentionTime = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
+                    CompletedJobRetentionTime = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {
@@ -44,7 +44,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                         .Annotation("SqlServer:Identity", "1, 1"),
                     QueueId = table.Column<long>(type: "bigint", nullable: false),
                     Name = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
-                    Tag = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    Tag = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {
@@ -70,7 +70,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                             ScriptId = table.Column<long>(type: "bigint", nullable: false),
                             QueueId = table.Column<long>(type: "bigint", nullable: true),
                             Name = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: false),
-                            Description = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: false),
+                            Description = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: false),
                             IsEnabled = table.Column<bool>(type: "bit", nullable: false),
                             LastEditDate = table.Column<long>(type: "bigint", nullable: false),
                             CreationDate = table.Column<long>(type: "bigint", nullable: false),
@@ -81,8 +81,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                             JobPriority = table.Column<int>(type: "int", nullable: false),
                             LastMissedCompletionNotificationTimestamp = table.Column<long>(type: "bigint", nullable: true),
                             LastFailedCompletionNotificationTimestamp = table.Column<long>(type: "bigint", nullable: true),
-                            FailedJobRetentionTime = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true),
-                            CompletedJobRetentionTime = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                            FailedJobRetentionTime = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
+                            CompletedJobRetentionTime = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {
