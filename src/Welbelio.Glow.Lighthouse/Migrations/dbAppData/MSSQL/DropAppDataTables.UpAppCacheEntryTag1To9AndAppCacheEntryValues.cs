@@ -251,7 +251,7 @@ columns: table => new
 {
     CacheEntryId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
     CacheTagId = table.Column<long>(type: "bigint", nullable: false),
-    Value = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+    Value = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
 });
 }
 }
