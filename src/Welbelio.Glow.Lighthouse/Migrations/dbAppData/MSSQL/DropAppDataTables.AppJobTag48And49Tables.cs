@@ -21,7 +21,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 {
                     JobId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     TagId = table.Column<long>(type: "bigint", nullable: false),
-                    OriginalValue = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    OriginalValue = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {
@@ -52,7 +52,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 {
                     JobId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     TagId = table.Column<long>(type: "bigint", nullable: false),
-                    OriginalValue = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    OriginalValue = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {
@@ -75,6 +75,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         /// <inheritdoc />
         private void Down_148(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.DropTable(
+                name: "AppJobTag48");
+
             migrationBuilder.DropTable(
                 name: "AppJobTag49");
         }
