@@ -29,7 +29,7 @@ public partial class DropAppDataTables : Migration
             return new MachineTagRow<Col, Col, Col>(
                 table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                 table.Column<long>(type: "bigint", nullable: false),
-                table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
         }
 
         internal void BuildMachineTagTable5(CreateTableBuilder<MachineTagRow<Col, Col, Col>> table)
