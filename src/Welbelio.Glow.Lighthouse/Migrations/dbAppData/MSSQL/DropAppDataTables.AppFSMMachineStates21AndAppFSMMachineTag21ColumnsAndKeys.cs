@@ -31,7 +31,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 var fsmId = table.Column<Guid>(type: "uniqueidentifier", nullable: false);
                 var tagId = table.Column<long>(type: "bigint", nullable: false);
                 // Only the content may be null, so a tag link can exist without a value.
-                var content = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true);
+                var content = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true);
                 return new MachineTagRow<ColumnOp, ColumnOp, ColumnOp>(fsmId, tagId, content);
             }
 
