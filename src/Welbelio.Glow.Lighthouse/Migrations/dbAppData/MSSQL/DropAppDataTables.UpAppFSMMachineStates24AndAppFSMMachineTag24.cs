@@ -20,7 +20,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     FSMId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     StateName = table.Column<string>(type: "nvarchar(450)", maxLength: 450, nullable: false),
                     StateOrder = table.Column<int>(type: "int", nullable: false),
-                    StateObject = table.Column<string>(type: "nvarchar(16384)", nullable: false)
+                    StateObject = table.Column<string>(type: "nvarchar(max)", nullable: false)
                 },
                 constraints: table =>
                 {
@@ -43,7 +43,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 {
                     FSMId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     TagId = table.Column<long>(type: "bigint", nullable: false),
-                    Value = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    Value = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {
