@@ -17,8 +17,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 columns: table => new
                 {
                     Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
-                    FSMId = table.Column<long>(type: "bigint", nullable: false),
-                    Description = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    FSMId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
+                    Description = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {
@@ -40,7 +40,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 {
                     FSMId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     TagId = table.Column<long>(type: "bigint", nullable: false),
-                    Description = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    Description = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {
