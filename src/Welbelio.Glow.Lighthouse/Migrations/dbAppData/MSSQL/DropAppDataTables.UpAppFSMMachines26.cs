@@ -13,14 +13,13 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
       
         private void Up_192(MigrationBuilder migrationBuilder)
         {
-            // Guids are stored as 36-character text under ascii_general_ci, so comparisons ignore
-            // letter case.
+            // Guids are stored as 36-character text under the database's default collation.
             migrationBuilder.CreateTable(
                 name: "AppFSMMachines26",
                 columns: table => new
                 {
-                    Id = table.Column<System.Guid>(type: "char(36)", nullable: false, collation: "ascii_general_ci"),
-                    BucketId = table.Column<System.Guid>(type: "char(36)", nullable: false, collation: "ascii_general_ci"),
+                    Id = table.Column<System.Guid>(type: "char(36)", nullable: false),
+                    BucketId = table.Column<System.Guid>(type: "char(36)", nullable: false),
                 },
                 constraints: table =>
                 {
