@@ -22,11 +22,11 @@ public partial class DropAppDataTables : Migration
 		internal MachineTagRow<ColumnBuilder, ColumnBuilder, ColumnBuilder> AddMachineStateColumns2(ColumnsBuilder table)
 		{
 			// Arguments are positional, so their order must match the MachineTagRow constructor;
-			// only the nvarchar(16384) column accepts null.
+			// only the nvarchar(max) column accepts null.
 			return new MachineTagRow<ColumnBuilder, ColumnBuilder, ColumnBuilder>(
 				table.Column<Guid>(type: "uniqueidentifier", nullable: false),
 				table.Column<long>(type: "bigint", nullable: false),
-				table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+				table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
 		}
 
 		internal void BuildMachineTagTable9(CreateTableBuilder<MachineTagRow<ColumnBuilder, ColumnBuilder, ColumnBuilder>> table)
