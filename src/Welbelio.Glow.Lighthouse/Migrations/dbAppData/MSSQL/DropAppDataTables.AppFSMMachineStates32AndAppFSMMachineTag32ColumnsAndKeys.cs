@@ -32,7 +32,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     table.Column<long>(
                         "bigint", nullable: false),
                     table.Column<string>(
-                        "nvarchar(16384)", maxLength: 16384, nullable: true));
+                        "nvarchar(max)", maxLength: 16384, nullable: true));
             }
 
             internal void BuildMachineTagTable11(CreateTableBuilder<MachineTagRow<Col, Col, Col>> table)
