@@ -19,21 +19,21 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Uuid = table.Column<string>(type: "nvarchar(450)", maxLength: 450, nullable: false, collation: "utf8mb4_general_ci"),
+                    Uuid = table.Column<string>(type: "nvarchar(450)", maxLength: 450, nullable: false),
                     BucketId = table.Column<int>(type: "int", nullable: false),
-                    EntityId = table.Column<string>(type: "nvarchar(450)", maxLength: 450, nullable: false, collation: "utf8mb4_general_ci"),
-                    CurrentState = table.Column<string>(type: "longtext", maxLength: 65535, nullable: true, defaultValue: "{}", collation: "utf8mb4_general_ci"),
+                    EntityId = table.Column<string>(type: "nvarchar(450)", maxLength: 450, nullable: false),
+                    CurrentState = table.Column<string>(type: "nvarchar(max)", maxLength: 65535, nullable: true, defaultValue: "{}"),
                     DefaultTimeout = table.Column<int>(type: "int", nullable: false),
-                    EnterCallbacks = table.Column<string>(type: "longtext", maxLength: 65535, nullable: true, defaultValue: "{}", collation: "utf8mb4_general_ci"),
-                    ExitCallbacks = table.Column<string>(type: "longtext", maxLength: 65535, nullable: true, defaultValue: "{}", collation: "utf8mb4_general_ci"),
-                    IsFinished = table.Column<bool>(type: "tinyint(1)", nullable: false),
-                    LastTick = table.Column<DateTime>(type: "datetime(6)", nullable: false),
-                    SerializedData = table.Column<string>(type: "longtext", maxLength: 65535, nullable: true, collation: "utf8mb4_general_ci"),
-                    StateTimeouts = table.Column<string>(type: "longtext", maxLength: 65535, nullable: true, defaultValue: "{}", collation: "utf8mb4_general_ci"),
-                    TickCommands = table.Column<string>(type: "longtext", maxLength: 65535, nullable: true, defaultValue: "{}", collation: "utf8mb4_general_ci"),
+                    EnterCallbacks = table.Column<string>(type: "nvarchar(max)", maxLength: 65535, nullable: true, defaultValue: "{}"),
+                    ExitCallbacks = table.Column<string>(type: "nvarchar(max)", maxLength: 65535, nullable: true, defaultValue: "{}"),
+                    IsFinished = table.Column<bool>(type: "bit", nullable: false),
+                    LastTick = table.Column<DateTime>(type: "datetime2(6)", nullable: false),
+                    SerializedData = table.Column<string>(type: "nvarchar(max)", maxLength: 65535, nullable: true),
+                    StateTimeouts = table.Column<string>(type: "nvarchar(max)", maxLength: 65535, nullable: true, defaultValue: "{}"),
+                    TickCommands = table.Column<string>(type: "nvarchar(max)", maxLength: 65535, nullable: true, defaultValue: "{}"),
                     TickInterval = table.Column<int>(type: "int", nullable: false),
-                    TimeoutState = table.Column<string>(type: "longtext", maxLength: 65535, nullable: true, defaultValue: "{}", collation: "utf8mb4_general_ci"),
-                    Transitions = table.Column<string>(type: "longtext", maxLength: 65535, nullable: true, defaultValue: "{}", collation: "utf8mb4_general_ci")
+                    TimeoutState = table.Column<string>(type: "nvarchar(max)", maxLength: 65535, nullable: true, defaultValue: "{}"),
+                    Transitions = table.Column<string>(type: "nvarchar(max)", maxLength: 65535, nullable: true, defaultValue: "{}")
                 },
                 constraints: table =>
                 {
