@@ -56,7 +56,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 {
                     Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     FSMId = table.Column<long>(type: "bigint", nullable: false),
-                    State = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    State = table.Column<string>(type: "nvarchar(MAX)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {
