@@ -18,7 +18,7 @@ public partial class DropAppDataTables : Migration
                 Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                 DateCreated = table.Column<long>(type: "bigint", nullable: false),
                 FSMId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
-                StateName = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: false)
+                StateName = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: false)
             },
             constraints: table =>
             {
@@ -38,7 +38,7 @@ public partial class DropAppDataTables : Migration
             {
                 FSMId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                 TagId = table.Column<long>(type: "bigint", nullable: false),
-                Value = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                Value = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
             },
             constraints: table =>
             {
