@@ -27,7 +27,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 // types match the Id columns they reference.
                 var fsmIdColumn = table.Column<Guid>(type: "uniqueidentifier", nullable: false);
                 var tagIdColumn = table.Column<long>(type: "bigint", nullable: false);
-                var textColumn = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true);
+                var textColumn = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true);
                 return new MachineTagRow<ColumnBuilder, ColumnBuilder, ColumnBuilder>(fsmIdColumn, tagIdColumn, textColumn);
             }
 

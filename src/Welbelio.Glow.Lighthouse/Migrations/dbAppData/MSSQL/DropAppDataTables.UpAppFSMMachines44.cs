@@ -10,14 +10,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         /// <inheritdoc />
         private void Up_236(MigrationBuilder migrationBuilder)
         {
-            // Guid keys are stored as 36-character text, which fits the hyphenated form of 32 hex
+            // BucketId is stored as 36-character text, which fits the hyphenated form of 32 hex
             // digits plus four hyphens.
             migrationBuilder.CreateTable(
                 name: "AppFSMMachines44",
                 columns: table => new
                 {
-                    Id = table.Column<Guid>(type: "char(36)", nullable: false, collation: "utf8mb4_general_ci"),
-                    BucketId = table.Column<Guid>(type: "char(36)", nullable: false, collation: "utf8mb4_general_ci"),
+                    Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
+                    BucketId = table.Column<Guid>(type: "char(36)", nullable: false),
                     Algorithm = table.Column<string>(type: "nvarchar(max)", nullable: false),
                     DefaultState = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     DataExpression = table.Column<string>(type: "nvarchar(max)", nullable: true),
