@@ -42,7 +42,7 @@ public partial class DropAppDataTables : Migration
 			table => new {
 				FSMId = table.Column<Guid>("uniqueidentifier", nullable: false),
 				TagId = table.Column<long>("bigint", nullable: false),
-				Value = table.Column<string>("nvarchar(16384)", maxLength: 16384, nullable: true)
+				Value = table.Column<string>("nvarchar(max)", maxLength: 16384, nullable: true)
 			},
 			constraints: table => {
 				// The machine and tag pair is the key, so a machine holds each tag at most once
