@@ -46,9 +46,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 },
                 constraints: table =>
                 {
-                    // The key is the Guid ID, not the bigint HologramID, and it is the column each
-                    // child table's foreign key names as its principal.
+                    // The key is the Guid ID; the bigint HologramID is an alternate key, and it is the
+                    // column each child table's foreign key names as its principal.
                     table.PrimaryKey("PK_Holograms", x => x.ID);
+                    table.UniqueConstraint("AK_Holograms_HologramID", x => x.HologramID);
                 });
 
             // ExternalServers carries a HologramID but declares no foreign key, so deleting a
@@ -93,7 +94,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                         name: "FK_HologramLifespanProbes_Holograms_HologramID",
                         column: x => x.HologramID,
                         principalTable: "Holograms",
-                        principalColumn: "ID",
+                        principalColumn: "HologramID",
                         onDelete: ReferentialAction.Cascade);
                 });
 
@@ -120,7 +121,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                         name: "FK_HologramPositionProbes_Holograms_HologramID",
                         column: x => x.HologramID,
                         principalTable: "Holograms",
-                        principalColumn: "ID",
+                        principalColumn: "HologramID",
                         onDelete: ReferentialAction.Cascade);
                 });
 
@@ -154,7 +155,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                         name: "FK_HologramTopology_Holograms_HologramID",
                         column: x => x.HologramID,
                         principalTable: "Holograms",
-                        principalColumn: "ID",
+                        principalColumn: "HologramID",
                         onDelete: ReferentialAction.Cascade);
                 });
         }
