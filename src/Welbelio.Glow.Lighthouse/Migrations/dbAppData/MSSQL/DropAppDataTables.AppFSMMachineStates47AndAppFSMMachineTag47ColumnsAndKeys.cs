@@ -37,7 +37,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 return new MachineTagColumns(
                     table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     table.Column<long>(type: "bigint", nullable: false),
-                    table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                    table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
             }
 
             internal void BuildMachineTagsTable9(CreateTableBuilder<MachineTagColumns> table)
