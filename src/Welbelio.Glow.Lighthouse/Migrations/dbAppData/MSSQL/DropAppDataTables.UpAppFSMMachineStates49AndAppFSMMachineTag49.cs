@@ -19,9 +19,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     XPos = table.Column<long>(type: "bigint", nullable: false),
                     YPos = table.Column<long>(type: "bigint", nullable: false),
-                    State_Name = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: false),
+                    State_Name = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: false),
                     State_TimeProgress = table.Column<long>(type: "bigint", nullable: false),
-                    State_Progress = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: false),
+                    State_Progress = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: false),
                     State_ProgressTime = table.Column<long>(type: "bigint", nullable: true),
                     State_Outputs = table.Column<string>(type: "varbinary(MAX)", nullable: true),
                     FSMId = table.Column<Guid>(type: "uniqueidentifier", nullable: false)
