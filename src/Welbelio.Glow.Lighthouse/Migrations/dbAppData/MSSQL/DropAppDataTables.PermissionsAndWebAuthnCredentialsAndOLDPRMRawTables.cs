@@ -42,6 +42,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 {
                     // The key is the identity prmId, which starts at 1 and increases by 1.
                     table.PrimaryKey("PK_Permissions", x => x.prmId);
+                    table.UniqueConstraint("AK_Permissions_prmUUID", x => x.prmUUID);
                 });
 
             migrationBuilder.CreateTable(
