@@ -20,7 +20,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     nev = table.Column<long>(type: "bigint", nullable: false),
                     FSMId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
-                    InitialStates = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: false)
+                    InitialStates = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: false)
                 },
                 constraints: table =>
                 {
@@ -42,7 +42,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 {
                     FSMId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     TagId = table.Column<long>(type: "bigint", nullable: false),
-                    Value = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    Value = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {
