@@ -24,7 +24,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 {
                     Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     FSMId = table.Column<long>(type: "bigint", nullable: false),
-                    StateDersializable = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    StateDersializable = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {
