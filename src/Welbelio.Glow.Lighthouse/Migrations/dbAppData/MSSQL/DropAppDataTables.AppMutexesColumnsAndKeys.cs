@@ -30,7 +30,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
 
             /// <summary>
             /// The first column is an identity starting at 1 and stepping by 1, so inserts leave
-            /// its value to SQL Server. On the two max-typed columns, maxLength 16777216 is model
+            /// its value to SQL Server. On the max-typed columns, maxLength is model
             /// metadata only; the database type stays nvarchar(max) or varbinary(max).
             /// </summary>
             internal OperationBuilderTuple3<ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp> BuildColumns12(ColumnsBuilder table)
@@ -41,7 +41,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     table.Column<long>(type: "bigint", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
                     table.Column<long>(type: "bigint", nullable: false),
-                    table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true),
+                    table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
                     table.Column<int>(type: "int", nullable: false),
                     table.Column<int>(type: "int", nullable: false),
                     table.Column<long>(type: "bigint", nullable: false),
