@@ -19,16 +19,16 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     Id = table.Column<long>(type: "bigint", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
                     CacheId = table.Column<long>(type: "bigint", nullable: false),
-                    Key = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: false),
+                    Key = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: false),
                     Body = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    ExpiresHeader = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true),
-                    Etag = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: false),
+                    ExpiresHeader = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
+                    Etag = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: false),
                     MaxAge = table.Column<long>(type: "bigint", nullable: false),
-                    DateHeader = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: false),
+                    DateHeader = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: false),
                     HeadersSerialized = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    StatusCode = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: false),
-                    ContentDisposition = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true),
-                    ContentType = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    StatusCode = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: false),
+                    ContentDisposition = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
+                    ContentType = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {
@@ -53,7 +53,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                         .Annotation("SqlServer:Identity", "1, 1"),
                     CacheId = table.Column<long>(type: "bigint", nullable: false),
                     Value = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
-                    Tag = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    Tag = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {
