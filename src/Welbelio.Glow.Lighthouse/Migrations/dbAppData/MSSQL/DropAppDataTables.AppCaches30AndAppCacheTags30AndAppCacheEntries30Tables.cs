@@ -21,7 +21,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     CreationDate = table.Column<long>(type: "bigint", nullable: false),
                     ExpirationDate = table.Column<long>(type: "bigint", nullable: false),
                     Metadata = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
-                    Content = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: false),
+                    Content = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: false),
                 },
                 constraints: table =>
                 {
@@ -36,7 +36,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                         .Annotation( "SqlServer:Identity", "1, 1" ),
                     CacheId = table.Column<long>(type: "bigint", nullable: false ),
                     Tag = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
-                    Content = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    Content = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {
