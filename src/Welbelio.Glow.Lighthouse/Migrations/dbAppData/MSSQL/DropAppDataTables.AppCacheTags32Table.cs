@@ -28,7 +28,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                         .Annotation("SqlServer:Identity", "1, 1"),
                     CacheId = table.Column<long>(type: "bigint", nullable: false),
                     Key = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
-                    Value = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    Value = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {
