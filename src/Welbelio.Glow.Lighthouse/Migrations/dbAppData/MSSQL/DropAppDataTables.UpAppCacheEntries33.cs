@@ -12,8 +12,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         private void Up_48(MigrationBuilder migrationBuilder)
         {
             // Id is an identity column seeded at 1 and stepping by 1, so the first inserted row
-            // gets 1 and the next gets 2. Only Value is capped at 16384 characters; the max-typed
-            // columns take larger payloads.
+            // gets 1 and the next gets 2. Value is max-typed with a 16384-character model limit;
+            // the other max-typed columns take larger payloads.
             migrationBuilder.CreateTable(
                 name: "AppCacheEntries33",
                 columns: table => new
@@ -21,7 +21,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     Id = table.Column<long>(type: "bigint", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
                     Key = table.Column<long>(type: "bigint", nullable: false),
-                    Value = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true),
+                    Value = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
                     BoxingType = table.Column<int>(type: "int", nullable: false),
                     SerializationType = table.Column<int>(type: "int", nullable: false),
                     CompressionType = table.Column<long>(type: "bigint", nullable: false),
