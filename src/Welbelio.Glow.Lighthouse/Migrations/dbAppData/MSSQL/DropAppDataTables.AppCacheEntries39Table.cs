@@ -21,7 +21,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     Id = table.Column<long>(type: "bigint", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
                     CacheId = table.Column<long>(type: "bigint", nullable: false),
-                    Key = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true),
+                    Key = table.Column<string>(type: "nvarchar(4000)", maxLength: 4000, nullable: true),
                     ExpirationTime = table.Column<int>(type: "int", nullable: false),
                     AbsoluteTimeout = table.Column<int>(type: "int", nullable: false),
                     ExpirationTimeoutUTC = table.Column<long>(type: "bigint", nullable: false),
