@@ -23,7 +23,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                         .Annotation("SqlServer:Identity", "1, 1"),
                     CacheId = table.Column<long>(type: "bigint", nullable: false, comment: "The unique identifier for the cache"),
                     Key = table.Column<string>(type: "nvarchar(max)", nullable: false, comment: "The key to the cache value"),
-                    Value = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: false, comment: "the cached value")
+                    Value = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: false, comment: "the cached value")
                 },
                 constraints: table =>
                 {
@@ -47,7 +47,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                         .Annotation("SqlServer:Identity", "1, 1"),
                     CacheId = table.Column<long>(type: "bigint", nullable: false),
                     Key = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
-                    Tag = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    Tag = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {
