@@ -21,7 +21,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     Id = table.Column<long>(type: "bigint", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
                     CacheId = table.Column<long>(type: "bigint", nullable: false),
-                    CacheValue = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true),
+                    CacheValue = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
                     SourceServiceId = table.Column<int>(type: "int", nullable: false),
                     SourceMachineId = table.Column<int>(type: "int", nullable: false),
                     SourceProcessSessionId = table.Column<long>(type: "bigint", nullable: false),
