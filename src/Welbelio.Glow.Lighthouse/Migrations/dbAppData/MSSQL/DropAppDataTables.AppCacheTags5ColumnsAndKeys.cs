@@ -23,7 +23,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                         .Annotation("SqlServer:Identity", "1, 1"),
                     table.Column<long>(type: "bigint", nullable: false),
                     table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
-                    table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                    table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
 
             /// <summary>
             /// Adds the tag table's constraints through the tuple members returned by
@@ -62,7 +62,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     table.Column<long>(type: "bigint", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
                     table.Column<long>(type: "bigint", nullable: false),
-                    table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true),
+                    table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
                     table.Column<int>(type: "int", nullable: false),
                     table.Column<int>(type: "int", nullable: false),
                     table.Column<long>(type: "bigint", nullable: false),
