@@ -31,7 +31,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 ColumnBuilder bucketId = table.Column<long>(type: "bigint", nullable: false);
                 ColumnBuilder largeText = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true);
                 return new BucketTagsColumns(id, bucketId, largeText,
-                    table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                    table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
             }
 
             internal void AddBucketTags33Keys(CreateTableBuilder<BucketTagsColumns> table)
@@ -60,7 +60,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 ColumnBuilder bucketId = table.Column<long>(type: "bigint", nullable: false);
                 ColumnBuilder largeText = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true);
                 return new BucketTagsColumns(id, bucketId, largeText,
-                    table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                    table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
             }
 
             /// <summary>
@@ -88,7 +88,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 ColumnBuilder bucketId = table.Column<long>(type: "bigint", nullable: false);
                 ColumnBuilder largeText = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true);
                 return new BucketTagsColumns(id, bucketId, largeText,
-                    table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                    table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
             }
 
             internal void AddBucketTags35Keys(CreateTableBuilder<BucketTagsColumns> table)
@@ -112,7 +112,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 ColumnBuilder bucketId = table.Column<long>(type: "bigint", nullable: false);
                 ColumnBuilder largeText = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true);
                 return new BucketTagsColumns(id, bucketId, largeText,
-                    table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                    table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
             }
 
             internal void AddBucketTags36Keys(CreateTableBuilder<BucketTagsColumns> table)
