@@ -46,7 +46,7 @@ public partial class DropAppDataTables : Migration
                     .Annotation("SqlServer:Identity", "1, 1"),
                 table.Column<long>(type: "bigint", nullable: false),
                 table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
-                table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
         }
 
         /// <summary>
