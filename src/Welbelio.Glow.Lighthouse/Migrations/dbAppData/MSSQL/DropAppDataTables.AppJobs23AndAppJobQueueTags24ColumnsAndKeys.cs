@@ -36,7 +36,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 // The explicit store type nvarchar(max) decides the column. The maxLength of 16384
                 // does not narrow it.
                 var content = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true);
-                var name = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true);
+                var name = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true);
                 return new OperationBuilderQuad2<AddColumnBuilder, AddColumnBuilder, AddColumnBuilder, AddColumnBuilder>(id, queueId, content, name);
             }
 
