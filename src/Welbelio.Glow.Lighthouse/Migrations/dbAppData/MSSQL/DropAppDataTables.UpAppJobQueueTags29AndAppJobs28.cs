@@ -20,7 +20,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                         .Annotation("SqlServer:Identity", "1, 1"),
                     QueueId = table.Column<long>(type: "bigint", nullable: false),
                     TagType = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
-                    TagValue = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+                    TagValue = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
                 {
