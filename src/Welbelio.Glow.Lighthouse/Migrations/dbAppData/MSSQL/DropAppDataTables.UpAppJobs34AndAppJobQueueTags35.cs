@@ -53,7 +53,7 @@ public partial class DropAppDataTables : Migration
         .Annotation("SqlServer:Identity", "1, 1"),
         QueueId = table.Column<long>(type: "bigint", nullable: false),
         Value = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
-        Tag = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true)
+        Tag = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
     },
     constraints: table =>
     {
