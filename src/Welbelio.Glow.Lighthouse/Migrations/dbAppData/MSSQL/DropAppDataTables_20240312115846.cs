@@ -38,7 +38,7 @@ public partial class DropAppDataTables : Migration
             // Required, so every tag row must point at a queue.
             var queueId = table.Column<long>(type: "bigint", nullable: false);
             var firstText = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true);
-            var secondText = table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true);
+            var secondText = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true);
             return new OperationBuilderQuad2<ColumnOp, ColumnOp, ColumnOp, ColumnOp>(id, queueId, firstText, secondText);
         }
 
