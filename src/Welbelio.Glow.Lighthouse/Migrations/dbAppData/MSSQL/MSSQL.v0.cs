@@ -48,7 +48,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                             "1, 1"),
                     table.Column<long>(type: "bigint", nullable: false),
                     table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
-                    table.Column<string>(type: "nvarchar(16384)", maxLength: 16384, nullable: true));
+                    table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true));
             }
 
             internal void CreateQueueTagsTable(CreateTableBuilder<QueueTagColumns> table)
