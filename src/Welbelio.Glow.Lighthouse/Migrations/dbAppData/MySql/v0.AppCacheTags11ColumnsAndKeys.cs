@@ -58,7 +58,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                 var c4 = table.Column<int>(type: "int", nullable: false);
                 var c5 = table.Column<int>(type: "int", nullable: false);
                 var c6 = table.Column<long>(type: "bigint", nullable: false);
-                var c7 = table.Column<string>(type: "TEXT", maxLength: 16777216, nullable: true)
+                var c7 = table.Column<string>(type: "longtext", maxLength: 16777216, nullable: true)
                     .Annotation("MySql:CharSet", "utf8mb4");
                 // 16777216 is 16 × 1024 × 1024, a 16 MiB cap, well below what longblob itself
                 // allows.

@@ -41,7 +41,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
             }
 
             /// <summary>
-            /// Builds the sixteen cache columns. Only the two TEXT columns, the longblob and the
+            /// Builds the sixteen cache columns. Only the two text columns, the longblob and the
             /// five bigint/int columns after it accept NULL. All other columns are required.
             /// </summary>
             internal OperationBuilderTuple3<ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp, ColumnOp> BuildCacheColumns5(ColumnsBuilder table)
@@ -57,7 +57,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                     table.Column<int>(type: "int", nullable: false),
                     table.Column<int>(type: "int", nullable: false),
                     table.Column<long>(type: "bigint", nullable: false),
-                    table.Column<string>(type: "TEXT", maxLength: 16777216, nullable: true)
+                    table.Column<string>(type: "longtext", maxLength: 16777216, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true),
                     table.Column<long>(type: "bigint", nullable: true),

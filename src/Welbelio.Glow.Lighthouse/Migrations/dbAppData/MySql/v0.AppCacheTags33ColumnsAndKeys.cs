@@ -62,7 +62,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                 var type = table.Column<int>(type: "int", nullable: false);
                 var status = table.Column<int>(type: "int", nullable: false);
                 var size = table.Column<long>(type: "bigint", nullable: false);
-                var content = table.Column<string>(type: "TEXT", maxLength: 16777216, nullable: true)
+                var content = table.Column<string>(type: "longtext", maxLength: 16777216, nullable: true)
                     .Annotation("MySql:CharSet", "utf8mb4");
                 // 16777216 is 16 × 1024 × 1024 bytes, or 16 MiB.
                 var data = table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true);

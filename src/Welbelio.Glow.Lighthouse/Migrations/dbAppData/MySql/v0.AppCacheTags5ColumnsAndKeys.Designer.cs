@@ -51,7 +51,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                 var column4 = table.Column<int>(type: "int", nullable: false);
                 var column5 = table.Column<int>(type: "int", nullable: false);
                 var column6 = table.Column<long>(type: "bigint", nullable: false);
-                var column7 = table.Column<string>(type: "TEXT", maxLength: 16777216, nullable: true)
+                var column7 = table.Column<string>(type: "longtext", maxLength: 16777216, nullable: true)
                     .Annotation("MySql:CharSet", "utf8mb4");
                 var column8 = table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true);
                 var column9 = table.Column<long>(type: "bigint", nullable: true);

@@ -37,9 +37,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                     ComputeP = table.Column<string>(type: "TEXT", maxLength: 1024, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     ExternalCertificateProviderId = table.Column<int>(type: "int", nullable: false),
-                    Xcs_UUID = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                    Xcs_UUID = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Xsg_SignatureXSD = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                    Xsg_SignatureXSD = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     Xsg_Signature = table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true),
                     Xsg_PublicKey = table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true),

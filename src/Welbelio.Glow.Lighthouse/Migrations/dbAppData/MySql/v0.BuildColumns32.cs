@@ -40,9 +40,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                 var text1 = table.Column<string>(type: "TEXT", maxLength: 1024, nullable: true)
                     .Annotation("MySql:CharSet", "utf8mb4");
                 var int6 = table.Column<int>(type: "int", nullable: false);
-                var text2 = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                var text2 = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                     .Annotation("MySql:CharSet", "utf8mb4");
-                var text3 = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                var text3 = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                     .Annotation("MySql:CharSet", "utf8mb4");
                 // 16777216 bytes is 16 × 1024 × 1024, or 16 MiB.
                 var blob1 = table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true);

@@ -44,9 +44,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                 var c10 = table.Column<string>(type: "TEXT", maxLength: 1024, nullable: true)
                                .Annotation("MySql:CharSet", "utf8mb4");
                 var c11 = table.Column<int>(type: "int", nullable: false);
-                var c12 = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                var c12 = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                                .Annotation("MySql:CharSet", "utf8mb4");
-                var c13 = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                var c13 = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                                .Annotation("MySql:CharSet", "utf8mb4");
                 // 16777216 is 16 MiB, well under what longblob can hold.
                 var c14 = table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true);

@@ -44,9 +44,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                 var mediumText = table.Column<string>(type: "TEXT", maxLength: 1024, nullable: true)
                     .Annotation("MySql:CharSet", "utf8mb4");
                 var int6 = table.Column<int>(type: "int", nullable: false);
-                var longText1 = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                var longText1 = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                     .Annotation("MySql:CharSet", "utf8mb4");
-                var longText2 = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                var longText2 = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                     .Annotation("MySql:CharSet", "utf8mb4");
                 // 16777216 is 2^24 bytes, which is 16 MiB.
                 var blob1 = table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true);

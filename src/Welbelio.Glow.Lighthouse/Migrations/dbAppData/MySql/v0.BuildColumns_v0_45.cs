@@ -48,7 +48,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                     .Annotation("MySql:CharSet", "utf8mb4");
                 var column18 = table.Column<int>(type: "int", nullable: false);
                 // 262144 characters is 2^18, or 256 Ki.
-                var column19 = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                var column19 = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                     .Annotation("MySql:CharSet", "utf8mb4");
                 var column20 = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                     .Annotation("MySql:CharSet", "utf8mb4");

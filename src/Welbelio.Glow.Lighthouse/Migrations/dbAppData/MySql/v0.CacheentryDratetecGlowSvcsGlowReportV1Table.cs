@@ -40,9 +40,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                     CacheEntryTtl = table.Column<string>(type: "TEXT", maxLength: 1024, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     CacheEntryTokens = table.Column<int>(type: "int", nullable: false),
-                    CacheEntryTokensJson = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                    CacheEntryTokensJson = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    CacheEntryData = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                    CacheEntryData = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     CacheEntryValue = table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true),
                     CacheEntryValueRaw = table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true),

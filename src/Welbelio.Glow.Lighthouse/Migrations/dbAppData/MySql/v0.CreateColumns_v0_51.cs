@@ -68,7 +68,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                     table.Column<string>(type: "varchar(1024)", maxLength: 1024, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     table.Column<int>(type: "int", nullable: false),
-                    table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                    table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),

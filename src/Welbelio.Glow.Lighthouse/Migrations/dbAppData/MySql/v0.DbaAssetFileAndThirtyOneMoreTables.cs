@@ -1020,7 +1020,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
             column17 = table.Column<string>(type: "varchar(1024)", maxLength: 1024, nullable: true)
                 .Annotation("MySql:CharSet", "utf8mb4"),
             column18 = table.Column<int>(type: "int", nullable: false),
-            column19 = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+            column19 = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                 .Annotation("MySql:CharSet", "utf8mb4"),
             column20 = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                 .Annotation("MySql:CharSet", "utf8mb4"),

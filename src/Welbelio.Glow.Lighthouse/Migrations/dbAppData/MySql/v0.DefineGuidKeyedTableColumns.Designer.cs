@@ -41,7 +41,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                     table.Column<int>(type: "int", nullable: false),
                     table.Column<string>(type: "varchar(1024)", maxLength: 1024, nullable: true).Annotation("MySql:CharSet", "utf8mb4"),
                     table.Column<int>(type: "int", nullable: false),
-                    table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true).Annotation("MySql:CharSet", "utf8mb4"),
+                    table.Column<string>(type: "longtext", maxLength: 262144, nullable: true).Annotation("MySql:CharSet", "utf8mb4"),
                     table.Column<string>(type: "longtext", maxLength: 262144, nullable: true).Annotation("MySql:CharSet", "utf8mb4"),
                     table.Column<string>(type: "varchar(32)", maxLength: 32, nullable: true).Annotation("MySql:CharSet", "utf8mb4"),
                     table.Column<string>(type: "varchar(32)", maxLength: 32, nullable: true).Annotation("MySql:CharSet", "utf8mb4"),

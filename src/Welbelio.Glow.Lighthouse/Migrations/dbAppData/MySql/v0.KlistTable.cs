@@ -14,7 +14,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
         {
             // Pomelo stores muid as 36-character Guid text with ascii_general_ci, so comparisons
             // on it ignore case. Under utf8mb4, the 32 in varchar(32) on k counts characters,
-            // which is up to 128 bytes. The maxLength values on the TEXT and longblob columns are
+            // which is up to 128 bytes. The maxLength values on the text and longblob columns are
             // model metadata and do not resize those column types. Every reference, flag and time
             // column is non-nullable, so inserts must supply values.
             migrationBuilder.CreateTable(
@@ -35,9 +35,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                     ilt = table.Column<string>(type: "TEXT", maxLength: 1024, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     cs = table.Column<int>(type: "int", nullable: false),
-                    cgt = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                    cgt = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    cik = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                    cik = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     cck = table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true),
                     cccsr = table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true),

@@ -23,7 +23,7 @@ private void Up_4D(MigrationBuilder migrationBuilder)
             ExpirationMinutes = table.Column<int>(type: "int", nullable: false),
             EntryTimestamp = table.Column<int>(type: "int", nullable: false),
             CacheId = table.Column<long>(type: "bigint", nullable: false),
-            CacheRefreshSourceDataHashData = table.Column<string>(type: "TEXT", maxLength: 16777216, nullable: true)
+            CacheRefreshSourceDataHashData = table.Column<string>(type: "longtext", maxLength: 16777216, nullable: true)
                 .Annotation("MySql:CharSet", "utf8mb4"),
             CacheRefreshSourceDataHashCode = table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true),
             OIDCClientPropertyKeyId = table.Column<long>(type: "bigint", nullable: true),

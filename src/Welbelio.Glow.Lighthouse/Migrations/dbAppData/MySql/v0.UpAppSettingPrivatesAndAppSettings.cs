@@ -38,9 +38,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                     s1 = table.Column<string>(type: "TEXT", maxLength: 1024, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     plc_5 = table.Column<int>(type: "int", nullable: false),
-                    s2 = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                    s2 = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    s3 = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                    s3 = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     blob1 = table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true),
                     blob2 = table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true),
@@ -79,9 +79,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     s1 = table.Column<string>(type: "TEXT", maxLength: 1024, nullable: false)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    s2 = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: false)
+                    s2 = table.Column<string>(type: "longtext", maxLength: 262144, nullable: false)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    s3 = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: false)
+                    s3 = table.Column<string>(type: "longtext", maxLength: 262144, nullable: false)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     blob1 = table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: false),
                     blob2 = table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: false),

@@ -33,9 +33,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                     InviteeName = table.Column<string>(type: "TEXT", maxLength: 1024, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     InviteesApiKeyId = table.Column<int>(type: "int", nullable: false),
-                    InviterProtoId = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                    InviterProtoId = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    InviterSignature = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                    InviterSignature = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     InviteeProtoId = table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true),
                     InviteeSignature = table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true),

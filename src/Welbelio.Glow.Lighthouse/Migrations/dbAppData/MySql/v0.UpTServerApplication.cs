@@ -46,7 +46,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                     szCertificate = table.Column<string>(type: "varchar(1024)", maxLength: 1024, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     szName = table.Column<int>(type: "int", nullable: false),
-                    szSchemaTag = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                    szSchemaTag = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     szShardTag = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
