@@ -33,9 +33,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                     TypeFullName = table.Column<string>(type: "TEXT", maxLength: 1024, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     TypeInfoBlockID = table.Column<int>(type: "int", nullable: false),
-                    TypeInfoJson = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                    TypeInfoJson = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    TypeInfoFullJson = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                    TypeInfoFullJson = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     DataBlob = table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true),
                     DataSearchIndex = table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true),
