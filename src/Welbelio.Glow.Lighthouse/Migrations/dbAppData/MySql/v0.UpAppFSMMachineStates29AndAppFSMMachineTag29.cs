@@ -28,7 +28,7 @@ public partial class v0 : Migration
                 _backup_FSMVariables = table.Column<string>(type: "TEXT", maxLength: 16384, nullable: false, comment: "Backup of FSM variable text, so as to make excess back.")
                     .Annotation("MySql:CharSet", "utf8mb4"),
                 Id = table.Column<Guid>(type: "char(36)", nullable: false),
-                FSMId = table.Column<Guid>(type: "char(36)", nullable: false)
+                FSMId = table.Column<Guid>(type: "char(36)", nullable: false, collation: "ascii_general_ci")
             },
             constraints: table =>
             {
