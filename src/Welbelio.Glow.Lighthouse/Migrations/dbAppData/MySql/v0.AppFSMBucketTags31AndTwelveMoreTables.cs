@@ -263,7 +263,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                 name: "AppFSMMachineTag31",
                 columns: table => new
                 {
-                    FSMId = table.Column<Guid>(type: "char(36)", nullable: false, collation: "ascii_general_ci"),
+                    FSMId = table.Column<long>(type: "bigint", nullable: false),
                     TagId = table.Column<long>(type: "bigint", nullable: false),
                     Description = table.Column<string>(type: "TEXT", maxLength: 16384, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4")
@@ -454,6 +454,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                 name: "AppFSMMachineStates31");
 
             migrationBuilder.DropTable(
+                name: "AppFSMStateOnClientEnterEventActionVariables31");
+
+            migrationBuilder.DropTable(
                 name: "AppFSMMachineStateRecords31");
 
             migrationBuilder.DropTable(
@@ -461,12 +464,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 
             migrationBuilder.DropTable(
                 name: "AppFSMMachineTransitions31");
-
-            migrationBuilder.DropTable(
-                name: "Vector3Int.VerA");
-
-            migrationBuilder.DropTable(
-                name: "AppFSMStateOnClientEnterEventActionVariables31");
 
             // The tag table goes near the end because AppFSMMachineTag31, which references it, has
             // already been dropped.
