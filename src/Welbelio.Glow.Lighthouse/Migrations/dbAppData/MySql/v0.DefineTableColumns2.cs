@@ -49,9 +49,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                     table.Column<string>(type: "TEXT", maxLength: 1024, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     table.Column<int>(type: "int", nullable: false),
-                    table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                    table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                    table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true),
                     table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true),
