@@ -19,7 +19,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                 columns: table => new
                 {
                     Id = table.Column<Guid>(type: "char(36)", nullable: false, collation: "ascii_general_ci"),
-                    FSMId = table.Column<long>(type: "bigint", nullable: false),
+                    FSMId = table.Column<Guid>(type: "char(36)", nullable: false, collation: "ascii_general_ci"),
                     FSMState = table.Column<string>(type: "TEXT", maxLength: 16384, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4")
                 },
@@ -40,7 +40,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                 name: "AppFSMMachineTag41",
                 columns: table => new
                 {
-                    FSMId = table.Column<Guid>(type: "char(36)", nullable: false),
+                    FSMId = table.Column<Guid>(type: "char(36)", nullable: false, collation: "ascii_general_ci"),
                     TagId = table.Column<Guid>(type: "char(36)", nullable: false)
                 },
                 constraints: table =>
