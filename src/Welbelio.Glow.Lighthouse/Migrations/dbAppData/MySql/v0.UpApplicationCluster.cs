@@ -54,7 +54,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                     runtime_traffics = table.Column<long>(type: "bigint", nullable: false),
                     last_activity = table.Column<DateTime>(type: "datetime(6)", nullable: true)
                 },
-                constraints: null);
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_application_cluster", x => x.application_cluster_guid);
+                });
         }
     }
 }
