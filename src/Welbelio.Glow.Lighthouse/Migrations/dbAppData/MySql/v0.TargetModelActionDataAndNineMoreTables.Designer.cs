@@ -494,7 +494,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                         .HasForeignKey("FsmBucketId");
 
                     b.HasOne("Welbelio.Glow.Base.Entities.Machine", null)
-                        .WithMany("Properties")
+                        .WithMany()
                         .HasForeignKey("MachineId");
                 });
 
