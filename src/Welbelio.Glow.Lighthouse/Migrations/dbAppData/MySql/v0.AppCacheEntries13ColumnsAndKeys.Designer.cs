@@ -29,7 +29,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                     table.Column<int>(type: "int", nullable: false),
                     table.Column<int>(type: "int", nullable: false),
                     table.Column<long>(type: "bigint", nullable: false),
-                    table.Column<string>(type: "TEXT", maxLength: 16777216, nullable: true)
+                    table.Column<string>(type: "longtext", maxLength: 16777216, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true),
                     table.Column<long>(type: "bigint", nullable: true),
