@@ -1,8 +1,12 @@
 using Microsoft.EntityFrameworkCore;
+using Welbelio.Glow.Base.Logging;
 using Welbelio.Glow.Lighthouse;
 using Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers;
 using Welbelio.Glow.SDK;
+using Welbelio.SPChannel;
+using Welbelio.SPChannel.Channels;
 using Xunit;
+using qSpaceManagement = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement;
 using LogMsgBatch = Welbelio.Glow.API.Internal.Fiber.LoggingBus.Messages.LogMsgBatch;
 
 namespace Lighthouse.Tests;
@@ -56,5 +60,33 @@ public sealed class LogBatchTests(LighthouseFixture fx)
         Assert.Null(stored[0].Exception);
         Assert.NotNull(stored[1].MessageId);
         Assert.Equal(exceptionText, stored[1].Exception);
+    }
+
+    [Fact]
+    public async Task Email_masking_Custom30_stores_a_short_address_fully_masked_and_a_long_one_as_first_and_last_three()
+    {
+        // a space created as Blaze's form creates it, with e-mails masked as Custom30
+        var name = "mask" + Guid.NewGuid().ToString("N")[..8];
+        await using (var admin = await fx.LoginAsAdminAsync())
+        {
+            var created = await ((CommonRPCChannelBase)admin.MainChannel).SendRequestAsync<qSpaceManagement.Create.Response>(
+                new qSpaceManagement.Create.Request { qSpaceName = name, LoggingHandlingMode_Email = PIIHandlingModes.Custom30 },
+                MessagePriority.HighPriority).AsTask().WaitAsync(TimeSpan.FromSeconds(30));
+            Assert.True(created.IsSuccess, created.Message);
+        }
+        var qs = Registry.QuantumSpaces2[name];
+
+        // as SrvHost's logger sends it
+        var bus = new BusTests(fx);
+        await using var fiber = await bus.StartAppFiberAsync(qs.Id, "masksvc");
+        var photon = PhotonId.Generate();
+        await using (var logging = new EntityLoggingService(fiber, false))
+            Assert.NotNull(logging.SubmitLog(Microsoft.Extensions.Logging.LogLevel.Information, qs.Id, "masksvc", photon, "Tests",
+                "short ab@c.io and long someone@example.com here"));
+
+        // read as Blaze reads a ray
+        var entry = Assert.Single((await bus.ReadRayAsync(qs.Id, photon.RayId.ToString(), TimeSpan.FromSeconds(20))).Entries!);
+        Assert.Equal("short ****** and long som******com here", entry.Message);
+        Assert.DoesNotContain("ab@c.io", entry.Message);
     }
 }

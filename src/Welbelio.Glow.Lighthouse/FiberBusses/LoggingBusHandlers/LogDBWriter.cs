@@ -175,12 +175,12 @@ namespace Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers
     /// ConditionalWeakTable keys on the string instance, not its content. An entry lives only while
     /// that exact string object is alive.
     /// </summary>
-    private static ConditionalWeakTable<string, string> ppi_filtering_cache_IPv4;
-    private static ConditionalWeakTable<string, string> ppi_filtering_cache_IPv6;
-    private static ConditionalWeakTable<string, string> ppi_filtering_cache_Email;
-    private static ConditionalWeakTable<string, string> ppi_filtering_cache_Telephone;
-    private static ConditionalWeakTable<string, string> ppi_filtering_cache_CreditCard;
-    private static ConditionalWeakTable<string, string> ppi_filtering_cache_GUID;
+    private static ConditionalWeakTable<string, string> ppi_filtering_cache_IPv4 = new();
+    private static ConditionalWeakTable<string, string> ppi_filtering_cache_IPv6 = new();
+    private static ConditionalWeakTable<string, string> ppi_filtering_cache_Email = new();
+    private static ConditionalWeakTable<string, string> ppi_filtering_cache_Telephone = new();
+    private static ConditionalWeakTable<string, string> ppi_filtering_cache_CreditCard = new();
+    private static ConditionalWeakTable<string, string> ppi_filtering_cache_GUID = new();
     private (PIIHandlingModes Email, PIIHandlingModes Phones, PIIHandlingModes CreditCards, PIIHandlingModes Sources) _lastKnownPPIPolicy;
     #endregion
 
