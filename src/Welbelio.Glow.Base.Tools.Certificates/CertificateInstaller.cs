@@ -65,10 +65,6 @@ public static class CertificateInstaller
                     {
                         certStore.Add(certificateRoot);
                     }
-                    catch
-                    {
-                        throw;
-                    }
                     finally
                     {
                         certStore.Close();

@@ -194,10 +194,10 @@ namespace Welbelio.Glow.Hologram.Viewer.Desktop.Pages
 
                 await using FileStream fsSrc = new(Filepath!, FileMode.Open, FileAccess.Read, FileShare.Read);
 
+                string destRoot = Path.GetFullPath(destPath + Path.DirectorySeparatorChar);
                 foreach (var file in files)
                 {
                     string dstFile = EnvironmentEx.FixDirectorySeparator(Path.Combine(destPath, file.Filename));
-                    string destRoot = Path.GetFullPath(destPath + Path.DirectorySeparatorChar);
                     if (!Path.GetFullPath(dstFile).StartsWith(destRoot, StringComparison.Ordinal))
                     {
                         throw new Exception($"Could not export file '{file.Filename}', the file name points outside the destination folder.");

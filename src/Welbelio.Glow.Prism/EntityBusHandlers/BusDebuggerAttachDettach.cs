@@ -96,17 +96,10 @@ public static class BusDebuggerAttachDettach
   {
    // Detaching an unknown service still succeeds, and its schema is cleared either way.
    var detachList = qspace.AttachedDebuggerServices;
-   if (detachList is not null)
+   lock (detachList)
    {
-    lock (detachList)
-    {
-     detachList.Remove(serviceName);
-     qspace.HasAttachedDebuggerServices = detachList.Count > 0;
-    }
-   }
-   else
-   {
-    qspace.HasAttachedDebuggerServices = false;
+    detachList.Remove(serviceName);
+    qspace.HasAttachedDebuggerServices = detachList.Count > 0;
    }
    qspace.RESTHookRouter?.SetSchema(serviceName, 0, 0, null);
    return new DebuggerAttachDettach.Response()

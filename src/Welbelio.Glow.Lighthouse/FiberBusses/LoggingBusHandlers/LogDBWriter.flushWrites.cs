@@ -229,7 +229,7 @@ internal sealed partial class LogDBWriter : IDisposable
 			lock(rayIdData)
 			{
 				// Update latest information from the ray metadata
-				rayIdData.timestampTicks	= rayIdData.timestampTicks < (log.EntryInfo?.TimestampTicks ?? log.TimestampTicks) ? (log.EntryInfo?.TimestampTicks ?? log.TimestampTicks) : rayIdData.timestampTicks;
+				rayIdData.timestampTicks	= Math.Max(rayIdData.timestampTicks, log.EntryInfo?.TimestampTicks ?? log.TimestampTicks);
 				// The summary keeps the highest level seen for the ray.
 				rayIdData.logLevel    = Math.Max(rayIdData.logLevel, (byte)log.LogLevel);
 
