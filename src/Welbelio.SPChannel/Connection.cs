@@ -967,6 +967,8 @@ public abstract class Connection : IConnection, IDisposable, IAsyncDisposable
 				var neg_rsp = await channel.SendRequestAsync<NegotiationResult.Response>(neg_req, Timeout).ConfigureAwait(false);
 				if (neg_rsp == null || !neg_rsp.IsSuccess)
 					return false;
+				// The server sends on its channels as soon as it has sent the response.
+				IsNegotiating = false;
 
 				if (!IsPersistent)
 				{
@@ -1276,6 +1278,8 @@ public abstract class Connection : IConnection, IDisposable, IAsyncDisposable
 			try
 			{
 				await channel.SendResponseAsync(neg_req, send_response);
+				// The client sends on its channels as soon as it has this response.
+				IsNegotiating = false;
 			}
 			catch (Exception ex)
 			{
