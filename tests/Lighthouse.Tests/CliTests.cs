@@ -109,13 +109,16 @@ public sealed partial class CliTests(LighthouseFixture fx)
         var stdin = Console.In;
         var stdout = Console.Out;
         var output = new StringWriter();
+        // the Lighthouse in this process goes on writing to the console: its writes and the read below take one lock
+        var synced = TextWriter.Synchronized(output);
         Console.SetIn(new StringReader(input));
-        Console.SetOut(output);
+        Console.SetOut(synced);
         try
         {
             var code = await CliProgram.Main(["127.0.0.1", "-user:" + LighthouseFixture.AdminUsername, "-password:" + LighthouseFixture.AdminPassword, .. command])
                                        .WaitAsync(TimeSpan.FromSeconds(60));
-            return (code, output.ToString().Replace("\r", ""));
+            lock (synced)
+                return (code, output.ToString().Replace("\r", ""));
         }
         finally
         {
