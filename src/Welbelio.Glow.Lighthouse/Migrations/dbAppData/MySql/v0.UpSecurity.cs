@@ -43,7 +43,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                     webUIFilesVersionSubMajor = table.Column<string>(type: "varchar(1024)", maxLength: 1024, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     webUILocalizationsVersionId = table.Column<int>(type: "int", nullable: false),
-                    webUILocalizationsVersionSubMajor = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                    webUILocalizationsVersionSubMajor = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     webUIMinimumApiRequirement = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
@@ -126,7 +126,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
             // so it is cut short and ends in "~". Later migrations that drop or rename this index
             // must use the shortened name exactly as written here.
             migrationBuilder.CreateIndex(
-                name: "IX_security_webUIVersionDetailsVersionUrlVersionTotalSecondsUpda~",
+                name: "IX_security_webUIVersionDetailsVersionUrlVersionTotalSecondsUpd~",
                 table: "security",
                 column: "webUIVersionDetailsVersionUrlVersionTotalSecondsUpdatedAt");
         }
