@@ -162,7 +162,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                     fiberId = table.Column<int>(type: "int", nullable: false)
                         .Annotation("MySql:ValueGenerationStrategy", MySqlValueGenerationStrategy.IdentityColumn),
                     fiberRole = table.Column<int>(type: "int", nullable: false, defaultValue: 20),
-                    allowToRunAppsWithSecurityClassificationLevel = table.Column<byte[]>(type: "longblob", nullable: false, defaultValue: (sbyte)26),
+                    allowToRunAppsWithSecurityClassificationLevel = table.Column<byte[]>(type: "longblob", nullable: false, defaultValue: new byte[] { 26 }),
                     remoteRepositoryName = table.Column<string>(type: "varchar(256)", maxLength: 256, nullable: false)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     remoteRepositoryId = table.Column<string>(type: "varchar(256)", maxLength: 256, nullable: false)
@@ -267,7 +267,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     runSlotSiblingsToRunTransform = table.Column<string>(type: "longtext", nullable: false)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    runSlotSiblingsToRunContext = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    runSlotSiblingsToRunContext = table.Column<string>(type: "longtext", nullable: false)
+                        .Annotation("MySql:CharSet", "utf8mb4"),
                     minElementWidth = table.Column<int>(type: "int", nullable: false),
                     maxElementWidth = table.Column<int>(type: "int", nullable: false),
                     reportingPeriodHours = table.Column<int>(type: "int", nullable: false),
@@ -440,7 +441,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                 {
                     mediaVfsFileId = table.Column<int>(type: "int", nullable: false)
                         .Annotation("MySql:ValueGenerationStrategy", MySqlValueGenerationStrategy.IdentityColumn),
-                    mediaId = table.Column<long>(type: "bigint", nullable: false),
+                    mediaId = table.Column<int>(type: "int", nullable: false),
                     versionId = table.Column<long>(type: "bigint", nullable: false),
                     relativeFileId = table.Column<long>(type: "bigint", nullable: false),
                     vfsVersionId = table.Column<long>(type: "bigint", nullable: false),
@@ -673,8 +674,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                 {
                     segmentId = table.Column<int>(type: "int", nullable: false)
                         .Annotation("MySql:ValueGenerationStrategy", MySqlValueGenerationStrategy.IdentityColumn),
-                    mediaId = table.Column<long>(type: "bigint", nullable: false),
-                    keyringId = table.Column<long>(type: "bigint", nullable: false),
+                    mediaId = table.Column<int>(type: "int", nullable: false),
+                    keyringId = table.Column<int>(type: "int", nullable: false),
                     localRoleFlags = table.Column<int>(type: "int", nullable: false),
                     segmentGroupName = table.Column<string>(type: "longtext", nullable: false)
                         .Annotation("MySql:CharSet", "utf8mb4"),
