@@ -93,7 +93,7 @@ public partial class v0 : Migration
                     type: "int",
                     nullable: false),
                 table.Column<string>(
-                    type: "TEXT",
+                    type: "longtext",
                     maxLength: 262144,
                     nullable: true)
                     .Annotation("MySql:CharSet", "utf8mb4"),
