@@ -106,7 +106,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                         type: "int",
                         nullable: false),
                     table.Column<string>(
-                        type: "TEXT",
+                        type: "longtext",
                         maxLength: 262144,
                         nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
