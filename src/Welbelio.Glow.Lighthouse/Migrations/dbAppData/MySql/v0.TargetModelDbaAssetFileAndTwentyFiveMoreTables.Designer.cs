@@ -154,7 +154,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 
                     b.Property<byte[]>("allowToRunAppsWithSecurityClassificationLevel")
                         .ValueGeneratedOnAdd()
-                        .HasDefaultValue((sbyte)26)
+                        .HasDefaultValue(new byte[] { 26 })
                         .HasColumnType("longblob");
 
                     b.Property<string>("fiberAddress")
@@ -287,7 +287,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                         .HasColumnType("int");
 
                     b.Property<string>("runSlotSiblingsToRunContext")
-                        .HasColumnType("nvarchar(max)");
+                        .HasColumnType("longtext");
 
                     b.Property<byte[]>("runSlotSiblingsToRunLogTypeFlags")
                         .HasColumnType("longblob");
@@ -465,8 +465,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 
                     MySqlPropertyBuilderExtensions.UseMySqlIdentityColumn(b.Property<int>("mediaVfsFileId"));
 
-                    b.Property<long>("mediaId")
-                        .HasColumnType("bigint");
+                    b.Property<int>("mediaId")
+                        .HasColumnType("int");
 
                     b.Property<long>("relativeFileId")
                         .HasColumnType("bigint");
@@ -718,14 +718,14 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
 
                     MySqlPropertyBuilderExtensions.UseMySqlIdentityColumn(b.Property<int>("segmentId"));
 
-                    b.Property<long>("keyringId")
-                        .HasColumnType("bigint");
+                    b.Property<int>("keyringId")
+                        .HasColumnType("int");
 
                     b.Property<int>("localRoleFlags")
                         .HasColumnType("int");
 
-                    b.Property<long>("mediaId")
-                        .HasColumnType("bigint");
+                    b.Property<int>("mediaId")
+                        .HasColumnType("int");
 
                     b.Property<string>("name")
                         .IsRequired()
@@ -1084,7 +1084,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                     b.HasOne("Welbelio.Glow.Base.Entities.dbaMediaNested", "mediaNested")
                         .WithMany()
                         .HasForeignKey("nestedMediaId")
-                        .OnDelete(DeleteBehavior.SetNull)
+                        .OnDelete(DeleteBehavior.NoAction)
                         .IsRequired();
 
                     b.HasOne("Welbelio.Glow.Base.Entities.dbaStorage", "storage")
