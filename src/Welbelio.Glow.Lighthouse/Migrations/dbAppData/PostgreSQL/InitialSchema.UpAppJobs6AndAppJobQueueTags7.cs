@@ -12,9 +12,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         /// <inheritdoc />
         private void Up_f20240312115858_v0_PostgreSQL_4(MigrationBuilder migrationBuilder)
         {
-            // Every text column and ExitCode, PostActions, RunAfter and CreatedAt are non-null, so
-            // each insert must supply them; only Duration, RunTimeout, TemplateDuration and
-            // ModifiedAt may be left null.
+            // Every text column and ExitCode, RunAfter and CreatedAt are non-null, so each insert
+            // must supply them; PostActions is non-null but defaults to 0; only Duration,
+            // RunTimeout, TemplateDuration and ModifiedAt may be left null.
             migrationBuilder.CreateTable(
                 name: "AppJobs6",
                 columns: table => new
@@ -32,7 +32,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
                     Return = table.Column<string>(type: "character varying(16384)", maxLength: 16384, nullable: false),
                     ExitCode = table.Column<int>(type: "integer", nullable: false),
                     Duration = table.Column<TimeSpan>(type: "interval", nullable: true),
-                    PostActions = table.Column<bool>(type: "bit(1)", nullable: false, defaultValueSql: "30b"),
+                    PostActions = table.Column<bool>(type: "bit(1)", nullable: false, defaultValueSql: "B'0'"),
                     RunAfter = table.Column<DateTimeOffset>(type: "timestamp with time zone", nullable: false, comment: "The earliest possible time the job will run."),
                     RunTimeout = table.Column<TimeSpan>(type: "interval", nullable: true),
                     TemplateDuration = table.Column<TimeSpan>(type: "interval", nullable: true),
