@@ -19,8 +19,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
                 name: "AppFSMMachineTag27",
                 columns: table => new
                 {
-                    FSMId = table.Column<ulong>(type: "bigint unsigned", nullable: false),
-                    TagId = table.Column<ulong>(type: "bigint unsigned", nullable: false)
+                    FSMId = table.Column<ulong>(type: "numeric(20,0)", nullable: false),
+                    TagId = table.Column<ulong>(type: "numeric(20,0)", nullable: false)
                 },
                 constraints: table =>
                 {
@@ -52,8 +52,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
                 name: "AppFSMMachineTag28",
                 columns: table => new
                 {
-                    FSMId = table.Column<ulong>(type: "bigint unsigned", nullable: false),
-                    TagId = table.Column<ulong>(type: "bigint unsigned", nullable: false)
+                    FSMId = table.Column<ulong>(type: "numeric(20,0)", nullable: false),
+                    TagId = table.Column<ulong>(type: "numeric(20,0)", nullable: false)
                 },
                 constraints: table =>
                 {
@@ -77,8 +77,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
                 name: "AppFSMMachineTag29",
                 columns: table => new
                 {
-                    FSMId = table.Column<ulong>(type: "bigint unsigned", nullable: false),
-                    TagId = table.Column<ulong>(type: "bigint unsigned", nullable: false)
+                    FSMId = table.Column<ulong>(type: "numeric(20,0)", nullable: false),
+                    TagId = table.Column<ulong>(type: "numeric(20,0)", nullable: false)
                 },
                 constraints: table =>
                 {
