@@ -16,7 +16,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
     public partial class AddAppJobTags : global::Microsoft.EntityFrameworkCore.Migrations.Migration
     {
         [global::System.Serializable]
-        private sealed class CacheEntryTagTables
+        private sealed partial class CacheEntryTagTables
         {
             /// <summary>
             /// One method per shard. The 31 and 32 methods repeat this one with only the table
