@@ -22,7 +22,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
         /// only in the numeric suffix, and each suffix must match across the key name, both foreign
         /// key names and both principal tables.
         /// </summary>
-        private sealed class CacheEntryTagTables
+        private sealed partial class CacheEntryTagTables
         {
             /// <summary>
             /// AppCacheEntries41 and AppCacheTags41 must already exist when this table is created,
