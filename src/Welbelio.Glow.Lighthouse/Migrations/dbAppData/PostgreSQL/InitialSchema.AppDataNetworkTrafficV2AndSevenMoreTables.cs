@@ -108,7 +108,7 @@ public partial class InitialSchema : Migration
             schema: "public",
             columns: table => new
             {
-                id = table.Column<long>(type: "bigint", nullable: false, defaultValueSql: "nextval('appData_sq_services_v2_id')"),
+                id = table.Column<long>(type: "bigint", nullable: false, defaultValueSql: "nextval('\"appData_sq_services_v2_id\"')"),
                 name = table.Column<string>(type: "character varying(256)", nullable: false),
                 reqType = table.Column<int>(type: "integer", nullable: false),
                 services_routing_id = table.Column<long>(type: "bigint", nullable: false),
@@ -131,7 +131,7 @@ public partial class InitialSchema : Migration
             schema: "public",
             columns: table => new
             {
-                id = table.Column<long>(type: "bigint", nullable: false, defaultValueSql: "nextval('appData_sq_services_access_allow_v2_id')"),
+                id = table.Column<long>(type: "bigint", nullable: false, defaultValueSql: "nextval('\"appData_sq_services_access_allow_v2_id\"')"),
                 show503_file = table.Column<byte[]>(type: "bytea", maxLength: 16777216, nullable: false),
                 show503_redirect = table.Column<string>(type: "character varying(1024)", maxLength: 1024, nullable: false),
                 show503_mime = table.Column<string>(type: "character varying(256)", maxLength: 256, nullable: false),
@@ -148,7 +148,7 @@ public partial class InitialSchema : Migration
             schema: "public",
             columns: table => new
             {
-                id = table.Column<long>(type: "bigint", nullable: false, defaultValueSql: "nextval('appData_sq_services_access_deny_v2_id')"),
+                id = table.Column<long>(type: "bigint", nullable: false, defaultValueSql: "nextval('\"appData_sq_services_access_deny_v2_id\"')"),
                 show503_file = table.Column<byte[]>(type: "bytea", maxLength: 16777216, nullable: false),
                 show503_redirect = table.Column<string>(type: "character varying(1024)", maxLength: 1024, nullable: false),
                 show503_mime = table.Column<string>(type: "character varying(256)", maxLength: 256, nullable: false),
@@ -167,7 +167,7 @@ public partial class InitialSchema : Migration
             schema: "public",
             columns: table => new
             {
-                id = table.Column<long>(type: "bigint", nullable: false, defaultValueSql: "nextval('appData_sq_services_commands_v2_id')"),
+                id = table.Column<long>(type: "bigint", nullable: false, defaultValueSql: "nextval('\"appData_sq_services_commands_v2_id\"')"),
                 onStart = table.Column<string>(type: "character varying(262144)", maxLength: 262144, nullable: false),
                 onStop = table.Column<string>(type: "character varying(262144)", maxLength: 262144, nullable: false),
                 onCrash = table.Column<string>(type: "character varying(32)", maxLength: 32, nullable: false),
@@ -187,7 +187,7 @@ public partial class InitialSchema : Migration
             schema: "public",
             columns: table => new
             {
-                id = table.Column<long>(type: "bigint", nullable: false, defaultValueSql: "nextval('appData_sq_services_routing_v2_id')"),
+                id = table.Column<long>(type: "bigint", nullable: false, defaultValueSql: "nextval('\"appData_sq_services_routing_v2_id\"')"),
                 host_partition_id = table.Column<long>(type: "bigint", nullable: false),
                 path_partition_id = table.Column<long>(type: "bigint", nullable: false),
                 methods = table.Column<long>(type: "bigint", nullable: false),
@@ -206,7 +206,7 @@ public partial class InitialSchema : Migration
             schema: "public",
             columns: table => new
             {
-                id = table.Column<long>(type: "bigint", nullable: false, defaultValueSql: "nextval('appData_sq_services_settings_v2_id')"),
+                id = table.Column<long>(type: "bigint", nullable: false, defaultValueSql: "nextval('\"appData_sq_services_settings_v2_id\"')"),
                 redirectHTTPS = table.Column<bool>(type: "boolean", nullable: false),
                 forwardRequestIP = table.Column<bool>(type: "boolean", nullable: false),
                 showErrorPage = table.Column<bool>(type: "boolean", nullable: false),
@@ -224,7 +224,7 @@ public partial class InitialSchema : Migration
             schema: "public",
             columns: table => new
             {
-                id = table.Column<long>(type: "bigint", nullable: false, defaultValueSql: "nextval('appData_sq_users_v2_id')"),
+                id = table.Column<long>(type: "bigint", nullable: false, defaultValueSql: "nextval('\"appData_sq_users_v2_id\"')"),
                 email = table.Column<string>(type: "character varying(256)", maxLength: 256, nullable: false),
                 email_confirmed = table.Column<bool>(type: "boolean", nullable: false),
                 salt = table.Column<string>(type: "character varying(256)", maxLength: 256, nullable: false),
