@@ -88,7 +88,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
                 columns: table => new
                 {
                     Id = table.Column<Guid> (type: "uuid", nullable: false),
-                    FSMId = table.Column<long> (type: "bigint", nullable: false),
+                    FSMId = table.Column<Guid> (type: "uuid", nullable: false),
                     TagId = table.Column<string> (type: "character varying(16384)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
