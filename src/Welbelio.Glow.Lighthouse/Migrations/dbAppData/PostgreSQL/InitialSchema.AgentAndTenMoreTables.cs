@@ -313,64 +313,64 @@ public partial class InitialSchema : Migration
             unique: true);
 
         migrationBuilder.CreateIndex(
-            name: "conflict_mitigation_pkey",
+            name: "IX_conflict_mitigation_id_host_id_partition",
             table: "conflict_mitigation",
             columns: new[] { "id_host", "id_partition" },
-            unique: true);
+            unique: false);
 
         migrationBuilder.CreateIndex(
-            name: "control_link_pkey",
+            name: "IX_control_link_id_host_id_partition",
             table: "control_link",
             columns: new[] { "id_host", "id_partition" },
-            unique: true);
+            unique: false);
 
         migrationBuilder.CreateIndex(
-            name: "endpoint_pkey",
+            name: "IX_endpoint_id_host_reference",
             table: "endpoint",
             columns: new[] { "id_host", "reference" },
             unique: true);
 
         migrationBuilder.CreateIndex(
-            name: "endpoint_bind_pkey",
+            name: "IX_endpoint_bind_id_host_id_partition_id_endpoint",
             table: "endpoint_bind",
             columns: new[] { "id_host", "id_partition", "id_endpoint" },
-            unique: true);
+            unique: false);
 
         migrationBuilder.CreateIndex(
-            name: "endpoint_bind_peer_pkey",
+            name: "IX_endpoint_bind_peer_id_host_id_partition_id_endpoint_id_bind",
             table: "endpoint_bind_peer",
             columns: new[] { "id_host", "id_partition", "id_endpoint", "id_bind" },
-            unique: true);
+            unique: false);
 
         migrationBuilder.CreateIndex(
-            name: "hologram_pkey",
+            name: "IX_hologram_id_host_reference",
             table: "hologram",
             columns: new[] { "id_host", "reference" },
             unique: true);
 
         migrationBuilder.CreateIndex(
-            name: "raw_events_pkey",
+            name: "IX_raw_events_id_host_id_partition",
             table: "raw_events",
             columns: new[] { "id_host", "id_partition" },
-            unique: true);
+            unique: false);
 
         migrationBuilder.CreateIndex(
-            name: "session_chain_pkey",
+            name: "IX_session_chain_id_host_id_partition",
             table: "session_chain",
             columns: new[] { "id_host", "id_partition" },
-            unique: true);
+            unique: false);
 
         migrationBuilder.CreateIndex(
-            name: "session_info_pkey",
+            name: "IX_session_info_id_host_id_partition",
             table: "session_info",
             columns: new[] { "id_host", "id_partition" },
-            unique: true);
+            unique: false);
 
         migrationBuilder.CreateIndex(
-            name: "tasks_pkey",
+            name: "IX_tasks_id_host_id_session",
             table: "tasks",
-            columns: new[] { "id_host", "id_partition" },
-            unique: true);
+            columns: new[] { "id_host", "id_session" },
+            unique: false);
 
         // Both nine-column indexes cover the same columns in a different order: this one serves
         // lookups that lead with device_reference, and the next serves lookups that lead with
