@@ -52,6 +52,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
                 },
                 constraints: table =>
                 {
+                    table.PrimaryKey("PK_Certificate", x => x.UUID);
                 });
         }
     }
