@@ -193,6 +193,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
                     Column28 = table.Column<long>(type: "bigint", nullable: false),
                     Column29 = table.Column<long>(type: "bigint", nullable: false),
                     Column30 = table.Column<long>(type: "bigint", nullable: true)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_Records", x => x.RecordID);
                 });
         }
     }
