@@ -19,7 +19,7 @@ public partial class InitialSchema : Migration
             columns: table => new
             {
                 Id = table.Column<Guid>(type: "uuid", nullable: false),
-                FSMId = table.Column<long>(type: "bigint", nullable: false),
+                FSMId = table.Column<Guid>(type: "uuid", nullable: false),
                 StateName = table.Column<string>(type: "character varying(16384)", maxLength: 16384, nullable: false)
             },
             constraints: table =>
