@@ -104,6 +104,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                 {
                     CacheEntryId = table.Column<long>(type: "INTEGER", nullable: false),
                     CacheTagId = table.Column<long>(type: "INTEGER", nullable: false)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_AppCacheEntryTag", x => new { x.CacheEntryId, x.CacheTagId });
                 });
         }
     }
