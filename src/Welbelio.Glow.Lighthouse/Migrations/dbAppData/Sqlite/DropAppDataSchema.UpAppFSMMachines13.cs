@@ -29,24 +29,24 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                     ParentEntityId = table.Column<Guid>(type: "TEXT", nullable: false),
                     InternalEntityType = table.Column<int>(type: "INTEGER", nullable: false),
                     InternalEntityTypeName = table.Column<string>(type: "longtext", nullable: false)
-                        .Annotation("Relational:CollationName", "utf8mb4_general_ci"),
+                        .Annotation("Relational:CollationName", "BINARY"),
                     FriendlyName = table.Column<string>(type: "longtext", nullable: false)
-                        .Annotation("Relational:CollationName", "utf8mb4_general_ci"),
+                        .Annotation("Relational:CollationName", "BINARY"),
                     Email = table.Column<string>(type: "longtext", nullable: true)
-                        .Annotation("Relational:CollationName", "utf8mb4_general_ci"),
+                        .Annotation("Relational:CollationName", "BINARY"),
                     Description = table.Column<string>(type: "longtext", nullable: true)
-                        .Annotation("Relational:CollationName", "utf8mb4_general_ci"),
+                        .Annotation("Relational:CollationName", "BINARY"),
                     Color = table.Column<uint>(type: "INTEGER", nullable: false),
                     Ip = table.Column<string>(type: "longtext", nullable: true)
-                        .Annotation("Relational:CollationName", "utf8mb4_general_ci"),
+                        .Annotation("Relational:CollationName", "BINARY"),
                     Url = table.Column<string>(type: "longtext", nullable: true)
-                        .Annotation("Relational:CollationName", "utf8mb4_general_ci"),
+                        .Annotation("Relational:CollationName", "BINARY"),
                     States = table.Column<string>(type: "longtext", nullable: true)
-                        .Annotation("Relational:CollationName", "utf8mb4_general_ci"),
+                        .Annotation("Relational:CollationName", "BINARY"),
                     Transitions = table.Column<string>(type: "longtext", nullable: true)
-                        .Annotation("Relational:CollationName", "utf8mb4_general_ci"),
+                        .Annotation("Relational:CollationName", "BINARY"),
                     VarsDictionary = table.Column<string>(type: "longtext", nullable: true)
-                        .Annotation("Relational:CollationName", "utf8mb4_general_ci"),
+                        .Annotation("Relational:CollationName", "BINARY"),
                     ApiUserId = table.Column<Guid>(type: "TEXT", nullable: false),
                     BucketId = table.Column<Guid>(type: "TEXT", nullable: false)
                 },
