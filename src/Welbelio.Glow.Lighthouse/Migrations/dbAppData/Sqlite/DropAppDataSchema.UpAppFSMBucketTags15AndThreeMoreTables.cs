@@ -21,7 +21,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                 columns: table => new
                 {
                     Id = table.Column<Guid>(type: "TEXT", nullable: false),
-                    InheritsFrom = table.Column<long>(type: "INTEGER", nullable: false),
+                    InheritsFrom = table.Column<Guid>(type: "TEXT", nullable: true),
                     Name = table.Column<string>(type: "TEXT", maxLength: 16384, nullable: false)
                 },
                 constraints: table =>
@@ -84,7 +84,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                 columns: table => new
                 {
                     FSMId = table.Column<Guid>(type: "TEXT", nullable: false),
-                    TagId = table.Column<long>(type: "INTEGER", nullable: false),
+                    TagId = table.Column<Guid>(type: "TEXT", nullable: false),
                     Value = table.Column<string>(type: "TEXT", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
