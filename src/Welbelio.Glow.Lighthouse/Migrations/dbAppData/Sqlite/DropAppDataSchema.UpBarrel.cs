@@ -17,7 +17,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
             // 32, 1024, 262144 and 16777216 limits reach only the EF model and not the database.
             // EF Core's SQLite provider keeps each Guid as TEXT and each bool as INTEGER 0 or 1.
             // The counter and ID columns are non-nullable with no default, so every insert must
-            // supply a value.
+            // supply a value, except HBID, which the autoincrement primary key assigns.
             migrationBuilder.CreateTable(
                 name: "Barrel",
                 columns: table => new
@@ -41,6 +41,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                     HolsterInviteID = table.Column<int>(type: "INTEGER", nullable: false),
                     HologramID = table.Column<long>(type: "INTEGER", nullable: false),
                     ProjectorID = table.Column<long>(type: "INTEGER", nullable: false)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_Barrel", x => x.HBID);
                 });
         }
     }
