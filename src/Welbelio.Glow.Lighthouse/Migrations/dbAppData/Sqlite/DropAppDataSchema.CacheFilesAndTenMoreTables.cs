@@ -229,7 +229,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         column: x => x.MinifiedConditionalExpressionId,
                         principalTable: "minified_conditional_expression",
                         principalColumn: "Id",
-                        onDelete: ReferentialAction.SetNull);
+                        onDelete: ReferentialAction.Cascade);
                     table.ForeignKey(
                         name: "FK_minified_destination_conditional_expression_minified_host_c~1",
                         column: x => x.MinifiedDestinationExpressionId,
@@ -240,7 +240,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         column: x => x.MinifiedSourceExpressionId,
                         principalTable: "minified_host_conditional_expression",
                         principalColumn: "Id",
-                        onDelete: ReferentialAction.SetNull);
+                        onDelete: ReferentialAction.Cascade);
                 });
 
             migrationBuilder.CreateTable(
@@ -265,7 +265,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         column: x => x.MinifiedSourceExpressionId,
                         principalTable: "minified_host_conditional_expression",
                         principalColumn: "Id",
-                        onDelete: ReferentialAction.SetNull);
+                        onDelete: ReferentialAction.Cascade);
                 });
 
             migrationBuilder.CreateTable(
