@@ -40,7 +40,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                     is_deleted = table.Column<bool>(type: "INTEGER", nullable: false),
                     extInfo_descId = table.Column<long>(type: "INTEGER", nullable: false),
                     extInfo_sort = table.Column<string>(type: "TEXT", maxLength: 256, nullable: true),
-                    owner_id = table.Column<long>(type: "INTEGER", nullable: false),
+                    owner_id = table.Column<Guid>(type: "TEXT", nullable: false),
                     owner_type = table.Column<long>(type: "INTEGER", nullable: true),
                     behaviour = table.Column<long>(type: "INTEGER", nullable: false),
                     visibility = table.Column<long>(type: "INTEGER", nullable: false),
