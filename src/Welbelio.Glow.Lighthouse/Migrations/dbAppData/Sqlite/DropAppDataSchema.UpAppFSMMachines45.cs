@@ -16,12 +16,12 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                 name: "AppFSMMachines45",
                 columns: table => new
                 {
-                    Id = table.Column<byte[]>(type: "binary(128)", maxLength: 128, nullable: false, collation: "uuid_bin"),
-                    BucketId = table.Column<byte[]>(type: "binary(128)", maxLength: 128, nullable: true, collation: "uuid_bin"),
+                    Id = table.Column<byte[]>(type: "binary(128)", maxLength: 128, nullable: false, collation: "BINARY"),
+                    BucketId = table.Column<byte[]>(type: "binary(128)", maxLength: 128, nullable: true, collation: "BINARY"),
                     Name = table.Column<string>(type: "nvarchar(256)", maxLength: 256, nullable: true, collation: "NOCASE"),
                     AppInstances = table.Column<int>(type: "int", nullable: false),
-                    InputModuleAddress = table.Column<byte[]>(type: "binary(128)", maxLength: 128, nullable: false, collation: "uuid_bin"),
-                    OutputModuleAddress = table.Column<byte[]>(type: "binary(128)", maxLength: 128, nullable: false, collation: "uuid_bin"),
+                    InputModuleAddress = table.Column<byte[]>(type: "binary(128)", maxLength: 128, nullable: false, collation: "BINARY"),
+                    OutputModuleAddress = table.Column<byte[]>(type: "binary(128)", maxLength: 128, nullable: false, collation: "BINARY"),
                     ModuleParams = table.Column<string>(type: "nvarchar(4096)", maxLength: 4096, nullable: true)
                 },
                 constraints: table =>
