@@ -16,7 +16,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                 columns: table => new
                 {
                     Id = table.Column<Guid>(type: "TEXT", nullable: false),
-                    FSMId = table.Column<long>(type: "INTEGER", nullable: true),
+                    FSMId = table.Column<Guid>(type: "TEXT", nullable: true),
                     StateId = table.Column<string>(type: "TEXT", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
