@@ -96,7 +96,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
             migrationBuilder.InsertData(
                 table: "appData",
                 columns: new[] { "ServerID", "acme_account_key_PKCS8", "acme_cert_pkcs12_pfx", "acme_cert_version", "acme_certificate_expiration_time", "admin_email", "glow_event_index", "login_next_server", "login_require_password_change", "node_connected", "node_id", "node_sync_16_checksum", "node_update_sync", "node_view_sync", "node_commit_sync", "server_cert_PKCS12", "server_key_PKCS8" },
-                values: new object[] { new Guid("f270ec6c-36da-4fc8-8c3c-24469befb75f"), new byte[0], new byte[0], 40, 0L, null, 0L, -1, 0, false, 18446744073709551611L, null, -1, -1, -1, "", "" });
+                values: new object[] { new Guid("f270ec6c-36da-4fc8-8c3c-24469befb75f"), new byte[0], new byte[0], 40, 0L, null, 0L, -1, 0, false, -5, null, -1, -1, -1, "", "" });
 
             // code is the primary key, so each seeded code can appear only once. Seeding or
             // inserting an existing code again fails with a constraint error.
