@@ -99,8 +99,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                 column: "ManifestUri",
                 unique: true);
 
-            // The AppId, GameId and UserId indexes each cover one column alone, so each value may
-            // appear in only one installation row across the whole table.
+            // The AppId and GameId indexes each cover one column alone, so each value may appear
+            // in only one installation row across the whole table; UserId values may repeat.
             migrationBuilder.CreateIndex(
                 name: "Unique_AppInstallations42.AppId",
                 table: "AppInstallations42",
@@ -117,7 +117,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                 name: "Unique_AppInstallations42.UserId",
                 table: "AppInstallations42",
                 column: "UserId",
-                unique: true);
+                unique: false);
         }
     }
 }
