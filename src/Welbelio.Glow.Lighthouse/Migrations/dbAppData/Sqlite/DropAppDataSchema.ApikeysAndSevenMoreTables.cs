@@ -261,8 +261,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                     // The composite key allows one row per hologramId, accountUserType and
                     // accountId. A second insert with the same three values fails.
                     table.PrimaryKey("PK_hologramXAPIPermissions", x => new { x.hologramId, x.accountUserType, x.accountId });
-                    // Both links cascade, so deleting a holograms row removes the permission rows
-                    // that refer to it through either column.
+                    // Both links cascade, so deleting a holograms row or an accusers row removes
+                    // the permission rows that refer to it.
                     table.ForeignKey(
                         name: "FK_hologramXAPIPermissions_holograms_hologramId",
                         column: x => x.hologramId,
@@ -270,10 +270,10 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         principalColumn: "id",
                         onDelete: ReferentialAction.Cascade);
                     table.ForeignKey(
-                        name: "FK_hologramXAPIPermissions_holograms_accountId",
+                        name: "FK_hologramXAPIPermissions_accusers_accountId",
                         column: x => x.accountId,
-                        principalTable: "holograms",
-                        principalColumn: "id",
+                        principalTable: "accusers",
+                        principalColumn: "uid",
                         onDelete: ReferentialAction.Cascade);
                 });
 
