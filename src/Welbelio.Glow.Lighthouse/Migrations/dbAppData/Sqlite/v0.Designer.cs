@@ -460,7 +460,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasForeignKey("FsmBucketId");
 
                     b.HasOne("Welbelio.Glow.Base.Entities.Machine", null)
-                        .WithMany("Properties")
+                        .WithMany()
                         .HasForeignKey("MachineId");
                 });
 
