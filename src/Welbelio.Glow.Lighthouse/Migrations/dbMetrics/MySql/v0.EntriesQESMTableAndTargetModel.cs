@@ -204,14 +204,14 @@ public class v0 : Migration
             b.Property<int>("CompilePages")
                 .HasColumnType("int");
 
-            b.Property<double>("Completed")
-                .HasColumnType("double");
+            b.Property<int>("Completed")
+                .HasColumnType("int");
 
             b.Property<int>("Concurrency")
                 .HasColumnType("int");
 
-            b.Property<double>("ContextSwitches")
-                .HasColumnType("double");
+            b.Property<int>("ContextSwitches")
+                .HasColumnType("int");
 
             b.Property<double>("CpuTime")
                 .HasColumnType("double");
@@ -269,8 +269,8 @@ public class v0 : Migration
             b.Property<double>("LogDiskThroughput")
                 .HasColumnType("double");
 
-            b.Property<int>("LeaseTime")
-                .HasColumnType("int");
+            b.Property<long>("LeaseTime")
+                .HasColumnType("bigint");
 
             b.Property<int>("MaxLeaseCount")
                 .HasColumnType("int");
