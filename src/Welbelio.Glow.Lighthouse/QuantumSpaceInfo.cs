@@ -164,7 +164,7 @@ internal sealed class QuantumSpaceInfo : IAsyncDisposable
                     var srvDescr = Hologram?.Services?.FirstOrDefault(s => s.Name == srvDesc.Name);
                     if (srvDescr != null)
                     {
-                        foreach (var build in srvDescr.Builds)
+                        foreach (var build in srvDescr.Builds.EmptyIfNull())
                         {
                             if (build.Files != null)
                             {
@@ -228,11 +228,12 @@ internal sealed class QuantumSpaceInfo : IAsyncDisposable
                                         if (interopName != null)
                                         {
                                             var interopInfo = new ServiceInfo.ModuleInfo.ActionInfo { Name = interopName, IsInterop = true };
-                                            // Interops also go into Endpoints. An interop named
-                                            // like an action replaces that action's Endpoints
-                                            // entry, while Actions still holds the action.
+                                            // Interops also go into Endpoints and Actions. An
+                                            // interop named like an action replaces that action's
+                                            // Endpoints and Actions entries.
                                             moduleInfo.Endpoints[interopName] = interopInfo;
                                             moduleInfo.Interops[interopName] = interopInfo;
+                                            moduleInfo.Actions[interopName] = interopInfo;
                                         }
                                     }
                                 }
