@@ -133,6 +133,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer
                 catch (Exception e)
                 {
                     DebugEx.Assert(e, "Could not load certificate");
+                    return false;
                 }
 
                 // Create the online refresh timer
@@ -210,7 +211,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer
                 var ci = connection?.Tag as ConnectionInfo;
                 if (ci == null || ci.User == null) return;                  // something went wrong... this maybe should not happen
 
-                Connections.Remove(ci.User.Id);
+                if (Connections.TryGetValue(ci.User.Id, out var current) && current == connection)
+                    Connections.Remove(ci.User.Id);
                 QSpace2ConnectionLookup.RemoveWhere(kv => kv.Value.Connection == connection);
             }
             catch (Exception ex)
