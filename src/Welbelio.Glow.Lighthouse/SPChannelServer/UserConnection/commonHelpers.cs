@@ -47,11 +47,11 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection {
 						var resolvedIncidents = await commonHelpers.LoadIncidentDescriptors(db, query.Where(x => x.State == Welbelio.Glow.API.Internal.IncidentStates.Resolved)).ConfigureAwait(false);
 						var archivedIncidents = await commonHelpers.LoadIncidentDescriptors(db, query.Where(x => x.State == Welbelio.Glow.API.Internal.IncidentStates.Archived)).ConfigureAwait(false);
 
-						// The total is the sum of the Active, InReview and Archived list sizes
-						// only, each already capped at 1000.
+						// The total is the sum of the Active, InReview, Resolved and Archived list
+						// sizes, each already capped at 1000.
 						return new Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Incidents.List.Response() {
 							IsSuccess = true,
-							TotalIncidentCount = activeIncidents.Count + inReviewIncidents.Count + archivedIncidents.Count,
+							TotalIncidentCount = activeIncidents.Count + inReviewIncidents.Count + resolvedIncidents.Count + archivedIncidents.Count,
 							Active = activeIncidents,
 							InReview = inReviewIncidents,
 							Resolved = resolvedIncidents,
