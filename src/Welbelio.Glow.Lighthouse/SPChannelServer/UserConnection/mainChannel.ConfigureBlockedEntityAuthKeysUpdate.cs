@@ -19,6 +19,8 @@ partial class mainChannel
 
             // ExecuteDeleteAsync removes every row in the database at once, outside change
             // tracking. After it, an empty request list leaves no blocked keys.
+            await using var transaction = await db.Database.BeginTransactionAsync(cancellationToken);
+
             await db.BlockedEntityAuthKeys.ExecuteDeleteAsync();
 
             foreach (var iBlock in req.BlockedKeys)
@@ -33,6 +35,8 @@ partial class mainChannel
 
             // The new rows are inserted only at this point.
             await db.SaveChangesAsync();
+
+            await transaction.CommitAsync(cancellationToken);
 
             return new Response { IsPermissionDenied = false, Message = default, IsSuccess = true };
         }
