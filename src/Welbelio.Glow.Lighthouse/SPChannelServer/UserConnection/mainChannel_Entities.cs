@@ -160,7 +160,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                         TimespanEx.FromSeconds(15),
                         async db =>
                         {
-                            var entity = await db.Entities.Include(e => e.ServiceGroupEntities).FirstOrDefaultAsync(t => t.Id == eid);
+                            var entity = await db.Entities.Include(e => e.ServiceGroupEntities).ThenInclude(ge => ge.ServiceGroup).FirstOrDefaultAsync(t => t.Id == eid);
                             var entityGroups = entity?.ServiceGroupEntities?.Select(e => e.ServiceGroup.Name).Distinct().ToList();
 
                             return entityGroups;
@@ -511,7 +511,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
             var req_result = await Registry.DB_Master.ExecuteQueryAsync(async db =>
             {
-                if (req.GroupEntities != null)
+                if (req.GroupEntities != null || req.FIDs != null)
                 {
                     var targetEntityGroup = await
                         db.EntityGroups
@@ -573,7 +573,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                     .ToArray();
 
                 var affectedRecords = 0;
-                await Registry.DB_Master.ExecuteTransactionAsync(async db =>
+                var configureResult = await Registry.DB_Master.ExecuteTransactionAsync(async db =>
                 {
                     foreach (var (entityId, qSpaceEntityId) in inputData)
                     {
@@ -581,6 +581,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                             db.Entities
                             .Include(e => e.QuantumSpace)
                             .ThenInclude(e => e.QuantumSpaceEntities)
+                            .ThenInclude(qse => qse.HostEntity)
                             .FirstOrDefaultAsync(t => t.Id == entityId);
                         if (entity?.QuantumSpace?.QuantumSpaceEntities.Any(e => e.HostEntity.Id == qSpaceEntityId) == true)
                             continue;
@@ -602,6 +603,13 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                         }
                     }
                 });
+
+                if (configureResult.TryGetValue(out _) == false)
+                {
+                    _logger.LogError("Failed to configure quantum space with error {Exception}", configureResult.Exception);
+                    await SendResponse(new Response() { ReasonCode = ResponseCode.InternalError, Description = "Failed to configure quantum space. " + configureResult.Exception.Message });
+                    return;
+                }
 
                 return;
             }
