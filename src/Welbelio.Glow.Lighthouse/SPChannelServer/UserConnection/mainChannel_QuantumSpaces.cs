@@ -63,7 +63,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
         private async Task HandleRequest_QuantumSpaces_HUDInfo(string actionUri, ValueMap valueMap)
         {
             var result = await valueMap.AsEncodedObjectAsync<Request>();
-            if (result.ReferencedValue is null || result.Exception is { } invalidReq)
+            var invalidReq = result.Exception;
+            if (result.ReferencedValue is null || invalidReq is not null)
             {
                 await Send.ServerRequestAsync(_connId, new Response_QuantumSpaces_HUDInfo_Fail() { Exception = "Invalid request format.", ReasonCode = ResponseCode.InternalError, Description = invalidReq?.Message }, cancellationToken: CancellationToken.None);
                 Registry.LogWarning($"Received invalid host register request format from client.\r\n{invalidReq}");
@@ -133,11 +134,14 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 var k = kv.Key;
                 var val = kv.Value;
 
-                if (k == me.Id)
+                if (k == me.Id || !qSpace.QuantumSpaceEntities.Any(qse => qse.HostEntity?.Id == k))
                     continue;
 
-                maxMem = Math.Max(maxMem, val.MetricsLog.FrontOrDefault().Memory_Used_MB.P100);
-                maxMem_Used = Math.Max(maxMem_Used, val.MetricsLog.FrontOrDefault().Memory_MB_Used);
+                if (val.MetricsLog.FrontOrDefault() is { } front)
+                {
+                    maxMem = Math.Max(maxMem, front.Memory_Used_MB.P100);
+                    maxMem_Used = Math.Max(maxMem_Used, front.Memory_MB_Used);
+                }
 
                 var t = dhudInfo.GetValueOrDefault(k);
                 if (t.IsValid == false)
@@ -200,7 +204,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
         private async Task HandleRequest_QuantumSpaces_Details(string actionUri, ValueMap valueMap)
         {
             var result = await valueMap.AsEncodedObjectAsync<Request>();
-            if (result.ReferencedValue is null || result.Exception is { } invalidReq)
+            var invalidReq = result.Exception;
+            if (result.ReferencedValue is null || invalidReq is not null)
             {
                 await Send.ServerRequestAsync(_connId, new Response_QuantumSpaces_Details_Fail() { Exception = "Invalid request format.", ReasonCode = ResponseCode.InternalError, Description = invalidReq?.Message }, cancellationToken: CancellationToken.None);
                 Registry.LogWarning($"Received invalid host register request format from client.\r\n{invalidReq}");
@@ -359,7 +364,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                             if (hud.IsStalled)
                                 num_qspace_incomplete_entities ++;
                         }
-                        maxMem = Math.Max(maxMem, entit.Value.LastOverallSample.Entity_MemoryUsed_MB);
+                        if (entit.Key == e.qSpace.MonitoringEntity.Id || e.Entities.Any(x => x.Id == entit.Key))
+                            maxMem = Math.Max(maxMem, entit.Value.LastOverallSample.Entity_MemoryUsed_MB);
                         UInt32 maxMem_used = entitHudInfo.Max(i => i.MemoryStats_Used);
                         maxMem_Used = Math.Max(maxMem_Used, maxMem_used);
 
