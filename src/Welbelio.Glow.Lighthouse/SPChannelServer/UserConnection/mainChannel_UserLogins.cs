@@ -31,6 +31,9 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
             }
 
             var devInfo_lookup = new Dictionary<string, int>();
+            foreach (var e in deviceInfos)
+                if (e.DeviceInfo is not null)
+                    devInfo_lookup.TryAdd(e.DeviceInfo, devInfo_lookup.Count + 1);
             var response = new Response_UserLogins_List_OK()
             {
                 Logins = [.. deviceInfos.Select(e => new LoginInfo()
