@@ -275,7 +275,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
     {
         try
         {
-            await CheckPermission(QSpacePermissions.App_AppJobPermissions.Delete);
+            await CheckPermission(QSpacePermissions.App_AppStateMachinePermissions.Delete);
             var db = Registry.DB_AppData.GetDB();
             try
             {
