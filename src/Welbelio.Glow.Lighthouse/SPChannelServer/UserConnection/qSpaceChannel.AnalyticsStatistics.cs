@@ -134,11 +134,11 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                     if (metadata?.ModuleName is not null)
                     {
                         GetStatistics.Response.StatisticsInfo? moduleInfo;
-                        // Modules are keyed by module name alone, so modules with the same name in
-                        // different services share one entry. That entry keeps the service name of
-                        // the first sample that created it.
-                        if (!tempModuleList.TryGetValue(metadata.ModuleName, out moduleInfo))
-                            tempModuleList[metadata.ModuleName] = moduleInfo = new GetStatistics.Response.StatisticsInfo() { Service = serviceName, Module = moduleName };
+                        // Modules are keyed by service and module name, so modules with the same
+                        // name in different services keep separate entries.
+                        string moduleKey = metadata.ServiceName + ":$:" + metadata.ModuleName;
+                        if (!tempModuleList.TryGetValue(moduleKey, out moduleInfo))
+                            tempModuleList[moduleKey] = moduleInfo = new GetStatistics.Response.StatisticsInfo() { Service = serviceName, Module = moduleName };
 
                         moduleInfo.RequestCount += x.RequestCount;
                         moduleInfo.IncomingRequestCount += x.IncomingRequestCount;
