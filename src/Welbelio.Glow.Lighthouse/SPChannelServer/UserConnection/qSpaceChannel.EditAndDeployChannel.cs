@@ -72,7 +72,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                         foreach (KeyValuePair<string, DomainInfo> entry in req.Domains) {
                             if (string.IsNullOrWhiteSpace(entry.Key))
                                 continue;
-                            QuantumSpaceDomain? domain = await db.QuantumSpaceDomains.Where(r => r.Domain.ToLower() == entry.Key).FirstOrDefaultAsync();
+                            string domainKey = entry.Key.Trim().ToLowerInvariant();
+                            QuantumSpaceDomain? domain = await db.QuantumSpaceDomains.Where(r => r.Domain.ToLower() == domainKey).FirstOrDefaultAsync();
                             if (domain != null && domain.QuantumSpaceId != qSpace.Id) {
                                 // The owning space's name comes from the registry. If the registry
                                 // does not hold it, the message says "unknown".
@@ -136,16 +137,12 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                         qSpaceModel.ResponseCaching = req.ResponseCaching?.Enabled ?? true;
 
                         // Child links are rebuilt only for virtual spaces, and req.Children is
-                        // ignored otherwise. Both the in-memory Parents/Children graph and the
-                        // database rows are emptied first, so the new list replaces the old one
-                        // instead of merging with it.
+                        // ignored otherwise. The database rows are emptied first, and the in-memory
+                        // Parents/Children graph is rebuilt after the save, so the new list replaces
+                        // the old one instead of merging with it.
+                        List<QuantumSpaceInfo>? newChildInfos = null;
                         if (qSpaceModel.IsVirtual) {
-                            if (qSpace!.Children != null) {
-                                foreach (QuantumSpaceInfo child in qSpace.Children) {
-                                    child.Parents.Remove(qSpace);
-                                }
-                            }
-                            qSpace.Children.Clear();
+                            newChildInfos = new();
                             qSpaceModel.Children?.Clear();
 
                             // Order counts up from 0 in the sequence GetUnique yields the ids.
@@ -171,8 +168,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                                     // in-memory link is added only when the registry holds that
                                     // child.
                                     if (Registry.QuantumSpaces.TryGetValue(childId, out QuantumSpaceInfo? childQSpaceInfo)) {
-                                        childQSpaceInfo.Parents.Add(qSpace);
-                                        qSpace.Children.Add(childQSpaceInfo);
+                                        newChildInfos.Add(childQSpaceInfo);
                                     }
                                 }
                             }
@@ -201,6 +197,18 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
                         // This single save commits the settings, children and domains together.
                         await db.SaveChangesAsync();
+                        if (newChildInfos != null) {
+                            if (qSpace!.Children != null) {
+                                foreach (QuantumSpaceInfo child in qSpace.Children) {
+                                    child.Parents.Remove(qSpace);
+                                }
+                            }
+                            qSpace.Children.Clear();
+                            foreach (QuantumSpaceInfo childInfo in newChildInfos) {
+                                childInfo.Parents.Add(qSpace);
+                                qSpace.Children.Add(childInfo);
+                            }
+                        }
                     }
                     catch (Exception ex) {
                         // The inner exception is preferred because database errors usually arrive
