@@ -122,7 +122,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
 			if (api != null)
 			{
-				q = q.Where(lr => lr.ApiEntry.ApiHeaderId == apiHeader.Value);
+				q = q.Where(lr => lr.ApiEntry.Id == api.Value);
 			}
 
 			if (callerToken != null)
