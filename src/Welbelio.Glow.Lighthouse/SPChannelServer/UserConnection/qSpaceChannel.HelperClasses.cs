@@ -190,6 +190,15 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
                                 DebugEx.Assert(e,
                                     "Exception while streaming file (file-key:" + fileKey +
                                     ")");
+                                try
+                                {
+                                    // A partial file must not remain under the hash name.
+                                    File.Delete(filepath);
+                                }
+                                catch
+                                {
+                                }
+
                                 // The exception is rethrown so the task in awaitingStreams faults.
                                 // This path does not set hadError itself.
                                 throw;
