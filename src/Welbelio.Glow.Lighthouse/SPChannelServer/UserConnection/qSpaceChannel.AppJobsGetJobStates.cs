@@ -50,7 +50,10 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 						};
 
 
+					var jobIds = req.Jobs;
+
 					var jobs = await db.GetAppJobs(slotId)
+						.Where(c => c.QueueId == queueId && jobIds.Contains(c.Id))
 						.Select(c => new GetJobStates.Response.AppJobQueueEntryDescriptor()
 						{
 							JobId = c.Id,
