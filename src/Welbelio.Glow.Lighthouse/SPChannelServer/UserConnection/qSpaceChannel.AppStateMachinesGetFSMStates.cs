@@ -67,6 +67,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                 }
 
                 var states = await context.GetAppFSMMachines(slotId)
+                     .Where(c => c.BucketId == acc.queueId && req.FSMs.Contains(c.Id))
                      .Select(c => new AppStateMachines.GetFSMStates.Response.AppFSMEntryDescriptor()
                                     {
                                         Id = c.Id,
