@@ -112,6 +112,8 @@ sealed partial class qSpaceChannel : CustomAsyncChannel
 				q = q.OrderByDescending (f => f.AddedAtTicks);
 			else if (req.SortingRule == PhLib.SPChannelMessages.qSpace.App.AppStateMachines.ListFSMs.Request.SortingRules.Added_Old2New)
 				q = q.OrderBy (f => f.AddedAtTicks);
+			else
+				q = q.OrderByDescending (f => f.AddedAtTicks);
 
 
 
