@@ -60,7 +60,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                     LogRays_Warnings = LogRays_Warnings.Where(r => savedLogs.Contains(r.RayId));
                 }
 
-                var result = req.Pagination_Page * req.Pagination_ResultsPerPage;
+                var result = req.Pagination_Page * Math.Clamp(req.Pagination_ResultsPerPage, 50, 5000);
                 int page = result.ClampFloor(0);
                 // The page size is forced into 50..5000, so a request for 10 per page returns up
                 // to 50 rows.
