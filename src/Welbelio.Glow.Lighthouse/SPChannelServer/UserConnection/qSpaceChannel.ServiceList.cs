@@ -123,9 +123,9 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
 						foreach (var srv in ret.Services)
 						{
-							// Matches the normalized name against the listed name; a service
+							// Matches the normalized name against the listed name, ignoring case; a service
 							// without a match gets null ServiceGroups.
-							var sg = sgroups?.FirstOrDefault(e => e.Name == srv.Name);
+							var sg = sgroups?.FirstOrDefault(e => string.Equals(e.Name, srv.Name, StringComparison.OrdinalIgnoreCase));
 
 							// Cannot apply names as EFCoreSecondLevelCacheInterceptor needs the ToList at IQueryable level
 							srv.ServiceGroups = sg?.ServiceGroups?.Select(sg => new API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.List.Response.ServiceDescriptor.ServiceGroupDescriptor { Id = sg.Id, Name = sg.Name, Description = sg.Description })
