@@ -204,8 +204,8 @@ internal sealed partial class DistributedCacheManager
                         && entry.SlidingExpirationAt is null)
                         entry.SlidingExpirationAt = DateTime.UtcNow.Add(entry.SlidingExpiration!.Value);
 
-                    // The memory copy is written before the DB save. If the save hits a
-                    // concurrency conflict, the copy is removed again below.
+                    // The memory copy is written before the DB save. If the save fails, the copy
+                    // is removed again below.
                     localCache.Set(entry.Key, entry, new MemoryCacheEntryOptions
                     {
                         Size = 1,
@@ -257,13 +257,21 @@ internal sealed partial class DistributedCacheManager
                     {
                         if (dbEntry.Tags != null)
                         {
-                            foreach (var t in dbEntry.Tags)
+                            var existingTagIds = new HashSet<long>();
+                            foreach (var t in dbEntry.Tags.ToList())
                             {
                                 if (!dbTagsIds.Contains(t.CacheTagId))
+                                    db.Remove(t);
+                                else
+                                    existingTagIds.Add(t.CacheTagId);
+                            }
+                            foreach (var tId in dbTagsIds)
+                            {
+                                if (!existingTagIds.Contains(tId))
                                 {
                                     var tag_INS = db.CreateAppCacheEntryTag(slotId);
                                     tag_INS.CacheEntryId = dbEntry.Id;
-                                    tag_INS.CacheTagId = t.CacheTagId;
+                                    tag_INS.CacheTagId = tId;
                                     dbEntry.AddTag(tag_INS);
                                 }
                             }
@@ -293,6 +301,7 @@ internal sealed partial class DistributedCacheManager
                 }
                 catch (Exception ex)
                 {
+                    localCache.Remove(entry.Key);
                     return (false, false, ex.Message);
                 }
                 // The id is copied only after a successful save; for a new row EF sets it during
@@ -1054,9 +1063,9 @@ internal sealed partial class DistributedCacheManager
         {
             result = await Read(qSpaceId, serviceName, cacheName, key, true, cancellationToken);
         }
-        catch
+        catch (Exception ex)
         {
-            result = (false, null, null);
+            return (false, ex.Message);
         }
 
         if (result.Item1 == false || result.Item3 == null)
