@@ -443,6 +443,7 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.App.DistributedFSM
                         .Where(j =>
                             j.BucketId == bucket.Id &&
                             j.ExecutionState == AppStateMachineExecutionStates.Requested &&
+                            j.State != AppStateMachineStates.Cancelled &&
                             j.DeploymentId <= DeploymentId)
                         .FirstOrDefaultAsync();
                     if (dbFsm == null)
@@ -585,6 +586,11 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.App.DistributedFSM
                         .FirstOrDefaultAsync();
                 // An unknown machine or step is acknowledged as success.
                 if (dbFsm == null)
+                    return true;
+
+                // A result for a step that is no longer claimed by this entity is acknowledged
+                // without being applied.
+                if (dbFsm.FSM.SwitchingToStateId != stateId || dbFsm.FSM.AssignedToEntity != entityId)
                     return true;
 
                 dbFsm.ResultData = req.ResultData;
