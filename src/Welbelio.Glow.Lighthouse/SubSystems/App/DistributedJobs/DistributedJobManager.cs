@@ -410,7 +410,8 @@ internal sealed class DistributedJobManager
         var dbJob = await db.GetAppJobs( queue.SlotId )
             .Where( j => j.QueueId == queue.Id && j.Id == jobId )
             .FirstOrDefaultAsync();
-        if(dbJob is null)
+        // Only a running job takes status reports; a late report for a finished job is ignored.
+        if(dbJob is null || dbJob.State != AppJobStates.Assigned)
             return true;
         dbJob.LastStatusUpdateAtTicks = now.Ticks;
         // Progress is clamped to the range 0 to 100.
@@ -682,6 +683,7 @@ internal sealed class DistributedJobManager
             var id = 0L;
             var isEnabled = true;
             var isPaused = false;
+            Exception? lastError = null;
             // An insert can fail when another process creates the same queue. The next pass then
             // finds that row. Each pass waits 35 ms plus a random extra from
             // MathTools.GetRandomNumber( 0, 100 ), for up to 100 passes.
@@ -703,10 +705,9 @@ internal sealed class DistributedJobManager
                             isPaused = job.IsPaused;
                             break;
                         }
-                        // With createIfNotFound false, a missing queue leaves id at 0 and ends in
-                        // the exception below rather than a null result.
+                        // With createIfNotFound false, a missing queue gives a null result.
                         if(!createIfNotFound)
-                            break;
+                            return null;
                         var qq = db.CreateAppJobQueue( slotId.Value );
                         qq.QuantumSpaceId = quantumSpaceId;
                         qq.ServiceName = serviceName;
@@ -722,11 +723,16 @@ internal sealed class DistributedJobManager
                             break;
                     }
                 }
-                catch { }
-                await Task.Delay( 35 + MathTools.GetRandomNumber( 0, 100 ) );
+                catch(OperationCanceledException) when(cancellationToken.IsCancellationRequested) { throw; }
+                catch(Exception ex) { lastError = ex; }
+                await Task.Delay( 35 + MathTools.GetRandomNumber( 0, 100 ), cancellationToken );
             }
             if(id == 0)
+            {
+                if(lastError is not null)
+                    ExceptionDispatchInfo.Capture( lastError ).Throw();
                 throw new Exception( "Could not find queue" );
+            }
             var result = new QueueMetadataDesc( quantumSpace!, id, slotId.Value, queueKey ) { IsEnabled = isEnabled, IsPaused = isPaused };
             // IsEnabled and IsPaused are read from the database only here. Afterwards
             // DisableEnable and PauseContinue keep this cached object in step.
