@@ -66,7 +66,7 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.App.DistributedMutex
 
 		public async ValueTask<(bool IsSuccess, string Error, bool IsMutexObtained)> Lock(long qSpaceId, string serviceName, string mutexName, int ownerCode, string entityId, CancellationToken cancellationToken)
 		{
-			var key = new LocalMutexKey(qSpaceId, serviceName, mutexName);
+			var key = new LocalMutexKey(qSpaceId, serviceName, mutexName?.ToLowerInvariant());
 
 			var mutex = getMutexInfo(mutexName, ref key);
 			var isSuccess = false;
@@ -97,7 +97,7 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.App.DistributedMutex
 
 		public async ValueTask<(bool IsSuccess, string Error)> Release(long qSpaceId, string serviceName, string mutexName, int ownerCode, string entityId, CancellationToken cancellationToken)
 		{
-			var key = new LocalMutexKey(qSpaceId, serviceName, mutexName);
+			var key = new LocalMutexKey(qSpaceId, serviceName, mutexName?.ToLowerInvariant());
 
 			// Release and Refresh never create an entry. Releasing an unknown or unlocked mutex
 			// counts as success.
@@ -128,7 +128,7 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.App.DistributedMutex
 
 		public async ValueTask<bool> Refresh(long qSpaceId, string serviceName, string mutexName, int ownerCode, string entityId, CancellationToken cancellationToken)
 		{
-			var key = new LocalMutexKey(qSpaceId, serviceName, mutexName);
+			var key = new LocalMutexKey(qSpaceId, serviceName, mutexName?.ToLowerInvariant());
 
 			MutexInfo mutex = getMutexInfo(mutexName, ref key, false);
 			if (mutex == null)
