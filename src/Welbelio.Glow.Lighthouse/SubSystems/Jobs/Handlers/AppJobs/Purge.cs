@@ -207,7 +207,8 @@ internal sealed class Purge : IJobHandler
 			{
 				// Each ExecuteDeleteAsync re-runs the whole filtered query, so rows removed by one
 				// batch drop out and the next batch takes the following 50,000; with KeepLatest
-				// the newest N are skipped again each time and stay kept.
+				// the newest N are skipped again each time and stay kept. With DeleteOlder, each batch
+				// is limited to the jobs still left to delete.
 				var chunkedFilter = query.Take(50_000);
 				int deleted = 0;
 				// chunk jobs to process, to not overload the tmeout limit
@@ -217,6 +218,9 @@ internal sealed class Purge : IJobHandler
 					// Cancellation is checked only between batches; the count deleted so far is
 					// still returned.
 					if (cancellationToken.IsCancellationRequested) break;
+
+					if (Filter_Volume_DeleteOlder.HasValue)
+						chunkedFilter = ApplyFilters(appdb.GetAppJobs(qspaceslotid).Where(j => j.QueueId == queueId), Filter_Timestamp_NewerThan, Filter_Timestamp_OlderThan, Math.Max(0, Filter_Volume_DeleteOlder.Value - deleted), Filter_Volume_KeepLatest, Filter_Completed, Filter_Pending, Filter_Scheduled, Filter_Running, Filter_Failed, Filter_Faulted, Filter_Canceled, Filter_OneTime, Filter_Recurring).Take(50_000);
 
 					int n_batch = await chunkedFilter.ExecuteDeleteAsync(cancellationToken);
 					deleted += n_batch;
@@ -280,7 +284,7 @@ internal sealed class Purge : IJobHandler
 		{
 			long ticks = filter_Timestamp_OlderThan.Value.Ticks;
 			query = query.Where(p =>
-				p.CompletedAtTicks <= ticks ||
+				(p.CompletedAtTicks != 0 && p.CompletedAtTicks <= ticks) ||
 				(p.CompletedAtTicks == 0 && p.AddedAtTicks <= ticks));
 		}
 
