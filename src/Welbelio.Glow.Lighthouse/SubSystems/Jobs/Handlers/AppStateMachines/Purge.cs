@@ -135,7 +135,8 @@ internal sealed class Purge : IJobHandler
         else
         {
             // The query is re-run on every pass, so with keep-latest the newest records are
-            // skipped again each time and stay in place.
+            // skipped again each time and stay in place. With delete-older, each pass is limited to
+            // the records still left to delete.
             var chunkedFilter = query.Take(50000);
 
             int deleted = 0;
@@ -145,6 +146,9 @@ internal sealed class Purge : IJobHandler
             {
                 if (cancellationToken.IsCancellationRequested)
                     break;
+
+                if (Filter_Volume_DeleteOlder is not null)
+                    chunkedFilter = ApplyFilters(appdb.GetAppFSMMachines(slotId).Where(j => j.BucketId == bucketId), Filter_Timestamp_NewerThan, Filter_Timestamp_OlderThan, Math.Max(0, Filter_Volume_DeleteOlder.Value - deleted), Filter_Volume_KeepLatest, Filter_Completed, Filter_Running, Filter_Faulted, Filter_Canceled).Take(50000);
 
                 var d = await chunkedFilter.ExecuteDeleteAsync(cancellationToken);
                 deleted += d;
@@ -186,7 +190,7 @@ internal sealed class Purge : IJobHandler
         {
             var ticks = filter_Timestamp_OlderThan.Value.Ticks;
 
-            query = query.Where(p => (p.CompletedAtTicks <= ticks) || (p.CompletedAtTicks == 0 && p.AddedAtTicks <= ticks));
+            query = query.Where(p => (p.CompletedAtTicks != 0 && p.CompletedAtTicks <= ticks) || (p.CompletedAtTicks == 0 && p.AddedAtTicks <= ticks));
         }
 
         // Volume limits apply after the state and time filters, so they count only matching
