@@ -138,7 +138,8 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.Jobs.Handlers.Logs
                 return await query.CountAsync(cancellationToken);
 
             // Each pass deletes at most 50,000 rays. The same query is run again each time,
-            // because rays already deleted no longer match it.
+            // because rays already deleted no longer match it. With DeleteOlder, each pass is
+            // limited to the rays still left to delete.
             var chunkedFilter = query.Take(10000 * 5);
             int deleted = 0;
 
@@ -150,6 +151,9 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.Jobs.Handlers.Logs
                 // the token itself.
                 if (cancellationToken.IsCancellationRequested)
                     break;
+
+                if (Filter_Volume_DeleteOlder_clamped.HasValue)
+                    chunkedFilter = ApplyFilters(LogRays, Filter_RayTag_clamped, Filter_Timestamp_NewerThan_clamped, Filter_Timestamp_OlderThan_clamped, Math.Max(0, Filter_Volume_DeleteOlder_clamped.Value - deleted), Filter_Volume_KeepLatest_clamped, Filter_Minimum_LogLevel_clamped, Filter_Maximum_LogLevel_clamped, Filter_ServiceName_clamped, Filter_ModuleName_clamped, Filter_ActionName_clamped, Filter_Category_clamped, Filter_LogMessage_clamped).Take(10000 * 5);
 
                 int chunkDeleted = await chunkedFilter.ExecuteDeleteAsync(cancellationToken);
                 deleted += chunkDeleted;
