@@ -126,12 +126,17 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
             Console.WriteLine("    1 - Password");
             Console.WriteLine("    2 - Public SSH Key (OpenSSH)");
             // This loop exits only for 1 or 2. Any other number is rejected without a message and
-            // the prompt repeats. Null input also repeats, so end of input in script mode would
-            // never leave this loop.
+            // the prompt repeats. A blank answer also repeats, while end of input ends the command.
             while (authenticationMode == null)
             {
                 Console.Write("Select authentication mode : ");
-                string? auth_mode = Registry.ReadLine()?.TrimOrNull();
+                string? auth_mode_line = Registry.ReadLine();
+                if (auth_mode_line == null)
+                {
+                    Console.WriteLine("*** ERROR : No mode specified!");
+                    return;
+                }
+                string? auth_mode = auth_mode_line.TrimOrNull();
                 if (auth_mode == null)
                 {
                     Console.WriteLine("*** ERROR : No mode specified!");
@@ -168,12 +173,15 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
                         // In script mode the password is read as a normal line so piped input
                         // works. Interactively it is masked. The Console.WriteLine after it moves
                         // past the prompt line that masked input leaves open.
-                        string? password_1 = (Registry.IsInScriptMode ? Registry.ReadLine()
-                                                                        : ConsoleEx.GetMaskedInput())?.TrimOrNull();
+                        string? password_1_line = Registry.IsInScriptMode ? Registry.ReadLine()
+                                                                        : ConsoleEx.GetMaskedInput();
+                        string? password_1 = password_1_line?.TrimOrNull();
                         Console.WriteLine();
                         if (string.IsNullOrWhiteSpace(password_1))
                         {
                             Console.WriteLine("*** ERROR : Invalid password.");
+                            if (password_1_line == null)
+                                return;
                             continue;
                         }
 
@@ -211,6 +219,8 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
                         if (string.IsNullOrWhiteSpace(sshKey_1))
                         {
                             Console.WriteLine("*** ERROR : Invalid ssh key.");
+                            if (sshKey_1 == null)
+                                return;
                             continue;
                         }
 
@@ -255,10 +265,13 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
             while (roleid == null)
             {
                 Console.Write("Select role id : ");
-                string? role = Registry.ReadLine()?.TrimOrNull();
+                string? role_line = Registry.ReadLine();
+                string? role = role_line?.TrimOrNull();
                 if (role == null)
                 {
                     Console.WriteLine("*** ERROR : No role specified!");
+                    if (role_line == null)
+                        return;
                     continue;
                 }
                 else if (!role.IsInteger())
@@ -283,13 +296,16 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
             Console.Write("Name : ");
             string? name = null;
             // Both this loop and the email loop keep the prompt text on the line before them. A
-            // retry prints only the error, and null input loops without end.
+            // retry prints only the error, and end of input ends the command.
             while (true)
             {
-                name = Registry.ReadLine()?.TrimOrNull();
+                string? name_line = Registry.ReadLine();
+                name = name_line?.TrimOrNull();
                 if (!string.IsNullOrWhiteSpace(name))
                     break;
                 Console.WriteLine("*** ERROR : Invalid name specified!");
+                if (name_line == null)
+                    return;
             }
 
             // Get email
@@ -297,12 +313,15 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
             string? email = null;
             while (true)
             {
-                email = Registry.ReadLine()?.TrimOrNull();
+                string? email_line = Registry.ReadLine();
+                email = email_line?.TrimOrNull();
                 // This is a rough check: at least 3 characters containing '@' and '.'. It does not
                 // check where they appear.
                 if (!string.IsNullOrWhiteSpace(email) && email.Length >= 3 && email.Contains("@") && email.Contains("."))
                     break;
                 Console.WriteLine("*** ERROR : Invalid email specified!");
+                if (email_line == null)
+                    return;
             }
 
             // Get description (optional)
@@ -520,12 +539,15 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
             while (password == null)
             {
                 Console.Write("Password : ");
-                string? password_1 = (Registry.IsInScriptMode ? Registry.ReadLine()
-                                                                : ConsoleEx.GetMaskedInput())?.TrimOrNull();
+                string? password_1_line = Registry.IsInScriptMode ? Registry.ReadLine()
+                                                                : ConsoleEx.GetMaskedInput();
+                string? password_1 = password_1_line?.TrimOrNull();
                 Console.WriteLine();
                 if (string.IsNullOrWhiteSpace(password_1))
                 {
                     Console.WriteLine("*** ERROR : Invalid password.");
+                    if (password_1_line == null)
+                        return;
                     continue;
                 }
 
