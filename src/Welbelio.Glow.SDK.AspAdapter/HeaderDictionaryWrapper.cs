@@ -52,7 +52,7 @@ public sealed class HeaderDictionaryWrapper : Microsoft.AspNetCore.Http.IHeaderD
     }
 
     public bool Contains(KeyValuePair<string, StringValues> item) {
-		return this.Headers is not null && this.Headers[item.Key] == item.Value;
+		return this.Headers is not null && this.Headers.TryGetValue(item.Key, out var v) && v == item.Value;
 	}
 
     public bool ContainsKey(string key) => this.Headers?.ContainsKey(key) ?? false;
