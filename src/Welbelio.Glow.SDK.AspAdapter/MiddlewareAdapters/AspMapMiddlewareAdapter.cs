@@ -139,8 +139,9 @@ internal class AspMapMiddlewareAdapter : IMiddleware {
             }
         }
         else {
-            // Prefix test only, so "/api" also matches "/apix".
-            if(!path.StartsWith(this._options.PathMatch, StringComparison.OrdinalIgnoreCase)) {
+            // Prefix test on whole segments, so "/api" does not match "/apix".
+            if(!path.StartsWith(this._options.PathMatch, StringComparison.OrdinalIgnoreCase)
+                || (path.Length > pathMatch.Length && !pathMatch.EndsWith("/") && path[pathMatch.Length] != '/')) {
                 await chain.InvokeNextAsync();
                 return;
             }

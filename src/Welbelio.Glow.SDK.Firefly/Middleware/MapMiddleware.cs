@@ -97,9 +97,9 @@ namespace Welbelio.Glow.SDK.Firefly.Middleware {
         (matchLength)=(((match).Length));
       }else {
         {
-          // Prefix matching ignores case, while the compiled pattern does not. A prefix "/api"
-          // also matches "/apix".
-          if((!((requestPath).StartsWith((this._options.PathMatch),StringComparison.OrdinalIgnoreCase)))){
+          // Prefix matching ignores case, while the compiled pattern does not. The prefix must end
+          // on a segment boundary, so "/api" does not match "/apix".
+          if((!((requestPath).StartsWith((this._options.PathMatch),StringComparison.OrdinalIgnoreCase)))||(((requestPath.Length)>(pathMatch.Length))&&(!(pathMatch.EndsWith(("/"))))&&((requestPath[pathMatch.Length])!=('/')))){
             await ((chain).InvokeNextAsync());
             return;
           }
