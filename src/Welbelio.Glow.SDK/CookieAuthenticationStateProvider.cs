@@ -97,7 +97,10 @@ namespace Welbelio.Glow.SDK
 			{
 				// Cleared in every outcome, including a failed fetch, so CheckForRefresh can start
 				// a new refresh.
-				refreshTask = null;
+				lock (this)
+				{
+					refreshTask = null;
+				}
 			}
 		}
 
