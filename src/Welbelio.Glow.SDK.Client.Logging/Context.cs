@@ -31,7 +31,7 @@ namespace Welbelio.Glow.SDK.Client.Logging {
             // With no target, no token or no entries, nothing is sent, but the list is still
             // dropped.
             if (_uri != null && _token != null && _logs != null && _logs.Count > 0) {
-                await LogFlusher.flushLogs(this.Uri, _token, tokenSendMethod, _logs);
+                await LogFlusher.flushLogs(_uri, _token, tokenSendMethod, _logs);
             }
         }
 
@@ -54,10 +54,13 @@ namespace Welbelio.Glow.SDK.Client.Logging {
                         await this.FlushAsync();
                     } catch (Exception) {
                         // ignore flush errors on dispose
+                    } finally {
+                        this.Options = null;
                     }
                 });
+            } else {
+                this.Options = null;
             }
-            this.Options = null;
         }
     }
 }
