@@ -291,7 +291,7 @@ namespace Welbelio.Glow.SDK.Client.Logging {
                 Source = ex.Source,
                 Data = ex.Data == null ? null : JsonSerializer.Serialize(ex.Data, jsonSettings),
                 InnerException = _wrapException(ex.InnerException),
-                InnerExceptions = (ex.InnerException as AggregateException)?.InnerExceptions?.Select(_e => _wrapException(_e))?.ToList()
+                InnerExceptions = (ex as AggregateException)?.InnerExceptions?.Select(_e => _wrapException(_e))?.ToList()
             };
         }
 
