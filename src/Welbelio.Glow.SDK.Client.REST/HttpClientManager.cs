@@ -98,6 +98,6 @@ public class CachedHttpClient : HttpClient
 
   internal void secretDispose()
   {
-    base.Dispose();
+    base.Dispose( true );
   }
 }
