@@ -63,7 +63,7 @@ namespace Welbelio.Glow.SDK.Firefly
             // not send the response on failure.
             if (!string.IsNullOrWhiteSpace(options.SubProtocol))
             {
-                if (ctx.Request.Headers["Sec-WebSocket-Protocol"].Any(p => string.Equals(p, options.SubProtocol, StringComparison.OrdinalIgnoreCase)))
+                if (ctx.Request.Headers["Sec-WebSocket-Protocol"].Any(p => p?.Split(",", StringSplitOptions.None).Any(sp => string.Equals(sp?.Trim(), options.SubProtocol, StringComparison.OrdinalIgnoreCase)) == true))
                 {
                     ctx.Response.Headers["Sec-WebSocket-Protocol"] = options.SubProtocol;
                 }
