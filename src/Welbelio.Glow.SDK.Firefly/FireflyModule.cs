@@ -426,7 +426,7 @@ namespace Welbelio.Glow.SDK.Firefly
         [HideApiDocumentation]
         public IRPCActionCallBuilder Call<TArg1>(OperationId OperationID, Action<TArg1> Action, TArg1 Arg1)
         {
-            return new ActionCallVoidBuilder<TArg1>(CallAsyncCB, null, Action, Arg1);
+            return new ActionCallVoidBuilder<TArg1>(CallAsyncCB, OperationID, Action, Arg1);
         }
 
         [HideApiDocumentation]
@@ -480,7 +480,7 @@ namespace Welbelio.Glow.SDK.Firefly
         [HideApiDocumentation]
         public IRPCActionCallBuilder Call<TArg1, TArg2>(OperationId OperationID, Action<TArg1, TArg2> Action, TArg1 Arg1, TArg2 Arg2)
         {
-            return new ActionCallVoidBuilder<TArg1, TArg2>(CallAsyncCB, null, Action, Arg1, Arg2);
+            return new ActionCallVoidBuilder<TArg1, TArg2>(CallAsyncCB, OperationID, Action, Arg1, Arg2);
         }
 
         [HideApiDocumentation]
@@ -535,7 +535,7 @@ namespace Welbelio.Glow.SDK.Firefly
         [HideApiDocumentation]
         public IRPCActionCallBuilder Call<TArg1, TArg2, TArg3>(OperationId OperationID, Action<TArg1, TArg2, TArg3> Action, TArg1 Arg1, TArg2 Arg2, TArg3 Arg3)
         {
-            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3>(CallAsyncCB, null, Action, Arg1, Arg2, Arg3);
+            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3>(CallAsyncCB, OperationID, Action, Arg1, Arg2, Arg3);
         }
 
         [HideApiDocumentation]
@@ -590,7 +590,7 @@ namespace Welbelio.Glow.SDK.Firefly
         [HideApiDocumentation]
         public IRPCActionCallBuilder Call<TArg1, TArg2, TArg3, TArg4>(OperationId OperationID, Action<TArg1, TArg2, TArg3, TArg4> Action, TArg1 Arg1, TArg2 Arg2, TArg3 Arg3, TArg4 Arg4)
         {
-            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4>(CallAsyncCB, null, Action, Arg1, Arg2, Arg3, Arg4);
+            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4>(CallAsyncCB, OperationID, Action, Arg1, Arg2, Arg3, Arg4);
         }
 
         [HideApiDocumentation]
@@ -645,7 +645,7 @@ namespace Welbelio.Glow.SDK.Firefly
         [HideApiDocumentation]
         public IRPCActionCallBuilder Call<TArg1, TArg2, TArg3, TArg4, TArg5>(OperationId OperationID, Action<TArg1, TArg2, TArg3, TArg4, TArg5> Action, TArg1 Arg1, TArg2 Arg2, TArg3 Arg3, TArg4 Arg4, TArg5 Arg5)
         {
-            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5>(CallAsyncCB, null, Action, Arg1, Arg2, Arg3, Arg4, Arg5);
+            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5>(CallAsyncCB, OperationID, Action, Arg1, Arg2, Arg3, Arg4, Arg5);
         }
 
         [HideApiDocumentation]
@@ -700,7 +700,7 @@ namespace Welbelio.Glow.SDK.Firefly
         [HideApiDocumentation]
         public IRPCActionCallBuilder Call<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6>(OperationId OperationID, Action<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6> Action, TArg1 Arg1, TArg2 Arg2, TArg3 Arg3, TArg4 Arg4, TArg5 Arg5, TArg6 Arg6)
         {
-            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6>(CallAsyncCB, null, Action, Arg1, Arg2, Arg3, Arg4, Arg5, Arg6);
+            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6>(CallAsyncCB, OperationID, Action, Arg1, Arg2, Arg3, Arg4, Arg5, Arg6);
         }
 
         [HideApiDocumentation]
@@ -755,7 +755,7 @@ namespace Welbelio.Glow.SDK.Firefly
         [HideApiDocumentation]
         public IRPCActionCallBuilder Call<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7>(OperationId OperationID, Action<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7> Action, TArg1 Arg1, TArg2 Arg2, TArg3 Arg3, TArg4 Arg4, TArg5 Arg5, TArg6 Arg6, TArg7 Arg7)
         {
-            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7>(CallAsyncCB, null, Action, Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7);
+            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7>(CallAsyncCB, OperationID, Action, Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7);
         }
 
         [HideApiDocumentation]
@@ -810,7 +810,7 @@ namespace Welbelio.Glow.SDK.Firefly
         [HideApiDocumentation]
         public IRPCActionCallBuilder Call<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8>(OperationId OperationID, Action<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8> Action, TArg1 Arg1, TArg2 Arg2, TArg3 Arg3, TArg4 Arg4, TArg5 Arg5, TArg6 Arg6, TArg7 Arg7, TArg8 Arg8)
         {
-            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8>(CallAsyncCB, null, Action, Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8);
+            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8>(CallAsyncCB, OperationID, Action, Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8);
         }
 
         [HideApiDocumentation]
@@ -865,7 +865,7 @@ namespace Welbelio.Glow.SDK.Firefly
         [HideApiDocumentation]
         public IRPCActionCallBuilder Call<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9>(OperationId OperationID, Action<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9> Action, TArg1 Arg1, TArg2 Arg2, TArg3 Arg3, TArg4 Arg4, TArg5 Arg5, TArg6 Arg6, TArg7 Arg7, TArg8 Arg8, TArg9 Arg9)
         {
-            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9>(CallAsyncCB, null, Action, Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9);
+            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9>(CallAsyncCB, OperationID, Action, Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9);
         }
 
         [HideApiDocumentation]
@@ -920,7 +920,7 @@ namespace Welbelio.Glow.SDK.Firefly
         [HideApiDocumentation]
         public IRPCActionCallBuilder Call<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10>(OperationId OperationID, Action<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10> Action, TArg1 Arg1, TArg2 Arg2, TArg3 Arg3, TArg4 Arg4, TArg5 Arg5, TArg6 Arg6, TArg7 Arg7, TArg8 Arg8, TArg9 Arg9, TArg10 Arg10)
         {
-            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10>(CallAsyncCB, null, Action, Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10);
+            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10>(CallAsyncCB, OperationID, Action, Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10);
         }
 
         [HideApiDocumentation]
@@ -975,7 +975,7 @@ namespace Welbelio.Glow.SDK.Firefly
         [HideApiDocumentation]
         public IRPCActionCallBuilder Call<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11>(OperationId OperationID, Action<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11> Action, TArg1 Arg1, TArg2 Arg2, TArg3 Arg3, TArg4 Arg4, TArg5 Arg5, TArg6 Arg6, TArg7 Arg7, TArg8 Arg8, TArg9 Arg9, TArg10 Arg10, TArg11 Arg11)
         {
-            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11>(CallAsyncCB, null, Action, Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10, Arg11);
+            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11>(CallAsyncCB, OperationID, Action, Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10, Arg11);
         }
 
         [HideApiDocumentation]
@@ -1030,7 +1030,7 @@ namespace Welbelio.Glow.SDK.Firefly
         [HideApiDocumentation]
         public IRPCActionCallBuilder Call<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12>(OperationId OperationID, Action<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12> Action, TArg1 Arg1, TArg2 Arg2, TArg3 Arg3, TArg4 Arg4, TArg5 Arg5, TArg6 Arg6, TArg7 Arg7, TArg8 Arg8, TArg9 Arg9, TArg10 Arg10, TArg11 Arg11, TArg12 Arg12)
         {
-            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12>(CallAsyncCB, null, Action, Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10, Arg11, Arg12);
+            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12>(CallAsyncCB, OperationID, Action, Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10, Arg11, Arg12);
         }
 
         [HideApiDocumentation]
@@ -1085,7 +1085,7 @@ namespace Welbelio.Glow.SDK.Firefly
         [HideApiDocumentation]
         public IRPCActionCallBuilder Call<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12, TArg13>(OperationId OperationID, Action<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12, TArg13> Action, TArg1 Arg1, TArg2 Arg2, TArg3 Arg3, TArg4 Arg4, TArg5 Arg5, TArg6 Arg6, TArg7 Arg7, TArg8 Arg8, TArg9 Arg9, TArg10 Arg10, TArg11 Arg11, TArg12 Arg12, TArg13 Arg13)
         {
-            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12, TArg13>(CallAsyncCB, null, Action, Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10, Arg11, Arg12, Arg13);
+            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12, TArg13>(CallAsyncCB, OperationID, Action, Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10, Arg11, Arg12, Arg13);
         }
 
         [HideApiDocumentation]
@@ -1140,7 +1140,7 @@ namespace Welbelio.Glow.SDK.Firefly
         [HideApiDocumentation]
         public IRPCActionCallBuilder Call<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12, TArg13, TArg14>(OperationId OperationID, Action<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12, TArg13, TArg14> Action, TArg1 Arg1, TArg2 Arg2, TArg3 Arg3, TArg4 Arg4, TArg5 Arg5, TArg6 Arg6, TArg7 Arg7, TArg8 Arg8, TArg9 Arg9, TArg10 Arg10, TArg11 Arg11, TArg12 Arg12, TArg13 Arg13, TArg14 Arg14)
         {
-            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12, TArg13, TArg14>(CallAsyncCB, null, Action, Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10, Arg11, Arg12, Arg13, Arg14);
+            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12, TArg13, TArg14>(CallAsyncCB, OperationID, Action, Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10, Arg11, Arg12, Arg13, Arg14);
         }
 
         [HideApiDocumentation]
@@ -1195,7 +1195,7 @@ namespace Welbelio.Glow.SDK.Firefly
         [HideApiDocumentation]
         public IRPCActionCallBuilder Call<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12, TArg13, TArg14, TArg15>(OperationId OperationID, Action<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12, TArg13, TArg14, TArg15> Action, TArg1 Arg1, TArg2 Arg2, TArg3 Arg3, TArg4 Arg4, TArg5 Arg5, TArg6 Arg6, TArg7 Arg7, TArg8 Arg8, TArg9 Arg9, TArg10 Arg10, TArg11 Arg11, TArg12 Arg12, TArg13 Arg13, TArg14 Arg14, TArg15 Arg15)
         {
-            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12, TArg13, TArg14, TArg15>(CallAsyncCB, null, Action, Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10, Arg11, Arg12, Arg13, Arg14, Arg15);
+            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12, TArg13, TArg14, TArg15>(CallAsyncCB, OperationID, Action, Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10, Arg11, Arg12, Arg13, Arg14, Arg15);
         }
 
         [HideApiDocumentation]
@@ -1250,7 +1250,7 @@ namespace Welbelio.Glow.SDK.Firefly
         [HideApiDocumentation]
         public IRPCActionCallBuilder Call<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12, TArg13, TArg14, TArg15, TArg16>(OperationId OperationID, Action<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12, TArg13, TArg14, TArg15, TArg16> Action, TArg1 Arg1, TArg2 Arg2, TArg3 Arg3, TArg4 Arg4, TArg5 Arg5, TArg6 Arg6, TArg7 Arg7, TArg8 Arg8, TArg9 Arg9, TArg10 Arg10, TArg11 Arg11, TArg12 Arg12, TArg13 Arg13, TArg14 Arg14, TArg15 Arg15, TArg16 Arg16)
         {
-            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12, TArg13, TArg14, TArg15, TArg16>(CallAsyncCB, null, Action, Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10, Arg11, Arg12, Arg13, Arg14, Arg15, Arg16);
+            return new ActionCallVoidBuilder<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, TArg8, TArg9, TArg10, TArg11, TArg12, TArg13, TArg14, TArg15, TArg16>(CallAsyncCB, OperationID, Action, Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10, Arg11, Arg12, Arg13, Arg14, Arg15, Arg16);
         }
 
         [HideApiDocumentation]
@@ -2097,6 +2097,7 @@ namespace Welbelio.Glow.SDK.Firefly
             // The context is detached only after the hook has finished. Any member that reads
             // through _Context (Request, Response, Configuration, the Services fallback) returns
             // null from here on.
+            var request = Request;
             _Context = null;
             {
                 // The ModelState instance is reset rather than dropped: IsValid goes back to true
@@ -2112,7 +2113,7 @@ namespace Welbelio.Glow.SDK.Firefly
 
             // The cached request stream is released on a best-effort basis. A failure while
             // closing it is swallowed so that the service scope below is still disposed.
-            if (Request is PhotonActionRequest photonRequest)
+            if (request is PhotonActionRequest photonRequest)
             {
                 if (photonRequest._cached_Stream is not null)
                 {
@@ -2158,10 +2159,10 @@ namespace Welbelio.Glow.SDK.Firefly
         }
 
         /// <summary>
-        /// Not virtual, so a subclass can only hide this with "new". DisposeAsync always calls this
-        /// base version, which does nothing.
+        /// Virtual, so a subclass can override this with its own cleanup. DisposeAsync calls it;
+        /// the base version does nothing.
         /// </summary>
-        protected ValueTask OnDisposeAsync() { return default; }
+        protected virtual ValueTask OnDisposeAsync() { return default; }
 
         /// <summary>
         /// The finalizer runs the same async cleanup but waits at most one second, so a finalizer
