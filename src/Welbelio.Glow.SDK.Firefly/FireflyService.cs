@@ -193,14 +193,13 @@ public abstract class FireflyService : IFireflyService, IHost, IDisposable, EfCo
 
     /// <summary>
     /// A null configuration leaves the current Configuration in place. The registration task is
-    /// returned but not awaited, so only its synchronous part is sure to finish before this method
-    /// returns.
+    /// waited on, so all registrations finish before this method returns.
     /// </summary>
     void EfCoreHelperExtensions.IFireflyServiceEfCoreExtensions.InjectServices(IConfiguration configurations, IServiceCollection services)
     {
         if (configurations is not null)
             Configuration = configurations;
-        __ConfigureServices(services);
+        __ConfigureServices(services).GetAwaiter().GetResult();
     }
 
     /// <summary>
