@@ -183,6 +183,7 @@ namespace Welbelio.Glow.SDK.Firefly.Helpers
         private static _wiringCacheEntry[] GetWiringEntries(Type moduleType)
         {
             _wiringCacheEntry[] entries;
+            lock (_cache_SetupWiring_Fields)
             if (!_cache_SetupWiring_Fields.TryGetValue(moduleType, out entries))
             {
                 lock (_cache_SetupWiring_Fields)
