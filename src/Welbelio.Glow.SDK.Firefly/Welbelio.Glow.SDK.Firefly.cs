@@ -173,13 +173,21 @@ public class ModelValidator : IModelValidator
                   return false;
               }
             // Collections are walked element by element and their own properties are skipped.
-            // Dictionaries are walked as their key/value pairs, with paths like name[0].
+            // Dictionaries are walked as their key/value pairs, with paths like name[0].Key and
+            // name[0].Value.
             if (model is IEnumerable enumerable)
             {
               int index = 0;
               foreach (object item in enumerable)
               {
-                isValid &= await _doValidate(name: $"{name}[{index++}]", model: item, errors, depth: depth + 1, visited, recursive, resultList);
+                Type? itemType = item?.GetType();
+                if (itemType != null && itemType.IsGenericType && itemType.GetGenericTypeDefinition() == typeof(KeyValuePair<,>))
+                {
+                  isValid &= await _doValidate(name: $"{name}[{index}].Key", model: itemType.GetProperty("Key")?.GetValue(item), errors, depth: depth + 1, visited, recursive, resultList);
+                  isValid &= await _doValidate(name: $"{name}[{index++}].Value", model: itemType.GetProperty("Value")?.GetValue(item), errors, depth: depth + 1, visited, recursive, resultList);
+                }
+                else
+                  isValid &= await _doValidate(name: $"{name}[{index++}]", model: item, errors, depth: depth + 1, visited, recursive, resultList);
                 if (errors != null && errors.Count > options.MaxErrors)
                   return false;
               }
@@ -250,7 +258,7 @@ public class ModelValidator : IModelValidator
       else if (typeof(IValidatableObject).IsAssignableFrom(modelType) || typeof(IValidatableObjectAsync).IsAssignableFrom(modelType))
         result = true;
       else if (getDictionaryTypes(modelType, out Type keyArgType, out Type valueArgType))
-        result = (requiresValidation(keyArgType) && requiresValidation(valueArgType));
+        result = (requiresValidation(keyArgType) || requiresValidation(valueArgType));
       else if (getSetType(modelType, out Type setArgType))
         result = requiresValidation(setArgType);
       else if (getListType(modelType, out Type elementType))
