@@ -50,6 +50,18 @@ public class StaticFileResponseCompressionAttribute : Attribute
 		FilePattern = filePattern;
 		Compress = compress;
 	}
+
+	public StaticFileResponseCompressionAttribute(string filePattern, bool compress)
+	{
+		FilePattern = filePattern;
+		Compress = compress;
+	}
+
+	public StaticFileResponseCompressionAttribute(string filePattern)
+	{
+		FilePattern = filePattern;
+		Compress = null;
+	}
 }
 
 /// <summary>
