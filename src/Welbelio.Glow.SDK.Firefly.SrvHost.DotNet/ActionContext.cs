@@ -293,13 +293,22 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                 }
             }
 
+            List<IAsyncDisposable> asyncDisposables = null;
             lock (this)
             {
                 if (_toDisposeAsync != null)
                 {
                     lock (_toDisposeAsync)
-                        foreach (var v in _toDisposeAsync)
-                            try { v.DisposeAsync(); } catch { }
+                        asyncDisposables = new List<IAsyncDisposable>(_toDisposeAsync);
+                }
+            }
+
+            if (asyncDisposables != null)
+            {
+                foreach (var v in asyncDisposables)
+                {
+                    try { await v.DisposeAsync(); }
+                    catch (Exception ex) { Logger?.LogError(ex, "Unhandled exception while disposing a registered async disposable"); }
                 }
             }
 
