@@ -48,11 +48,9 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet {
                 if (entry.MemberName == null)
                     return;
                 string currentKey = fullPrefix != null ? (fullPrefix + ":" + entry.MemberName) : (entry.MemberName ?? "");
-                if (entry.IsDirectValue) {
-                    // Only direct values become readable keys. Object and array entries appear
-                    // only as parents in GetChildKeys.
-                    values[currentKey] = entry;
-                }
+                // Only direct values become readable keys. Object and array entries are stored
+                // too, but appear only as parents in GetChildKeys.
+                values[currentKey] = entry;
                 // A composite entry whose Value is JSON text is expanded into child entries.
                 // Children that already exist in Members take precedence over properties parsed
                 // from the JSON.
@@ -123,7 +121,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet {
         public override bool TryGet(string key, out string? value) {
             value = null;
             ConfigEntry? entry = null;
-            if (!lookup.TryGetValue(key, out entry) || entry == null)
+            if (!lookup.TryGetValue(key, out entry) || entry == null || !entry.IsDirectValue)
                 return false;
             // A direct entry with a null Value counts as not found, so other providers can supply
             // it.
