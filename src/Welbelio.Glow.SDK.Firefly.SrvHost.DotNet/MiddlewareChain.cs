@@ -78,9 +78,10 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                     }
                     catch (Exception ex)
                     {
-                        // A middleware that fails to construct or wire is logged and skipped, so
-                        // the rest of the chain still runs without it.
+                        // A middleware that fails to construct or wire is logged and the error is
+                        // rethrown, so the chain does not run without it.
                         context?.Logger?.LogError(ex, "Could not instantiate middleware of type {Type}", mw.Type);
+                        throw;
                     }
                 }
             }
@@ -147,7 +148,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
         }
 
         /// <summary>
-        /// Disposes every instance in the chain, including a reused descriptor Instance, and
+        /// Disposes every instance the chain created, leaving a reused descriptor Instance alone, and
         /// prefers async disposal when both interfaces are implemented.
         /// </summary>
         public async ValueTask DisposeAsync()
@@ -156,6 +157,8 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
             {
                 foreach (var item in chain)
                 {
+                    if (appChain != null && appChain.Any(d => ReferenceEquals(d.Instance, item.Instance)))
+                        continue;
                     if (item.Instance is IAsyncDisposable ad)
                         await ad.DisposeAsync();
                     else if (item.Instance is IDisposable d)
