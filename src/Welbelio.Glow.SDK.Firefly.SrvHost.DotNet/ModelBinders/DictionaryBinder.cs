@@ -22,15 +22,14 @@ internal sealed class DictionaryBinder<T> : IModelBinderDictionary<T>
   {
     int valueCount = value.Count;
     Dictionary<string, T?> modelDict = new Dictionary<string, T?>();
-    // An odd count makes value[i+1] run past the end on the last key. A repeated key makes Add
-    // throw.
-    for (int i = 0; i < valueCount; i += 2)
+    // A trailing key with no value is ignored. A repeated key keeps its last bound value.
+    for (int i = 0; i + 1 < valueCount; i += 2)
     {
       object? boundModel = null;
       // Values the element binder rejects are skipped, so the result can hold fewer pairs than
       // were given.
       if (elementBinder.TryGetModelFromString(context, null, value[i+1], ref boundModel))
-        modelDict.Add(value[i]!, (T?)boundModel);
+        modelDict[value[i]!] = (T?)boundModel;
     }
     result = modelDict;
     return true;
