@@ -125,9 +125,10 @@ public static partial class Program
 
             if (serviceInfo.WorkerServices?.Count > 0)
             {
-                // A worker failure or timeout here is not caught locally, so it reaches the outer
-                // catch, skips every later step and returns false.
-                await Task.WhenAll(serviceInfo.WorkerServices.Select(worker => worker.OnStoppingAsync(CancellationToken.None))).TimeoutAfter(ServiceDescriptor?.ShutdownPolicy?.HostedServiceTimeout ?? 300);
+                // A worker failure or timeout here is caught locally and ignored, so the later
+                // steps still run.
+                try { await Task.WhenAll(serviceInfo.WorkerServices.Select(worker => worker.OnStoppingAsync(CancellationToken.None))).TimeoutAfter(ServiceDescriptor?.ShutdownPolicy?.HostedServiceTimeout ?? 300); }
+                catch { }
             }
 
 
@@ -159,7 +160,8 @@ public static partial class Program
 
             if (serviceInfo.WorkerServices?.Count > 0)
             {
-                await Task.WhenAll(serviceInfo.WorkerServices.Select(worker => worker.__StopAsync())).TimeoutAfter(ServiceDescriptor?.ShutdownPolicy?.HostedServiceTimeout ?? 300);
+                try { await Task.WhenAll(serviceInfo.WorkerServices.Select(worker => worker.__StopAsync())).TimeoutAfter(ServiceDescriptor?.ShutdownPolicy?.HostedServiceTimeout ?? 300); }
+                catch { }
             }
 
             try { await ((DotNet.ServicesImpl.AppJobService)DepInj_ServiceProvider.GetRequiredService<IAppJobService>()).StopAsync(); } catch { }
@@ -172,7 +174,8 @@ public static partial class Program
 
             if (serviceInfo.WorkerServices?.Count > 0)
             {
-                await Task.WhenAll(serviceInfo.WorkerServices.Select(worker => worker.OnStoppedAsync(CancellationToken.None))).TimeoutAfter(ServiceDescriptor?.ShutdownPolicy?.HostedServiceTimeout ?? 300);
+                try { await Task.WhenAll(serviceInfo.WorkerServices.Select(worker => worker.OnStoppedAsync(CancellationToken.None))).TimeoutAfter(ServiceDescriptor?.ShutdownPolicy?.HostedServiceTimeout ?? 300); }
+                catch { }
             }
 
             if (s_ExternalConsumers.Count > 0)
