@@ -110,10 +110,9 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                             else if (input.Type == typeof(byte[]))
                             {
                                 // When the whole body already sits in the zero payload, its
-                                // backing array is returned without reading a stream. That array
-                                // may be larger than the payload segment.
+                                // segment bytes are copied out without reading a stream.
                                 if (request!.IsOnlyBodyZeroPayload)
-                                    output = request.BodyZeroPayload.Array;
+                                    output = request.BodyZeroPayload.Array != null ? request.BodyZeroPayload.ToArray() : null;
                                 else
                                 {
                                     await using (var stream = await request!.GetBodyStreamAsync())
