@@ -245,11 +245,11 @@ public static partial class Program
 							// next ping includes this interval.
 							accMetrics_CPU_Usage = Math.Max(accMetrics_CPU_Usage, cpuUsage);
 							accMetrics_Memory_Used_MB = Math.Max(accMetrics_Memory_Used_MB, serviceMemoryUsed_MB);
-							accMetrics_RequestCount += request.RequestCount;
-							accMetrics_ResponseStatusCodes_000 += request.ResponseStatusCodes_000;
-							accMetrics_ResponseStatusCodes_2xx += request.ResponseStatusCodes_2xx;
-							accMetrics_ResponseStatusCodes_4xx += request.ResponseStatusCodes_4xx;
-							accMetrics_ResponseStatusCodes_5xx += request.ResponseStatusCodes_5xx;
+							accMetrics_RequestCount = request.RequestCount;
+							accMetrics_ResponseStatusCodes_000 = request.ResponseStatusCodes_000;
+							accMetrics_ResponseStatusCodes_2xx = request.ResponseStatusCodes_2xx;
+							accMetrics_ResponseStatusCodes_4xx = request.ResponseStatusCodes_4xx;
+							accMetrics_ResponseStatusCodes_5xx = request.ResponseStatusCodes_5xx;
 							accMetrics_NetworkTx += networkTx;
 							accMetrics_NetworkRx += networkRx;
 						}
