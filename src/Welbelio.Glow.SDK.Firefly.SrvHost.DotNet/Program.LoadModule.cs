@@ -403,6 +403,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                     if (fullActionName.StartsWithInvariant($"{actionInfo.HttpMethods}:")) {
                         moduleInfo.Actions_Exposed[fullActionName] = actionInfo;
                         moduleInfo.Endpoints[fullActionName] = actionInfo;
+                        if (nameLower == "catchother") moduleInfo.Catcher ??= actionInfo;
                     }
                 }
                 // interop
@@ -415,7 +416,7 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
             moduleInfo.Actions_Exposed.Freeze();
             moduleInfo.Actions_Interop.Freeze();
             // set catcher
-            moduleInfo.Actions_Exposed.TryGetValue("catchother", out moduleInfo.Catcher);
+            if (moduleInfo.Catcher == null) moduleInfo.Actions_Exposed.TryGetValue("catchother", out moduleInfo.Catcher);
 
             if (apiTypes != null && apiTypes.Count > 0 && moduleInfo.Actions_Interop.Count > 0) {
                 foreach (var interopApiType in apiTypes) {
