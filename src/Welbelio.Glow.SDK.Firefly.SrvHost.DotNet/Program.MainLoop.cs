@@ -611,7 +611,8 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
                                             // PathBase "app" and "~/home" give "/app/home".
                                             if (actionResponse.RedirectUri?.StartsWith("~/") == true) // "Convert" the Asp.Net approach to being a checked redirect. We don't permit it to go to other sites 
                                             {
-                                                actionResponse.RedirectUri = "/" + string.Join("/", new[] { actionReq.PathBase.ToString() ?? string.Empty }) + "/" + actionResponse.RedirectUri?.Substring(2);
+                                                var __redirectPathBase = actionReq.PathBase.ToString() ?? string.Empty;
+                                                actionResponse.RedirectUri = (__redirectPathBase.Length > 0 ? "/" + __redirectPathBase : string.Empty) + "/" + actionResponse.RedirectUri?.Substring(2).TrimStart('/');
                                             }
                                         }
 
