@@ -213,7 +213,7 @@ sealed class AppFeatureFlagsService : IAppFeatureFlagsService
         string flagKey = ServiceAppFeatureFlagsHelpers.GetAppFeatureFlagKey(AppFeatureFlagType, parameter.Scope, ServiceDescriptor?.Name);
         // The key depends on the attribute's scope and the service name. It is used to find the
         // starting values in the descriptor.
-        AppFeatureFlagDescriptor? featureFlagDesc = ServiceDescriptor!.AppFeatureFlags?.TryGetOrDefault(flagKey, null);
+        AppFeatureFlagDescriptor? featureFlagDesc = ServiceDescriptor?.AppFeatureFlags?.TryGetOrDefault(flagKey, null);
 
         AppFeatureFlagInfo? ffinfo;
         if (paramType == typeof(AppFeatureFlagIntAttribute))
