@@ -196,10 +196,16 @@ internal sealed class AppJobQueueWorker<T> : AppJobQueueWorker
                 RateLimitLease? LocalRateLimiterLease = null;
                 if (RateLimiter != null)
                 {
-                    // AttemptAcquire does not wait, and the lease result is not checked, so the
-                    // job runs even when no permit was granted. The lease is held until the result
-                    // is submitted, then disposed in the finally.
-                    LocalRateLimiterLease = RateLimiter.AttemptAcquire();
+                    // AcquireAsync waits until a permit is granted, so the job runs within the
+                    // rate limit; a limiter without a queue refuses at once, so it is asked again.
+                    // The lease is held until the result is submitted, then disposed in the finally.
+                    LocalRateLimiterLease = await RateLimiter.AcquireAsync(1, cancellationToken);
+                    while (!LocalRateLimiterLease.IsAcquired)
+                    {
+                        LocalRateLimiterLease.Dispose();
+                        await Task.Delay(100, cancellationToken);
+                        LocalRateLimiterLease = await RateLimiter.AcquireAsync(1, cancellationToken);
+                    }
                 }
                 try
                 {
