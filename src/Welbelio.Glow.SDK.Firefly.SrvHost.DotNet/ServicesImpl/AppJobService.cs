@@ -676,7 +676,7 @@ internal sealed class AppJobService : IAppJobService
 			//fetch list work results:
 			int retry = 0;
 			// There are up to 5 attempts. Each is capped at 20 s by its own linked token, with 1 s
-			// between attempts. After five failures with no response, the sequence is empty.
+			// between attempts. After five failures with no response, the listing throws.
 			while (retry < 5)
 			{
 				try
@@ -708,6 +708,9 @@ internal sealed class AppJobService : IAppJobService
 				await Task.Delay(1_000);
 				retry++;
 			}
+
+			if (response == null && retry >= 5)
+				throw new AppJobListException("Failed to completing job listing.", last_ex);
 
 			// return results:
 			if (response != null)
@@ -814,8 +817,8 @@ internal sealed class AppJobService : IAppJobService
 				Queue = Queue,
 				Scope = Scope,
 				
-				Filter_TimestampFrom = datefrom?.DateTime,
-				Filter_TimestampTo = dateto?.DateTime,
+				Filter_TimestampFrom = datefrom?.UtcDateTime,
+				Filter_TimestampTo = dateto?.UtcDateTime,
 
 				Filter_Completed = options.Filter_Completed,
 				Filter_Pending = options.Filter_Pending,
