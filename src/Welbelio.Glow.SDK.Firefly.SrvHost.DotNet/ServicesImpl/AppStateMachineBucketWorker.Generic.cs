@@ -138,7 +138,7 @@ internal sealed class AppStateMachineBucketWorker<T> : AppStateMachineBucketWork
 
         public IAppStateMachineService.IAppStateMachineSetStateBuilder<T> SetStateAsync(IEnumerable<T> fromStates, T toState, object? data, CancellationToken cancellationToken,
             GlowAppScope scope = GlowAppScope.Core, AppDataSerializer serializer = AppDataSerializer.Json)
-            => Owner.AppStateMachineService.SetStateAsync(StateMachineId, fromStates, toState, cancellationToken, scope);
+            => Owner.AppStateMachineService.SetStateAsync(StateMachineId, fromStates, toState, data, cancellationToken, scope, serializer);
 
         public IAppStateMachineService.IAppStateMachineSetStateBuilder<T> CompleteAsync(T state, CancellationToken cancellationToken,
             GlowAppScope scope = GlowAppScope.Core)
@@ -407,10 +407,20 @@ internal sealed class AppStateMachineBucketWorker<T> : AppStateMachineBucketWork
 
                 IDisposable? rateLimitLease = null;
 
-                // AttemptAcquire does not wait. The lease is kept and disposed after the submit,
-                // but whether it was granted is not checked, so the job runs either way.
+                // AcquireAsync waits until a permit is granted (a limiter without a queue is asked
+                // again), so the job runs within the rate limit. The lease is kept and disposed
+                // after the submit.
                 if (RateLimiter != null)
-                    rateLimitLease = RateLimiter.AttemptAcquire();
+                {
+                    var lease = await RateLimiter.AcquireAsync(1, cancellationToken);
+                    while (!lease.IsAcquired)
+                    {
+                        lease.Dispose();
+                        await Task.Delay(100, cancellationToken);
+                        lease = await RateLimiter.AcquireAsync(1, cancellationToken);
+                    }
+                    rateLimitLease = lease;
+                }
 
                 byte[]? resultData = null;
                 Exception? fault = null;
