@@ -32,6 +32,10 @@ internal class StdOutCaptureTextWriter : TextWriter
         get => _out.NewLine;
         set => _out.NewLine = value;
     }
+    public override void Write(char value)
+    {
+        Write(new[] { value }, 0, 1);
+    }
     public override void Write(char[] buffer, int index, int count)
     {
         lock (this)
