@@ -85,7 +85,7 @@ public abstract class Photon : FiberMsg, IPhoton
 
    /// <summary>
    /// Returns an empty header dictionary to the pool so it is not serialized. The cached wrapper is
-   /// kept.
+   /// cleared with it.
    /// </summary>
    public virtual void Trim()
    {
@@ -96,6 +96,7 @@ public abstract class Photon : FiberMsg, IPhoton
             CaseInsensitiveStringValueRecyclableDictionaryFormatter.Recycle(Headers);
          }
          Headers = null;
+         cached_HeadersDictionary = null;
       }
    }
    /// <summary>
