@@ -226,8 +226,8 @@ namespace Welbelio.Glow.SDK
 
         public async Task<string>     ReadBodyAsUTF8Async(long maxLength = 30 * 1024 * 1024, CancellationToken cancellationToken = default)
         {
-            using (Stream body = await GetBodyStreamAsync(cancellationToken))
-            using (var reader = new StreamReader(body, Encoding.UTF8))
+            var bytes = await ReadBodyAsync(maxLength, cancellationToken);
+            using (var reader = new StreamReader(new MemoryStream(bytes), Encoding.UTF8))
                  return await reader.ReadToEndAsync();
         }
 
