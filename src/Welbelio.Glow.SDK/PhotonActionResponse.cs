@@ -137,6 +137,7 @@ namespace Welbelio.Glow.SDK
             {
                 CaseInsensitiveRecyclableDictionaryFormatter<Cookie>.Recycle(Cookies);
                 Cookies = null;
+                cached_CookiesDictionary = null;
             }
         }
 
@@ -191,8 +192,10 @@ namespace Welbelio.Glow.SDK
             RedirectUri     = default;
             ContentType     = default;
             Cookies         = default;
+            cached_CookiesDictionary = default;
             BodyPayload     = default;
             BodyStreamId     = default;
+            ResponseCaching_VaryByQueryKeys = default;
         }
     }
 }
