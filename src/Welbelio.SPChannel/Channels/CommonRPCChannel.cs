@@ -384,8 +384,16 @@ namespace Welbelio.SPChannel.Channels
             }
             // This waits for whatever the remote side sends next for this MsgId. It can be a
             // cancelation confirmation or a normal response that raced the cancel. It can also be
-            // null, which a non-throwing remote exception or disposal sets.
-            var result = await tcs.Task.ConfigureAwait(false);
+            // null, which a remote exception or disposal leads to.
+            object? result;
+            try
+            {
+                result = await tcs.Task.ConfigureAwait(false);
+            }
+            catch
+            {
+                result = null;
+            }
             lock (reqCtx)
             {
                 if (result == null)
@@ -512,6 +520,9 @@ namespace Welbelio.SPChannel.Channels
                                     break;
                                 }
                                 
+                                if (resp_stream != null && !resp_stream.CanSeek)
+                                    throw;
+
                                 if (resp_stream != null && resp_stream.CanSeek)
                                     resp_stream.Position = resp_stream_org_pos;
                                 
@@ -540,15 +551,16 @@ namespace Welbelio.SPChannel.Channels
                         }
                     }
                     // The rethrow keeps the original stack trace and reaches the outer handlers
-                    // below. A canceled send therefore turns into a cancelation confirmation.
+                    // below. A canceled send of a canceled request therefore turns into a
+                    // cancelation confirmation.
                     if (ex != null)
                         ExceptionDispatchInfo.Capture(ex).Throw();
                 }
             }
-            catch (OperationCanceledException)
+            catch (OperationCanceledException) when (ctx!.CancellationToken.IsCancellationRequested)
             {
-                // Any OperationCanceledException counts as a successful cancel, even one that did
-                // not come from this request's token.
+                // Only a request whose cancel was asked for is confirmed as canceled; any other
+                // OperationCanceledException is reported as a remote exception below.
                 var response = new CancelationConfirmation() { IsSuccess = true };
                 for (var i = 0; i < 100 && !IsDisposed; i++)
                 {
