@@ -250,7 +250,7 @@ namespace Welbelio.SPChannel.Channels
                     return null;
                 }
                 inst.setParams(Connection, this, channelID);
-                inst.Serializer = NewChannelSerializer;
+                inst.Serializer = NewChannelSerializer ?? Serializer;
                 inst.IsOwner = true;
                 inst.ChannelOpenResponse = rsp;
                 if (!Connection.RegisterChannel(inst))
