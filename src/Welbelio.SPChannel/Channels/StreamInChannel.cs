@@ -224,7 +224,10 @@ namespace Welbelio.SPChannel.Channels
                 // An empty buffer means the writer completed with nothing left, so 0 marks end of
                 // stream.
                 if (result.Buffer.Length == 0)
+                {
+                    reader.AdvanceTo(result.Buffer.Start);
                     return 0;
+                }
 
                 var sequence = result.Buffer;
                 // Copies at most what the caller's buffer holds; for example 100 buffered bytes
