@@ -24,7 +24,8 @@ namespace Welbelio.SPChannel.Channels
         public Stream Stream => _Stream;
 
         /// <summary>
-        /// Completed once every written byte is acknowledged, or when the channel is disposed.
+        /// Completed once the stream is disposed and every written byte is acknowledged, or when
+        /// the channel is disposed.
         /// </summary>
         public readonly TaskCompletionSource<bool> StreamingCompleted = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
         public readonly CancellationTokenSource StreamDisposeRequested = new CancellationTokenSource();
@@ -121,7 +122,7 @@ namespace Welbelio.SPChannel.Channels
 
             internal int MaxPacketSize = int.MaxValue;
 
-            private bool waitingForAckCompletion;
+            private volatile bool waitingForAckCompletion;
 
             public StubStream(StreamOutChannel Owner)
             {
@@ -210,11 +211,11 @@ namespace Welbelio.SPChannel.Channels
 
             internal void incrementWrittenAcked(int count)
             {
-                // Acks compare against the bytes written so far, so completion is not signalled
-                // while disposal is waiting to send the final StreamDisposed.
+                // Acks compare against the bytes written so far; completion is signalled only once
+                // disposal has begun, so acks between writes cannot complete it mid-stream.
                 if (Interlocked.Add(ref _BytesAckedWritten, count) >= _BytesWritten)
 				{
-                    if (!waitingForAckCompletion)
+                    if (waitingForAckCompletion)
                         Owner.StreamingCompleted.TrySetResult(true);
 				}
             }
@@ -236,9 +237,11 @@ namespace Welbelio.SPChannel.Channels
 
                 GC.SuppressFinalize(this);
 
-                // Set before StreamDisposed is sent, so acks arriving during disposal cannot
-                // complete StreamingCompleted too early.
+                // Set once no more bytes will be written, so acks arriving from here on may
+                // complete StreamingCompleted.
                 waitingForAckCompletion = true;
+                if (Interlocked.Read(ref _BytesAckedWritten) >= _BytesWritten)
+                    Owner.StreamingCompleted.TrySetResult(true);
                 if (!Owner.IsDisposed && !Owner.IsDisposing)
                 {
                     try
