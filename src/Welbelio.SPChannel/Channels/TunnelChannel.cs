@@ -141,7 +141,14 @@ namespace Welbelio.SPChannel.Channels
 
         protected override async ValueTask _OnDisposed(String Message)
         {
-            await RxConsumer.FlushAndDisposeAsync().TimeoutAfter(TimespanEx.FromSeconds(20));
+            try
+            {
+                await RxConsumer.FlushAndDisposeAsync().TimeoutAfter(TimespanEx.FromSeconds(20));
+            }
+            catch
+            {
+
+            }
             await base._OnDisposed(Message).ConfigureAwait(false);
 
             // Exchange clears the link first, so when the peer disposes it cannot dispose this
