@@ -1551,14 +1551,18 @@ public abstract class Connection : IConnection, IDisposable, IAsyncDisposable
 	        uint payloadLength = 0;
 	        if (isStream)
 	        {
+		        long streamLength;
 		        try
 		        {
-			        payloadLength = (uint)((Stream)Message).Length;
+			        streamLength = ((Stream)Message).Length;
 		        }
 		        catch
 		        {
 			        throw new Exception("Cannot send stream without known length");
 		        }
+		        if (streamLength > uint.MaxValue)
+			        throw new MessageTooLargeException(uint.MaxValue, this.MaxStreamSize, true);
+		        payloadLength = (uint)streamLength;
 	        }
 	        else
 		        payloadLength = (uint)(payloads?.Sum(p=>p.Length) ?? payload.Length);
@@ -1580,18 +1584,22 @@ public abstract class Connection : IConnection, IDisposable, IAsyncDisposable
 
 	        #region Compute number of fragments
 	        ushort fragmentCount;
+	        long fragmentTotal;
 	        if (payloads != null)
-		        fragmentCount = (ushort)payloads.Count;
+		        fragmentTotal = payloads.Count;
 	        else if (payloadLength < this.MaxTransportPacketSize)
-		        fragmentCount = 1;
+		        fragmentTotal = 1;
 	        else
 	        {
 		        var c = (long)payloadLength / MaxTransportPacketSize;
 		        if (c * MaxTransportPacketSize == payloadLength)
-			        fragmentCount = (ushort)c;
+			        fragmentTotal = c;
 		        else
-			        fragmentCount = (ushort)(c + 1);
+			        fragmentTotal = c + 1;
 	        }
+	        if (fragmentTotal > ushort.MaxValue)
+		        throw new Exception("Cannot send msg (too many fragments)");
+	        fragmentCount = (ushort)fragmentTotal;
 	        #endregion
 
 	        #region Configure link (between all fragments + may be stream)
