@@ -83,19 +83,25 @@ public sealed class Mesh<TMeshNode, TMeshChannel>(string MeshName, uint NodeId) 
 
         // TryGetOrAdd reuses an existing node for a NodeId that is already known, so several
         // connections can share one node.
-        var Node = _Nodes.TryGetOrAdd(RegistrationReq.NodeId, _createNodeInstance, out var isnew);
-        
-        lock (Node) // we lock in case two negotiations for the same node happen at the same time.
+        while (true)
         {
-            var Channel = NegotiationChannel.Connection.MainChannel;
-            Channel.Connection.Tag = Node;
-            Channel.Tag = Node;
-            // The flag is set only when this call created the node; AddNodeConnection later reads
-            // and clears it.
-            if (isnew) Node.__isnew = 1;
-        }
+            var Node = _Nodes.TryGetOrAdd(RegistrationReq.NodeId, _createNodeInstance, out var isnew);
+        
+            lock (Node) // we lock in case two negotiations for the same node happen at the same time.
+            {
+                // A node that RemoveNodeConnection dropped in the meantime is not reused.
+                if (!ReferenceEquals(_Nodes.TryGetOrDefault(RegistrationReq.NodeId), Node)) continue;
 
-        return true;
+                var Channel = NegotiationChannel.Connection.MainChannel;
+                Channel.Connection.Tag = Node;
+                Channel.Tag = Node;
+                // The flag is set only when this call created the node; AddNodeConnection later reads
+                // and clears it.
+                if (isnew) Node.__isnew = 1;
+            }
+
+            return true;
+        }
     }
 
     public async Task<bool> PerformClientSideNegotiation(SequentialChannel NegotiationChannel)
@@ -109,16 +115,22 @@ public sealed class Mesh<TMeshNode, TMeshChannel>(string MeshName, uint NodeId) 
         var RegistrationResp = await NegotiationChannel.SendRequestAsync<Response>(req).ConfigureAwait(false);
         if (RegistrationResp == null) return false;
 
-        var Node = _Nodes.TryGetOrAdd(RegistrationResp.NodeId, _createNode, out var isnew);
-        lock (Node) // we lock in case two negotiations for the same node happen at the same time.
+        while (true)
         {
-            var Channel = NegotiationChannel.Connection.MainChannel;
-            Channel.Connection.Tag = Node;
-            Channel.Tag = Node;
-            if (isnew) Node.__isnew = 1;
-        }
+            var Node = _Nodes.TryGetOrAdd(RegistrationResp.NodeId, _createNode, out var isnew);
+            lock (Node) // we lock in case two negotiations for the same node happen at the same time.
+            {
+                // A node that RemoveNodeConnection dropped in the meantime is not reused.
+                if (!ReferenceEquals(_Nodes.TryGetOrDefault(RegistrationResp.NodeId), Node)) continue;
 
-        return true;
+                var Channel = NegotiationChannel.Connection.MainChannel;
+                Channel.Connection.Tag = Node;
+                Channel.Tag = Node;
+                if (isnew) Node.__isnew = 1;
+            }
+
+            return true;
+        }
     }
 
     public void RemoveNodeConnection(IConnection Connection)
