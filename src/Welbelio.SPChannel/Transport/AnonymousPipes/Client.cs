@@ -99,7 +99,10 @@ namespace Welbelio.SPChannel.Transport.AnonymousPipes
 						{
 							LastConnectionError = "Negotiation failed";
 							if( !IsPersistent )
+							{
+								await RemoveLink( link, "Negotiation failed", false, false );
 								return false;
+							}
 							// When persistent, the throw falls into the inner catch, which waits 5
 							// seconds and tries a new pipe.
 							throw new Exception( "Negotiation failed" );
@@ -109,6 +112,10 @@ namespace Welbelio.SPChannel.Transport.AnonymousPipes
 					}
 					catch
 					{
+						if( link != null )
+							await RemoveLink( link, "Connection failed", false, false );
+						if( !IsPersistent )
+							return false;
 						await Task.Delay( 5000 ).ConfigureAwait( false );
 					}
 				}
