@@ -53,13 +53,23 @@ public abstract class CommonStreamConnection<TLinkInfo> : CommonStreamConnection
 
 			info._TxNonceBuffer = new byte[AesGCMNonceSize];
 
-			// The new link is swapped in before the old one is removed. RemoveLink's
-			// CompareExchange then leaves the new link in place.
-			var oldLink = Interlocked.Exchange(ref socketLink, info);
+			// The old link is removed before the new one is swapped in, so frames still queued
+			// on the old link are never written with the new link's keys or stream.
+			var oldLink = socketLink;
 
 			if (oldLink != null) {
 				try {
 					await RemoveLink(oldLink, "adding new link", false, false);
+				}
+
+				catch { }
+			}
+
+			var replacedLink = Interlocked.Exchange(ref socketLink, info);
+
+			if (replacedLink != null && replacedLink != oldLink) {
+				try {
+					await RemoveLink(replacedLink, "adding new link", false, false);
 				}
 
 				catch { }
@@ -398,8 +408,13 @@ public abstract class CommonStreamConnection<TLinkInfo> : CommonStreamConnection
 			}
 
 			if (rxTasksToWait2.Count > 0) {
-				await Task.WhenAll(rxTasksToWait2);
-				rxTasksToWait2.Clear();
+				try {
+					await Task.WhenAll(rxTasksToWait2);
+				}
+
+				finally {
+					rxTasksToWait2.Clear();
+				}
 			}
 		}
 
