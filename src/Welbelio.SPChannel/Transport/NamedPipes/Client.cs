@@ -153,7 +153,7 @@ namespace Welbelio.SPChannel.Transport.NamedPipes
                         {
                             LastConnectionError = "Negotiation failed";
 
-                            if (IsPersistent == false) return false;
+                            if (IsPersistent == false) { await RemoveLink(newLink, "Negotiation failed"); newLink = null; return false; }
                             // Persistent clients route negotiation failure to the catch below,
                             // which waits 5 seconds and retries.
                             throw new Exception("Negotiation failed");
@@ -165,6 +165,8 @@ namespace Welbelio.SPChannel.Transport.NamedPipes
                     }
                     catch
                     {
+                        if (newLink != null) { await RemoveLink(newLink, "Connection failed"); newLink = null; }
+                        if (IsPersistent == false) return false;
                         await Task.Delay(5000).ConfigureAwait(false);
                     }
                 }
