@@ -484,8 +484,31 @@ public sealed class Client : CommonSocketConnection
             }
 
             // The server certificate is checked against CertificateServerName, and the handshake
-            // is bounded by the 80-second step timeout.
-            if (!await sslstream.AuthenticateAsClientAsync(CertificateServerName!).AwaitEx(connectionStepTimeout))
+            // is bounded by the 80-second step timeout. A chain that the system cannot build is
+            // built again with the collected certificates.
+            var sslOptions = new SslClientAuthenticationOptions
+            {
+              TargetHost = CertificateServerName!,
+              RemoteCertificateValidationCallback = (sender, certificate, chain, errors) =>
+              {
+                if (errors == SslPolicyErrors.None)
+                  return true;
+                if (errors != SslPolicyErrors.RemoteCertificateChainErrors || certificate is null)
+                  return false;
+
+                using var customChain = new X509Chain();
+                customChain.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
+                customChain.ChainPolicy.TrustMode = X509ChainTrustMode.CustomRootTrust;
+                foreach (X509Certificate2 cc in cert_col)
+                {
+                  customChain.ChainPolicy.CustomTrustStore.Add(cc);
+                  customChain.ChainPolicy.ExtraStore.Add(cc);
+                }
+                return customChain.Build(new X509Certificate2(certificate));
+              }
+            };
+
+            if (!await sslstream.AuthenticateAsClientAsync(sslOptions).AwaitEx(connectionStepTimeout))
               throw new Exception("SSL Authentication failed");
             if (!sslstream.IsAuthenticated)
               throw new Exception("Not authenticated");
