@@ -280,6 +280,13 @@ int clientEncryptedRSAKeySize;
 					await i.CloseAndDisposeAsync();
 				}
 
+			if (CloseAllChannels)
+				foreach (var con in _Connections.Values.ToArray())
+				{
+					if (con != null)
+						await con.DisposeAsyncSafe();
+				}
+
 
 			return true;
         }
