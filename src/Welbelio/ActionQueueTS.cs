@@ -28,8 +28,7 @@ sealed class ActionQueueTS
 		if (queue.Count == 0)
 			return false;
 
-		var callbacks = queue.ToArray();
-		queue.Clear();
+		var callbacks = queue.GetAndClear();
 		foreach (var c in callbacks.WhereNotNull())
 			c();
 		return true;
