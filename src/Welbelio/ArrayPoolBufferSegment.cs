@@ -188,7 +188,7 @@ public sealed class ArrayPoolBufferSegment<T> : IList<T>, IReadOnlyList<T>, IDis
     {
         var array = _array ?? throw new InvalidOperationException("Array is null");
         if (_count == 0)
-            return ArrayPoolBufferSegment<T>.Empty._array;
+            return System.Array.Empty<T>();
 
         // A fresh array, so the result stays valid after Dispose returns the pooled one.
         T[] retRes = new T[_count];
