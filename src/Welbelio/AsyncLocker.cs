@@ -48,11 +48,12 @@ public sealed class AsyncLocker
 			return ValueTask.CompletedTask;
 		}
 		var tcs = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
+		CancellationTokenRegistration registration = default;
 		if (cancellationToken.CanBeCanceled)
 		{
 			// Cancellation only marks the task cancelled; the entry stays queued, and ReleaseLock
 			// skips it when TrySetResult fails.
-			cancellationToken.Register(static _tcs => ((TaskCompletionSource)_tcs!).TrySetCanceled(), tcs, false);
+			registration = cancellationToken.Register(static _tcs => ((TaskCompletionSource)_tcs!).TrySetCanceled(), tcs, false);
 		}
 		lock (this)
 		{
@@ -60,10 +61,15 @@ public sealed class AsyncLocker
 			// monitor, so a release cannot slip between this check and Enqueue.
 			if (Interlocked.CompareExchange(ref locked, 1, 0) == 0)
 			{
+				registration.Dispose();
 				return ValueTask.CompletedTask;
 			}
 			_waiting ??= new();
 			_waiting.Enqueue(tcs);
+		}
+		if (cancellationToken.CanBeCanceled)
+		{
+			tcs.Task.ContinueWith(static (_, r) => ((CancellationTokenRegistration)r!).Dispose(), registration, CancellationToken.None, TaskContinuationOptions.ExecuteSynchronously, TaskScheduler.Default);
 		}
 		// Ownership passes straight from the releaser to the waiter; locked stays 1 and is never
 		// reset in between.
