@@ -250,8 +250,9 @@ namespace Welbelio
 
             try
             {
-                _handler += new ConsoleCtrlEventHandler(handler);
-                SetConsoleCtrlHandler(_handler, true);
+                var registered = new ConsoleCtrlEventHandler(handler);
+                _handler += registered;
+                SetConsoleCtrlHandler(registered, true);
             }
             catch
             {
