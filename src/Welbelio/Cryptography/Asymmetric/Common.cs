@@ -138,9 +138,9 @@ public static class Common
     [EditorBrowsable(EditorBrowsableState.Never)]
     public static string? SignDataStr(string privateKey, string data, Hashing.SHA HashAlgo = Hashing.SHA.SHA_512)
     {
-        return data != null
-            ? Convert.ToBase64String(SignData(privateKey,
-                Encoding.UTF8.GetBytes(data), HashAlgo)!)
+        return data != null && SignData(privateKey,
+                Encoding.UTF8.GetBytes(data), HashAlgo) is { } signed
+            ? Convert.ToBase64String(signed)
             : null;
     }
 
@@ -165,9 +165,9 @@ public static class Common
     [EditorBrowsable(EditorBrowsableState.Never)]
     public static string? SignDataStr(byte[]? privateKey, string? data, Hashing.SHA HashAlgo = Hashing.SHA.SHA_512)
     {
-        return data != null
-            ? Convert.ToBase64String(SignData(privateKey,
-                Encoding.UTF8.GetBytes(data), HashAlgo)!)
+        return data != null && SignData(privateKey,
+                Encoding.UTF8.GetBytes(data), HashAlgo) is { } signed
+            ? Convert.ToBase64String(signed)
             : null;
     }
 
@@ -190,9 +190,16 @@ public static class Common
     public static bool VerifyDataStr(string publicKey, string? data, string? signature,
         Hashing.SHA HashAlgo = Hashing.SHA.SHA_512)
     {
-        return data != null && !string.IsNullOrWhiteSpace(signature) &&
-               VerifyData(publicKey, Encoding.UTF8.GetBytes(data), Convert.FromBase64String(signature!),
-                   HashAlgo);
+        try
+        {
+            return data != null && !string.IsNullOrWhiteSpace(signature) &&
+                   VerifyData(publicKey, Encoding.UTF8.GetBytes(data), Convert.FromBase64String(signature!),
+                       HashAlgo);
+        }
+        catch (FormatException)
+        {
+            return false;
+        }
     }
 
     [EditorBrowsable(EditorBrowsableState.Never)]
@@ -216,9 +223,16 @@ public static class Common
     public static bool VerifyDataStr(byte[] publicKey, string? data, string? signature,
         Hashing.SHA HashAlgo = Hashing.SHA.SHA_512)
     {
-        return data != null && !string.IsNullOrWhiteSpace(signature) &&
-               VerifyData(publicKey, Encoding.UTF8.GetBytes(data), Convert.FromBase64String(signature!),
-                   HashAlgo);
+        try
+        {
+            return data != null && !string.IsNullOrWhiteSpace(signature) &&
+                   VerifyData(publicKey, Encoding.UTF8.GetBytes(data), Convert.FromBase64String(signature!),
+                       HashAlgo);
+        }
+        catch (FormatException)
+        {
+            return false;
+        }
     }
 
     [EditorBrowsable(EditorBrowsableState.Never)]

@@ -398,15 +398,23 @@ namespace Welbelio.Cryptography.Asymmetric
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public static bool VerifyDataStr(string publicKey, string data, string signature, Hashing.SHA HashAlgo = Hashing.SHA.SHA_512)
 		{
-			return string.IsNullOrWhiteSpace(publicKey) == false && data != null && string.IsNullOrWhiteSpace(signature) == false &&
-					VerifyData(publicKey, Encoding.UTF8.GetBytes(data), Convert.FromBase64String(signature), HashAlgo);
+			try
+			{
+				return string.IsNullOrWhiteSpace(publicKey) == false && data != null && string.IsNullOrWhiteSpace(signature) == false &&
+						VerifyData(publicKey, Encoding.UTF8.GetBytes(data), Convert.FromBase64String(signature), HashAlgo);
+			}
+			catch (FormatException) { return false; }
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public static bool VerifyDataStr(byte[] publicKey, string data, string signature, Hashing.SHA HashAlgo = Hashing.SHA.SHA_512)
 		{
-			return publicKey != null && data != null && string.IsNullOrWhiteSpace(signature) == false &&
-					VerifyData(publicKey, Encoding.UTF8.GetBytes(data), Convert.FromBase64String(signature), HashAlgo);
+			try
+			{
+				return publicKey != null && data != null && string.IsNullOrWhiteSpace(signature) == false &&
+						VerifyData(publicKey, Encoding.UTF8.GetBytes(data), Convert.FromBase64String(signature), HashAlgo);
+			}
+			catch (FormatException) { return false; }
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -489,7 +497,8 @@ namespace Welbelio.Cryptography.Asymmetric
 		{
 			if(privateKey != null && data != null)
 			{
-				return Convert.ToBase64String(SignData(privateKey, Encoding.UTF8.GetBytes(data), HashAlgo));
+				var signed = SignData(privateKey, Encoding.UTF8.GetBytes(data), HashAlgo);
+				return signed != null ? Convert.ToBase64String(signed) : null;
 			}
 
 			return null;
@@ -500,7 +509,8 @@ namespace Welbelio.Cryptography.Asymmetric
 		{
 			if(privateKey != null && data != null)
 			{
-				return Convert.ToBase64String(SignData(privateKey, Encoding.UTF8.GetBytes(data), HashAlgo));
+				var signed = SignData(privateKey, Encoding.UTF8.GetBytes(data), HashAlgo);
+				return signed != null ? Convert.ToBase64String(signed) : null;
 			}
 
 			return null;
