@@ -371,9 +371,16 @@ public static class ECDSA
     public static bool VerifyDataStr(string publicKey, string? data, string? signature,
         Hashing.SHA HashAlgo = Hashing.SHA.SHA_512)
     {
-        return data != null && !string.IsNullOrWhiteSpace(signature) &&
-               VerifyData(publicKey, System.Text.Encoding.UTF8.GetBytes(data), Convert.FromBase64String(signature!),
-                   HashAlgo);
+        try
+        {
+            return data != null && !string.IsNullOrWhiteSpace(signature) &&
+                   VerifyData(publicKey, System.Text.Encoding.UTF8.GetBytes(data), Convert.FromBase64String(signature!),
+                       HashAlgo);
+        }
+        catch (FormatException)
+        {
+            return false;
+        }
     }
     
     [EditorBrowsable(EditorBrowsableState.Never)]
@@ -426,9 +433,10 @@ public static class ECDSA
     [EditorBrowsable(EditorBrowsableState.Never)]
     public static string? SignDataStr(string privateKey, string data, Hashing.SHA HashAlgo = Hashing.SHA.SHA_512)
     {
-        return data != null
-            ? Convert.ToBase64String(SignData(privateKey, System.Text.Encoding.UTF8.GetBytes(data), HashAlgo)!)
+        var signature = data != null
+            ? SignData(privateKey, System.Text.Encoding.UTF8.GetBytes(data), HashAlgo)
             : null;
+        return signature != null ? Convert.ToBase64String(signature) : null;
     }
 
     [EditorBrowsable(EditorBrowsableState.Never)]
