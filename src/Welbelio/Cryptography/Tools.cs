@@ -38,7 +38,7 @@ namespace Welbelio.Cryptography
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public static string GenerateRandomBase64(int length)
 		{
-			string encoded = Convert.ToBase64String(RandomNumberGenerator.GetBytes((int)Math.Floor(6 * length / 8.0)))
+			string encoded = Convert.ToBase64String(RandomNumberGenerator.GetBytes((int)Math.Ceiling(6 * length / 8.0)))
 				.TrimEnd('=')
 				.Replace('+', '-')
 				.Replace('/', '_');
