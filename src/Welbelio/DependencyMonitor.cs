@@ -187,7 +187,10 @@ public class DependencyMonitor
             {
                 // Removing orphans drops their info, so children that pointed at them fail the
                 // walk on the next Update.
-                Objects.Remove(orphan);
+                if (!_ColorRoute(orphan))
+                {
+                    Objects.Remove(orphan);
+                }
             }
             Objects?.Cleanup();
         }
