@@ -35,7 +35,7 @@ namespace Welbelio {
 		public int Count => _size;
 
 		static FileCircularBufferTS() {
-			_structSize = Marshal.SizeOf(typeof(T));
+			_structSize = Unsafe.SizeOf<T>();
 		}
 
 		public FileCircularBufferTS(int capacity, Stream? fs = null,  string? fn = null, long fileOffset = 0L) {
@@ -65,7 +65,7 @@ namespace Welbelio {
 					stream.Position = fileOffset + _structSize * capacity;
 				}
 				this.fs = stream;
-			}catch { }
+			}catch { throw; }
 
 			_start = 0;
 			_end = _size == capacity ? 0 : _size;
