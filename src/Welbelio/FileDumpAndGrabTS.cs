@@ -31,7 +31,7 @@ namespace Welbelio {
 		public int Length => _size;
 
 		static FileDumpAndGrabTS() {
-			_structSize = Marshal.SizeOf(typeof(T));
+			_structSize = Unsafe.SizeOf<T>();
 		}
 
 		public FileDumpAndGrabTS(Stream? fs = null, string? fn = null, long fileOffset = 0L) {
@@ -56,7 +56,7 @@ namespace Welbelio {
 				}
 				this.fs = stream;
 			}
-			catch { }
+			catch { throw; }
 
 			_size = 0;
 		}
