@@ -175,7 +175,7 @@ namespace Welbelio
 			} else 
 			if (typeof(T) == typeof(double))
 			{
-				MultiplyWithFloat = (v1, v2) => (T)Convert.ChangeType(Convert.ToSingle(v1, CultureInfo.InvariantCulture) * v2, typeof(T), CultureInfo.InvariantCulture);
+				MultiplyWithFloat = (v1, v2) => (T)Convert.ChangeType(Convert.ToDouble(v1, CultureInfo.InvariantCulture) * v2, typeof(T), CultureInfo.InvariantCulture);
 			}
 			else
 			{
