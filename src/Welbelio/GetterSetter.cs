@@ -89,10 +89,11 @@ namespace Welbelio
                         try
                         {
                             var targetParameter = Expression.Parameter(typeof(TTarget));
+                            var resultParameter = Expression.Parameter(typeof(TValue).MakeByRefType());
 
                             result = Expression.Lambda<MemberGetterDelegate<TTarget, TValue>>(
-                                memberInfo is PropertyInfo ? Expression.Property(targetParameter, memberInfo as PropertyInfo) : Expression.Field(targetParameter, memberInfo as FieldInfo),
-                              targetParameter).Compile();
+                                Expression.Assign(resultParameter, memberInfo is PropertyInfo ? Expression.Property(targetParameter, memberInfo as PropertyInfo) : Expression.Field(targetParameter, memberInfo as FieldInfo)),
+                              targetParameter, resultParameter).Compile();
                         }
                         catch { }
 
@@ -166,7 +167,7 @@ namespace Welbelio
                         // The target is passed by reference so that a value-type TTarget is
                         // written in place rather than in a copy.
                         var paramObject = Expression.Parameter(typeof(TTarget).MakeByRefType(), "target");
-                        var paramValue = Expression.Parameter(typeof(TValue), "value");
+                        var paramValue = Expression.Parameter(typeof(TValue).MakeByRefType(), "value");
                         var convert = Expression.Assign(memberInfo is PropertyInfo ? Expression.Property(paramObject, memberInfo as PropertyInfo) : Expression.Field(paramObject, memberInfo as FieldInfo), paramValue);
 
                         result = Expression.Lambda<MemberSetterDelegate<TTarget, TValue>>(convert, paramObject, paramValue).Compile();
@@ -202,9 +203,9 @@ namespace Welbelio
                             throw new Exception("Can only create set methods for properties and fields.");
                         }
 
-                        // Read-only properties and static fields get a cached null setter instead
-                        // of an exception.
-                        if (memberInfo is PropertyInfo pinfo && !pinfo.CanWrite)
+                        // Read-only properties, static properties and static fields get a cached
+                        // null setter instead of an exception.
+                        if (memberInfo is PropertyInfo pinfo && (!pinfo.CanWrite || pinfo.GetSetMethod(true)!.IsStatic))
                             result = null;
                         else if (memberInfo is FieldInfo finfo && finfo.IsStatic)
                             result = null;
