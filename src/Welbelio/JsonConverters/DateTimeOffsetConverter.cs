@@ -6,7 +6,7 @@ using System.Text.Json;
 using System.Text.Json.Serialization;
  
 /// <summary>
-/// Reads and writes DateTimeOffset as a string using the current culture's format.
+/// Reads DateTimeOffset from a string and writes it in the round-trip ("O") format.
 /// </summary>
 [EditorBrowsable(EditorBrowsableState.Never)]
 public class DateTimeOffsetConverter : JsonConverter<DateTimeOffset>
@@ -18,7 +18,7 @@ public class DateTimeOffsetConverter : JsonConverter<DateTimeOffset>
  
     public override void Write(Utf8JsonWriter writer, DateTimeOffset value, JsonSerializerOptions options)
     {
-        // The default format keeps the offset, but its layout depends on the current culture.
-        writer.WriteStringValue(value.ToString());
+        // The round-trip format keeps the offset and fractional seconds, independent of culture.
+        writer.WriteStringValue(value.ToString("O"));
     }
 }
