@@ -288,7 +288,14 @@ sealed class LazyCacheWeak<TKey,TValue> : IEnumerable<KeyValuePair<TKey,TValue>>
 					() => {
 						// The generation function runs here outside any lock, so it may read this
 						// cache.
-						TValue? value = GenerationFunction(this, Key);
+						TValue? value;
+						try { value = GenerationFunction(this, Key); }
+						catch
+						{
+							lock (GenerationTasks)
+								GenerationTasks.Remove(Key);
+							throw;
+						}
 
 						spinlocker.Enter();
 						try
@@ -392,25 +399,30 @@ sealed class LazyCacheWeak<TKey,TValue> : IEnumerable<KeyValuePair<TKey,TValue>>
 		{
 			// A write is ignored while a generation for the key is pending, so the task's result
 			// is what ends up cached.
-			lock (GenerationTasks)
+			spinlocker.Enter();
+			try
 			{
-				if (GenerationTasks.ContainsKey(Key))
-					return;
-
-				spinlocker.Enter();
-				try
+				lock (GenerationTasks)
 				{
-					if (AllowNull && Key == null)
+					if (GenerationTasks.ContainsKey(Key))
 						return;
-
-					if (cache.ContainsKey(Key))
-						cache[Key] = value;
-					else
-						cache.Add(Key, value);
-					return;
 				}
-				finally { spinlocker.Exit(); }
+
+				if (AllowNull && Key == null)
+					return;
+
+				if (cache.ContainsKey(Key))
+					cache[Key] = value;
+				else
+					cache.Add(Key, value);
+				lock (cached_Key)
+				{
+					if (Key == cached_Key.Target)
+						cached_Value = value;
+				}
+				return;
 			}
+			finally { spinlocker.Exit(); }
 		}
 	}
 
