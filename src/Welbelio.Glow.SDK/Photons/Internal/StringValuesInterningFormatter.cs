@@ -36,6 +36,11 @@ public sealed partial class StringValuesInterningFormatter : IMessagePackFormatt
         }
 
         var count = reader.ReadInt32();
+        if (count < 0 || count > reader.Sequence.Length - reader.Consumed)
+        {
+            throw new MessagePackSerializationException("Invalid StringValues entry count.");
+        }
+
         if (count == 1)
         {
             return new StringValues(ReadEntry(ref reader, options));

@@ -51,6 +51,11 @@ namespace MessagePack.Formatters
             else
             {
                 int length = reader.ReadInt32();
+                if (length < 0 || length > reader.Sequence.Length - reader.Consumed)
+                {
+                    throw new MessagePackSerializationException("Invalid StringValues entry count.");
+                }
+
                 if (length == 1)
                 {
                     var result0 = reader.ReadString();
@@ -100,6 +105,11 @@ namespace MessagePack.Formatters
             else
             {
                 int length = reader.ReadInt32();
+                if (length < 0 || length > reader.Sequence.Length - reader.Consumed)
+                {
+                    throw new MessagePackSerializationException("Invalid StringValues entry count.");
+                }
+
                 if (length == 1)
                 {
                     return new Microsoft.Extensions.Primitives.StringValues(ReadEntry(ref reader, options));
