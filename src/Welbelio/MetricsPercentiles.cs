@@ -402,6 +402,9 @@ namespace Welbelio
 			if (count == 0)
 				return r;
 
+			r.P0 = p0min ? float.PositiveInfinity : float.NegativeInfinity;
+			r.P100 = float.NegativeInfinity;
+
 			var cvt = count > 0 ? 1.0 / count : 0.0;
 			double p50 = 0, p75 = 0, p95 = 0;
 			
@@ -484,6 +487,9 @@ namespace Welbelio
 			var count = source.Count();
 			if (count == 0)
 				return r;
+
+			if (p0min)
+				r.P0 = uint.MaxValue;
 
 			var cvt = count > 0 ? 1.0 / count : 0.0;
 			double p50 = 0, p75 = 0, p95 = 0;
