@@ -41,7 +41,7 @@ public struct NonRecursiveSpinLock
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Exit()
     {
-        // Plain store; valid only when called by the thread that owns the lock.
-        locked = 0;
+        // Release store; valid only when called by the thread that owns the lock.
+        Volatile.Write(ref locked, 0);
     }
 }
