@@ -48,7 +48,7 @@ public sealed class SimpleBufferRecycler : StrongObjectRecycler<byte[]>
 	[MethodImpl(MethodImplOptions.AggressiveInlining)]
 	public override bool TryGetRawObject(out byte[] obj)
 	{
-		if (_threadstatic != null)
+		if (_threadstatic != null && _threadstatic.Length == BufferSize)
 		{
 			obj = _threadstatic;
 			_threadstatic = null;
