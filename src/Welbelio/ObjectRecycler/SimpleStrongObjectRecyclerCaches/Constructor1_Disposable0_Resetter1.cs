@@ -17,10 +17,11 @@ public sealed class Constructor1_Disposable0_Resetter1<T> : StrongObjectRecycler
 	private readonly int MaxThreadLocalItems;
 
 	/// <summary>
-	/// Static per closed generic type, so instances with different factories or resetters for the
-	/// same T share this slot on a thread.
+	/// Static per closed generic type, so instances for the same T share this slot on a thread;
+	/// only the instance recorded in _threadstaticOwner takes from it.
 	/// </summary>
 	[ThreadStatic] private static T _threadstatic;
+	[ThreadStatic] private static object _threadstaticOwner;
 
 	private readonly ThreadLocal<Stack<T>> _threadlocal = new(() => new Stack<T>(2));
 
@@ -49,7 +50,7 @@ public sealed class Constructor1_Disposable0_Resetter1<T> : StrongObjectRecycler
 	[MethodImpl(MethodImplOptions.AggressiveInlining)]
 	public override bool TryGetRawObject(out T?  obj)
 	{
-		if (_threadstatic != null)																		// 0
+		if (_threadstatic != null && ReferenceEquals(_threadstaticOwner, this))							// 0
 		{
 			obj = _threadstatic;
 			_threadstatic = null;
@@ -78,6 +79,7 @@ public sealed class Constructor1_Disposable0_Resetter1<T> : StrongObjectRecycler
 		if (_threadstatic == null)																		// 0 
 		{
 			_threadstatic = obj;
+			_threadstaticOwner = this;
 			return true;
 		}
 		var threadstack = _threadlocal.Value;
