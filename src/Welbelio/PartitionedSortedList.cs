@@ -155,8 +155,10 @@ public sealed class PartitionedSortedList<T> : IComparerEx<KeyValuePair<float, T
 
 	protected void _Add(IEnumerable<KeyValuePair<float, T>> source)
 	{
-		// The source is enumerated several times, so it must be re-enumerable. Min() throws on an
-		// empty sequence.
+		// The source is enumerated several times, so it must be re-enumerable. An empty sequence
+		// adds nothing.
+		if (!source.Any()) return;
+
 		float min_key = source.Select(entry => entry.Key).Min();
 		float max_key = source.Select(entry => entry.Key).Max();
 
