@@ -149,7 +149,7 @@ namespace Welbelio.Tools
 						// written only after Compile returns, so a failed build leaves nothing
 						// cached and the next call repeats the lookup.
 						var func2 = func = Expression
-							.Lambda<Func<TArg1, object>>(Expression.New(ctor!, p), i)
+							.Lambda<Func<TArg1, object>>(Expression.Convert(Expression.New(ctor!, p), typeof(object)), i)
 							.Compile();
 
 						_cache[type] = func2;
@@ -195,7 +195,7 @@ namespace Welbelio.Tools
 						// Cache write and return value share one assignment, so the caller gets
 						// the same delegate that was stored.
 						_cache[type] = func = Expression
-							.Lambda<Func<TArg1, TArg2, object>>(Expression.New(ctor!, p), i)
+							.Lambda<Func<TArg1, TArg2, object>>(Expression.Convert(Expression.New(ctor!, p), typeof(object)), i)
 							.Compile();
 					}
 				return func;
@@ -231,7 +231,7 @@ namespace Welbelio.Tools
 							.ToArray();
 
 						_cache[type] = func = Expression
-							.Lambda<Func<TArg1, TArg2, TArg3, object>>(Expression.New(ctor!, p), i)
+							.Lambda<Func<TArg1, TArg2, TArg3, object>>(Expression.Convert(Expression.New(ctor!, p), typeof(object)), i)
 							.Compile();
 					}
 				return func;
@@ -268,7 +268,7 @@ namespace Welbelio.Tools
 							.ToArray();
 
 						_cache[type] = func = Expression
-							.Lambda<Func<TArg1, TArg2, TArg3, TArg4, object>>(Expression.New(ctor!, p), i)
+							.Lambda<Func<TArg1, TArg2, TArg3, TArg4, object>>(Expression.Convert(Expression.New(ctor!, p), typeof(object)), i)
 							.Compile();
 					}
 				return func;
@@ -304,7 +304,7 @@ namespace Welbelio.Tools
 							.ToArray();
 
 						_cache[type] = func = Expression
-							.Lambda<Func<TArg1, TArg2, TArg3, TArg4, TArg5, object>>(Expression.New(ctor!, p), i)
+							.Lambda<Func<TArg1, TArg2, TArg3, TArg4, TArg5, object>>(Expression.Convert(Expression.New(ctor!, p), typeof(object)), i)
 							.Compile();
 					}
 				return func;
@@ -340,7 +340,7 @@ namespace Welbelio.Tools
 							.ToArray();
 
 						_cache[type] = func = Expression
-							.Lambda<Func<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, object>>(Expression.New(ctor!, p), i)
+							.Lambda<Func<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, object>>(Expression.Convert(Expression.New(ctor!, p), typeof(object)), i)
 							.Compile();
 					}
 				return func;
@@ -378,7 +378,7 @@ namespace Welbelio.Tools
 							.ToArray();
 
 						_cache[type] = func = Expression
-							.Lambda<Func<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, object>>(Expression.New(ctor!, p), i)
+							.Lambda<Func<TArg1, TArg2, TArg3, TArg4, TArg5, TArg6, TArg7, object>>(Expression.Convert(Expression.New(ctor!, p), typeof(object)), i)
 							.Compile();
 					}
 				return func;
