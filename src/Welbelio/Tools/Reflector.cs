@@ -138,12 +138,13 @@ public static class Reflector
     sealed class MethodInfoComparer : IEqualityComparer<MethodInfo>
     {
         /// <summary>
-        /// Only declaring type and name are compared, so overloads declared in the same type count
-        /// as one method in the sets built with this comparer.
+        /// Declaring type, name and parameter types are compared, so overloads declared in the same
+        /// type stay distinct in the sets built with this comparer.
         /// </summary>
         public bool Equals(MethodInfo? x, MethodInfo? y)
         {
-            return (x!.DeclaringType == y!.DeclaringType) && (x!.Name == y!.Name);
+            return (x!.DeclaringType == y!.DeclaringType) && (x!.Name == y!.Name)
+                && x.GetParameters().Select(p => p.ParameterType).SequenceEqual(y.GetParameters().Select(p => p.ParameterType));
         }
 
         public int GetHashCode(MethodInfo obj)
@@ -312,7 +313,7 @@ public static class Reflector
         // classes.
         while (tc != typeof(object) && tc != null)
         {
-            propertyInfos = tc.GetProperties(bindingFlags);
+            propertyInfos = tc.GetProperties(bindingFlags).Where(p => { var ps = p.GetIndexParameters(); return ps is null || ps.Length == 0; }).ToArray();
 
             basePropertyInfos.UnionWith(propertyInfos);
 
@@ -342,7 +343,7 @@ public static class Reflector
         var MethodInfoComparer = new MethodInfoComparer();
         HashSet<MethodInfo> baseMethodInfos = new(methodInfos, MethodInfoComparer);
 
-        // Same walk for methods; overloads from one declaring type merge under the comparer.
+        // Same walk for methods; overloads from one declaring type stay distinct under the comparer.
         while (tc != typeof(object) && tc != null)
         {
             methodInfos = tc.GetMethods(bindingFlags);
