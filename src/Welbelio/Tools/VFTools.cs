@@ -202,7 +202,20 @@ public static class VFTools
     {
         // Also true when both types are the same, or when generic is an interface or base that
         // toCheck implements or derives from.
-        return generic.IsAssignableFrom(toCheck);
+        if (generic.IsAssignableFrom(toCheck))
+        {
+            return true;
+        }
+
+        for (var t = toCheck; t is not null; t = t.BaseType)
+        {
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == generic)
+            {
+                return true;
+            }
+        }
+
+        return toCheck.GetInterfaces().Any(i => i.IsGenericType && i.GetGenericTypeDefinition() == generic);
     }
 
     /// <summary>
@@ -325,15 +338,7 @@ public static class VFTools
 
             try
             {
-                // Closing stdin gives the child end-of-input, which a program reading to the end
-                // needs before it exits.
-                if (inputStream is not null)
-                {
-                    await inputStream.CopyToAsync(p.StandardInput.BaseStream);
-
-                    p.StandardInput.Flush();
-                    p.StandardInput.Close();
-                }
+                Task<string>? errTask = ignoreOutputStream ? null : p.StandardError.ReadToEndAsync();
 
                 var outputSB = new System.Text.StringBuilder();
 
@@ -364,6 +369,16 @@ public static class VFTools
                 if (!ignoreOutputStream)
                 {
                     outTask = Task.Run(outputTask);
+                }
+
+                // Closing stdin gives the child end-of-input, which a program reading to the end
+                // needs before it exits.
+                if (inputStream is not null)
+                {
+                    await inputStream.CopyToAsync(p.StandardInput.BaseStream);
+
+                    p.StandardInput.Flush();
+                    p.StandardInput.Close();
                 }
 
                 await Task.Delay(150);
@@ -402,9 +417,9 @@ public static class VFTools
 
                 // Stderr is read only when stdout produced no text, so a failing command that
                 // printed to stdout returns that text and not its errors.
-                txt ??= (await p.StandardError.ReadToEndAsync())?.Trim()?.Trim(['\r', '\n'])?.Trim();
+                txt ??= errTask is null ? null : (await errTask)?.Trim()?.Trim(['\r', '\n'])?.Trim();
 
-                return (exitCode, txt!);
+                return (exitCode, txt ?? string.Empty);
             }
             catch (Exception exc)
             {
