@@ -195,7 +195,7 @@ namespace Welbelio
                         TKey r = null;
                         (k as WeakReferenceEx<TKey>).TryGetTarget(out r);
                         return r;
-                    }).WhereNotNull();
+                    }).WhereNotNull().ToList();
                 }
                 finally
                 {
@@ -211,7 +211,7 @@ namespace Welbelio
                 fastlocker.Enter();
                 try
                 {
-                    return dictionary?.Values;
+                    return dictionary?.Values.ToList();
                 }
                 finally
                 {
