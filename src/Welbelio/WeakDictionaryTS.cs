@@ -48,7 +48,6 @@ namespace Welbelio
                         // Dead entries are gathered first and removed afterwards, because the
                         // dictionary cannot be modified while it is being enumerated.
                         List<KeyValuePair<WeakReferenceEx<TKey>, TValue>> KeysToBeRemoved = null;
-                        if (DisposeOrphanedValues || CleanupCallback != null)
                         {
                             foreach (var kvp in InternalObject)
                             {
