@@ -59,13 +59,13 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                 var column11 = table.Column<int>(type: "int", nullable: false);
 
                 var column12 = table.Column<string>(
-                    type: "TEXT",
+                    type: "longtext",
                     maxLength: 262144,
                     nullable: true)
                     .Annotation("MySql:CharSet", "utf8mb4");
 
                 var column13 = table.Column<string>(
-                    type: "TEXT",
+                    type: "longtext",
                     maxLength: 262144,
                     nullable: true)
                     .Annotation("MySql:CharSet", "utf8mb4");
