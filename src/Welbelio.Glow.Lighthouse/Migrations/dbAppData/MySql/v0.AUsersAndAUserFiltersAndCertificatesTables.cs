@@ -89,9 +89,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                     CertificateStatusMessage = table.Column<string>(type: "TEXT", maxLength: 1024, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     CertificateVersion = table.Column<int>(type: "int", nullable: false),
-                    PEMCertificate = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                    PEMCertificate = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    PEMCertificateChain = table.Column<string>(type: "TEXT", maxLength: 262144, nullable: true)
+                    PEMCertificateChain = table.Column<string>(type: "longtext", maxLength: 262144, nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
                     PEMCertificatePrivateKey = table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true),
                     PEMFullChain = table.Column<byte[]>(type: "longblob", maxLength: 16777216, nullable: true),
