@@ -1,0 +1,48 @@
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.Primitives;
+using Welbelio.Glow.SDK.Firefly;
+using Welbelio.Glow.SDK.HologramDescriptors.Firefly;
+using Xunit;
+
+namespace Firefly.Tests;
+
+/// <summary>Pieces of the service host (internal types, reached as the host builds them) on plain input.</summary>
+public class FireflySrvHostTests
+{
+    static readonly System.Reflection.Assembly SrvHost = typeof(Welbelio.Glow.SDK.Firefly.SrvHost.DotNet.MiddlewareChain).Assembly;
+
+    [Fact]
+    public void Hologram_configuration_lists_the_children_of_a_nested_section()
+    {
+        var descriptor = new ServiceDescriptor
+        {
+            Configurations = new()
+            {
+                ["Smtp"] = new ConfigEntry
+                {
+                    MemberName = "Smtp",
+                    Members = new() { ["Host"] = new ConfigEntry { MemberName = "Host", IsDirectValue = true, Value = "mail.example" } },
+                },
+            },
+        };
+        var source = (IConfigurationSource)Activator.CreateInstance(SrvHost.GetType("Welbelio.Glow.SDK.Firefly.SrvHost.DotNet.HologramConfigurationSource", true)!, descriptor)!;
+        var config = new ConfigurationBuilder().Add(source).Build();
+
+        var child = Assert.Single(config.GetSection("Smtp").GetChildren());
+        Assert.Equal("Host", child.Key);
+        Assert.Equal("mail.example", child.Value);
+    }
+
+    [Fact]
+    public void Dictionary_binder_keeps_the_last_value_of_a_repeated_key()
+    {
+        var int32Binder = Activator.CreateInstance(SrvHost.GetType("Welbelio.Glow.SDK.Firefly.SrvHost.DotNet.ModelBinders.PrimitiveBinders.Int32Binder", true)!)!;
+        var binder = (IModelBinder)Activator.CreateInstance(SrvHost.GetType("Welbelio.Glow.SDK.Firefly.SrvHost.DotNet.ModelBinders.DictionaryBinder`1", true)!.MakeGenericType(typeof(int)), int32Binder)!;
+
+        object result = null!;
+        Assert.True(binder.TryGetModelFromString(null!, null!, new StringValues(["a", "1", "b", "2", "a", "3"]), ref result));
+        var dict = Assert.IsType<Dictionary<string, int>>(result);
+        Assert.Equal(3, dict["a"]);
+        Assert.Equal(2, dict["b"]);
+    }
+}
