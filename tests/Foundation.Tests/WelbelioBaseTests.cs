@@ -1,0 +1,55 @@
+using Welbelio;
+using Welbelio.ObjectRecycler.SimpleStrongObjectRecyclerCaches;
+using Welbelio.Tools;
+using Xunit;
+
+namespace Foundation.Tests;
+
+public class WelbelioBaseTests
+{
+    [Fact]
+    public void Merged_percentiles_keep_the_smallest_P0()
+    {
+        var merged = new[] { new MetricsPercentiles1<uint>(5, 6, 7, 8, 9), new MetricsPercentiles1<uint>(3, 4, 5, 6, 7) }.Merge();
+
+        Assert.Equal(3u, merged.P0);
+        Assert.Equal(9u, merged.P100);
+    }
+
+    [Fact]
+    public void LazyCacheWeak_get_after_set_returns_the_set_value()
+    {
+        var cache = new LazyCacheWeak<string, string>(GenerationFunction: (_, _) => "generated");
+        Assert.Equal("generated", cache["key"]);
+
+        cache["key"] = "set";
+
+        Assert.Equal("set", cache["key"]);
+    }
+
+    sealed class PooledItem { public int Size; }
+
+    [Fact]
+    public void Recycler_does_not_hand_out_objects_of_another_pool()
+    {
+        var small = new Constructor1_Disposable0_Resetter1<PooledItem>(() => new PooledItem { Size = 1 }, _ => { });
+        var large = new Constructor1_Disposable0_Resetter1<PooledItem>(() => new PooledItem { Size = 2 }, _ => { });
+
+        small.Recycle(small.GetRawObject());
+
+        Assert.Equal(2, large.GetRawObject().Size);
+    }
+
+    [Fact]
+    public async Task RunShellCommandAsync_returns_when_the_command_writes_much_to_stderr()
+    {
+        if (OperatingSystem.IsWindows())
+            return;
+
+        var (exitCode, output) = await VFTools.RunShellCommandAsync("sh", "-c \"yes error | head -n 50000 >&2; exit 3\"")
+            .WaitAsync(TimeSpan.FromSeconds(30));
+
+        Assert.Equal(3, exitCode);
+        Assert.StartsWith("error", output);
+    }
+}
