@@ -1244,8 +1244,8 @@ internal static class ActivationRuleEvaluator {
         evaluator.RegisterFunction("metric.reqs.count.external", func_metric_reqs_count_external);
         evaluator.RegisterFunction("metric.rsps.statuscode.other", func_metric_rsps_statuscode_other);
         evaluator.RegisterFunction("metric.rsps.statuscode.2xx", func_metric_rsps_statuscode_2xx);
-        evaluator.RegisterFunction("metric.rsps.statuscode.4", func_metric_rsps_statuscode_4xx);
-        evaluator.RegisterFunction("metric.rsps.statuscode.5", func_metric_rsps_statuscode_5xx);
+        evaluator.RegisterFunction("metric.rsps.statuscode.4xx", "metric.rsps.statuscode.4", func_metric_rsps_statuscode_4xx);
+        evaluator.RegisterFunction("metric.rsps.statuscode.5xx", "metric.rsps.statuscode.5", func_metric_rsps_statuscode_5xx);
         evaluator.RegisterFunction("metric.connections", func_metric_connections);
         evaluator.RegisterFunction("metric.connections.pushhub", func_metric_connections_pushhub);
         evaluator.RegisterFunction("metric.reqs.duration", func_metric_reqs_duration);

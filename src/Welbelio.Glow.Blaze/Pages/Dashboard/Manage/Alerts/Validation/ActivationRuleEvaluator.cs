@@ -1736,11 +1736,10 @@ internal static class ActivationRuleEvaluator
         evaluator.RegisterFunction("metric.reqs.count.external", func_metric_reqs_count_external);
         evaluator.RegisterFunction("metric.rsps.statuscode.other", func_metric_rsps_statuscode_other);
         evaluator.RegisterFunction("metric.rsps.statuscode.2xx", func_metric_rsps_statuscode_2xx);
-        // The names registered for the 4xx and 5xx readers are "metric.rsps.statuscode.4" and
-        // "metric.rsps.statuscode.5", while the tokens those routines return carry names ending in
-        // "4xx" and "5xx". Rule text has to use the registered names.
-        evaluator.RegisterFunction("metric.rsps.statuscode.4", func_metric_rsps_statuscode_4xx);
-        evaluator.RegisterFunction("metric.rsps.statuscode.5", func_metric_rsps_statuscode_5xx);
+        // The 4xx and 5xx readers also answer to the short names "metric.rsps.statuscode.4" and
+        // "metric.rsps.statuscode.5".
+        evaluator.RegisterFunction("metric.rsps.statuscode.4xx", "metric.rsps.statuscode.4", func_metric_rsps_statuscode_4xx);
+        evaluator.RegisterFunction("metric.rsps.statuscode.5xx", "metric.rsps.statuscode.5", func_metric_rsps_statuscode_5xx);
         evaluator.RegisterFunction("metric.connections", func_metric_connections);
         evaluator.RegisterFunction("metric.connections.pushhub", func_metric_connections_pushhub);
         evaluator.RegisterFunction("metric.reqs.duration", func_metric_reqs_duration);
