@@ -415,8 +415,6 @@ namespace Welbelio.Glow.SDK.Firefly.SrvHost.DotNet
             moduleInfo.Endpoints.Freeze();
             moduleInfo.Actions_Exposed.Freeze();
             moduleInfo.Actions_Interop.Freeze();
-            // set catcher
-            if (moduleInfo.Catcher == null) moduleInfo.Actions_Exposed.TryGetValue("catchother", out moduleInfo.Catcher);
 
             if (apiTypes != null && apiTypes.Count > 0 && moduleInfo.Actions_Interop.Count > 0) {
                 foreach (var interopApiType in apiTypes) {

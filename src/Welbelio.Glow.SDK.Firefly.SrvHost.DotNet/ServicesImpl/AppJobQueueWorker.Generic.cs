@@ -196,16 +196,9 @@ internal sealed class AppJobQueueWorker<T> : AppJobQueueWorker
                 RateLimitLease? LocalRateLimiterLease = null;
                 if (RateLimiter != null)
                 {
-                    // AcquireAsync waits until a permit is granted, so the job runs within the
-                    // rate limit; a limiter without a queue refuses at once, so it is asked again.
+                    // The job runs only once a permit is granted, so it stays within the rate limit.
                     // The lease is held until the result is submitted, then disposed in the finally.
-                    LocalRateLimiterLease = await RateLimiter.AcquireAsync(1, cancellationToken);
-                    while (!LocalRateLimiterLease.IsAcquired)
-                    {
-                        LocalRateLimiterLease.Dispose();
-                        await Task.Delay(100, cancellationToken);
-                        LocalRateLimiterLease = await RateLimiter.AcquireAsync(1, cancellationToken);
-                    }
+                    LocalRateLimiterLease = await AcquireGrantedLeaseAsync(RateLimiter, cancellationToken);
                 }
                 try
                 {

@@ -407,20 +407,10 @@ internal sealed class AppStateMachineBucketWorker<T> : AppStateMachineBucketWork
 
                 IDisposable? rateLimitLease = null;
 
-                // AcquireAsync waits until a permit is granted (a limiter without a queue is asked
-                // again), so the job runs within the rate limit. The lease is kept and disposed
-                // after the submit.
+                // The step runs only once a permit is granted, so it stays within the rate limit.
+                // The lease is kept and disposed after the submit.
                 if (RateLimiter != null)
-                {
-                    var lease = await RateLimiter.AcquireAsync(1, cancellationToken);
-                    while (!lease.IsAcquired)
-                    {
-                        lease.Dispose();
-                        await Task.Delay(100, cancellationToken);
-                        lease = await RateLimiter.AcquireAsync(1, cancellationToken);
-                    }
-                    rateLimitLease = lease;
-                }
+                    rateLimitLease = await AppJobQueueWorker.AcquireGrantedLeaseAsync(RateLimiter, cancellationToken);
 
                 byte[]? resultData = null;
                 Exception? fault = null;
