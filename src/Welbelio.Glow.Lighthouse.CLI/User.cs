@@ -131,15 +131,12 @@ namespace Welbelio.Glow.Lighthouse.CLI.CommandHandlers
             {
                 Console.Write("Select authentication mode : ");
                 string? auth_mode_line = Registry.ReadLine();
-                if (auth_mode_line == null)
-                {
-                    Console.WriteLine("*** ERROR : No mode specified!");
-                    return;
-                }
-                string? auth_mode = auth_mode_line.TrimOrNull();
+                string? auth_mode = auth_mode_line?.TrimOrNull();
                 if (auth_mode == null)
                 {
                     Console.WriteLine("*** ERROR : No mode specified!");
+                    if (auth_mode_line == null)
+                        return;
                     continue;
                 }
                 else if (!auth_mode.IsInteger())
