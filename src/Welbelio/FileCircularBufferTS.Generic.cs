@@ -54,7 +54,7 @@ namespace Welbelio {
 				} catch { }
 			}
 
-			try {
+			{
 				this.fn = fn;
 				// A buffer size of 1 with WriteThrough sends each record write straight to the
 				// file.
@@ -65,7 +65,7 @@ namespace Welbelio {
 					stream.Position = fileOffset + _structSize * capacity;
 				}
 				this.fs = stream;
-			}catch { throw; }
+			}
 
 			_start = 0;
 			_end = _size == capacity ? 0 : _size;

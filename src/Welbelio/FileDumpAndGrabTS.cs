@@ -48,7 +48,7 @@ namespace Welbelio {
 				} catch { }
 			}
 
-			try {
+			{
 				this.fn = fn;
 				var stream = fs ?? new FileStream(fn!, FileMode.Create, FileAccess.ReadWrite, FileShare.None, 1, FileOptions.WriteThrough | FileOptions.SequentialScan);
 				lock (stream) {
@@ -56,7 +56,6 @@ namespace Welbelio {
 				}
 				this.fs = stream;
 			}
-			catch { throw; }
 
 			_size = 0;
 		}

@@ -523,7 +523,7 @@ namespace Welbelio.SPChannel.Channels
                                 if (resp_stream != null && !resp_stream.CanSeek)
                                     throw;
 
-                                if (resp_stream != null && resp_stream.CanSeek)
+                                if (resp_stream != null)
                                     resp_stream.Position = resp_stream_org_pos;
                                 
                                 await Task.Delay(2000).ConfigureAwait(false);
