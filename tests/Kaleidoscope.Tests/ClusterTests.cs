@@ -34,6 +34,7 @@ public sealed class ClusterTests(BrokerFixture broker, ITestOutputHelper output)
     /// </summary>
     private async Task WithSecondNode(Func<System.Collections.Concurrent.ConcurrentQueue<string>, Task> body)
     {
+        using var portLock = await Glow.Tests.PortLock.AcquireAsync(TimeSpan.FromMinutes(15)); // 15010 is also Reactor's and the Secondary test's Kaleidoscope
         if (!PortFree(Program.DefaultPort) || !PortFree(Program.DefaultClusterPort))
         {
             output.WriteLine($"ports {Program.DefaultPort}/{Program.DefaultClusterPort} are taken; the second node cannot start, nothing checked");
