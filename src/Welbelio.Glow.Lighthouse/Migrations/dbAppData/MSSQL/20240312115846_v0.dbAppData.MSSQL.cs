@@ -66,41 +66,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         /// <inheritdoc />
         private void Up_f20240312115846_v0_dbAppData_MSSQL(MigrationBuilder migrationBuilder)
         {
-            // CreatedOn and ModifiedOn are bigint, with the time zone and its offset kept in
-            // separate int columns. Only the two UID columns may be null, so a row needs host,
-            // port, app and device values even when no user is known.
-            migrationBuilder.CreateTable(
-                name: "AppData",
-                columns: table => new
-                    {
-                        ID = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
-                        CreatedOn = table.Column<long>(type: "bigint", nullable: false),
-                        CreatedOnTimezone = table.Column<int>(type: "int", nullable: false),
-                        CreatedOn_TZOffset = table.Column<int>(type: "int", nullable: false),
-                        CreatedBy_UID = table.Column<int>(type: "int", nullable: true),
-                        CreatedBy_HostAddress = table.Column<string>(type: "nvarchar(max)", maxLength: 4096, nullable: false),
-                        CreatedBy_HostPort = table.Column<long>(type: "bigint", nullable: false),
-                        CreatedBy_XKAppId = table.Column<string>(type: "nvarchar(32)", maxLength: 32, nullable: false),
-                        CreatedBy_XKDeviceId = table.Column<string>(type: "nvarchar(32)", maxLength: 32, nullable: false),
-                        ModifiedOn = table.Column<long>(type: "bigint", nullable: false),
-                        ModifiedOnTimezone = table.Column<int>(type: "int", nullable: false),
-                        ModifiedOn_TZOffset = table.Column<int>(type: "int", nullable: false),
-                        ModifiedBy_UID = table.Column<int>(type: "int", nullable: true),
-                        ModifiedBy_HostAddress = table.Column<string>(type: "nvarchar(max)", maxLength: 4096, nullable: false),
-                        ModifiedBy_HostPort = table.Column<long>(type: "bigint", nullable: false),
-                        ModifiedBy_XKAppId = table.Column<string>(type: "nvarchar(32)", maxLength: 32, nullable: false),
-                        ModifiedBy_XKDeviceId = table.Column<string>(type: "nvarchar(32)", maxLength: 32, nullable: false)
-                    },
-                constraints: table =>
-                {
-                    // ID has no identity annotation, so each Guid must be supplied by whoever
-                    // inserts the row.
-                    table.PrimaryKey("PK_AppData", x => x.ID);
-                },
-                comment: "App Data Table");
-
-            // Created after the first AppData table because its foreign key points at AppData.ID,
-            // and that table has to exist first.
+            // Created before AppData because AppData's foreign key points at AppData_XKEntities.ID;
+            // its own key to AppData.ID is added once AppData exists, at the end.
             migrationBuilder.CreateTable(
                 name: "AppData_XKEntities",
                 columns: table => new
@@ -122,14 +89,6 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 {
                     // IsDefault and IsBaseMap are non-null bits, so every row must set both flags.
                     table.PrimaryKey("PK_AppData_XKEntities", x => x.ID);
-                    // pluginAppDataRecordId is nullable, so an entity row may belong to no record.
-                    // No onDelete is given, so SQL Server uses no action, and deleting an AppData
-                    // row fails while entity rows still point at it.
-                    table.ForeignKey(
-                        name: "FK_AppData_XKEntities_AppData_pluginAppDataRecordId",
-                        column: x => x.pluginAppDataRecordId,
-                        principalTable: "AppData",
-                        principalColumn: "ID");
                 });
 
             // This definition references AppData_XKEntities, so it can only follow that table.
@@ -176,7 +135,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                         column: x => x.XKEntity_ID,
                         principalTable: "AppData_XKEntities",
                         principalColumn: "ID");
-                });
+                },
+                comment: "App Data Table");
 
             // Restore entries have no foreign keys, so the record ids they hold are not checked
             // against AppData. Rows remain after the records they name are deleted.
@@ -209,6 +169,16 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 name: "IX_AppData_XKEntities_pluginAppDataRecordId",
                 table: "AppData_XKEntities",
                 column: "pluginAppDataRecordId");
+
+            // pluginAppDataRecordId is nullable, so an entity row may belong to no record.
+            // No onDelete is given, so SQL Server uses no action, and deleting an AppData
+            // row fails while entity rows still point at it.
+            migrationBuilder.AddForeignKey(
+                name: "FK_AppData_XKEntities_AppData_pluginAppDataRecordId",
+                table: "AppData_XKEntities",
+                column: "pluginAppDataRecordId",
+                principalTable: "AppData",
+                principalColumn: "ID");
         }
 
         /// <inheritdoc />
