@@ -34,8 +34,8 @@ public partial class InitialSchema : Migration {
 		migrationBuilder.CreateTable(
 				name: "AppFSMBucketTags47",
 				columns: table => new {
-					Id = table.Column<Guid>(type: "uuid", nullable: false),
-					BucketId = table.Column<Guid>(type: "uuid", nullable: false),
+					Id = table.Column<long>(type: "bigint", nullable: false),
+					BucketId = table.Column<long>(type: "bigint", nullable: false),
 					Tag = table.Column<string>(type: "character varying(16384)", maxLength: 16384, nullable: true)
 				},
 				constraints: table => {
