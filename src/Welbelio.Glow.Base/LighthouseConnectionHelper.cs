@@ -33,9 +33,8 @@ namespace Welbelio.Glow.Base
             try
             {
                 await Task.Delay(0).ConfigureAwait(false);
-                // A server key is required when the link checks it (RSA_AES), except for loopback
-                // hosts or the "root" user.
-                if (ServerPublicKey == null && secModes.HasFlag(SecurityModes.RSA_AES) == true && !((hostname == "127.0.0.1") || (hostname == "localhost")) && Username != "root")
+                // A server key is required when the link checks it (RSA_AES), except for loopback hosts.
+                if (ServerPublicKey == null && secModes.HasFlag(SecurityModes.RSA_AES) == true && !((hostname == "127.0.0.1") || (hostname == "localhost")))
                 {
                     throw new Exception("No public key for server found in connection profile");
                 }
