@@ -250,6 +250,7 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
 	{
 		try
 		{
+			await CheckPermission(Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.ManagementPermissions.Edit);
 			long _qSpaceId = qSpaceId;
 			var fiberMsgHandler = Registry.SystemFiberMQ;
 
