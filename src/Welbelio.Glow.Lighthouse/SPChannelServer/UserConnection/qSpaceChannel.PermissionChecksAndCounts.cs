@@ -112,8 +112,8 @@ internal sealed partial class qSpaceChannel : CustomAsyncChannel
     /// </summary>
     private ValueTask<List<QuantumSpaceRole>> getRoles(long userId)
     {   
-        // The cached result is keyed on userId XOR qSpaceId rather than on the two ids separately.
-        return Registry.DB_Master.ExecuteQueryCachedAsync((userId ^ qSpaceId), TimespanEx.Seconds_3, async (db) =>
+        // The cached result is keyed on the pair of userId and qSpaceId.
+        return Registry.DB_Master.ExecuteQueryCachedAsync((userId, qSpaceId), TimespanEx.Seconds_3, async (db) =>
         {
             return await db.QuantumSpaceUserRoles.Where(r => r.Role.QuantumSpaceId == qSpaceId && r.UserId == userId).Select(r => r.Role).AsNoTracking().ToListAsync();
         });
