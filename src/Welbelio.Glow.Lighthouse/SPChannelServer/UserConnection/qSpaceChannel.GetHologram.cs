@@ -130,6 +130,8 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
         {
             try
             {
+                await CheckPermission(LogsPermissions.View);
+
                 using dbMasterSchemaContext db = Registry.DB_Master.GetDB();
                 long _qSpaceId = this.qSpaceId;
 
