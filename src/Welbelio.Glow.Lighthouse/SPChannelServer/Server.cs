@@ -263,7 +263,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer
                 if (!String.IsNullOrWhiteSpace(req.PasswordHash)) // password authentication
                 {
                     isPasswordAuth = true;
-                    if ((user.PasswordHash == null) || Cryptography.Hashing.ComputeSha512(req.PasswordHash) != user.PasswordHash)
+                    if ((user.PasswordHash == null) || !System.Security.Cryptography.CryptographicOperations.FixedTimeEquals(Encoding.UTF8.GetBytes(Cryptography.Hashing.ComputeSha512(req.PasswordHash)), Encoding.UTF8.GetBytes(user.PasswordHash)))
                     {
                         var reason = RegisterFailedLoginAttempt("Incorrect password.", user);
                         await Channel.SendResponseAsync(req, new SPChannelMessages.Login.Response() { IsSuccess = false, Message = reason }).ConfigureAwait(false); await Task.Delay(250); throw new NegotiationFailedException(reason);

@@ -61,7 +61,7 @@ namespace Welbelio.Glow.Lighthouse.WebUI.Services
                 return ("Username is not allowed to login.", null!, null!);
             }
 
-            if (hashedPassword.ComputeSha512(0) != user.PasswordHash)
+            if (user.PasswordHash == null || !System.Security.Cryptography.CryptographicOperations.FixedTimeEquals(System.Text.Encoding.UTF8.GetBytes(hashedPassword.ComputeSha512(0)), System.Text.Encoding.UTF8.GetBytes(user.PasswordHash)))
             {
                 lock (failedLoggins)
                 {
