@@ -6,9 +6,11 @@ using Microsoft.EntityFrameworkCore;
 using Welbelio;
 using Welbelio.Glow.API.Internal;
 using Welbelio.Glow.API.Internal.Lighthouse;
+using Welbelio.Glow.Base;
 using Welbelio.Glow.Lighthouse;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
+using Welbelio.SPChannel.Transport.Sockets;
 using Xunit;
 using EnableDisable = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.EnableDisable;
 using Create = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserManagement.Create;
@@ -16,6 +18,8 @@ using ListRoles = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.UserMa
 using OpenChannel = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.OpenChannel;
 using GetSpaceInfo = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.GetSpaceInfo;
 using qSpaceManagement = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement;
+using Manage = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage;
+using AutoCompleteSuggestions = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Logs.AutoCompleteSuggestions;
 
 namespace Lighthouse.Tests;
 
@@ -114,6 +118,86 @@ public sealed class ChannelTests(LighthouseFixture fx)
         Assert.StartsWith("Access Denied", error.Value);
     }
 
+    /// <summary>qSpaceChannel's GetDomainBindings, as the other management requests, needs the Management Edit right.</summary>
+    [Fact]
+    public async Task QuantumSpaceChannel_DomainBindings_AreDeniedToMemberWithoutManagementRight()
+    {
+        await using var admin = await fx.LoginAsAdminAsync();
+        var spaceId = await NewSpaceAsync(admin);
+        var (username, _) = await NewSpaceMemberAsync(admin, spaceId, new Manage.Roles.Add.Request());
+        await using var user = await fx.LoginOrFailAsync(username, Password);
+        await using var channel = await OpenQuantumSpaceChannelAsync(user, spaceId);
+        var rsp = await channel!.SendRequestAsync<Manage.GetDomainBindings.Response>(new Manage.GetDomainBindings.Request()).AsTask().WaitAsync(TimeSpan.FromSeconds(30));
+        Assert.False(rsp.IsSuccess);
+        Assert.True(rsp.IsPermissionDenied);
+    }
+
+    /// <summary>qSpaceChannel's log AutoCompleteSuggestions, as the other log reads, needs the Logs View right.</summary>
+    [Fact]
+    public async Task QuantumSpaceChannel_LogSuggestions_AreDeniedToMemberWithoutLogsRight()
+    {
+        await using var admin = await fx.LoginAsAdminAsync();
+        var spaceId = await NewSpaceAsync(admin);
+        var (username, _) = await NewSpaceMemberAsync(admin, spaceId, new Manage.Roles.Add.Request());
+        await using var user = await fx.LoginOrFailAsync(username, Password);
+        await using var channel = await OpenQuantumSpaceChannelAsync(user, spaceId);
+        var rsp = await channel!.SendRequestAsync<AutoCompleteSuggestions.Response>(new AutoCompleteSuggestions.Request()).AsTask().WaitAsync(TimeSpan.FromSeconds(30));
+        Assert.False(rsp.IsSuccess);
+        Assert.True(rsp.IsPermissionDenied);
+    }
+
+    /// <summary>
+    /// qSpaceChannel's roles lookup, cached for 3 seconds, is keyed on the user and the space: user u
+    /// in space s and user u+1 in space s+1 (u, s even) do not share the cached roles.
+    /// </summary>
+    [Fact]
+    public async Task QuantumSpaceChannel_RoleCheck_TakesNoCachedRolesOfAnotherUserAndSpace()
+    {
+        await using var admin = await fx.LoginAsAdminAsync();
+        var space1 = await NewSpaceAsync(admin);
+        while (space1 % 2 != 0) space1 = await NewSpaceAsync(admin);
+        var space2 = await NewSpaceAsync(admin);
+        Assert.Equal(space1 + 1, space2);
+        var listUsers = new Manage.Roles.Add.Request { Management_Users = Welbelio.Glow.API.Internal.Lighthouse.QuantumSpacePermissions.ManagementUsersPermissions.List };
+        var (user1, id1) = await NewSpaceMemberAsync(admin, space1, listUsers);
+        while (id1 % 2 != 0) (user1, id1) = await NewSpaceMemberAsync(admin, space1, listUsers);
+        var (user2, id2) = await NewSpaceMemberAsync(admin, space2, new Manage.Roles.Add.Request());
+        Assert.Equal(id1 + 1, id2);
+
+        await using var client1 = await fx.LoginOrFailAsync(user1, Password);
+        await using var client2 = await fx.LoginOrFailAsync(user2, Password);
+        await using var channel1 = await OpenQuantumSpaceChannelAsync(client1, space1);
+        await using var channel2 = await OpenQuantumSpaceChannelAsync(client2, space2);
+        var allowed = await channel1!.SendRequestAsync<Manage.Users.List.Response>(new Manage.Users.List.Request()).AsTask().WaitAsync(TimeSpan.FromSeconds(30));
+        Assert.True(allowed.IsSuccess, allowed.Message);
+        var denied = await channel2!.SendRequestAsync<Manage.Users.List.Response>(new Manage.Users.List.Request()).AsTask().WaitAsync(TimeSpan.FromSeconds(30));
+        Assert.True(denied.IsPermissionDenied);
+    }
+
+    /// <summary>A new quantum space, owned by the connection's user; its id.</summary>
+    static async Task<long> NewSpaceAsync(Connection connection)
+    {
+        var name = "space" + Guid.NewGuid().ToString("N")[..8];
+        var rsp = await Send<qSpaceManagement.Create.Response>(connection, new qSpaceManagement.Create.Request { qSpaceName = name });
+        Assert.True(rsp.IsSuccess, rsp.Message);
+        return Registry.QuantumSpaces2[name].Id;
+    }
+
+    /// <summary>A new user (role User) given, in the space, a new role with the request's rights (none: access only); its name and id.</summary>
+    async Task<(string username, long id)> NewSpaceMemberAsync(Connection admin, long qSpaceId, Manage.Roles.Add.Request role)
+    {
+        var username = NewUsername();
+        var created = await CreateUserAsync(admin, username, Password, "User");
+        Assert.True(created.IsSuccess, created.Message);
+        await using var channel = await OpenQuantumSpaceChannelAsync(admin, qSpaceId);
+        role.Name = "r" + Guid.NewGuid().ToString("N")[..10];
+        var added = await channel!.SendRequestAsync<Manage.Roles.Add.Response>(role).AsTask().WaitAsync(TimeSpan.FromSeconds(30));
+        Assert.True(added.IsSuccess, added.Message);
+        var member = await channel.SendRequestAsync<Manage.Users.Add.Response>(new Manage.Users.Add.Request { UserId = created.userID, Roles = [added.Id] }).AsTask().WaitAsync(TimeSpan.FromSeconds(30));
+        Assert.True(member.IsSuccess, member.Message);
+        return (username, created.userID);
+    }
+
     static Task<AsyncChannel> OpenQuantumSpaceChannelAsync(Connection connection, long qSpaceId, AsyncRef<string>? error = null)
         => connection.MainChannel.CreateNewChannelAsync<AsyncChannel>(new OpenChannel.Request { Id = qSpaceId }, ErrorCode: new AsyncRef<int>(), ErrorMessage: error ?? new AsyncRef<string>())
                      .WaitAsync(TimeSpan.FromSeconds(30));
@@ -169,6 +253,20 @@ public sealed class ChannelTests(LighthouseFixture fx)
         error = new AsyncRef<string>();
         Assert.Null(await fx.LoginAsync(username, Password, error));
         Assert.StartsWith("Too many failed login attempts", error.Value);
+    }
+
+    /// <summary>
+    /// LighthouseConnectionHelper: over RSA_AES, a host other than 127.0.0.1 or localhost needs the
+    /// server's public key, for the built-in root user as for any other.
+    /// </summary>
+    [Fact]
+    public async Task RootLogin_OtherHostWithoutServerKey_IsRefused()
+    {
+        var error = new AsyncRef<string>();
+        await using var connection = await LighthouseConnectionHelper.StartLighthouseConnection("127.0.0.2", LighthouseFixture.ChannelPort, SecurityModes.RSA_AES, "root",
+                                                                                           Welbelio.Glow.API.Internal.Lighthouse.Helpers.PasswordHash("root")!, false, null!, false, default, error);
+        Assert.Null(connection);
+        Assert.Equal("No public key for server found in connection profile", error.Value);
     }
 
     /// <summary>Server.IsUserAllowedToLogin: User.AllowedIp null = loopback only, "*" = any, else the source IP(s).</summary>
