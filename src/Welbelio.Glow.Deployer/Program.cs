@@ -370,9 +370,9 @@ namespace Welbelio.Glow.Deployer
                     System.Console.WriteLine($"Connecting to Lighthouse...");
                 }
                 var lh_error = new AsyncRef<string>();
-                // Authentication is always by public key. Without a supplied server key, the
-                // server's key is taken as it is and its fingerprint is shown below so the user
-                // can check it.
+                // Authentication is always by public key. Without a supplied server key (only a
+                // loopback host allows that), the server's key is taken as it is and its
+                // fingerprint is shown below so the user can check it.
                 lighthouseConnection = await LighthouseConnectionHelper.StartLighthouseConnection(lh_host, lh_port, lh_authMode, username, null, true, lighthousePublicKey, false, CancellationToken.None, lh_error).ConfigureAwait(false);
                 if (lighthouseConnection == null)
                 {
