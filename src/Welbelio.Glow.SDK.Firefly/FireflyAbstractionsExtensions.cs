@@ -689,7 +689,7 @@ namespace Welbelio.Glow.SDK.Firefly
         /// <summary>
         /// Entries are never removed, so the cache grows with each distinct MethodInfo seen.
         /// </summary>
-        private readonly static Dictionary<MethodInfo, string> _cache_MethodInfo_GetAssemblyQualifiedKey = new Dictionary<MethodInfo, string>();
+        private readonly static ConcurrentDictionary<MethodInfo, string> _cache_MethodInfo_GetAssemblyQualifiedKey = new ConcurrentDictionary<MethodInfo, string>();
         /// <summary>
         /// Returns null for null. The key is the declaring type's assembly-qualified name, then
         /// "-&gt;", then the method name. For example, Run on type T gives "&lt;T's
