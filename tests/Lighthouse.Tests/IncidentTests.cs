@@ -28,4 +28,16 @@ public sealed class IncidentTests(LighthouseFixture fx)
         var mail = await smtp.WaitForAsync(m => m.Contains(title), TimeSpan.FromSeconds(60));
         Assert.Contains("admin@test.local", mail);
     }
+
+    [Fact]
+    public async Task An_incident_is_mailed_by_SMTP_also_with_no_sender_address_set()
+    {
+        using var smtp = await DeploymentAlertTests.MailToAdminAsync();
+        await Welbelio.Glow.Lighthouse.Registry.WriteConfig("Email", (string?)null);
+        var title = "No sender " + Guid.NewGuid().ToString("N")[..8];
+        await Welbelio.Glow.Lighthouse.Helpers.ReportIncident(Welbelio.Glow.SDK.IncidentTypes.Error, null, title, "no sender address", "Lighthouse.Cert:Renewal");
+
+        var mail = await smtp.WaitForAsync(m => m.Contains(title), TimeSpan.FromSeconds(60));
+        Assert.Contains("admin@test.local", mail);
+    }
 }

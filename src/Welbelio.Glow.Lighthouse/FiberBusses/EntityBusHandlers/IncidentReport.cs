@@ -396,7 +396,8 @@ try{
 
                             try
                             {
-                                mailMessage.From.Add(new MimeKit.MailboxAddress(fromName, Sender_Email));
+                                // With no sender address set, the mail goes out from the SMTP user.
+                                mailMessage.From.Add(new MimeKit.MailboxAddress(fromName, Sender_Email ?? SMTP_Username));
                                 foreach (var to in emails)
                                 {
                                     // Blank addresses are skipped rather than failing the whole
