@@ -1,3 +1,5 @@
+using System.Text.RegularExpressions;
+using Microsoft.Extensions.Logging;
 using Welbelio;
 using Welbelio.ObjectRecycler.SimpleStrongObjectRecyclerCaches;
 using Welbelio.Tools;
@@ -51,5 +53,19 @@ public class WelbelioBaseTests
 
         Assert.Equal(3, exitCode);
         Assert.StartsWith("error", output);
+    }
+
+    [Fact]
+    public async Task ConsoleLogger_shows_a_string_given_to_an_at_placeholder()
+    {
+        var output = new StringWriter();
+        Welbelio.ConsoleLogger.ConsoleWriter.SetOut(output);
+        var logger = new Welbelio.ConsoleLogger.LoggerProvider().CreateLogger("Tests");
+
+        logger.LogInformation("Greeted {@Name} today", "World");
+
+        for (var until = DateTime.UtcNow.AddSeconds(10); !output.ToString().Contains("today") && DateTime.UtcNow < until;)
+            await Task.Delay(50);
+        Assert.Contains("Greeted World today", Regex.Replace(output.ToString(), "\x1b\\[[0-9;]*m", ""));
     }
 }

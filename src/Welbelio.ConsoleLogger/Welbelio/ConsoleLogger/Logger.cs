@@ -136,15 +136,15 @@ internal sealed class Logger : ILogger
                             ?? kvp.Value?.ToString()
                         ;
 
-                        // For strings, primitives, dates, Guid and TimeSpan the '@' is dropped
-                        // from the key. Other objects keep the key as written and are shown as
-                        // single-line JSON.
+                        // Objects other than strings, primitives, dates, Guid and TimeSpan are
+                        // shown as single-line JSON. The key keeps its '@' either way, as the
+                        // template's placeholder has it.
                         if (k[0] == '@' && kvp.Value is not null)
                         {
                             var valueType = kvp.Value.GetType();
                             if (valueType == typeof(string) || valueType.IsPrimitive || valueType == typeof(DateTime) || valueType == typeof(Guid) || valueType == typeof(DateOnly) || valueType == typeof(TimeOnly) || valueType == typeof(TimeSpan))
                             {
-                                k = k.Substring(1);
+                                // shown as their own text
                             }
                             else if(kvp.Value is not null)
                             {
