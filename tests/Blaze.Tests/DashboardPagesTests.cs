@@ -121,6 +121,31 @@ public sealed class DashboardPagesTests(LighthouseFixture fx)
         Assert.True(await page.WaitForTextAsync(queue, TimeSpan.FromSeconds(30)), "the service's queue is not listed:\n" + await blaze.DumpAsync());
     }
 
+    /// <summary>A state-machine purge job added on Manage › Jobs › Add keeps the states chosen on its chips.</summary>
+    [ChromiumFact]
+    public async Task AddJob_StateMachinePurge_KeepsTheChosenStates()
+    {
+        var defaultId = LRegistry.QuantumSpaces2.TryGetOrDefault("default", null)!.Id;
+        await using var blaze = await BlazeSession.StartAsync(fx, new());
+        var page = blaze.Page;
+        var jobName = "fsmjob" + Guid.NewGuid().ToString("N")[..6];
+        await page.EvaluateAsync($"Blazor.navigateTo('/QuantumSpace/{defaultId}/Dashboard/Manage/Jobs/Add')");
+        Assert.True(await page.WaitForTextAsync("Add new Job", TimeSpan.FromSeconds(30)), "no job form:\n" + await blaze.DumpAsync());
+        await blaze.TypeAsync("Name", jobName);
+        await blaze.TypeAsync("Cron Expression", "0 3 * * *");
+        await blaze.SelectAsync("Category", "AppStateMachines");
+        Assert.True(await page.WaitForTextAsync("Sub Category", TimeSpan.FromSeconds(10)), "no sub category list:\n" + await blaze.DumpAsync());
+        await blaze.SelectAsync("Sub Category", "Purge");
+        Assert.True(await page.WaitForTextAsync("By State", TimeSpan.FromSeconds(10)), "no state chips:\n" + await blaze.DumpAsync());
+        await page.EvaluateAsync("[...document.querySelectorAll('.mud-chip')].find(c => c.innerText.trim() == 'Running').click()");
+        await Task.Delay(300);
+        await page.EvaluateAsync("[...document.querySelectorAll('button')].find(b => b.innerText.trim().toUpperCase() == 'SAVE').click()");
+        Assert.True(await page.WaitForTextAsync("Job has been saved successfully", TimeSpan.FromSeconds(30)), "the job was not saved:\n" + await blaze.DumpAsync());
+        await using var db = LRegistry.DB_Master.GetDB();
+        var metadata = db.Jobs.Single(j => j.Name == jobName).Metadata.FromJSON<Welbelio.Glow.API.Internal.Lighthouse.Jobs.AppStateMachines.Purge.Metadata>()!;
+        Assert.Equal((true, true, true, true), (metadata.Filter_Running, metadata.Filter_Completed, metadata.Filter_Faulted, metadata.Filter_Canceled));
+    }
+
     /// <summary>The Blaze app with a stored profile for the fixture's Lighthouse, logged in (or on its login page), in headless Chromium.</summary>
     internal sealed class BlazeSession : IAsyncDisposable
     {

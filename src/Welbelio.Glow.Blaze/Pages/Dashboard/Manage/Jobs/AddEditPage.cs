@@ -199,19 +199,22 @@ public class AddEditPage : PageBase<AddEditViewModel>
     void initFiltersList()
     {
         var meta = ViewModel.Metadata_AppJobs_Purge;
-        if (meta.Filter_Completed == true)
+        // A state-machine purge job's states come from its own metadata, which has no Pending,
+        // Scheduled or Failed.
+        var smMeta = ViewModel.Category == JobCategories.AppStateMachines ? ViewModel.Metadata_AppStateMachines_Purge : null;
+        if (smMeta?.Filter_Completed ?? meta.Filter_Completed == true)
             _selectedStates?.Add("Completed");
-        if (meta.Filter_Pending == true)
+        if (smMeta == null && meta.Filter_Pending == true)
             _selectedStates?.Add("Pending");
-        if (meta.Filter_Scheduled == true)
+        if (smMeta == null && meta.Filter_Scheduled == true)
             _selectedStates?.Add("Scheduled");
-        if (meta.Filter_Running == true)
+        if (smMeta?.Filter_Running ?? meta.Filter_Running == true)
             _selectedStates?.Add("Running");
-        if (meta.Filter_Failed == true)
+        if (smMeta == null && meta.Filter_Failed == true)
             _selectedStates?.Add("Failed");
-        if (meta.Filter_Faulted == true)
+        if (smMeta?.Filter_Faulted ?? meta.Filter_Faulted == true)
             _selectedStates?.Add("Faulted");
-        if (meta.Filter_Canceled == true)
+        if (smMeta?.Filter_Canceled ?? meta.Filter_Canceled == true)
             _selectedStates?.Add("Canceled");
         if (meta.Filter_OneTime == true)
             _selectedTypes?.Add("OneTime");
@@ -219,9 +222,9 @@ public class AddEditPage : PageBase<AddEditViewModel>
             _selectedTypes?.Add("Recurring");
     }
     /// <summary>
-    /// Rewrites every filter flag on Metadata_AppJobs_Purge from the two selection lists. Each flag
-    /// becomes true or false, never left null, so a value that no longer appears in a list clears
-    /// its flag.
+    /// Rewrites every filter flag on Metadata_AppJobs_Purge, and the state flags on
+    /// Metadata_AppStateMachines_Purge, from the two selection lists. Each flag becomes true or
+    /// false, never left null, so a value that no longer appears in a list clears its flag.
     /// </summary>
     void fixFiltersFromList()
     {
@@ -237,6 +240,11 @@ public class AddEditPage : PageBase<AddEditViewModel>
         meta.Filter_Failed = (_stats?.Contains("failed") ?? false);
         meta.Filter_Faulted = (_stats?.Contains("faulted") ?? false);
         meta.Filter_Canceled = (_stats?.Contains("canceled") ?? false);
+        var smMeta = ViewModel.Metadata_AppStateMachines_Purge;
+        smMeta.Filter_Completed = meta.Filter_Completed;
+        smMeta.Filter_Running = meta.Filter_Running;
+        smMeta.Filter_Faulted = meta.Filter_Faulted;
+        smMeta.Filter_Canceled = meta.Filter_Canceled;
         var _types = _selectedTypes?.Select(c => c?.ToString()?.ToLowerInvariant())?.WhereNotNullOrEmpty()?.ToList();
         meta.Filter_OneTime = _types?.Contains("onetime") ?? false;
         meta.Filter_Recurring = _types?.Contains("recurring") ?? false;
