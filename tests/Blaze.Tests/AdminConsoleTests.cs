@@ -217,4 +217,36 @@ public sealed class AdminConsoleTests
             DB.dbPathName = path;
         }
     }
+
+    /// <summary>A password-protected PFX loaded on the Add certificate page asks for its password and opens with it.</summary>
+    [ChromiumFact]
+    public async Task CertificateAdd_PasswordProtectedPfx_AsksForItsPassword()
+    {
+        using var rsa = RSA.Create(2048);
+        var request = new CertificateRequest("CN=pass.example.com", rsa, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+        using var selfSigned = request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddDays(30));
+        var pfx = selfSigned.Export(X509ContentType.Pkcs12, "Pfx-Pass-1");
+        var path = DB.dbPathName;
+        try
+        {
+            await using var blaze = await DashboardPagesTests.BlazeSession.StartAsync(fx, new());
+            var page = blaze.Page;
+            await page.EvaluateAsync("Blazor.navigateTo('/Admin/SSLCertificate/Add')");
+            Assert.True(await page.WaitForTextAsync("Load PFX Certificate", TimeSpan.FromSeconds(30)), await blaze.DumpAsync());
+            await page.EvaluateAsync($@"(() => {{
+                const input = document.getElementById('pfxfileInput');
+                const transfer = new DataTransfer();
+                transfer.items.add(new File([Uint8Array.from(atob('{Convert.ToBase64String(pfx)}'), c => c.charCodeAt(0))], 'pass.pfx'));
+                input.files = transfer.files;
+                input.dispatchEvent(new Event('change', {{ bubbles: true }})); }})()");
+            Assert.True(await page.WaitForTextAsync("Enter certificate password", TimeSpan.FromSeconds(30)), await blaze.DumpAsync());
+            await blaze.TypeAsync("Password", "Pfx-Pass-1");
+            await page.EvaluateAsync("[...document.querySelectorAll('button')].find(b => b.innerText.trim().toUpperCase() == 'OK').click()");
+            Assert.True(await page.WaitForTextAsync(selfSigned.Thumbprint, TimeSpan.FromSeconds(30)), await blaze.DumpAsync());
+        }
+        finally
+        {
+            DB.dbPathName = path;
+        }
+    }
 }

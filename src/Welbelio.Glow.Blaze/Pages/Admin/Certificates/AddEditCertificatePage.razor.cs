@@ -6,6 +6,7 @@ using Microsoft.Extensions.Logging;
 using Welbelio.Glow.Base.Blaze.ViewModels.Pages.Admin.Certificates;
 using Welbelio.Glow.Base.GUI;
 using System.Security.Cryptography.X509Certificates;
+using MudBlazor;
 
 namespace Welbelio.Glow.Blaze.Pages.Admin.Certificates;
 
@@ -134,7 +135,23 @@ public partial class AddEditCertificatePage : PageBase<AddEditCertificateViewMod
 
                 if (has_pass)
                 {
-                    string? cert_pass = "";
+                    string? cert_pass = null;
+                    var passwordControl = new RenderFragment(builder =>
+                    {
+                        builder.OpenComponent<MudTextField<string>>(0);
+                        builder.AddAttribute(1, "Label", "Password");
+                        builder.AddAttribute(2, "Immediate", true);
+                        builder.AddAttribute(3, "Text", cert_pass);
+                        builder.AddAttribute(4, "TextChanged", EventCallback.Factory.Create<string>(this, _value => cert_pass = _value));
+                        builder.AddAttribute(5, "InputType", InputType.Password);
+                        builder.CloseComponent();
+                    });
+                    using (SetupOperationCustomControl(passwordControl))
+                    {
+                        if (!await ShowOperationOkCancel("Enter certificate password", OperationIcons.Question))
+                            return;
+                    }
+
                     try { certificate = new X509Certificate2(remoteCertificate, cert_pass); }
                     catch (Exception ex)
                     {
