@@ -55,9 +55,9 @@ public partial class AddAuthKeyPage : PageBase<AddAuthKeyViewModel>
             BusyStatusMsg = "Setting up Quantum Space...";
             await EnsureQuantumSpace(QuantumSpace);
 
-            // Two breadcrumbs are pushed here; a successful add pops one again before leaving.
+            // The key list has pushed its own breadcrumb; a successful add pops this one again
+            // before leaving.
             PushBreadcrumb("Add");
-            PushBreadcrumb("Service AuthKeys", "/img/Key.png");
 
             MarkInitialized();
         }
