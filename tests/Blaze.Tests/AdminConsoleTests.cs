@@ -233,12 +233,7 @@ public sealed class AdminConsoleTests
             var page = blaze.Page;
             await page.EvaluateAsync("Blazor.navigateTo('/Admin/SSLCertificate/Add')");
             Assert.True(await page.WaitForTextAsync("Load PFX Certificate", TimeSpan.FromSeconds(30)), await blaze.DumpAsync());
-            await page.EvaluateAsync($@"(() => {{
-                const input = document.getElementById('pfxfileInput');
-                const transfer = new DataTransfer();
-                transfer.items.add(new File([Uint8Array.from(atob('{Convert.ToBase64String(pfx)}'), c => c.charCodeAt(0))], 'pass.pfx'));
-                input.files = transfer.files;
-                input.dispatchEvent(new Event('change', {{ bubbles: true }})); }})()");
+            await loadPfxAsync(page, pfx);
             Assert.True(await page.WaitForTextAsync("Enter certificate password", TimeSpan.FromSeconds(30)), await blaze.DumpAsync());
             await blaze.TypeAsync("Password", "Pfx-Pass-1");
             await page.EvaluateAsync("[...document.querySelectorAll('button')].find(b => b.innerText.trim().toUpperCase() == 'OK').click()");
@@ -249,4 +244,39 @@ public sealed class AdminConsoleTests
             DB.dbPathName = path;
         }
     }
+
+    /// <summary>Clearing a PFX loaded on the Add certificate page hides its details and keeps the page working.</summary>
+    [ChromiumFact]
+    public async Task CertificateAdd_ClearingTheLoadedPfx_KeepsThePage()
+    {
+        using var rsa = RSA.Create(2048);
+        var request = new CertificateRequest("CN=clear.example.com", rsa, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+        using var selfSigned = request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddDays(30));
+        var path = DB.dbPathName;
+        try
+        {
+            await using var blaze = await DashboardPagesTests.BlazeSession.StartAsync(fx, new());
+            var page = blaze.Page;
+            await page.EvaluateAsync("Blazor.navigateTo('/Admin/SSLCertificate/Add')");
+            Assert.True(await page.WaitForTextAsync("Load PFX Certificate", TimeSpan.FromSeconds(30)), await blaze.DumpAsync());
+            await loadPfxAsync(page, selfSigned.Export(X509ContentType.Pkcs12, ""));
+            Assert.True(await page.WaitForTextAsync(selfSigned.Thumbprint, TimeSpan.FromSeconds(30)), await blaze.DumpAsync());
+            await page.EvaluateAsync("document.querySelector('[title=\"Clear loaded certificate\"]').click()");
+            Assert.True(await page.WaitForAsync($"!document.body.innerText.includes('{selfSigned.Thumbprint}')", TimeSpan.FromSeconds(10)), await blaze.DumpAsync());
+            Assert.False(await blaze.CircuitBrokenAsync(), await blaze.DumpAsync());
+        }
+        finally
+        {
+            DB.dbPathName = path;
+        }
+    }
+
+    /// <summary>Gives the Add certificate page's hidden file input a PFX file, as picking one does.</summary>
+    static Task loadPfxAsync(BlazeBrowserTests.DevToolsPage page, byte[] pfx)
+        => page.EvaluateAsync($@"(() => {{
+            const input = document.getElementById('pfxfileInput');
+            const transfer = new DataTransfer();
+            transfer.items.add(new File([Uint8Array.from(atob('{Convert.ToBase64String(pfx)}'), c => c.charCodeAt(0))], 'cert.pfx'));
+            input.files = transfer.files;
+            input.dispatchEvent(new Event('change', {{ bubbles: true }})); }})()");
 }

@@ -189,6 +189,8 @@ public partial class AddEditCertificatePage : PageBase<AddEditCertificateViewMod
         ViewModel.CertificatePass = null;
 
         var editingCert = ViewModel.editing_cer;
+        // A new certificate has no stored details to put back.
+        if (editingCert == null) return;
 
         ViewModel.CertName = editingCert.Name;
         ViewModel.CertDomains = editingCert.Domains;
