@@ -142,11 +142,7 @@ internal sealed class Logger : ILogger
                         if (k[0] == '@' && kvp.Value is not null)
                         {
                             var valueType = kvp.Value.GetType();
-                            if (valueType == typeof(string) || valueType.IsPrimitive || valueType == typeof(DateTime) || valueType == typeof(Guid) || valueType == typeof(DateOnly) || valueType == typeof(TimeOnly) || valueType == typeof(TimeSpan))
-                            {
-                                // shown as their own text
-                            }
-                            else if(kvp.Value is not null)
+                            if (!(valueType == typeof(string) || valueType.IsPrimitive || valueType == typeof(DateTime) || valueType == typeof(Guid) || valueType == typeof(DateOnly) || valueType == typeof(TimeOnly) || valueType == typeof(TimeSpan)))
                             {
                                 v = kvp.Value.ToJSON(
                                     indent: false
