@@ -1,11 +1,15 @@
 using System.Net;
 using System.Net.Sockets;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
 using Microsoft.Extensions.DependencyInjection;
 using Npgsql;
 using Welbelio;
 using Welbelio.Glow.API.Internal.Lighthouse;
 using Welbelio.Glow.Base;
 using Welbelio.Glow.Lighthouse;
+using Welbelio.Glow.Lighthouse.LoggingDatabase;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Transport.Sockets;
 using Xunit;
@@ -114,6 +118,25 @@ public class PostgreSqlLighthouseTests
                 catch { }
             }
             try { Directory.Delete(tempPath, true); } catch { }
+        }
+    }
+
+    [PostgreSqlFact]
+    public async Task LoggingFirstMigration_RollsBackToEmpty()
+    {
+        var db = new Database<dbLoggingSchemaContext>(Servers.PostgreSqlDatabase(Servers.NewDatabaseName("logging")), typeof(dbLoggingSchemaContext_PostgreSQL));
+        using var context = db.GetDB();
+        try
+        {
+            // v0 applied, then reverted by its Down
+            var migrator = context.GetService<IMigrator>();
+            await migrator.MigrateAsync(context.Database.GetMigrations().First());
+            await migrator.MigrateAsync("0");
+            Assert.Empty(context.Database.GetAppliedMigrations());
+        }
+        finally
+        {
+            await context.Database.EnsureDeletedAsync();
         }
     }
 

@@ -470,7 +470,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.PostgreSQL
                 name: "Rays8");
 
             migrationBuilder.DropTable(
-                name: "Metadata");
+                name: "LogEntryMetadata");
 
             migrationBuilder.DropTable(
                 name: "Rays9");
