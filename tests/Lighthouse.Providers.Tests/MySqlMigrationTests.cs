@@ -3,6 +3,9 @@ using Welbelio.Glow.Lighthouse;
 using Welbelio.Glow.Lighthouse.AppDataDatabase;
 using Welbelio.Glow.Lighthouse.LoggingDatabase;
 using Welbelio.Glow.Lighthouse.MetricsDatabase;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
 using Xunit;
 
 namespace Lighthouse.Providers.Tests;
@@ -38,6 +41,26 @@ public class MySqlMigrationTests
         finally
         {
             using var context = db.GetDB();
+            await context.Database.EnsureDeletedAsync();
+        }
+    }
+
+    [MySqlTheory]
+    [InlineData("logging")]
+    public async Task FirstMigration_RollsBackToEmpty(string database)
+    {
+        var db = new Database<dbLoggingSchemaContext>(Helpers.fixMySqlConnectionString(Servers.MySqlDatabase(Servers.NewDatabaseName(database))), typeof(dbLoggingSchemaContext_MySql));
+        using var context = db.GetDB();
+        try
+        {
+            // v0 applied, then reverted by its Down
+            var migrator = context.GetService<IMigrator>();
+            await migrator.MigrateAsync(context.Database.GetMigrations().First());
+            await migrator.MigrateAsync("0");
+            Assert.Empty(context.Database.GetAppliedMigrations());
+        }
+        finally
+        {
             await context.Database.EnsureDeletedAsync();
         }
     }

@@ -471,7 +471,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.MSSQL
                 name: "Rays8");
 
             migrationBuilder.DropTable(
-                name: "Metadata");
+                name: "LogEntryMetadata");
 
             migrationBuilder.DropTable(
                 name: "Rays9");

@@ -484,7 +484,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.MySql
                 name: "Rays8");
 
             migrationBuilder.DropTable(
-                name: "Metadata");
+                name: "LogEntryMetadata");
 
             migrationBuilder.DropTable(
                 name: "Rays9");
