@@ -123,12 +123,15 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                 unique: true);
 
             // Allows only one package row per name and revision, so re-uploading the same revision
-            // must update the existing row rather than insert a new one.
+            // must update the existing row rather than insert a new one. MySQL keys TEXT columns
+            // only by a prefix: names and revisions are compared on their first 512 and 128
+            // characters.
             migrationBuilder.CreateIndex(
                 name: "IX_packages_name_revision",
                 table: "packages",
                 columns: new[] { "name", "revision" },
-                unique: true);
+                unique: true)
+                .Annotation("MySql:IndexPrefixLength", new[] { 512, 128 });
         }
 
         /// <inheritdoc />
