@@ -33,7 +33,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     auto_increment = table.Column<string>(type: "nvarchar(32)", maxLength: 32, nullable: true),
                     name = table.Column<int>(type: "int", nullable: false),
                     NameId = table.Column<string>(type: "nvarchar(1024)", maxLength: 1024, nullable: true),
-                    Status = table.Column<int>(type: "int", nullable: false),
+                    StatusId = table.Column<int>(type: "int", nullable: false),
                     cert_private_key = table.Column<string>(type: "nvarchar(max)", maxLength: 262144, nullable: true),
                     cert_path = table.Column<string>(type: "nvarchar(max)", maxLength: 262144, nullable: true),
                     cert = table.Column<byte[]>(type: "varbinary(max)", maxLength: 16777216, nullable: true),
