@@ -1,7 +1,11 @@
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Welbelio;
 using Welbelio.Glow.Base.Logging;
 using Welbelio.Glow.Lighthouse;
 using Welbelio.Glow.Lighthouse.FiberBusses.LoggingBusHandlers;
+using Welbelio.Glow.Lighthouse.LoggingDatabase;
 using Welbelio.Glow.SDK;
 using Welbelio.SPChannel;
 using Welbelio.SPChannel.Channels;
@@ -88,5 +92,25 @@ public sealed class LogBatchTests(LighthouseFixture fx)
         var entry = Assert.Single((await bus.ReadRayAsync(qs.Id, photon.RayId.ToString(), TimeSpan.FromSeconds(20))).Entries!);
         Assert.Equal("short ****** and long som******com here", entry.Message);
         Assert.DoesNotContain("ab@c.io", entry.Message);
+    }
+
+    [Fact]
+    public async Task Sqlite_logging_database_at_its_first_migration_rolls_back_to_empty()
+    {
+        var file = Path.Combine(Path.GetTempPath(), "glow-logging-" + Guid.NewGuid().ToString("N") + ".db");
+        var db = new Database<dbLoggingSchemaContext>("Data Source=" + file, typeof(dbLoggingSchemaContext_Sqlite));
+        using var context = db.GetDB();
+        try
+        {
+            // v0 applied, then reverted by its Down
+            var migrator = context.GetService<IMigrator>();
+            await migrator.MigrateAsync(context.Database.GetMigrations().First());
+            await migrator.MigrateAsync("0");
+            Assert.Empty(context.Database.GetAppliedMigrations());
+        }
+        finally
+        {
+            await context.Database.EnsureDeletedAsync();
+        }
     }
 }

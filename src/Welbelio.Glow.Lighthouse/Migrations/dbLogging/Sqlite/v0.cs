@@ -15428,17 +15428,18 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
             migrationBuilder.DropTable(
                 name: "Rays8");
 
-            // Metadata is dropped here, between Rays8 and Rays9, and before the remaining shared
-            // text tables below. The shards drop independently of one another, so its position
-            // among them does not affect the revert.
+            // LogEntryMetadata is dropped here, after the LogEntries tables that refer to it,
+            // between Rays8 and Rays9, and before the remaining shared text tables below. The
+            // shards drop independently of one another, so its position among them does not
+            // affect the revert.
             migrationBuilder.DropTable(
-                name: "Metadata");
+                name: "LogEntryMetadata");
 
             migrationBuilder.DropTable(
                 name: "Rays9");
 
             // The remaining shared text lookup tables go last, after every shard table and
-            // Metadata. Any row that could refer to one of their values is already gone when they
+            // LogEntryMetadata. Any row that could refer to one of their values is already gone when they
             // are dropped.
             migrationBuilder.DropTable(
                 name: "StringsCategory");
