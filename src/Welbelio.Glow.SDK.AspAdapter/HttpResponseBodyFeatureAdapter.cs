@@ -77,14 +77,48 @@ internal sealed class HttpResponseBodyFeatureAdapter : IHttpResponseBodyFeature 
             this.Response.PhotonResponse.SetBody(bufArr);
         }
         else {
-            // The stream is not disposed here, because the response body takes it over.
+            // The stream is not disposed here, because the response body takes it over. A given
+            // count ends the body after that many bytes.
             var fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
             if(offset != 0)
                 fs.Seek(offset, SeekOrigin.Begin);
 
-            this.Response.Body = fs;
+            this.Response.Body = count.HasValue ? new FileRangeStream(fs, count.Value) : fs;
         }
     }
 
     public void DisableBuffering() { }
+
+    /// <summary>
+    /// Reads at most Remaining bytes of the file, then reports the end; disposing it closes the file.
+    /// </summary>
+    private sealed class FileRangeStream(FileStream File, long Remaining) : Stream {
+        public override bool CanRead => true;
+        public override bool CanSeek => false;
+        public override bool CanWrite => false;
+        public override long Length => throw new NotSupportedException();
+        public override long Position { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        public override void Flush() { }
+        public override long Seek(long offset, SeekOrigin origin) => throw new NotSupportedException();
+        public override void SetLength(long value) => throw new NotSupportedException();
+        public override void Write(byte[] buffer, int offset, int count) => throw new NotSupportedException();
+
+        public override int Read(byte[] buffer, int offset, int count) {
+            var r = File.Read(buffer, offset, (int)Math.Min(count, Remaining));
+            Remaining -= r;
+            return r;
+        }
+
+        public override async ValueTask<int> ReadAsync(Memory<byte> buffer, CancellationToken cancellationToken = default) {
+            var r = await File.ReadAsync(buffer.Slice(0, (int)Math.Min(buffer.Length, Remaining)), cancellationToken);
+            Remaining -= r;
+            return r;
+        }
+
+        protected override void Dispose(bool disposing) {
+            if(disposing)
+                File.Dispose();
+            base.Dispose(disposing);
+        }
+    }
 }

@@ -1,5 +1,8 @@
+using Microsoft.AspNetCore.Http.Features;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Primitives;
+using Welbelio.Glow.SDK;
+using Welbelio.Glow.SDK.AspAdapter;
 using Welbelio.Glow.SDK.Firefly;
 using Welbelio.Glow.SDK.HologramDescriptors.Firefly;
 using Xunit;
@@ -44,5 +47,23 @@ public class FireflySrvHostTests
         var dict = Assert.IsType<Dictionary<string, int>>(result);
         Assert.Equal(3, dict["a"]);
         Assert.Equal(2, dict["b"]);
+    }
+
+    [Fact]
+    public async Task Ranged_send_of_a_large_file_ends_after_its_count()
+    {
+        var path = Path.GetTempFileName();
+        await File.WriteAllBytesAsync(path, new byte[1024 * 1024]);
+        var response = (HttpResponseWrapper)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(HttpResponseWrapper));
+        typeof(HttpResponseWrapper).GetField(nameof(HttpResponseWrapper.PhotonResponse))!.SetValue(response, new PhotonActionResponse());
+        var feature = (IHttpResponseBodyFeature)Activator.CreateInstance(typeof(HttpResponseWrapper).Assembly.GetType("Welbelio.Glow.SDK.AspAdapter.HttpResponseBodyFeatureAdapter", true)!, response)!;
+
+        await feature.SendFileAsync(path, 100, 300 * 1024, default);
+
+        await using var body = response.PhotonResponse.BodyStream;
+        var sent = new MemoryStream();
+        await body.CopyToAsync(sent);
+        Assert.Equal(300 * 1024, sent.Length);
+        File.Delete(path);
     }
 }
