@@ -246,8 +246,10 @@ public class GlowRestClient : IGlowRestClient
         if (ResiliencePolicy is null)
             return __doCallAsync(ResponseType, Action, OperationID, Timeout, cancellationToken, method, baseAddress, ContentType, Headers, Cookies, QueryStringExtras, ServiceTags, paramPath, ThrowRemoteException, Parameters, BodyStream, JsonConfigure, interceptors, IdempotencyKey, rsp_cookies, rsp_headers, __dummy);
         // The policy wraps the whole build-and-send step. Each attempt therefore composes a new
-        // URI and HttpRequestMessage, since a request message cannot be sent twice.
-        return ResiliencePolicy.ExecuteAsync(() => __doCallAsync(ResponseType, Action, OperationID, Timeout, cancellationToken, method, baseAddress, ContentType, Headers, Cookies, QueryStringExtras, ServiceTags, paramPath, ThrowRemoteException, Parameters, BodyStream, JsonConfigure, interceptors, IdempotencyKey, rsp_cookies, rsp_headers, __dummy));
+        // URI and HttpRequestMessage, since a request message cannot be sent twice, and a seekable
+        // body stream is wound back to where the first attempt started reading it.
+        var bodyStart = BodyStream is { CanSeek: true } ? BodyStream.Position : 0;
+        return ResiliencePolicy.ExecuteAsync(() => { if (BodyStream is { CanSeek: true }) BodyStream.Position = bodyStart; return __doCallAsync(ResponseType, Action, OperationID, Timeout, cancellationToken, method, baseAddress, ContentType, Headers, Cookies, QueryStringExtras, ServiceTags, paramPath, ThrowRemoteException, Parameters, BodyStream, JsonConfigure, interceptors, IdempotencyKey, rsp_cookies, rsp_headers, __dummy); });
     }
 
     /// <summary>

@@ -2,6 +2,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.Json;
+using Polly;
 using Welbelio.Glow.SDK;
 using Welbelio.Glow.SDK.Client.REST;
 using Xunit;
@@ -30,6 +31,9 @@ public abstract class GreetingApi
 
     [Action(Methods.GET)]
     public static ResultOf<GreetingReply, string, int, long, bool> Lookup(string name) => null!;
+
+    [Action(Methods.POST)]
+    public static GreetingReply Echo() => null!;
 }
 
 /// <summary>GlowRestClient against a small HTTP endpoint on 127.0.0.1 that answers as a service host.</summary>
@@ -38,6 +42,7 @@ public sealed class RestClientTests : IDisposable
     private readonly HttpListener listener = new();
     private readonly string baseUri;
     private readonly Task serving;
+    private int echoCalls;
 
     public RestClientTests()
     {
@@ -74,6 +79,15 @@ public sealed class RestClientTests : IDisposable
                 rsp.StatusCode = 404;
                 rsp.Headers["X-ResultOf-Id"] = "5";
                 body = JsonSerializer.Serialize(new { missing = req.QueryString["name"] });
+            }
+            else if (req.HttpMethod == "POST" && path == "/Sdk.Tests.GreetingApi/Echo")
+            {
+                // The first call fails as a busy service does (503); later calls answer with the body.
+                using var reader = new StreamReader(req.InputStream, Encoding.UTF8);
+                var input = await reader.ReadToEndAsync();
+                if (Interlocked.Increment(ref echoCalls) == 1)
+                    rsp.StatusCode = 503;
+                body = JsonSerializer.Serialize(new { text = input });
             }
             else
             {
@@ -112,6 +126,16 @@ public sealed class RestClientTests : IDisposable
             () => NewClient().Call(GreetingApi.Find, "Bob").InvokeAsync());
         Assert.Equal(HttpStatusCode.NotFound, ex.StatusCode);
         Assert.Equal("no greeting for Bob", ex.Message);
+    }
+
+    [Fact]
+    public async Task Retried_Call_Sends_The_Whole_Body_Stream_Again()
+    {
+        var reply = await ((ActionCallBuilderBase<GreetingReply>)NewClient().Call(GreetingApi.Echo))
+            .WithBodyStream(new MemoryStream(Encoding.UTF8.GetBytes("Ann")))
+            .WithResiliencePolicy(GlowRestClientResiliencePolicy<GreetingReply>.New.RetryAsync(1))
+            .InvokeAsync();
+        Assert.Equal("Ann", reply.Text);
     }
 
     [Fact]
