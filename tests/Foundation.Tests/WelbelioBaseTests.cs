@@ -1,3 +1,4 @@
+using System.Text.Json;
 using System.Text.RegularExpressions;
 using Microsoft.Extensions.Logging;
 using Welbelio;
@@ -27,6 +28,18 @@ public class WelbelioBaseTests
         cache["key"] = "set";
 
         Assert.Equal("set", cache["key"]);
+    }
+
+    [Fact]
+    public void DateTimeConverter_reads_back_the_date_it_wrote()
+    {
+        var options = new JsonSerializerOptions { Converters = { new Welbelio.JsonConverters.DateTimeConverter() } };
+        var written = new DateTime(2024, 5, 6, 7, 8, 9, DateTimeKind.Utc).AddTicks(1234567);
+
+        var read = JsonSerializer.Deserialize<DateTime>(JsonSerializer.Serialize(written, options), options);
+
+        Assert.Equal(written, read);
+        Assert.Equal(DateTimeKind.Utc, read.Kind);
     }
 
     sealed class PooledItem { public int Size; }
