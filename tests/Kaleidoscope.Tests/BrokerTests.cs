@@ -134,6 +134,41 @@ public sealed class BrokerTests(BrokerFixture broker)
         Assert.Equal(2, Volatile.Read(ref deliveries));
     }
 
+    /// <summary>
+    /// An ordered consumer busy with one message leaves the next one unacked behind it; once the
+    /// broker's 15 s ack time has passed (checked every 4 s), that one is delivered again.
+    /// </summary>
+    [Fact]
+    public async Task MessageNotAckedInTime_IsDeliveredAgain()
+    {
+        var id = Guid.NewGuid().ToString("N");
+        string exchange = "ex." + id, queue = "q." + id, key = "ack";
+
+        using var consumerClient = await broker.ConnectAsync("consumer-" + id);
+        using var producerClient = await broker.ConnectAsync("producer-" + id);
+
+        int secondDeliveries = 0;
+        var busy = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
+        var again = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
+        await using var consumer = await SubscribeAsync(consumerClient, exchange, queue, key, QueueTypes.OrderedQueue, async (_, msg, _, _, _) =>
+        {
+            if (FromPayload(msg.Payload) == 1)
+            {
+                busy.TrySetResult();
+                await Task.Delay(TimeSpan.FromSeconds(20));
+            }
+            else if (Interlocked.Increment(ref secondDeliveries) == 2)
+                again.TrySetResult();
+            return RxHandlerResult.Drop;
+        });
+
+        await PublishAsync(producerClient, exchange, key, 1);
+        await busy.Task.WaitAsync(Wait);
+        await PublishAsync(producerClient, exchange, key, 2);
+
+        await again.Task.WaitAsync(TimeSpan.FromSeconds(30));
+    }
+
     [Fact]
     public async Task UnauthenticatedClient_IsRefused_UnlessAllowed()
     {

@@ -213,9 +213,8 @@ internal abstract partial class BrokerQueueBase<TConsumerInfo> : BrokerQueue whe
 			// failure path without a kick.
 			if (msg.Flags.HasFlag(QueueMsg.QueueMsgFlags.WaitsAck) && !msg._IsAcked && now - msg._TransmittedAt > _TimespanEx.Seconds_15)
 			{
-				// The entry is removed before _rspHandler runs, so _rspHandler's own Remove
-				// returns false for it.
-				pendingStatus.Remove(id);
+				// The entry stays pending, so _rspHandler's own Remove finds it and enqueues the
+				// message again.
 				(deleteList ??= [])
 						.Add(msg);
 			}
