@@ -79,19 +79,20 @@ namespace Welbelio.Glow.Reactor
                         Console.WriteLine("*** ERROR (Start service failed) : " + ex.Message + "\r\n" + ex.StackTrace);
                         return -1;
                     }
-                }
 
-                // Main stays alive while at least one of the four parts still reports IsRunning
-                // and no signal came. It checks every 500 ms and returns 0 once all four have
-                // stopped; after a signal, StopAsync's result decides.
-                while (!shutdown.IsCompleted && (Kaleidoscope.Program.IsRunning || Lighthouse.Program.IsRunning || Prism.Program.IsRunning || Firefly.Program.IsRunning))
-                {
-                    await Task.WhenAny(shutdown, Task.Delay(500));
-                }
-                if (shutdown.IsCompleted)
-                    return await StopAsync() ? 0 : -1;
+                    // Main stays alive while at least one of the four parts still reports IsRunning
+                    // and no signal came. It checks every 500 ms and returns 0 once all four have
+                    // stopped; after a signal, StopAsync's result decides. The provider, which the
+                    // parts keep in their Registry.Services, is disposed only after that.
+                    while (!shutdown.IsCompleted && (Kaleidoscope.Program.IsRunning || Lighthouse.Program.IsRunning || Prism.Program.IsRunning || Firefly.Program.IsRunning))
+                    {
+                        await Task.WhenAny(shutdown, Task.Delay(500));
+                    }
+                    if (shutdown.IsCompleted)
+                        return await StopAsync() ? 0 : -1;
 
-                return 0;
+                    return 0;
+                }
             }
             finally
             {
