@@ -426,7 +426,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                     b.Navigation("MinifiedTokenExpression");
                 });
 
-            modelBuilder.Entity("Welbelio.Glow.Lighthouse.AppDataDatabase.ExpressionParser.MinifiedTokenConditionalExpression", b =>
+            modelBuilder.Entity("Welbelio.Glow.Lighthouse.AppDataDatabase.ExpressionParser.MinifiedConditionalExpression", b =>
                         {
                             b.HasOne("Welbelio.Glow.Lighthouse.AppDataDatabase.ExpressionParser.MinifiedHash", "Hash")
                                 .WithMany("MinifiedTokenConditionalExpressions")
