@@ -29,6 +29,10 @@ public partial class DropAppDataSchema : Migration
                 Id = table.Column<Guid>("TEXT", nullable: false),
                 Revision = table.Column<long>("INTEGER", nullable: false),
                 Tag = table.Column<string>(maxLength: 16384, nullable: false)
+            },
+            constraints: table =>
+            {
+                table.PrimaryKey("PK_AppJobQueueTags16", x => x.Id);
             });
 
         migrationBuilder.CreateTable("AppJobTag16", table => new
