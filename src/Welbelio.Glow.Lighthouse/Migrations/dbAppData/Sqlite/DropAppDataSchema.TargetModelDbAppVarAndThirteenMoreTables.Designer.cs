@@ -75,7 +75,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                         .HasMaxLength(1024)
                         .HasColumnType("TEXT");
 
-                    b.HasKey("CHALLENGE");
+                    b.HasKey("ID");
+
+                    b.HasAlternateKey("CHALLENGE");
 
                     b.HasIndex("UBER_ID", "RANK_ID");
 

@@ -31,8 +31,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                     table.PrimaryKey("PK_dbAppVar", x => x.vKey);
                 });
 
-            // The key is the CHALLENGE text itself, so inserting a challenge string that is
-            // already stored fails on PK_dbChallenges.
+            // ID is the autoincrement key, and the CHALLENGE text is unique, so inserting a
+            // challenge string that is already stored fails on AK_dbChallenges_CHALLENGE.
             migrationBuilder.CreateTable(
                 name: "dbChallenges",
                 columns: table => new
@@ -51,7 +51,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                 },
                 constraints: table =>
                 {
-                    table.PrimaryKey("PK_dbChallenges", x => x.CHALLENGE);
+                    table.PrimaryKey("PK_dbChallenges", x => x.ID);
+                    table.UniqueConstraint("AK_dbChallenges_CHALLENGE", x => x.CHALLENGE);
                 });
 
             // With AUTOINCREMENT, SQLite never hands out the id of a deleted row again. If ids 1
