@@ -611,6 +611,7 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
                     return;
                 }
 
+                await SendResponse(new Response_ConfigureQuantumSpace_OK() { AffectedRecords = affectedRecords });
                 return;
             }
         }
