@@ -226,11 +226,11 @@ namespace Welbelio.Glow.Lighthouse
 				HashSet<long> affected_qspaces = [];
 
 				// Candidates are certificates that are not Active or that expire within the next
-				// 15 minutes.
+				// 30 days.
 				var expired_certs = await db_master.ExecuteQueryAsync(async db =>
 				{
 					return await (from c in db.Certificates
-								  where c.Status != CertificateStatus.Active || c.NotAfter < DateTime.UtcNow.AddMinutes(15)
+								  where c.Status != CertificateStatus.Active || c.NotAfter < DateTime.UtcNow.AddDays(30)
 								  select new {
 									  c.Id,
 									  c.LastUpdate
@@ -251,7 +251,7 @@ namespace Welbelio.Glow.Lighthouse
 				var cert_expired_qspaceips = await db_master.ExecuteQueryAsync(async db =>
 				{
 					return await (from c in db.Certificates
-								  where expiredCertIds.Contains(c.Id)
+								  where c.IsLetsEncrypt && expiredCertIds.Contains(c.Id)
 								  select new  {
 									  Certificate = c,
 									  QuantumSpaceDomains = c.QuantumSpaceDomains

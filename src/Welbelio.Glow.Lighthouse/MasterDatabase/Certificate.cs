@@ -53,7 +53,7 @@ public class Certificate
 }
 
 /// <summary>
-/// State of a stored certificate; the certificate refresh renews any that is not Active.
+/// State of a stored certificate; the certificate refresh renews any Let's Encrypt one that is not Active.
 /// </summary>
 public enum CertificateStatus
 {
