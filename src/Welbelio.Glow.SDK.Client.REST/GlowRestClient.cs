@@ -248,8 +248,8 @@ public class GlowRestClient : IGlowRestClient
         // The policy wraps the whole build-and-send step. Each attempt therefore composes a new
         // URI and HttpRequestMessage, since a request message cannot be sent twice, and a seekable
         // body stream is wound back to where the first attempt started reading it.
-        var bodyStart = BodyStream is { CanSeek: true } ? BodyStream.Position : 0;
-        return ResiliencePolicy.ExecuteAsync(() => { if (BodyStream is { CanSeek: true }) BodyStream.Position = bodyStart; return __doCallAsync(ResponseType, Action, OperationID, Timeout, cancellationToken, method, baseAddress, ContentType, Headers, Cookies, QueryStringExtras, ServiceTags, paramPath, ThrowRemoteException, Parameters, BodyStream, JsonConfigure, interceptors, IdempotencyKey, rsp_cookies, rsp_headers, __dummy); });
+        long? bodyStart = BodyStream is { CanSeek: true } ? BodyStream.Position : null;
+        return ResiliencePolicy.ExecuteAsync(() => { if (bodyStart.HasValue) BodyStream!.Position = bodyStart.Value; return __doCallAsync(ResponseType, Action, OperationID, Timeout, cancellationToken, method, baseAddress, ContentType, Headers, Cookies, QueryStringExtras, ServiceTags, paramPath, ThrowRemoteException, Parameters, BodyStream, JsonConfigure, interceptors, IdempotencyKey, rsp_cookies, rsp_headers, __dummy); });
     }
 
     /// <summary>

@@ -15439,8 +15439,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbLogging.Sqlite
                 name: "Rays9");
 
             // The remaining shared text lookup tables go last, after every shard table and
-            // LogEntryMetadata. Any row that could refer to one of their values is already gone when they
-            // are dropped.
+            // LogEntryMetadata. Any row that could refer to one of their values is already gone
+            // when they are dropped.
             migrationBuilder.DropTable(
                 name: "StringsCategory");
 
