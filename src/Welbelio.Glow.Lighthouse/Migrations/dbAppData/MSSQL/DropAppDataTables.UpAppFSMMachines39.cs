@@ -20,9 +20,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 columns: table => new
                 {
                     Id = table.Column<string>(type: "varchar(250)", nullable: false)
-                        .Annotation("Relational:Collation", "latin1_general_ci"),
+                        .Annotation("Relational:Collation", "Latin1_General_CI_AS"),
                     Name = table.Column<string>(type: "varchar(250)", nullable: false)
-                        .Annotation("Relational:Collation", "latin1_general_ci"),
+                        .Annotation("Relational:Collation", "Latin1_General_CI_AS"),
                     PCount = table.Column<long>(type: "bigint", nullable: false),
                     CCount = table.Column<long>(type: "bigint", nullable: false),
                     GCount = table.Column<long>(type: "bigint", nullable: false),
@@ -30,17 +30,17 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     BFType = table.Column<int>(type: "int", nullable: false),
                     LStartupAddress = table.Column<long>(type: "bigint", nullable: false),
                     LStartupPayload = table.Column<string>(type: "varchar(250)", maxLength: 250, nullable: false)
-                        .Annotation("Relational:Collation", "latin1_general_ci"),
-                    LTriggers = table.Column<string>(type: "text", maxLength: 2147483647, nullable: false, collation: "latin1_general_ci"),
-                    LMachine = table.Column<byte[]>(type: "longblob", maxLength: 2147483647, nullable: false),
-                    PMachine = table.Column<byte[]>(type: "longblob", maxLength: 2147483647, nullable: false),
+                        .Annotation("Relational:Collation", "Latin1_General_CI_AS"),
+                    LTriggers = table.Column<string>(type: "text", maxLength: 2147483647, nullable: false, collation: "Latin1_General_CI_AS"),
+                    LMachine = table.Column<byte[]>(type: "varbinary(max)", maxLength: 2147483647, nullable: false),
+                    PMachine = table.Column<byte[]>(type: "varbinary(max)", maxLength: 2147483647, nullable: false),
                     BucketId = table.Column<string>(type: "varchar(250)", nullable: false)
-                        .Annotation("Relational:Collation", "latin1_general_ci"),
+                        .Annotation("Relational:Collation", "Latin1_General_CI_AS"),
                     CreatedAtTicks = table.Column<long>(type: "bigint", nullable: true),
                     LastUpdatedTicks = table.Column<long>(type: "bigint", nullable: true),
                     DeletedAtTicks = table.Column<long>(type: "bigint", nullable: true),
                     AuthorId = table.Column<string>(type: "varchar(250)", nullable: false)
-                        .Annotation("Relational:Collation", "latin1_general_ci")
+                        .Annotation("Relational:Collation", "Latin1_General_CI_AS")
                 },
                 constraints: table =>
                 {
@@ -48,8 +48,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     // count as duplicates, so the second insert fails.
                     table.PrimaryKey("PK_AppFSMMachines39", x => x.Id);
                     // AppFSMBuckets39 must exist before this runs, with an Id column whose type
-                    // and collation match BucketId, or MySQL rejects the constraint. Deleting a
-                    // bucket deletes all of its machines.
+                    // and collation match BucketId, or SQL Server rejects the constraint. Deleting
+                    // a bucket deletes all of its machines.
                     table.ForeignKey(
                         name: "FK_AppFSMMachines39_AppFSMBuckets39_BucketId",
                         column: x => x.BucketId,
@@ -59,7 +59,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 })
                 .Annotation("MySql:CharSet", "latin1");
 
-            // InnoDB needs an index on a foreign key column. This one also serves lookups of
+            // SQL Server does not index a foreign key column by itself. This one serves lookups of
             // machines by bucket.
             migrationBuilder.CreateIndex(
                 name: "IX_AppFSMMachines39_BucketId",
