@@ -319,14 +319,13 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                 })
                 .Annotation("MySql:CharSet", "ascii");
 
-            // ChunkCoords is declared with the type name "Vector3Int.VerA" as given in the model.
-            // Variables is a nullable json column that sits alongside the separate variables
-            // table.
+            // ChunkCoords is stored as varchar(250), like StateId. Variables is a nullable json
+            // column that sits alongside the separate variables table.
             migrationBuilder.CreateTable(
                 name: "AppFSMMachineStateRecords31",
                 columns: table => new
                 {
-                    ChunkCoords = table.Column<string>(type: "Vector3Int.VerA", nullable: false)
+                    ChunkCoords = table.Column<string>(type: "varchar(250)", nullable: false)
                         .Annotation("MySql:CharSet", "ascii"),
                     FSMId = table.Column<long>(type: "bigint", nullable: false),
                     StateId = table.Column<string>(type: "varchar(250)", nullable: false),
