@@ -389,20 +389,23 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MySql
                 columns: new[] { "FSMId", "AppClientFSMClientId" },
                 unique: true);
 
-            // A tag name may appear only once per channel.
+            // A tag name may appear only once per channel. MySQL keys the TEXT name only by a prefix:
+            // names are compared on their first 512 characters.
             migrationBuilder.CreateIndex(
                 name: "IX_AppFSMBucketTags31_ChannelId_Name",
                 table: "AppFSMBucketTags31",
                 columns: new[] { "ChannelId", "Name" },
-                unique: true);
+                unique: true)
+                .Annotation("MySql:IndexPrefixLength", new[] { 0, 512 });
 
-            // A machine name may appear only once per channel. Inserting a second machine with the
-            // same channel and name fails.
+            // A machine name may appear only once per channel (on its first 512 characters, as
+            // above). Inserting a second machine with the same channel and name fails.
             migrationBuilder.CreateIndex(
                 name: "IX_AppFSMMachines31_ChannelId_Name",
                 table: "AppFSMMachines31",
                 columns: new[] { "ChannelId", "Name" },
-                unique: true);
+                unique: true)
+                .Annotation("MySql:IndexPrefixLength", new[] { 0, 512 });
 
             // TagId is not the leading key column, so this index gives tag-side lookups and the
             // cascade from AppFSMBucketTags31 an index to use.
