@@ -1,4 +1,11 @@
+using Microsoft.EntityFrameworkCore;
+using Welbelio;
+using Welbelio.Glow.API.Internal;
+using Welbelio.Glow.Lighthouse;
+using Welbelio.SPChannel;
+using Welbelio.SPChannel.Channels;
 using Xunit;
+using AlertAddEdit = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage.Alerts.AddEdit;
 using HasIncident = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Incidents.HasIncident;
 
 namespace Lighthouse.Tests;
@@ -39,5 +46,28 @@ public sealed class IncidentTests(LighthouseFixture fx)
 
         var mail = await smtp.WaitForAsync(m => m.Contains(title), TimeSpan.FromSeconds(60));
         Assert.Contains("admin@test.local", mail);
+    }
+
+    [Fact]
+    public async Task A_system_alert_with_no_space_raises_its_incident()
+    {
+        await using var admin = await fx.LoginAsAdminAsync();
+        var title = "System alert fired " + Guid.NewGuid().ToString("N")[..8];
+        var rsp = await ((CommonRPCChannelBase)admin.MainChannel).SendRequestAsync<AlertAddEdit.Response>(new AlertAddEdit.Request
+        {
+            IsSystemAlerts = true, Name = "system_" + Guid.NewGuid().ToString("N")[..8], IsEnabled = true, ActivationRule = "1", Cooldowntime = 60,
+            ActionJson = new ActionSchema { Actions = [$"incidents.create(\"Warning\", \"{title}\", \"rule 1 holds\", \"tests\")"] }.ToJSON(),
+        }, MessagePriority.HighPriority).AsTask().WaitAsync(TimeSpan.FromSeconds(30));
+        Assert.True(rsp.IsSuccess, rsp.Message);
+
+        Incident? incident = null;
+        for (var i = 0; i < 60 && incident == null; i++)
+        {
+            await Task.Delay(1000);
+            await using var db = Registry.DB_Master.GetDB();
+            incident = await db.Incidents.AsNoTracking().FirstOrDefaultAsync(x => x.Title == title);
+        }
+        Assert.NotNull(incident);
+        Assert.Null(incident.QuantumSpaceId);
     }
 }

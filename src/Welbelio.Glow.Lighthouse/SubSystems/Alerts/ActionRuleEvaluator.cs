@@ -129,11 +129,11 @@ namespace Welbelio.Glow.Lighthouse.SubSystems.Alerts
 				throw new Exception($"Incident description cannot be null/empty");
 
 			Helpers.ReportIncident(type
-				, qsTag!
+				, qsTag
 				, title
 				, description
 				, $"Alert.{alert.Id}{(arbitrarySourceReference is not null ? "." + arbitrarySourceReference : null)}"
-				, TargetDeploymentId: qsTag!.DeploymentId
+				, TargetDeploymentId: qsTag?.DeploymentId
 				, AlertId: alert.Id).IgnoreWarning();
 
 
