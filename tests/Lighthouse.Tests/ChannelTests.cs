@@ -20,6 +20,7 @@ using GetSpaceInfo = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSp
 using qSpaceManagement = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpaceManagement;
 using Manage = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Manage;
 using AutoCompleteSuggestions = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Logs.AutoCompleteSuggestions;
+using GetEndpointMetrics = Welbelio.Glow.API.Internal.Lighthouse.SPChannelMessages.qSpace.Service.GetEndpointMetrics;
 
 namespace Lighthouse.Tests;
 
@@ -144,6 +145,17 @@ public sealed class ChannelTests(LighthouseFixture fx)
         var rsp = await channel!.SendRequestAsync<AutoCompleteSuggestions.Response>(new AutoCompleteSuggestions.Request()).AsTask().WaitAsync(TimeSpan.FromSeconds(30));
         Assert.False(rsp.IsSuccess);
         Assert.True(rsp.IsPermissionDenied);
+    }
+
+    /// <summary>qSpaceChannel's endpoint metrics of a service the space does not have answer "Service not found", as ListEndpoints does.</summary>
+    [Fact]
+    public async Task QuantumSpaceChannel_EndpointMetrics_OfUnknownService_AnswerServiceNotFound()
+    {
+        await using var admin = await fx.LoginAsAdminAsync();
+        await using var channel = await OpenQuantumSpaceChannelAsync(admin, await NewSpaceAsync(admin));
+        var rsp = await channel!.SendRequestAsync<GetEndpointMetrics.Response>(new GetEndpointMetrics.Request { Service = "NoSuchService", Module = "Greeting", MetricsLogCount = 10 }).AsTask().WaitAsync(TimeSpan.FromSeconds(30));
+        Assert.False(rsp.IsSuccess);
+        Assert.Equal("Service not found", rsp.Message);
     }
 
     /// <summary>

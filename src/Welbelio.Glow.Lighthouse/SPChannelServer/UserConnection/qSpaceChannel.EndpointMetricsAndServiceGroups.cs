@@ -31,7 +31,9 @@ namespace Welbelio.Glow.Lighthouse.SPChannelServer.UserConnection
 
                 var rsp = new GetEndpointMetrics.Response() { IsSuccess = true, MetricsLog = [] };
 
-                if (!qSpace.Services.TryGetValue(service, out var srv) && srv.Modules.TryGetValue(module, out var mdl) && endpoint != null && mdl.Actions.TryGetValue(endpoint, out var act))
+                if (!qSpace.Services.TryGetValue(service, out var srv))
+                    return new GetEndpointMetrics.Response() { IsSuccess = false, Message = "Service not found" };
+                if (!srv.Modules.TryGetValue(module, out var mdl) || (endpoint != null && !mdl.Actions.TryGetValue(endpoint, out var act)))
                     return new GetEndpointMetrics.Response() { IsSuccess = false, Message = "Module/Endpoint does not exists" };
 
                 if (useFromToDate)
