@@ -614,7 +614,7 @@ public class GlowRestClient : IGlowRestClient
                         if (mTypeResp == typeof(string))
                             inner = respStr;
                         else if (mTypeResp.IsPrimitive)
-                            inner = Convert.ChangeType(respStr, mTypeResp);
+                            inner = Convert.ChangeType(respStr, mTypeResp, System.Globalization.CultureInfo.InvariantCulture);
                         else
                             inner = JsonSerializer.Deserialize(respStr, mTypeResp, jsonSettings);
                         var result = metadata.ResultOf_Constructor!.Invoke([inner]);
@@ -662,7 +662,7 @@ public class GlowRestClient : IGlowRestClient
                         if (mTypeResp == typeof(string))
                             inner = respStr;
                         else if (mTypeResp.IsPrimitive)
-                            inner = Convert.ChangeType(respStr, mTypeResp);
+                            inner = Convert.ChangeType(respStr, mTypeResp, System.Globalization.CultureInfo.InvariantCulture);
                         else
                             inner = JsonSerializer.Deserialize(respStr, mTypeResp, jsonSettings);
                         var result = metadata.IsOneOf_Constructor!.Invoke([inner]);
@@ -677,7 +677,7 @@ public class GlowRestClient : IGlowRestClient
                     if (string.IsNullOrWhiteSpace(respStr))
                         return (default, respStr);
                     else if (ResponseType.IsPrimitive)
-                        return (Convert.ChangeType(respStr, ResponseType), respStr);
+                        return (Convert.ChangeType(respStr, ResponseType, System.Globalization.CultureInfo.InvariantCulture), respStr);
                     else
                     {
                         var result = JsonSerializer.Deserialize(respStr, ResponseType, jsonSettings);

@@ -34,6 +34,9 @@ public abstract class GreetingApi
 
     [Action(Methods.POST)]
     public static GreetingReply Echo() => null!;
+
+    [Action(Methods.GET)]
+    public static double Ratio() => 0;
 }
 
 /// <summary>GlowRestClient against a small HTTP endpoint on 127.0.0.1 that answers as a service host.</summary>
@@ -89,6 +92,8 @@ public sealed class RestClientTests : IDisposable
                     rsp.StatusCode = 503;
                 body = JsonSerializer.Serialize(new { text = input });
             }
+            else if (req.HttpMethod == "GET" && path == "/Sdk.Tests.GreetingApi/Ratio")
+                body = JsonSerializer.Serialize(2.5);
             else
             {
                 rsp.StatusCode = 404;
@@ -147,5 +152,14 @@ public sealed class RestClientTests : IDisposable
         Assert.Equal(HttpStatusCode.NotFound, ex.StatusCode);
         Assert.Equal("Bob", ((JsonElement)ex.ExceptionData!).GetProperty("missing").GetString());
         Assert.Throws<PhotonException>(result.ThrowIfException);
+    }
+
+    [Fact]
+    public async Task Floating_Point_Reply_Reads_The_Same_Under_A_Comma_Culture()
+    {
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new("de-DE");
+        try { Assert.Equal(2.5, await NewClient().Call(GreetingApi.Ratio).InvokeAsync()); }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
     }
 }
