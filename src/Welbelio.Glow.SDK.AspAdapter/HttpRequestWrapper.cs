@@ -52,7 +52,11 @@ public sealed class HttpRequestWrapper : HttpRequest {
     /// while dropping empty parts, e.g. "/a//b/" becomes [a, b].
     /// </summary>
     public override PathString Path { get => PathString.FromUriComponent("/" + string.Join('/', PhotonRequest.Path.ToArray())); set => PhotonRequest.Path = new (value.Value!.Split('/', StringSplitOptions.RemoveEmptyEntries)); }
-    public override PathString PathBase { get => PathString.FromUriComponent("/" + string.Join('/', PhotonRequest.PathBase.ToArray())); set => PhotonRequest.PathBase = new(value.Value!.Split('/', StringSplitOptions.RemoveEmptyEntries)); }
+    /// <summary>
+    /// Each non-empty segment gets a leading '/', so no path base gives an empty PathBase, as in
+    /// ASP.NET Core, and PathBase + Path has no doubled slash.
+    /// </summary>
+    public override PathString PathBase { get => PathString.FromUriComponent(string.Concat(PhotonRequest.PathBase.Where(s => !string.IsNullOrEmpty(s)).Select(s => "/" + s))); set => PhotonRequest.PathBase = new(value.Value!.Split('/', StringSplitOptions.RemoveEmptyEntries)); }
     public override string Protocol { get => PhotonRequest.Protocol; set => PhotonRequest.Protocol = value; }
     public override QueryString QueryString { get => QueryString.Create(PhotonRequest.Query); set => throw new NotImplementedException(); }
     public override string Scheme { get => PhotonRequest.Url.Scheme; set => throw new NotImplementedException(); }

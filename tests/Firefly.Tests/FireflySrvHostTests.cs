@@ -66,4 +66,14 @@ public class FireflySrvHostTests
         Assert.Equal(300 * 1024, sent.Length);
         File.Delete(path);
     }
+
+    [Fact]
+    public void Request_without_a_path_base_joins_base_and_path_with_one_slash()
+    {
+        var context = (IActionContext)Activator.CreateInstance(SrvHost.GetType("Welbelio.Glow.SDK.Firefly.SrvHost.DotNet.ActionContext", true)!, true)!;
+        (context.Request, context.Response) = (new PhotonActionRequest { Path = new(["Greeting", "Status"]) }, new PhotonActionResponse());
+        var request = context.GetHttpContext().Request;
+        // As UriHelper.GetDisplayUrl and redirects join them: the two values' text, one after the other.
+        Assert.Equal("/Greeting/Status", request.PathBase.Value + request.Path.Value);
+    }
 }
