@@ -111,7 +111,7 @@ namespace Welbelio.Glow.SDK.Firefly.AspHost
                     Protocol = photonReq.Protocol,
                     Method = photonReq.Method.ToString(),
                     Scheme = requestUrl.Scheme,
-                    PathBase = '/' + string.Join('/', photonReq.PathBase.ToArray()),
+                    PathBase = string.Concat(photonReq.PathBase.Where(s => !string.IsNullOrEmpty(s)).Select(s => "/" + s)),
                     Path = '/' + string.Join('/', photonReq.Path.ToArray()),
                     QueryString = QueryString.FromUriComponent(requestUrl).ToString()
                 };
