@@ -106,8 +106,16 @@ public partial class EditProjectPage : PageBase
 			}
 			SetOperationIcon(OperationIcons.Success);
 
-			var json = await File.ReadAllTextAsync(f);
-			var manifest = json.FromJSONUnsafe<ModelManifest>();
+			// The project file is MSBuild XML, read as btn_AddNewService_Click reads it: the first of
+			// TargetFrameworks, or TargetFramework, and the file name when AssemblyName is absent.
+			var csproj = await File.ReadAllTextAsync(f);
+			var manifest = new ModelManifest
+			{
+				AssemblyName = csproj.RightOf("<AssemblyName>", 1)?.LeftOf("</AssemblyName>", 1)?.TrimOrNull() ?? Path.GetFileNameWithoutExtension(f),
+				TargetFramework = (csproj.RightOf("<TargetFrameworks>", 1) ?? csproj.RightOf("<TargetFramework>", 1))?.LeftOf("<", 1).Split(';', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).FirstOrDefault()?.ToLowerInvariant(),
+				SdkType = csproj.RightOf("<Project Sdk=\"")?.LeftOf("\">")?.TrimOrNull() == "Microsoft.NET.Sdk.BlazorWebAssembly" ? SdkTypes.BlazorWebAssembly : SdkTypes.Sdk,
+				StaticWebAssetBasePath = csproj.RightOf("<StaticWebAssetBasePath>", 1)?.LeftOf("</StaticWebAssetBasePath>", 1)?.TrimOrNull()
+			};
 
 			string? assemblyName = manifest!.AssemblyName;
 			string? targetFramework = manifest?.TargetFramework;
