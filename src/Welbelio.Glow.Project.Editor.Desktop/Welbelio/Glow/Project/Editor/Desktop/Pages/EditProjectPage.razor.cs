@@ -322,7 +322,11 @@ public partial class EditProjectPage : PageBase
 			// Build
 			var project = buildProject();
 
-			// Save
+			// Save: the text goes to a file beside the project first, so a failed serialization or
+			// write leaves the old file in place; only then is the old file replaced.
+			var json = project!.ToJSON(false, true, true);
+			var tmpFilepath = Path.ChangeExtension(Filepath, Path.GetExtension(Filepath) + ".tmp");
+			File.WriteAllText(tmpFilepath!, json);
 			if (File.Exists(Filepath))
 			{
 				try
@@ -335,8 +339,7 @@ public partial class EditProjectPage : PageBase
 			if (File.Exists(Filepath))
 				throw new Exception("Could not delete old file (file locked?)");
 
-			var json = project!.ToJSON(false, true, true);
-			File.WriteAllText(Filepath!, json);
+			File.Move(tmpFilepath!, Filepath!);
 			// Keeping the exact written text makes NeedsSave false until the next edit.
 			savedProject = json;
 
