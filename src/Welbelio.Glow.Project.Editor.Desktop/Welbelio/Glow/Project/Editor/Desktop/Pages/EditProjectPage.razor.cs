@@ -121,6 +121,7 @@ public partial class EditProjectPage : PageBase
 			string? targetFramework = manifest?.TargetFramework;
 			bool isBlazorWebAssembly = manifest.SdkType == SdkTypes.BlazorWebAssembly;
 
+			ctx.CSProjectPath = Welbelio.Tools.FileSystem.GetRelativeFilePath(Filepath, f);
 			createBuilds(ctx, f, assemblyName!, ".dll", targetFramework, isBlazorWebAssembly, manifest.StaticWebAssetBasePath);
 		}
 		finally
