@@ -134,6 +134,36 @@ public sealed class BrokerTests(BrokerFixture broker)
         Assert.Equal(2, Volatile.Read(ref deliveries));
     }
 
+    /// <summary>A requeued message, once consumed, leaves no pending delivery in the broker's queue.</summary>
+    [Fact]
+    public async Task RequeuedMessage_LeavesNoPendingDelivery()
+    {
+        var id = Guid.NewGuid().ToString("N");
+        string exchange = "ex." + id, queue = "q." + id, key = "requeue";
+
+        using var consumerClient = await broker.ConnectAsync("consumer-" + id);
+        using var producerClient = await broker.ConnectAsync("producer-" + id);
+
+        int deliveries = 0;
+        await using var consumer = await SubscribeAsync(consumerClient, exchange, queue, key, QueueTypes.OrderedQueue, (_, _, _, _, _) =>
+            ValueTask.FromResult(Interlocked.Increment(ref deliveries) == 1 ? RxHandlerResult.Requeue : RxHandlerResult.Drop));
+
+        await PublishAsync(producerClient, exchange, key, 1);
+
+        var spaceTask = (Task)typeof(Welbelio.Glow.Kaleidoscope.Program).Assembly.GetType("Welbelio.Glow.Kaleidoscope.QuantumSpaceInfo")!
+            .GetMethod("GetOrCreateQuantumSpace")!.Invoke(null, [BrokerFixture.QuantumSpaceId])!;
+        await spaceTask;
+        var space = spaceTask.GetType().GetProperty("Result")!.GetValue(spaceTask)!;
+        var brokerQueue = space.GetType().GetMethod("TryGetQueueOrDefault")!.Invoke(space, [queue])!;
+        var pending = (System.Collections.ICollection)brokerQueue.GetType().BaseType!
+            .GetField("pendingStatus", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.GetValue(brokerQueue)!;
+        for (int i = 0; i < 50 && (Volatile.Read(ref deliveries) < 2 || pending.Count > 0); i++)
+            await Task.Delay(100);
+
+        Assert.Equal(2, Volatile.Read(ref deliveries));
+        Assert.Equal(0, pending.Count);
+    }
+
     /// <summary>
     /// An ordered consumer busy with one message leaves the next one unacked behind it; once the
     /// broker's 15 s ack time has passed (checked every 4 s), that one is delivered again.

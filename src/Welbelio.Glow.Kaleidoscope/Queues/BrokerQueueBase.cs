@@ -368,8 +368,9 @@ internal abstract partial class BrokerQueueBase<TConsumerInfo> : BrokerQueue whe
 		}
 		else if (msgResult.StatusCode == 1)
 		{
-			// Status 1 puts the message back on the queue while its pending entry stays in place.
-			if (pendingStatus.TryGetValue(msgResult.DeliveryId, out var pendingMsg) && pendingMsg is not null)
+			// Status 1 drops the pending entry and puts the message back on the queue, where its
+			// resend adds a new one.
+			if (pendingStatus.TryRemove(msgResult.DeliveryId, out var pendingMsg) && pendingMsg is not null)
 			{
 				Enqueue(pendingMsg);
 			}
