@@ -495,6 +495,10 @@ public sealed class PriorityRequestQueueConsumer<T> : PriorityRequestQueueConsum
                         TryRead(ref itemCount, readers.AsSpan(), BatchMaxItemCount, reqs.AsSpan());
                     }
                     catch { }
+
+                    // Nothing left to read after the wake-up: the loop starts over.
+                    if (itemCount == 0)
+                        continue;
                 }
 
 
@@ -579,6 +583,10 @@ public sealed class PriorityRequestQueueConsumer<T> : PriorityRequestQueueConsum
                         TryRead(ref itemCount, readers.AsSpan(), BatchMaxItemCount, ref reqs);
                     }
                     catch { }
+
+                    // Nothing left to read after the wake-up: the loop starts over.
+                    if (itemCount == 0)
+                        continue;
                 }
 
 

@@ -68,4 +68,34 @@ public class WorkerTests
         Assert.Contains(batches, b => b.Length > 1);
         Assert.All(batches, b => Assert.InRange(b.Length, 1, 32));
     }
+
+    /// <summary>
+    /// An item taken with TryDequeueMore while the consumer wakes for it leaves the consumer's
+    /// second read empty: it goes back to waiting, with no empty batch, and takes the next item.
+    /// </summary>
+    [Theory]
+    [InlineData(32)]
+    [InlineData(200)]
+    public async Task RequestQueueConsumer_woken_for_an_item_taken_elsewhere_goes_on(int batchMaxItemCount)
+    {
+        var sizes = new List<int>();
+        var handled = new TaskCompletionSource();
+        using var rqc = new RequestQueueConsumer<int>(items =>
+        {
+            lock (sizes) sizes.Add(items.Count);
+            if (items.Count > 0 && items[0] == -1) handled.TrySetResult();
+            return ValueTask.CompletedTask;
+        }, BatchMaxItemCount: batchMaxItemCount);
+
+        for (int i = 0; i < 20; i++)
+        {
+            await Task.Delay(5);
+            rqc.TryEnqueue(i);
+            rqc.TryDequeueMore(out _);
+        }
+        rqc.TryEnqueue(-1);
+
+        await handled.Task.WaitAsync(TimeSpan.FromSeconds(5));
+        lock (sizes) Assert.DoesNotContain(0, sizes);
+    }
 }
