@@ -326,7 +326,7 @@ sealed class AppMutexService : IAppMutexService
         /// Blocks until the async release finishes. Running it on the thread pool keeps it from
         /// capturing the caller's synchronization context.
         /// </summary>
-        public void Dispose() => Task.Run(DisposeAsync).Wait();
+        public void Dispose() => Task.Run(() => DisposeAsync().AsTask()).Wait();
 
         int disposed = 0;
 
