@@ -21,13 +21,18 @@ namespace Welbelio.Glow.SDK.Client.Logging {
 
         public async Task FlushAsync() {
             var _token = this.Token;
-            var _logs = this.logs;
+            List<RayLogMessage> _logs;
+            // Taken and cleared under the lock Logger.Log adds under, so no entry goes into the
+            // list once it is taken.
+            lock (this) {
+                _logs = this.logs;
+                this.logs = null;
+            }
             var _uri = this.Uri;
             // Everything is snapshotted and cleared before awaiting, so a second flush or a
             // dispose sees IsFlushed and sends nothing twice.
             var tokenSendMethod = this.Options?.TokenSendMethod ?? GlowClientLoggerOptions.TokenSendMethods.QueryString;
             this.Token = null;
-            this.logs = null;
             // With no target, no token or no entries, nothing is sent, but the list is still
             // dropped.
             if (_uri != null && _token != null && _logs != null && _logs.Count > 0) {

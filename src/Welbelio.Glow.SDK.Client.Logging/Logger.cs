@@ -94,7 +94,7 @@ namespace Welbelio.Glow.SDK.Client.Logging {
             // The context takes the options of the last logger that wrote to it. These decide the
             // target Uri and the token method at flush time.
             ctx.Options = this.options;
-            ctx.logs ??= new List<RayLogMessage>();
+            lock (ctx) ctx.logs ??= new List<RayLogMessage>();
 
             // Name without version, culture or key, e.g. "MyApp.Order, MyApp", so blacklist
             // lookups and prefix checks match across builds.
@@ -249,8 +249,9 @@ namespace Welbelio.Glow.SDK.Client.Logging {
                 };
             }
 
-            // add log to current context
-            ctx.logs?.Add(msg);
+            // add log to current context; parallel child tasks share it, and a flush may have
+            // taken the list meanwhile, so the entry then starts a new one
+            lock (ctx) (ctx.logs ??= new List<RayLogMessage>()).Add(msg);
         }
 
         private static bool isBlackListedType(string type) {
