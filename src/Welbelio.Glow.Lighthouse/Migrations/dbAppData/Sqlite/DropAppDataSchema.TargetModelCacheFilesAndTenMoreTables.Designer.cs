@@ -177,6 +177,17 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                     b.ToTable("minified_hash");
                 });
 
+            modelBuilder.Entity("Welbelio.Glow.Lighthouse.AppDataDatabase.ExpressionParser.MinifiedHostConditionalExpression", b =>
+                {
+                    b.Property<long>("Id")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("INTEGER");
+
+                    b.HasKey("Id");
+
+                    b.ToTable("minified_host_conditional_expression");
+                });
+
             modelBuilder.Entity("Welbelio.Glow.Lighthouse.AppDataDatabase.ExpressionParser.MinifiedSourceConditionalExpression", b =>
                 {
                     b.Property<long>("Id")
