@@ -79,6 +79,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                 name: "login_history",
                 columns: table => new
                 {
+                    Id = table.Column<long>(type: "INTEGER", nullable: false)
+                        .Annotation("Sqlite:Autoincrement", true),
                     Username = table.Column<string>(type: "TEXT", maxLength: 512, nullable: false),
                     IPAddress = table.Column<string>(type: "TEXT", maxLength: 16, nullable: false),
                     Successful = table.Column<bool>(type: "INTEGER", nullable: false),
@@ -86,7 +88,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                 },
                 constraints: table =>
                 {
-                    table.PrimaryKey("PK_login_history", x => x.Username);
+                    table.PrimaryKey("PK_login_history", x => x.Id);
                 });
 
             // The seed row leaves out id, so SQLite assigns it through autoincrement; a fresh
