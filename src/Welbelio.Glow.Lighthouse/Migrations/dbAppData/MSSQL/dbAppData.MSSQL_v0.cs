@@ -20,7 +20,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 name: "AppCacheEntries14",
                 columns: table => new
                 {
-                    Id = table.Column<long>(type: "bigint", nullable: false, defaultValue: 0L)
+                    Id = table.Column<long>(type: "bigint", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
                     CacheId = table.Column<long>(type: "bigint", nullable: false, defaultValue: 0L),
                     ValueTypeName = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: false).Annotation("Relational:ColumnType", "nvarchar(16384)"),
