@@ -35,7 +35,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                     Id = table.Column<long>(type: "bigint", nullable: false )
                         .Annotation( "SqlServer:Identity", "1, 1" ),
                     CacheId = table.Column<long>(type: "bigint", nullable: false ),
-                    Tag = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true),
+                    Tag = table.Column<string>(type: "nvarchar(450)", maxLength: 450, nullable: true),
                     Content = table.Column<string>(type: "nvarchar(max)", maxLength: 16384, nullable: true)
                 },
                 constraints: table =>
@@ -92,6 +92,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
                 table: "AppCacheTags30",
                 column: "CacheId" );
 
+            // Tag is nvarchar(450) (900 bytes): SQL Server cannot use an nvarchar(max) column as an
+            // index key.
             migrationBuilder.CreateIndex(
                 name: "IX_AppCacheTags30_Tag",
                 table: "AppCacheTags30",
