@@ -36,28 +36,9 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.MSSQL
         /// <inheritdoc />
         private void Down_17(MigrationBuilder migrationBuilder)
         {
-            // This creates a table named AppFSMBuckets, so it succeeds only when no table of that
-            // name exists. The primary key is named PK_AppFSMBuckets35 rather than
-            // PK_AppFSMBuckets34; the columns are identical.
-            _ = migrationBuilder.CreateTable(
-                name: "AppFSMBuckets",
-                columns: table => new
-                {
-                    Id = table.Column<long>(type: "bigint", nullable: false)
-                        .Annotation("SqlServer:Identity", "1, 1"),
-                    _ext_d5ff424f = table.Column<string>(type: "nvarchar(1024)", maxLength: 1024, nullable: true),
-                    _ext_ab58f5d6 = table.Column<string>(type: "nvarchar(1024)", maxLength: 1024, nullable: true),
-                    _ext_des = table.Column<string>(type: "nvarchar(1024)", maxLength: 1024, nullable: true),
-                    _ext_e24bf712 = table.Column<string>(type: "nvarchar(max)", maxLength: 4096, nullable: true),
-                    _ext_id = table.Column<long>(type: "bigint", nullable: true),
-                    _ext_name = table.Column<string>(type: "nvarchar(max)", nullable: true),
-                    _ext_owr = table.Column<string>(type: "nvarchar(450)", nullable: true),
-                    _ext_per = table.Column<int>(type: "int", nullable: false),
-                    _ext_ret = table.Column<bool>(type: "bit", nullable: false),
-                    _ext_vb6 = table.Column<bool>(type: "bit", nullable: false),
-                    _ext_vis = table.Column<bool>(type: "bit", nullable: false)
-                },
-                constraints: table => table.PrimaryKey("PK_AppFSMBuckets35", x => x.Id));
+            // Reverses Up by dropping the table it created, with every stored row.
+            _ = migrationBuilder.DropTable(
+                name: "AppFSMBuckets");
         }
     }
 }
