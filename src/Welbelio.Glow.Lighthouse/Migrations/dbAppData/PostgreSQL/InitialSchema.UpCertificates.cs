@@ -31,7 +31,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
                     Version_dbAppData = table.Column<long>(type: "bigint", nullable: false),
                     CertificateHash = table.Column<string>(type: "character varying(32)", maxLength: 32, nullable: true),
                     PrivateKeyHash = table.Column<string>(type: "character varying(32)", maxLength: 32, nullable: true),
-                    CertificatePfx = table.Column<string>(type: "character varying(2048)", maxLength: 2048, nullable: true),
+                    CertificatePfx = table.Column<string>(type: "character varying(32768)", maxLength: 32768, nullable: true),
                     RequestVersion = table.Column<int>(type: "integer", nullable: false),
                     LastUpdated = table.Column<long>(type: "bigint", nullable: true),
                     ExpirationDate = table.Column<long>(type: "bigint", nullable: true),
