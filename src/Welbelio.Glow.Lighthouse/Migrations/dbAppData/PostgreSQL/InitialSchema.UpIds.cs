@@ -28,7 +28,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.PostgreSQL
                     app_request = table.Column<bool>(type: "boolean", nullable: false),
                     id_application_request = table.Column<int>(type: "integer", nullable: false),
                     current_limit = table.Column<int>(type: "integer", nullable: false),
-                    ip_address = table.Column<string>(type: "character varying(32)", maxLength: 32, nullable: true),
+                    ip_address = table.Column<string>(type: "character varying(46)", maxLength: 46, nullable: true),
                     id_device = table.Column<int>(type: "integer", nullable: false),
                     id_requesting_device = table.Column<string>(type: "character varying(1024)", maxLength: 1024, nullable: true),
                     id_default_profile = table.Column<int>(type: "integer", nullable: false),
