@@ -26,8 +26,8 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbMetrics.PostgreSQL
                     b.Property<long>("MetadataId")
                         .HasColumnType("bigint");
 
-                    b.Property<DateTime>("Timestamp")
-                        .HasColumnType("timestamp without time zone");
+                    b.Property<long>("Timestamp")
+                        .HasColumnType("bigint");
 
                     b.HasKey("Timestamp", "MetadataId")
                         .HasName("PK_Entries_QESM");
