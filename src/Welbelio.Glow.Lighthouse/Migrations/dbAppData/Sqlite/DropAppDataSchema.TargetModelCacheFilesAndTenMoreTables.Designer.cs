@@ -459,7 +459,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                     b.HasOne("Welbelio.Glow.Lighthouse.AppDataDatabase.ExpressionParser.MinifiedConditionalExpression", "MinifiedConditionalExpression")
                         .WithMany()
                         .HasForeignKey("MinifiedConditionalExpressionId")
-                        .OnDelete(DeleteBehavior.SetNull);
+                        .OnDelete(DeleteBehavior.Cascade);
 
                     b.HasOne("Welbelio.Glow.Lighthouse.AppDataDatabase.ExpressionParser.MinifiedHostConditionalExpression", "MinifiedDestinationExpression")
                         .WithMany()
@@ -468,7 +468,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                     b.HasOne("Welbelio.Glow.Lighthouse.AppDataDatabase.ExpressionParser.MinifiedHostConditionalExpression", "MinifiedSourceExpression")
                         .WithMany()
                         .HasForeignKey("MinifiedSourceExpressionId")
-                        .OnDelete(DeleteBehavior.SetNull);
+                        .OnDelete(DeleteBehavior.Cascade);
 
                     b.Navigation("MinifiedConditionalExpression");
 
@@ -486,7 +486,7 @@ namespace Welbelio.Glow.Lighthouse.Migrations.dbAppData.Sqlite
                     b.HasOne("Welbelio.Glow.Lighthouse.AppDataDatabase.ExpressionParser.MinifiedHostConditionalExpression", "MinifiedSourceExpression")
                         .WithMany()
                         .HasForeignKey("MinifiedSourceExpressionId")
-                        .OnDelete(DeleteBehavior.SetNull);
+                        .OnDelete(DeleteBehavior.Cascade);
 
                     b.Navigation("MinifiedConditionalExpression");
 
