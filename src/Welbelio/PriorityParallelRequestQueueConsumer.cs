@@ -314,7 +314,7 @@ public sealed class PriorityRequestQueueConsumer<T> : PriorityRequestQueueConsum
             {
                 RequestQueues[i] = Channel.CreateUnbounded<T>(new()
                 {
-                    SingleReader = true,
+                    SingleReader = false,
                     SingleWriter = SingleWriter,
                     AllowSynchronousContinuations = AllowSynchronousContinuations
                 });
@@ -329,7 +329,7 @@ public sealed class PriorityRequestQueueConsumer<T> : PriorityRequestQueueConsum
                 // limit, because a bounded channel rejects a capacity of 0.
                 RequestQueues[i] = Channel.CreateBounded<T>(new BoundedChannelOptions(size.ClampFloor(1))
                 {
-                    SingleReader = true,
+                    SingleReader = false,
                     SingleWriter = SingleWriter,
                     AllowSynchronousContinuations = AllowSynchronousContinuations,
                     FullMode = convert(floodingProtection)

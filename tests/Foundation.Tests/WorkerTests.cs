@@ -98,4 +98,39 @@ public class WorkerTests
         await handled.Task.WaitAsync(TimeSpan.FromSeconds(5));
         lock (sizes) Assert.DoesNotContain(0, sizes);
     }
+
+    /// <summary>
+    /// A single-writer queue read by its consumer and, at the same time, by TryDequeueMore from
+    /// another thread still hands out every item exactly once.
+    /// </summary>
+    [Fact]
+    public async Task RequestQueueConsumer_read_alongside_TryDequeueMore_hands_out_each_item_once()
+    {
+        const int n = 200_000;
+        var seen = new int[n];
+        int taken = 0;
+        using var rqc = new RequestQueueConsumer<int>(i =>
+        {
+            Interlocked.Increment(ref seen[i]);
+            Interlocked.Increment(ref taken);
+            return ValueTask.CompletedTask;
+        }, SingleWriter: true);
+
+        var until = DateTime.UtcNow.AddSeconds(20);
+        var other = Task.Run(() =>
+        {
+            while (Volatile.Read(ref taken) < n && DateTime.UtcNow < until)
+                if (rqc.TryDequeueMore(out var i))
+                {
+                    Interlocked.Increment(ref seen[i]);
+                    Interlocked.Increment(ref taken);
+                }
+        });
+        for (int i = 0; i < n; i++)
+            rqc.TryEnqueue(i);
+
+        await other;
+        Assert.Equal(n, Volatile.Read(ref taken));
+        Assert.Equal(n, seen.Count(c => c == 1));
+    }
 }
