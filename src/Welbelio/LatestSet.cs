@@ -53,8 +53,10 @@ namespace Welbelio {
 			}	
 		}
 
-		public void Contains(T item) {
-			InternalSet.Contains(item);
+		public bool Contains(T item) {
+			lock(this) {
+				return InternalSet.Contains(item);
+			}
 		}
 
 		public T[] GetItems()

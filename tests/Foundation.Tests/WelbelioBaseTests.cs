@@ -42,6 +42,18 @@ public class WelbelioBaseTests
         Assert.Equal(DateTimeKind.Utc, read.Kind);
     }
 
+    [Fact]
+    public void LatestSet_tells_whether_it_holds_an_item()
+    {
+        var set = new LatestSet<string>(2, StringComparer.OrdinalIgnoreCase);
+        set.Add("a");
+        set.Add("b");
+        set.Add("c");
+
+        Assert.True(set.Contains("C"));
+        Assert.False(set.Contains("a"));
+    }
+
     sealed class PooledItem { public int Size; }
 
     [Fact]
