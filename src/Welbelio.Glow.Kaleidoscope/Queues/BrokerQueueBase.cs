@@ -178,10 +178,11 @@ internal abstract partial class BrokerQueueBase<TConsumerInfo> : BrokerQueue whe
 		TConsumerInfo? consumer = null;
 		lock (this)
 		{
-			if (_RemoteConsumers.TryGetValue(clientId, out consumer) && consumer is not null)
+			// Debugger consumers added through the remote path are stored in _DebuggerConsumers
+			// alone, so a remote one is looked up there as well.
+			consumer = _RemoteConsumers.TryGetOrDefault(clientId) ?? (_DebuggerConsumers.TryGetOrDefault(clientId) is { IsRemoteConsumer: true } debugger ? debugger : null);
+			if (consumer is not null)
 			{
-				// Debugger consumers added through the remote path are stored in
-				// _DebuggerConsumers, so that map is cleared as well.
 				_DebuggerConsumers.Remove(clientId);
 				_RemoteConsumers.Remove(clientId);
 
