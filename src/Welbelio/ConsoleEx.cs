@@ -263,8 +263,11 @@ namespace Welbelio
         [EditorBrowsable(EditorBrowsableState.Never)]
         public static bool SendConsoleCtrlC(int processId)
         {
-            // 0 is CTRL_C_EVENT; processId is passed as the process group id.
-            return GenerateConsoleCtrlEvent(0, processId);
+            // processId is passed as the process group id. CTRL_C_EVENT cannot be limited to a
+            // group (with a nonzero id the call succeeds but the group never gets it), so the group
+            // gets CTRL_BREAK_EVENT, which the default handler and Console.CancelKeyPress take as
+            // they take Ctrl+C.
+            return GenerateConsoleCtrlEvent((int)CtrlType.CTRL_BREAK_EVENT, processId);
         }
     }
 }
