@@ -94,7 +94,6 @@ namespace Welbelio.Glow.SDK.Client.Logging {
             // The context takes the options of the last logger that wrote to it. These decide the
             // target Uri and the token method at flush time.
             ctx.Options = this.options;
-            lock (ctx) ctx.logs ??= new List<RayLogMessage>();
 
             // Name without version, culture or key, e.g. "MyApp.Order, MyApp", so blacklist
             // lookups and prefix checks match across builds.
